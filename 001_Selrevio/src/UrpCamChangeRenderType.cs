@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.Rendering.Universal;
+
+/// <summary>
+/// Selects renderer 1 on Awake. This class returns without error when the Camera or its URP data is
+/// missing. _ins is the last instance that woke.
+/// </summary>
+public class UrpCamChangeRenderType : MonoBehaviour
+{
+    public static UrpCamChangeRenderType _ins;
+    private void Awake()
+    {
+        _ins = this;
+        _SetCamRenderIndex(1);
+    }
+    public static void SetCamRenderIndex(int index)
+    {
+        if (_ins != null)
+        {
+            _ins._SetCamRenderIndex(index);
+        }
+    }
+    public void _SetCamRenderIndex(int index)
+    {
+        
+        Camera camera = transform.GetComponent<Camera>();
+        if (camera == null)
+            return;
+        var camdata = camera.GetComponent<UniversalAdditionalCameraData>();
+        if(camdata == null)
+        {
+            return;
+        }
+        camdata.SetRenderer(index);
+    }
+}

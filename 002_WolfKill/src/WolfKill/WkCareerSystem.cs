@@ -1,0 +1,9 @@
+namespace WolfKill
+{
+    /// <summary>
+    /// Declares no fields or methods.
+    /// </summary>
+    public class WkCareerSystem
+    {
+    }
+}

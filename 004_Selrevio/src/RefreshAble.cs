@@ -1,0 +1,48 @@
+/// <summary>
+/// 刷新状态
+/// </summary>
+public enum TouchRefreshState
+{
+	/// <summary>
+	/// 初始化状态
+	/// </summary>
+	None,
+	/// <summary>
+	/// 顶部等待刷新
+	/// </summary>
+	Top_WaitRefresh,
+	/// <summary>
+	/// 顶部正在刷新
+	/// </summary>
+	Top_Refresh,
+	/// <summary>
+	/// 底部等待刷新
+	/// </summary>
+	Bottom_WaitRefresh,
+	/// <summary>
+	/// 底部正在刷新
+	/// </summary>
+	Bottom_Refresh,
+	/// <summary>
+	/// 左部等待刷新
+	/// </summary>
+	Left_WaitRefresh,
+	/// <summary>
+	/// 左部正在刷新
+	/// </summary>
+	Left_Refresh,
+	/// <summary>
+	/// 右部等待刷新
+	/// </summary>
+	Right_WaitRefresh,
+	/// <summary>
+	/// 右部正在刷新
+	/// </summary>
+	Right_Refresh
+}
+/// <summary>
+/// 刷新委托
+/// </summary>
+/// <param name="state">当前刷新状态</param>
+/// <param name="dis">拖拽距离</param>
+public delegate void RefreshDelegate(TouchRefreshState state, float dis);

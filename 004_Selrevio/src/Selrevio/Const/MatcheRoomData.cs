@@ -1,0 +1,69 @@
+using Selrevio.Enum;
+using UnityEngine;
+
+namespace Selrevio.Const
+{
+    /// <summary>
+    /// 系统处理触屏事件类
+    /// </summary>
+    public static class NativeSystemTouchEvent
+    {
+        /// <summary>
+        /// The string value, not the field name, is what listeners match on, so change it and every
+        /// sender or listener together.
+        /// </summary>
+        public const string BackBtnEvent = "NativeBackBtnEvent";
+    }
+
+    /// <summary>
+    /// 房间解析的Json名称
+    /// </summary>
+    public static class SocketResquestName
+    {
+        /// <summary>
+        /// 用户登陆
+        /// </summary>
+        public const string Login = "login";
+        
+        /// <summary>
+        /// 开始初始化队伍
+        /// </summary>
+        public const string InitList = "initlist";
+    
+        /// <summary>
+        /// 消息
+        /// </summary>
+        public const string Message = "message";
+        
+        /// <summary>
+        /// Each value is sent exactly as written, and string comparison is case-sensitive: keep the
+        /// mixed casing, such as "setfleet" beside "publishFleet".
+        /// </summary>
+        public const string Setorder = "setorder";
+        
+        
+        /// <summary>
+        /// 上下麦
+        /// </summary>
+        public const string Setwheat = "setwheat";
+        
+        /// <summary>
+        /// 发布打野
+        /// </summary>
+        public const string PublishFleet = "publishFleet";
+        
+        /// <summary>
+        /// 小船鼓舞
+        /// </summary>
+        public const string PublishOper = "publishOper";
+        
+        /// <summary>
+        /// The lowercase "setfleet" and the camelCase "publishFleet" are different names and must
+        /// not be merged.
+        /// </summary>
+        public const string Setfleet = "setfleet";
+        
+        public const string SetLiveRec = "setLiveRec";
+
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Values are implicit 0 to 4, so each StepN has the value N, for example Step3 is 3.
+/// </summary>
+public enum ChorusStageStep
+{
+    None,
+    Step1,
+    Step2,
+    Step3,
+    Step4,
+}

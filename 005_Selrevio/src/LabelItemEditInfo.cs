@@ -1,0 +1,14 @@
+using System;
+using Proto.RoomPackage;
+using Selrevio;
+using Selrevio.Proto;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LabelItemEditInfo
+{
+    /// <summary>
+    /// update false means cancelled; otherwise value is the new label count.
+    /// </summary>
+    public Action<bool, int> callback;
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Invoking with no handler attached throws NullReferenceException, so callers check for null
+/// first.
+/// </summary>
+public delegate void RefreshEventDelegate(RefreshEventData eventData);

@@ -1,0 +1,10 @@
+/// <summary>
+/// Values are implicit 0 to 3, so an unset field reads as NoState.
+/// </summary>
+public enum SlideType
+{
+    NoState , // 无状态
+    SlideState,//上下滑动状态
+    LeftSlideState,//左滑
+    RightSlideStat,//右滑
+}
