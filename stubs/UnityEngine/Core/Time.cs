@@ -1,0 +1,50 @@
+// Stand-in of UnityEngine.Time: the frame loop's clock.
+using System.Diagnostics;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        static readonly Stopwatch s_Clock = Stopwatch.StartNew();
+
+        public static float time { get; private set; }
+        public static double timeAsDouble => time;
+        public static float unscaledTime { get; private set; }
+        public static double unscaledTimeAsDouble => unscaledTime;
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float smoothDeltaTime => deltaTime;
+        public static float timeScale { get; set; } = 1f;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedTime => time;
+        public static float fixedUnscaledTime => unscaledTime;
+        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static int frameCount { get; private set; }
+        public static int renderedFrameCount => frameCount;
+        public static float timeSinceLevelLoad => time - s_LevelLoadTime;
+        public static float realtimeSinceStartup => (float)s_Clock.Elapsed.TotalSeconds;
+        public static double realtimeSinceStartupAsDouble => s_Clock.Elapsed.TotalSeconds;
+        public static int captureFramerate { get; set; }
+
+        static float s_LevelLoadTime;
+
+        internal static void Advance(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt;
+            unscaledTime += dt;
+            deltaTime = dt * timeScale;
+            time += deltaTime;
+        }
+
+        internal static void OnLevelLoaded() => s_LevelLoadTime = time;
+
+        internal static void Reset()
+        {
+            time = unscaledTime = deltaTime = unscaledDeltaTime = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+            s_LevelLoadTime = 0f;
+        }
+    }
+}
