@@ -1,0 +1,57 @@
+// Stand-in of Unity's input modules: there is no touch or mouse input on the console host, so a
+// module processes nothing and no pointer is ever over an object; the program's own code can still
+// send events through ExecuteEvents.
+namespace UnityEngine.EventSystems
+{
+    public abstract class BaseInputModule : UIBehaviour
+    {
+        protected EventSystem eventSystem => GetComponent<EventSystem>();
+
+        public abstract void Process();
+
+        public virtual bool IsPointerOverGameObject(int pointerId) => false;
+
+        public virtual bool ShouldActivateModule() => enabled && gameObject.activeInHierarchy;
+
+        public virtual void ActivateModule() { }
+
+        public virtual void DeactivateModule() { }
+
+        public virtual void UpdateModule() { }
+
+        public virtual bool IsModuleSupported() => true;
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            eventSystem?.UpdateModules();
+        }
+
+        protected override void OnDisable()
+        {
+            eventSystem?.UpdateModules();
+            base.OnDisable();
+        }
+    }
+
+    public abstract class PointerInputModule : BaseInputModule
+    {
+        public const int kMouseLeftId = -1;
+        public const int kMouseRightId = -2;
+        public const int kMouseMiddleId = -3;
+        public const int kFakeTouchesId = -4;
+    }
+
+    public class StandaloneInputModule : PointerInputModule
+    {
+        public string horizontalAxis { get; set; } = "Horizontal";
+        public string verticalAxis { get; set; } = "Vertical";
+        public string submitButton { get; set; } = "Submit";
+        public string cancelButton { get; set; } = "Cancel";
+        public float inputActionsPerSecond { get; set; } = 10f;
+        public float repeatDelay { get; set; } = 0.5f;
+        public bool forceModuleActive { get; set; }
+
+        public override void Process() { }
+    }
+}
