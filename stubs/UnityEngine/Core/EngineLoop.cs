@@ -90,6 +90,8 @@ namespace UnityEngine
             RunCoroutines(false);
             RunInvokes();
             Call("LateUpdate");
+            // The engine lays out and rebuilds the marked UI before it draws.
+            Canvas.ForceUpdateCanvases();
             RunCoroutines(true);
             RunDestroys();
         }

@@ -44,6 +44,15 @@ namespace UnityEngine.EventSystems
 
         private List<Entry> m_Delegates;
 
+        // A copy made by Instantiate gets its own events and engine state, as a deserialized copy
+        // does: listeners added at run time stay with the original.
+        internal override void ResetEngineState()
+        {
+            base.ResetEngineState();
+            if (m_Delegates != null)
+                m_Delegates = m_Delegates.ConvertAll(e => new Entry { eventID = e.eventID });
+        }
+
         public List<Entry> triggers
         {
             get => m_Delegates ?? (m_Delegates = new List<Entry>());

@@ -1,0 +1,419 @@
+// Stand-in of Unity's UI Selectable: the base of the interactive controls. Holds interactable
+// (with the CanvasGroups above it), tracks pointer and selection state from the pointer events and
+// shows the state on its target graphic (colour tint or sprite swap); no animation.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+
+        protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
+
+        protected static Selectable[] s_Selectables = new Selectable[10];
+        protected static int s_SelectableCount;
+
+        private Navigation m_Navigation = Navigation.defaultNavigation;
+        private Transition m_Transition = Transition.ColorTint;
+        private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
+        private SpriteState m_SpriteState;
+        private AnimationTriggers m_AnimationTriggers = new AnimationTriggers();
+        private bool m_Interactable = true;
+        private Graphic m_TargetGraphic;
+        private bool m_GroupsAllowInteraction = true;
+        protected int m_CurrentIndex = -1;
+        private bool m_EnableCalled;
+
+        private bool isPointerInside { get; set; }
+        private bool isPointerDown { get; set; }
+        private bool hasSelection { get; set; }
+
+        protected Selectable() { }
+        // A copy made by Instantiate gets its own events and engine state, as a deserialized copy
+        // does: listeners added at run time stay with the original.
+        internal override void ResetEngineState()
+        {
+            base.ResetEngineState();
+            m_AnimationTriggers = new AnimationTriggers();
+            m_EnableCalled = false;
+            m_CurrentIndex = -1;
+            isPointerInside = isPointerDown = hasSelection = false;
+        }
+
+
+        public static Selectable[] allSelectablesArray
+        {
+            get
+            {
+                var temp = new Selectable[s_SelectableCount];
+                Array.Copy(s_Selectables, temp, s_SelectableCount);
+                return temp;
+            }
+        }
+
+        public static int allSelectableCount => s_SelectableCount;
+
+        [Obsolete("Replaced with allSelectablesArray to have better performance when disabling a element", false)]
+        public static List<Selectable> allSelectables => new List<Selectable>(allSelectablesArray);
+
+        public static int AllSelectablesNoAlloc(Selectable[] selectables)
+        {
+            int copyCount = Math.Min(selectables.Length, s_SelectableCount);
+            Array.Copy(s_Selectables, selectables, copyCount);
+            return copyCount;
+        }
+
+        public Navigation navigation
+        {
+            get => m_Navigation;
+            set
+            {
+                m_Navigation = value;
+                OnSetProperty();
+            }
+        }
+
+        public Transition transition
+        {
+            get => m_Transition;
+            set
+            {
+                m_Transition = value;
+                OnSetProperty();
+            }
+        }
+
+        public ColorBlock colors
+        {
+            get => m_Colors;
+            set
+            {
+                m_Colors = value;
+                OnSetProperty();
+            }
+        }
+
+        public SpriteState spriteState
+        {
+            get => m_SpriteState;
+            set
+            {
+                m_SpriteState = value;
+                OnSetProperty();
+            }
+        }
+
+        public AnimationTriggers animationTriggers
+        {
+            get => m_AnimationTriggers;
+            set
+            {
+                m_AnimationTriggers = value;
+                OnSetProperty();
+            }
+        }
+
+        public Graphic targetGraphic
+        {
+            get => m_TargetGraphic;
+            set
+            {
+                m_TargetGraphic = value;
+                OnSetProperty();
+            }
+        }
+
+        public bool interactable
+        {
+            get => m_Interactable;
+            set
+            {
+                if (m_Interactable == value)
+                    return;
+                m_Interactable = value;
+                if (!m_Interactable && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
+                    EventSystem.current.SetSelectedGameObject(null);
+                OnSetProperty();
+            }
+        }
+
+        public Image image
+        {
+            get => m_TargetGraphic as Image;
+            set => m_TargetGraphic = value;
+        }
+
+        protected override void Awake()
+        {
+            if (m_TargetGraphic == null)
+                m_TargetGraphic = GetComponent<Graphic>();
+        }
+
+        // Interaction is allowed unless a CanvasGroup above turns it off; one that ignores its
+        // parents ends the walk.
+        protected override void OnCanvasGroupChanged()
+        {
+            bool groupAllowInteraction = true;
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                bool shouldBreak = false;
+                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
+                {
+                    if (group.enabled && !group.interactable)
+                    {
+                        groupAllowInteraction = false;
+                        shouldBreak = true;
+                    }
+                    if (group.ignoreParentGroups)
+                        shouldBreak = true;
+                }
+                if (shouldBreak)
+                    break;
+            }
+            if (groupAllowInteraction != m_GroupsAllowInteraction)
+            {
+                m_GroupsAllowInteraction = groupAllowInteraction;
+                OnSetProperty();
+            }
+        }
+
+        public virtual bool IsInteractable()
+        {
+            OnCanvasGroupChanged();
+            return m_GroupsAllowInteraction && m_Interactable;
+        }
+
+        protected override void OnDidApplyAnimationProperties() => OnSetProperty();
+
+        protected override void OnEnable()
+        {
+            if (m_EnableCalled)
+                return;
+            base.OnEnable();
+            if (s_SelectableCount == s_Selectables.Length)
+                Array.Resize(ref s_Selectables, s_Selectables.Length * 2);
+            m_CurrentIndex = s_SelectableCount;
+            s_Selectables[m_CurrentIndex] = this;
+            s_SelectableCount++;
+            isPointerDown = false;
+            m_GroupsAllowInteraction = true;
+            OnCanvasGroupChanged();
+            DoStateTransition(currentSelectionState, true);
+            m_EnableCalled = true;
+        }
+
+        protected override void OnTransformParentChanged()
+        {
+            base.OnTransformParentChanged();
+            OnCanvasGroupChanged();
+        }
+
+        private void OnSetProperty() => DoStateTransition(currentSelectionState, false);
+
+        protected override void OnDisable()
+        {
+            if (!m_EnableCalled)
+                return;
+            s_SelectableCount--;
+            s_Selectables[s_SelectableCount].m_CurrentIndex = m_CurrentIndex;
+            s_Selectables[m_CurrentIndex] = s_Selectables[s_SelectableCount];
+            s_Selectables[s_SelectableCount] = null;
+            InstantClearState();
+            base.OnDisable();
+            m_EnableCalled = false;
+        }
+
+        protected SelectionState currentSelectionState
+        {
+            get
+            {
+                if (!IsInteractable())
+                    return SelectionState.Disabled;
+                if (isPointerDown)
+                    return SelectionState.Pressed;
+                if (hasSelection)
+                    return SelectionState.Selected;
+                if (isPointerInside)
+                    return SelectionState.Highlighted;
+                return SelectionState.Normal;
+            }
+        }
+
+        protected virtual void InstantClearState()
+        {
+            isPointerInside = false;
+            isPointerDown = false;
+            hasSelection = false;
+            switch (m_Transition)
+            {
+                case Transition.ColorTint:
+                    StartColorTween(Color.white, true);
+                    break;
+                case Transition.SpriteSwap:
+                    DoSpriteSwap(null);
+                    break;
+            }
+        }
+
+        protected virtual void DoStateTransition(SelectionState state, bool instant)
+        {
+            if (!gameObject.activeInHierarchy)
+                return;
+            Color tintColor;
+            Sprite transitionSprite;
+            switch (state)
+            {
+                case SelectionState.Highlighted:
+                    tintColor = m_Colors.highlightedColor;
+                    transitionSprite = m_SpriteState.highlightedSprite;
+                    break;
+                case SelectionState.Pressed:
+                    tintColor = m_Colors.pressedColor;
+                    transitionSprite = m_SpriteState.pressedSprite;
+                    break;
+                case SelectionState.Selected:
+                    tintColor = m_Colors.selectedColor;
+                    transitionSprite = m_SpriteState.selectedSprite;
+                    break;
+                case SelectionState.Disabled:
+                    tintColor = m_Colors.disabledColor;
+                    transitionSprite = m_SpriteState.disabledSprite;
+                    break;
+                default:
+                    tintColor = m_Colors.normalColor;
+                    transitionSprite = null;
+                    break;
+            }
+            switch (m_Transition)
+            {
+                case Transition.ColorTint:
+                    StartColorTween(tintColor * m_Colors.colorMultiplier, instant);
+                    break;
+                case Transition.SpriteSwap:
+                    DoSpriteSwap(transitionSprite);
+                    break;
+            }
+        }
+
+        // Only explicit navigation is followed: there are no screen positions to search by.
+        private Selectable ExplicitPick(Selectable pick) => m_Navigation.mode == Navigation.Mode.Explicit ? pick : null;
+
+        public virtual Selectable FindSelectableOnLeft() => ExplicitPick(m_Navigation.selectOnLeft);
+        public virtual Selectable FindSelectableOnRight() => ExplicitPick(m_Navigation.selectOnRight);
+        public virtual Selectable FindSelectableOnUp() => ExplicitPick(m_Navigation.selectOnUp);
+        public virtual Selectable FindSelectableOnDown() => ExplicitPick(m_Navigation.selectOnDown);
+
+        private void Navigate(AxisEventData eventData, Selectable sel)
+        {
+            if (sel != null && sel.IsActive())
+                eventData.selectedObject = sel.gameObject;
+        }
+
+        public virtual void OnMove(AxisEventData eventData)
+        {
+            switch (eventData.moveDir)
+            {
+                case MoveDirection.Right:
+                    Navigate(eventData, FindSelectableOnRight());
+                    break;
+                case MoveDirection.Up:
+                    Navigate(eventData, FindSelectableOnUp());
+                    break;
+                case MoveDirection.Left:
+                    Navigate(eventData, FindSelectableOnLeft());
+                    break;
+                case MoveDirection.Down:
+                    Navigate(eventData, FindSelectableOnDown());
+                    break;
+            }
+        }
+
+        // No tween: the target graphic's renderer takes the colour at once.
+        private void StartColorTween(Color targetColor, bool instant)
+        {
+            if (m_TargetGraphic == null)
+                return;
+            m_TargetGraphic.CrossFadeColor(targetColor, instant ? 0f : m_Colors.fadeDuration, true, true);
+        }
+
+        private void DoSpriteSwap(Sprite newSprite)
+        {
+            if (image == null)
+                return;
+            image.overrideSprite = newSprite;
+        }
+
+        protected bool IsHighlighted()
+        {
+            if (!IsActive() || !IsInteractable())
+                return false;
+            return isPointerInside && !isPointerDown && !hasSelection;
+        }
+
+        protected bool IsPressed()
+        {
+            if (!IsActive() || !IsInteractable())
+                return false;
+            return isPointerDown;
+        }
+
+        private void EvaluateAndTransitionToSelectionState()
+        {
+            if (!IsActive() || !IsInteractable())
+                return;
+            DoStateTransition(currentSelectionState, false);
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+                return;
+            if (IsInteractable() && navigation.mode != Navigation.Mode.None && EventSystem.current != null)
+                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
+            isPointerDown = true;
+            EvaluateAndTransitionToSelectionState();
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+                return;
+            isPointerDown = false;
+            EvaluateAndTransitionToSelectionState();
+        }
+
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+            isPointerInside = true;
+            EvaluateAndTransitionToSelectionState();
+        }
+
+        public virtual void OnPointerExit(PointerEventData eventData)
+        {
+            isPointerInside = false;
+            EvaluateAndTransitionToSelectionState();
+        }
+
+        public virtual void OnSelect(BaseEventData eventData)
+        {
+            hasSelection = true;
+            EvaluateAndTransitionToSelectionState();
+        }
+
+        public virtual void OnDeselect(BaseEventData eventData)
+        {
+            hasSelection = false;
+            EvaluateAndTransitionToSelectionState();
+        }
+
+        public virtual void Select()
+        {
+            if (EventSystem.current == null || EventSystem.current.alreadySelecting)
+                return;
+            EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+    }
+}

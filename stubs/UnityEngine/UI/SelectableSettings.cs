@@ -1,0 +1,92 @@
+// Stand-in of Unity's Selectable settings: ColorBlock (state colours), SpriteState (state sprites),
+// AnimationTriggers (state trigger names) and Navigation (how selection moves).
+using System;
+
+namespace UnityEngine.UI
+{
+    [Serializable]
+    public struct ColorBlock : IEquatable<ColorBlock>
+    {
+        public Color normalColor { get; set; }
+        public Color highlightedColor { get; set; }
+        public Color pressedColor { get; set; }
+        public Color selectedColor { get; set; }
+        public Color disabledColor { get; set; }
+        public float colorMultiplier { get; set; }
+        public float fadeDuration { get; set; }
+
+        public static ColorBlock defaultColorBlock = new ColorBlock
+        {
+            normalColor = new Color32(255, 255, 255, 255),
+            highlightedColor = new Color32(245, 245, 245, 255),
+            pressedColor = new Color32(200, 200, 200, 255),
+            selectedColor = new Color32(245, 245, 245, 255),
+            disabledColor = new Color32(200, 200, 200, 128),
+            colorMultiplier = 1f,
+            fadeDuration = 0.1f
+        };
+
+        public bool Equals(ColorBlock other) =>
+            normalColor == other.normalColor && highlightedColor == other.highlightedColor && pressedColor == other.pressedColor &&
+            selectedColor == other.selectedColor && disabledColor == other.disabledColor &&
+            colorMultiplier == other.colorMultiplier && fadeDuration == other.fadeDuration;
+
+        public override bool Equals(object obj) => obj is ColorBlock other && Equals(other);
+
+        public override int GetHashCode() => base.GetHashCode();
+
+        public static bool operator ==(ColorBlock point1, ColorBlock point2) => point1.Equals(point2);
+
+        public static bool operator !=(ColorBlock point1, ColorBlock point2) => !point1.Equals(point2);
+    }
+
+    [Serializable]
+    public struct SpriteState : IEquatable<SpriteState>
+    {
+        public Sprite highlightedSprite { get; set; }
+        public Sprite pressedSprite { get; set; }
+        public Sprite selectedSprite { get; set; }
+        public Sprite disabledSprite { get; set; }
+
+        public bool Equals(SpriteState other) =>
+            highlightedSprite == other.highlightedSprite && pressedSprite == other.pressedSprite &&
+            selectedSprite == other.selectedSprite && disabledSprite == other.disabledSprite;
+    }
+
+    [Serializable]
+    public class AnimationTriggers
+    {
+        public string normalTrigger { get; set; } = "Normal";
+        public string highlightedTrigger { get; set; } = "Highlighted";
+        public string pressedTrigger { get; set; } = "Pressed";
+        public string selectedTrigger { get; set; } = "Selected";
+        public string disabledTrigger { get; set; } = "Disabled";
+    }
+
+    [Serializable]
+    public struct Navigation : IEquatable<Navigation>
+    {
+        [Flags]
+        public enum Mode
+        {
+            None = 0,
+            Horizontal = 1,
+            Vertical = 2,
+            Automatic = 3,
+            Explicit = 4
+        }
+
+        public Mode mode { get; set; }
+        public bool wrapAround { get; set; }
+        public Selectable selectOnUp { get; set; }
+        public Selectable selectOnDown { get; set; }
+        public Selectable selectOnLeft { get; set; }
+        public Selectable selectOnRight { get; set; }
+
+        public static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic, wrapAround = false };
+
+        public bool Equals(Navigation other) =>
+            mode == other.mode && selectOnUp == other.selectOnUp && selectOnDown == other.selectOnDown &&
+            selectOnLeft == other.selectOnLeft && selectOnRight == other.selectOnRight;
+    }
+}
