@@ -52,6 +52,7 @@ public static class StartScene
         Component root = Add(uiRoot, "UIRoot");
         Set(root, "Objs", objs);
 
+        RegisterNativeSdk();
         var boot = new GameObject("Boot");
         Add(boot, "ILCodeHelper");
         Type source = Find("UnityEngine.AudioSource");
@@ -68,6 +69,18 @@ public static class StartScene
         }
         Add(boot, "Boot");
         return boot;
+    }
+
+    /// <summary>The device's native game SDK, which the client reaches by its Java class
+    /// names; its request ids are the client's SDKType values.</summary>
+    static void RegisterNativeSdk()
+    {
+        Type sdkType = Assembly.Load("Game").GetType("SDKType") ?? Find("Selrevio.Const.SDKType");
+        if (sdkType == null) return;
+        int Id(string n) => Convert.ToInt32(Enum.Parse(sdkType, n));
+        var sdk = new NativeSdk.NativeGameSdk(Id("DEVICE_INFO"), Id("PAY"), Id("LOGIN"));
+        EngineLoop.RegisterJavaClass("com.taole.gamesdk.GameSdkBridge", sdk);
+        EngineLoop.RegisterJavaClass("com.taole.gamesdk.AndroidCallUnity", sdk);
     }
 
     /// <summary>Runs the frame loop; returns how many frames ran.</summary>

@@ -56,6 +56,14 @@ namespace UnityEngine
         public static string PersistentDataPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Persistent");
         public static string TemporaryCachePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin");
 
+        static readonly Dictionary<string, object> s_JavaClasses = new Dictionary<string, object>();
+
+        /// <summary>Registers the C# object that stands for a native Java class (a device's
+        /// plug-in), for AndroidJavaClass to call.</summary>
+        public static void RegisterJavaClass(string className, object implementation) => s_JavaClasses[className] = implementation;
+
+        internal static object FindJavaClass(string className) => s_JavaClasses.TryGetValue(className, out object o) ? o : null;
+
         /// <summary>True once something asked the application to quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -127,7 +135,7 @@ namespace UnityEngine
         }
 
         /// <summary>Queues work for the main thread; it runs at the start of the next frame.</summary>
-        internal static void Post(Action action) => s_Posted.Enqueue(action);
+        public static void Post(Action action) => s_Posted.Enqueue(action);
 
         static MonoBehaviour[] Snapshot() => s_Behaviours.ToArray();
 
