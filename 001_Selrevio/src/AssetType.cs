@@ -1,0 +1,14 @@
+/// <summary>
+/// The kind of asset a ResLoader asks ResourceManager for. The value picks the name table that
+/// GetMapInfo looks in: 1 sprites, 2 prefabs, 3 other objects, 4 scenes; 5 shares the sprite
+/// table.
+/// </summary>
+public enum AssetType
+{
+    Sprite = 1,
+    Prefab = 2,
+    GameObject = Prefab,
+    Other = 3,
+    Scene = 4,
+    Texture = 5,
+}

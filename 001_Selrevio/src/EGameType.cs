@@ -1,0 +1,15 @@
+/// <summary>
+/// The game a launch goes to; Boot starts WolfKill, AppConst.Init resets it to None.
+/// </summary>
+public enum EGameType
+{
+    None,
+    WolfKill,
+    Werewolf,
+    Rank,
+}
+
+/// <summary>
+/// Hall's ILCodeMain.DoFunc, bound once ILCodeHelper has loaded the hot-update assemblies.
+/// </summary>
+public delegate void ILCodeMainDoFuncDelegate();
