@@ -1,4 +1,3 @@
-using SKCell;
 using Spine.Unity;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using BestHTTP;
 using System.Text.RegularExpressions;
 using Selrevio.Const;
 using UnityEngine.Networking;
-using Selrevio.TMVP;
 using System.Collections.Concurrent;
 using System.Reflection;
 using BestHTTP.Connections;
@@ -191,7 +190,7 @@ public class HttpMgr
     }
 
     //加载sprite
-    public static void LoadSprite(string url, Selrevio.UIComponents.UIImage image)
+    public static void LoadSprite(string url, UIImage image)
     {
         // A null or empty URL leaves the image unchanged.
         if (url == null || url == "") { return; }
@@ -202,7 +201,7 @@ public class HttpMgr
                 // The request finished without any problem.
                 case HTTPRequestStates.Finished:
                     // The target image travels in the request Tag and is read back here.
-                    Selrevio.UIComponents.UIImage img = req.Tag as Selrevio.UIComponents.UIImage;
+                    UIImage img = req.Tag as UIImage;
                     Texture2D texture = resp.DataAsTexture2D;
                     Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                     img.sprite = sprite;

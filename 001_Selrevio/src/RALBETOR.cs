@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Selrevio;
 using Selrevio.Const;
-using Selrevio.JsonData;
 
 public static class RALBETOR
 {

@@ -3,7 +3,6 @@ using System.Security.Policy;
 using Newtonsoft.Json;
 using Selrevio;
 using Selrevio.Const;
-using Selrevio.JsonData;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

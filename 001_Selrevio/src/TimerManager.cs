@@ -1,5 +1,3 @@
-using HotUpdate.CoreBase.UI.DlgLevel;
-using HotUpdate.WolfKill.UI.DlgEndFilter.DataManager;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

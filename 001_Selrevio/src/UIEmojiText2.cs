@@ -1,4 +1,3 @@
-using PureMVC.Patterns;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;

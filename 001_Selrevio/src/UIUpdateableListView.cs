@@ -4,7 +4,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using MILELIA;
 
 public class UIUpdateableListView : MonoBehaviour
 {
