@@ -1,0 +1,201 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The dressing server's requests (CS) and replies (SC). Each is a DressDataBase of itself, so it
+/// is written with ToJson and read with FromJson; a reply's code is 0 on success, else message
+/// says why.
+/// </summary>
+public class SaveCS : DressDataBase<SaveCS>
+{
+    public List<SaveAvatarVo> avatarPartSn = new List<SaveAvatarVo>();
+
+    /// <summary>One worn part: its tab, the part, its colour and its kind.</summary>
+    public class SaveAvatarVo
+    {
+        public int tabSn;
+        public int partSn;
+        public int colorSn;
+        public int type;
+
+        public SaveAvatarVo() { }
+
+        public SaveAvatarVo(int tabSn, int partSn, int colorSn, int type = 0)
+        {
+            this.tabSn = tabSn;
+            this.partSn = partSn;
+            this.colorSn = colorSn;
+            this.type = type;
+        }
+    }
+}
+
+public class PurchaseCS : DressDataBase<PurchaseCS>
+{
+    public List<SaveAvatarVo> avatarPartSn = new List<SaveAvatarVo>();
+    public int targetId;
+    public int roomId;
+    public int pay_confirm;
+
+    public class SaveAvatarVo : SaveCS.SaveAvatarVo
+    {
+        public SaveAvatarVo() { }
+
+        public SaveAvatarVo(int tabSn, int partSn, int colorSn) : base(tabSn, partSn, colorSn) { }
+    }
+}
+
+public class PurchaseSC : DressDataBase<PurchaseSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public List<SaveCS.SaveAvatarVo> buyParts;
+        public List<ConvertData> convertList;
+    }
+
+    /// <summary>A currency the purchase lacks: its type (1 diamonds), how much is needed and the
+    /// balance held.</summary>
+    public class ConvertData
+    {
+        public int type;
+        public int needNum;
+        public int balance;
+    }
+}
+
+public class WalletDataSC : DressDataBase<WalletDataSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public int diamond;
+        public long golds;
+        public long money;
+        public int xiuTicket;
+        public string diamondStr;
+        public string goldsStr;
+        public string xiuTicketStr;
+    }
+}
+
+public class ExchangeInfoSC : DressDataBase<ExchangeInfoSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public int isLeader;
+        public WalletDataSC.Data wallet;
+        public List<object> currencyList;
+    }
+}
+
+public class GiveAvatarCS : DressDataBase<GiveAvatarCS>
+{
+    public int targetPlayerId;
+    public List<Data> giveAvatarVoList;
+
+    public class Data
+    {
+        public int avatarPartSn;
+        public int colorSn;
+        public int rankLevel;
+        public int count;
+
+        public Data() { }
+
+        public Data(int avatarPartSn, int colorSn, int rankLevel, int count)
+        {
+            this.avatarPartSn = avatarPartSn;
+            this.colorSn = colorSn;
+            this.rankLevel = rankLevel;
+            this.count = count;
+        }
+    }
+}
+
+public class GiveAvatarSC : DressDataBase<GiveAvatarSC>
+{
+    public int code;
+    public string message;
+    public List<Data> data;
+
+    public class Data
+    {
+        public int avatarPartSn;
+        public int count;
+    }
+}
+
+public class DrawPrizeSC : DressDataBase<DrawPrizeSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public List<PackData> cfgLotteryRewardsList;
+        public int luckyVal;
+        public int maxLuckyVal;
+        public int price;
+        public int priceTen;
+    }
+
+    public class PackData
+    {
+        public int positionID;
+        public int qualityLevel;
+        public string rewardIconID;
+    }
+}
+
+public class DoDrawPrizeSC : DressDataBase<DoDrawPrizeSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public List<PackData> rewardsItems;
+        public int luckyVal;
+    }
+
+    public class PackData
+    {
+        public int positionID;
+        public int itemId;
+        public int num;
+        public int price;
+    }
+}
+
+/// <summary>A saved outfit: the matching id and the parts worn, one a tab.</summary>
+public class SaveAvatarData
+{
+    public int matchingId;
+    public List<AvatarTabData> avatarTabsList;
+}
+
+public class RecommendUserList : DressDataBase<RecommendUserList>
+{
+    public int code;
+    public string message;
+    public List<RecommendUserInfo> data;
+
+    public class RecommendUserInfo
+    {
+        public int userId;
+        public string name;
+        public string avatar;
+    }
+}
