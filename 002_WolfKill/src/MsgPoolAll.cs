@@ -1,7 +1,6 @@
 using Google.Protobuf;
 using Google.Protobuf.Collections;
 using Google.Protobuf.WellKnownTypes;
-using lby.net;
 
 /// <summary>
 /// Static lookup from a numeric message id to the protobuf parser for that id. It holds no state,

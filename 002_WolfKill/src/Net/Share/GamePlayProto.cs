@@ -4,7 +4,6 @@
 using pb = global::Google.Protobuf;
 using pbc = global::Google.Protobuf.Collections;
 using System;
-namespace Net.Share {
 #region Messages
 public sealed partial class SCSpeakNotice : pb::IMessage<SCSpeakNotice>
 {
@@ -22,7 +21,7 @@ public sealed partial class SCSpeakNotice : pb::IMessage<SCSpeakNotice>
   public static pb::Reflection.MessageDescriptor Descriptor {
     // Index 40 is this message's position in the GamePlay descriptor's message list. It must stay
     // in step with that list, or reflection and JSON output will describe another message.
-    get { return global::Net.Share.GamePlayReflection.Descriptor.MessageTypes[40]; }
+    get { return global::GamePlayReflection.Descriptor.MessageTypes[40]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -379,7 +378,7 @@ public sealed partial class CSSkillSelectTargetSHow : pb::IMessage<CSSkillSelect
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::Reflection.MessageDescriptor Descriptor {
-    get { return global::Net.Share.GamePlayReflection.Descriptor.MessageTypes[41]; }
+    get { return global::GamePlayReflection.Descriptor.MessageTypes[41]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -605,7 +604,7 @@ public sealed partial class SCSkillSelectTargetSHow : pb::IMessage<SCSkillSelect
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::Reflection.MessageDescriptor Descriptor {
-    get { return global::Net.Share.GamePlayReflection.Descriptor.MessageTypes[42]; }
+    get { return global::GamePlayReflection.Descriptor.MessageTypes[42]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -637,11 +636,11 @@ public sealed partial class SCSkillSelectTargetSHow : pb::IMessage<SCSkillSelect
   /// Tag 10 is (1 &lt;&lt; 3) | 2. Each SkillSelectSHow is written as its own tag-10 record with
   /// its own length prefix, because message fields are never packed.
   /// </summary>
-  private static readonly pb::FieldCodec<global::Net.Share.SkillSelectSHow> _repeated_selectSHow_codec
-      = pb::FieldCodec.ForMessage(10, global::Net.Share.SkillSelectSHow.Parser);
-  private readonly pbc::RepeatedField<global::Net.Share.SkillSelectSHow> selectSHow_ = new pbc::RepeatedField<global::Net.Share.SkillSelectSHow>();
+  private static readonly pb::FieldCodec<global::SkillSelectSHow> _repeated_selectSHow_codec
+      = pb::FieldCodec.ForMessage(10, global::SkillSelectSHow.Parser);
+  private readonly pbc::RepeatedField<global::SkillSelectSHow> selectSHow_ = new pbc::RepeatedField<global::SkillSelectSHow>();
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-  public pbc::RepeatedField<global::Net.Share.SkillSelectSHow> SelectSHow {
+  public pbc::RepeatedField<global::SkillSelectSHow> SelectSHow {
     get { return selectSHow_; }
   }
 
@@ -766,7 +765,7 @@ public sealed partial class SkillSelectSHow : pb::IMessage<SkillSelectSHow>
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pb::Reflection.MessageDescriptor Descriptor {
-    get { return global::Net.Share.GamePlayReflection.Descriptor.MessageTypes[43]; }
+    get { return global::GamePlayReflection.Descriptor.MessageTypes[43]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -943,6 +942,5 @@ public sealed partial class SkillSelectSHow : pb::IMessage<SkillSelectSHow>
 
 #endregion
 
-}
 
 #endregion Designer generated code

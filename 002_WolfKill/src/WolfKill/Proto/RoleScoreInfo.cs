@@ -2,8 +2,6 @@ using pb = global::Google.Protobuf;
 using pbc = global::Google.Protobuf.Collections;
 using pbr = global::Google.Protobuf.Reflection;
 using scg = global::System.Collections.Generic;
-namespace WolfKill.Proto
-{
 /// <summary>
 /// Holds one player's ranked score result and follows proto3 rules: a scalar equal to its default
 /// (0 or false) and a null SeasonInfo count as absent. Such a field is never written, never hashed,
@@ -25,7 +23,7 @@ public sealed class RoleScoreInfo : pb::IMessage<RoleScoreInfo> {
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public static pbr::MessageDescriptor Descriptor {
-    get { return global::WolfKill.Proto.GamePlayReflection.Descriptor.MessageTypes[TotalScoreFieldNumber]; }
+    get { return global::GamePlayReflection.Descriptor.MessageTypes[TotalScoreFieldNumber]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -159,15 +157,15 @@ public sealed class RoleScoreInfo : pb::IMessage<RoleScoreInfo> {
   /// Tag 66 is field 8 shifted left by three, with wire type 2 (length-delimited) in the low bits:
   /// 8 * 8 + 2 = 66. Each award item is written as its own tagged, length-prefixed record.
   /// </summary>
-  private static readonly pb::FieldCodec<global::WolfKill.Proto.RankAwardItem> _repeated_item_codec
-      = pb::FieldCodec.ForMessage(66, global::WolfKill.Proto.RankAwardItem.Parser);
+  private static readonly pb::FieldCodec<global::RankAwardItem> _repeated_item_codec
+      = pb::FieldCodec.ForMessage(66, global::RankAwardItem.Parser);
   /// <summary>
   /// The list is readonly and Item has no setter. Callers change the contents in place, and it is
   /// never null, so an empty list simply writes nothing.
   /// </summary>
-  private readonly pbc::RepeatedField<global::WolfKill.Proto.RankAwardItem> item_ = new pbc::RepeatedField<global::WolfKill.Proto.RankAwardItem>();
+  private readonly pbc::RepeatedField<global::RankAwardItem> item_ = new pbc::RepeatedField<global::RankAwardItem>();
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public pbc::RepeatedField<global::WolfKill.Proto.RankAwardItem> Item {
+  public pbc::RepeatedField<global::RankAwardItem> Item {
     get { return item_; }
   }
 
@@ -352,9 +350,9 @@ public sealed class RoleScoreInfo : pb::IMessage<RoleScoreInfo> {
   }
 
   public const int SeasonInfoFieldNumber = 27;
-  private global::WolfKill.Proto.SeasonInfo seasonInfo_;
+  private global::SeasonInfo seasonInfo_;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-  public global::WolfKill.Proto.SeasonInfo SeasonInfo {
+  public global::SeasonInfo SeasonInfo {
     get { return seasonInfo_; }
     // No null check here. Assigning null marks the season as absent, and it is then skipped by
     // WriteTo, CalculateSize and GetHashCode.
@@ -784,7 +782,7 @@ public sealed class RoleScoreInfo : pb::IMessage<RoleScoreInfo> {
     // created only when this side has none, so a season already held here is never thrown away.
     if (other.seasonInfo_ != null) {
       if (seasonInfo_ == null) {
-        SeasonInfo = new global::WolfKill.Proto.SeasonInfo();
+        SeasonInfo = new global::SeasonInfo();
       }
       SeasonInfo.MergeFrom(other.SeasonInfo);
     }
@@ -918,7 +916,7 @@ public sealed class RoleScoreInfo : pb::IMessage<RoleScoreInfo> {
           // If the season tag appears more than once, each later occurrence merges into the same
           // instance instead of replacing it.
           if (seasonInfo_ == null) {
-            SeasonInfo = new global::WolfKill.Proto.SeasonInfo();
+            SeasonInfo = new global::SeasonInfo();
           }
           input.ReadMessage(SeasonInfo);
           break;
@@ -930,5 +928,4 @@ public sealed class RoleScoreInfo : pb::IMessage<RoleScoreInfo> {
       }
     }
   }
-}
 }
