@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using GameCode.Scripts.Manager;
 using Sirenix.Utilities;
 using UnityEngine;

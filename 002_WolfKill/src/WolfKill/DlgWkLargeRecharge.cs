@@ -1,5 +1,4 @@
 using System;
-using DarkTonic.MasterAudio;
 using Game;
 using GameCode.Scripts.Manager;
 using UnityEngine;

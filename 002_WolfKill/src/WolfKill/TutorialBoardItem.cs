@@ -1,6 +1,5 @@
 using System;
 using BestHTTP.SecureProtocol.Org.BouncyCastle.Crypto.Engines;
-using DarkTonic.MasterAudio;
 using GameCode.Scripts.Manager;
 using SimpleJSON;
 using IxsaRa;
