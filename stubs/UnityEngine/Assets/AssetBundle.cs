@@ -1,0 +1,43 @@
+// Stand-in of UnityEngine.AssetBundle. A bundle is the engine's own packed format of built assets,
+// which only the engine reads: a bundle file that exists opens, and holds no asset this stand-in
+// can hand out.
+using System.IO;
+
+namespace UnityEngine
+{
+    public class AssetBundle : Object
+    {
+        public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0, 0);
+
+        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path, crc, 0);
+
+        /// <summary>null when there is no such file, as the engine gives.</summary>
+        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
+        {
+            if (!File.Exists(path)) return null;
+            return new AssetBundle { name = Path.GetFileName(path) };
+        }
+
+        public T LoadAsset<T>(string name) where T : Object => null;
+
+        public Object LoadAsset(string name) => null;
+
+        public string[] GetAllAssetNames() => new string[0];
+
+        public string[] GetAllScenePaths() => new string[0];
+
+        public bool isStreamedSceneAssetBundle => false;
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            Destroy(this);
+        }
+    }
+
+    public class AssetBundleManifest : Object
+    {
+        public string[] GetAllDependencies(string assetBundleName) => new string[0];
+
+        public string[] GetAllAssetBundles() => new string[0];
+    }
+}

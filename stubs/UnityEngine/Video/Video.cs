@@ -1,0 +1,79 @@
+// Stand-in of UnityEngine.Video: a VideoPlayer holds its settings and counts its frames on the
+// frame clock; no video is decoded.
+namespace UnityEngine.Video
+{
+    public enum VideoRenderMode { CameraFarPlane, CameraNearPlane, RenderTexture, MaterialOverride, APIOnly }
+    public enum VideoAudioOutputMode { None, AudioSource, Direct, APIOnly }
+    public enum VideoAspectRatio { NoScaling, FitVertically, FitHorizontally, FitInside, FitOutside, Stretch }
+    public enum VideoSource { VideoClip, Url }
+
+    public sealed class VideoClip : Object
+    {
+        public ulong frameCount { get; set; }
+        public double frameRate { get; set; } = 30;
+        public double length => frameRate > 0 ? frameCount / frameRate : 0;
+    }
+
+    public sealed class VideoPlayer : Behaviour
+    {
+        float m_StartedAt;
+        bool m_Playing;
+
+        public delegate void EventHandler(VideoPlayer source);
+        public event EventHandler prepareCompleted;
+        public event EventHandler loopPointReached;
+        public event EventHandler started;
+
+        public VideoClip clip { get; set; }
+        public string url { get; set; }
+        public VideoSource source { get; set; }
+        public bool isLooping { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public bool waitForFirstFrame { get; set; } = true;
+        public bool skipOnDrop { get; set; } = true;
+        public float playbackSpeed { get; set; } = 1f;
+        public VideoRenderMode renderMode { get; set; }
+        public VideoAudioOutputMode audioOutputMode { get; set; }
+        public VideoAspectRatio aspectRatio { get; set; }
+        public Camera targetCamera { get; set; }
+        public RenderTexture targetTexture { get; set; }
+        public bool isPrepared { get; private set; }
+        public bool isPlaying => m_Playing;
+        public ulong frameCount => clip != null ? clip.frameCount : 0;
+        public double frameRate => clip != null ? clip.frameRate : 30;
+
+        public long frame
+        {
+            get { return m_Playing ? (long)((Time.time - m_StartedAt) * playbackSpeed * frameRate) : 0; }
+            set { m_StartedAt = Time.time - (float)(value / (frameRate * playbackSpeed)); }
+        }
+
+        public double time
+        {
+            get { return m_Playing ? (Time.time - m_StartedAt) * playbackSpeed : 0; }
+            set { m_StartedAt = Time.time - (float)(value / playbackSpeed); }
+        }
+
+        public void Prepare()
+        {
+            isPrepared = true;
+            prepareCompleted?.Invoke(this);
+        }
+
+        public void Play()
+        {
+            if (!isPrepared) Prepare();
+            m_Playing = true;
+            m_StartedAt = Time.time;
+            started?.Invoke(this);
+        }
+
+        public void Pause() => m_Playing = false;
+
+        public void Stop()
+        {
+            m_Playing = false;
+            isPrepared = false;
+        }
+    }
+}
