@@ -1,75 +1,90 @@
-// Stand-in of the engine's bridge to Java (AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy).
-// There is no Java VM here: a call reaches the stand-in of the Java class named, when the host
-// app's Java side has one (AndroidHost), and otherwise does nothing and returns the default.
+// Stand-in of the engine's Java bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy).
+// There is no Java VM here: a Java class name is looked up among the native plug-ins that the
+// host registered (EngineLoop.RegisterJavaClass) and its methods are called by name; a class that
+// no plug-in stands for fails as on a player without that library.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
 {
+    public class AndroidJavaException : Exception
+    {
+        public AndroidJavaException(string message) : base(message) { }
+    }
+
     public class AndroidJavaObject : IDisposable
     {
-        public string className { get; }
+        internal readonly object m_Target;
+        readonly string m_ClassName;
 
         public AndroidJavaObject(string className, params object[] args)
         {
-            this.className = className;
+            m_ClassName = className;
+            m_Target = EngineLoop.FindJavaClass(className)
+                ?? throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
         }
 
-        public void Call(string methodName, params object[] args)
+        internal AndroidJavaObject(object target, string className)
         {
+            m_Target = target;
+            m_ClassName = className;
         }
 
-        public T Call<T>(string methodName, params object[] args) => default(T);
-
-        public void CallStatic(string methodName, params object[] args) => AndroidHost.CallStatic(className, methodName, args);
-
-        public T CallStatic<T>(string methodName, params object[] args)
+        static object Invoke(object target, string methodName, object[] args)
         {
-            object r = AndroidHost.CallStatic(className, methodName, args);
-            return r is T t ? t : default(T);
+            args = args ?? new object[0];
+            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
+                .FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == args.Length);
+            if (m == null) throw new AndroidJavaException("java.lang.NoSuchMethodError: " + methodName);
+            try
+            {
+                return m.Invoke(m.IsStatic ? null : target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException ?? e;
+            }
         }
 
-        public T Get<T>(string fieldName) => default(T);
+        public void Call(string methodName, params object[] args) => Invoke(m_Target, methodName, args);
+        public T Call<T>(string methodName, params object[] args) => (T)Invoke(m_Target, methodName, args);
+        public void CallStatic(string methodName, params object[] args) => Invoke(m_Target, methodName, args);
+        public T CallStatic<T>(string methodName, params object[] args) => (T)Invoke(m_Target, methodName, args);
 
-        public T GetStatic<T>(string fieldName) => default(T);
-
-        public void Dispose()
+        public T Get<T>(string fieldName) => GetStatic<T>(fieldName);
+        public T GetStatic<T>(string fieldName)
         {
+            object v = m_Target.GetType().GetProperty(fieldName)?.GetValue(m_Target) ?? m_Target.GetType().GetField(fieldName)?.GetValue(m_Target);
+            return v is T t ? t : default;
         }
+
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className)
-        {
-        }
+        public AndroidJavaClass(string className) : base(className) { }
     }
 
-    /// <summary>
-    /// A C# object that Java calls: Invoke runs its public method of the same name.
-    /// </summary>
+    /// <summary>A C# object that Java code calls back through an interface: Invoke calls the
+    /// C# method of the same name.</summary>
     public class AndroidJavaProxy
     {
-        public readonly string javaInterface;
+        public readonly string javaInterfaceName;
 
-        public AndroidJavaProxy(string javaInterface)
-        {
-            this.javaInterface = javaInterface;
-        }
+        public AndroidJavaProxy(string javaInterface) { javaInterfaceName = javaInterface; }
 
-        public virtual object Invoke(string methodName, object[] args)
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args)
         {
-            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m == null) return null;
-            try
-            {
-                return m.Invoke(this, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException ?? e);
-                return null;
-            }
+            args = args ?? new object[0];
+            MethodInfo m = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == args.Length);
+            if (m == null) throw new AndroidJavaException("No such proxy method: " + javaInterfaceName + "." + methodName);
+            object r = m.Invoke(this, args);
+            return r == null ? null : new AndroidJavaObject(r, r.GetType().Name);
         }
     }
+
 }
