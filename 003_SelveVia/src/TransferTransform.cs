@@ -1,4 +1,3 @@
-using AssetKits.ParticleImage.Enumerations;
 using UnityEngine;
 
 [ExecuteInEditMode]

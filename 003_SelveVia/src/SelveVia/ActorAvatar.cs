@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Linq;
 using SelveVia.Utils;
-using SelveVia.Actor;
 
 namespace SelveVia
 {

@@ -6,7 +6,7 @@ namespace SelveVia
     /// <summary>
     /// Each constructor sets one condition field; the other fields keep their defaults.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple = false)]
     public class ActConditionDrawAttribute : Attribute
     {
         public string FieldName;

@@ -2,7 +2,6 @@ using SelveVia.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Unity.Collections;
 using UnityEngine;
 
 namespace SelveVia

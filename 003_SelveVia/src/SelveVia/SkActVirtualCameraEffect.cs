@@ -1,4 +1,3 @@
-using Game;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;

@@ -82,9 +82,9 @@ namespace Svga
                 {
                     var go = new GameObject(Sprites[i].ImageKey, new Type[]
                     {
-                        typeof(svgaAltasImageNew)
+                        typeof(svgaAltasImage)
                     });
-                    var img = go.GetComponent<svgaAltasImageNew>();
+                    var img = go.GetComponent<svgaAltasImage>();
                     img.material = m;
                     img.m_UV = m_arrAtlasInfo[Sprites[i].ImageKey].m_UV;
                     // The index counts only sprites found in the atlas, in Sprites order.
@@ -174,7 +174,7 @@ namespace Svga
 
         void SetShaderProperty(SvgaPropertyController sp, TextInfo info, RepeatedField<FrameEntity> frames, int index)
         {
-            var img = sp.GetComponent<svgaAltasImageNew>();
+            var img = sp.GetComponent<svgaAltasImage>();
             img.material = m;
             img.m_UV = info.m_UV;
             img.m_nIndex = index;
@@ -202,9 +202,9 @@ namespace Svga
         {
             var go = new GameObject(name, new Type[]
             {
-                typeof(svgaAltasImageNew)
+                typeof(svgaAltasImage)
             });
-            go.GetComponent<svgaAltasImageNew>().raycastTarget = false;
+            go.GetComponent<svgaAltasImage>().raycastTarget = false;
             go.transform.SetParent(transform);
 
             var rt = go.GetComponent<RectTransform>();

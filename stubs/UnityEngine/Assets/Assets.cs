@@ -142,6 +142,8 @@ namespace UnityEngine
         public Color32[] colors32 { get; set; } = new Color32[0];
         public int[] triangles { get; set; } = new int[0];
         public int vertexCount => vertices.Length;
+        public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
+        public int blendShapeCount { get; set; }
         public Bounds bounds { get; set; }
         public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
         public void RecalculateBounds() { }

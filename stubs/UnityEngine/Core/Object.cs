@@ -7,6 +7,8 @@ using System.Linq;
 namespace UnityEngine
 {
     [Flags]
+    public enum FindObjectsSortMode { None, InstanceID }
+
     public enum HideFlags
     {
         None = 0,
@@ -219,6 +221,14 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
             return EnumerateObjects(typeof(T), includeInactive).Cast<T>().ToArray();
+        }
+
+        /// <summary>
+        /// Active objects only; both sort modes give the hierarchy order.
+        /// </summary>
+        public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object
+        {
+            return FindObjectsOfType<T>(false);
         }
 
         public static Object[] FindObjectsOfType(Type type)

@@ -98,6 +98,31 @@ namespace UnityEngine
                 m20 * v.x + m21 * v.y + m22 * v.z);
         }
 
+        public Vector3 GetPosition() => new Vector3(m03, m13, m23);
+
+        /// <summary>
+        /// The rotation of a TRS matrix with positive scale: its columns normalised.
+        /// </summary>
+        public Quaternion rotation
+        {
+            get
+            {
+                Vector3 forward = new Vector3(m02, m12, m22);
+                Vector3 up = new Vector3(m01, m11, m21);
+                if (forward.sqrMagnitude == 0f || up.sqrMagnitude == 0f)
+                    return Quaternion.identity;
+                return Quaternion.LookRotation(forward, up);
+            }
+        }
+
+        /// <summary>
+        /// The scale of a TRS matrix: the lengths of its first three columns.
+        /// </summary>
+        public Vector3 lossyScale => new Vector3(
+            new Vector3(m00, m10, m20).magnitude,
+            new Vector3(m01, m11, m21).magnitude,
+            new Vector3(m02, m12, m22).magnitude);
+
         public Vector4 GetColumn(int i) => new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]);
 
         public Vector4 GetRow(int i) => new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]);

@@ -1,0 +1,7 @@
+// Stand-in of the engine's Cubemap asset: a placeholder texture.
+namespace UnityEngine
+{
+    public class Cubemap : Texture
+    {
+    }
+}
