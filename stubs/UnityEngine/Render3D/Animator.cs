@@ -32,9 +32,7 @@ namespace UnityEngine
         private T Get<T>(string name) => mParameters.TryGetValue(Hash(name), out var v) && v is T t ? t : default;
 
         public void SetFloat(string name, float value) => mParameters[Hash(name)] = value;
-        public float GetFloat(string name) => Get<float>(name);
         public void SetInteger(string name, int value) => mParameters[Hash(name)] = value;
-        public int GetInteger(string name) => Get<int>(name);
         public void SetBool(string name, bool value) => mParameters[Hash(name)] = value;
         public bool GetBool(string name) => Get<bool>(name);
         public void SetTrigger(string name) => mParameters[Hash(name)] = true;

@@ -17,7 +17,5 @@ namespace UnityEngine
             get => mDirection;
             set => mDirection = value.normalized;
         }
-
-        public Vector3 GetPoint(float distance) => origin + mDirection * distance;
     }
 }

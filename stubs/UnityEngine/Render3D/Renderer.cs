@@ -65,12 +65,5 @@ namespace UnityEngine
         {
             mBlock = properties == null ? null : new MaterialPropertyBlock(properties);
         }
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            dest.Clear();
-            if (mBlock != null)
-                dest.CopyFrom(mBlock);
-        }
     }
 }

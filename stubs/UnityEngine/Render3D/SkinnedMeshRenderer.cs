@@ -13,7 +13,5 @@ namespace UnityEngine
         public Transform[] bones { get; set; } = new Transform[0];
 
         public void SetBlendShapeWeight(int index, float value) => mBlendShapeWeights[index] = value;
-
-        public float GetBlendShapeWeight(int index) => mBlendShapeWeights.TryGetValue(index, out var v) ? v : 0f;
     }
 }
