@@ -11,7 +11,6 @@ using UnityEngine.Android;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
 using Application = UnityEngine.Application;
-using Selrevio.TemplateUICommon;
 
 /// <summary>
 /// Scene component that forwards every voice, music and effect call to one SelrevioRtcServer. Apart

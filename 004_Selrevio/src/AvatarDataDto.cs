@@ -7,6 +7,14 @@ public class DressData
     public List<Item> purchasedList;
     public List<Scheme> schemeList;
     public List<ReceiveItem> receiveList;
+    public int sex;
+    public int characterPartId;
+    public int scene;
+    public List<SceneItem> purchasedSceneList;
+    public List<AvatarTabData> manAvatarTabsList;
+    public List<AvatarTabData> womanAvatarTabsList;
+    public List<AvatarTabData> manDefaultAvatarList;
+    public List<AvatarTabData> womanDefaultAvatarList;
 }
 // 装扮
 public class Item

@@ -5,7 +5,6 @@ using SelveVia;
 using SelveVia.Data;
 using DG.Tweening;
 using Sirenix.Utilities;
-using Srpoting;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Srpoting;
 using LitJson;
 
 public static class DaDianMap

@@ -11,7 +11,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
-using GameUnionClient;
 
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameUnionClient;
 
 /// <summary>
 /// Every request goes out as JSON of the form {"flag": n, "data": {...}}. The anonymous property

@@ -2,16 +2,11 @@ using Cinemachine;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SK.Framework;
 using DG.Tweening;
 using UnityEngine.Playables;
 using SelveVia;
-using SK.Framework.Event; 
-using HXLibrary.Event;
-using GameSystem;
 using Common;
 using UnityEngine.Timeline;
-using LE3;
 
 namespace Common
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using SelveVia;
 using Common.Config;
-using HXLibrary.Event;
 using IConfig = Common.Config;
 
 namespace Common

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Engine;
 using SelveVia;
 using SelveVia.Utils;
 using UnityEngine;
