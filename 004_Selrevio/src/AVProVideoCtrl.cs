@@ -2,7 +2,6 @@ using RenderHeads.Media.AVProVideo;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Media = RenderHeads.Media.AVProVideo.Media;
 
 /// <summary>
 /// IVideo backend on AVPro. Settings made before a player exists, or before the media has started,

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Game.Common;
-using Game.Event;
-using Game.Rule.Define;
 using Sirenix.Utilities;
 using UnityEngine;
 

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Game.Common.Mono;
 
 /// <summary>
 /// Builds list entries from the mModelLst prototypes a few per frame and lays each one out. An
