@@ -1,0 +1,124 @@
+// Stand-in of the hall's game server. The real server is not rebuilt: this one listens on
+// 127.0.0.1 and answers, by path, the calls the hall's login (passport OAuth, first page, room
+// socket token), IM token and shop make. Any purchase is answered unpaid; any other path gets 404,
+// which the hall's HTTP helper reads as an empty reply.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+using System.Web;
+
+public sealed class HallServer : IDisposable
+{
+    public const string PassportCookie = "Selrevio_Passport";
+
+    private readonly HttpListener _listener = new HttpListener();
+    private readonly Thread _thread;
+
+    /// <summary>The base address, e.g. "http://127.0.0.1:17000".</summary>
+    public string Url { get; }
+
+    /// <summary>The port the room socket token names (app.txt's LoginPort).</summary>
+    public int SocketPort { get; set; }
+
+    public HallServer(int port)
+    {
+        Url = "http://127.0.0.1:" + port;
+        _listener.Prefixes.Add(Url + "/");
+        _listener.Start();
+        _thread = new Thread(Serve) { IsBackground = true, Name = "HallServer" };
+        _thread.Start();
+    }
+
+    public static int Main(string[] args)
+    {
+        int port = args.Length > 0 ? int.Parse(args[0]) : 17000;
+        using var server = new HallServer(port) { SocketPort = args.Length > 1 ? int.Parse(args[1]) : port + 1 };
+        Console.WriteLine("HallServer on " + server.Url);
+        Thread.Sleep(Timeout.Infinite);
+        return 0;
+    }
+
+    private void Serve()
+    {
+        while (_listener.IsListening)
+        {
+            HttpListenerContext ctx;
+            try { ctx = _listener.GetContext(); }
+            catch (HttpListenerException) { return; }
+            catch (ObjectDisposedException) { return; }
+            try { Answer(ctx); }
+            catch (Exception e) { Console.Error.WriteLine("HallServer: " + e.Message); }
+            finally { ctx.Response.Close(); }
+        }
+    }
+
+    private void Answer(HttpListenerContext ctx)
+    {
+        var req = ctx.Request;
+        var query = HttpUtility.ParseQueryString(req.Url.Query);
+        if (req.HasEntityBody)
+        {
+            using var reader = new StreamReader(req.InputStream, Encoding.UTF8);
+            var form = HttpUtility.ParseQueryString(reader.ReadToEnd());
+            foreach (string key in form) query[key] = form[key];
+        }
+        string path = req.Url.AbsolutePath;
+        object body;
+        switch (path)
+        {
+            case "/api/umeng/callback.ashx":
+                body = OAuth(query, ctx.Response);
+                break;
+            case "/Index/twStartupJump":
+                body = new { error = 0, data = new { targetId = 1 } };
+                break;
+            case "/Api/getSocToken":
+                body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = SocketPort } };
+                break;
+            case "/Netease/login":
+                string account = req.Headers["userid"];
+                body = string.IsNullOrEmpty(account)
+                    ? new { error = 1, appkey = "", token = "" }
+                    : new { error = 0, appkey = "local", token = Token("nim:" + account) };
+                break;
+            case "/shop/buyV2":
+            case "/shop/buyV2Give":
+            case "/shop/buyCoins":
+                body = new { error = 2, error_msg = "余额不足" };
+                break;
+            default:
+                ctx.Response.StatusCode = 404;
+                return;
+        }
+        byte[] bytes = JsonSerializer.SerializeToUtf8Bytes(body);
+        ctx.Response.ContentType = "application/json; charset=utf-8";
+        ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+    }
+
+    /// <summary>The passport login: an app login with an openid and a token gets code 0 and the
+    /// passport cookie; anything else gets code 1 and no cookie.</summary>
+    private static object OAuth(System.Collections.Specialized.NameValueCollection form, HttpListenerResponse response)
+    {
+        string openid = form["openid"], token = form["token"];
+        if (string.IsNullOrEmpty(openid) || string.IsNullOrEmpty(token) || form["type"] != "applogin")
+            return new { code = 1, msg = "login refused" };
+        response.AppendCookie(new Cookie(PassportCookie, Token("passport:" + openid), "/"));
+        return new { code = 0, msg = "" };
+    }
+
+    private static string Token(string seed)
+    {
+        return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(seed))).Substring(0, 32).ToLowerInvariant();
+    }
+
+    public void Dispose()
+    {
+        _listener.Stop();
+        _listener.Close();
+    }
+}
