@@ -1,6 +1,4 @@
 using System;
-using cfg;
-using GameCode.Modules.ModuleEvents;
 using IxsaRa;
 using Selrevio.Proto;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TDUnityEngine;
-using TDUnityEngine.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Windows;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Module.Log;
 using SimpleJSON;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = Module.Log.Debugger;
 
 public class ChatPKController : MonoBehaviour
 {

@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using Selrevio.Proto;
 using SimpleJSON;
 using LitJson;
-using Module.Log;
-using Debug = Module.Log.Debugger;
 
 public class MsgData
 {

@@ -4,13 +4,10 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 
-using enginex;
 using Selrevio;
 using Selrevio.Const;
 using Selrevio.Proto;
 using LitJson;
-using Framework.h2u;
-using GameCode.Scripts.Manager.Util;
 using GameCode.Scripts.Manager;
 using IxsaRa;
 using Newtonsoft.Json;

@@ -1,7 +1,6 @@
 using System;
 using System.Security.Cryptography;
 using System.Timers;
-using SKCell;
 using IxsaRa;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Selrevio.YuyinRoom.Core;
 
 /// <summary>
 /// CONNECT uses -1, the same as MsgType.CONNECT. Invite is 2000, well above every MsgType code (the

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Selrevio.Proto;
 using Common;
 using System;
-using GameCode.Scripts.Decoration;
 using LitJson;
 using SimpleJSON;
 

@@ -2,7 +2,6 @@ using System;
 using Debug = UnityEngine.Debug;
 using UnityEngine;
 using UnityEngine.UI;
-using Debugger = VALLATRO.UnityLib.Debugger;
 
 // 关于界面
 public class DlgAbout : DlgBase

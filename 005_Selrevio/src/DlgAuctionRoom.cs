@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Selrevio;
 using Selrevio.Const;
 using Selrevio.Enum;
-using Selrevio.Message;
 using Selrevio.Proto;
 using Selrevio.Rtc;
 using UnityEngine;

@@ -7,14 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Playables;
 using Common.Config;
-using com.selrevio.http.conf;
 using Common;
-using LubanData;
-using LubanData.MessageObject;
 using Newtonsoft.Json;
-using Common.Log;
-using Audio;
-using Emoji;
 using Sirenix.Utilities;
 
 public partial class DlgAvatar : DlgBase

@@ -7,8 +7,6 @@ using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Config;
-using com.selrevio.distribute;
-using FixMath;
 using SelveVia;
 using IxsaRa;
 using static IxsaRa.UIUtils;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Avatar.Res;
 using Common;
 using Common.Config;
 using Cysharp.Threading.Tasks;

@@ -1,7 +1,6 @@
 using Common;
 using Common.Config;
 using GameCode.Scripts.Manager;
-using Manager;
 using System;
 using System.Collections.Generic;
 using Selrevio;

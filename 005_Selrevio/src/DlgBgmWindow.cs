@@ -4,15 +4,12 @@ using System.Threading.Tasks;
 using Agora.Rtc;
 using Cinemachine;
 using DG.Tweening;
-using VALLATRO.UnityLib;
-using GamePlay;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using Video;
 using Debug = UnityEngine.Debug;
 
 public class DlgBgmWindow : DlgBase

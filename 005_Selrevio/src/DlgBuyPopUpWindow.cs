@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using IxsaRa;
 using Selrevio;
-using UIWidgets;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityWeChat.UIWeb;

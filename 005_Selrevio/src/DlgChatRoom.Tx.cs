@@ -1,4 +1,3 @@
-using System.Ext;
 using Cysharp.Threading.Tasks;
 using GameCode.Scripts.Manager;
 using Selrevio.Const;

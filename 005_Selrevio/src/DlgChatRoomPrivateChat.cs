@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameCode.Scripts.Common;
-using GameCode.Scripts.Define;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -9,8 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Game.Common;
-using GameCode.Scripts.LATCommon;
-using LATProtocol;
 using NIM;
 using NIM.Session;
 using IxsaRa;

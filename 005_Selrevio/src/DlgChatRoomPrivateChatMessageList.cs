@@ -1,6 +1,4 @@
 using System;
-using GameCode.Scripts.Common;
-using GameCode.Scripts.Define;
 using GameCode.Scripts.Manager;
 using UnityEngine;
 using DG.Tweening;

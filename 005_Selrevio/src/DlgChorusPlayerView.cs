@@ -1,5 +1,4 @@
 using Game;
-using GameCode.Loader;
 using GameCode.Scripts.Manager;
 using System;
 using System.Collections.Generic;

@@ -1,17 +1,8 @@
 using DG.Tweening;
-using Framework;
-using Framework.UTween;
 using Game;
-using Game.Data;
-using GameCode.Scripts.Common;
 using GameCode.Scripts.Manager;
-using Hall.Hotfix;
-using Hall.Manager;
 using LitJson;
-using Logic.luaData;
 using Newtonsoft.Json;
-using Pb;
-using SimpleInfoRed;
 using IxsaRa;
 using Sirenix.Utilities;
 using System;
@@ -21,8 +12,6 @@ using Selrevio;
 using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
-using X5.Component.Manager;
-using X5.Media;
 
 public class DlgChorusRoom : DlgSimpleRoom
 {

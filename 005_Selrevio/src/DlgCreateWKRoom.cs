@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using GameCode.Scripts.Manager;
 using IxsaRa;
-using TWUI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,11 +1,7 @@
-using Google.Protobuf;
-using LuaProfiler;
-using ResClanProto;
 using System;
 using Selrevio.Const;
 using UnityEngine;
 using UnityEngine.Video;
-using Vivo.Subpackage;
 using static android_package_management;
 using UnityEngine.UI;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using DG.Tweening;
 using GameCode.Scripts.Manager;
 using LitJson;
 using Newtonsoft.Json;
-using TMG;
 using UnityEngine;
 using UnityEngine.UI;
 

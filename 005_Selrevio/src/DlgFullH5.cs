@@ -1,5 +1,4 @@
 using Spine.Unity;
-using SKCell;
 using DalnoRa.Core;
 using System;
 using System.Linq;

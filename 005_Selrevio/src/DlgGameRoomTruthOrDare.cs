@@ -9,9 +9,7 @@ using Selrevio.Proto;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;
-using Common.ConfigTable;
 using DG.Tweening;
-using GameCode.Scripts.Manage.UI;
 using GameCode.Scripts.Manager;
 using TMPro;
 

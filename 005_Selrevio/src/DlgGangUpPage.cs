@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GameCode.Scripts.Manager;
 using LitJson;
-using Selrevio.Agora.API;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;

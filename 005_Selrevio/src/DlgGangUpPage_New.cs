@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.UI.Controllers;
 using IxsaRa;
 using Selrevio.Const;
 using Selrevio.Proto;

@@ -1,4 +1,3 @@
-using GiftWall;
 using SimpleJSON;
 using Selrevio;
 using System;

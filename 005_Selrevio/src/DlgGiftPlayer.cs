@@ -1,5 +1,4 @@
 using System;
-using GiftWall;
 using SimpleJSON;
 using Selrevio;
 using UnityEngine;

@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using GameCode.Scripts.Hall;
 using GameCode.Scripts.Manager;
 using LitJson;
 using Selrevio;
 using Selrevio.Const;
-using Selrevio.DAL.Bean;
-using Selrevio.DataEye;
-using Selrevio.GameMode;
-using Selrevio.Notify;
 using Selrevio.Proto;
 using Selrevio.Rtc;
 using UnityEngine;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using LitJson;
-using NewProto;
 using Newtonsoft.Json;
 using Selrevio;
 using Selrevio.Proto;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NewProto;
 using Newtonsoft.Json;
 using Selrevio;
 using Selrevio.Proto;

@@ -1,5 +1,4 @@
 using System;
-using com.selrevio.user;
 using DG.Tweening;
 using System.Collections.Generic;
 using GameCode.Scripts.Manager;

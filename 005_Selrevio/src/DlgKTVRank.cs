@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.selrevio.user;
 using UnityEngine;
 
 /// <summary>

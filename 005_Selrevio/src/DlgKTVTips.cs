@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using GameCode.Scripts.Manager;
-using LE_Framework;
 using Selrevio.Rtc;
 using IxsaRa;
 

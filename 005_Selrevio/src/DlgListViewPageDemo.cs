@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Common;
 using Newtonsoft.Json;
-using Hotfix;
 /// <summary>
 /// Empty list-view demo page. It has no bindings or content of its own.
 /// </summary>

@@ -6,14 +6,11 @@ using Selrevio.Const;
 using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.UI;
-using Vivo.Subpackage;
 using SimpleJSON;
 
 using LitJson;
 using Newtonsoft.Json;
 using WebSocketSharp;
-using New.Dating;
-using ResClanProto;
 
 /// <summary>
 /// Entry dialog. It gets a cookie from the saved session, the SDK, phone login or the debug picker,

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Common;
-using Hotfix;
 using LitJson;
 using IxsaRa;
 using UnityEngine;

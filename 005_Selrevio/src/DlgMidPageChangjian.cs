@@ -1,4 +1,4 @@
-using Selrevio.Const; using System; using System.Collections; using System.Collections.Generic; using System.Linq; using UnityEngine; using UnityEngine.UI; using Selrevio; using Selrevio.Proto;  using DG.Tweening; using IxsaRa;  using Third.Glide;  public class DlgMidPageChangjian : DlgBase {  public static DlgMidPageChangjian _ins = new DlgMidPageChangjian(); 
+using Selrevio.Const; using System; using System.Collections; using System.Collections.Generic; using System.Linq; using UnityEngine; using UnityEngine.UI; using Selrevio; using Selrevio.Proto;  using DG.Tweening; using IxsaRa;    public class DlgMidPageChangjian : DlgBase {  public static DlgMidPageChangjian _ins = new DlgMidPageChangjian(); 
 	#region GameObject
 	/// <summary>
 	/// Tab strip content; InitTypeList adds one toggle per tag here and turns on horizontal

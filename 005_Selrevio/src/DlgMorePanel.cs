@@ -1,7 +1,5 @@
 using System;
-using SKCell;
 using IxsaRa;
-using Selrevio.Hall;
 using UnityEngine;
 using UnityEngine.UI;
 using Selrevio.Proto;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using Newtonsoft.Json;
-using Selrevio.PackStruct;
 using UnityEngine;
 using UnityEngine.Networking;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Agora.Rtc;
 using DG.Tweening;
-using Messenger;
 using Selrevio;
 using Selrevio.Const;
 using IxsaRa;

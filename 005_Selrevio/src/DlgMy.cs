@@ -5,7 +5,6 @@ using System.Linq;
 using DG.Tweening;
 
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.Model;
 
 using UnityEngine;
 using UnityEngine.Events;
@@ -14,9 +13,7 @@ using UnityEngine.UI;
 using Selrevio.Const;
 
 using IxsaRa;
-using Utility.UnityExtend;
 
-using Hotfix;
 
 [UISystemFlag(uiType = UIType.DlgMy)]
 public class DlgMy : DlgBase

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Lobby.Cross;
-using LobbyDLL.Source.HotUpdate.Core.Cross;
 using IxsaRa;
 using Selrevio.Proto;
-using TW.Scripts;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LobbyDLL.Source.HotUpdate.Core.Cross;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameCode.Scripts.Manager;
-using LuaFramework;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using GameCode.Scripts.Manager;
-using Packet;
-using Packet.PetsPB;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.Networking;

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using GameCode.Scripts.Common;
-using GameCode.Scripts.Gameplay.EditRoom;
-using GameCode.Scripts.Interface;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.UI.SelreVioUI;
 using LitJson;
 using IxsaRa;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameCode.Scripts.Common;
 using GameCode.Scripts.Manager;
 using UnityEngine;
 

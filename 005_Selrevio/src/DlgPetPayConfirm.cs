@@ -1,5 +1,4 @@
 using System;
-using GameCode.Scripts.Common;
 using GameCode.Scripts.Manager;
 using IxsaRa;
 using UnityEngine;

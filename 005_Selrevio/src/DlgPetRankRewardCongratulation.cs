@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameCode.Scripts.Common;
-using GameCode.Scripts.Gameplay.Party.ChatRoom.UI;
 using GameCode.Scripts.Manager;
 using UnityEngine;
 using UnityEngine.Networking;

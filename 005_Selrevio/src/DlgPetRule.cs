@@ -1,11 +1,9 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using GameCode.Scripts.TimeUtil;
 using Hall;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
-using Debugger = GameCode.Scripts.Debugger;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.TimeUtil;
 using Hall;
 using LitJson;
 using SimpleJSON;
@@ -10,7 +9,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
-using Debugger = GameCode.Scripts.Debugger;
 
 /// <summary>
 /// Open parameter for DlgPetTaskReward; each stat value is shown against its cap in MaxMapData.

@@ -1,14 +1,10 @@
-using Bright.DataTable;
 using Common;
 using DG.Tweening;
-using Driver;
 using S.Utility;
 using SimpleJSON;
 using System;
 using System.Net.Sockets;
 using Selrevio.Proto;
-using UI_ACTIVITY;
-using UI_HALL;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

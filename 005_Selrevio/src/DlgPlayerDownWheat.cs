@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using System;
 using Selrevio.Proto;
-using UI_HALL;
 
 /// <summary>
 /// Confirmation dialog that lets a seated player leave their seat.

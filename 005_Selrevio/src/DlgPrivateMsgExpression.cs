@@ -4,8 +4,6 @@ using DG.Tweening;
 using GameCode.Scripts.Manager;
 using Selrevio;
 using Selrevio.Proto;
-using TW.Game.Scripts.Avatar;
-using TW.Game.Scripts.UIExtensions;
 using UnityEngine;
 using UnityEngine.Android;
 using UnityEngine.Events;

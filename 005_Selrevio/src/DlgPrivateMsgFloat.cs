@@ -1,4 +1,3 @@
-using EnhancedScrollerDemos.EndlessFeed;
 using EnhancedUI.EnhancedScroller;
 using System;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using SK.Tools;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;

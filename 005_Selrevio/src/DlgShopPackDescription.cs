@@ -1,8 +1,6 @@
 using System;
 using GameCode.Scripts.Manager;
 using TMPro;
-using SelreVio.Log;
-using SelreVio.VoiceRoom;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;

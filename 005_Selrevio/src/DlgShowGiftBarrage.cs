@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using Selrevio;
-using Selrevio.Privivan.Util;
 using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameCode.Scripts.Core.CmdConstant;
-using GameCode.Scripts.Login.CreateAccount;
 using GameCode.Scripts.Manager;
 using Spine.Unity;
 using UnityEngine;

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
-using GameCode.Scripts.Core;
-using GameCode.Scripts.Core.CmdConstant;
-using GameCode.Scripts.Login.CreateAccount;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

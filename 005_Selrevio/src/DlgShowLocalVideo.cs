@@ -1,7 +1,4 @@
 using System;
-using GameCode.Scripts.Core;
-using GameCode.Scripts.Core.CmdConstant;
-using GameCode.Scripts.Login.CreateAccount;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

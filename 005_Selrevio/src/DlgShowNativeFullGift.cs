@@ -2,17 +2,12 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using DG.Tweening;
-using ProGifDecoder;
 using Selrevio;
-using TW_Room_Scripts.M_Mods;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using IxsaRa;
 using Selrevio.Const;
-using Selrevio.Const.Data;
-using Selrevio.LuaPackage;
-using Logic;
 using Selrevio.Proto;
 
 /// <summary>

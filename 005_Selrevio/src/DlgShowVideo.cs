@@ -1,6 +1,4 @@
 using System;
-using GameCode.Scripts.Core.CmdConstant;
-using SKCell;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -2,20 +2,15 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Common;
-using Engine;
 using Game;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.Util;
 using Newtonsoft.Json;
 using NimUtility;
-using rt_voice;
-using Templates;
 using Selrevio;
 using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = Engine.Debugger;
 
 /// <summary>
 /// Shared room dialog: seats, rank icons, mic controls, chat input and room effects. Click handlers

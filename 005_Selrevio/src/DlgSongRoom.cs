@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.Remoting.Messaging;
 using Agora.Rtc;
 using Cinemachine.Utility;
 using DG.Tweening;
 using Game;
 using Newtonsoft.Json;
-using SKCell;
 using UnityEngine;
 using UnityEngine.UI;
-using UTNodeProperty;
 using Component = UnityEngine.Component;
 using Debug = UnityEngine.Debug;
-using Debugger = Common.Debugger;
 using Random = UnityEngine.Random;
 using Type = System.Type;
 using Vector2 = UnityEngine.Vector2;

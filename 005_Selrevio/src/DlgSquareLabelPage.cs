@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameCode.Scripts.Manager;
-using UIFramework;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

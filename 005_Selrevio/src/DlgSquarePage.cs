@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using IxsaRa;
 using GameCode.Scripts.Manager;
 using LitJson;
-using KaiHeiTabScrollViewAnimation = IxsaRa.Utils.KaiHeiTabScrollViewAnimation;
 using Newtonsoft.Json;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

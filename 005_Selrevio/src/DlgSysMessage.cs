@@ -1,5 +1,3 @@
-using DitoUtils;
-using EnhancedScrollerDemos.EndlessFeed;
 using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
 using System;

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Randomize;
-using SkShop.mall;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
-using TSpace;
 using UnityEngine;
 using UnityEngine.UI;
-using GameCode.Scripts.Manager.UserManager;
 
 public class DlgUserMainHowToUpLevel : DlgBase
 {

@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
-using GameCode.Scripts.Common;
-using GameCode.Scripts.Core;
 using GameCode.Scripts.Manager;
-using LuaFramework;
-using LuaInterface;
 using IxsaRa;
-using Selrevio.Hall.Alone;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;

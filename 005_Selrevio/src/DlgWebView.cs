@@ -1,17 +1,12 @@
 using System;
-using Common.Utils;
-using GameCode.Scripts.Hall;
 using GameCode.Scripts.Manager;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using SDK;
 using SuperScrollView;
 using Selrevio.Const;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using AldeRa;
-using HJ;
 
 public class DlgWebView : DlgBase
 {

@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Game;
-using Renvoro.Native;
-using Launcher;
 using LitJson;
 using Selrevio;
-using Selrevio.Common;
 using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityTimer;
 using WebSocketSharp;
 
 /// <summary>

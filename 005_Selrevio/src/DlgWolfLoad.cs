@@ -1,5 +1,4 @@
 using System;
-using SK.Framework.Loader;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using Common.Config;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;
-using Renvoro;
 using Selrevio.Proto;
 using Newtonsoft.Json;
-using SVGAPlayer;
 
 /// <summary>
 /// Builds and fills a costume list entry. The dictionary keys map to relatedGameObject slots 0 to

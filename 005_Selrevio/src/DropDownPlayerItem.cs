@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using Common.Config;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.Tools;
 using UnityEngine;
 using UnityEngine.UI;
-using Renvoro;
 using Selrevio.Proto;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TWUI;
 using UnityEngine;
 using UnityEngine.UI;
 

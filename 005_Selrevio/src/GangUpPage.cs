@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GameCode.Scripts.Manager;
-using LuaInterface;
 using Newtonsoft.Json;
-using SKFramework;
 using IxsaRa;
 using SuperScrollView;
 using Selrevio.Proto;

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using GameCode.Scripts.Core;
 using GameCode.Scripts.Manager;
-using Hotfix.Common;
-using Hotupdate.ThangAssetLoader;
-using LuaInterface;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SimpleJSON;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Game.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

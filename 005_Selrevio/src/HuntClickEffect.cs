@@ -1,5 +1,4 @@
 using Selrevio;
-using UIFrame;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using Common;
 using DG.Tweening;
-using DlgDefine;
 using Hall;
 using ILCode.Common;
 using NIMAudio;

@@ -1,4 +1,3 @@
-using Selrevio.YuyinRoom.Core;
 
 /// <summary>
 /// Implementers that are not MonoBehaviours only get Update when their owner calls it, for example

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Selrevio;
 using Selrevio.Const;
 using Selrevio.Proto;
-using UIDragableObject;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System;
-using Proto.RoomPackage;
 using Selrevio;
 using Selrevio.Proto;
 using UnityEngine;

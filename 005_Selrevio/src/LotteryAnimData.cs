@@ -1,4 +1,3 @@
-using SkShop.mall;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Selrevio;
-using XClient.Net;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -1,6 +1,4 @@
-using SK.Framework;
 using IxsaRa;
-using Selrevio.Comps;
 using UnityEngine;
 using Selrevio.Proto;
 using Selrevio.Const;

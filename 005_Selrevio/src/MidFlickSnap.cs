@@ -1,7 +1,5 @@
 using EnhancedUI.EnhancedScroller;
 using Game;
-using GameCode.Scripts.Common;
-using GameCode.Scripts.Core.Base;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EnhancedUI.EnhancedScroller;
-using GameCode.Scripts.Common;
-using GameCode.Scripts.Core.Base;
-using Hotfix.Proto;
 using IxsaRa;
 using Selrevio.Proto;
 using UnityEngine;

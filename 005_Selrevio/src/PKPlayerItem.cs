@@ -5,7 +5,6 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Color = UnityEngine.Color;
-using Debugger = GameCode.Scripts.Debugger;
 using HttpLoad = GameCode.Scripts.Manager.HttpLoad;
 using Object = System.Object;
 using Random = UnityEngine.Random;

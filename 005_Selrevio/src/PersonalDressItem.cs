@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LobbyDLL.Source.HotUpdate.Core.Cross;
 using IxsaRa;
 using UnityEngine;
 

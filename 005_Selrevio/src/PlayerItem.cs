@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using DG.Tweening;
 using GameCode.Scripts.Manager;
-using Game.Core;
-using SkSpace.Common;
 using UnityEngine;
 using Selrevio;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using SKCell;
 using IxsaRa;
 using Selrevio;
 using UnityEngine;

@@ -1,15 +1,12 @@
 using System;
 using System.Collections;
-using DarkTonic.MasterAudio;
 using Game;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.Models;
 using Hall;
 using NIM;
 using NIM.Messagelog;
 using NIM.User;
 using Newtonsoft.Json;
-using SKCraft;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cinemachine.Utility;
-using GameCode.Scripts.UI;
 using UnityEngine.EventSystems;
 
 /// <summary>

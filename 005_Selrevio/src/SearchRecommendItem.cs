@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using TSpace;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

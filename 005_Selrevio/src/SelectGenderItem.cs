@@ -1,5 +1,4 @@
 using System;
-using SK.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 

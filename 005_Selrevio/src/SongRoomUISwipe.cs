@@ -1,4 +1,3 @@
-using GameCode.Scripts.Hall;
 using UnityEngine;
 
 public class SongRoomUISwipe : BaseRoomUISwipe

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GameCode.Scripts.Manager;
 using IxsaRa;
- using GameCode.Scripts.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using SuperScrollView;

@@ -1,13 +1,11 @@
 using DG.Tweening;
 using GameCode.Scripts.Manager;
 using Hall;
-using Proto.Chat;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Third;
 using UnityEngine;
 using UnityEngine.UI;
 

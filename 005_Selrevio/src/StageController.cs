@@ -8,7 +8,6 @@ using SelveVia;
 using IxsaRa;
 using Selrevio.Const;
 using Selrevio.Proto;
-using TWGame;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;

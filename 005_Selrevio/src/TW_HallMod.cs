@@ -5,10 +5,7 @@ using UnityEngine;
 using IxsaRa;
 using Newtonsoft.Json;
 using Selrevio.Proto;
-using Modules;
 using Selrevio;
-using WIZ.ProtoMessage.Game;
-using WIZ.ProtoMessage;
 using IxsaRa.Utils;
 
 /// <summary>

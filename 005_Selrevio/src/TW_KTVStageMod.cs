@@ -1,5 +1,4 @@
 using SelveVia;
-using TWGame;
 
 /// <summary>
 /// KTV舞台模块

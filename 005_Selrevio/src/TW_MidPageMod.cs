@@ -1,5 +1,3 @@
-using Activity;
-using Audio;
 using Newtonsoft.Json;
 using IxsaRa;
 using System;

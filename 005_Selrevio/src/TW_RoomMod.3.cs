@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text.Encodings.Web;
 using System.Text.RegularExpressions;
-using JsonBuilder;
 using Newtonsoft.Json;
 using SimpleJSON;
 using IxsaRa;

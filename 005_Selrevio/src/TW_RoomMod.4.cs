@@ -4,14 +4,11 @@ using DG.Tweening;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using IxsaRa;
-using SRDebugger.Services;
 using Selrevio;
 using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
 using Aliyun.OSS;
-using cfg;
-using SRFileBrowser;
 
 public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
 {

@@ -1,12 +1,10 @@
 using UnityEngine;
 using Selrevio.Proto;
-using Selrevio.Proto.shop_getGiftPanelV2;
 using LitJson;
 using Newtonsoft.Json;
 using Selrevio;
 using System;
 using System.Collections.Generic;
-using Selrevio.ShopWearEncode;
 
 /// <summary>
 /// Store module that caches shop responses and reports each result through a named UI event.

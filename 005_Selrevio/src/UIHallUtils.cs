@@ -1,10 +1,5 @@
-using GameCode.Scripts.Hall;
-using SKFramework.Localization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using URuntime.Manager;
-using URuntime.Utilities;
-using AldeRa;
 using GameCode.Scripts.Manager;
 
 public class UIHallUtils

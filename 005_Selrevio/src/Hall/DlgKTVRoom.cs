@@ -11,7 +11,6 @@ namespace Hall
     using Selrevio.Const;
     using UnityEngine;
     using UnityEngine.UI;
-    using Utils = Common.Utils;
 
     /// <summary>
     /// KTV room dialog. One shared instance is exposed through _ins. Open pushes its name onto

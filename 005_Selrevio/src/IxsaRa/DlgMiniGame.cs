@@ -1,5 +1,3 @@
-using CL;
-using GameCode.Common;
 using GameCode.Scripts.Manager;
 using Newtonsoft.Json.Linq;
 using SimpleJSON;

@@ -1,5 +1,3 @@
-using UILib;
-using UILib.UIButtonUtilties;
 
 namespace Selrevio.Const
 {
