@@ -12,8 +12,6 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    public const float FrameSeconds = 1f / 60f;
-
     public static int Main(string[] args)
     {
         int frames = args.Length > 0 && int.TryParse(args[0], out int n) ? n : 600;
@@ -29,6 +27,9 @@ public static class Program
 /// <summary>The start scene, as the engine would load it from the scene file.</summary>
 public static class StartScene
 {
+    /// <summary>The length of one frame of the start's loop.</summary>
+    public const float FrameSeconds = 1f / 60f;
+
     /// <summary>The start/ folder of the checkout, recorded by the build.</summary>
     public static string StartDir =>
         typeof(StartScene).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "StartDir").Value;
@@ -90,10 +91,10 @@ public static class StartScene
         int i = 0;
         for (; i < frames && !EngineLoop.QuitRequested; i++)
         {
-            EngineLoop.Tick(Program.FrameSeconds);
+            EngineLoop.Tick(FrameSeconds);
             if (realTime)
             {
-                double wait = (i + 1) * Program.FrameSeconds - clock.Elapsed.TotalSeconds;
+                double wait = (i + 1) * FrameSeconds - clock.Elapsed.TotalSeconds;
                 if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
             }
         }

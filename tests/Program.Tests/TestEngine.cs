@@ -46,7 +46,7 @@ public sealed class TestEngine : IDisposable
         for (int i = 0; i < maxFrames; i++)
         {
             if (condition()) return true;
-            EngineLoop.Tick(Program.FrameSeconds);
+            EngineLoop.Tick(StartScene.FrameSeconds);
             if (i % 10 == 9) System.Threading.Thread.Sleep(1);
         }
         return condition();
