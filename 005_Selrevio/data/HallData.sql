@@ -1,3 +1,3 @@
 -- HallData.bytes: ILCodeMain.DoInit opens it as the hall's own table store (TB_HALL). No code of
 -- the hall reads a table from it, so it holds none: the build makes an empty database at
--- start/StreamingAssets/HallData.bytes from this file (data/make_data.py).
+-- start/StreamingAssets/HallData.bytes from this file (build/DataFile).
