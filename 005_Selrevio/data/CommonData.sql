@@ -1,7 +1,7 @@
 -- CommonData.bytes: the Common config tables that the hall reads (Common.Config.Conf*), with
 -- their columns in the order each Create(DataTable) reads them; arrays are TEXT, as
 -- SqliteUtil.GetArrayData parses them. The build makes start/StreamingAssets/CommonData.bytes
--- from this file (data/make_data.py).
+-- from this file (build/DataFile).
 CREATE TABLE conf_AvatarParts (
     sn INTEGER PRIMARY KEY,
     editor_name TEXT,
