@@ -45,13 +45,22 @@ public static class StartScene
         EngineLoop.TemporaryCachePath = System.IO.Path.Combine(dir, "Persistent", "Cache");
         System.IO.Directory.CreateDirectory(EngineLoop.PersistentDataPath);
 
-        var uiRoot = new GameObject("UIRoot", typeof(RectTransform));
+        var uiRoot = new GameObject("UIRoot", typeof(RectTransform), typeof(Canvas),
+            typeof(UnityEngine.UI.CanvasScaler), typeof(UnityEngine.UI.GraphicRaycaster));
+        Child(uiRoot, "UICamera").AddComponent<Camera>();
+        // Eight layers: 0 full screen, 1 and 2 pop-ups, 3 to 7 the fixed levels.
+        string[] layers = { "Layer_Full", "Layer_Pop1", "Layer_Pop2", "Layer_Fixed1", "Layer_Fixed2", "Layer_Fixed3", "Layer_Fixed4", "Layer_Fixed5" };
+        Transform[] layerTrs = layers.Select(l => Child(uiRoot, l).transform).ToArray();
         string[] slots = { "ClickLayer", "Bg", "Splash", "WolfSplash", "IosQuit" };
         var objs = slots.Select(s => Child(uiRoot, s)).ToArray();
         GameObject gm = Child(uiRoot, "Layer_GM");
         Child(gm, "Fps").SetActive(false);
         Component root = Add(uiRoot, "UIRoot");
         Set(root, "Objs", objs);
+        Set(root, "m_LayerTrs", layerTrs);
+        Set(root, "m_UICamera", uiRoot.transform.Find("UICamera").GetComponent<Camera>());
+        Add(uiRoot, "UIManager");
+        new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
 
         RegisterNativeSdk();
         var boot = new GameObject("Boot");
