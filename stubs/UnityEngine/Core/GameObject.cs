@@ -295,6 +295,7 @@ namespace UnityEngine
                 var cc = (Component)c.CloneShallow();
                 cc.m_GameObject = copy;
                 cc.ResetEngineState();
+                CloneFields.CopyProjectFields(cc, c);
                 copy.m_Components.Add(cc);
                 map[c] = cc;
             }
