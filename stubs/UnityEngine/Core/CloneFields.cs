@@ -40,7 +40,7 @@ namespace UnityEngine
                         try { fresh = Activator.CreateInstance(type, true); }
                         catch (Exception) { fresh = null; }
                     }
-                    if (fresh != null && !f.IsInitOnly) f.SetValue(copy, f.GetValue(fresh));
+                    if (fresh != null) f.SetValue(copy, f.GetValue(fresh));
                 }
             }
         }
