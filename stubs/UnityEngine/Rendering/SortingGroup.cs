@@ -1,0 +1,11 @@
+// Stand-in of UnityEngine.Rendering.SortingGroup: holds the sorting layer and order that its
+// renderers would be drawn in together.
+namespace UnityEngine.Rendering
+{
+    public sealed class SortingGroup : Behaviour
+    {
+        public int sortingLayerID { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public int sortingOrder { get; set; }
+    }
+}
