@@ -12,8 +12,6 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    public const float FrameSeconds = 1f / 60f;
-
     public static int Main(string[] args)
     {
         int frames = args.Length > 0 && int.TryParse(args[0], out int n) ? n : 600;
@@ -29,6 +27,9 @@ public static class Program
 /// <summary>The start scene, as the engine would load it from the scene file.</summary>
 public static class StartScene
 {
+    /// <summary>The length of one frame of the start's loop.</summary>
+    public const float FrameSeconds = 1f / 60f;
+
     /// <summary>The start/ folder of the checkout, recorded by the build.</summary>
     public static string StartDir =>
         typeof(StartScene).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "StartDir").Value;
@@ -44,13 +45,22 @@ public static class StartScene
         EngineLoop.TemporaryCachePath = System.IO.Path.Combine(dir, "Persistent", "Cache");
         System.IO.Directory.CreateDirectory(EngineLoop.PersistentDataPath);
 
-        var uiRoot = new GameObject("UIRoot", typeof(RectTransform));
+        var uiRoot = new GameObject("UIRoot", typeof(RectTransform), typeof(Canvas),
+            typeof(UnityEngine.UI.CanvasScaler), typeof(UnityEngine.UI.GraphicRaycaster));
+        Child(uiRoot, "UICamera").AddComponent<Camera>();
+        // Eight layers: 0 full screen, 1 and 2 pop-ups, 3 to 7 the fixed levels.
+        string[] layers = { "Layer_Full", "Layer_Pop1", "Layer_Pop2", "Layer_Fixed1", "Layer_Fixed2", "Layer_Fixed3", "Layer_Fixed4", "Layer_Fixed5" };
+        Transform[] layerTrs = layers.Select(l => Child(uiRoot, l).transform).ToArray();
         string[] slots = { "ClickLayer", "Bg", "Splash", "WolfSplash", "IosQuit" };
         var objs = slots.Select(s => Child(uiRoot, s)).ToArray();
         GameObject gm = Child(uiRoot, "Layer_GM");
         Child(gm, "Fps").SetActive(false);
         Component root = Add(uiRoot, "UIRoot");
         Set(root, "Objs", objs);
+        Set(root, "m_LayerTrs", layerTrs);
+        Set(root, "m_UICamera", uiRoot.transform.Find("UICamera").GetComponent<Camera>());
+        Add(uiRoot, "UIManager");
+        new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
 
         RegisterNativeSdk();
         var boot = new GameObject("Boot");
@@ -90,10 +100,10 @@ public static class StartScene
         int i = 0;
         for (; i < frames && !EngineLoop.QuitRequested; i++)
         {
-            EngineLoop.Tick(Program.FrameSeconds);
+            EngineLoop.Tick(FrameSeconds);
             if (realTime)
             {
-                double wait = (i + 1) * Program.FrameSeconds - clock.Elapsed.TotalSeconds;
+                double wait = (i + 1) * FrameSeconds - clock.Elapsed.TotalSeconds;
                 if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
             }
         }
