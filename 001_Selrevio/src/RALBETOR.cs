@@ -448,7 +448,7 @@ public static class RALBETOR
     /// </summary>
     /// <param name="isHideBar">1是隐藏状态栏Bar，2是显示Bar</param>
     /// <param name="statusBarTextColor">1是全局状态栏暗文，2是全局状态栏亮文</param>
-    public static void StateBar(int isHideBar, int statusBarTextColor)
+    public static void StateBar(int isHideBar, int statusBarTextColor = -1)
     {
         if (null != s_RALBETORImpl)
         {

@@ -38,14 +38,13 @@ namespace BestHTTP.WebSocket
             m_Context = SynchronizationContext.Current;
         }
 
-        /// <summary>Pings every frequency milliseconds while open (the socket's keep-alive).</summary>
-        public void StartPingThread(int frequency = 1000)
-        {
-            m_Socket.Options.KeepAliveInterval = TimeSpan.FromMilliseconds(Math.Max(1, frequency));
-        }
+        /// <summary>When set before Open, the socket pings every PingFrequency milliseconds.</summary>
+        public bool StartPingThread { get; set; }
+        public int PingFrequency { get; set; } = 1000;
 
         public void Open()
         {
+            if (StartPingThread) m_Socket.Options.KeepAliveInterval = TimeSpan.FromMilliseconds(Math.Max(1, PingFrequency));
             _ = Run();
         }
 

@@ -16,6 +16,7 @@ namespace UnityEngine
         public static float smoothDeltaTime => deltaTime;
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
         public static float fixedTime => time;
         public static float fixedUnscaledTime => unscaledTime;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
