@@ -11,4 +11,8 @@ public enum AssetType
     Other = 3,
     Scene = 4,
     Texture = 5,
+    SCENE = Scene,
+    ModelPrefab = Prefab,
+    BYTES = Other,
+    BYTE_COLD = Other,
 }

@@ -6,6 +6,7 @@ public enum TimerType
 {
     REAL,
     LOCAL,
+    UNSCALED_FRAME = REAL,
 }
 
 /// <summary>
