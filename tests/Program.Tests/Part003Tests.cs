@@ -13,7 +13,7 @@ public class Part003Tests
     private static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
-            EngineLoop.Tick(Program.FrameSeconds);
+            EngineLoop.Tick(StartScene.FrameSeconds);
     }
 
     [Fact]
