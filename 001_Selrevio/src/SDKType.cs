@@ -20,6 +20,9 @@ public enum SDKType
     SAVEIMAGETOALBUM = 14,
     PLAYSVGA = 15,
     GETANDROIDDATA = 16,
+    PLAY_SVGA = PLAYSVGA,
+    GetAndroidData = GETANDROIDDATA,
+    GetAndroidUniqueInfo = 17,
 }
 
 /// <summary>

@@ -1,8 +1,6 @@
 using Common;
 using Common.Config;
-using Game.UI;
 using SelveVia;
-using SelveVia.Data;
 using DG.Tweening;
 using Sirenix.Utilities;
 using System;

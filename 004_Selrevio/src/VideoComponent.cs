@@ -411,12 +411,10 @@ public class VideoComponent : MonoBehaviour
     if (parts.Length != 4) return false;
 
     // 依次解析四个数值
-    bool allSuccess = float.TryParse(parts[0], out float x) &&
+    if (float.TryParse(parts[0], out float x) &&
                       float.TryParse(parts[1], out float y) &&
                       float.TryParse(parts[2], out float z) &&
-                      float.TryParse(parts[3], out float w);
-
-    if (allSuccess)
+                      float.TryParse(parts[3], out float w))
     {
       result = new Vector4(x, y, z, w);
       return true;

@@ -387,6 +387,11 @@ namespace Common
             return null;
         }
 
+        public T FindTrackByName<T>(string trackName) where T : TrackAsset
+        {
+            return FindTrackByName(trackName) as T;
+        }
+
         /// <summary>
         /// 替换指定track中指定名称的AnimationClip
         /// </summary>

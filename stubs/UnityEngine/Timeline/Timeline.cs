@@ -91,6 +91,11 @@ namespace UnityEngine.Timeline
         public ExposedReference<GameObject> sourceGameObject;
     }
 
+    public class AnimationPlayableAsset : PlayableAsset
+    {
+        public AnimationClip clip;
+    }
+
     public class TimelineAsset : PlayableAsset
     {
         readonly List<TrackAsset> m_Tracks = new List<TrackAsset>();

@@ -70,6 +70,24 @@ namespace UnityEngine.Video
 
         public void Pause() => m_Playing = false;
 
+        readonly System.Collections.Generic.Dictionary<ushort, float> m_Volumes = new System.Collections.Generic.Dictionary<ushort, float>();
+        readonly System.Collections.Generic.HashSet<ushort> m_Muted = new System.Collections.Generic.HashSet<ushort>();
+
+        /// <summary>The length of the clip in seconds; 0 for a URL, which nothing decodes here.</summary>
+        public double length => clip != null ? clip.length : 0;
+        public uint width => 0;
+        public uint height => 0;
+
+        public float GetDirectAudioVolume(ushort trackIndex) => m_Volumes.TryGetValue(trackIndex, out float v) ? v : 1f;
+        public void SetDirectAudioVolume(ushort trackIndex, float volume) => m_Volumes[trackIndex] = Mathf.Clamp01(volume);
+        public bool GetDirectAudioMute(ushort trackIndex) => m_Muted.Contains(trackIndex);
+
+        public void SetDirectAudioMute(ushort trackIndex, bool mute)
+        {
+            if (mute) m_Muted.Add(trackIndex);
+            else m_Muted.Remove(trackIndex);
+        }
+
         public void Stop()
         {
             m_Playing = false;
