@@ -9,5 +9,9 @@ namespace SqliteDriver
         TB_COMMON,
         TB_HALL,
         WolfKill,
+        // Common's config tables (Common.Config) name their file by these; they are in CommonData.
+        Conf = TB_COMMON,
+        Const = TB_COMMON,
+        Static = TB_COMMON,
     }
 }
