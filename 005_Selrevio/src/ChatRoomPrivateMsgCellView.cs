@@ -10,6 +10,7 @@ using Selrevio;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// One private-chat cell. cellType 1 is the peer's message and -1 is the user's own. Any other

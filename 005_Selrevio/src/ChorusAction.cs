@@ -6,6 +6,7 @@ using Selrevio;
 using Selrevio.Const;
 using Selrevio.Rtc;
 using UnityEngine;
+using IxsaRa;
 using Action = System.Action;
 
 #region Audience

@@ -9,6 +9,7 @@ using TMPro;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;
+using IxsaRa;
 using Object = UnityEngine.Object;
 
 /// <summary>

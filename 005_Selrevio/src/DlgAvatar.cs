@@ -13,6 +13,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Const = Selrevio.Const;
 
 
 public partial class DlgAvatar : DlgBase

@@ -10,6 +10,7 @@ using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.Video;
+using IxsaRa;
 using Debug = UnityEngine.Debug;
 
 public class DlgBgmWindow : DlgBase

@@ -12,6 +12,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using GameCode.Scripts.Manager;
 using TMPro;
+using Const = Selrevio.Const;
 
 public class DlgGameRoomTruthOrDare : DlgSimpleRoom
 {

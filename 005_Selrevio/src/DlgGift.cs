@@ -7,6 +7,7 @@ using Selrevio;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
+using Const = Selrevio.Const;
 
 public class DlgGift : DlgBase
 {

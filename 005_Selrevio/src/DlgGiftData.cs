@@ -3,6 +3,7 @@ using Selrevio;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// Single shared instance; its fields hold the gift from the latest Open, so it shows one gift at a

@@ -15,6 +15,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 using Object = UnityEngine.Object;
+using Const = Selrevio.Const;
 
 #region 礼物长龙墙
 

@@ -7,6 +7,7 @@ using Selrevio.Const;
 using Selrevio.Proto;
 using Selrevio.Rtc;
 using UnityEngine;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// Room screen for the two-seat team mode. Only seat positions 2 and 3 are bound to views, in

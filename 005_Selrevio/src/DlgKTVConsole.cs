@@ -5,6 +5,8 @@ using UnityEngine.UI;
 using Common;
 using Selrevio;
 using Agora.Rtc;
+using IxsaRa;
+using Hall;
 
 /// <summary>
 /// KTV设置台 音量转化系数 400

@@ -5,6 +5,7 @@ using GameCode.Scripts.Manager;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;
+using IxsaRa;
 using Object = UnityEngine.Object;
 
 /// <summary>

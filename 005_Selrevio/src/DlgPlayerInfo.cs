@@ -7,6 +7,7 @@ using Selrevio;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
+using Hall;
 
 public class DlgPlayerInfo : DlgBase
 {

@@ -11,6 +11,7 @@ using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
+using IxsaRa;
 
 /// <summary>
 /// Shared room dialog: seats, rank icons, mic controls, chat input and room effects. Click handlers

@@ -7,6 +7,7 @@ using Game;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
+using IxsaRa;
 using Component = UnityEngine.Component;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;

@@ -5,6 +5,7 @@ using SimpleJSON;
 using Selrevio;
 using Event = Selrevio.Event;
 using GameCode.Scripts.Manager;
+using Const = Selrevio.Const;
 
 public partial class DlgSuitAward : DlgBase
 {

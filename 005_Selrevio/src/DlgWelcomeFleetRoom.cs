@@ -9,6 +9,7 @@ using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
 using WebSocketSharp;
+using IxsaRa;
 
 /// <summary>
 /// Team voice room with a singer seat and up to eight member seats. It handles the mic, leaving,

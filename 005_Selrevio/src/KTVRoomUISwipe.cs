@@ -1,4 +1,5 @@
 using UnityEngine;
+using Hall;
 
 public class KTVRoomUISwipe : BaseRoomUISwipe
 {

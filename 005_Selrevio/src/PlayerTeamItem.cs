@@ -1,6 +1,7 @@
 using IxsaRa;
 using Selrevio;
 using UnityEngine;
+using Const = Selrevio.Const;
 
 public class PlayerTeamItem : MonoBehaviour {
     private SvgaComponent u_HeadVolume;

@@ -2,6 +2,7 @@ using GameCode.Scripts.Manager;
 using IxsaRa;
 using Selrevio;
 using UnityEngine;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// Announces the next singer. For the local user's own song, it starts singing once the backing

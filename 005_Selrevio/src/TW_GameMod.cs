@@ -7,6 +7,7 @@ using Selrevio;
 using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
+using IxsaRa;
 using static NetEvents;
 using static UnityEngine.Application;
 

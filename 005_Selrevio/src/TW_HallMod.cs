@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using Selrevio.Proto;
 using Selrevio;
 using IxsaRa.Utils;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// Hall data module. It loads the home page in four parts, tracked by the *Loaded flags, and serves

@@ -8,6 +8,9 @@ using Selrevio;
 using Selrevio.Proto;
 using UnityEngine;
 using S.Utility;
+using IxsaRa;
+using Hall;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// Runs karaoke mode in a room: keeps the song queue and current song, derives the user's role from

@@ -1,4 +1,5 @@
 using SelveVia;
+using Hall;
 
 /// <summary>
 /// KTV舞台模块

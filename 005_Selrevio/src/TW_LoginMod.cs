@@ -10,6 +10,7 @@ using Game;
 using Selrevio;
 using Selrevio.Proto;
 using IxsaRa;
+using Const = Selrevio.Const;
 
 public class TW_LoginMod : ModuleBase<TW_LoginMod>
 {

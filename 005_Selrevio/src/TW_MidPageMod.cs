@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Selrevio;
 using Selrevio.Proto;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// Each method sends one GET request and reports its result through callbacks. Where failCallBack

@@ -12,6 +12,7 @@ using Selrevio.Proto;
 using UnityEngine;
 using System.Text.Unicode;
 using System.Text.Encodings.Web;
+using Const = Selrevio.Const;
 
 public class ContactSessionData
 {

@@ -8,6 +8,7 @@ using SimpleJSON;
 using IxsaRa;
 using Selrevio;
 using UnityEngine;
+using Const = Selrevio.Const;
 
 public class TW_NimMod : ModuleBase<TW_NimMod>
 {

@@ -5,6 +5,7 @@ using UnityEngine;
 using Selrevio.Proto;
 using Selrevio;
 using Selrevio.Const;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// 玩家数据

@@ -10,6 +10,8 @@ using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
+using Hall;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// Room部分

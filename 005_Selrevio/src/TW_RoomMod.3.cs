@@ -14,6 +14,8 @@ using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UIElements;
+using Hall;
+using Const = Selrevio.Const;
 
 public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
 {

@@ -13,6 +13,7 @@ using Selrevio.Proto;
 using UnityEngine;
 using Debug = Debugger;
 using Response = Selrevio.NetResponse;
+using Const = Selrevio.Const;
 
 public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
 {

@@ -11,6 +11,8 @@ using Selrevio;
 using Selrevio.Const;
 using Selrevio.Enum;
 using Selrevio.Proto;
+using IxsaRa;
+using Const = Selrevio.Const;
 
 public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
 

@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using Selrevio;
 using System;
 using System.Collections.Generic;
+using Const = Selrevio.Const;
 
 /// <summary>
 /// Store module that caches shop responses and reports each result through a named UI event.

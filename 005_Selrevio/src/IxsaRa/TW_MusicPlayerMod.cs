@@ -9,6 +9,7 @@ namespace IxsaRa
     using UnityEngine;
     using Selrevio;
     using Selrevio.Rtc;
+    using Const = Selrevio.Const;
 
     public class TW_MusicPlayerMod: ModuleBase<TW_MusicPlayerMod>
     {
