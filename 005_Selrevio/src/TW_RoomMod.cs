@@ -24,6 +24,124 @@ using Object = UnityEngine.Object;
 
 public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
 {
+    #region 房间状态
+    /// <summary>The room this client is in, as the room-info request answered it; null outside a room.</summary>
+    public LoginRoomInfoData RoomInfo;
+    /// <summary>The id of the room GetRoomInfo last asked for.</summary>
+    public int Cid;
+    /// <summary>How the current room was entered; GetRoomInfo keeps it for the socket login.</summary>
+    public EnterRoomType enterRoomType = EnterRoomType.None;
+    /// <summary>While true the volume report keeps running.</summary>
+    public bool InRoom;
+    /// <summary>Room info answered so far, by room id.</summary>
+    public Dictionary<int, LoginRoomInfoData> m_RoomInfoDataDict = new Dictionary<int, LoginRoomInfoData>();
+
+    /// <summary>The seats on the mic by position (1 is the host's), in ascending position.</summary>
+    public Dictionary<int, WheatResponse> m_WheatList = new Dictionary<int, WheatResponse>();
+    /// <summary>Position to uid of each seat.</summary>
+    public Dictionary<int, int> m_SeatDic = new Dictionary<int, int>();
+    /// <summary>Users asking for a seat on the mic.</summary>
+    public List<UserInfoResponsedData> m_ApplyList = new List<UserInfoResponsedData>();
+
+    /// <summary>The teams of the room and the same teams by fid.</summary>
+    public List<ChatRoomTeamData> m_TeamInfoList = new List<ChatRoomTeamData>();
+    public Dictionary<int, ChatRoomTeamData> m_TeamInfoDic = new Dictionary<int, ChatRoomTeamData>();
+    /// <summary>The members of the current team and the same members by position.</summary>
+    public List<TeamUserData> m_TeamUserList = new List<TeamUserData>();
+    public Dictionary<int, TeamUserData> m_TeamUserDic = new Dictionary<int, TeamUserData>();
+    /// <summary>Live types whose team rooms are song rooms.</summary>
+    private List<int> _checkSongRoomLiveTypeList = new List<int>();
+
+    /// <summary>The last gift shown for each gift id.</summary>
+    public Dictionary<int, ShowGiftResponse> GiftIdToInfoDic = new Dictionary<int, ShowGiftResponse>();
+    /// <summary>The last auction gift update.</summary>
+    public AucGiftData m_aucGifData;
+    public GetWkRoomInfoResponse _WkRoomInfoResponse;
+    private ChatCreateTeamMsgData _chatCreateTeamMsgData;
+    private Stack<InviteMsg> _inviteMsgStack;
+    /// <summary>Player data answered so far, by uid.</summary>
+    private Dictionary<int, string> cachePlayerInfo = new Dictionary<int, string>();
+
+    /// <summary>What RecordCreateInfo keeps for the created team's publish message.</summary>
+    private string _areaname;
+    private string _levelname;
+    private string _descStr;
+    private string _tagName;
+    private int _fleetnum;
+
+    /// <summary>Private chats for the room's banner: all of them, and the newest three.</summary>
+    private List<MessageUserData> _data = new List<MessageUserData>();
+    public List<MessageUserData> PrivateChatMessageUserDataList = new List<MessageUserData>();
+    private int _savedPrivateListCount;
+
+    /// <summary>Speaking volumes gathered for the next report, every reportTime seconds.</summary>
+    private List<ReportVolumeData> userVolumeDatas = new List<ReportVolumeData>();
+    private readonly object volumeReportLocker = new object();
+    private readonly WaitForSeconds volumeReportWait = new WaitForSeconds(1f);
+    private int reportTime;
+    private DateTime reportDateTime = DateTime.Now;
+
+    private readonly System.Text.StringBuilder _SB = new System.Text.StringBuilder();
+    #endregion
+
+    /// <summary>The room's captain holds the hall (the room info says so).</summary>
+    public bool IsHallCaptain => RoomInfo != null && RoomInfo.IsHallCaptain == 1;
+
+    /// <summary>The wolf-kill team room and the song-show room, by the room's live kind.</summary>
+    public bool isWKRoom() => RoomInfo != null && RoomInfo.Live == (int)LoginRMRespone.ROOM_WK;
+
+    public bool isCJRoom() => RoomInfo != null && RoomInfo.Live == (int)LoginRMRespone.ROOM_CJ;
+
+    /// <summary>Top VIPs (12 and up) can be neither muted nor kicked.</summary>
+    public bool VipCoundNotBanOrTick(int vip) => vip >= 12;
+
+    /// <summary>
+    /// The captain's task window pops at most once a day for each user: callback gets true the
+    /// first time on a local day, false after.
+    /// </summary>
+    public void CheckCaptainTasKWindowsCD(Action<bool> callback)
+    {
+        string key = "CaptainTaskWindowCD_" + Store.userData.uid;
+        string today = DateTime.Now.ToString("yyyy-MM-dd");
+        bool show = PlayerPrefs.GetString(key, "") != today;
+        if (show)
+        {
+            PlayerPrefs.SetString(key, today);
+        }
+        callback?.Invoke(show);
+    }
+
+    /// <summary>Closes the room's dialogs and opens again the page the room hid when it opened.</summary>
+    public void CloseChatroomAndOpenLastPage()
+    {
+        DlgChatRoom._ins.Close();
+        DlgSongRoom._ins.Close();
+        DlgKTVRoom._ins.Close();
+        DlgGroupRoom._ins.Close();
+        DlgAuctionRoom._ins.Close();
+        DlgChorusRoom._ins.Close();
+        DlgGameRoomTruthOrDare._ins.Close();
+        DlgGameRoomNationalGames._ins.Close();
+        DlgGameRoomLoveTree._ins.Close();
+        switch (DlgChatRoom._ins.RoomHidePage)
+        {
+            case RoomCurrentHidePage.My: DlgMy._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.Search: DlgSearch._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.Setting: DlgSetting._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.Announcement: DlgAnnouncement._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.ChatSetting: DlgChatSetting._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.SysMessage: DlgSysMessage._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.Shop: DlgShoppingMall._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.Foot: DlgMyFoot._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.MidPage: DlgMidPage._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.MidPageChangjian: DlgMidPageChangjian._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.GangUp: DlgGangUpPage_New._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.SquarePage: DlgSquarePage._ins.Open(null, null, null); break;
+            case RoomCurrentHidePage.SquareLabelPage: DlgSquareLabelPage._ins.Open(null, null, null); break;
+            default: DlgHomePage._ins.Open(null, null, null); break;
+        }
+    }
+
     private void OnJoinChannelRecv(NetResponse response)
     {
         // A type with no case here falls through the switch with no effect, and so do the listed
