@@ -12,6 +12,8 @@ using Component = UnityEngine.Component;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 using Type = System.Type;
+using Selrevio;
+using Selrevio.Const;
 using Vector2 = UnityEngine.Vector2;
 
 /// <summary>
