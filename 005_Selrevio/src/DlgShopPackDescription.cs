@@ -17,6 +17,7 @@ public class DlgShopPackDescriptionData
 public class DlgShopPackDescription : DlgBase
 {
     public static DlgShopPackDescription _ins = new DlgShopPackDescription();
+    private UIMod Mod => m_Dlg as UIMod;
     private DlgShopPackDescriptionData _dlgShopPackDescriptionData;
 
     /// <summary>

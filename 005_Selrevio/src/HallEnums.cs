@@ -151,3 +151,50 @@ public static class DlgGift_0327
         Wealth = 1,
     }
 }
+
+/// <summary>
+/// The song room's objects, by their index in its dialog's related objects; and where a room
+/// was entered from (GetRoomInfo's source).
+/// </summary>
+public static class Mod
+{
+    public const int Root_Pos_Btn = 0;
+    public const int Host = 1;
+    public const int MicTime = 2;
+    public const int OpenMicBtn = 3;
+    public const int ManageMicBtn = 4;
+    public const int MicManage = 5;
+    public const int Chat_Pos = 6;
+    public const int ChatWindow = 7;
+    public const int ChatRoomBottomMenu = 8;
+    public const int InputFileld = 9;
+    public const int BottomTip = 10;
+    public const int PrivateBtn = 11;
+    public const int Bg_Image = 12;
+    public const int MainGrid_1 = 13;
+    public const int Wheat_Area = 14;
+    public const int TopRightZone = 15;
+    public const int TabRoot = 16;
+    public const int TeamBtnExit = 17;
+    public const int TeamClearTitle = 18;
+    public const int NotMusicTip = 19;
+    public const int SongLyricItem = 20;
+    public const int checkerBtn = 21;
+    public const int chooseSongBtn = 22;
+    public const int musicLibraryBtn = 23;
+    public const int originalSwitchBtn = 24;
+    public const int singer_icon = 25;
+    public const int switchOriginalText = 26;
+
+    public static class Room
+    {
+        public static class RoomModel
+        {
+            public enum UserSource
+            {
+                Default = 0,
+                Square = 1,
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Reads a dialog's or a list item's stored object as the type the caller wants: the object itself
+/// when it is one, else that component of it when it is a game object or a component; null when
+/// it is neither.
+/// </summary>
+public static class Tp<T> where T : class
+{
+    public static T Get(object obj)
+    {
+        if (obj is T t) return t;
+        if (obj is GameObject go) return go.GetComponent<T>();
+        if (obj is Component c) return c.GetComponent<T>();
+        return null;
+    }
+}
