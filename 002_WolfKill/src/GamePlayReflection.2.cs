@@ -90,7 +90,7 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
 
   /// <summary>Field number for the "DeathReason" field.</summary>
   public const int DeathReasonFieldNumber = 4;
-  private global::PBDeathReasonEnum deathReason_ = global::PBDeathReasonEnum.PbDeathReasonNone;
+  private global::PBDeathReasonEnum deathReason_ = global::PBDeathReasonEnum.None;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public global::PBDeathReasonEnum DeathReason {
     get { return deathReason_; }
@@ -137,7 +137,7 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
 
   /// <summary>Field number for the "DeathStateEnum" field.</summary>
   public const int DeathStateEnumFieldNumber = 8;
-  private global::PBDeathStateEnum deathStateEnum_ = global::PBDeathStateEnum.PbDeathNone;
+  private global::PBDeathStateEnum deathStateEnum_ = global::PBDeathStateEnum.DeathStateDead;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public global::PBDeathStateEnum DeathStateEnum {
     get { return deathStateEnum_; }
@@ -195,11 +195,11 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
     if (DeathSeatID != 0) hash ^= DeathSeatID.GetHashCode();
     if (SkillEffectID != 0) hash ^= SkillEffectID.GetHashCode();
     if (SkillID != 0) hash ^= SkillID.GetHashCode();
-    if (DeathReason != global::PBDeathReasonEnum.PbDeathReasonNone) hash ^= DeathReason.GetHashCode();
+    if (DeathReason != global::PBDeathReasonEnum.None) hash ^= DeathReason.GetHashCode();
     if (AttackUid != 0) hash ^= AttackUid.GetHashCode();
     hash ^= attackUids_.GetHashCode();
     if (DeathMoment != 0) hash ^= DeathMoment.GetHashCode();
-    if (DeathStateEnum != global::PBDeathStateEnum.PbDeathNone) hash ^= DeathStateEnum.GetHashCode();
+    if (DeathStateEnum != global::PBDeathStateEnum.DeathStateDead) hash ^= DeathStateEnum.GetHashCode();
     hash ^= iconDeathSkill_.GetHashCode();
     // _unknownFields stays null until an unrecognised tag is read or merged in.
     if (_unknownFields != null) {
@@ -230,7 +230,7 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
       output.WriteRawTag(24);
       output.WriteInt32(SkillID);
     }
-    if (DeathReason != global::PBDeathReasonEnum.PbDeathReasonNone) {
+    if (DeathReason != global::PBDeathReasonEnum.None) {
       output.WriteRawTag(32);
       output.WriteEnum((int) DeathReason);
     }
@@ -243,7 +243,7 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
       output.WriteRawTag(56);
       output.WriteInt32(DeathMoment);
     }
-    if (DeathStateEnum != global::PBDeathStateEnum.PbDeathNone) {
+    if (DeathStateEnum != global::PBDeathStateEnum.DeathStateDead) {
       output.WriteRawTag(64);
       output.WriteEnum((int) DeathStateEnum);
     }
@@ -267,7 +267,7 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
     if (SkillID != 0) {
       size += 1 + pb::CodedOutputStream.ComputeInt32Size(SkillID);
     }
-    if (DeathReason != global::PBDeathReasonEnum.PbDeathReasonNone) {
+    if (DeathReason != global::PBDeathReasonEnum.None) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) DeathReason);
     }
     if (AttackUid != 0) {
@@ -277,7 +277,7 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
     if (DeathMoment != 0) {
       size += 1 + pb::CodedOutputStream.ComputeInt32Size(DeathMoment);
     }
-    if (DeathStateEnum != global::PBDeathStateEnum.PbDeathNone) {
+    if (DeathStateEnum != global::PBDeathStateEnum.DeathStateDead) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) DeathStateEnum);
     }
     size += iconDeathSkill_.CalculateSize(_repeated_iconDeathSkill_codec);
@@ -302,7 +302,7 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
     if (other.SkillID != 0) {
       SkillID = other.SkillID;
     }
-    if (other.DeathReason != global::PBDeathReasonEnum.PbDeathReasonNone) {
+    if (other.DeathReason != global::PBDeathReasonEnum.None) {
       DeathReason = other.DeathReason;
     }
     if (other.AttackUid != 0) {
@@ -314,7 +314,7 @@ public sealed class SCRoleDeathNotice : pb::IMessage<SCRoleDeathNotice> {
     if (other.DeathMoment != 0) {
       DeathMoment = other.DeathMoment;
     }
-    if (other.DeathStateEnum != global::PBDeathStateEnum.PbDeathNone) {
+    if (other.DeathStateEnum != global::PBDeathStateEnum.DeathStateDead) {
       DeathStateEnum = other.DeathStateEnum;
     }
     iconDeathSkill_.Add(other.iconDeathSkill_);

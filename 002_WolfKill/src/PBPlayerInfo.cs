@@ -293,7 +293,7 @@ public sealed class PBPlayerInfo : pb::IMessage<PBPlayerInfo> {
     if (IsAlive != false) hash ^= IsAlive.GetHashCode();
     if (HasReason) hash ^= Reason.GetHashCode();
     // Waiting is treated as the enum's default, so it is neither hashed nor serialized.
-    if (PlayState != global::PBPlayerReadyStateEnum.Waiting) hash ^= PlayState.GetHashCode();
+    if (PlayState != global::PBPlayerReadyStateEnum.PlayStateNone) hash ^= PlayState.GetHashCode();
     if (roleInfo_ != null) hash ^= RoleInfo.GetHashCode();
     if (Coin != 0) hash ^= Coin.GetHashCode();
     if (Diamond != 0) hash ^= Diamond.GetHashCode();
@@ -341,7 +341,7 @@ public sealed class PBPlayerInfo : pb::IMessage<PBPlayerInfo> {
     }
     // A player in the Waiting state sends no PlayState field, and the receiver reads the field's
     // absence as Waiting.
-    if (PlayState != global::PBPlayerReadyStateEnum.Waiting) {
+    if (PlayState != global::PBPlayerReadyStateEnum.PlayStateNone) {
       output.WriteRawTag(64);
       output.WriteEnum((int) PlayState);
     }
@@ -392,7 +392,7 @@ public sealed class PBPlayerInfo : pb::IMessage<PBPlayerInfo> {
     if (HasReason) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Reason);
     }
-    if (PlayState != global::PBPlayerReadyStateEnum.Waiting) {
+    if (PlayState != global::PBPlayerReadyStateEnum.PlayStateNone) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) PlayState);
     }
     if (roleInfo_ != null) {
@@ -442,7 +442,7 @@ public sealed class PBPlayerInfo : pb::IMessage<PBPlayerInfo> {
       Reason = other.Reason;
     }
     // Merging cannot move PlayState back to Waiting, because that value is skipped as a default.
-    if (other.PlayState != global::PBPlayerReadyStateEnum.Waiting) {
+    if (other.PlayState != global::PBPlayerReadyStateEnum.PlayStateNone) {
       PlayState = other.PlayState;
     }
     // RoleInfo is merged field by field into the existing instance rather than replaced, so values

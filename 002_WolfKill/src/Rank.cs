@@ -53,7 +53,7 @@ public sealed class SeasonInfo : global::Google.Protobuf.IMessage<SeasonInfo> {
   /// ChangeRated is the default value. Like a zero int, it is skipped on write and on merge, so a
   /// merge can never reset a reason back to ChangeRated.
   /// </summary>
-  private global::SeasonReason seasonReason_ = global::SeasonReason.ChangeRated;
+  private global::SeasonReason seasonReason_ = global::SeasonReason.Normal;
 
   /// <summary>Field number for the "item" field.</summary>
   public const int ItemFieldNumber = 10;
@@ -260,7 +260,7 @@ public sealed class SeasonInfo : global::Google.Protobuf.IMessage<SeasonInfo> {
     if (AfterSeasonCurLevelScore != 0) hash ^= AfterSeasonCurLevelScore.GetHashCode();
     if (AfterSeasonRatingLevel != 0) hash ^= AfterSeasonRatingLevel.GetHashCode();
     if (AfterSeasonRankLevel != 0) hash ^= AfterSeasonRankLevel.GetHashCode();
-    if (SeasonReason != global::SeasonReason.ChangeRated) hash ^= SeasonReason.GetHashCode();
+    if (SeasonReason != global::SeasonReason.Normal) hash ^= SeasonReason.GetHashCode();
     hash ^= item_.GetHashCode();
     if (BeforeSeasonRankSn != 0) hash ^= BeforeSeasonRankSn.GetHashCode();
     if (AfterSeasonRankSn != 0) hash ^= AfterSeasonRankSn.GetHashCode();
@@ -309,7 +309,7 @@ public sealed class SeasonInfo : global::Google.Protobuf.IMessage<SeasonInfo> {
       output.WriteRawTag(64);
       output.WriteInt32(AfterSeasonRankLevel);
     }
-    if (SeasonReason != global::SeasonReason.ChangeRated) {
+    if (SeasonReason != global::SeasonReason.Normal) {
       output.WriteRawTag(72);
       output.WriteEnum((int) SeasonReason);
     }
@@ -357,7 +357,7 @@ public sealed class SeasonInfo : global::Google.Protobuf.IMessage<SeasonInfo> {
     if (AfterSeasonRankLevel != 0) {
       size += 1 + pb::CodedOutputStream.ComputeInt32Size(AfterSeasonRankLevel);
     }
-    if (SeasonReason != global::SeasonReason.ChangeRated) {
+    if (SeasonReason != global::SeasonReason.Normal) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) SeasonReason);
     }
     size += item_.CalculateSize(_repeated_item_codec);
@@ -403,7 +403,7 @@ public sealed class SeasonInfo : global::Google.Protobuf.IMessage<SeasonInfo> {
     if (other.AfterSeasonRankLevel != 0) {
       AfterSeasonRankLevel = other.AfterSeasonRankLevel;
     }
-    if (other.SeasonReason != global::SeasonReason.ChangeRated) {
+    if (other.SeasonReason != global::SeasonReason.Normal) {
       SeasonReason = other.SeasonReason;
     }
     // Appends rather than replaces, so merging the same message twice duplicates its items.

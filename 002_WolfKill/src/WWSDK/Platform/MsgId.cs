@@ -6,7 +6,6 @@ using pbc = global::Google.Protobuf.Collections;
 using pbr = global::Google.Protobuf.Reflection;
 using scg = global::System.Collections.Generic;
 
-namespace WWSDK.Platform {
 
   #region Enums
   /// <summary>
@@ -1111,6 +1110,5 @@ namespace WWSDK.Platform {
 
   #endregion
 
-}
 
 #endregion Designer generated code
