@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GameCode.Scripts.Manager;
-using Selrevio.AF;
 using UnityEngine;
 
 /// <summary>

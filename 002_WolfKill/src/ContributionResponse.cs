@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using GF;
 
 /// <summary>
 /// Envelope for contribution replies. data stays null when the reply omits it.

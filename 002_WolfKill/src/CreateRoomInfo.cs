@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using GF;
 
 /// <summary>
 /// 创建直播间时返回

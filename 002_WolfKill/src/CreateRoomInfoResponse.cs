@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using GF;
 
 /// <summary>
 /// 创建房间信息响应

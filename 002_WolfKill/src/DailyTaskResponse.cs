@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using GF;
 
 public class DailyTask_UserTask
 {

@@ -1,6 +1,5 @@
 using WolfKill;
 using IxsaRa;
-using GameCode.RuleTurnCore.Nico;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,9 +13,6 @@ using Spine.Unity;
 using WolfKill.Config;
 using DG.Tweening.Core;
 
-using UISpace;
-using IXVAFEN.AD;
-using GameCode.RuleTurnCore;
 
 
 

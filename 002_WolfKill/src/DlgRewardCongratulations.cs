@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using GameCode.Scripts.Common.EventSystem;
 using GameCode.Scripts.Manager;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,21 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using cfg.web_up;
 using GameCode;
 using GameCode.Scripts.Manager;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using AiSkia;
 using WolfKill;
-using cfg.battle;
 using Button = UnityEngine.UI.Button;
-using LuaFramework;
 using Random = UnityEngine.Random;
-using GameFramework;
-using GameCode.Scripts.Utils;
 using UnityEngine.Networking;
 
 public class DlgRoomActivity : DlgBase

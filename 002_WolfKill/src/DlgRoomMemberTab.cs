@@ -1,4 +1,3 @@
-using SKCell;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,15 +1,12 @@
 using DG.Tweening;
 using DG.Tweening.Core;
 using Game;
-using GameInput;
 using LitJson;
 using Newtonsoft.Json;
-using SK_Statistics;
 using IxsaRa;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Team_GUILayout;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;

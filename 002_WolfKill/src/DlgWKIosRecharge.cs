@@ -6,7 +6,6 @@ using LitJson;
 using BestHTTP.Extensions;
 using Newtonsoft.Json;
 using IxsaRa;
-using Third;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;

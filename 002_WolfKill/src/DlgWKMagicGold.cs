@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using System.Timers;
 using DG.Tweening;
-using cfg;
 using Common;
 using GameCode.Scripts.Manager;
 

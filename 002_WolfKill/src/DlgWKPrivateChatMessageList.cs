@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using GameCode.Scripts.Utils;
 using LitJson;
 using Newtonsoft.Json;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CString;
 using DG.Tweening;
 using GameCode.Scripts.Manager;
 using Game;

@@ -5,10 +5,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using FunctionFrame;
-using IM.Service;
-using IMSDK;
-using IMSDK.Service;
 using IxsaRa;
 using WolfKill;
 

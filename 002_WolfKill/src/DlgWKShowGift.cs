@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using Common;
 using DG.Tweening;
-using GameCode.Mgr.Res;
 using GameCode.Scripts.Manager;
-using Module.Base;
 using IxsaRa;
-using Timer;
 using Selrevio;
 using Selrevio.Const;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using GameCode.Mgr.Res;
 using GameCode.Scripts.Manager;
-using Module.Base;
 using Newtonsoft.Json;
-using Timer;
 using Selrevio;
 using Selrevio.Const;
 using UnityEngine;

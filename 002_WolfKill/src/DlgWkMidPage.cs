@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Policy;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.Module.UI;
-using GameCode.Scripts.Module.UI.Model;
 using LitJson;
 using SelveVia;
 using IxsaRa;

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using AnimatorActor;
 using Common;
 using DG.Tweening;
 using Google.Protobuf;
-using Json;
 using Newtonsoft.Json;
 using SelveVia;
 using Spine.Unity;
@@ -16,8 +14,6 @@ using IxsaRa;
 using Selrevio;
 using Common.Config;
 using DG.Tweening.Core;
-using S2C_Protoco;
-using Platform;
 using ILCode.WolfKill.UI;
 
 

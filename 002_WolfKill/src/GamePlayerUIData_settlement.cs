@@ -7,7 +7,6 @@ using WolfKill;
 using DG.Tweening;
 using Common;
 using UnityEngine.EventSystems;
-using Third.AvatarLoader.Scripts;
 /// <summary>
 /// Result card for one seat at the end of a round.
 /// </summary>

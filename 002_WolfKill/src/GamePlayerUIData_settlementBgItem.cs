@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using WolfKill;
-using Third.AvatarLoader.Scripts;
-using WolfKill.Common;
 
 public class GamePlayerUIData_settlementBgItem : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using WolfKill;
-using Third.CsProtoBuf;
 
 /// <summary>
 /// Line chart of up to five placements: five points joined by four line segments.

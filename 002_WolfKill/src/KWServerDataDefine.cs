@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Engine;
 using Common;
 using LitJson;
 using DG.Tweening;
-using Engine.Net;
 using global::Scoket;
 using Newtonsoft.Json;
 using UnityEngine;

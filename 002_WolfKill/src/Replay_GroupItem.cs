@@ -1,4 +1,3 @@
-using SKCell;
 using System.Collections.Generic;
 using UnityEngine;
 using WolfKill;

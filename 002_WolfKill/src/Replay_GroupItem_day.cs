@@ -1,5 +1,3 @@
-using CSCFramework;
-using SKCell;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

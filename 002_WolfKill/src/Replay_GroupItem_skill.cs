@@ -1,5 +1,3 @@
-using CSCFramework;
-using SKCell;
 using UnityEngine;
 using UnityEngine.UI;
 using WolfKill;

@@ -1,5 +1,3 @@
-using CSCFramework;
-using SKCell;
 using System.Collections.Generic;
 using UnityEngine;
 using WolfKill;

@@ -1,7 +1,5 @@
-using Main.Game;
 using System.Collections.Generic;
 using System.Reflection;
-using Main.Game.Utils;
 using Newtonsoft.Json;
 
 /// <summary>

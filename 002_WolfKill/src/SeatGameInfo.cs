@@ -1,4 +1,3 @@
-using cfg.common;
 using System.Collections.Generic;
 using Google.Protobuf.Collections;
 using WolfKill;

@@ -1,4 +1,3 @@
-using cfg.common;
 using WolfKill;
 
 public class SeatInfo 

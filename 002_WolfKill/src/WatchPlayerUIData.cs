@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Third.AvatarLoader.Scripts;
-using DarkWood.UI.Plugins.Pool;
 using Sirenix.OdinInspector;
 using Sirenix.Utilities;
 using WolfKill;

@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System.Collections.Generic;
 using BestHTTP.WebSocket;
 using System.Collections;
-using LogicEvent;
 using Newtonsoft.Json;
 
 public class XunfeiRecognition

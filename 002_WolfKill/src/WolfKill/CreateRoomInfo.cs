@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using GameCode.Scripts.Manager;
-using GameCode.UIMain;
 using UnityEngine.UI;
 
 namespace WolfKill

@@ -1,8 +1,6 @@
-using SK;
 using Selrevio;
 using Newtonsoft.Json;
 using IxsaRa;
-using SK.UI;
 
 using LE_API_WK = LE_API_WolfKill;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using GameCode.Scripts.Manager;
-using SKCell;
 using DG.Tweening;
 
 namespace WolfKill {

@@ -1,13 +1,8 @@
 using System;
 using DG.Tweening;
 using GameCode.Scripts;
-using GameCore;
 using Sirenix.Serialization;
 using IxsaRa;
-using SPILL.Piece.Script.Logic.Core.Utils;
-using UI.Modules.LegionWar;
-using UI.Modules.Pay.SubModule.ActivityPay;
-using UI.Modules.Pay;
 using UnityEngine;
 using UnityEngine.UI;
 using WolfKill;

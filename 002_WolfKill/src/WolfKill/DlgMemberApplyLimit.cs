@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common;
 using WolfKill;
 using DG.Tweening;
-using SKCell;
 using UnityEngine;
 using UnityEngine.UI;
 using GameCode.Scripts.Manager;

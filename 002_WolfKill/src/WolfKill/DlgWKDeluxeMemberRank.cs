@@ -1,4 +1,3 @@
-using DlgSize;
 using GameCode.Scripts.Manager;
 using IxsaRa;
 using System;

@@ -1,4 +1,3 @@
-using DlgSize;
 using System.Collections.Generic;
 using System;
 using UnityEngine;

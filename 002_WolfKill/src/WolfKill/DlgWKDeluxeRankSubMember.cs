@@ -1,4 +1,3 @@
-using DlgSize;
 using IxsaRa;
 using System.Collections.Generic;
 using System;

@@ -1,7 +1,6 @@
 using System;
 using Common;
 using Common.Config;
-using Common.Data;
 using Newtonsoft.Json;
 using IxsaRa;
 using UnityEngine;

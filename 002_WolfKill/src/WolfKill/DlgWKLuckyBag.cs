@@ -1,5 +1,4 @@
 using System;
-using GameCode.Scripts.Base;
 using UnityEngine;
 using Object = System.Object;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Common;
 
 using DG.Tweening;
-using SKCell;
 using UnityEngine;
 using UnityEngine.UI;
 

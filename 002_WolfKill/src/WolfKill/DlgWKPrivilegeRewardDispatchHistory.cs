@@ -1,4 +1,3 @@
-using DragonLi.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

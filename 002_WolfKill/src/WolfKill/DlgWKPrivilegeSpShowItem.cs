@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UISpace;
 using WolfKill;
-using Nico;
 using Selrevio;
 using DG.Tweening;
 using DG.Tweening.Core;

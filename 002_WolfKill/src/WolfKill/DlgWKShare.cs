@@ -1,4 +1,3 @@
-using TrueSync;
 using System;
 using System.Collections.Generic;
 using System.Collections;

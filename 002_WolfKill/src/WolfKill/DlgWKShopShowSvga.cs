@@ -2,7 +2,6 @@ using System;
 using Newtonsoft.Json;
 using LitJson;
 using IxsaRa;
-using IxsaRa.Config;
 using UnityEngine;
 using UnityEngine.UI;
 

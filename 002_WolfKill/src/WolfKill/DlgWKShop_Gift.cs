@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using IxsaRa;
-using IxsaRa.Config;
 using System.Collections.Generic;
 using Selrevio.Const;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using IxsaRa;
-using IxsaRa.Config;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameCode.Scripts.Base;
 using GameCode.Scripts.Manager;
-using UI.iOSIAP.Example;
 using UnityEngine;
 using UnityEngine.UI;
 

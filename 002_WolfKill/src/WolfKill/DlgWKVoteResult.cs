@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using APIModel.Response;
-using CSJson;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,10 +1,7 @@
 using System;
 using DG.Tweening;
 using GameCode.Scripts.Manager;
-using Lib.Core;
 using Newtonsoft.Json;
-using SKCell;
-using SKFramework;
 using IxsaRa;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Game;
-using SK.Framework.Model;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

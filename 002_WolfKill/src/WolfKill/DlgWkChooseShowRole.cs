@@ -1,5 +1,4 @@
 using Game;
-using SK.Framework.Model;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

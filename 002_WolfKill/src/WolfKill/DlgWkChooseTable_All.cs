@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LE_Game;
 using UnityEngine;
 using UnityEngine.UI;
 

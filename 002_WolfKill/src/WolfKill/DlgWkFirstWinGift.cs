@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Events.TableBoard;
 using GameCode.Scripts.Manager;
-using GameCode.UIMain;
 using UnityEngine;
 
 namespace WolfKill

@@ -1,4 +1,3 @@
-using SKCraft;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using DG.Tweening;
 using Spine;
 using Spine.Unity;
 using LitJson;
-using DradaNor.WolfKill.UI;
 using WolfKill.Config;
 
 namespace WolfKill

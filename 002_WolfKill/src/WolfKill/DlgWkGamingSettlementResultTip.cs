@@ -1,11 +1,5 @@
 using System;
 using DG.Tweening;
-using Game.Game;
-using Game.Game.Video;
-using Game.Tools;
-using Game.UI;
-using IxvaVik.Network.Common;
-using SKCell;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameCode.Scripts.UiWidget;
 using System;
 
 namespace WolfKill

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCode.Scripts.Model;
 
 namespace WolfKill
 {

@@ -1,6 +1,4 @@
 using Cinemachine;
-using CString;
-using Sys;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

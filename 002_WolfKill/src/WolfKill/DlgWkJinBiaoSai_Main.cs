@@ -1,7 +1,5 @@
 using DG.Tweening;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.Model;
-using GameCode.Scripts.UiWidget;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,13 +4,10 @@ using Common;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Tp;
 using Google.Protobuf.Collections;
 using GameCode.Scripts.Manager;
 using Game;
-using GameCode.Scripts.Utility;
 using Spine.Unity;
-using WolfKill.Logic;
 using TMPro;
 using Debug = System.Diagnostics.Debug;
 namespace WolfKill

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using GameCode.Scripts.Enum;
-using Global;
 using LitJson;
 using Selrevio;
-using Selrevio.WolfKill.Network;
 using UnityEngine;
 using UnityEngine.UI;
 using IxsaRa;

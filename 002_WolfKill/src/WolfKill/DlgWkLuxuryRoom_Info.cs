@@ -1,5 +1,3 @@
-using Module.Log;
-using SKCell;
 using System;
 using Selrevio;
 using UnityEngine;

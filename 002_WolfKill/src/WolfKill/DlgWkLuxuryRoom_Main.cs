@@ -1,10 +1,7 @@
 using Common;
-using Module.Log;
-using SKCell;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using WolfKill.SKWebSocket;
 
 namespace WolfKill
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameCode.AgentsLobbyCommon;
 using UnityEngine;
 using UnityEngine.UI;
 namespace WolfKill { 

@@ -1,9 +1,7 @@
 using Cysharp.Text;
 using DG.Tweening;
-using Events;
 using GameCode.Scripts.Manager;
 using Newtonsoft.Json;
-using SKCell;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using Common;
 
 using DG.Tweening;
-using SKCell;
 using UnityEngine;
 using UnityEngine.UI;
 

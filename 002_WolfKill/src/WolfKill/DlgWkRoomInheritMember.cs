@@ -5,7 +5,6 @@ using System.Linq;
 using Coffee.UIExtensions;
 using DG.Tweening;
 using GameCode.Scripts.Manager;
-using Service;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

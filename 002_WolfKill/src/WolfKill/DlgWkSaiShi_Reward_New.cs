@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core;
 using GameCode.Scripts.Manager;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Coffee.UIExtensions;
 using DG.Tweening;
-using Lottery3;
 using IxsaRa;
-using IxsaRa.city;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using DG.Tweening;
-using GameCode.Scripts.Config;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.Utils;
 using System;
 using UnityEngine;
 

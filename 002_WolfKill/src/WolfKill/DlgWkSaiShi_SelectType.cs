@@ -1,8 +1,4 @@
 using DG.Tweening;
-using GameCode.Scripts.Config;
-using GameCode.Scripts.DA;
-using GameCode.Scripts.Utils;
-using HotPatch;
 using LitJson;
 using System;
 using System.Collections.Generic;

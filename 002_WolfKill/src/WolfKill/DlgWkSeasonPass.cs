@@ -1,4 +1,3 @@
-using Game.Message;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Game.Message;
 using Selrevio.Const;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Events.TableBoard;
-using GameCode.UIMain;
-using SK.GameLogic;
 using IxsaRa;
 using Sirenix.Utilities;
 using Spine.Unity;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Lib.Core;
-using SKCell;
-using SKFramework;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using System;
 using DG.Tweening;
-using SKCell;
-using SKFramework;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;

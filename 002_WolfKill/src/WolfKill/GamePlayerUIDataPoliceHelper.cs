@@ -1,8 +1,4 @@
 using Config;
-using Game.PanelCmpt.GameController.model;
-using Game.PanelCmpt.Model;
-using Game.PanelCmpt.WFInterface.model;
-using Game.PanelCmpt.WFMain.model;
 using UnityEngine;
 
 namespace WolfKill

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using Game;
-using Game.VoiceLive;
 using Newtonsoft.Json;
 using IxsaRa;
 using Selrevio;

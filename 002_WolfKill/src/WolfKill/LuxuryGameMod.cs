@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
-using Engine;
 using Game;
 using Google.Protobuf;
 using LitJson;

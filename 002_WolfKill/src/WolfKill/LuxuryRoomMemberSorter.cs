@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using SelveVia;
-using SelveVia.UI;
 using IxsaRa;
 using System;
-using CString;
 
 namespace WolfKill {
     /// <summary>

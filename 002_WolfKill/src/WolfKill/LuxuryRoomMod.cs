@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using Selrevio;
 using WolfKill;
-using WolfKill.Assistant;
-using WolfKill.Gift;
 
 namespace WolfKill {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using LitJson;
-using PB;
 using Selrevio;
 using Selrevio.Const;
 using UnityEngine;

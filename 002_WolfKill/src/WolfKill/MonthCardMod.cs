@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BestHTTP.JSON.LitJson;
-using Game.ConfigTable;
 using Newtonsoft.Json;
 using IxsaRa;
 using Selrevio;

@@ -1,6 +1,5 @@
 using System;
 using BestHTTP;
-using Game.ConfigTable;
 using Google.Protobuf;
 using IxsaRa;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using Proto.Common;
 using IxsaRa;
 using UnityEngine;
 using WolfKill.Config;

@@ -1,6 +1,4 @@
-using GameFramework.Network;
 using System.Collections.Generic;
-using CSProtocol;
 using WolfKill.Config;
 using IxsaRa;
 

@@ -1,7 +1,6 @@
 using System;
 using BestHTTP.SocketIO.Events;
 using DG.Tweening;
-using Game.ConfigTable;
 using IxsaRa;
 using UnityEngine;
 using Void = Game.ConfigTable.Void;

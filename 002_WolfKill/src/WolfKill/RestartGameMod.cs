@@ -1,5 +1,3 @@
-using CSProtocol;
-using GameFramework.Network;
 using UnityEngine;
 using WolfKill.Config;
 using Google.Protobuf;

@@ -1,8 +1,6 @@
 using WolfKill;
 using UnityEngine;
 using UnityEngine.UI;
-using Nico;
-using UISpace;
 using WolfKill.Config;
 using Sirenix.Utilities;
 namespace WolfKill

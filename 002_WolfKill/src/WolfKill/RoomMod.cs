@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Newtonsoft.Json;
-using Critical;
 using IxsaRa;
 using LitJson;
-using Engine;
 using UnityEngine.Networking;
-using EventLib;
 using Google.Protobuf;
 using WolfKill.Config;
 

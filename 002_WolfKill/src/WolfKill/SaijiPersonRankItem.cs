@@ -1,5 +1,4 @@
 using Spine;
-using UISpace;
 using UnityEngine;
 using UnityEngine.UI;
 using GameCode.Scripts.Manager;

@@ -1,4 +1,3 @@
-using Cfg;
 using Newtonsoft.Json;
 using IxsaRa;
 using Selrevio;

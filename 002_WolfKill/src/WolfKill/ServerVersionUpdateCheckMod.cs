@@ -1,5 +1,4 @@
 using System;
-using Net;
 using IxsaRa;
 using UnityEngine;
 namespace WolfKill

@@ -4,11 +4,8 @@ using System.Linq;
 using DG.Tweening;
 using Google.Protobuf;
 using Google.Protobuf.Collections;
-using LE;
 using UnityEngine;
 using IxsaRa;
-using SkillLogic.Mgr;
-using Wolfkill.MsgId;
 using WolfKill.Config;
 
 namespace WolfKill

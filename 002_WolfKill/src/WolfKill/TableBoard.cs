@@ -3,7 +3,6 @@ using System.Linq;
 using WolfKill;
 using IxsaRa;
 using WolfKill.Config;
-using Events;
 
 namespace WolfKill
 {

@@ -7,7 +7,6 @@ using Google.Protobuf;
 using Google.Protobuf.Collections;
 using System.Linq;
 using LitJson;
-using PBMessage;
 using IxsaRa;
 using UnityEngine;
 using WolfKill.Config;

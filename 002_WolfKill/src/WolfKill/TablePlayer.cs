@@ -8,7 +8,6 @@ using DG.Tweening;
 using Google.Protobuf.Collections;
 using Common;
 using IxsaRa;
-using Engine.Foundation;
 using WolfKill.Config;
 
 namespace WolfKill

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using WolfKill.Events;
 using Newtonsoft.Json;
 using IxsaRa;
 using Selrevio;

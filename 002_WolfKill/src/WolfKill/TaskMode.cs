@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using IxsaRa;
 using WolfKill;
-using WolfKill.Events;
 using Google.Protobuf;
 
 namespace WolfKill

@@ -1,4 +1,3 @@
-using Mod.Role;
 using UnityEngine;
 using UnityEngine.UI;
 

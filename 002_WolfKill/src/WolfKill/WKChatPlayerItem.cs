@@ -4,7 +4,6 @@ using DG.Tweening;
 using Selrevio;
 using GameCode.Scripts.Manager;
 using IxsaRa;
-using Selrevio.Config;
 
 namespace WolfKill
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using SKCell;
 using IxsaRa;
 using System;
 using UnityEngine;

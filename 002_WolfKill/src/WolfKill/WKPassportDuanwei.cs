@@ -2,7 +2,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using GameCode.Scripts.Manager;
 using LitJson;
-using SKCell;
 using IxsaRa;
 using System;
 using System.Collections.Generic;

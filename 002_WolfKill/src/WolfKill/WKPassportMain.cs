@@ -5,18 +5,10 @@ using Cinemachine;
 using DG.Tweening;
 using Common;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.UI;
-using GameCode.Scripts.UI.Icon;
-using GameCore.Audio;
-using Src.Agent;
 using System.Collections.Concurrent;
-using Game.PanelCmpt.GameSetup.model;
-using Game.PanelCmpt.WFInterface.model;
-using GameSetup;
 using UnityEngine;
 using WolfKill.Config;
 using IxsaRa;
-using VGame.Board;
 
 namespace WolfKill
 {

@@ -6,18 +6,10 @@ using Cinemachine;
 using DG.Tweening;
 using Common;
 using GameCode.Scripts.Manager;
-using GameCode.Scripts.UI;
-using GameCode.Scripts.UI.Icon;
-using GameCore.Audio;
-using Src.Agent;
 using System.Collections.Concurrent;
-using Game.PanelCmpt.GameSetup.model;
-using Game.PanelCmpt.WFInterface.model;
-using GameSetup;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.Networking;
-using VGame.Board;
 using WolfKill.Config;
 
 namespace WolfKill

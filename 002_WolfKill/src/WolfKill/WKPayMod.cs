@@ -1,4 +1,3 @@
-using CString;
 using Google.Protobuf;
 using Newtonsoft.Json;
 using Sirenix.Utilities;

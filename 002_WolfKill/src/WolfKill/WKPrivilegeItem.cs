@@ -1,7 +1,5 @@
 using UnityEngine;
-using UISpace;
 using WolfKill;
-using GameCode.Scripts.Core;
 using GameCode.Scripts.Manager;
 using System;
 using DG.Tweening;

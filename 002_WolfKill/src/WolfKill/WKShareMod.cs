@@ -1,4 +1,3 @@
-using CString;
 using Common;
 using LitJson;
 using IxsaRa;

@@ -1,4 +1,3 @@
-using IxsaRa.Config;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Protocols;
 using IxsaRa;
 
 namespace WolfKill

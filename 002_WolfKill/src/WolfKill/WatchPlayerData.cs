@@ -1,4 +1,3 @@
-using Engine;
 using Game;
 using GameCode.Scripts.Manager;
 using UnityEngine;

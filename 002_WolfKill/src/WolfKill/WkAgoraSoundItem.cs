@@ -1,7 +1,4 @@
 using UnityEngine;
-using SK.Framework.Data;
-using SK.Framework.Evt;
-using Cfg;
 
 namespace WolfKill
 {

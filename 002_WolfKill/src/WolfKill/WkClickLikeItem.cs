@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Spine;
 using Spine.Unity;
-using SK.Framework.Evt;
-using SK.Framework;
 using AnimationState = Spine.AnimationState;
 using Event = Spine.Event;
 

@@ -3,7 +3,6 @@ using Game;
 using UnityEngine;
 using UnityEngine.UI;
 using Common;
-using WolfMessage;
 using IxsaRa;
 
 namespace WolfKill

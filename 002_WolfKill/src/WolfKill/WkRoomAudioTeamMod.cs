@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Common;
 using LitJson;
-using PB;
 using Selrevio;
 using UnityEngine;
 using IxsaRa;
 using WolfKill;
 using Newtonsoft.Json;
 using Selrevio.Const;
-using Third;
 
 namespace WolfKill
 {

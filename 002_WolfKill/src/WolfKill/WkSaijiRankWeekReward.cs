@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SelveVia.UI;
 using System;
 using System.Collections.Generic;
 using WolfKill.Config;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UISpace;
 using WolfKill;
 using WolfKill.Config;
 using GameCode.Scripts.Manager;

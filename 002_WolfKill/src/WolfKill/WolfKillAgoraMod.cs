@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
-using AgoraSDKHelper;
 using Google.Protobuf.Collections;
 using Newtonsoft.Json;
-using Power;
 using IxsaRa;
 using Selrevio;
-using Selrevio.Common.UI;
 using Selrevio.Const;
 using Selrevio.Rtc;
 using Common;
-using Com.Selrevio.Gameserver.Protocol;
 using Google.Protobuf;
-using PBGameServer;
-using Tuna.Core.Log;
 using UnityEngine;
 
 namespace WolfKill

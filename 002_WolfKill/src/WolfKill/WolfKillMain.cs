@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using ILCode.Common;
-using KLFortuneGlobalSpace;
 using LitJson;
 using Newtonsoft.Json;
 using SelveVia;
 using IxsaRa;
 using SqliteDriver;
-using spine;
 using StackTrace = System.Diagnostics.StackTrace;
 using UnityEngine;
 using UnityEngine.Rendering.Universal;

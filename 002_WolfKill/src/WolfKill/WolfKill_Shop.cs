@@ -5,14 +5,8 @@ using UnityEngine.UI;
 using Spine.Unity;
 using IxsaRa;
 using TMPro;
-using Atlas;
 using UnityEngine.SceneManagement;
-using Logic.Menu;
 using GameCode.Scripts.Manager;
-using UTween.Core;
-using GameCode.Scripts.UI;
-using TrueSync;
-using Game.WealthTribute;
 
 namespace WolfKill
 {

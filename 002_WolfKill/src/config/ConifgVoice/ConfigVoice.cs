@@ -1,4 +1,3 @@
-using maxHttp;
 
 namespace config.ConifgVoice{
     /// <summary>

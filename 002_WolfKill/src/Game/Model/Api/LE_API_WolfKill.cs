@@ -1,4 +1,3 @@
-using Game.Model.Const;
 
 namespace Game.Model.Api
 {
