@@ -1,42 +1,97 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The folders that downloaded files are cached in: kind 0 is the kept cache, kind 1 the temporary
-/// one, kind 2 the SVGA cache that SvgaPlayer saves under the kept one. Boot indexes the three at
-/// start; the setting page measures and clears them.
+/// Where downloaded images are kept: a kept cache (textures, GIFs, thumbnails, SVGA files) and a
+/// temporary one for downloads in progress. Each saved image is named by its URL's hash, and
+/// FileDic records the type of each (0 an image, 1 a GIF); Boot fills it from the disk at start.
 /// </summary>
 public class FilePathName
 {
     public static readonly FilePathName Instance = new FilePathName();
 
-    private readonly Dictionary<int, Dictionary<string, string>> _filesDic = new Dictionary<int, Dictionary<string, string>>();
+    /// <summary>
+    /// The folders of the kinds LoadFilesDic indexes: 0 textures, 1 GIFs, 2 thumbnails.
+    /// </summary>
+    private static readonly string[] KindDirectories = { "Texture", "Gif", "Texture/thumbnail" };
 
-    public string GetSaveDirectory(bool isTemp)
+    public readonly ConcurrentDictionary<string, int> FileDic = new ConcurrentDictionary<string, int>();
+
+    public string GetSaveDirectory(bool isTemp, string subDir = "", bool create = false)
     {
-        return Application.persistentDataPath + (isTemp ? "/TempCache" : "/FileCache");
+        string dir = Application.persistentDataPath + (isTemp ? "/TempCache" : "/FileCache");
+        if (!string.IsNullOrEmpty(subDir)) dir += "/" + subDir;
+        if (create) Directory.CreateDirectory(dir);
+        return dir;
     }
 
-    private string GetDirectory(int kind)
+    public string GetDownloadedTextureSaveFullPath(string subDir, string url)
     {
-        return kind == 2 ? GetSaveDirectory(false) + "/SVGA_NEW" : GetSaveDirectory(kind == 1);
+        return SavePath("Texture", subDir, url);
+    }
+
+    public string GetDownloadedGifSaveFullPath(string subDir, string url)
+    {
+        return SavePath("Gif", subDir, url);
+    }
+
+    private string SavePath(string kind, string subDir, string url)
+    {
+        string dir = string.IsNullOrEmpty(subDir) ? kind : kind + "/" + subDir;
+        return Path.Combine(GetSaveDirectory(false, dir), url.GetHashCode().ToString());
     }
 
     /// <summary>
-    /// Creates the kind's folder when missing and indexes its files by name.
+    /// Records the files saved under a kind's folder in FileDic, creating the folder when missing.
     /// </summary>
     public void LoadFilesDic(int kind)
     {
-        string dir = GetDirectory(kind);
-        Directory.CreateDirectory(dir);
-        var files = new Dictionary<string, string>();
+        string dir = GetSaveDirectory(false, KindDirectories[kind], true);
         foreach (var path in Directory.GetFiles(dir))
         {
-            files[Path.GetFileName(path)] = path;
+            FileDic.TryAdd(Path.GetFileName(path), kind == 1 ? 1 : 0);
         }
-        _filesDic[kind] = files;
+    }
+
+    /// <summary>
+    /// The image format that a file's first bytes show: "GIF", "PNG", "JPG", "BMP", "WEBP",
+    /// "Unknown file type", or "Error: ..." when it can't be read.
+    /// </summary>
+    public static string GetFileType(string path)
+    {
+        try
+        {
+            var head = new byte[12];
+            int n;
+            using (var stream = File.OpenRead(path)) n = stream.Read(head, 0, head.Length);
+            if (n >= 4 && head[0] == 'G' && head[1] == 'I' && head[2] == 'F' && head[3] == '8') return "GIF";
+            if (n >= 4 && head[0] == 0x89 && head[1] == 'P' && head[2] == 'N' && head[3] == 'G') return "PNG";
+            if (n >= 3 && head[0] == 0xFF && head[1] == 0xD8 && head[2] == 0xFF) return "JPG";
+            if (n >= 2 && head[0] == 'B' && head[1] == 'M') return "BMP";
+            if (n >= 12 && head[0] == 'R' && head[1] == 'I' && head[2] == 'F' && head[3] == 'F'
+                && head[8] == 'W' && head[9] == 'E' && head[10] == 'B' && head[11] == 'P') return "WEBP";
+            return "Unknown file type";
+        }
+        catch (Exception e)
+        {
+            return "Error: " + e.Message;
+        }
+    }
+
+    /// <summary>
+    /// The file's bytes, or null when it is missing.
+    /// </summary>
+    public byte[] ReadFileToBytes(string path)
+    {
+        return FileUtil.GetDataFromFile(path);
+    }
+
+    public void FileStreamTo(string path, byte[] bytes)
+    {
+        using var stream = new FileStream(path, FileMode.Create, FileAccess.Write);
+        stream.Write(bytes, 0, bytes.Length);
     }
 
     /// <summary>
@@ -57,15 +112,12 @@ public class FilePathName
     }
 
     /// <summary>
-    /// Deletes both caches and starts them again empty.
+    /// Deletes both caches and forgets the saved files.
     /// </summary>
     public void DeleteAllDirectory()
     {
         FileUtil.DeleteDirectoryAndContents(GetSaveDirectory(false));
         FileUtil.DeleteDirectoryAndContents(GetSaveDirectory(true));
-        for (int kind = 0; kind < 3; kind++)
-        {
-            LoadFilesDic(kind);
-        }
+        FileDic.Clear();
     }
 }

@@ -32,4 +32,13 @@ public class ResModuleUtility : MonoBehaviour
     {
         return ResourceManager.instance.LoadAsset<Object>(name, (int)AssetType.Other, moduleName, isTry);
     }
+
+    /// <summary>
+    /// The prefab, or a new instance of it when instantiate is set.
+    /// </summary>
+    public GameObject LoadPrefab(string name, bool instantiate = false, bool isTry = false)
+    {
+        GameObject prefab = ResourceManager.instance.LoadAsset<GameObject>(name, (int)AssetType.Prefab, moduleName, isTry);
+        return instantiate && prefab != null ? Instantiate(prefab) : prefab;
+    }
 }

@@ -157,7 +157,7 @@ namespace BestHTTP
         }
 
         /// <summary>The body as a texture; an image that can't be read gives a blank one.</summary>
-        public Texture2D DataAsTexture
+        public Texture2D DataAsTexture2D
         {
             get
             {

@@ -110,6 +110,58 @@ namespace UnityEngine
 
         public bool Resize(int w, int h) => Reinitialize(w, h);
 
+        /// <summary>The pixels as a PNG file (8-bit RGBA, rows top-down as PNG stores them).</summary>
+        public byte[] EncodeToPNG()
+        {
+            var raw = new System.IO.MemoryStream();
+            for (int y = height - 1; y >= 0; y--)
+            {
+                raw.WriteByte(0);
+                for (int x = 0; x < width; x++)
+                {
+                    Color32 c = m_Pixels[y * width + x];
+                    raw.WriteByte(c.r); raw.WriteByte(c.g); raw.WriteByte(c.b); raw.WriteByte(c.a);
+                }
+            }
+            var idat = new System.IO.MemoryStream();
+            using (var z = new System.IO.Compression.ZLibStream(idat, System.IO.Compression.CompressionLevel.Optimal, true))
+                raw.WriteTo(z);
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+            var ihdr = new byte[13];
+            PutBigEndian(ihdr, 0, width);
+            PutBigEndian(ihdr, 4, height);
+            ihdr[8] = 8;
+            ihdr[9] = 6;
+            PngChunk(png, "IHDR", ihdr);
+            PngChunk(png, "IDAT", idat.ToArray());
+            PngChunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void PutBigEndian(byte[] b, int at, int v)
+        {
+            b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v;
+        }
+
+        static void PngChunk(System.IO.Stream png, string type, byte[] data)
+        {
+            var head = new byte[8];
+            PutBigEndian(head, 0, data.Length);
+            for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
+            png.Write(head, 0, 8);
+            png.Write(data, 0, data.Length);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < 8 + data.Length; i++)
+            {
+                crc ^= i < 8 ? head[i] : data[i - 8];
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            var tail = new byte[4];
+            PutBigEndian(tail, 0, (int)~crc);
+            png.Write(tail, 0, 4);
+        }
+
         /// <summary>Takes the image's size from its PNG or JPEG header; the pixels stay blank.</summary>
         public bool LoadImage(byte[] data) => LoadImage(data, false);
 

@@ -15,6 +15,8 @@ namespace UnityEngine
         bool logEnabled { get; set; }
         LogType filterLogType { get; set; }
         void Log(object message);
+        void Log(string tag, object message);
+        void LogError(string tag, object message);
     }
 
     public class Logger : ILogger
@@ -24,6 +26,8 @@ namespace UnityEngine
         public bool logEnabled { get; set; } = true;
         public LogType filterLogType { get; set; } = LogType.Log;
         public void Log(object message) { if (logEnabled) Debug.Write(LogType.Log, message); }
+        public void Log(string tag, object message) { if (logEnabled) Debug.Write(LogType.Log, tag + ": " + message); }
+        public void LogError(string tag, object message) { if (logEnabled) Debug.Write(LogType.Error, tag + ": " + message); }
         public void LogFormat(LogType logType, Object context, string format, params object[] args) { if (logEnabled) Debug.Write(logType, string.Format(format, args)); }
         public void LogException(Exception exception, Object context) { if (logEnabled) Debug.LogException(exception); }
     }

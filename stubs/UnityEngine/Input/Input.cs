@@ -1,8 +1,31 @@
-// Stand-in of the engine's input: no keyboard is attached, so no key is ever pressed.
+// Stand-in of the engine's input: no keyboard, mouse or touch screen is attached, so no key or
+// button is ever pressed and there are no touches.
 namespace UnityEngine
 {
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) => false;
+
+        public static int touchCount => 0;
+
+        public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");
+
+        public static Vector3 mousePosition => Vector3.zero;
+
+        public static bool GetMouseButtonDown(int button) => false;
+
+        public static bool GetMouseButtonUp(int button) => false;
+
+        public static bool GetMouseButton(int button) => false;
     }
 }
