@@ -1,6 +1,6 @@
 // Stand-in of Cinemachine's virtual camera: a pose, a lens and a follow target that the brain
-// copies to its camera. The active, enabled camera with the highest priority is live; among equals
-// the one enabled last.
+// copies to its camera. All cameras here have the same priority, so the active one enabled last is
+// live.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,7 +15,6 @@ namespace Cinemachine
     {
         internal static readonly List<CinemachineVirtualCamera> sActive = new List<CinemachineVirtualCamera>();
 
-        public int m_Priority = 10;
         public LensSettings m_Lens = new LensSettings { FieldOfView = 60f };
         public Transform Follow { get; set; }
 
@@ -37,13 +36,12 @@ namespace Cinemachine
 
         internal static CinemachineVirtualCamera Live()
         {
-            CinemachineVirtualCamera live = null;
-            foreach (var vcam in sActive)
+            for (int i = sActive.Count - 1; i >= 0; i--)
             {
-                if (vcam != null && vcam.isActiveAndEnabled && (live == null || vcam.m_Priority >= live.m_Priority))
-                    live = vcam;
+                if (sActive[i] != null && sActive[i].isActiveAndEnabled)
+                    return sActive[i];
             }
-            return live;
+            return null;
         }
 
         /// <summary>
