@@ -6,6 +6,7 @@ using DG.Tweening;
 using Newtonsoft.Json;
 using SimpleJSON;
 using Selrevio;
+using Const = Selrevio.Const;
 using UnityEngine;
 
 /// <summary>
