@@ -34,7 +34,7 @@ namespace Common
         /// Added elements are string pairs plus a dressId. Deleting, showing and hiding take single
         /// strings.
         /// </summary>
-        void AddParts(List<(string, string)> addElements, int dressId);
+        void AddParts(List<(string part, string path)> addElements, int dressId);
         void DelParts(List<string> delElements);
         void ShowParts(List<string> showParts);
         void HideParts(List<string> hideParts);
