@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Common.Config;
+using IxsaRa;
+using Microsoft.Data.Sqlite;
 using SimpleJSON;
+using SqliteDriver;
 using Xunit;
 
 /// <summary>
@@ -147,5 +152,124 @@ public class Part004Tests
         events.DispatchEvent("test004", 3);
 
         Assert.Equal(new[] { "b1", "a1", "a2" }, calls);
+    }
+
+    // ---- the module manager ----
+
+    static readonly List<string> ModuleCalls = new List<string>();
+
+    class LoginMod : ModuleBase<LoginMod>
+    {
+        public override void Init() { ModuleCalls.Add("login.Init"); }
+        public override void Start() { ModuleCalls.Add("login.Start"); }
+        public override void Update() { ModuleCalls.Add("login.Update"); }
+    }
+
+    class RoomMod : ModuleBase<RoomMod>
+    {
+        public bool Fail;
+        public override void Init() { ModuleCalls.Add("room.Init"); }
+        public override void Update()
+        {
+            ModuleCalls.Add("room.Update");
+            if (Fail) throw new InvalidOperationException("room broke");
+        }
+        public override void Dispose() { ModuleCalls.Add("room.Dispose"); }
+    }
+
+    class ChatMod : ModuleBase<ChatMod>
+    {
+        public override void Update() { ModuleCalls.Add("chat.Update"); }
+        public override void Dispose() { throw new InvalidOperationException("chat broke"); }
+    }
+
+    [Fact]
+    public void ModuleManager_RunsItsModulesInTheOrderAdded()
+    {
+        ModuleCalls.Clear();
+        var manager = new ModuleManager();
+        manager.AddModule(LoginMod.Inst);
+        manager.AddModule(RoomMod.Inst);
+
+        manager.Init();
+        manager.Start();
+        manager.Update();
+        manager.Dispose();
+
+        Assert.Equal(new[] { "login.Init", "room.Init", "login.Start", "login.Update", "room.Update", "room.Dispose" }, ModuleCalls);
+        Assert.Empty(manager.Modules);
+    }
+
+    [Fact]
+    public void ModuleManager_AFailingModuleStopsThePassAndIsRethrown()
+    {
+        ModuleCalls.Clear();
+        var room = new RoomMod { Fail = true };
+        var manager = new ModuleManager();
+        manager.AddModule(room);
+        manager.AddModule(new ChatMod());
+
+        Assert.Throws<InvalidOperationException>(() => manager.Update());
+        Assert.Equal(new[] { "room.Update" }, ModuleCalls);
+
+        // A failed Dispose keeps the modules listed.
+        room.Fail = false;
+        Assert.Throws<InvalidOperationException>(() => manager.Dispose());
+        Assert.Equal(2, manager.Modules.Count);
+    }
+
+    // ---- Common's config tables ----
+
+    [Fact]
+    public void ConfigTables_ReadTheirRowsFromCommonData()
+    {
+        using var engine = new TestEngine();
+        string path = Path.Combine(engine.Dir, "CommonData.bytes");
+        using (var c = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
+        {
+            c.Open();
+            var cmd = c.CreateCommand();
+            cmd.CommandText = "CREATE TABLE conf_AvatarBG (sn INTEGER PRIMARY KEY, editor_name TEXT, background_name INTEGER, prefab_name TEXT, " +
+                              "icon TEXT, effect_name TEXT, currency_type INTEGER, cost INTEGER, isDefault INTEGER, \"order\" INTEGER, angle TEXT, " +
+                              "position TEXT, scale REAL, grounding INTEGER, sortWeight INTEGER);" +
+                              "INSERT INTO conf_AvatarBG VALUES (5, 'garden', 1, 'bg_garden', 'icon', '', 1, 100, 0, 2, '[0, 90.5, 0]', '1,2,3', 1.5, 1, 10);" +
+                              "INSERT INTO conf_AvatarBG VALUES (6, 'room', 1, 'bg_room', 'icon', '', 1, 0, 1, 1, '', NULL, 1, 1, 20);";
+            cmd.ExecuteNonQuery();
+        }
+        SqliteManager.Initialize(EDataTableType.TB_COMMON, path, null, null);
+        try
+        {
+            ConfAvatarBG garden = ConfAvatarBG.Get(5);
+            Assert.Equal("bg_garden", garden.prefab_name);
+            Assert.Equal(new[] { 0f, 90.5f, 0f }, garden.angle);
+            Assert.Equal(new[] { 1f, 2f, 3f }, garden.position);
+            Assert.Equal(1.5f, garden.scale);
+
+            ConfAvatarBG room = DressDataBase<ConfAvatarBG>.Get(6);
+            Assert.Empty(room.angle);
+            Assert.Empty(room.position);
+            Assert.Null(DressDataBase<ConfAvatarBG>.Get(7));
+            Assert.Null(DressDataBase<PlayerDataSC>.Get(6));
+        }
+        finally
+        {
+            SqliteManager.CloseSql(EDataTableType.TB_COMMON);
+        }
+    }
+
+    [Fact]
+    public void DressData_ReadsTheDressingServersReply()
+    {
+        PlayerDataSC reply = DressDataBase<PlayerDataSC>.FromJson(
+            "{\"code\":0,\"message\":\"\",\"data\":{\"sex\":1,\"characterPartId\":0,\"scene\":3," +
+            "\"manAvatarTabsList\":[{\"avatarTabsSn\":2001,\"avatarPartSn\":11,\"colorID\":4,\"type\":1}]," +
+            "\"purchasedSceneList\":[{\"sceneSn\":3}]}}");
+
+        Assert.Equal(0, reply.code);
+        Assert.Equal(3, reply.data.scene);
+        AvatarTabData worn = Assert.Single(reply.data.manAvatarTabsList);
+        Assert.Equal((2001, 11, 4, 1), (worn.avatarTabsSn, worn.avatarPartSn, worn.colorID, worn.type));
+        Assert.Equal(3, reply.data.purchasedSceneList[0].sceneSn);
+        Assert.Contains("\"avatarPartSn\":11", reply.ToJson());
     }
 }
