@@ -59,6 +59,11 @@ namespace NimUtility
             }
         }
 
+        public static string ToSelrevioMsgTimeStrFromSecTimestamp(int sec, bool haveHourMin)
+        {
+            return ToSelrevioMsgTimeStrFromMsTimestamp(sec * 1000L, haveHourMin);
+        }
+
         public static string ToSelrevioMsgTimeStrFromMsTimestampByMsgList(long ms)
         {
             DateTime dt = FromTimetag(ms, true);
