@@ -16,7 +16,7 @@ namespace Avatar
     /// Lazily created singleton. It loads timeline prefabs, binds them to an actor and keeps each
     /// one under an increasing id until it stops.
     /// </summary>
-    public class TimelineMgr
+    public partial class TimelineMgr
     {
         private static TimelineMgr _instance;
         public static TimelineMgr instance
