@@ -21,6 +21,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
+using Hall;
 
 public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
 {

@@ -473,27 +473,6 @@ public partial class DlgAvatar : DlgBase
     private int curIndex = -1;
     private List<CharacterItemData> dataList = new List<CharacterItemData>();
 
-    public class CharacterItemData
-    {
-        public Common.Config.ConfAvatarCharacter data;
-        public bool isBuy;
-        public int count;
-        public ReceiveItem receiveItem;
-
-        public CharacterItemData(Common.Config.ConfAvatarCharacter data)
-        {
-            this.data = data;
-        }
-
-        public CharacterItemData(Common.Config.ConfAvatarCharacter data, bool isBuy, int count, ReceiveItem receiveItem = null)
-        {
-            this.data = data;
-            this.isBuy = isBuy;
-            this.count = count;
-            this.receiveItem = receiveItem;
-        }
-    }
-
     private List<Common.Config.ConfAvatarTabs> shopTabList = new List<Common.Config.ConfAvatarTabs>();
     private List<Common.Config.ConfAvatarTabs> haveTabList = new List<Common.Config.ConfAvatarTabs>();
     private List<Common.Config.ConfAvatarTabs> faceTabList = new List<Common.Config.ConfAvatarTabs>();
