@@ -9,5 +9,14 @@ namespace SqliteDriver
         TB_COMMON,
         TB_HALL,
         WolfKill,
+
+        // The names WolfKill's config classes read its tables under: all of them are in
+        // WolfKillData.bytes, the one file WolfKillGame opens (as WolfKill).
+        table = WolfKill,
+        Data = WolfKill,
+        AssetBundle = WolfKill,
+        BUILDIN = WolfKill,
+        EDataTableType_Lite = WolfKill,
+        eTable_TableRoleSkillConf = WolfKill,
     }
 }
