@@ -1,5 +1,9 @@
 using System;
+using System.IO;
 using Google.Protobuf;
+using Microsoft.Data.Sqlite;
+using SqliteDriver;
+using WolfKill.Config;
 using Xunit;
 
 /// <summary>
@@ -42,5 +46,44 @@ public class Part002Tests
         Assert.IsType<SCUseSkillResponse>(MsgPool.GetMsg(9, new SCUseSkillResponse { SkillID = 3 }.ToByteArray()));
         Assert.Null(MsgPool.GetMsg(8, Array.Empty<byte>()));
         Assert.ThrowsAny<InvalidProtocolBufferException>(() => MsgPool.GetMsg(3, new byte[] { 0x0a, 0x05, 0x01 }));
+    }
+
+    // The game's config classes read their rows from WolfKillData.bytes as the build made it, once
+    // WolfKillGame has opened it as the WolfKill table file, whatever table name each class uses.
+    [Fact]
+    public void ConfigRowsAreReadFromTheGamesDataFile()
+    {
+        using var engine = new TestEngine();
+        string db = Path.Combine(engine.Dir, "StreamingAssets", "WolfKillData.bytes");
+        AddRow(db, "conf_TableBotAction", 7, "wait", 1, 3, 2, "[10,11]", "[60,40]", "", "[1]");
+        SqliteManager.Initialize(EDataTableType.WolfKill, db, _ => { }, _ => { });
+        try
+        {
+            ConfTableBotAction row = ConfTableBotAction.Get(7);
+            Assert.Equal("wait", row.des);
+            Assert.Equal(new[] { 10, 11 }, row.node_1);
+            Assert.Equal(new[] { 60, 40 }, row.weight_1);
+            Assert.Empty(row.node_2);
+            Assert.Null(ConfTableBotAction.Get(8));
+        }
+        finally
+        {
+            SqliteManager.CloseSql(EDataTableType.WolfKill);
+        }
+    }
+
+    static void AddRow(string db, string table, params object[] values)
+    {
+        using var connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = db, Pooling = false }.ToString());
+        connection.Open();
+        using var command = connection.CreateCommand();
+        var names = new string[values.Length];
+        for (int i = 0; i < values.Length; i++)
+        {
+            names[i] = "$p" + i;
+            command.Parameters.AddWithValue(names[i], values[i]);
+        }
+        command.CommandText = "INSERT INTO " + table + " VALUES (" + string.Join(", ", names) + ")";
+        command.ExecuteNonQuery();
     }
 }
