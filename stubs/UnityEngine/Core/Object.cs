@@ -231,9 +231,14 @@ namespace UnityEngine
             return FindObjectsOfType<T>(false);
         }
 
+        /// <summary>The array is made of the type asked for, as the engine makes it, so that
+        /// "FindObjectsOfType(typeof(T)) as T[]" holds the objects.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
-            return EnumerateObjects(type, false).ToArray();
+            Object[] found = EnumerateObjects(type, false).ToArray();
+            var typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
         }
 
         static IEnumerable<Object> EnumerateObjects(Type type, bool includeInactive)
