@@ -24,8 +24,13 @@ public sealed class TestEngine : IDisposable
         Dir = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
         string assets = Path.Combine(Dir, "StreamingAssets");
         Directory.CreateDirectory(assets);
-        foreach (string f in Directory.GetFiles(Path.Combine(StartScene.StartDir, "StreamingAssets")))
-            File.Copy(f, Path.Combine(assets, Path.GetFileName(f)));
+        string source = Path.Combine(StartScene.StartDir, "StreamingAssets");
+        foreach (string f in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(assets, Path.GetRelativePath(source, f));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(f, target);
+        }
         EngineLoop.DataPath = Path.Combine(Dir, "Data");
         EngineLoop.StreamingAssetsPath = assets;
         EngineLoop.PersistentDataPath = Path.Combine(Dir, "Persistent");

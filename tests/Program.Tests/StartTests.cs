@@ -1,0 +1,22 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The start: Boot's chain on the engine's stand-in.</summary>
+public class StartTests
+{
+    [Fact]
+    public void BootAddsItsManagersAndLoadsTheHotUpdateAssemblies()
+    {
+        using (var engine = new TestEngine())
+        {
+            GameObject boot = StartScene.Load(engine.Dir);
+            string[] names = boot.GetComponents<Component>().Select(c => c.GetType().Name).ToArray();
+            Assert.Contains("ResourceManager", names);
+            Assert.Contains("TimerManager", names);
+            Assert.Contains("NetworkManager", names);
+            Assert.Contains("SocketMgr", names);
+            Assert.True(engine.RunUntil(() => engine.Log.Any(l => l.Contains("Engine.dll.bytes"))), string.Join("\n", engine.Log));
+        }
+    }
+}
