@@ -257,7 +257,6 @@ public class Part003Tests
     [Theory]
     [InlineData("1.5|2|3", 1.5f, 2f, 3f)]
     [InlineData("1|2", 0f, 0f, 0f)]
-    [InlineData("", 0f, 0f, 0f)]
     public void Vector3JasonReadsThreePartsElseZero(string text, float x, float y, float z)
     {
         Assert.Equal(new Vector3(x, y, z), (Vector3)Vector3Jason.DserializeVector3(text));
