@@ -7,6 +7,7 @@ public enum TimerType
     REAL,
     LOCAL,
     UNSCALED_FRAME = REAL,
+    LOCALTIMER = LOCAL,
 }
 
 /// <summary>

@@ -22,7 +22,7 @@ namespace Svga
     {
         #region Filed
 
-        private readonly List<SvgaPropertyController> _subSpritesList = new List<SvgaPropertyController>();
+        private readonly List<ShaderPropertyController> _subSpritesList = new List<ShaderPropertyController>();
 
         private bool _isStageInited;
 
@@ -92,7 +92,7 @@ namespace Svga
                     // step.
                     img.m_nIndex = count;
                     count++;
-                    go.AddComponent<SvgaPropertyController>();
+                    go.AddComponent<ShaderPropertyController>();
                     go.transform.SetParent(transform);
                     img.raycastTarget = false;
 
@@ -132,7 +132,7 @@ namespace Svga
                         }
                     }
 
-                    var propertyController = go.GetComponent<SvgaPropertyController>();
+                    var propertyController = go.GetComponent<ShaderPropertyController>();
                     propertyController.frameEntities = frameEntities;
                     if (propertyController.frameEntities.Count > 0)
                     {
@@ -150,14 +150,14 @@ namespace Svga
             {
                 if (m_arrAtlasInfo.ContainsKey(Sprites[i].ImageKey))
                 {
-                    SvgaPropertyController sp = null;
+                    ShaderPropertyController sp = null;
                     // Reuses hidden children by position and creates new ones only when there are
                     // more matched sprites than children.
                     if (count < transform.childCount)
                     {
                         var rt = transform.GetChild(count) as RectTransform;
                         rt.anchoredPosition = m_Offset;
-                        sp = rt.GetComponent<SvgaPropertyController>();
+                        sp = rt.GetComponent<ShaderPropertyController>();
                         rt.name = Sprites[i].ImageKey;
                     }
                     else
@@ -172,7 +172,7 @@ namespace Svga
             }
         }
 
-        void SetShaderProperty(SvgaPropertyController sp, TextInfo info, RepeatedField<FrameEntity> frames, int index)
+        void SetShaderProperty(ShaderPropertyController sp, TextInfo info, RepeatedField<FrameEntity> frames, int index)
         {
             var img = sp.GetComponent<svgaAltasImage>();
             img.material = m;
@@ -198,7 +198,7 @@ namespace Svga
             }
         }
 
-        SvgaPropertyController CreateChild(string name)
+        ShaderPropertyController CreateChild(string name)
         {
             var go = new GameObject(name, new Type[]
             {
@@ -229,7 +229,7 @@ namespace Svga
             }
             rt.localScale = Vector3.one * scale;
             scaleList.Add(1f / scale);
-            return go.AddComponent<SvgaPropertyController>();
+            return go.AddComponent<ShaderPropertyController>();
         }
 
         #endregion

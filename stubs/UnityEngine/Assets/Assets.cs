@@ -90,6 +90,7 @@ namespace UnityEngine
         public float GetFloat(string name) => Get(Shader.PropertyToID(name), 0f);
         public float GetFloat(int nameID) => Get(nameID, 0f);
         public void SetInt(string name, int value) => SetFloat(name, value);
+        public void SetInteger(int nameID, int value) => m_Values[nameID] = value;
         public void SetInt(int nameID, int value) => SetFloat(nameID, value);
         public int GetInt(string name) => (int)GetFloat(name);
         public void SetColor(string name, Color value) => m_Values[Shader.PropertyToID(name)] = value;
@@ -129,6 +130,13 @@ namespace UnityEngine
         public void RequestCharactersInTexture(string characters, int size) { }
         public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
         public bool HasCharacter(char c) => true;
+        /// <summary>No glyph atlas is rendered here, so no character has a place in the font's
+        /// texture.</summary>
+        public bool GetCharacterInfo(char ch, out CharacterInfo info)
+        {
+            info = default;
+            return false;
+        }
     }
 
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }

@@ -96,6 +96,39 @@ namespace UnityEngine
             for (int i = 0; i < colors.Length && i < m_Pixels.Length; i++) m_Pixels[i] = colors[i];
         }
 
+        /// <summary>
+        /// Lays the textures out in rows, left to right, padding apart and no wider than
+        /// maximumAtlasSize; this texture becomes the atlas. Returns each one's rect in UV space.
+        /// </summary>
+        public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize = 2048, bool makeNoLongerReadable = false)
+        {
+            var places = new Vector2Int[textures.Length];
+            int x = 0, y = 0, rowHeight = 0, w = 0;
+            for (int i = 0; i < textures.Length; i++)
+            {
+                if (x > 0 && x + textures[i].width > maximumAtlasSize)
+                {
+                    x = 0;
+                    y += rowHeight + padding;
+                    rowHeight = 0;
+                }
+                places[i] = new Vector2Int(x, y);
+                x += textures[i].width + padding;
+                w = Math.Max(w, x - padding);
+                rowHeight = Math.Max(rowHeight, textures[i].height);
+            }
+            int h = y + rowHeight;
+            Reinitialize(Math.Max(1, w), Math.Max(1, h));
+            var rects = new Rect[textures.Length];
+            for (int i = 0; i < textures.Length; i++)
+            {
+                Texture2D t = textures[i];
+                SetPixels(places[i].x, places[i].y, t.width, t.height, t.GetPixels());
+                rects[i] = new Rect((float)places[i].x / width, (float)places[i].y / height, (float)t.width / width, (float)t.height / height);
+            }
+            return rects;
+        }
+
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
@@ -228,6 +261,7 @@ namespace UnityEngine
         public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) => new RenderTexture(width, height, depthBuffer, format);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite) => new RenderTexture(width, height, depthBuffer, format);
         public static void ReleaseTemporary(RenderTexture temp) { }
     }
 }
