@@ -1,0 +1,11 @@
+namespace GOGUI
+{
+    /// <summary>
+    /// The way a Gradient runs across its graphic.
+    /// </summary>
+    public enum GradientDirection
+    {
+        Vertical,
+        Horizontal,
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A piece of work that an OperateQueue starts in its turn.
+/// </summary>
+public interface IOperate
+{
+    void StartOperate();
+}
