@@ -11,6 +11,7 @@ public enum AssetType
     Other = 3,
     Scene = 4,
     Texture = 5,
+    Texture2D = Texture,
     SCENE = Scene,
     ModelPrefab = Prefab,
     BYTES = Other,
