@@ -13,5 +13,14 @@ namespace SqliteDriver
         Conf = TB_COMMON,
         Const = TB_COMMON,
         Static = TB_COMMON,
+
+        // The names WolfKill's config classes read its tables under: all of them are in
+        // WolfKillData.bytes, the one file WolfKillGame opens (as WolfKill).
+        table = WolfKill,
+        Data = WolfKill,
+        AssetBundle = WolfKill,
+        BUILDIN = WolfKill,
+        EDataTableType_Lite = WolfKill,
+        eTable_TableRoleSkillConf = WolfKill,
     }
 }
