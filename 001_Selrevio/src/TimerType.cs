@@ -7,6 +7,8 @@ public enum TimerType
     REAL,
     LOCAL,
     UNSCALED_FRAME = REAL,
+    UnscaledTime = REAL,
+    TimeScaleOfUpdate = LOCAL,
 }
 
 /// <summary>

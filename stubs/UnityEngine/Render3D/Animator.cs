@@ -29,6 +29,8 @@ namespace UnityEngine
 
         internal static int Hash(string name) => name == null ? 0 : Shader.PropertyToID("Animator:" + name);
 
+        public static int StringToHash(string name) => Hash(name);
+
         private T Get<T>(string name) => mParameters.TryGetValue(Hash(name), out var v) && v is T t ? t : default;
 
         public void SetFloat(string name, float value) => mParameters[Hash(name)] = value;
