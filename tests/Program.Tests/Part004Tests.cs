@@ -4,6 +4,7 @@ using System.IO;
 using Common.Config;
 using IxsaRa;
 using Microsoft.Data.Sqlite;
+using Selrevio.Rtc;
 using SimpleJSON;
 using SqliteDriver;
 using Xunit;
@@ -271,5 +272,108 @@ public class Part004Tests
         Assert.Equal((2001, 11, 4, 1), (worn.avatarTabsSn, worn.avatarPartSn, worn.colorID, worn.type));
         Assert.Equal(3, reply.data.purchasedSceneList[0].sceneSn);
         Assert.Contains("\"avatarPartSn\":11", reply.ToJson());
+    }
+
+    // ---- the RTC server on the voice stand-in ----
+
+    static SelrevioRtcServer StartRtcServer()
+    {
+        var server = new SelrevioRtcServer();
+        server.SetUseSDKType(RtcType.Agora);
+        server.InitSDK(new AgoraRTCInitConfig { AppID = "test-app", LogPath = Path.GetTempPath() });
+        return server;
+    }
+
+    static AgoraJoinChannelData Channel(string name, uint uid)
+    {
+        return new AgoraJoinChannelData { Token = "token", ChannelName = name, UserID = uid, Options = new Agora.Rtc.ChannelMediaOptions() };
+    }
+
+    [Fact]
+    public void RtcServer_JoinsAChannelAndReportsIt()
+    {
+        SelrevioRtcServer server = StartRtcServer();
+        Assert.True(server.HasInited);
+        var joined = new System.Threading.ManualResetEventSlim();
+        var left = new System.Threading.ManualResetEventSlim();
+        string joinedChannel = null;
+        uint joinedUid = 0;
+        server.OnJoinChannelDelegate += (channel, uid) => { joinedChannel = channel; joinedUid = uid; joined.Set(); };
+        server.OnLeaveChannelDelegate += (channel, uid) => left.Set();
+        var messages = new List<string>();
+        Action<string> onMessage = messages.Add;
+        AMessageEvent.AddMessageListenerStr(1, onMessage);
+        try
+        {
+            Assert.Equal(0, server.JoinChannel(Channel("room-rtc-1", 1001)));
+            Assert.True(joined.Wait(5000));
+            Assert.Equal(("room-rtc-1", 1001u), (joinedChannel, joinedUid));
+
+            // The SDK's thread only queues the notice; the game's frame hands it on.
+            server.Update();
+            Assert.Contains(messages, m => m.Contains("\"channelName\":\"room-rtc-1\""));
+
+            Assert.Equal(0, server.LeaveChannel());
+            Assert.True(left.Wait(5000));
+        }
+        finally
+        {
+            AMessageEvent.DelMessageListenerStr(1, onMessage);
+            server.Release();
+        }
+    }
+
+    [Fact]
+    public void RtcServer_SideChannelsAreJoinedOnceAndLeftByName()
+    {
+        SelrevioRtcServer server = StartRtcServer();
+        try
+        {
+            Assert.Equal(-1, server.PublishMicrophoneTrack(true));
+            Assert.Equal(0, server.JoinChannel(Channel("room-rtc-2", 7)));
+            Assert.Equal(0, server.PublishMicrophoneTrack(true));
+
+            Assert.Equal(0, server.JoinChannelEx(Channel("side-2", 7)));
+            Assert.Equal(-1, server.JoinChannelEx(Channel("side-2", 7)));
+            Assert.True(server.HasChannelEx("side-2", 7));
+            Assert.False(server.HasChannelEx("side-2", 8));
+            Assert.Equal(-1, server.LeaveChannelEx("side-2", 8));
+            Assert.Equal(0, server.LeaveChannelEx("side-2", 7));
+            Assert.False(server.HasChannelEx("side-2", 7));
+
+            Assert.Equal(0, server.LeaveChannel());
+            Assert.Equal(-1, server.PublishMicrophoneTrack(true));
+        }
+        finally
+        {
+            server.Release();
+        }
+    }
+
+    [Fact]
+    public void RtcServer_PreloadsASongAndOpensItOnTheMusicPlayer()
+    {
+        SelrevioRtcServer server = StartRtcServer();
+        try
+        {
+            Assert.Equal(-1, server.MediaPlayerID());
+            Assert.Equal(0, server.InitMusicPlayer(new AgoraInitMusicPlayerData { AppID = "a", AppKey = "k", Token = "t", UserID = "1" }));
+            Assert.True(server.MediaPlayerID() > 0);
+
+            long song = server.GetSongCode("6625526605", "");
+            Assert.True(song > 0);
+            Assert.NotEqual(0, server.IsPreloaded(song));
+            Assert.Equal(0, server.PreLoadSong(song));
+            Assert.Equal(0, server.IsPreloaded(song));
+            Assert.Equal(0, server.Open(song));
+            Assert.Equal(0, server.RemoveCache(song));
+            Assert.Equal(-1, server.RemoveCache(0));
+            // A second init only renews the token.
+            Assert.Equal(0, server.InitMusicPlayer(new AgoraInitMusicPlayerData { Token = "t2" }));
+        }
+        finally
+        {
+            server.Release();
+        }
     }
 }
