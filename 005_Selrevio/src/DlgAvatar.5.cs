@@ -12,7 +12,6 @@ using IxsaRa;
 using static IxsaRa.UIUtils;
 using static Room.CarController;
 using Random = UnityEngine.Random;
-using Hall;
 
 public partial class DlgAvatar : DlgBase
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using IxsaRa;
 using Selrevio.Proto;
 using UnityEngine;
+using Hall;
 
 /// <summary>
 /// Recently visited rooms ("foot" list) on top, recommended rooms in m_HotList. A non-empty history

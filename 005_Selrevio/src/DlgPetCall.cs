@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using Sirenix.Utilities;
 using IxsaRa;
 using GameCode.Scripts.Manager;
+using Hall;
 
 /// <summary>
 /// Dialog listing summonable pets for one PetChangeGetListResponse. Only the shared _ins instance

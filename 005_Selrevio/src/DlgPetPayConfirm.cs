@@ -2,6 +2,7 @@ using System;
 using GameCode.Scripts.Manager;
 using IxsaRa;
 using UnityEngine;
+using Hall;
 
 /// <summary>
 /// Confirmation pop-up showing the content of a PetEditCheck. Confirming only signals; the payment

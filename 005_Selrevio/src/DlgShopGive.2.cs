@@ -9,6 +9,7 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
+using Hall;
 
 /// <summary>
 /// Gift dialog for one shop item. A single shared instance is reused, so fields keep their values

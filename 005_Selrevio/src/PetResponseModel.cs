@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using Hall;
 
 /// <summary>
 /// Each JsonProperty name equals its property name. The attribute, not the C# name, decides the

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Hall;
 
 /// <summary>
 /// No JsonProperty attributes here, so Newtonsoft binds each key by property name, ignoring case.

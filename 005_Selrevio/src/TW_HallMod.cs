@@ -8,6 +8,7 @@ using Selrevio.Proto;
 using Selrevio;
 using IxsaRa.Utils;
 using Const = Selrevio.Const;
+using Hall;
 
 /// <summary>
 /// Hall data module. It loads the home page in four parts, tracked by the *Loaded flags, and serves

@@ -13,6 +13,7 @@ using UnityEngine;
 using System.Text.Unicode;
 using System.Text.Encodings.Web;
 using Const = Selrevio.Const;
+using User = NIM.User;
 
 public class ContactSessionData
 {

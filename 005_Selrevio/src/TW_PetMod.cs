@@ -6,6 +6,7 @@ using IxsaRa;
 using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
+using Hall;
 
 /// <summary>
 /// 萌兽

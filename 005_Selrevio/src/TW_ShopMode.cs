@@ -6,6 +6,7 @@ using Selrevio;
 using System;
 using System.Collections.Generic;
 using Const = Selrevio.Const;
+using Hall;
 
 /// <summary>
 /// Store module that caches shop responses and reports each result through a named UI event.

@@ -11,6 +11,7 @@ using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine.UI;
 using HttpRequestUtil = Selrevio.HttpRequestUtil;
+using Hall;
 
 public class TW_UserMessageMod : IxsaRa.ModuleBase<TW_UserMessageMod>
 {
