@@ -199,3 +199,112 @@ public class RecommendUserList : DressDataBase<RecommendUserList>
         public string avatar;
     }
 }
+public class RecommendUserListSC : DressDataBase<RecommendUserListSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public List<RecommendUserList.RecommendUserInfo> recommendUserInfoList;
+    }
+}
+
+/// <summary>The dressing shop's prices: of makeups, suits, backgrounds and, by cloth kind, parts.</summary>
+public class ConfigInfoSC : DressDataBase<ConfigInfoSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public List<PriceInfo> makeupPriceList;
+        public List<PriceInfo> suitPriceList;
+        public List<PriceInfo> avatarBgPriceList;
+        public List<PartPriceInfo> avatarPartPriceInfoList;
+
+        /// <summary>The sns a price list prices, in its order; empty for none.</summary>
+        public List<int> GetPriceList(List<PriceInfo> list)
+        {
+            var sns = new List<int>();
+            if (list != null)
+            {
+                foreach (var one in list)
+                {
+                    sns.Add(one.sn);
+                }
+            }
+            return sns;
+        }
+    }
+
+    public class PartPriceInfo
+    {
+        public int clothType;
+        public List<PriceInfo> priceInfoList;
+    }
+}
+
+/// <summary>A scene bought: data is its sn.</summary>
+public class PurchaseSceneSC : DressDataBase<PurchaseSceneSC>
+{
+    public int code;
+    public string message;
+    public int data;
+}
+
+public class ChangeSceneSC : DressDataBase<ChangeSceneSC>
+{
+    public int code;
+    public string message;
+}
+
+public class EnableCharacterSC : DressDataBase<EnableCharacterSC>
+{
+    public int code;
+    public string message;
+}
+
+/// <summary>A saved outfit deleted: data is its matching id.</summary>
+public class DeletePlayerAvatarMatchingSC : DressDataBase<DeletePlayerAvatarMatchingSC>
+{
+    public int code;
+    public string message;
+    public long data;
+}
+
+/// <summary>What recycling a part pays back, and in which currency.</summary>
+public class PartRecyclePriceSC : DressDataBase<PartRecyclePriceSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public int recyclePrice;
+        public int costType;
+    }
+}
+
+/// <summary>Whether the dressing entry shows its red dot.</summary>
+public class AvatarRedPointSC : DressDataBase<AvatarRedPointSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public bool avatarHot;
+    }
+}
+
+/// <summary>How many of a part the user holds.</summary>
+public class AvatarRecycleInfo
+{
+    public int avatarPartSn;
+    public int count;
+}

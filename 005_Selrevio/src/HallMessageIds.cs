@@ -136,3 +136,10 @@ public static class MsgDef
     public const string UI_SendEmojiExpression = "UI_SendEmojiExpression";
     public const string UI_SendMediaDataToSquarePost = "UI_SendMediaDataToSquarePost";
 }
+
+public static class AppEvent
+{
+    public const string UI_GetMyUserInfo = "UI_GetMyUserInfo";
+    public const string UI_MsgSettingSwitchState = "UI_MsgSettingSwitchState";
+    public const string UI_RefreshMyPersonalDressRedDot = "UI_RefreshMyPersonalDressRedDot";
+}
