@@ -4,6 +4,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Const = Selrevio.Const;
+using static GiftWall;
 
 /// <summary>
 /// Single shared instance; its fields hold the gift from the latest Open, so it shows one gift at a

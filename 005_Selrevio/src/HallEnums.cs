@@ -198,3 +198,21 @@ public static class Mod
         }
     }
 }
+
+/// <summary>The media a photo pick may return (RALBETOR.Photo): pictures, videos, or both.</summary>
+public static class MsgMode
+{
+    public const int MODE_IMAGE = 1;
+    public const int MODE_VIDEO = 2;
+    public const int MODE_ALL = 3;
+}
+
+/// <summary>Where a dressing tip points in from; Error when it points nowhere.</summary>
+public enum PointInType
+{
+    Error = -1,
+    Left,
+    Right,
+    Top,
+    Bottom,
+}
