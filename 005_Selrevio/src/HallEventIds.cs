@@ -467,3 +467,15 @@ public static class ControlID
 {
     public const int UI_BUTTON = 10;
 }
+
+/// <summary>The event numbers the pet and auction dialogs name under this name (the string event
+/// names of Selrevio.Const.UI_EVENT_TYPE are another class).</summary>
+public static class UI_EVENT_TYPE
+{
+    public const int Click = 10;
+    public const int onClick = 10;
+    public const int Toggle = 22;
+    public const int PopOpen = 180;
+    public const int PopCellSet = 53;
+    public const int onEndEdit = 15;
+}
