@@ -181,6 +181,13 @@ public class DlgBase
         TopUIName = UINameStack.Peek();
     }
 
+    /// <summary>The dialogs are opened with fewer arguments too; the rest are null.</summary>
+    public void Open() => Open(null, null, null);
+
+    public void Open(System.Action closeF) => Open(closeF, null, null);
+
+    public void Open(System.Action closeF, Transform trs) => Open(closeF, trs, null);
+
     public virtual void Open(System.Action closeF, Transform trs, object param)
 
     {

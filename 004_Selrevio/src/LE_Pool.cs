@@ -88,7 +88,7 @@ public class LE_Event_Mgr : LE_Single<LE_Event_Mgr>
         }
     }
 
-    public void DispatchEvent(string Name, object list)
+    public void DispatchEvent(string Name, object list = null)
     {
         LE_Event LE = null;
         if (m_EventDic.TryGetValue(Name, out LE))

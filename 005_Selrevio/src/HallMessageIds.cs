@@ -143,3 +143,22 @@ public static class AppEvent
     public const string UI_MsgSettingSwitchState = "UI_MsgSettingSwitchState";
     public const string UI_RefreshMyPersonalDressRedDot = "UI_RefreshMyPersonalDressRedDot";
 }
+
+namespace Selrevio.Const
+{
+    /// <summary>The room's team and expression event names (LE_Event_Mgr); each is its own name.</summary>
+    public static class E_Event
+    {
+        public const string OnSelfFleetData = "OnSelfFleetData";
+        public const string OnWelcomeFleetRoomGo = "OnWelcomeFleetRoomGo";
+        public const string UI_CHATE_DESTORY_OR_LEAVE_TEAM = "UI_CHATE_DESTORY_OR_LEAVE_TEAM";
+        public const string UI_CHATE_TEAM_USERS_CHANGE = "UI_CHATE_TEAM_USERS_CHANGE";
+        public const string UI_CHAT_CLOSE_TEAM_CREATE = "UI_CHAT_CLOSE_TEAM_CREATE";
+        public const string UI_CHAT_UPDATE_TEAMLIST = "UI_CHAT_UPDATE_TEAMLIST";
+        public const string UI_CHAT_UPDATE_TEAMLISTONE = "UI_CHAT_UPDATE_TEAMLISTONE";
+        public const string UI_GetChatExpressionListByChatMsg = "UI_GetChatExpressionListByChatMsg";
+        public const string UI_GetChatExpressionMenuInfo = "UI_GetChatExpressionMenuInfo";
+        public const string UI_GetChatFavoritesExpressionInfo = "UI_GetChatFavoritesExpressionInfo";
+        public const string UI_RefreshExpressionMenu = "UI_RefreshExpressionMenu";
+    }
+}
