@@ -1,5 +1,4 @@
 
-namespace config.ConifgVoice{
     /// <summary>
     /// One entry of a room option list. GrabRole, HomePageMatch, NeedCoinsLimit,
     /// WolfChannelStateValue, OwnerWheat, PublishReward, RoomOffsetTop, SpeakDuration and
@@ -654,4 +653,3 @@ namespace config.ConifgVoice{
         [Newtonsoft.Json.JsonProperty("data")]
         public HaoHuaShengYanMainData data { get; set; }
     }
-}

@@ -1,6 +1,4 @@
 
-namespace Game.Model.Api
-{
 	/// <summary>
 	/// 狼人杀接口地址
 	/// </summary>
@@ -417,4 +415,3 @@ namespace Game.Model.Api
 		public static string GetShareSuccessReward = WkApiDomain2 + "/gameShare/shareCallBack";
 		public static string SharePermanentRoomList = WkApiDomain2 + "/permanent/sharePermanentRoomList";
 	}
-}
