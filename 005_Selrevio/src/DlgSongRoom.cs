@@ -7,10 +7,13 @@ using Game;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
+using IxsaRa;
 using Component = UnityEngine.Component;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 using Type = System.Type;
+using Selrevio;
+using Selrevio.Const;
 using Vector2 = UnityEngine.Vector2;
 
 /// <summary>

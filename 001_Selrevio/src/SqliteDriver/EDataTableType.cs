@@ -18,5 +18,9 @@ namespace SqliteDriver
         BUILDIN = WolfKill,
         EDataTableType_Lite = WolfKill,
         eTable_TableRoleSkillConf = WolfKill,
+        // Common's config tables (Common.Config) name their file by these; they are in CommonData.
+        Conf = TB_COMMON,
+        Const = TB_COMMON,
+        Static = TB_COMMON,
     }
 }

@@ -1,10 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 
 namespace SqliteDriver
 {
-    /// <summary>The element type of an array column: 11 integers, 12 strings, 13 numbers with a fraction.</summary>
+    /// <summary>
+    /// The element type of an array column: the numbers the table readers pass (11 ints, 12 strings,
+    /// 13 floats).
+    /// </summary>
     public enum DataType
     {
         DT_INT = 11,
@@ -32,8 +34,8 @@ namespace SqliteDriver
     }
 
     /// <summary>
-    /// Reads an array column of the config tables. A cell holds the array as JSON ("[1,2]",
-    /// "[\"a\",\"b\"]") or as values separated by commas; an empty cell is an empty array.
+    /// Reads an array held in one TEXT column: elements split by commas, the list optionally in
+    /// square brackets, strings optionally in double quotes. An empty or NULL cell is an empty array.
     /// </summary>
     public static class SqliteUtil
     {
@@ -41,6 +43,7 @@ namespace SqliteDriver
         {
             Int32 = DataType.DT_INT,
             StringList = DataType.DT_STRING,
+            Single = DataType.DT_FLOAT,
         }
 
         public static object GetArrayData(DataTable reader, int column, DataType type)
@@ -53,7 +56,6 @@ namespace SqliteDriver
             return GetArrayData(reader, column, (int)type);
         }
 
-        /// <summary>type is a DataType value: the array comes back as int[], string[] or float[].</summary>
         public static object GetArrayData(DataTable reader, int column, int type)
         {
             string[] items = Split(reader.GetString(column));
@@ -64,23 +66,23 @@ namespace SqliteDriver
                 case DataType.DT_FLOAT:
                     return Array.ConvertAll(items, s => float.Parse(s, CultureInfo.InvariantCulture));
                 case DataType.DT_STRING:
-                    return items;
+                    return Array.ConvertAll(items, s => s.Length >= 2 && s[0] == '"' && s[s.Length - 1] == '"' ? s.Substring(1, s.Length - 2) : s);
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(type), type, "not an array type");
+                    throw new ArgumentOutOfRangeException(nameof(type), type, "no such array type");
             }
         }
 
-        private static string[] Split(string cell)
+        public static T[] GetArrayData<T>(DataTable reader, int column, int type)
         {
-            string text = (cell ?? "").Trim();
-            if (text.StartsWith("[") && text.EndsWith("]"))
-                text = text.Substring(1, text.Length - 2);
-            if (text.Trim().Length == 0)
-                return Array.Empty<string>();
-            var items = new List<string>();
-            foreach (string part in text.Split(','))
-                items.Add(part.Trim().Trim('"'));
-            return items.ToArray();
+            return (T[])GetArrayData(reader, column, type);
+        }
+
+        private static string[] Split(string text)
+        {
+            text = (text ?? "").Trim();
+            if (text.StartsWith("[") && text.EndsWith("]")) text = text.Substring(1, text.Length - 2).Trim();
+            if (text.Length == 0) return new string[0];
+            return Array.ConvertAll(text.Split(','), s => s.Trim());
         }
     }
 }

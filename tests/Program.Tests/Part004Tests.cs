@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Common.Config;
+using IxsaRa;
+using Microsoft.Data.Sqlite;
+using SimpleJSON;
+using SqliteDriver;
+using Xunit;
+
+/// <summary>
+/// Part 004 (Common): one test a job, then the rules and error paths those rest on.
+/// </summary>
+public class Part004Tests
+{
+    // ---- SimpleJSON: parse and write back ----
+
+    [Fact]
+    public void SimpleJson_ParsesAndWritesBack()
+    {
+        const string text = "{\"error\":0,\"data\":{\"list\":[{\"id\":7,\"title\":\"a\\\"b\\u4e2d\"},{\"id\":8}],\"ok\":true,\"none\":null},\"rate\":1.5}";
+        JSONNode node = JSONNode.Parse(text);
+
+        int error = node["error"];
+        Assert.Equal(0, error);
+        Assert.Equal(2, node["data"]["list"].Count);
+        Assert.Equal(7, node["data"]["list"][0]["id"].AsInt);
+        Assert.Equal("a\"b中", (string)node["data"]["list"][0]["title"]);
+        Assert.True(node["data"]["ok"].AsBool);
+        Assert.Equal(1.5, (double)node["rate"]);
+
+        node["error"] = 555;
+        node["error_msg"] = "failed";
+        Assert.Equal(text.Replace("\"error\":0", "\"error\":555").Replace("\\u4e2d", "中").TrimEnd('}') + ",\"error_msg\":\"failed\"}",
+            node.ToString());
+        Assert.Equal(node.ToString(), JSONNode.Parse(node.ToString()).ToString());
+    }
+
+    [Fact]
+    public void SimpleJson_MissingAndNullReadAsNullZeroAndFalse()
+    {
+        JSONNode node = JSON.Parse("{\"a\":null,\"n\":3}");
+
+        Assert.True(node["missing"] == null);
+        Assert.True(node["a"] == null);
+        Assert.True(node["missing"]["deeper"] == null);
+        Assert.False(node["n"] == null);
+        Assert.Equal(0, (int)node["missing"]);
+        Assert.Null((string)node["missing"]);
+        Assert.False(node["missing"].AsBool);
+        Assert.Null(node["missing"].AsArray);
+        Assert.Equal(0, node["missing"].Count);
+    }
+
+    [Fact]
+    public void SimpleJson_ComparesByValue()
+    {
+        JSONNode node = JSONNode.Parse("{\"error\":3,\"name\":\"x\",\"code\":\"12\",\"flag\":true}");
+
+        Assert.True(node["error"] != 0);
+        Assert.True(node["error"] == 3);
+        Assert.True(node["name"] == "x");
+        Assert.True(node["code"] == 12);
+        Assert.False(node["error"] == "3");
+        Assert.True(node["flag"] == true);
+    }
+
+    [Fact]
+    public void SimpleJson_BuildsObjectsAndArrays()
+    {
+        var speakers = new JSONArray();
+        speakers.Add(1);
+        speakers.Add(new JSONObject { ["uid"] = 2 });
+        JSONNode result = new JSONObject
+        {
+            ["backType"] = "volume",
+            ["errorMsg"] = null,
+            ["speakers"] = speakers,
+        };
+
+        Assert.Equal("{\"backType\":\"volume\",\"errorMsg\":null,\"speakers\":[1,{\"uid\":2}]}", result.ToString());
+        var seen = new List<int>();
+        foreach (KeyValuePair<string, JSONNode> item in JSONNode.Parse("[4,5]").AsArray) seen.Add(item.Value);
+        foreach (JSONNode item in JSONNode.Parse("[6]").AsArray) seen.Add(item);
+        Assert.Equal(new[] { 4, 5, 6 }, seen);
+    }
+
+    [Theory]
+    [InlineData("")]
+    [InlineData("{\"a\":1")]
+    [InlineData("{\"a\" 1}")]
+    [InlineData("[1,2] x")]
+    [InlineData("{\"a\":\"open}")]
+    [InlineData("{\"a\":tru}")]
+    public void SimpleJson_MalformedTextThrows(string text)
+    {
+        Assert.Throws<FormatException>(() => JSONNode.Parse(text));
+    }
+
+    // ---- LE pool and events ----
+
+    sealed class PooledItem : LE_Pool_O
+    {
+        public int Inits;
+        public int Clears;
+        public override void Init() { Inits++; }
+        public override void Clear() { Clears++; }
+    }
+
+    [Fact]
+    public void LePool_ReusesReturnedObjects()
+    {
+        LE_Pool<PooledItem> pool = LE_Pool<PooledItem>.Get();
+        PooledItem first = pool.Create();
+        Assert.Equal(1, first.Inits);
+
+        pool.Destroy(first);
+        Assert.Equal(1, first.Clears);
+
+        // A returned object goes to the back: it comes out again once the fresh ones before it are used.
+        var handedOut = new HashSet<PooledItem>();
+        PooledItem again = null;
+        for (int i = 0; i < 200 && again == null; i++)
+        {
+            PooledItem item = pool.Create();
+            Assert.True(handedOut.Add(item));
+            if (item == first) again = item;
+        }
+        Assert.Same(first, again);
+        Assert.Equal(2, first.Inits);
+    }
+
+    [Fact]
+    public void LeEvents_CallEachHandlerOnceAndDropEmptyEvents()
+    {
+        var calls = new List<string>();
+        EventFunction a = o => calls.Add("a" + o);
+        EventFunction b = null;
+        b = o =>
+        {
+            calls.Add("b" + o);
+            LE_Event_Mgr.Get().DelEvent("test004", b);
+        };
+        LE_Event_Mgr events = LE_Event_Mgr.Get();
+
+        events.AddEvent("test004", a);
+        events.AddEvent("test004", b);
+        events.AddEvent("test004", a);
+        events.DispatchEvent("test004", 1);
+        events.DispatchEvent("test004", 2);
+        events.DelEvent("test004", a);
+        events.DispatchEvent("test004", 3);
+
+        Assert.Equal(new[] { "b1", "a1", "a2" }, calls);
+    }
+
+    // ---- the module manager ----
+
+    static readonly List<string> ModuleCalls = new List<string>();
+
+    class LoginMod : ModuleBase<LoginMod>
+    {
+        public override void Init() { ModuleCalls.Add("login.Init"); }
+        public override void Start() { ModuleCalls.Add("login.Start"); }
+        public override void Update() { ModuleCalls.Add("login.Update"); }
+    }
+
+    class RoomMod : ModuleBase<RoomMod>
+    {
+        public bool Fail;
+        public override void Init() { ModuleCalls.Add("room.Init"); }
+        public override void Update()
+        {
+            ModuleCalls.Add("room.Update");
+            if (Fail) throw new InvalidOperationException("room broke");
+        }
+        public override void Dispose() { ModuleCalls.Add("room.Dispose"); }
+    }
+
+    class ChatMod : ModuleBase<ChatMod>
+    {
+        public override void Update() { ModuleCalls.Add("chat.Update"); }
+        public override void Dispose() { throw new InvalidOperationException("chat broke"); }
+    }
+
+    [Fact]
+    public void ModuleManager_RunsItsModulesInTheOrderAdded()
+    {
+        ModuleCalls.Clear();
+        var manager = new ModuleManager();
+        manager.AddModule(LoginMod.Inst);
+        manager.AddModule(RoomMod.Inst);
+
+        manager.Init();
+        manager.Start();
+        manager.Update();
+        manager.Dispose();
+
+        Assert.Equal(new[] { "login.Init", "room.Init", "login.Start", "login.Update", "room.Update", "room.Dispose" }, ModuleCalls);
+        Assert.Empty(manager.Modules);
+    }
+
+    [Fact]
+    public void ModuleManager_AFailingModuleStopsThePassAndIsRethrown()
+    {
+        ModuleCalls.Clear();
+        var room = new RoomMod { Fail = true };
+        var manager = new ModuleManager();
+        manager.AddModule(room);
+        manager.AddModule(new ChatMod());
+
+        Assert.Throws<InvalidOperationException>(() => manager.Update());
+        Assert.Equal(new[] { "room.Update" }, ModuleCalls);
+
+        // A failed Dispose keeps the modules listed.
+        room.Fail = false;
+        Assert.Throws<InvalidOperationException>(() => manager.Dispose());
+        Assert.Equal(2, manager.Modules.Count);
+    }
+
+    // ---- Common's config tables ----
+
+    [Fact]
+    public void ConfigTables_ReadTheirRowsFromCommonData()
+    {
+        using var engine = new TestEngine();
+        string path = Path.Combine(engine.Dir, "CommonData.bytes");
+        using (var c = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
+        {
+            c.Open();
+            var cmd = c.CreateCommand();
+            cmd.CommandText = "CREATE TABLE conf_AvatarBG (sn INTEGER PRIMARY KEY, editor_name TEXT, background_name INTEGER, prefab_name TEXT, " +
+                              "icon TEXT, effect_name TEXT, currency_type INTEGER, cost INTEGER, isDefault INTEGER, \"order\" INTEGER, angle TEXT, " +
+                              "position TEXT, scale REAL, grounding INTEGER, sortWeight INTEGER);" +
+                              "INSERT INTO conf_AvatarBG VALUES (5, 'garden', 1, 'bg_garden', 'icon', '', 1, 100, 0, 2, '[0, 90.5, 0]', '1,2,3', 1.5, 1, 10);" +
+                              "INSERT INTO conf_AvatarBG VALUES (6, 'room', 1, 'bg_room', 'icon', '', 1, 0, 1, 1, '', NULL, 1, 1, 20);";
+            cmd.ExecuteNonQuery();
+        }
+        SqliteManager.Initialize(EDataTableType.TB_COMMON, path, null, null);
+        try
+        {
+            ConfAvatarBG garden = ConfAvatarBG.Get(5);
+            Assert.Equal("bg_garden", garden.prefab_name);
+            Assert.Equal(new[] { 0f, 90.5f, 0f }, garden.angle);
+            Assert.Equal(new[] { 1f, 2f, 3f }, garden.position);
+            Assert.Equal(1.5f, garden.scale);
+
+            ConfAvatarBG room = DressDataBase<ConfAvatarBG>.Get(6);
+            Assert.Empty(room.angle);
+            Assert.Empty(room.position);
+            Assert.Null(DressDataBase<ConfAvatarBG>.Get(7));
+            Assert.Null(DressDataBase<PlayerDataSC>.Get(6));
+        }
+        finally
+        {
+            SqliteManager.CloseSql(EDataTableType.TB_COMMON);
+        }
+    }
+
+    [Fact]
+    public void DressData_ReadsTheDressingServersReply()
+    {
+        PlayerDataSC reply = DressDataBase<PlayerDataSC>.FromJson(
+            "{\"code\":0,\"message\":\"\",\"data\":{\"sex\":1,\"characterPartId\":0,\"scene\":3," +
+            "\"manAvatarTabsList\":[{\"avatarTabsSn\":2001,\"avatarPartSn\":11,\"colorID\":4,\"type\":1}]," +
+            "\"purchasedSceneList\":[{\"sceneSn\":3}]}}");
+
+        Assert.Equal(0, reply.code);
+        Assert.Equal(3, reply.data.scene);
+        AvatarTabData worn = Assert.Single(reply.data.manAvatarTabsList);
+        Assert.Equal((2001, 11, 4, 1), (worn.avatarTabsSn, worn.avatarPartSn, worn.colorID, worn.type));
+        Assert.Equal(3, reply.data.purchasedSceneList[0].sceneSn);
+        Assert.Contains("\"avatarPartSn\":11", reply.ToJson());
+    }
+}
