@@ -143,7 +143,7 @@ namespace WolfKill
         {
             // type 0 follows and 1 unfollows. The same value is sent with the event so the UI can
             // switch its state without fetching again.
-            string request = string.Format(LE_API_WolfKill.FollowTheRoom, WolfKill.IxsaRa.Singleton<RoomMod>.Inst.RoomID, type);
+            string request = string.Format(LE_API_WolfKill.FollowTheRoom, IxsaRa.Singleton<RoomMod>.Inst.RoomID, type);
             Debugger.Log("FollowTheRoom request:" + request);
             HttpRequestUtil.AsyncGet(request, "", (data) =>
             {
@@ -269,7 +269,7 @@ namespace WolfKill
                 // Passing false makes the refresh raise RefreshRoomManagerList rather than
                 // RefreshMemberList. RoomMod base info is fetched again as well.
                 GetPermanentMembers(roomId, false);
-                WolfKill.IxsaRa.Singleton<RoomMod>.Inst.GetBaseInfo(false);
+                IxsaRa.Singleton<RoomMod>.Inst.GetBaseInfo(false);
                 return;
             }
 
@@ -296,7 +296,7 @@ namespace WolfKill
             if (response != null && response.code == 0)
             {
                 GetPermanentMembers(roomId, false);
-                WolfKill.IxsaRa.Singleton<RoomMod>.Inst.GetBaseInfo(false);
+                IxsaRa.Singleton<RoomMod>.Inst.GetBaseInfo(false);
                 return;
             }
 
@@ -307,7 +307,7 @@ namespace WolfKill
 
         public async void InviteMember(int userId, int roleType)
         {
-            string result = await HttpRequestUtil.POSTAsync(string.Format(LE_API_WolfKill.InviteMember, WolfKill.IxsaRa.Singleton<RoomMod>.Inst.RoomID, userId, roleType), string.Empty);
+            string result = await HttpRequestUtil.POSTAsync(string.Format(LE_API_WolfKill.InviteMember, IxsaRa.Singleton<RoomMod>.Inst.RoomID, userId, roleType), string.Empty);
             if (string.IsNullOrEmpty(result))
             {
                 return;
@@ -443,7 +443,7 @@ namespace WolfKill
         public void GetPermanentOwnerHomeData()
         {
             // Always asks about the current RoomMod room.
-            string request = string.Format(LE_API_WolfKill.GetPermanentOwnerHomeData, WolfKill.IxsaRa.Singleton<RoomMod>.Inst.RoomID);
+            string request = string.Format(LE_API_WolfKill.GetPermanentOwnerHomeData, IxsaRa.Singleton<RoomMod>.Inst.RoomID);
             Debugger.Log("GetPermanentOwnerHomeData request:" + request);
             HttpRequestUtil.AsyncGet(request, "", (data) =>
             {
@@ -471,7 +471,7 @@ namespace WolfKill
             // -1 stands for "use the current RoomMod room". Any other value is sent as given.
             if (roomId == -1)
             {
-                roomId = WolfKill.IxsaRa.Singleton<RoomMod>.Inst.RoomID;
+                roomId = IxsaRa.Singleton<RoomMod>.Inst.RoomID;
             }
             string request = string.Format(LE_API_WolfKill.GetDailyTaskRewards, roomId);
             Debugger.Log("GetDailyTaskRewards request:" + request);
@@ -546,7 +546,7 @@ namespace WolfKill
         {
             // TakeRewards with false claims one task. A successful claim fetches the daily tasks
             // again so the claimed state shows.
-            string request = string.Format(LE_API_WolfKill.TakeRewards, WolfKill.IxsaRa.Singleton<RoomMod>.Inst.RoomID, taskId, false);
+            string request = string.Format(LE_API_WolfKill.TakeRewards, IxsaRa.Singleton<RoomMod>.Inst.RoomID, taskId, false);
             Debugger.Log("TakeTaskRewards request:" + request);
             HttpRequestUtil.AsyncGet(request, "", (data) =>
             {
@@ -574,7 +574,7 @@ namespace WolfKill
         {
             // The same endpoint with task id 0 and true claims the rank reward. Afterwards the
             // owner home data is fetched again, since it holds the rank.
-            string request = string.Format(LE_API_WolfKill.TakeRewards, WolfKill.IxsaRa.Singleton<RoomMod>.Inst.RoomID, 0, true);
+            string request = string.Format(LE_API_WolfKill.TakeRewards, IxsaRa.Singleton<RoomMod>.Inst.RoomID, 0, true);
             Debugger.Log("TakeRankRewards request:" + request);
             HttpRequestUtil.AsyncGet(request, "", (data) =>
             {
@@ -599,7 +599,7 @@ namespace WolfKill
         /// </summary>
         public void ChangeDailyTaskRewards()
         {
-            string request = string.Format(LE_API_WolfKill.ChangeDailyTaskRewards, WolfKill.IxsaRa.Singleton<RoomMod>.Inst.RoomID);
+            string request = string.Format(LE_API_WolfKill.ChangeDailyTaskRewards, IxsaRa.Singleton<RoomMod>.Inst.RoomID);
             Debugger.Log("ChangeDailyTaskRewards request:" + request);
             HttpRequestUtil.AsyncGet(request, "", (data) =>
             {
@@ -663,7 +663,7 @@ namespace WolfKill
         /// </summary>
         public void ChangeHall_changeRoom_getPrice()
         {
-            string request = string.Format(LE_API_WolfKill.ChangeHall_changeRoom_getPrice, WolfKill.IxsaRa.Singleton<RoomMod>.Inst.RoomID);
+            string request = string.Format(LE_API_WolfKill.ChangeHall_changeRoom_getPrice, IxsaRa.Singleton<RoomMod>.Inst.RoomID);
             Debugger.Log($"请求  费用  {request}");
             HttpRequestUtil.AsyncGet(request, "", (data) =>
             {

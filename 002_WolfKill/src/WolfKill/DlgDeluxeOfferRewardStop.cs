@@ -2,7 +2,6 @@ using System;
 using Common;
 using DG.Tweening;
 using Game;
-using Int = Common.Int;
 using Random = UnityEngine.Random;
 using GameCode.Scripts;
 using IxsaRa;

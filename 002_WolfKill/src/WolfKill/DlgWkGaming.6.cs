@@ -16,8 +16,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using WolfKill.Config;
 using AnimationState = Spine.AnimationState;
-using Event = Selrevio.SelrevioEvent;
-using EventArgs = Selrevio.EventArgs;
 
 namespace WolfKill
 {

@@ -9,7 +9,7 @@ using Spine;
 using System;
 using Newtonsoft.Json;
 using Sirenix.Utilities;
-using Events = IxsaRa.Events;
+using Events = WolfKill.Events;
 
 namespace WolfKill
 {

@@ -4,7 +4,6 @@ using GameCode.Scripts;
 using GameCode.Scripts.Manager;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = GameCore.Debug;
 
 namespace WolfKill
 {

@@ -7,7 +7,7 @@ using Google.Protobuf;
 using LitJson;
 using IxsaRa;
 using UnityEngine;
-using Debug = Common.Debugger;
+using Debug = global::Debugger;
 
 namespace WolfKill
 {

@@ -3,7 +3,6 @@ using BestHTTP.SocketIO.Events;
 using DG.Tweening;
 using IxsaRa;
 using UnityEngine;
-using Void = Game.ConfigTable.Void;
 
 namespace WolfKill
 {

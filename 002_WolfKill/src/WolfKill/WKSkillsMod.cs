@@ -9,7 +9,6 @@ using Selrevio.Const;
 using UnityEngine;
 using UnityEngine.UI;
 using static LE_API_WolfKill;
-using static WolfKill.RoleIdentitySkillGridCell;
 using Config = WolfKill.Config;
 
 namespace WolfKill
