@@ -12,6 +12,7 @@ public class StartTests
         {
             GameObject boot = StartScene.Load(engine.Dir);
             string[] names = boot.GetComponents<Component>().Select(c => c.GetType().Name).ToArray();
+            Assert.True(names.Contains("NetworkManager"), string.Join("\n", engine.Log));
             Assert.Contains("ResourceManager", names);
             Assert.Contains("TimerManager", names);
             Assert.Contains("NetworkManager", names);

@@ -9,21 +9,22 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A fresh engine world for a test: no objects, the clock at zero, Application's paths in a new
-/// temporary folder whose StreamingAssets is a copy of the start's (settings, data files and the
-/// hot-update assemblies that the build put there). Collects what the program logs.
+/// A fresh engine world for a test: no objects, the clock at zero, an empty persistent folder.
+/// Application's paths point into one temporary folder for the whole run (the program keeps paths
+/// it read once in static fields, as AppConst does), whose StreamingAssets is a copy of the
+/// start's (settings, data files and the hot-update assemblies that the build put there).
+/// Collects what the program logs.
 /// </summary>
 public sealed class TestEngine : IDisposable
 {
-    public readonly string Dir;
+    static readonly string s_Dir = MakeDir();
+    public readonly string Dir = s_Dir;
     public readonly List<string> Log = new List<string>();
 
-    public TestEngine()
+    static string MakeDir()
     {
-        EngineLoop.Reset();
-        Dir = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
-        string assets = Path.Combine(Dir, "StreamingAssets");
-        Directory.CreateDirectory(assets);
+        string dir = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+        string assets = Path.Combine(dir, "StreamingAssets");
         string source = Path.Combine(StartScene.StartDir, "StreamingAssets");
         foreach (string f in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
         {
@@ -31,11 +32,18 @@ public sealed class TestEngine : IDisposable
             Directory.CreateDirectory(Path.GetDirectoryName(target));
             File.Copy(f, target);
         }
+        return dir;
+    }
+
+    public TestEngine()
+    {
         EngineLoop.DataPath = Path.Combine(Dir, "Data");
-        EngineLoop.StreamingAssetsPath = assets;
+        EngineLoop.StreamingAssetsPath = Path.Combine(Dir, "StreamingAssets");
         EngineLoop.PersistentDataPath = Path.Combine(Dir, "Persistent");
         EngineLoop.TemporaryCachePath = Path.Combine(Dir, "Cache");
+        if (Directory.Exists(EngineLoop.PersistentDataPath)) Directory.Delete(EngineLoop.PersistentDataPath, true);
         Directory.CreateDirectory(EngineLoop.PersistentDataPath);
+        EngineLoop.Reset();
         Application.logMessageReceived += OnLog;
     }
 
@@ -61,6 +69,5 @@ public sealed class TestEngine : IDisposable
     {
         Application.logMessageReceived -= OnLog;
         EngineLoop.Reset();
-        try { Directory.Delete(Dir, true); } catch (IOException) { }
     }
 }
