@@ -8,6 +8,8 @@ public enum TimerType
     LOCAL,
     UNSCALED_FRAME = REAL,
     LOCALTIMER = LOCAL,
+    UnscaledTime = REAL,
+    TimeScaleOfUpdate = LOCAL,
 }
 
 /// <summary>
