@@ -1,3 +1,4 @@
+// Stand-in of the SVGA library's FrameEntity message (SVGA file format), parsed with Google.Protobuf.
 using Google.Protobuf;
 using Google.Protobuf.Reflection;
 

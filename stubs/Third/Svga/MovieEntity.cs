@@ -1,3 +1,4 @@
+// Stand-in of the SVGA library's MovieEntity message (SVGA file format), parsed with Google.Protobuf.
 using System;
 using Google.Protobuf;
 using Google.Protobuf.Collections;

@@ -1,3 +1,4 @@
+// Stand-in of the SVGA player library's TextConfig: the text drawn into an image slot.
 using UnityEngine;
 
 namespace Assets.SvgaPlayer

@@ -1,3 +1,4 @@
+// Stand-in of the SVGA library's SpriteEntity message (SVGA file format), parsed with Google.Protobuf.
 using Google.Protobuf;
 using Google.Protobuf.Collections;
 using Google.Protobuf.Reflection;
