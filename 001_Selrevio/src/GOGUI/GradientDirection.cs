@@ -9,3 +9,15 @@ namespace GOGUI
         Horizontal,
     }
 }
+
+namespace GOGUI
+{
+    /// <summary>
+    /// How a Gradient spreads its colours: one line across the whole graphic, or per segment.
+    /// </summary>
+    public enum GradientMode
+    {
+        SingleLine,
+        Segment,
+    }
+}
