@@ -26,15 +26,20 @@ public enum UIState
 }
 
 /// <summary>
-/// How the controllers manage a UISystem: a popup over the current page, a full page, a child
-/// of another page, one fixed in place, and the kinds that DlgBase maps to a UIType.
+/// How the controllers manage a UISystem. The order counts: FULL and POP are kept on the stack
+/// (up to POP), FIXED1 to FIXED5 (2 to 6) each hold the top fixed layers, CHILD sits under a given
+/// parent; the kinds after it are those that DlgBase maps to a UIType.
 /// </summary>
 public enum AutoManageLevel
 {
-    POP,
-    FULL,
-    CHILD,
-    FIXED,
+    FULL = 0,
+    POP = 1,
+    FIXED1 = 2,
+    FIXED2 = 3,
+    FIXED3 = 4,
+    FIXED4 = 5,
+    FIXED5 = 6,
+    CHILD = 7,
     Hide,
     PopHide,
     PopHideFixed,
@@ -43,6 +48,31 @@ public enum AutoManageLevel
     Root,
     RootButSleep,
     Keep,
+}
+
+/// <summary>
+/// Why a UISystem is hidden: passed to its OnHide.
+/// </summary>
+public enum CloseType
+{
+    NONE,
+    CLICK_CLOSE,
+}
+
+/// <summary>
+/// The UI root's layers by index: 0 is the full-screen layer.
+/// </summary>
+public enum UILayer
+{
+    UI_ROOT = 0,
+}
+
+/// <summary>
+/// The UI root's fixed objects (UIRoot.Objs) by index: 1 is the background.
+/// </summary>
+public enum UIFlag
+{
+    BACKGROUND = 1,
 }
 
 /// <summary>

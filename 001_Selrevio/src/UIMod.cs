@@ -53,6 +53,14 @@ public class UIMod : MonoBehaviour
     /// Values are passed by position: the int list holds eventID then controlID, and the other list
     /// holds uiName then value.
     /// </summary>
+    /// <summary>
+    /// Several values go to the script side together, as one object[] value.
+    /// </summary>
+    public void OnEvent(int eventID, int controlID, params object[] values)
+    {
+        OnEvent(eventID, controlID, (object)values);
+    }
+
     public virtual void OnEvent(int eventID, int controlID, object value)
     {
         ILParams.Clear();
