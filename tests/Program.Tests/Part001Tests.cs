@@ -1,14 +1,110 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Microsoft.Data.Sqlite;
 using S.Utility;
 using SqliteDriver;
 using Xunit;
 
 /// <summary>
-/// Part 001 (Game): the SQLite config driver and the threaded file system.
+/// Part 001 (Game): the settings files, the timers, the TCP link, the SQLite config driver and
+/// the threaded file system.
 /// </summary>
 public class Part001Tests
 {
+    [Fact]
+    public void AppConstInitReadsAppTxtAndPointsTestBuildsAtTheTestHosts()
+    {
+        using var engine = new TestEngine();
+        AppConst.loginHost = "";
+        AppConst.loginPort = "";
+        AppConst.Init();
+        Assert.Equal("127.0.0.1", AppConst.loginHost);
+        Assert.Equal("17001", AppConst.loginPort);
+        Assert.True(AppConst.IS_DEV);
+        Assert.Equal("http://127.0.0.1:17000/version/", AppConst.webVersionHost);
+        Assert.Equal("http://127.0.0.1:17000/update/android-test/", AppConst.downloadURL);
+        Assert.Equal("1.0.0", AppConst.WkVersion);
+    }
+
+    [Fact]
+    public void ConfigHandlerSavesOnTheLastOfARunOfWritesAndReadsItBack()
+    {
+        using var engine = new TestEngine();
+        string path = Path.Combine(engine.Dir, "Persistent", "Config", "userGraphic.txt");
+        var config = new ConfigHandler();
+        Assert.False(config.Open(path));
+        config.WriteValue("qualityLevel", 3, true);
+        Assert.False(File.Exists(path));
+        config.WriteValue("graphicHDR", "1", false);
+        var reread = new ConfigHandler();
+        Assert.True(reread.Open(path));
+        Assert.Equal("3", reread.ReadValue("qualityLevel", "0"));
+        Assert.Equal("1", reread.ReadValue("graphicHDR", "0"));
+        Assert.Equal("none", reread.ReadValue("missing", "none"));
+    }
+
+    [Fact]
+    public void TimerManagerFiresOnTheFrameLoopAndStopsWhenRemoved()
+    {
+        using var engine = new TestEngine();
+        var timers = new UnityEngine.GameObject("timers").AddComponent<TimerManager>();
+        int once = 0, loop = 0;
+        timers.CreateTimer(TimerType.REAL, false, 0.1f, () => once++);
+        GmTimer repeating = timers.CreateTimer(TimerType.REAL, true, 0.1f, () => loop++);
+        Assert.True(engine.RunUntil(() => loop >= 3, 120));
+        Assert.Equal(1, once);
+        timers.RemoveTimer(repeating);
+        int stopped = loop;
+        engine.RunUntil(() => false, 30);
+        Assert.Equal(stopped, loop);
+    }
+
+    [Fact]
+    public void TheTcpLinkFramesAMessageAndHandsTheReplyToTheHotUpdateCode()
+    {
+        using var engine = new TestEngine();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var boot = new UnityEngine.GameObject("Boot");
+        boot.AddComponent<ILCodeHelper>();
+        var network = boot.AddComponent<NetworkManager>();
+        var client = new Gm_SocketClient();
+        try
+        {
+            client.Init();
+            client.ConnectServer("127.0.0.1", port);
+            using TcpClient server = listener.AcceptTcpClient();
+            Assert.True(engine.RunUntil(() => network.netStatus == NetStatus.OK));
+
+            byte[] payload = { 1, 2, 3 };
+            var frame = new byte[8 + payload.Length];
+            NetUtils.SetBufferInt(frame, payload.Length, 0);
+            NetUtils.SetBufferInt(frame, 42, 4);
+            payload.CopyTo(frame, 8);
+            client.WriteMessage(42, frame, 1, 0);
+            var echoed = new byte[frame.Length];
+            NetworkStream stream = server.GetStream();
+            for (int read = 0; read < echoed.Length;) read += stream.Read(echoed, read, echoed.Length - read);
+            Assert.Equal(frame, echoed);
+            stream.Write(echoed, 0, echoed.Length);
+
+            Assert.True(engine.RunUntil(() => ILParams.ms_SysParamList.Count > 0 && ILParams.ms_SysParamList[0] is RecvMsg));
+            var msg = (RecvMsg)ILParams.ms_SysParamList[0];
+            Assert.Equal(42, msg.ID);
+            Assert.Equal(payload, msg.m_Bts);
+
+            server.Close();
+            Assert.True(engine.RunUntil(() => network.netStatus != NetStatus.OK));
+        }
+        finally
+        {
+            client.Close();
+            listener.Stop();
+        }
+    }
+
     class ConfItem
     {
         public int id;
@@ -77,17 +173,10 @@ public class Part001Tests
         using var engine = new TestEngine();
         string path = Path.Combine(engine.Dir, "Persistent", "cache", "note.txt");
         var fs = FileSystem.instance;
-        try
-        {
-            Assert.True(fs.WriteTextAsync(path, "hello").Result.success);
-            var read = fs.ReadTextAsync(path).Result;
-            Assert.True(read.success);
-            Assert.Equal("hello", read.data);
-            Assert.Equal(FileCode.NotFile, fs.ArgsToFileCode(fs.ReadBytesAsync(path + ".missing").Result));
-        }
-        finally
-        {
-            fs.Shutdown();
-        }
+        Assert.True(fs.WriteTextAsync(path, "hello").Result.success);
+        var read = fs.ReadTextAsync(path).Result;
+        Assert.True(read.success);
+        Assert.Equal("hello", read.data);
+        Assert.Equal(FileCode.NotFile, fs.ArgsToFileCode(fs.ReadBytesAsync(path + ".missing").Result));
     }
 }
