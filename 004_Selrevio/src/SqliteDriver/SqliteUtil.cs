@@ -14,6 +14,25 @@ namespace SqliteDriver
         DT_FLOAT = 13,
     }
 
+    public enum EArrayType
+    {
+        INT = DataType.DT_INT,
+        STRING = DataType.DT_STRING,
+        FLOAT = DataType.DT_FLOAT,
+    }
+
+    public enum ArrayValueType
+    {
+        NumberArray = DataType.DT_INT,
+        StringArray = DataType.DT_STRING,
+    }
+
+    /// <summary>How a column is written: JSON, an array of integers.</summary>
+    public enum DBType
+    {
+        JSON = DataType.DT_INT,
+    }
+
     /// <summary>
     /// Reads an array held in one TEXT column: elements split by commas, the list optionally in
     /// square brackets, strings optionally in double quotes. An empty or NULL cell is an empty array.
@@ -28,6 +47,11 @@ namespace SqliteDriver
         }
 
         public static object GetArrayData(DataTable reader, int column, DataType type)
+        {
+            return GetArrayData(reader, column, (int)type);
+        }
+
+        public static object GetArrayData(DataTable reader, int column, EArrayType type)
         {
             return GetArrayData(reader, column, (int)type);
         }
