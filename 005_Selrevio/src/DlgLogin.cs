@@ -3,14 +3,12 @@ using System;
 using System.Diagnostics;
 using Selrevio;
 using Selrevio.Const;
-using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.UI;
 using SimpleJSON;
 
 using LitJson;
 using Newtonsoft.Json;
-using WebSocketSharp;
 
 /// <summary>
 /// Entry dialog. It gets a cookie from the saved session, the SDK, phone login or the debug picker,

@@ -1,28 +1,5 @@
 using System.Collections.Generic;
-
-/// <summary>A user as the room and gift messages carry them.</summary>
-public class UserInfoResponsedData
-{
-    public int uid { get; set; }
-    public string nickname { get; set; }
-    public string name { get; set; }
-    public string avatar { get; set; }
-    public int sex { get; set; }
-    public int vip { get; set; }
-    public string vipicon { get; set; }
-    public int teacher { get; set; }
-    public string medal { get; set; }
-    public string color { get; set; }
-    public List<object> services { get; set; }
-}
-
-/// <summary>One receiver of a gift.</summary>
-public class ShowGiftToUserInfo
-{
-    public int userid { get; set; }
-    public string username { get; set; }
-    public string color { get; set; }
-}
+using Selrevio.Proto;
 
 /// <summary>A gift sent in a room, as the room message tells it: what to show (svga, picture,
 /// video), from whom and to whom.</summary>
@@ -85,4 +62,44 @@ public class TeamUserData
     public string heads { get; set; }
     public string voices { get; set; }
     public int isnew { get; set; }
+}
+
+namespace Selrevio.Proto
+{
+    /// <summary>A user as the room and gift messages carry them.</summary>
+    public class UserInfoResponsedData
+    {
+        public int uid { get; set; }
+        public string nickname { get; set; }
+        public string name { get; set; }
+        public string avatar { get; set; }
+        public int sex { get; set; }
+        public int vip { get; set; }
+        public string vipicon { get; set; }
+        public int teacher { get; set; }
+        public string medal { get; set; }
+        public string color { get; set; }
+        public List<object> services { get; set; }
+    }
+
+    /// <summary>One receiver of a gift.</summary>
+    public class ShowGiftToUserInfo
+    {
+        public int userid { get; set; }
+        public string username { get; set; }
+        public string color { get; set; }
+    }
+
+    /// <summary>The user's money, as the money request answers it: diamonds, magic number and
+    /// coins, each also as the text shown.</summary>
+    public class MoneyResponse
+    {
+        public int error { get; set; }
+        public string error_msg { get; set; }
+        public int diamond { get; set; }
+        public string diamond_str { get; set; }
+        public int number { get; set; }
+        public string number_str { get; set; }
+        public string money_str { get; set; }
+    }
 }

@@ -8,7 +8,6 @@ using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
 using IxsaRa;
-using static NetEvents;
 using static UnityEngine.Application;
 
 /// <summary>
