@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using Selrevio.Proto;
 using SimpleJSON;
 using LitJson;
+using Debug = Debugger;
 
 public class MsgData
 {

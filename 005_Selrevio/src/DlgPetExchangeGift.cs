@@ -3,6 +3,7 @@ using IxsaRa;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;
+using GameCode.Scripts.Manager;
 
 public class DlgPetExchangeGift : DlgBase
 {

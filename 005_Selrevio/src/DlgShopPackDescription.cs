@@ -18,6 +18,7 @@ public class DlgShopPackDescription : DlgBase
 {
     public static DlgShopPackDescription _ins = new DlgShopPackDescription();
     private UIMod Mod => m_Dlg as UIMod;
+    private System.Collections.Generic.Dictionary<string, object> Cmp => m_Cmp;
     private DlgShopPackDescriptionData _dlgShopPackDescriptionData;
 
     /// <summary>

@@ -479,3 +479,24 @@ public static class UI_EVENT_TYPE
     public const int PopCellSet = 53;
     public const int onEndEdit = 15;
 }
+
+/// <summary>The controls of the user's own page (DlgMy).</summary>
+public static class UI
+{
+    public const int PlayerInfo = 20001;
+    public const int Setting = 20002;
+    public const int Copy = 20003;
+    public const int PettyButton = 20004;
+    public const int PreciousButton = 20005;
+    public const int DressButton = 20006;
+    public const int NobilityTitleButton = 20007;
+    public const int StoreButton = 20008;
+    public const int GiftWallBtn = 20009;
+    public const int ContactService = 20010;
+    public const int CallHelp = 20011;
+    public const int Main = 20012;
+    public const int MyFootBtn = 20013;
+    public const int RecordOne = 20014;
+    public const int RecordTwo = 20015;
+    public const int Shop = 20016;
+}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Selrevio;
 using UnityEngine;
+using GameCode.Scripts.Manager;
 
 /// <summary>
 /// 我的排行
