@@ -3,6 +3,7 @@ using System.IO;
 using Google.Protobuf;
 using Microsoft.Data.Sqlite;
 using SqliteDriver;
+using WolfKill;
 using WolfKill.Config;
 using Xunit;
 
@@ -85,5 +86,80 @@ public class Part002Tests
         }
         command.CommandText = "INSERT INTO " + table + " VALUES (" + string.Join(", ", names) + ")";
         command.ExecuteNonQuery();
+    }
+
+    // A phase change as the server sends it (SCPhaseInfo, id 17) reaches the game's listeners for
+    // that id, parsed; a listener taken off hears no more, and another id's listener hears nothing.
+    [Fact]
+    public void PhaseChangeReachesTheListenersOfItsId()
+    {
+        SCPhaseInfo heard = null;
+        int votes = 0;
+        Action<object> onPhase = msg => heard = (SCPhaseInfo)msg;
+        Action<object> onVote = msg => votes++;
+        MsgHandler.RegisterListener(MsgId.ScphaseInfo, onPhase);
+        MsgHandler.RegisterListener(MsgId.ScvotableSeatIds, onVote);
+        try
+        {
+            MsgHandler.OnMessage((int)MsgId.ScphaseInfo, new SCPhaseInfo { PhaseTableID = 301, EndTime = 9000 }.ToByteArray());
+            Assert.Equal(301, heard.PhaseTableID);
+            Assert.Equal(9000, heard.EndTime);
+            Assert.Equal(0, votes);
+
+            MsgHandler.UnRegisterListener(MsgId.ScphaseInfo, onPhase);
+            MsgHandler.OnMessage((int)MsgId.ScphaseInfo, new SCPhaseInfo { PhaseTableID = 302 }.ToByteArray());
+            Assert.Equal(301, heard.PhaseTableID);
+        }
+        finally
+        {
+            MsgHandler.Clear();
+        }
+    }
+
+    // A listener that fails stops the dispatch of that message and the failure reaches the socket
+    // that read it; an id the game does not know is dropped without parsing.
+    [Fact]
+    public void DispatchFailuresAndUnknownIds()
+    {
+        using var engine = new TestEngine();
+        MsgHandler.RegisterListener(MsgId.ScphaseInfo, msg => throw new InvalidOperationException("listener"));
+        try
+        {
+            Assert.Throws<InvalidOperationException>(() => MsgHandler.OnMessage((int)MsgId.ScphaseInfo, new SCPhaseInfo().ToByteArray()));
+            MsgHandler.OnMessage(987654, new byte[] { 0xff, 0xff });
+        }
+        finally
+        {
+            MsgHandler.Clear();
+        }
+    }
+
+    sealed class RecordingState : IGameState
+    {
+        public readonly System.Collections.Generic.List<string> Calls;
+        public RecordingState(EWKStates state, System.Collections.Generic.List<string> calls) { State = state; Calls = calls; }
+        public EWKStates State { get; }
+        public void Enter() => Calls.Add("enter " + State);
+        public void Exit() => Calls.Add("exit " + State);
+    }
+
+    // The game's state machine leaves the state it is in before it enters the next, keeps the one
+    // before, and refuses a state nobody registered, staying where it is.
+    [Fact]
+    public void StateMachineLeavesBeforeEnteringAndRefusesUnknownStates()
+    {
+        var calls = new System.Collections.Generic.List<string>();
+        GameState.AddStates(new RecordingState(EWKStates.ROOM, calls));
+        GameState.AddStates(new RecordingState(EWKStates.GAME, calls));
+
+        GameState.EnterState(EWKStates.ROOM);
+        GameState.EnterState(EWKStates.GAME);
+        Assert.Equal(new[] { "enter ROOM", "exit ROOM", "enter GAME" }, calls);
+        Assert.Equal(EWKStates.GAME, GameState.CurrentState.State);
+        Assert.Equal(EWKStates.ROOM, GameState.PreState.State);
+
+        GameState.EnterState(EWKStates.LUXURYGAME);
+        Assert.Equal(EWKStates.GAME, GameState.CurrentState.State);
+        Assert.DoesNotContain("enter LUXURYGAME", calls);
     }
 }

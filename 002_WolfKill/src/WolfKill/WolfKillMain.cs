@@ -117,6 +117,7 @@ namespace WolfKill
             // started by StartMod after it. Code that reads config tables therefore has to do it
             // in Start, not in Init.
             _moduleManager = new ModuleManager();
+            GameState.Init(_moduleManager);
             string basepath = Application.dataPath + "/../Config/";
             basepath = AppConst.resourcesPath;
             try
