@@ -1,5 +1,5 @@
 /// <summary>
-/// Values are implicit 0 to 3, so an unset field reads as NoState.
+/// Values are implicit 0 to 5, so an unset field reads as NoState.
 /// </summary>
 public enum SlideType
 {
@@ -7,4 +7,6 @@ public enum SlideType
     SlideState,//上下滑动状态
     LeftSlideState,//左滑
     RightSlideStat,//右滑
+    KaiHeiPageLeftState,
+    VerticalSlide,
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// The event numbers the widgets send to their UIMod (and so to the hall's DlgBase), in the
 /// hall's numbering: 10 to 14 the button's click, press and release, 15 to 19 the input field,
-/// 22 a toggle, 53 to 55 a list's items, 61 a page change, 91 to 95 drags and sliders.
+/// 22 a toggle, 53 to 55 a list's items, 61 a page change, 91 to 99 drags and sliders.
 /// </summary>
 public enum UIEventName
 {
@@ -42,7 +42,7 @@ public enum EEvent
 }
 
 /// <summary>
-/// UIDragger's drag and drop.
+/// UIDragger's drag and drop, UIDropper's effect and UIDragSensorByPos's drag.
 /// </summary>
 public static class UIDaN
 {
@@ -51,6 +51,10 @@ public static class UIDaN
         Drag = 93,
         DropOver = 94,
         DropIn = 95,
+        DropEffect = 96,
+        DragSensorBeginDrag = 97,
+        DragSensorOnDrag = 98,
+        DragSensorEndDrag = 99,
     }
 }
 

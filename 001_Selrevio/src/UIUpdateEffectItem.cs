@@ -15,6 +15,16 @@ public class UIUpdateEffectItem : MonoBehaviour
         Bottom
     }
 
+    /// <summary>
+    /// The states RefreshState shows, by index: the pull tip, release to refresh, refreshing.
+    /// </summary>
+    public static class StateType
+    {
+        public const int Relase = 0;
+        public const int TopDragOk = 1;
+        public const int Updating = 2;
+    }
+
     public EffectItemType type = EffectItemType.Top;
     [Tooltip("固定物体 提示继续可刷新，需要移动")]
     public GameObject tipObj;

@@ -27,6 +27,7 @@ namespace TMPro
         public ContentType contentType = ContentType.Standard;
         public int characterLimit;
         public bool readOnly;
+        public bool shouldHideSoftKeyboard;
         public OnValidateInput onValidateInput;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();

@@ -85,6 +85,7 @@ namespace UnityEngine
 
         public bool HasProperty(string name) => true;
         public bool HasProperty(int nameID) => true;
+        public bool HasVector(string name) => true;
         public void SetFloat(string name, float value) => m_Values[Shader.PropertyToID(name)] = value;
         public void SetFloat(int nameID, float value) => m_Values[nameID] = value;
         public float GetFloat(string name) => Get(Shader.PropertyToID(name), 0f);

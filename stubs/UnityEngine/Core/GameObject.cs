@@ -221,6 +221,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Sends to this object's behaviours, then each parent's in turn.</summary>
+        public void SendMessageUpwards(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, null, options);
+        }
+
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>(true)) EngineLoop.InvokeMessage(mb, methodName, parameter);

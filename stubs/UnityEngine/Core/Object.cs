@@ -8,6 +8,7 @@ namespace UnityEngine
 {
     [Flags]
     public enum FindObjectsSortMode { None, InstanceID }
+    public enum FindObjectsInactive { Exclude, Include }
 
     public enum HideFlags
     {
@@ -229,6 +230,11 @@ namespace UnityEngine
         public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object
         {
             return FindObjectsOfType<T>(false);
+        }
+
+        public static T[] FindObjectsByType<T>(FindObjectsInactive findObjectsInactive, FindObjectsSortMode sortMode) where T : Object
+        {
+            return FindObjectsOfType<T>(findObjectsInactive == FindObjectsInactive.Include);
         }
 
         /// <summary>The array is made of the type asked for, as the engine makes it, so that

@@ -18,6 +18,8 @@ namespace UnityEngine
 
         public static int touchCount => 0;
 
+        public static float GetAxis(string axisName) => 0f;
+
         public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");
 
         public static Vector3 mousePosition => Vector3.zero;

@@ -18,6 +18,8 @@ namespace UnityEngine
         public float length { get; }
         public bool loop { get; }
 
+        public bool IsName(string name) => shortNameHash == Animator.StringToHash(name) || fullPathHash == Animator.StringToHash(name);
+
         internal AnimatorStateInfo Advanced(float seconds) =>
             new AnimatorStateInfo(shortNameHash, normalizedTime + (length > 0 ? seconds / length : 0), length, loop);
     }

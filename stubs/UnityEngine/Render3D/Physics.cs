@@ -4,6 +4,13 @@ namespace UnityEngine
 {
     public static class Physics
     {
+        /// <summary>There is no physics scene, so a ray hits nothing.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+        {
+            hitInfo = default;
+            return false;
+        }
+
         public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask)
         {
             return 0;
