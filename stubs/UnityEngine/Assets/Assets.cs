@@ -86,6 +86,7 @@ namespace UnityEngine
         public bool HasProperty(string name) => true;
         public bool HasProperty(int nameID) => true;
         public bool HasVector(string name) => true;
+        public bool HasVector(int nameID) => true;
         public void SetFloat(string name, float value) => m_Values[Shader.PropertyToID(name)] = value;
         public void SetFloat(int nameID, float value) => m_Values[nameID] = value;
         public float GetFloat(string name) => Get(Shader.PropertyToID(name), 0f);
@@ -130,6 +131,13 @@ namespace UnityEngine
         public void RequestCharactersInTexture(string characters, int size) { }
         public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
         public bool HasCharacter(char c) => true;
+
+        /// <summary>A font without glyph data: a character has no glyph, and the info is empty.</summary>
+        public bool GetCharacterInfo(char ch, out CharacterInfo info)
+        {
+            info = default;
+            return false;
+        }
     }
 
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }

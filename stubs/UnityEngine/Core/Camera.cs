@@ -87,7 +87,31 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 
+        public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
+
         public void Render()
+        {
+        }
+
+        /// <summary>Takes another camera's settings.</summary>
+        public void CopyFrom(Camera other)
+        {
+            orthographic = other.orthographic;
+            orthographicSize = other.orthographicSize;
+            fieldOfView = other.fieldOfView;
+            nearClipPlane = other.nearClipPlane;
+            farClipPlane = other.farClipPlane;
+            depth = other.depth;
+            cullingMask = other.cullingMask;
+            clearFlags = other.clearFlags;
+            backgroundColor = other.backgroundColor;
+            rect = other.rect;
+            targetTexture = other.targetTexture;
+            projectionMatrix = other.projectionMatrix;
+            transform.SetPositionAndRotation(other.transform.position, other.transform.rotation);
+        }
+
+        public void SetReplacementShader(Shader shader, string replacementTag)
         {
         }
     }

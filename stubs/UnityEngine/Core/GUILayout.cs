@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         public GUIStyleState normal = new GUIStyleState();
         public int fontSize;
+        public TextAnchor alignment;
     }
 
     public static class GUILayout
