@@ -1,6 +1,6 @@
 // Stand-in of the hall's game server. The real server is not rebuilt: this one listens on
 // 127.0.0.1 and answers, by path, the calls the hall's login (passport OAuth, first page, room
-// socket token), IM token and shop make. Any purchase is answered unpaid; any other path gets 404,
+// socket token), IM token, announcements and shop make. Any purchase is answered unpaid; any other path gets 404,
 // which the hall's HTTP helper reads as an empty reply.
 using System;
 using System.Collections.Generic;
@@ -86,6 +86,14 @@ public sealed class HallServer : IDisposable
                     ? new { error = 1, appkey = "", token = "" }
                     : new { error = 0, appkey = "local", token = Token("nim:" + account) };
                 break;
+            case "/article/list":
+                // No announcement is published on this machine: the page asked for, empty.
+                body = new
+                {
+                    error = 0,
+                    data = new { list = new object[0], typeList = new object[0], page = Int(query["page"], 1), limit = Int(query["limit"], 20), maxPage = 0, totalPage = 0 },
+                };
+                break;
             case "/shop/buyV2":
             case "/shop/buyV2Give":
             case "/shop/buyCoins":
@@ -110,6 +118,8 @@ public sealed class HallServer : IDisposable
         response.AppendCookie(new Cookie(PassportCookie, Token("passport:" + openid), "/"));
         return new { code = 0, msg = "" };
     }
+
+    private static int Int(string text, int fallback) => int.TryParse(text, out var n) ? n : fallback;
 
     private static string Token(string seed)
     {

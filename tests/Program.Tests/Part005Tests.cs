@@ -1,0 +1,45 @@
+using System.Net;
+using System.Net.Sockets;
+using Selrevio.Const;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Part 005 (Hall): one test a job of the hall that builds, through its own code against the
+/// game server's stand-in on this machine.
+/// </summary>
+public class Part005Tests
+{
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    [Fact]
+    public void UserMessages_FetchTheLatestAnnouncementFromTheServer()
+    {
+        using var engine = new TestEngine();
+        new GameObject("Timers").AddComponent<TimerManager>();
+        using var server = new HallServer(FreePort());
+        string domain = LE_API_Hall.yapiDomain;
+        LE_API_Hall.yapiDomain = server.Url;
+        try
+        {
+            var mod = new TW_UserMessageMod();
+            mod.GetLatestAnnouncementAsync();
+
+            Assert.True(engine.RunUntil(() => mod.LatestAnnouncement != null, 100000));
+            Assert.Empty(mod.LatestAnnouncement.list);
+            Assert.Equal(1, mod.LatestAnnouncement.page);
+            Assert.Equal(1, mod.LatestAnnouncement.limit);
+        }
+        finally
+        {
+            LE_API_Hall.yapiDomain = domain;
+        }
+    }
+}
