@@ -9,10 +9,6 @@ namespace SqliteDriver
         TB_COMMON,
         TB_HALL,
         WolfKill,
-        // Common's config tables (Common.Config) name their file by these; they are in CommonData.
-        Conf = TB_COMMON,
-        Const = TB_COMMON,
-        Static = TB_COMMON,
 
         // The names WolfKill's config classes read its tables under: all of them are in
         // WolfKillData.bytes, the one file WolfKillGame opens (as WolfKill).
@@ -22,5 +18,9 @@ namespace SqliteDriver
         BUILDIN = WolfKill,
         EDataTableType_Lite = WolfKill,
         eTable_TableRoleSkillConf = WolfKill,
+        // Common's config tables (Common.Config) name their file by these; they are in CommonData.
+        Conf = TB_COMMON,
+        Const = TB_COMMON,
+        Static = TB_COMMON,
     }
 }
