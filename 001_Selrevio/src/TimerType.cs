@@ -7,6 +7,9 @@ public enum TimerType
     REAL,
     LOCAL,
     UNSCALED_FRAME = REAL,
+    LOCALTIMER = LOCAL,
+    UnscaledTime = REAL,
+    TimeScaleOfUpdate = LOCAL,
 }
 
 /// <summary>
