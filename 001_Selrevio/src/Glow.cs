@@ -15,6 +15,14 @@ public class Glow : MonoBehaviour
     public Shader glowOnly;
 
     /// <summary>
+    /// How much smaller than the camera the glow is rendered: the value divides its size.
+    /// </summary>
+    public enum Resolution
+    {
+        Quarter = 4,
+    }
+
+    /// <summary>
     /// The enum's integer value divides the camera's pixel size for the glow texture.
     /// </summary>
     [SerializeField] private Resolution _rerenderResolution = Resolution.Quarter;

@@ -16,6 +16,8 @@ namespace UnityEngine
 
         public static bool Toggle(Rect position, bool value, string text) => value;
 
+        public static bool Toggle(Rect position, bool value, string text, GUIStyle style) => value;
+
         public static void DrawTexture(Rect position, Texture image) { }
     }
 }
