@@ -15,6 +15,8 @@ namespace UnityEngine
             set => mEnabled = value;
         }
 
+        public int sortingOrder { get; set; }
+
         public Material[] sharedMaterials
         {
             get => (Material[])mSharedMaterials.Clone();
