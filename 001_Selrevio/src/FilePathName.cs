@@ -4,18 +4,19 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Where downloaded images are kept: a kept cache (textures, GIFs, thumbnails, SVGA files) and a
-/// temporary one for downloads in progress. Each saved image is named by its URL's hash, and
-/// FileDic records the type of each (0 an image, 1 a GIF); Boot fills it from the disk at start.
+/// Where downloaded images are kept: a kept cache (textures, GIFs, SVGA animations) and a
+/// temporary one for downloads in progress. Each saved file is named by its URL's hash, and
+/// FileDic records the type of each (0 an image, 1 a GIF, 2 an SVGA); Boot fills it from the disk
+/// at start.
 /// </summary>
 public class FilePathName
 {
     public static readonly FilePathName Instance = new FilePathName();
 
     /// <summary>
-    /// The folders of the kinds LoadFilesDic indexes: 0 textures, 1 GIFs, 2 thumbnails.
+    /// The folders of the kinds LoadFilesDic indexes: 0 textures, 1 GIFs, 2 SVGA animations.
     /// </summary>
-    private static readonly string[] KindDirectories = { "Texture", "Gif", "Texture/thumbnail" };
+    private static readonly string[] KindDirectories = { "Texture", "Gif", "SVGA" };
 
     public readonly ConcurrentDictionary<string, int> FileDic = new ConcurrentDictionary<string, int>();
 
@@ -37,10 +38,23 @@ public class FilePathName
         return SavePath("Gif", subDir, url);
     }
 
+    public string GetDownloadedSVGASaveFullPath(string subDir, string url)
+    {
+        return SavePath("SVGA", subDir, url);
+    }
+
+    /// <summary>
+    /// The name a download of url is saved and recorded under: the URL's hash.
+    /// </summary>
+    public string GetFileName(string url)
+    {
+        return url.GetHashCode().ToString();
+    }
+
     private string SavePath(string kind, string subDir, string url)
     {
         string dir = string.IsNullOrEmpty(subDir) ? kind : kind + "/" + subDir;
-        return Path.Combine(GetSaveDirectory(false, dir), url.GetHashCode().ToString());
+        return Path.Combine(GetSaveDirectory(false, dir), GetFileName(url));
     }
 
     /// <summary>
@@ -51,7 +65,7 @@ public class FilePathName
         string dir = GetSaveDirectory(false, KindDirectories[kind], true);
         foreach (var path in Directory.GetFiles(dir))
         {
-            FileDic.TryAdd(Path.GetFileName(path), kind == 1 ? 1 : 0);
+            FileDic.TryAdd(Path.GetFileName(path), kind);
         }
     }
 
@@ -88,10 +102,24 @@ public class FilePathName
         return FileUtil.GetDataFromFile(path);
     }
 
-    public void FileStreamTo(string path, byte[] bytes)
+    /// <summary>
+    /// Writes the file, creating its folder; false when there is nothing to write or it fails.
+    /// </summary>
+    public bool FileStreamTo(string path, byte[] bytes)
     {
-        using var stream = new FileStream(path, FileMode.Create, FileAccess.Write);
-        stream.Write(bytes, 0, bytes.Length);
+        if (bytes == null) return false;
+        try
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using var stream = new FileStream(path, FileMode.Create, FileAccess.Write);
+            stream.Write(bytes, 0, bytes.Length);
+            return true;
+        }
+        catch (IOException e)
+        {
+            Debugger.LogWarning("<FilePathName> " + path + ": " + e.Message);
+            return false;
+        }
     }
 
     /// <summary>

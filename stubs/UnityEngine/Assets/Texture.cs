@@ -110,6 +110,43 @@ namespace UnityEngine
 
         public bool Resize(int w, int h) => Reinitialize(w, h);
 
+        /// <summary>Packs the textures into this one in rows (tallest first, padding apart, no wider
+        /// than maximumAtlasSize); returns each one's rect in 0..1, in the order given.</summary>
+        public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
+        {
+            var order = new int[textures.Length];
+            for (int i = 0; i < order.Length; i++) order[i] = i;
+            Array.Sort(order, (a, b) => textures[b].height.CompareTo(textures[a].height));
+            var at = new (int x, int y)[textures.Length];
+            int x = 0, y = 0, rowHeight = 0, width = 0;
+            foreach (int i in order)
+            {
+                Texture2D t = textures[i];
+                if (x > 0 && x + t.width > maximumAtlasSize)
+                {
+                    y += rowHeight + padding;
+                    x = 0;
+                    rowHeight = 0;
+                }
+                at[i] = (x, y);
+                x += t.width + padding;
+                width = Math.Max(width, x - padding);
+                rowHeight = Math.Max(rowHeight, t.height);
+            }
+            int height = y + rowHeight;
+            Reinitialize(Math.Max(1, width), Math.Max(1, height));
+            var rects = new Rect[textures.Length];
+            for (int i = 0; i < textures.Length; i++)
+            {
+                Texture2D t = textures[i];
+                for (int ty = 0; ty < t.height; ty++)
+                    for (int tx = 0; tx < t.width; tx++)
+                        m_Pixels[(at[i].y + ty) * this.width + at[i].x + tx] = t.m_Pixels[ty * t.width + tx];
+                rects[i] = new Rect((float)at[i].x / this.width, (float)at[i].y / this.height, (float)t.width / this.width, (float)t.height / this.height);
+            }
+            return rects;
+        }
+
         /// <summary>The pixels as a PNG file (8-bit RGBA, rows top-down as PNG stores them).</summary>
         public byte[] EncodeToPNG()
         {
