@@ -10,14 +10,6 @@ public static class UIExtends
     //   无论轴心在任何位置，尺寸(sizeDelta)描述的都是当前区域。
     //   如果开启stretch，因为anchor为(0,0)-(1,1)，所以相当于左下到右上始终撑满UI。
     
-    /// <summary>
-    /// The component's transform as a RectTransform (null when it is a plain Transform).
-    /// </summary>
-    public static RectTransform rectTransform(this Component component)
-    {
-        return component.transform as RectTransform;
-    }
-
     //获取UI左上角坐标
     public static Vector2 GetTopLeftPosition(this RectTransform rectTransform)
     {
