@@ -10,6 +10,7 @@ public enum TimerType
     LOCALTIMER = LOCAL,
     UnscaledTime = REAL,
     TimeScaleOfUpdate = LOCAL,
+    LuaTimerRepeat = LOCAL,
 }
 
 /// <summary>
