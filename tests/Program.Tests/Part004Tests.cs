@@ -5,6 +5,8 @@ using Common.Config;
 using IxsaRa;
 using Microsoft.Data.Sqlite;
 using Selrevio.Rtc;
+using UnityEngine;
+using Vuplex.WebView;
 using SimpleJSON;
 using SqliteDriver;
 using Xunit;
@@ -374,6 +376,99 @@ public class Part004Tests
         finally
         {
             server.Release();
+        }
+    }
+
+    // ---- dialogs through DlgBase ----
+
+    class DlgTest004 : DlgBase
+    {
+        public int Shows;
+        public int Hides;
+        public override void OnShow() { base.OnShow(); Shows++; }
+        public override void OnHide(int code) { base.OnHide(code); Hides++; }
+    }
+
+    [Fact]
+    public void DlgBase_ShowsHidesAndRoutesEventsByName()
+    {
+        var dlg = new DlgTest004 { mz_Name = "DlgTest004" };
+        DlgBase.AddDlg(dlg.mz_Name, dlg);
+        DlgBase.AddDlg(dlg.mz_Name, new DlgTest004());
+        (int, object) got = default;
+        dlg.SetEvent(1, 7, (control, value) => got = (control, value));
+
+        DlgBase.OnDlgShow("DlgTest004");
+        DlgBase.OnDlgShow("DlgTest004");
+        Assert.True(dlg.m_OnOpen);
+        Assert.Equal(1, dlg.Shows);
+        Assert.Same(dlg, DlgBase.GetDlgByName("DlgTest004"));
+
+        DlgBase.OnDlgEvent("DlgTest004", 1, 7, "tap");
+        DlgBase.OnDlgEvent("DlgTest004", 1, 8, "ignored");
+        Assert.Equal((7, (object)"tap"), got);
+
+        dlg.mz_CurShowPanelName = "gifts";
+        DlgBase.OnDlgHide("DlgTest004", 2);
+        Assert.False(dlg.m_OnOpen);
+        Assert.Equal("gifts", dlg.mz_CurShowPanelName);
+        DlgBase.OnDlgShow("DlgTest004");
+        DlgBase.OnDlgHide("DlgTest004", 1);
+        Assert.Equal("", dlg.mz_CurShowPanelName);
+        Assert.Equal((2, 2), (dlg.Shows, dlg.Hides));
+
+        DlgBase.OnDlgDestroy("DlgTest004");
+        Assert.Null(DlgBase.GetDlgByName("DlgTest004"));
+        Assert.Empty(dlg.m_EventDic);
+    }
+
+    [Fact]
+    public void DlgBase_CloseWithoutANameDoesNothing()
+    {
+        int closed = 0;
+        var unnamed = new DlgTest004();
+        unnamed.m_CloseFunc = () => closed++;
+        unnamed.Close();
+        Assert.Equal(0, closed);
+    }
+
+    // ---- the H5 window ----
+
+    [Fact]
+    public void H5Window_LoadsAPageAndHandsItsMessagesToTheirHandlers()
+    {
+        using var engine = new TestEngine();
+        new GameObject("Timers").AddComponent<TimerManager>();
+        var prefab = new GameObject("H5").AddComponent<CanvasWebViewPrefab>();
+        var states = new List<ProgressChangeType>();
+        Common.H5Window window = Common.H5Window.OpenUrl("https://h5.example.test/game", prefab).OnLoadStateChanged(a => states.Add(a.Type));
+        Assert.True(engine.RunUntil(() => window.isLoaded));
+        Assert.Equal("https://h5.example.test/game", prefab.WebView.Url);
+
+        JSONNode received = null;
+        Action<Common.H5Window, JSONNode> handler = (w, node) => received = node;
+        Common.H5Window.AddMsgEvent(9004, handler);
+        var view = (StandInWebView)prefab.WebView;
+        try
+        {
+            view.EmitMessage("{\"type\":9004,\"value\":\"hi\"}");
+            Assert.Equal("hi", (string)received["value"]);
+
+            // A second page goes through about:blank, whose load does not count.
+            window.Load("https://h5.example.test/two");
+            Assert.False(window.isLoaded);
+            Assert.True(engine.RunUntil(() => window.isLoaded));
+            Assert.Equal(2, states.FindAll(t => t == ProgressChangeType.Finished).Count);
+
+            // Once closed, the page's messages no longer arrive.
+            received = null;
+            window.Close();
+            view.EmitMessage("{\"type\":9004,\"value\":\"late\"}");
+            Assert.Null(received);
+        }
+        finally
+        {
+            Common.H5Window.DelMsgEvent(9004, handler);
         }
     }
 }

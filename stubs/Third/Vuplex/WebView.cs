@@ -1,9 +1,8 @@
 // Stand-in of Vuplex 3D WebView: a browser renderer, which is not rebuilt. No page is fetched or
-// drawn; a web view keeps its URL and, one frame after a load is asked for, reports it started and
-// finished, so the caller's load flow runs. Messages posted to a page go nowhere; a page's messages
-// can be handed in through EmitMessage.
+// drawn; a web view keeps its URL and, at the next frame after a load is asked for, reports it
+// started and finished, so the caller's load flow runs. Messages posted to a page go nowhere; a
+// page's messages can be handed in through EmitMessage.
 using System;
-using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 
@@ -123,7 +122,8 @@ namespace Vuplex.WebView
 
     public class StandInWebView : IWebView
     {
-        private TaskCompletionSource<bool> _nextLoad = new TaskCompletionSource<bool>();
+        private TaskCompletionSource<bool> _load = new TaskCompletionSource<bool>();
+        private readonly System.Collections.Concurrent.ConcurrentQueue<Action> _pending = new System.Collections.Concurrent.ConcurrentQueue<Action>();
 
         public string Url { get; private set; }
         public bool DefaultBackgroundEnabled { get; private set; } = true;
@@ -138,16 +138,16 @@ namespace Vuplex.WebView
         {
             if (IsDisposed) return;
             Url = url;
+            if (_load.Task.IsCompleted) _load = new TaskCompletionSource<bool>();
+            var load = _load;
             UrlChanged?.Invoke(this, new UrlChangedEventArgs(url));
-            NextFrame(() =>
+            _pending.Enqueue(() =>
             {
                 if (IsDisposed || Url != url) return;
                 LoadProgressChanged?.Invoke(this, new ProgressChangedEventArgs(ProgressChangeType.Started, 0));
                 TitleChanged?.Invoke(this, new EventArgs<string>(url));
                 LoadProgressChanged?.Invoke(this, new ProgressChangedEventArgs(ProgressChangeType.Finished, 1));
-                var done = _nextLoad;
-                _nextLoad = new TaskCompletionSource<bool>();
-                done.TrySetResult(true);
+                load.TrySetResult(true);
             });
         }
 
@@ -166,16 +166,15 @@ namespace Vuplex.WebView
 
         public void SetDefaultBackgroundEnabled(bool enabled) { DefaultBackgroundEnabled = enabled; }
 
-        public Task WaitForNextPageLoadToFinish() { return _nextLoad.Task; }
+        /// <summary>Completes when the page load last asked for (or the next one) has finished.</summary>
+        public Task WaitForNextPageLoadToFinish() { return _load.Task; }
 
         public void Dispose() { IsDisposed = true; }
 
-        /// <summary>On the engine's main thread the work runs at the next frame; elsewhere on a worker.</summary>
-        private static void NextFrame(Action action)
+        /// <summary>Reports the loads asked for since the last frame (the prefab calls it each frame).</summary>
+        internal void RunPending()
         {
-            var context = SynchronizationContext.Current;
-            if (context != null) context.Post(_ => action(), null);
-            else ThreadPool.QueueUserWorkItem(_ => action());
+            while (_pending.TryDequeue(out Action action)) action();
         }
     }
 
@@ -187,5 +186,10 @@ namespace Vuplex.WebView
         public IWebView WebView { get; } = new StandInWebView();
 
         public Task WaitUntilInitialized() { return Task.CompletedTask; }
+
+        private void Update()
+        {
+            (WebView as StandInWebView)?.RunPending();
+        }
     }
 }
