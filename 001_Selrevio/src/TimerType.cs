@@ -10,7 +10,7 @@ public enum TimerType
     LOCALTIMER = LOCAL,
     UnscaledTime = REAL,
     TimeScaleOfUpdate = LOCAL,
-    LuaTimerRepeat = LOCAL,
+    LuaTimerRepeat = REAL,
 }
 
 /// <summary>

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// On the UIManager object: when the device's back button (Escape) is pressed, tells the shown
-/// dialogs which UI answers it, the topmost one that takes Esc, through "NativeBackBtnEvent".
+/// Sits on the UIManager object (DlgBase.LoadUI adds it once): a press of the device's back key
+/// sends "NativeBackBtnEvent" with the UI that answers Esc, and only that dialog reacts.
 /// </summary>
 public class NativeBackButtonListener : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-// Stand-in of Odin Inspector's utilities (Sirenix.Utilities): the reflection helpers its callers use.
+// Stand-in of Odin Inspector's utilities (Sirenix.Utilities): the type helpers its callers use.
 using System;
 using System.Reflection;
 
@@ -6,10 +6,10 @@ namespace Sirenix.Utilities
 {
     public static class TypeExtensions
     {
-        /// <summary>The type's attribute of type T, or null.</summary>
-        public static T GetAttribute<T>(this Type type, bool inherit = false) where T : Attribute
+        /// <summary>The type's own attribute of type T, or null when it has none.</summary>
+        public static T GetAttribute<T>(this Type type) where T : Attribute
         {
-            return type.GetCustomAttribute<T>(inherit);
+            return type.GetCustomAttribute<T>(false);
         }
     }
 }
