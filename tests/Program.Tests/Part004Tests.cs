@@ -471,4 +471,37 @@ public class Part004Tests
             Common.H5Window.DelMsgEvent(9004, handler);
         }
     }
+
+    // ---- HotHttpUtils against a server on this machine ----
+
+    [Fact]
+    public async System.Threading.Tasks.Task HotHttp_ReadsTheServersCodeAndTreatsABadBodyAsFailure()
+    {
+        int port = new System.Random().Next(20000, 40000);
+        using var listener = new System.Net.HttpListener();
+        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        listener.Start();
+        var served = System.Threading.Tasks.Task.Run(async () =>
+        {
+            foreach (string body in new[] { "{\"error\":0,\"data\":{}}", "{\"error\":3,\"error_msg\":\"busy\"}", "<html>" })
+            {
+                var context = await listener.GetContextAsync();
+                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        });
+
+        IWebResponse ok = await HotHttpUtils.GetAsync($"http://127.0.0.1:{port}/room", "id=1");
+        Assert.True(ok.IsSuccess());
+
+        IWebResponse busy = await HotHttpUtils.PostAsync($"http://127.0.0.1:{port}/room", new { id = 1 });
+        Assert.False(busy.IsSuccess());
+        Assert.Equal((3, "busy"), (busy.GetServerCode(), busy.GetServerError()));
+
+        IWebResponse bad = await HotHttpUtils.GetAsync($"http://127.0.0.1:{port}/room", "");
+        Assert.Equal(-1, bad.GetServerCode());
+        Assert.Null(bad.GetServerError());
+        await served;
+    }
 }
