@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using BestHTTP.JSON;
 using System.Collections;
 using System.Collections.Generic;
 using BestHTTP.Extensions;

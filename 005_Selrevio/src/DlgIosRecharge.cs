@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using Selrevio.Proto;
 using GameCode.Scripts.Manager;
 using SimpleJSON;
-using UnityEngine.UI.Extensions;
 using Selrevio;
 
 public class DlgIosRecharge : DlgBase

@@ -3,7 +3,6 @@ using GameCode.Scripts.Manager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public class DlgShopPackDescriptionData
 {

@@ -5,7 +5,6 @@ using IxsaRa;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using Debug = UnityEngine.Debug;
 
 /// <summary>

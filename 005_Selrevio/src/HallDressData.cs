@@ -53,7 +53,8 @@ public class PurchaseSC : DressDataBase<PurchaseSC>
     public class Data
     {
         public List<SaveCS.SaveAvatarVo> buyParts;
-        public List<ConvertData> convertList;
+        /// <summary>The currencies the purchase lacks.</summary>
+        public List<ConvertData> result;
     }
 
     /// <summary>A currency the purchase lacks: its type (1 diamonds), how much is needed and the

@@ -216,3 +216,15 @@ public enum PointInType
     Top,
     Bottom,
 }
+
+/// <summary>The order kind of an iOS recharge (RALBETOR.Pay), the diamond recharge's.</summary>
+public static class WebEventEnum
+{
+    public const int APP_IOS_ORDER_ID = Pay_OrderType.recharge_diamond;
+}
+
+/// <summary>How a web view pops (RALBETOR.OpenWebView): full screen, portrait.</summary>
+public static class WebActEnum
+{
+    public const int ALL_PORTRAIT = 0;
+}

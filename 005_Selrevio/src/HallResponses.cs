@@ -1,26 +1,6 @@
 using System.Collections.Generic;
 using Selrevio.Proto;
 
-/// <summary>A gift sent in a room, as the room message tells it: what to show (svga, picture,
-/// video), from whom and to whom.</summary>
-public class ShowGiftResponse
-{
-    public int giftid { get; set; }
-    public int count { get; set; }
-    public string pathpic { get; set; }
-    public string pathsvga { get; set; }
-    public int showtype { get; set; }
-    public int tipstype { get; set; }
-    public string boxname { get; set; }
-    public int boxnum { get; set; }
-    public string box_icon { get; set; }
-    public UserInfoResponsedData userinfo { get; set; }
-    public List<ShowGiftToUserInfo> touserinfo { get; set; }
-    public string video_app_url { get; set; }
-    public int? video_type { get; set; }
-    public int video_sound { get; set; }
-}
-
 /// <summary>One gift of the gift panel, its bag count and price.</summary>
 public class GiftItemResponse
 {
@@ -66,6 +46,26 @@ public class TeamUserData
 
 namespace Selrevio.Proto
 {
+    /// <summary>A gift sent in a room, as the room message tells it: what to show (svga, picture,
+    /// video), from whom and to whom.</summary>
+    public class ShowGiftResponse
+    {
+        public int giftid { get; set; }
+        public int count { get; set; }
+        public string pathpic { get; set; }
+        public string pathsvga { get; set; }
+        public int showtype { get; set; }
+        public int tipstype { get; set; }
+        public string boxname { get; set; }
+        public int boxnum { get; set; }
+        public string box_icon { get; set; }
+        public UserInfoResponsedData userinfo { get; set; }
+        public List<ShowGiftToUserInfo> touserinfo { get; set; }
+        public string video_app_url { get; set; }
+        public int? video_type { get; set; }
+        public int video_sound { get; set; }
+    }
+
     /// <summary>A user as the room and gift messages carry them.</summary>
     public class UserInfoResponsedData
     {

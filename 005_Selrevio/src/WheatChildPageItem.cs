@@ -6,7 +6,6 @@ using GameCode.Scripts.Manager;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using Random = UnityEngine.Random;
 
 /// <summary>
