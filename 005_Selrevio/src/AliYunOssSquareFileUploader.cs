@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
-using Aliyun.OSS.Util;
 using Newtonsoft.Json;
 using Selrevio;
 

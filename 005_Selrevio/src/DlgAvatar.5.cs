@@ -9,8 +9,6 @@ using UnityEngine.UI;
 using Common.Config;
 using SelveVia;
 using IxsaRa;
-using static IxsaRa.UIUtils;
-using static Room.CarController;
 using Random = UnityEngine.Random;
 
 public partial class DlgAvatar : DlgBase

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Agora.Rtc;
-using Cinemachine.Utility;
 using DG.Tweening;
 using Game;
 using Newtonsoft.Json;

@@ -8,7 +8,6 @@ using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.UI;
-using WebSocketSharp;
 using IxsaRa;
 
 /// <summary>

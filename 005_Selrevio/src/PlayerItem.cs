@@ -5,7 +5,6 @@ using GameCode.Scripts.Manager;
 using UnityEngine;
 using Selrevio;
 using UnityEngine.UI;
-using AgoraRtcSDK;
 using Selrevio.Proto;
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Cinemachine.Utility;
 using UnityEngine.EventSystems;
 
 /// <summary>

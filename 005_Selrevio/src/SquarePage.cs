@@ -8,11 +8,6 @@ using UnityEngine.UI;
 using SuperScrollView;
 using DG.Tweening;
 using DG.Tweening.Core;
-using DG.Tweening.Core.Easing;
-using DG.Tweening.Plugins;
-using DG.Tweening.Plugins.Core;
-using DG.Tweening.Plugins.Core.PathCore;
-using DG.Tweening.Plugins.Options;
 
 public class SquarePage : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AgoraEngine;
 using Avatar;
 using Common;
 using DG.Tweening;

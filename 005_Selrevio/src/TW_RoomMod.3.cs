@@ -13,7 +13,6 @@ using Selrevio.Const;
 using Selrevio.Proto;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.UIElements;
 using Hall;
 using Const = Selrevio.Const;
 
