@@ -1,5 +1,4 @@
 using System;
-using BestHTTP.SocketIO.Events;
 using DG.Tweening;
 using IxsaRa;
 using UnityEngine;

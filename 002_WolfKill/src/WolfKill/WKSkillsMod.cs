@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cinemachine.Utility;
 using LitJson;
 using Newtonsoft.Json;
 using IxsaRa;
