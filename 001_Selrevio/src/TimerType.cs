@@ -10,6 +10,7 @@ public enum TimerType
     LOCALTIMER = LOCAL,
     UnscaledTime = REAL,
     TimeScaleOfUpdate = LOCAL,
+    LuaTimerRepeat = REAL,
 
     // The names WolfKill's timers give the two clocks: those that say real time or ignore the
     // pause run on REAL, the others (game time, scaled time, plain counters) on LOCAL.

@@ -1,7 +1,15 @@
 using UnityEngine;
 
+/// <summary>
+/// The RectTransform of a UI component or transform.
+/// </summary>
 public static class RectTransformExtension
 {
+    public static RectTransform rectTransform(this Component component)
+    {
+        return component.transform as RectTransform;
+    }
+
     /// <summary>Moves the rectangle vertically, keeping its anchored x.</summary>
     public static void SetAnchoredPosY(this RectTransform rectTransform, float y)
     {
