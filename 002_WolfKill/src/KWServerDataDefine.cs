@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Common;
 using LitJson;
 using DG.Tweening;
-using global::Scoket;
 using Newtonsoft.Json;
 using UnityEngine;
 using WolfKill;

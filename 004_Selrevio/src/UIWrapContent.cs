@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The scroll list of the hall's and the game's dialogs: its first child is the row template, and
+/// SetDataNum shows one copy a data index. Each row is filled by the update function when one is
+/// set, else through the parent UIMod's ListItemOnUpdate with { data index, row, row index }.
+/// Rows are kept and reused when the count changes; forceRecreate refills them all.
+/// </summary>
+public class UIWrapContent : MonoBehaviour
+{
+    public int controlID = 0;
+    public Transform Item;
+
+    private readonly List<Transform> m_Rows = new List<Transform>();
+    private Action<int, Transform> m_UpdateItem;
+    private UIMod m_UIMod;
+
+    public int DataNum { get; private set; }
+    public int SelectedId { get; private set; }
+
+    public void SetUpdateItemFunction(Action<int, Transform> func)
+    {
+        m_UpdateItem = func;
+    }
+
+    /// <summary>
+    /// Shows count rows. selectedId is kept for the rows to read; updateItem refills the rows that
+    /// were already shown (new rows are always filled).
+    /// </summary>
+    public void SetDataNum(int count, int selectedId = 0, bool forceRecreate = false, bool updateItem = true)
+    {
+        if (Item == null && transform.childCount > 0)
+        {
+            Item = transform.GetChild(0);
+        }
+        if (Item != null) Item.gameObject.SetActive(false);
+        if (m_UIMod == null) m_UIMod = gameObject.GetComponentInParent<UIMod>();
+
+        int shown = forceRecreate ? 0 : Math.Min(DataNum, m_Rows.Count);
+        DataNum = Math.Max(0, count);
+        SelectedId = selectedId;
+        while (m_Rows.Count < DataNum && Item != null)
+        {
+            Transform row = Instantiate(Item.gameObject, transform).transform;
+            row.name = "Item_" + m_Rows.Count;
+            m_Rows.Add(row);
+        }
+        for (int i = 0; i < m_Rows.Count; i++)
+        {
+            bool active = i < DataNum;
+            m_Rows[i].gameObject.SetActive(active);
+            if (active && (i >= shown || updateItem))
+            {
+                UpdateItem(m_Rows[i], i);
+            }
+        }
+    }
+
+    private void UpdateItem(Transform row, int index)
+    {
+        if (m_UpdateItem != null)
+        {
+            m_UpdateItem(index, row);
+            return;
+        }
+        m_UIMod?.OnEvent((int)MessageUGUI.ListItemOnUpdate, controlID, new object[] { index, row, index });
+    }
+}
