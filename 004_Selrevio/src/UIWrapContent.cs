@@ -10,12 +10,12 @@ using UnityEngine;
 /// </summary>
 public class UIWrapContent : MonoBehaviour
 {
-    public int controlID = 0;
+    public int controlID = 200;
     public Transform Item;
 
     private readonly List<Transform> m_Rows = new List<Transform>();
     private Action<int, Transform> m_UpdateItem;
-    private UIMod m_UIMod;
+    public UIMod uiMod;
 
     public int DataNum { get; private set; }
     public int SelectedId { get; private set; }
@@ -36,7 +36,7 @@ public class UIWrapContent : MonoBehaviour
             Item = transform.GetChild(0);
         }
         if (Item != null) Item.gameObject.SetActive(false);
-        if (m_UIMod == null) m_UIMod = gameObject.GetComponentInParent<UIMod>();
+        if (uiMod == null) uiMod = gameObject.GetComponentInParent<UIMod>();
 
         int shown = forceRecreate ? 0 : Math.Min(DataNum, m_Rows.Count);
         DataNum = Math.Max(0, count);
@@ -65,6 +65,6 @@ public class UIWrapContent : MonoBehaviour
             m_UpdateItem(index, row);
             return;
         }
-        m_UIMod?.OnEvent((int)MessageUGUI.ListItemOnUpdate, controlID, new object[] { index, row, index });
+        uiMod?.OnEvent((int)MessageUGUI.ListItemOnUpdate, controlID, new object[] { index, row, index });
     }
 }
