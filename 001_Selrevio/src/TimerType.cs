@@ -11,6 +11,9 @@ public enum TimerType
     UnscaledTime = REAL,
     TimeScaleOfUpdate = LOCAL,
     LuaTimerRepeat = REAL,
+    RealTimer = REAL,
+    Default = LOCAL,
+    Interval = LOCAL,
 }
 
 /// <summary>

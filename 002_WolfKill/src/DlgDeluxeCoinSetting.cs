@@ -3,7 +3,6 @@ using IxsaRa;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BestHTTP.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 using WolfKill;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Google.Protobuf.Protocol;
 using LitJson;
-using BestHTTP.Extensions;
 using Newtonsoft.Json;
 using IxsaRa;
 using Selrevio;

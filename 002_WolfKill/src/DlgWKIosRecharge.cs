@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BestHTTP;
-using Google.Protobuf.Protocol;
 using LitJson;
-using BestHTTP.Extensions;
 using Newtonsoft.Json;
 using IxsaRa;
 using Selrevio;

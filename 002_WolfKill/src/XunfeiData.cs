@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
-using Application = UnityEngine.Device.Application;
 using Object = System.Object;
 
 public class XunfeiCw

@@ -140,3 +140,24 @@ public class WKUserInfoResponsedData
     [JsonProperty("avatar")]
     public string avatar { get; set; }
 }
+
+/// <summary>The halls a player may change to (all of them, or those a search found).</summary>
+public class ChangeHallRepsonse
+{
+    [JsonProperty("data")]
+    public HallData data { get; set; }
+}
+
+/// <summary>A gift banner: who sent how many of which gift to whom, and whether it is for this player.</summary>
+public class WKGiftBarrageData
+{
+    public int senderUid;
+    public string giftSenderName;
+    public string giftUserName;
+    public string receiverUids;
+    public int giftId;
+    public int giftnum;
+    public string giftImg;
+    public string userHeadImg;
+    public bool isSelf;
+}
