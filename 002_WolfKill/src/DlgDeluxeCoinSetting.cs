@@ -3,6 +3,7 @@ using IxsaRa;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BestHTTP.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 using WolfKill;

@@ -15,6 +15,8 @@ namespace BestHTTP.WebSocket
     public delegate void OnWebSocketClosedDelegate(WebSocket webSocket, ushort code, string message);
     public delegate void OnWebSocketErrorDelegate(WebSocket webSocket, string reason);
 
+    public enum WebSocketStates : byte { Connecting = 0, Open = 1, Closing = 2, Closed = 3, Unknown }
+
     public class WebSocket
     {
         readonly ClientWebSocket m_Socket = new ClientWebSocket();
@@ -31,6 +33,19 @@ namespace BestHTTP.WebSocket
         public OnWebSocketErrorDelegate OnError;
 
         public bool IsOpen => m_Socket.State == WebSocketState.Open;
+
+        /// <summary>The socket's state in Best HTTP's terms.</summary>
+        public WebSocketStates State => m_Socket.State switch
+        {
+            WebSocketState.None => WebSocketStates.Connecting,
+            WebSocketState.Connecting => WebSocketStates.Connecting,
+            WebSocketState.Open => WebSocketStates.Open,
+            WebSocketState.CloseSent => WebSocketStates.Closing,
+            WebSocketState.CloseReceived => WebSocketStates.Closing,
+            WebSocketState.Closed => WebSocketStates.Closed,
+            WebSocketState.Aborted => WebSocketStates.Closed,
+            _ => WebSocketStates.Unknown,
+        };
 
         public WebSocket(Uri uri)
         {
