@@ -11,6 +11,13 @@ public enum TimerType
     UnscaledTime = REAL,
     TimeScaleOfUpdate = LOCAL,
     LuaTimerRepeat = REAL,
+    RealTime = REAL,
+    IgnorePause = REAL,
+    INGORE_TIMESCALE_REALTIME = REAL,
+    GameTime = LOCAL,
+    Once = LOCAL,
+    Delta = LOCAL,
+    LuaScene_GameTimer = LOCAL,
 }
 
 /// <summary>

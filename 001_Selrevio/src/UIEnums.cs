@@ -11,6 +11,10 @@ public enum UIType
     FirstBase,
     Dress,
     Ignore,
+    System,
+    UIType_PopUp,
+    UIType_Timer,
+    UIType_RefreshGame,
 }
 
 /// <summary>

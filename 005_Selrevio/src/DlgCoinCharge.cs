@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using BestHTTP.JSON;
 using System.Collections;
 using System.Collections.Generic;
-using BestHTTP.Extensions;
 using GameCode.Scripts.Manager;
 
 

@@ -2,7 +2,6 @@ using System;
 using Selrevio.Const;
 using UnityEngine;
 using UnityEngine.Video;
-using static android_package_management;
 using UnityEngine.UI;
 using System.Collections.Generic;
 

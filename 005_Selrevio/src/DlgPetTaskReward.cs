@@ -7,7 +7,6 @@ using LitJson;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using GameCode.Scripts.Manager;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 

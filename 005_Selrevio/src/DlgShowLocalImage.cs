@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;

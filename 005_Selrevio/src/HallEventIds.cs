@@ -17,6 +17,15 @@ public static class UIEvent
     public const int TOGGLE_CHANGE = 22;
 }
 
+namespace Selrevio
+{
+    /// <summary>The kind of UI event under the name DlgSuitAward gives it (a click is 10).</summary>
+    public enum Event
+    {
+        onMouseClick = 10,
+    }
+}
+
 public static class EImageButton
 {
     public const int ECLOSE = 10;
