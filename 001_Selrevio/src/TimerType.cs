@@ -7,8 +7,10 @@ public enum TimerType
     REAL,
     LOCAL,
     UNSCALED_FRAME = REAL,
+    LOCALTIMER = LOCAL,
     UnscaledTime = REAL,
     TimeScaleOfUpdate = LOCAL,
+    LuaTimerRepeat = REAL,
 }
 
 /// <summary>

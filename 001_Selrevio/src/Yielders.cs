@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shared yield instructions, so that coroutines waiting each frame make none.
+/// Yield instructions made once and shared, so coroutines that wait every frame allocate nothing.
 /// </summary>
 public static class Yielders
 {

@@ -92,9 +92,9 @@ namespace UnityEngine
         public float GetFloat(string name) => Get(Shader.PropertyToID(name), 0f);
         public float GetFloat(int nameID) => Get(nameID, 0f);
         public void SetInt(string name, int value) => SetFloat(name, value);
+        public void SetInteger(int nameID, int value) => m_Values[nameID] = value;
         public void SetInt(int nameID, int value) => SetFloat(nameID, value);
         public void SetInteger(string name, int value) => SetFloat(name, value);
-        public void SetInteger(int nameID, int value) => SetFloat(nameID, value);
         public int GetInt(string name) => (int)GetFloat(name);
         public void SetColor(string name, Color value) => m_Values[Shader.PropertyToID(name)] = value;
         public void SetColor(int nameID, Color value) => m_Values[nameID] = value;
@@ -133,8 +133,8 @@ namespace UnityEngine
         public void RequestCharactersInTexture(string characters, int size) { }
         public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
         public bool HasCharacter(char c) => true;
-
-        /// <summary>A font without glyph data: a character has no glyph, and the info is empty.</summary>
+        /// <summary>No glyph atlas is rendered here, so no character has a place in the font's
+        /// texture.</summary>
         public bool GetCharacterInfo(char ch, out CharacterInfo info)
         {
             info = default;
