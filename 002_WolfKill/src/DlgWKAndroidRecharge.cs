@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Google.Protobuf.Protocol;
 using LitJson;
 using BestHTTP.Extensions;
 using Newtonsoft.Json;

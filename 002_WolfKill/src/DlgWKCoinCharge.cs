@@ -6,7 +6,6 @@ using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Google.Protobuf.Protocol;
 using GameCode.Scripts.Manager;
 
 /// <summary>

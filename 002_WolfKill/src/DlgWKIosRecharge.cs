@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BestHTTP;
-using Google.Protobuf.Protocol;
 using LitJson;
 using BestHTTP.Extensions;
 using Newtonsoft.Json;

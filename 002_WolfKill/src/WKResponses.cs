@@ -203,3 +203,35 @@ public enum eCostType
     Diamond = 1,
     Coin = 2,
 }
+
+/// <summary>The room's black list reply (DeluxeRoomMod).</summary>
+public class GetBlackListResponse
+{
+    [JsonProperty("code")]
+    public int code { get; set; }
+    [JsonProperty("message")]
+    public string message { get; set; }
+    [JsonProperty("data")]
+    public GetBlackListData data { get; set; }
+}
+
+/// <summary>A luxury room's level and score, and what the player has to give to it.</summary>
+public class ContributionInfo
+{
+    [JsonProperty("roomId")]
+    public int roomId { get; set; }
+    [JsonProperty("roomLevel")]
+    public int roomLevel { get; set; }
+    [JsonProperty("curScore")]
+    public int curScore { get; set; }
+    [JsonProperty("curLevelMaxScore")]
+    public int curLevelMaxScore { get; set; }
+    [JsonProperty("userCoins")]
+    public long userCoins { get; set; }
+    [JsonProperty("userDiamonds")]
+    public long userDiamonds { get; set; }
+    [JsonProperty("currWeekHasDonateDiamonds")]
+    public int currWeekHasDonateDiamonds { get; set; }
+    [JsonProperty("dbScoreMaxDonateDiamonds")]
+    public int dbScoreMaxDonateDiamonds { get; set; }
+}

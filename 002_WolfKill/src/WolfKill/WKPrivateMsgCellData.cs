@@ -1,5 +1,3 @@
-namespace WolfKill
-{
 	/// <summary>
 	/// One cell of the private-message list. midTime starts as an empty string rather than null.
 	/// </summary>
@@ -11,4 +9,3 @@ namespace WolfKill
 		public int dataIndex;               // 该数据在dataList中的下标
 		public WKNIMConcreteMessage nimMsg;           // 云信消息数据
 	}
-}
