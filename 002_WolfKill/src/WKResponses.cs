@@ -235,3 +235,14 @@ public class ContributionInfo
     [JsonProperty("dbScoreMaxDonateDiamonds")]
     public int dbScoreMaxDonateDiamonds { get; set; }
 }
+
+/// <summary>The halls a luxury room can move to (DeluxeRoomMod's change-hall and search replies).</summary>
+public class ChangeHallRepsonse
+{
+    [JsonProperty("code")]
+    public int code { get; set; }
+    [JsonProperty("message")]
+    public string message { get; set; }
+    [JsonProperty("data")]
+    public HallData data { get; set; }
+}
