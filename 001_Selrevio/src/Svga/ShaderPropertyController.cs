@@ -1,33 +1,39 @@
 using System.Collections.Generic;
+using Svga;
 using UnityEngine;
-using UnityEngine.UI;
 
-namespace Svga
+/// <summary>
+/// Sits on one slice (svgaAltasImage) of an SVGA animation: keeps the slice's unclipped frames and,
+/// for each frame drawn, gives the slice that frame's affine transform (scaled to the view) and
+/// alpha. A frame past the slice's last keeps the slice as it is.
+/// </summary>
+public class ShaderPropertyController : MonoBehaviour
 {
-    /// <summary>
-    /// Sits on each sprite object an SVGA player makes and holds that sprite's frames, which the
-    /// player writes into its material. DrawFrame shows one of them on the sprite itself.
-    /// </summary>
-    public class ShaderPropertyController : MonoBehaviour
-    {
-        public List<FrameEntity> frameEntities;
+    public List<FrameEntity> frameEntities;
 
-        /// <summary>
-        /// Sizes the sprite by scale and gives its image the frame's alpha; a frame index outside
-        /// the frames changes nothing.
-        /// </summary>
-        public void DrawFrame(int frameIndex, float scale)
+    private svgaAltasImage _image;
+
+    public void DrawFrame(int frame, float scale)
+    {
+        if (frameEntities == null || frame < 0 || frame >= frameEntities.Count) return;
+        if (_image == null) _image = GetComponent<svgaAltasImage>();
+        if (_image == null) return;
+        FrameEntity entity = frameEntities[frame];
+        Svga.Transform t = entity.Transform;
+        Matrix4x4 m = Matrix4x4.identity;
+        if (t != null)
         {
-            if (frameEntities == null || frameIndex < 0 || frameIndex >= frameEntities.Count)
-                return;
-            transform.localScale = Vector3.one * scale;
-            var graphic = GetComponent<Graphic>();
-            if (graphic != null)
-            {
-                Color color = graphic.color;
-                color.a = frameEntities[frameIndex].Alpha;
-                graphic.color = color;
-            }
+            m.m00 = t.A * scale;
+            m.m10 = t.B * scale;
+            m.m01 = t.C * scale;
+            m.m11 = t.D * scale;
+            m.m03 = t.Tx * scale;
+            m.m13 = t.Ty * scale;
         }
+        _image._matrix32 = m;
+        Color c = _image.color;
+        c.a = entity.Alpha;
+        _image.color = c;
+        _image.SetVerticesDirty();
     }
 }

@@ -1,12 +1,10 @@
-// Stand-in of the SVGA player library's TextConfig: the text drawn into an image slot.
 using UnityEngine;
 
 namespace Assets.SvgaPlayer
 {
     /// <summary>
-    /// A text drawn into an SVGA image slot: the font and text, the texture's size and drawing
-    /// offset, the gaps between letters and at spaces, and the colours, all handed to
-    /// TextToTexture.GetTextTexture. Sizes and gaps left unset are 0.
+    /// A text that SvgaPlayer.SetText draws into a texture (through TextToTexture) to put in place
+    /// of one of the animation's images: its font, colours, size, offset and letter spacing.
     /// </summary>
     public class TextConfig
     {
