@@ -4,25 +4,28 @@
 /// </summary>
 public enum SDKType
 {
-    INIT = 1,
+    // The numbers the listeners wait on: login 1, pay 3, privacy 4, photo 6, share 7, SVGA
+    // played 8, saved to the album 21 (DlgLogin, the pay, square and share modules, the native
+    // gift and image dialogs); the other actions take the numbers left free.
+    INIT = 0,
+    LOGIN = 1,
     DEVICE_INFO = 2,
-    LOGIN = 3,
-    PAY = 4,
-    PHOTO = 5,
-    PERMISSION = 6,
-    WEBVIEW = 7,
-    INPUTFIELD = 8,
-    GETNETSTATE = 9,
-    STATEBAR = 10,
-    PRIVACY = 11,
-    YOUTH = 12,
-    SHARE = 13,
-    SAVEIMAGETOALBUM = 14,
-    PLAYSVGA = 15,
-    GETANDROIDDATA = 16,
+    PAY = 3,
+    PRIVACY = 4,
+    PERMISSION = 5,
+    PHOTO = 6,
+    SHARE = 7,
+    PLAYSVGA = 8,
+    WEBVIEW = 9,
+    INPUTFIELD = 10,
+    GETNETSTATE = 11,
+    STATEBAR = 12,
+    YOUTH = 13,
+    GETANDROIDDATA = 14,
+    GetAndroidUniqueInfo = 15,
+    SAVEIMAGETOALBUM = 21,
     PLAY_SVGA = PLAYSVGA,
     GetAndroidData = GETANDROIDDATA,
-    GetAndroidUniqueInfo = 17,
 }
 
 /// <summary>
