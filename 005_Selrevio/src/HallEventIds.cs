@@ -327,13 +327,6 @@ public static class ENUM_GlobleEvent
     public const int OnClickKTVConsoleSwitchSong = 20004;
 }
 
-public static class EventID
-{
-    public const int TOP_SEARCH_CLICK = 20001;
-    public const int ActBetFixDropdownBtn = 20002;
-    public const int PAGEMESSAGE = 20003;
-}
-
 public static class EventControlDefine
 {
     public const int UpdateableScrollingList = 53;
