@@ -14,8 +14,17 @@ public class UIWrapContent : MonoBehaviour
     private Transform _template;
     private readonly List<Transform> _rows = new List<Transform>();
 
-    public void SetDataNum(int num)
+    /// <summary>
+    /// The callers' other values: a selected key (their own to read back, the rows are all sent
+    /// anyway), resetPos to scroll back to the start, and forceRefresh (every row is sent each time).
+    /// </summary>
+    public void SetDataNum(int num, int selected = 0, bool resetPos = false, bool forceRefresh = false)
     {
+        if (resetPos)
+        {
+            var scroll = GetComponentInParent<UnityEngine.UI.ScrollRect>();
+            if (scroll != null) scroll.normalizedPosition = new Vector2(0, 1);
+        }
         if (uiMod == null) uiMod = GetComponentInParent<UIMod>();
         if (_template == null)
         {

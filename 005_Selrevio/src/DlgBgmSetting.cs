@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Agora.Rtc;
 using DG.Tweening;
 using Sirenix.Utilities;
-using Spine.Unity;
 using TMPro;
 using Selrevio;
 using UnityEngine;

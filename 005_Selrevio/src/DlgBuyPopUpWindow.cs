@@ -8,7 +8,6 @@ using IxsaRa;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.Serialization;
-using UnityWeChat.UIWeb;
 
 
 /// <summary>

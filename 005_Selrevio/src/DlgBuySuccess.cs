@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GameCode.Scripts.Manager;
 using UnityEngine;
 using Selrevio;
-using UnityWeChat.UIWeb;
 
 /// <summary>
 /// Payload for DlgBuySuccess. isShowAvatar picks the avatar-plus-SVGA layout over the plain icon.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using DG.Tweening.Plugins;
 using IxsaRa;
 using Selrevio;
 using Selrevio.Proto;

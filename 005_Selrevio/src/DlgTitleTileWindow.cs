@@ -1,5 +1,4 @@
 using System;
-using Cinemachine.Utility;
 using DG.Tweening;
 using Game;
 using UnityEngine;
