@@ -1,48 +1,70 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A list of rows under this object, copied from its first child: SetDataNum shows that many rows
-/// and sends each (index, row transform) to the UIMod as ListItemOnUpdate under controlID, where
-/// the dialog that set the event fills the row.
+/// The scroll list of the hall's and the game's dialogs: its first child is the row template, and
+/// SetDataNum shows one copy a data index. Each row is filled by the update function when one is
+/// set, else through the parent UIMod's ListItemOnUpdate with { data index, row, row index }.
+/// Rows are kept and reused when the count changes; forceRecreate refills them all.
 /// </summary>
 public class UIWrapContent : MonoBehaviour
 {
     public int controlID = 200;
+    public Transform Item;
+
+    private readonly List<Transform> m_Rows = new List<Transform>();
+    private Action<int, Transform> m_UpdateItem;
     public UIMod uiMod;
 
-    private Transform _template;
-    private readonly List<Transform> _rows = new List<Transform>();
+    public int DataNum { get; private set; }
+    public int SelectedId { get; private set; }
+
+    public void SetUpdateItemFunction(Action<int, Transform> func)
+    {
+        m_UpdateItem = func;
+    }
 
     /// <summary>
-    /// The callers' other values: a selected key (their own to read back, the rows are all sent
-    /// anyway), resetPos to scroll back to the start, and forceRefresh (every row is sent each time).
+    /// Shows count rows. selectedId is kept for the rows to read; updateItem refills the rows that
+    /// were already shown (new rows are always filled).
     /// </summary>
-    public void SetDataNum(int num, int selected = 0, bool resetPos = false, bool forceRefresh = false)
+    public void SetDataNum(int count, int selectedId = 0, bool forceRecreate = false, bool updateItem = true)
     {
-        if (resetPos)
+        if (Item == null && transform.childCount > 0)
         {
-            var scroll = GetComponentInParent<UnityEngine.UI.ScrollRect>();
-            if (scroll != null) scroll.normalizedPosition = new Vector2(0, 1);
+            Item = transform.GetChild(0);
         }
-        if (uiMod == null) uiMod = GetComponentInParent<UIMod>();
-        if (_template == null)
+        if (Item != null) Item.gameObject.SetActive(false);
+        if (uiMod == null) uiMod = gameObject.GetComponentInParent<UIMod>();
+
+        int shown = forceRecreate ? 0 : Math.Min(DataNum, m_Rows.Count);
+        DataNum = Math.Max(0, count);
+        SelectedId = selectedId;
+        while (m_Rows.Count < DataNum && Item != null)
         {
-            if (transform.childCount == 0) return;
-            _template = transform.GetChild(0);
-            _rows.Add(_template);
+            Transform row = Instantiate(Item.gameObject, transform).transform;
+            row.name = "Item_" + m_Rows.Count;
+            m_Rows.Add(row);
         }
-        while (_rows.Count < num)
+        for (int i = 0; i < m_Rows.Count; i++)
         {
-            _rows.Add(Instantiate(_template.gameObject, transform).transform);
+            bool active = i < DataNum;
+            m_Rows[i].gameObject.SetActive(active);
+            if (active && (i >= shown || updateItem))
+            {
+                UpdateItem(m_Rows[i], i);
+            }
         }
-        for (int i = 0; i < _rows.Count; i++)
+    }
+
+    private void UpdateItem(Transform row, int index)
+    {
+        if (m_UpdateItem != null)
         {
-            _rows[i].gameObject.SetActive(i < num);
+            m_UpdateItem(index, row);
+            return;
         }
-        for (int i = 0; i < num; i++)
-        {
-            if (uiMod != null) uiMod.OnEvent((int)MessageUGUI.ListItemOnUpdate, controlID, i, _rows[i]);
-        }
+        uiMod?.OnEvent((int)MessageUGUI.ListItemOnUpdate, controlID, new object[] { index, row, index });
     }
 }
