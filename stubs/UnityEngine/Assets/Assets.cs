@@ -95,7 +95,6 @@ namespace UnityEngine
         public void SetInteger(int nameID, int value) => m_Values[nameID] = value;
         public void SetInt(int nameID, int value) => SetFloat(nameID, value);
         public void SetInteger(string name, int value) => SetFloat(name, value);
-        public void SetInteger(int nameID, int value) => SetFloat(nameID, value);
         public int GetInt(string name) => (int)GetFloat(name);
         public void SetColor(string name, Color value) => m_Values[Shader.PropertyToID(name)] = value;
         public void SetColor(int nameID, Color value) => m_Values[nameID] = value;
