@@ -59,6 +59,10 @@ public enum TimerType
     realTime = REAL,
     scaledTime = LOCAL,
     time = LOCAL,
+    IgnorePause = REAL,
+    INGORE_TIMESCALE_REALTIME = REAL,
+    Delta = LOCAL,
+    LuaScene_GameTimer = LOCAL,
 }
 
 /// <summary>

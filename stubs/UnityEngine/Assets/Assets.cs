@@ -92,7 +92,6 @@ namespace UnityEngine
         public float GetFloat(string name) => Get(Shader.PropertyToID(name), 0f);
         public float GetFloat(int nameID) => Get(nameID, 0f);
         public void SetInt(string name, int value) => SetFloat(name, value);
-        public void SetInteger(int nameID, int value) => m_Values[nameID] = value;
         public void SetInt(int nameID, int value) => SetFloat(nameID, value);
         public void SetInteger(string name, int value) => SetFloat(name, value);
         public void SetInteger(int nameID, int value) => SetFloat(nameID, value);
