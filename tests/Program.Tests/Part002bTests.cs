@@ -41,4 +41,17 @@ public class Part002bTests
 
         Assert.Null(WKJsonParser.FromJson("{\"uid\":"));
     }
+
+    // The shop's daily red dot: a day is new until the next midnight is stored, then not again
+    // before that midnight.
+    [Fact]
+    public void DailyMarkHoldsUntilTheNextMidnight()
+    {
+        using (var engine = new TestEngine())
+        {
+            Assert.True(WKDateTimeConvert.GetIsNewDay("shop_icon"));
+            PlayerPDHelper.SetIntTime("shop_icon", WKDateTimeConvert.GetMidNightTimestamp());
+            Assert.False(WKDateTimeConvert.GetIsNewDay("shop_icon"));
+        }
+    }
 }
