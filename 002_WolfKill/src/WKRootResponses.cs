@@ -81,34 +81,6 @@ public class Reward
     public string goodDesc { get; set; }
 }
 
-/// <summary>A luxury room after a contribution: its level and score, and the giver's balance.</summary>
-public class ContributionInfo
-{
-    [JsonProperty("roomId")]
-    public int roomId { get; set; }
-
-    [JsonProperty("roomLevel")]
-    public int roomLevel { get; set; }
-
-    [JsonProperty("curScore")]
-    public int curScore { get; set; }
-
-    [JsonProperty("curLevelMaxScore")]
-    public int curLevelMaxScore { get; set; }
-
-    [JsonProperty("userCoins")]
-    public long userCoins { get; set; }
-
-    [JsonProperty("userDiamonds")]
-    public long userDiamonds { get; set; }
-
-    [JsonProperty("dbScoreMaxDonateDiamonds")]
-    public int dbScoreMaxDonateDiamonds { get; set; }
-
-    [JsonProperty("currWeekHasDonateDiamonds")]
-    public int currWeekHasDonateDiamonds { get; set; }
-}
-
 /// <summary>One room of the room-power ranking: rank as text, the room, its owner's avatar, its power.</summary>
 public class DeluxeRankRoomPower
 {
@@ -139,13 +111,6 @@ public class WKUserInfoResponsedData
 
     [JsonProperty("avatar")]
     public string avatar { get; set; }
-}
-
-/// <summary>The halls a player may change to (all of them, or those a search found).</summary>
-public class ChangeHallRepsonse
-{
-    [JsonProperty("data")]
-    public HallData data { get; set; }
 }
 
 /// <summary>A gift banner: who sent how many of which gift to whom, and whether it is for this player.</summary>
