@@ -55,29 +55,23 @@ public static class StartScene
         var objs = slots.Select(s => Child(uiRoot, s)).ToArray();
         GameObject gm = Child(uiRoot, "Layer_GM");
         Child(gm, "Fps").SetActive(false);
-        Component root = Add(uiRoot, "UIRoot");
-        Set(root, "Objs", objs);
-        Set(root, "m_LayerTrs", layerTrs);
-        Set(root, "m_UICamera", uiRoot.transform.Find("UICamera").GetComponent<Camera>());
-        Add(uiRoot, "UIManager");
+        UIRoot root = uiRoot.AddComponent<UIRoot>();
+        root.Objs = objs;
+        root.m_LayerTrs = layerTrs;
+        root.m_UICamera = uiRoot.transform.Find("UICamera").GetComponent<Camera>();
+        uiRoot.AddComponent<UIManager>();
         new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
 
         RegisterNativeSdk();
         var boot = new GameObject("Boot");
-        Add(boot, "ILCodeHelper");
-        Type source = Find("UnityEngine.AudioSource");
-        if (source != null)
-        {
-            for (int i = 0; i < 4; i++) boot.AddComponent(source);
-        }
-        Component audio = Add(boot, "AudioManager");
-        Type mixer = Find("UnityEngine.Audio.AudioMixer");
-        if (audio != null && mixer != null)
-        {
-            foreach (string f in new[] { "audioMixer", "uiEffectMixer", "fightEffectMixer", "speakMixer" })
-                Set(audio, f, Activator.CreateInstance(mixer, true));
-        }
-        Add(boot, "Boot");
+        boot.AddComponent<ILCodeHelper>();
+        for (int i = 0; i < 4; i++) boot.AddComponent<AudioSource>();
+        AudioManager audio = boot.AddComponent<AudioManager>();
+        audio.audioMixer = new UnityEngine.Audio.AudioMixer();
+        audio.uiEffectMixer = new UnityEngine.Audio.AudioMixer();
+        audio.fightEffectMixer = new UnityEngine.Audio.AudioMixer();
+        audio.speakMixer = new UnityEngine.Audio.AudioMixer();
+        boot.AddComponent<Boot>();
         return boot;
     }
 
@@ -85,10 +79,7 @@ public static class StartScene
     /// names; its request ids are the client's SDKType values.</summary>
     static void RegisterNativeSdk()
     {
-        Type sdkType = Assembly.Load("Game").GetType("SDKType") ?? Find("Selrevio.Const.SDKType");
-        if (sdkType == null) return;
-        int Id(string n) => Convert.ToInt32(Enum.Parse(sdkType, n));
-        var sdk = new NativeSdk.NativeGameSdk(Id("DEVICE_INFO"), Id("PAY"), Id("LOGIN"));
+        var sdk = new NativeSdk.NativeGameSdk((int)SDKType.DEVICE_INFO, (int)SDKType.PAY, (int)SDKType.LOGIN);
         EngineLoop.RegisterJavaClass("com.taole.gamesdk.GameSdkBridge", sdk);
         EngineLoop.RegisterJavaClass("com.taole.gamesdk.AndroidCallUnity", sdk);
     }
@@ -115,29 +106,5 @@ public static class StartScene
         var go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent.transform, false);
         return go;
-    }
-
-    static Type Find(string fullName)
-    {
-        return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName)).FirstOrDefault(t => t != null);
-    }
-
-    /// <summary>Adds the scene's script by its class name, as the scene file names it; a script
-    /// that is not in the build yet is reported and skipped.</summary>
-    static Component Add(GameObject go, string typeName)
-    {
-        Type t = Assembly.Load("Game").GetType(typeName) ?? Find(typeName);
-        if (t == null)
-        {
-            Debug.LogWarning("[start] the scene's script " + typeName + " is not in the build");
-            return null;
-        }
-        return go.AddComponent(t);
-    }
-
-    static void Set(Component c, string field, object value)
-    {
-        if (c == null) return;
-        c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.SetValue(c, value);
     }
 }
