@@ -38,15 +38,6 @@ namespace WolfKill
         }
         private List<HintRecord> _hintRecordList = new List<HintRecord>();
 
-        class HintInfo
-        {
-            public string Text { get; set; }
-            public float DelayTime { get; set; }
-            public int Type { get; set; }
-            public string AudioPath { get; set; }
-            public int Priority { get; set; }
-        }
-
         private Queue<HintInfo> m_hintQueue = new Queue<HintInfo>();
         private Queue<HintInfo> m_compareQueue = new Queue<HintInfo>();
 

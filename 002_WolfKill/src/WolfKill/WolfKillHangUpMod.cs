@@ -1,9 +1,6 @@
 namespace WolfKill
 {
-    using GameFramework.Network;
-    using CSProtocol;
     using System;
-    using UGUI.EventTrigger;
     using UnityEngine.EventSystems;
     using DG.Tweening;
     using WolfKill.Config;

@@ -6,6 +6,7 @@ using Selrevio;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
+using WolfKill;
 
 namespace ILCode.WolfKill.UI
 {
