@@ -16,4 +16,10 @@ public enum AssetType
     ModelPrefab = Prefab,
     BYTES = Other,
     BYTE_COLD = Other,
+    PREFAB = Prefab,
+    prefab = Prefab,
+    ePRefab = Prefab,
+    RESOURCE_PREFAB = Prefab,
+    Assets_Common_Prefab_Entity = Prefab,
+    TIMELINE = Other,
 }

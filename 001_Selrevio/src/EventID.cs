@@ -8,6 +8,11 @@ public static class EventID
     public const int TOP_SEARCH_CLICK = 20001;
     public const int ActBetFixDropdownBtn = 20002;
     public const int PAGEMESSAGE = 20003;
+    // The game's names of the widgets' click, toggle, list item and page change (UIEventName, MessageUGUI).
+    public const int EVT_GLOBAL_BUTTONCLICK = 10;
+    public const int EVT_GLOBAL_TOGGLE = 22;
+    public const int EVT_UIUPDATABLESCROLLINGLIST_ITEM_UPDATE = 53;
+    public const int EVT_GLOBAL_COMMONPAGECHANGED = 61;
 
     public enum UIEvent
     {

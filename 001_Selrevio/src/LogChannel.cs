@@ -12,6 +12,7 @@ public enum LogChannel
     CS,
     Common,
     UI,
+    LC_GAMEKIT,
 }
 
 /// <summary>

@@ -33,4 +33,13 @@ public class UrpCamChangeRenderType : MonoBehaviour
         }
         camdata.SetRenderer(index);
     }
+
+    /// <summary>The renderers of the pipeline asset a camera switches between: the hall's and the game's.</summary>
+    public enum CameraRenderIndex
+    {
+        Index1 = 1,
+        IndexGame = 2,
+    }
+
+    public static void SetCamRenderIndex(CameraRenderIndex index) => SetCamRenderIndex((int)index);
 }

@@ -19,6 +19,9 @@ public class AvatarManager
         get { return _instance ??= new AvatarManager(); }
     }
 
+    /// <summary>The player's sex as the dress data holds it (SexType's numbers).</summary>
+    public static int GetSex(PlayerDataSC playerData) => playerData.data.sex;
+
     /// <summary>The loaded ReplaceAnimationClips prefab, shared by every character, and its loader.</summary>
     public GameObject replaceAnimClipsGo;
     public ResLoader replaceAnimClipsGoResLoader;

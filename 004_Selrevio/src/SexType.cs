@@ -7,5 +7,7 @@ public enum SexType
     /// No member is 0, so default(SexType) is an unnamed value.
     /// </summary>
     man = 1,
-    woman = 2
+    woman = 2,
+    boy = man,
+    SEX_MALE = man,
 }

@@ -33,6 +33,14 @@ namespace Selrevio
         }
 
         /// <summary>
+        /// The game's form: the mask wish, and whether a failed request also answers "".
+        /// </summary>
+        public static void AsyncGet(string requestUrl, string paramData, Action<string> func, bool showMask, bool isCatch)
+        {
+            AsyncGet(requestUrl, paramData, func, null, isCatch, false);
+        }
+
+        /// <summary>
         /// Each call gets its own HttpThread. With isCatch, a failed request also answers "".
         /// </summary>
         public static void AsyncGet(string requestUrl, string paramData, Action<string> func, WebHeaderCollection headers = null, bool isCatch = false, bool noMac = false)

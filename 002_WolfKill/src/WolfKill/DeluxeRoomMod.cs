@@ -1,3 +1,4 @@
+using Selrevio.Proto;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -716,7 +717,7 @@ namespace WolfKill
             };
             // The protobuf request is serialized to bytes and sent under the wwJumpToRoom message
             // id.
-            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int)_Msg_ID.wwJumpToRoom, req.ToByteArray(), -100);
+            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int)MsgId.CswwjumpToRoom, req.ToByteArray(), -100);
         }
         
         /// <summary>

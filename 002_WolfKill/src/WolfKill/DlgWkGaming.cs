@@ -773,7 +773,7 @@ namespace WolfKill
             //预加载飞行图片
             SetFlyTimingItem(flyMsgName, flyData);
             // For this skill the fly item is set up here, but no flight timer is started.
-            if (InShowSkill.SkillID == (int)TableDefine.SkillID.SkillID_3)
+            if (InShowSkill.SkillID == (int)SkillID.SkillID_3)
             {
                 return ;
             }

@@ -412,9 +412,9 @@ namespace WolfKill
 				// list are dropped.
 				if (m_noticeCoroutine!=null)
 				{
-					Common.Boot.instance.StopCoroutine(m_noticeCoroutine);
+					Boot.instance.StopCoroutine(m_noticeCoroutine);
 				}
-				m_noticeCoroutine = Common.Boot.instance.StartCoroutine(OnScNoticeStage(msg));
+				m_noticeCoroutine = Boot.instance.StartCoroutine(OnScNoticeStage(msg));
 			}
 		}
 		
@@ -844,7 +844,7 @@ namespace WolfKill
 			data.AppType = 0;
 			data.UserInfo = RoomMod.Inst.GetUserInfo();
 			data.ToRoomInfo.EntranceType = entype;//0:模拟房间，1:games_matching， 2:games_deeplink
-			WebSocketManager.Inst.Send((int)CSMessageID.CsonConnectV2, data.ToByteArray());
+			WebSocketManager.Inst.Send((int)MsgId.CsonConnectV2, data.ToByteArray());
 			Debug.Log("链接房间 发送--------------------" + MsgId.CsonConnectV2);
 		}
 

@@ -1,3 +1,4 @@
+using Const = Selrevio.Const;
 using System.Collections.Generic;
 using UnityEngine;
 using GameCode.Scripts.Manager;

@@ -1,3 +1,4 @@
+using Const = Selrevio.Const;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

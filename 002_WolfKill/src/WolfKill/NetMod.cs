@@ -111,7 +111,7 @@ namespace WolfKill
         private void OnStartHeartBeat()
         {
             var msg = new CSPlatformHeartbeatRequest();
-            Singleton<WebSocketManager>.Inst.Send((int)MsgId.Cspheartbeatrequest, msg.ToByteArray(), -100);
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsplatformHeartbeatRequest, msg.ToByteArray(), -100);
         }
 
         public override void Update()
@@ -312,7 +312,7 @@ namespace WolfKill
                 {
                     setMsg.Mode = (int)EModeType.EModeType_Lowmem;
                 }
-                Singleton<WebSocketManager>.Inst.Send((int)MsgId.Cliententersettings, setMsg.ToByteArray(), -100);
+                Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsclientSettingsRequest, setMsg.ToByteArray(), -100);
 
                 if (AppConst.IsImport)
                 {
@@ -333,7 +333,7 @@ namespace WolfKill
         public void SendStartSnapshotData()
         {
             var msg = new CSSnapshotData();
-            Singleton<WebSocketManager>.Inst.Send((int)MsgId.Cssnapshotdata, msg.ToByteArray(), -100);
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CssnapshotData, msg.ToByteArray(), -100);
         }
 
         /// <summary>

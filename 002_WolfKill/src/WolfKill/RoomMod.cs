@@ -1,3 +1,4 @@
+using Selrevio.Proto;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -892,7 +893,7 @@ namespace WolfKill
                 data.RoomName = "sdsd";
                 data.BoardId = (int)LE_RoleBoardType.BOARD_ID_9_TABLE;
                 Debugger.Log("快速回到游戏");
-                Singleton<WebSocketManager>.Inst.Send((int)AppConst.MsgId_csctAuth, data.ToByteArray());
+                Singleton<WebSocketManager>.Inst.Send((int)MsgId.Csauth, data.ToByteArray());
             }
 
         }
@@ -1248,7 +1249,7 @@ namespace WolfKill
             acDataport.GameType = 1;/*房间类型*/
             // The uid is narrowed to int for the message field.
             acDataport.BaseSeatInfo.UserId = (int)_uid;//几号玩家下杆
-            Singleton<WebSocketManager>.Inst.Send((int)AppConst.MsgId_csStadUp, acDataport.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsstandUp, acDataport.ToByteArray());
         }
         #endregion
         #region //表情AI开关
@@ -1373,7 +1374,7 @@ namespace WolfKill
             acDataport.RoomNum = RoomID.ToString();//自定义房间：房间ID:官方队伍：游戏ID
             acDataport.GameType = 1;/*房间类型*/
             acDataport.BaseSeatInfo.UserId = MySelfSeatInfo.UserID;//被踢玩家的ID
-            Singleton<WebSocketManager>.Inst.Send((int)AppConst.MsgId_csStadUp, acDataport.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsstandUp, acDataport.ToByteArray());
         }
 
         #endregion
@@ -3945,7 +3946,7 @@ namespace WolfKill
             CSReady acDataport = new CSReady();
             acDataport.RoomNum = RoomMod.Inst.RoomID.ToString();
             acDataport.GameType = 1;
-            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsReady, acDataport.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.Csready, acDataport.ToByteArray());
         }
 
         public void GetSelectRoomExtend(Action<SelectRoomExtendInfo> callback)
@@ -3968,7 +3969,7 @@ namespace WolfKill
             CSUnReady acDataport = new CSUnReady();
             acDataport.RoomNum = RoomID.ToString();
             acDataport.GameType = 1;
-            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsUnReady, acDataport.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsunReady, acDataport.ToByteArray());
         }
         #endregion
 
@@ -4078,7 +4079,7 @@ namespace WolfKill
             acDataport.RoomId = RoomID;
             acDataport.UserId = Selrevio.Const.Store.userData.uid;
             acDataport.GameType = 1;
-            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsWwbcDgetInterruptRewardTxt, acDataport.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CswwbcdgetInterruptRewardTxt, acDataport.ToByteArray());
         }
 
         private void OnScwwbcdgetInterruptRewardTxt(System.Object obj)
@@ -4101,7 +4102,7 @@ namespace WolfKill
             acDataport.RoomId = RoomID;
             acDataport.UserId = Selrevio.Const.Store.userData.uid;
             acDataport.GameType = 1;
-            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsWwbcDinterruptReward, acDataport.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CswwbcdinterruptReward, acDataport.ToByteArray());
         }
 
         private void OnScwwbcdinterruptReward(System.Object obj)

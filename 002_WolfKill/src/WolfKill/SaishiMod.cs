@@ -1,3 +1,4 @@
+using Google.Protobuf;
 using Newtonsoft.Json;
 using IxsaRa;
 using Selrevio;

@@ -166,9 +166,9 @@ namespace WolfKill
 
             PBTimeStageEnum stage = Singleton<TableBoardMod>.Inst.CurTableBoard.TimeStage;
             if (stage == PBTimeStageEnum.Night)
-                _dayNightSwitch.Alternate(DayNightSwitch.DayNight.DAY2NIGHT, D2NDURATION);
+                _dayNightSwitch.Alternate(DayNightSwitch.DayNight.Night, D2NDURATION);
             else if (stage == PBTimeStageEnum.Day)
-                _dayNightSwitch.Alternate(DayNightSwitch.DayNight.NIGHT2DAY, N2DDURATION);
+                _dayNightSwitch.Alternate(DayNightSwitch.DayNight.Day, N2DDURATION);
         }
 
         /// <summary>
@@ -181,10 +181,10 @@ namespace WolfKill
                 return;
             if (isDay)
             {
-                _dayNightSwitch.Alternate(DayNightSwitch.DayNight.NIGHT2DAY, N2DDURATION);
+                _dayNightSwitch.Alternate(DayNightSwitch.DayNight.Day, N2DDURATION);
             }
             else
-                _dayNightSwitch.Alternate(DayNightSwitch.DayNight.DAY2NIGHT);
+                _dayNightSwitch.Alternate(DayNightSwitch.DayNight.Night);
         }
 
         public void OpenDirectLight()

@@ -19,6 +19,18 @@ namespace WolfKill
 {
     public class TableBoardMod : ModuleBase<TableBoardMod>
     {
+        /// <summary>The special skills the gaming page answers with their own action root (0: none).</summary>
+        public enum SkillType
+        {
+            None = 0,
+            Dreamer = 1,
+            SniperWolf = 2,
+            Possess = 3,
+            Casting = 4,
+            DreamerWolf = 5,
+            ChooseCard = 6,
+        }
+
         TableBoard _curTableBoard;
         public TableBoard CurTableBoard
         {
@@ -1313,7 +1325,7 @@ namespace WolfKill
             // The request objects are static and reused. The field is overwritten and serialized
             // immediately, so no earlier value is sent.
             _selecteRoleReq.RoleID = roleID;
-            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int) OpMsgId.OpidCSSelectRoleRequest, _selecteRoleReq.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
+            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int) MsgId.CsselectRoleRequest, _selecteRoleReq.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
         }
 
         public void VoteReq(int seatID)
@@ -1324,7 +1336,7 @@ namespace WolfKill
             }
 
             _voteReq.TargetSeatID = seatID;
-            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int) OpMsgId.OpidCSVoteRequest, _voteReq.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
+            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int) MsgId.CsvoteRequest, _voteReq.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
             Debugger.Log(string.Format("Vote {0}",seatID));
         }
 
@@ -1336,7 +1348,7 @@ namespace WolfKill
             }
             //判断是否是自己提前完成发言环节
             _endOfSpeechReq.SpeakType = speakTypeEnum;
-            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int)OpMsgId.OpidCSEndOfSpeech, _endOfSpeechReq.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
+            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsendOfSpeech, _endOfSpeechReq.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
 
             // My talk animation stops as soon as the request is sent, without waiting for the
             // server's end-of-speech message.
@@ -1356,7 +1368,7 @@ namespace WolfKill
             }
 
             _csAbandonVoteReq.Placeholder = true;
-            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int) OpMsgId.OpidCSAbandonVote, _csAbandonVoteReq.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
+            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int) MsgId.CsabandonVote, _csAbandonVoteReq.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
         }
 
         #endregion
@@ -1512,7 +1524,7 @@ namespace WolfKill
         public void SetClickSpeakReq()
         {
             CSClickSpeakReq req = new CSClickSpeakReq();
-            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int)OpMsgId.OpidCSClickSpeakReq, req.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
+            IxsaRa.Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsclickSpeakReq, req.ToByteArray(), WebSocketManager.SERVER_ID_LOGIC);
         }
 
         void OnSCClickSpeak(object obj)

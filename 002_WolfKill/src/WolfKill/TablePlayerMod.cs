@@ -104,18 +104,18 @@ namespace WolfKill
         /// </summary>
         public void RegistGameEvent()
         {
-            TableBoard.OnSpeakNotice += OnSpeakNotice;
-            TableBoard.OnLastWordNotice += OnLastWordNotice;
-            Scene.OnLeaveScene += OnLeaveScene;
-            WkAgora.OnPlayerSpeak += OnPlayerSpeak;
+            Events.TableBoard.OnSpeakNotice += OnSpeakNotice;
+            Events.TableBoard.OnLastWordNotice += OnLastWordNotice;
+            Events.Scene.OnLeaveScene += OnLeaveScene;
+            Events.WkAgora.OnPlayerSpeak += OnPlayerSpeak;
         }
 
         public void UnRegistGameEvent()
         {
-            TableBoard.OnSpeakNotice -= OnSpeakNotice;
-            TableBoard.OnLastWordNotice -= OnLastWordNotice;
-            Scene.OnLeaveScene -= OnLeaveScene;
-            WkAgora.OnPlayerSpeak -= OnPlayerSpeak;
+            Events.TableBoard.OnSpeakNotice -= OnSpeakNotice;
+            Events.TableBoard.OnLastWordNotice -= OnLastWordNotice;
+            Events.Scene.OnLeaveScene -= OnLeaveScene;
+            Events.WkAgora.OnPlayerSpeak -= OnPlayerSpeak;
         }
 
 
@@ -530,7 +530,7 @@ namespace WolfKill
             // A HashSet keeps one entry per user. The event and dialog still fire on every notice.
             SeatBeLikedResults.Add(userId);
             //点赞了
-            TableBoard.OnBeLikedResult.SafeInvoke(msg.BaseSeatInfo.UserId);
+            Events.TableBoard.OnBeLikedResult.SafeInvoke(msg.BaseSeatInfo.UserId);
             DlgWkClickLikeMessage._ins.Open(msg);
         }
 
@@ -558,7 +558,7 @@ namespace WolfKill
             if (json.code == 0)
             {
                 SelfLikedResults.Add(userId, json.data.follow);
-                TableBoard.OnClickLikeSuccess.SafeInvoke(userId, json.data.follow);
+                Events.TableBoard.OnClickLikeSuccess.SafeInvoke(userId, json.data.follow);
             }
         }
 

@@ -57,7 +57,7 @@ namespace WolfKill
         {
             if (obj is SCBattleRecord)
             {
-                Task.OnUpdate.SafeInvoke(1);
+                Events.Task.OnUpdate.SafeInvoke(1);
             }
         }
 

@@ -122,7 +122,7 @@ namespace WolfKill
         /// </summary>
         public void LeaveRoom()
         {
-            WolfKill.CSTWLeave pro_cstw_leave = new WolfKill.CSTWLeave();
+            CSTWLeave pro_cstw_leave = new CSTWLeave();
             pro_cstw_leave.RoomId = Singleton<RoomMod>.Inst.RoomID;
             pro_cstw_leave.GameType = 1;
             Singleton<WebSocketManager>.Inst.Send(5915, pro_cstw_leave.ToByteArray(), -100);

@@ -19,6 +19,8 @@ public class WebSocketManager : IxsaRa.ModuleBase<WebSocketManager> {
     public const int VIRTUAL_CLOSE                = -103;
     public const int OPERATION_BUSY               = -104;
     public const int AUTH = -105;
+    /// <summary>The game's logic server: the session id the link holds, none forced.</summary>
+    public const int SERVER_ID_LOGIC = VIRTUAL_CONNECT;
 
     public WebGameSate mState = WebGameSate.Ready;
     public string mHostUrl = "";

@@ -1,3 +1,4 @@
+using Const = Selrevio.Const;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,7 +84,7 @@ namespace WolfKill
         public void SendCsCouncilInfo()
         {
             CSCouncilInfo retMsg = new CSCouncilInfo();
-            Game.WebSocketTcpManger.WebSocketManager.Inst.Send((int) MsgId.CscouncilInfo, retMsg.ToByteArray());
+            WebSocketManager.Inst.Send((int) MsgId.CscouncilInfo, retMsg.ToByteArray());
         }
 
         public void OnSccouncilInfo(object obj)

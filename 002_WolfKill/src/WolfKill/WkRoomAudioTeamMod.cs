@@ -1,3 +1,5 @@
+using Google.Protobuf;
+using Const = Selrevio.Const;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Google.Protobuf;
 using IxsaRa;
 using UnityEngine;
 

@@ -201,7 +201,7 @@ namespace WolfKill
                 {
                     Back = obj == 0
                 };
-                Singleton<WebSocketManager>.Inst.Send((int)OpType.CSOnBackGroundReq, req.ToByteArray());
+                Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsonBackGround, req.ToByteArray());
                 if (obj == 0)
                 {
                     AgoraManager.inst.MuteAllRemoteAudioStreams(false);
@@ -299,7 +299,7 @@ namespace WolfKill
                 // Every unmute in a game sends SCGameOpenMic and restarts counting, even when the
                 // mic was already open. This resets speakNum and lastSpeakTime.
                 SCGameOpenMic req = new SCGameOpenMic();
-                Singleton<WebSocketManager>.Inst.Send((int)OpType.SCGameOpenMic, req.ToByteArray());
+                Singleton<WebSocketManager>.Inst.Send((int)MsgId.ScgameOpenMic, req.ToByteArray());
                 CreateSpeakTimer();
                 lastSpeakTime = TimerManager.ServerTime;
             }
@@ -317,7 +317,7 @@ namespace WolfKill
                 EffectiveTime = speakNum * 5f,
                 TotalTime = actualTime
             };
-            Singleton<WebSocketManager>.Inst.Send((int)OpType.CSWWReportOpenVoiceReq, csSpeakTime.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CswwreportOpenVoice, csSpeakTime.ToByteArray());
             speakNum = 0;
             lastSpeakTime = 0;
         }
@@ -667,7 +667,7 @@ namespace WolfKill
             Debug.Log("XXXXSendSpeakStart");
 
             CSSpeakStartReq request = new CSSpeakStartReq();
-            Singleton<WebSocketManager>.Inst.Send((int)OpType.CSSpeakStartReq, request.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsspeakStartReq, request.ToByteArray());
         }
 
         private void CheckBlackAgora()
@@ -835,7 +835,7 @@ namespace WolfKill
             req.TargetSeatId = targetSeatId;
             req.ClosePopUp = ClosePopUp;
             Debugger.Log($"#ClosePopUp# UseAddTimeCard ClosePopUp:{ClosePopUp}");
-            Singleton<WebSocketManager>.Inst.Send((int)OpType.CSIncrTimeReq, req.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsincrTimeRequest, req.ToByteArray());
         }
 
         // 发送使用加时卡协议
@@ -845,13 +845,13 @@ namespace WolfKill
             req.TargetSeatId = targetSeatId;
             req.ClosePopUp = closePopUp;
             Debugger.Log($"#ClosePopUp# UseAddTimeCardInPopUp ClosePopUp:{closePopUp}");
-            Singleton<WebSocketManager>.Inst.Send((int)OpType.CSIncrTimeReq, req.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsincrTimeRequest, req.ToByteArray());
         }
 
         public void UploadActive()
         {
             CSWWReportVoice req = new CSWWReportVoice();
-            Singleton<WebSocketManager>.Inst.Send((int)OpType.CSWWReportVoiceReq, req.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CswwreportVoice, req.ToByteArray());
         }
 
         private void OnScincrTimeResponse(object obj)
@@ -1156,7 +1156,7 @@ namespace WolfKill
             {
                 AnimId = animId,
             };
-            Singleton<WebSocketManager>.Inst.Send((int)OpType.CSPlayerAnim, req.ToByteArray());
+            Singleton<WebSocketManager>.Inst.Send((int)MsgId.CsplayerAnim, req.ToByteArray());
         }
 
         private void OnScincrSpeakTimeResponse(object obj)

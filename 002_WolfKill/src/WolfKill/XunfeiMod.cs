@@ -75,7 +75,7 @@ namespace WolfKill
 		//收到业务配置下发
 		public void OnSCSnapshotData(object obj)
 		{
-			WolfKill.SCSnapshotData sCSnapshotData = obj as WolfKill.SCSnapshotData;
+			SCSnapshotData sCSnapshotData = obj as SCSnapshotData;
 
 			if (sCSnapshotData != null && sCSnapshotData.XunfeiInfo != null)
 			{
@@ -91,7 +91,7 @@ namespace WolfKill
 
 		void OnSendXunFeiMsg(object O)
 		{
-			WolfKill.CSVoiceRecognize cSVoiceRecognize = new WolfKill.CSVoiceRecognize();
+			CSVoiceRecognize cSVoiceRecognize = new CSVoiceRecognize();
 			// The event payload must be a StringBuilder, otherwise the cast throws.
 			StringBuilder sb = (StringBuilder)O;
 			cSVoiceRecognize.Content = sb.ToString();
@@ -152,7 +152,7 @@ namespace WolfKill
 				return;
 			}
 
-			WolfKill.SCSpeakNotice sc = O as WolfKill.SCSpeakNotice;
+			SCSpeakNotice sc = O as SCSpeakNotice;
 			if (sc != null)
 			{
 				var next_speak_pos = sc.SpeakerSeatID;
@@ -176,7 +176,7 @@ namespace WolfKill
 				return;
 			}
 
-			WolfKill.SCLastWordNotice sc = O as WolfKill.SCLastWordNotice;
+			SCLastWordNotice sc = O as SCLastWordNotice;
 			if (sc != null)
 			{
 				var next_speak_pos = sc.SeatID;
@@ -194,7 +194,7 @@ namespace WolfKill
 		void OnScxunfeiInfo(object O)
 		{
 			UnityEngine.Debug.LogError("XunfeiMod!!!!!!!!!!!!!!!!!!!!OnScxunfeiInfo");
-			WolfKill.SCXunfeiInfo sCXunfeiInfo = (WolfKill.SCXunfeiInfo)O;
+			SCXunfeiInfo sCXunfeiInfo = (SCXunfeiInfo)O;
 			if (sCXunfeiInfo != null)
 			{
 				UnityEngine.Debug.Log("!!!!!!!!!!!!Xunfei msg.AppId=" + sCXunfeiInfo.AppId);

@@ -4,6 +4,7 @@ using IxsaRa;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.Serialization;
+using WolfKill;
 
 namespace ILCode.WolfKill.UI
 {

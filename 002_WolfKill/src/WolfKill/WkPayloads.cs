@@ -1,0 +1,82 @@
+// The payloads the game hands to analytics (DaDianSystem) and its own events as plain objects of
+// named values, built in the order the callers pass them.
+
+/// <summary>A match's analytics entry: the match id.</summary>
+public class Agr<T>
+{
+    public T matchId;
+
+    public Agr(T matchId)
+    {
+        this.matchId = matchId;
+    }
+}
+
+/// <summary>An analytics entry: what happened and its value.</summary>
+public class Agr<T1, T2>
+{
+    public T1 key;
+    public T2 value;
+
+    public Agr(T1 key, T2 value)
+    {
+        this.key = key;
+        this.value = value;
+    }
+}
+
+/// <summary>A match's analytics entry: the match id.</summary>
+public class p<T>
+{
+    public T matchId;
+
+    public p(T matchId)
+    {
+        this.matchId = matchId;
+    }
+}
+
+/// <summary>An analytics entry: what happened and its value.</summary>
+public class Kvp<T1, T2>
+{
+    public T1 key;
+    public T2 value;
+
+    public Kvp(T1 key, T2 value)
+    {
+        this.key = key;
+        this.value = value;
+    }
+}
+
+/// <summary>An exception report: where it was caught and its text.</summary>
+public class Pair<T1, T2>
+{
+    public T1 key;
+    public T2 value;
+
+    public Pair(T1 key, T2 value)
+    {
+        this.key = key;
+        this.value = value;
+    }
+
+    public override string ToString() => key + ": " + value;
+}
+
+/// <summary>A share's analytics entry: the action, the channel, its direction and the kind shared.</summary>
+public class aa<T1, T2, T3, T4>
+{
+    public T1 key;
+    public T2 channel;
+    public T3 direction;
+    public T4 type;
+
+    public aa(T1 key, T2 channel, T3 direction, T4 type)
+    {
+        this.key = key;
+        this.channel = channel;
+        this.direction = direction;
+        this.type = type;
+    }
+}
