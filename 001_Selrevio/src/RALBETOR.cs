@@ -222,6 +222,13 @@ public static class RALBETOR
         }
     }
 
+    /// <summary>The game's names of the web view's pop types: full screen (POP_FULL) or half.</summary>
+    public static class WebDisplayMode
+    {
+        public const int WEBDISPLAYMODE_WEBFULL = 1;
+        public const int WEBDISPLAYMODE_WEBHALF = 2;
+    }
+
     public static void OpenLastWebView()
     {
         if (string.IsNullOrEmpty(LastUrl))

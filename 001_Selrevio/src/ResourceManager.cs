@@ -373,6 +373,12 @@ public class ResourceManager: MonoBehaviour
     /// <param name="param">额外参数  非场景时 param[0] 为是否放入池中；场景时 param[0] 为 LoadSceneMode</param>
     /// <param name="DefName">默认名称</param>
     /// <returns></returns>
+    /// <summary>The form that names only whether the loaded asset goes into the pool.</summary>
+    public ResLoader CreateLoader(AssetType tp, string AsName, string MdName, Action<UnityEngine.Object> loadedAct, bool isInPool)
+    {
+        return CreateLoader(tp, AsName, MdName, loadedAct, new object[] { isInPool });
+    }
+
     public ResLoader CreateLoader(AssetType tp, string AsName, string MdName, Action<UnityEngine.Object> loadedAct, object[] param = null, string DefName = "")
     {
         ResLoader loader = null;

@@ -116,5 +116,6 @@ public class ConstDefine
         SendGift,
         Preview,
         GameRoom,
+        ROOMSHOPPING,
     }
 }

@@ -40,7 +40,7 @@ namespace WolfKill
                 SkillMod.SkillInfo aSkillInfo = skillInfos[0];
                 // 预知梦境师不能用技能，显示灰色禁用按钮
                 int groupId = Singleton<SkillMod>.Inst.GetSkillGroup(aSkillInfo.SkillID);
-                if (groupId == (int)SkillMod.SkillGroupType.Dreaming)
+                if (groupId == (int)EConfRoleSkillGroup.Dreaming)
                 {
                     // A Dreaming-group skill with canNotUseTips above 0 greys the button and
                     // enables the fight tip.

@@ -54,6 +54,8 @@ namespace WolfKill
             PoliceChooseSpeak, //警长选择界面
             TrialVote, // 放逐投票
             Nominate, // 出局提名
+            NOMINATING = Nominate, // 提名中：可选座位
+            NOMINATE = NONE, // 提名结束：回到无选择
         }
 
         class GameStageInfo

@@ -515,7 +515,7 @@ namespace WolfKill
             }
             _allOutEffect.Clear();
         }
-        private void ClearHintObj(int clearType)
+        private void ClearHintObj(int clearType = -1)
         {
             if (TestUseNewHintClear)
             {
@@ -814,6 +814,29 @@ namespace WolfKill
                 }
 
             }); 
+        }
+
+        /// <summary>
+        /// The trial's card, once loaded, stands over the target's seat with the other fly items,
+        /// and goes with them when the skill display is cleared.
+        /// </summary>
+        private void HandlerItemFinish(GameObject go, int seatId)
+        {
+            GamePlayerUIData ui = GetPlayerDataBySeatId(seatId);
+            if (go == null || ui == null || !m_OnOpen)
+            {
+                GameObject.Destroy(go);
+                return;
+            }
+            go.transform.SetParent(ui.transform, false);
+            go.transform.localPosition = Vector3.zero;
+            _allFlyItem.Add(go);
+        }
+
+        /// <summary>The click a plain choice of a target seat makes.</summary>
+        private void PlayNormalChooseTargetAudio(int seatId)
+        {
+            IxsaRa.Singleton<WkAudioMod>.Inst.PlayClickAudio();
         }
 
         private int HandleSpecialSkillTarget(int seat)

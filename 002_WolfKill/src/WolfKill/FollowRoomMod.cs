@@ -92,7 +92,7 @@ namespace WolfKill
         /// async void, so the caller cannot await it or observe its exceptions. After success it
         /// refreshes the "mine" list (type 10), closes the dialog, then optionally enters the room.
         /// </summary>
-        public static async void CreateRoom(int buildTypeId, int cid, string roomName, int roomType, int roomBgImg, int money, int costType, bool pushTeacher, bool enter)
+        public static async void CreateRoom(int buildTypeId, int cid, string roomName, int roomType, int roomBgImg, int money, int costType, bool pushTeacher = false, bool enter = true)
         {
             CreateWKRoomRewardInfo rewardInfo = new CreateWKRoomRewardInfo {
                 money = money,

@@ -759,7 +759,7 @@ namespace WolfKill
             ticketRoot.GetComponent<GridLayoutGroup>().constraintCount = columnCount;
             for (int i = 0; i < _seatIdList.Count; i++)
             {
-                GameObject obj = Instantiate(ticketItem, ticketRoot.transform);
+                GameObject obj = Instantiate(this.ticketItem, ticketRoot.transform);
                 obj.SetActive(true);
                 TicketItem ticketItem = obj.GetComponent<TicketItem>();
 

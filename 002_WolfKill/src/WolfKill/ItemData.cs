@@ -19,3 +19,17 @@ namespace WolfKill
         public object ExtraData;
     }
 }
+
+namespace WolfKill
+{
+    /// <summary>
+    /// A month card's reward choice as its item reports it on click: the good it replaces, the
+    /// good chosen, and that good's data.
+    /// </summary>
+    public class MonthCardRewardChoseParam
+    {
+        public int OriID;
+        public int SelectID;
+        public SelectGood Data;
+    }
+}

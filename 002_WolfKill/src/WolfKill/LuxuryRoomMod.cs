@@ -161,7 +161,7 @@ namespace WolfKill {
         public void LuxuryRoomJumpToByUrl(string url) {
             WKJumpMod.JumpToByUrl(url);
         }
-        public void LuxuryRoomJump(WKJumpType jumpType, object[] obj = null) {
+        public void LuxuryRoomJump(WKJumpType jumpType, params object[] obj) {
             WKJumpMod.Jump(jumpType, obj);
         }
 

@@ -478,7 +478,7 @@ namespace WolfKill
             Events.TablePlayer.OnTablePlayerInfoChanged.SafeInvoke(SeatID, 0);
         }
 
-        public void UpdateRoleInfo(SCRoleInfo roleInfo,bool isForce)
+        public void UpdateRoleInfo(SCRoleInfo roleInfo,bool isForce = false)
         {
             if (roleInfo.RoleID != 0)
             {

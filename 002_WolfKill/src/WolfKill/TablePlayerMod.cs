@@ -130,7 +130,7 @@ namespace WolfKill
         }
 
 
-        public void SelectTarget(int seatID, bool isPlayTween, System.Action callback = null)
+        public void SelectTarget(int seatID, bool isPlayTween = true, System.Action callback = null)
         {
             ShowPlayer(seatID, isPlayTween, callback);
         }
@@ -207,7 +207,7 @@ namespace WolfKill
         /// CurShowPlayerSeatId is recorded even when no player holds that seat. In that case every
         /// player is hidden.
         /// </summary>
-        public void ShowPlayer(int seatID, bool isPlayTween, System.Action callback)
+        public void ShowPlayer(int seatID, bool isPlayTween, System.Action callback = null)
         {
             Debugger.Log($"================== ShowPlayer seatID = {seatID}");
 

@@ -1,3 +1,4 @@
+using GameCode.Scripts.Manager;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

@@ -74,7 +74,7 @@ namespace WolfKill
         {
             // Loading shows only when the main view will open, so background badge refreshes stay
             // silent.
-            if(needOpen) CommonUIUtils.ShowLoading(timeOut: 5, timeOutStr: 10180006);
+            if(needOpen) CommonUIUtils.ShowLoading(5, 10180006);
             HttpRequestUtil.AsyncGet(LE_API_WolfKill.GetPassportBannerList, "", (string json) =>
             {
                 // Hidden before parsing, so a bad reply does not leave the loading screen up.
@@ -179,7 +179,7 @@ namespace WolfKill
         public void GetPassportDuanweiData(Action<object> openBcak = null)
         {
             // Loading shows only when a callback will open a view.
-            if (openBcak != null) CommonUIUtils.ShowLoading(timeOut: 5, timeOutStr: 10180006);
+            if (openBcak != null) CommonUIUtils.ShowLoading(5, 10180006);
             HttpRequestUtil.AsyncGet(LE_API_WolfKill.GetPassportDuanweiData, "", (string json) =>
             {
                 if (string.IsNullOrEmpty(json)) return;
@@ -267,7 +267,7 @@ namespace WolfKill
         public void GetPassportTypesData(int passportId, Action<object> openBcak = null)
         {
             // Loading shows only when a callback will open a view; it is hidden only on success.
-            if (openBcak != null) CommonUIUtils.ShowLoading(timeOut: 5, timeOutStr: 10180006);
+            if (openBcak != null) CommonUIUtils.ShowLoading(5, 10180006);
             HttpRequestUtil.AsyncGet(string.Format(LE_API_WolfKill.GetPassportTypesData, passportId), "", (string json) =>
             {
                 if (string.IsNullOrEmpty(json)) return;
@@ -320,7 +320,7 @@ namespace WolfKill
         //暗夜通行证...黄金通行证
         public void GetLogicPassportData(int actId, Action<object> openBcak = null)
         {
-            if (openBcak != null) CommonUIUtils.ShowLoading(timeOut: 5, timeOutStr: 10180006);
+            if (openBcak != null) CommonUIUtils.ShowLoading(5, 10180006);
             HttpRequestUtil.AsyncGet(string.Format(LE_API_WolfKill.GetLogicPassportData, actId), "", (string json) =>
             {
                 if (string.IsNullOrEmpty(json)) return;

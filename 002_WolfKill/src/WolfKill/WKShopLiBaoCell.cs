@@ -129,7 +129,7 @@ public class WKShopLiBaoCell : MonoBehaviour
             RemoveBaoMingTimer();
             remainTime = data.packageSubTitle;
             RefreshRemainTime();
-            timerLimit = TimerManager.Instance.CreateTimer(TimerType.CLIENT, isLoop: true, 60f, RefreshRemainTime);
+            timerLimit = TimerManager.Instance.CreateTimer(TimerType.CLIENT, true, 60f, RefreshRemainTime);
         }
         // Rebuild now so the badge resizes to the new text this frame.
         CommonUIUtils.ForceRebuildLayout(((Component)imgTime).gameObject);

@@ -9,9 +9,9 @@ namespace WolfKill
     /// </summary>
     public class WkCurrencyMod : ModuleBase<WkCurrencyMod>
     {
-        public long DiamondCount { get; private set; }
+        public long DiamondCount { get; set; }
         public string DiamondCountStr { get; private set; }
-        public long CoinCount { get; private set; }
+        public long CoinCount { get; set; }
         public string CoinCountStr { get; private set; }
 
         public void GetWallInfo()

@@ -124,12 +124,12 @@ public enum ActionMsgType
     ActionMsgAboutSelectSex,
 }
 
-/// <summary>Why the hints over the table are cleared.</summary>
-public enum AnimationHintClearType
+/// <summary>Why the hints over the table are cleared: the removal types of conf_TableRoleSkill.skillSignRemoveType.</summary>
+public static class AnimationHintClearType
 {
-    AnimationEnd = 0,
-    DayStart,
-    NightEnd,
+    public const int AnimationEnd = 1;
+    public const int DayStart = 2;
+    public const int NightEnd = 3;
 }
 
 public enum AvatarSex
@@ -192,6 +192,7 @@ public enum EConfRoleSkillGroup
     Poison,
     Delude,
     RoleInvite,
+    Dreaming,
 }
 
 public enum EConfRoleSkillSelectTargetTyep
@@ -432,4 +433,18 @@ public enum WKStrDictionary
 public enum PBAgoraAmuseConstant
 {
     AgoraBquantifierConfusionWkmod = 1,
+}
+
+/// <summary>The two sides of a rider skill's user (SCUseSkillInfo.CampType).</summary>
+public enum CampType
+{
+    CampType_Camp_A = 1,
+    CampType_Camp_B = 2,
+}
+
+/// <summary>A passport level's reward columns: the free one and the one bought.</summary>
+public enum PassportType
+{
+    Free = 0,
+    Buy = 1,
 }

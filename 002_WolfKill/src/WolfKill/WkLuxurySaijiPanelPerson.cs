@@ -10,6 +10,19 @@ namespace WolfKill
     /// <summary>赛季界面  个人信息</summary>
     public class WkLuxurySaijiPanelPerson : DlgBase
     {
+        /// <summary>The page's buttons, by the control ids their prefab gives them.</summary>
+        private enum Events
+        {
+            BattleRecordBtn = 1,
+            RankBtn,
+            PassportBtn,
+            QuestChangeBtn,
+            QuestGetBtn,
+            RewardItemBtn,
+            SeasonLevelHelpBtn,
+            DuanweiRewardBtn,
+        }
+
         /// <summary>
         /// Personal tab (index 1) of the season hub, loaded under its personTrans root.
         /// </summary>

@@ -150,7 +150,7 @@ namespace WolfKill {
 
         private void RefreshTimer() {
             DateTime startDate = DateTime.Now;
-            long starttime = startDate.ToTimetag();
+            long starttime = WKDateTimeConvert.ToTimetag(startDate);
             // The difference is divided by 1000 into whole seconds, so 90500 gives 90. Zero or
             // less ends the coroutine at once and leaves the text untouched.
             long countdown = (rankReward.settlementTime - starttime) / 1000;

@@ -77,7 +77,7 @@ public class WkSkillBox : MonoBehaviour
             _startDelayTimer = null;
         }
         // Replacing the timer keeps a second InitInfo from firing StartShow twice.
-        _startDelayTimer = TimerManager.Instance.CreateTimer(TimerType.CLIENT, isLoop: false, _startDelayTime, StartShow);
+        _startDelayTimer = TimerManager.Instance.CreateTimer(TimerType.CLIENT, false, _startDelayTime, StartShow);
     }
 
     private bool NeedAutoOpen()
@@ -103,7 +103,7 @@ public class WkSkillBox : MonoBehaviour
             TimerManager.Instance.RemoveTimer(_waitDropEndTimer);
             _waitDropEndTimer = null;
         }
-        _waitDropEndTimer = TimerManager.Instance.CreateTimer(TimerType.CLIENT, isLoop: false, _waitDropEndTime, OnDropEnd);
+        _waitDropEndTimer = TimerManager.Instance.CreateTimer(TimerType.CLIENT, false, _waitDropEndTime, OnDropEnd);
         IxsaRa.Singleton<WkAudioMod>.Inst.CheckAndPlayUiEffect("baoxiangdiaoluo");
     }
 
@@ -143,7 +143,7 @@ public class WkSkillBox : MonoBehaviour
             TimerManager.Instance.RemoveTimer(_boxShakeTimer);
             _boxShakeTimer = null;
         }
-        _boxShakeTimer = TimerManager.Instance.CreateTimer(TimerType.CLIENT, isLoop: false, _boxShakeDeltaTime, OnBoxShake);
+        _boxShakeTimer = TimerManager.Instance.CreateTimer(TimerType.CLIENT, false, _boxShakeDeltaTime, OnBoxShake);
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ public class WkSkillBox : MonoBehaviour
             TimerManager.Instance.RemoveTimer(_boxShakeTimer);
             _boxShakeTimer = null;
         }
-        _boxShakeTimer = TimerManager.Instance.CreateTimer(TimerType.CLIENT, isLoop: false, _boxShakeDeltaTime, OnBoxShake);
+        _boxShakeTimer = TimerManager.Instance.CreateTimer(TimerType.CLIENT, false, _boxShakeDeltaTime, OnBoxShake);
     }
 
     private void DoBoxShake()
