@@ -13,7 +13,11 @@ public enum RoomType
     /// Defend6 is 53 even though it is listed after Defend9 (51). The number, not the order of the
     /// list, identifies the room type.
     /// </summary>
-    Defend6 = 53             // 王者三狼人
+    Defend6 = 53,            // 王者三狼人
+    // The plain tables the room asks for by player count (RoomMod.SendCSOnConnect).
+    SixRoomType = 1,
+    NineRoomType = 2,
+    RoomTypeAI = 3,
 }
 
 /// <summary>

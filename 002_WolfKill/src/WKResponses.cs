@@ -96,6 +96,8 @@ public class WK_WheatResponse
 /// <summary>The voice room the player enters: its channel, its socket server and the sign-in values for it.</summary>
 public class WK_LoginRoomInfoData
 {
+    [JsonProperty("cid")]
+    public int Cid { get; set; }
     [JsonProperty("uid")]
     public int Uid { get; set; }
     [JsonProperty("typeid")]

@@ -963,7 +963,7 @@ namespace WolfKill
                 updateObj = new GameObject();
                 updateObj.name = "WebAvatarNet";
                 updateObj.transform.parent = null;
-                DontDestroyOnLoad(updateObj);
+                UnityEngine.Object.DontDestroyOnLoad(updateObj);
                 m_WebReq = updateObj.AddComponent<TW_WebRequest>();
             }
             else

@@ -234,7 +234,7 @@ namespace WolfKill
                         // A final vote is moved 100 later than its voteTime so it sorts after
                         // other entries of that moment. For example, a final vote at 5000 sorts as
                         // 5100, after a non-final vote at 5000.
-                        dataTemp.timeSpan = allVoteShow[j].finalVote ? allVoteShow[j].voteTime + 100 : allVoteShow[j].voteTime;
+                        dataTemp.timeSpan = allVoteShow[j].finalVote ? Convert.ToInt64(allVoteShow[j].voteTime) + 100 : Convert.ToInt64(allVoteShow[j].voteTime);
                         List<Select> allSelect = allVoteShow[j].select;
                         if (allVoteShow[j].targetSeatID > 0)
                         {
@@ -299,7 +299,7 @@ namespace WolfKill
 
                         addList.Add(allVoteShow[j].type);
 
-                        dataTemp.timeSpan = allVoteShow[j].voteTime;
+                        dataTemp.timeSpan = Convert.ToInt64(allVoteShow[j].voteTime);
                         if (dictionary.ContainsKey(allVoteShow[j].type))
                         {
                             dataTemp.voteTarget = data.allPlayers[dictionary[allVoteShow[j].type]];

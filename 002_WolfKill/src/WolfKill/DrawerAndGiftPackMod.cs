@@ -411,17 +411,17 @@ namespace WolfKill
                 FirstWinGiftPack_2_Response result = JsonConvert.DeserializeObject<FirstWinGiftPack_2_Response>(data);
 
                 FirstWinGiftData newGift = new FirstWinGiftData();
-                newGift.bg_Texture_url = result.data.packageStype.packageBgUrl;
-                newGift.buy_Texture_url = result.data.packageStype.buttonBuyUrl;
+                newGift.bg_Texture_url = result.data.packageStype.packageBgUrl as string;
+                newGift.buy_Texture_url = result.data.packageStype.buttonBuyUrl as string;
 
                 // Every item gets the same package-wide font colour. The background colour is set
                 // once on the whole gift.
-                string itemFontColor = result.data.packageStype.itemFontColor;
-                string itemBgColor = result.data.packageStype.itemBgColor;
+                string itemFontColor = result.data.packageStype.itemFontColor as string;
+                string itemBgColor = result.data.packageStype.itemBgColor as string;
 
                 newGift.itemList = new List<FirstWinGiftDataItem>();
 
-                newGift.closeBtn_Texture_url = result.data.packageStype.buttonCloseUrl;
+                newGift.closeBtn_Texture_url = result.data.packageStype.buttonCloseUrl as string;
 
                 newGift.itemBgColor = itemBgColor;
                 for (int i = 0; i < result.data.goodsSet.Count; i++)

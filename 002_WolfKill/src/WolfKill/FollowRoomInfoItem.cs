@@ -81,7 +81,7 @@ namespace WolfKill {
             // Hidden first; the reward cost wins over needCoins, and the block shows only when one
             // of them is positive.
             objRoomMoney.SetActive(false);
-            if (msg.roomRewardCosts != null && msg.roomRewardCosts > 0) {
+            if (System.Convert.ToInt64(msg.roomRewardCosts) > 0) {
                 objRoomMoney.SetActive(true);
                 txtRoomMoney.text = $"奖金 {(long) msg.roomRewardCosts}";
                 // A null cost type falls back to icon type 0.

@@ -63,7 +63,7 @@ namespace WolfKill {
                 needCoin.SetActive(false);
                 // The reward cost takes precedence over needCoins; the coin badge stays hidden
                 // when both are zero or less.
-                if (roomInfo.roomRewardCosts != null && roomInfo.roomRewardCosts > 0) {
+                if (System.Convert.ToInt64(roomInfo.roomRewardCosts) > 0) {
                     needCoin.SetActive(true);
                     txtRoomNeedCoins.text = roomInfo.roomRewardCosts.ToString();
                 } else if (roomInfo.needCoins > 0) {

@@ -73,7 +73,7 @@ namespace WolfKill
 
         #region 保持原来参数替换不动
 
-        public static string GetStrDictionary(int id, PhaseParamInfo paramInfo = null)
+        public static string GetStrDictionary(this int id, PhaseParamInfo paramInfo = null)
         {
             var strDict = GetSafeStr(id);
             string pattern = @"\{([^}]*)\}"; // 匹配花括号内的内容的正则表达式
@@ -195,7 +195,7 @@ namespace WolfKill
             }
         }
 
-        public static string GetSafeStr(int id)
+        public static string GetSafeStr(this int id)
         {
             var conf = ConfStrDictionary.Get(id);
             if (conf == null)

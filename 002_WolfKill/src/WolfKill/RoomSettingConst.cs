@@ -16,5 +16,12 @@ namespace WolfKill
         /// </summary>
         public static string MusicVolume = "MusicVolume";
         public static string SpeakType = "SpeakType";
+
+        /// <summary>The speak types stored under SpeakType: the default (0), or speaking in turn by itself.</summary>
+        public enum SettingSpeakType
+        {
+            Default = 0,
+            Sequence = 1,
+        }
     }
 }

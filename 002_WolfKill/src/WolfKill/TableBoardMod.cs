@@ -1480,7 +1480,7 @@ namespace WolfKill
         /// action when done. If opening throws, the error is reported and action still runs, so the
         /// result screens are never skipped.
         /// </summary>
-        public void CheckSkillFeedbackAndPlay(System.Action action)
+        public void CheckSkillFeedbackAndPlay(System.Action action = null)
         {
             // This locks the same queue object as OnScwwfeedBackEffectId, so an effect cannot be
             // enqueued halfway through the drain.

@@ -80,3 +80,27 @@ public class aa<T1, T2, T3, T4>
         this.type = type;
     }
 }
+
+/// <summary>A luxury chat room message (socket message 36): its type says what follows (1 chat text).</summary>
+public class WK_Msg36BaseData
+{
+    public int type { get; set; }
+}
+
+/// <summary>A chat text of the luxury chat room: the text and who sent it.</summary>
+public class WK_TextMsgResponseData : WK_Msg36BaseData
+{
+    public string message { get; set; }
+    public WK_Userinfo userinfo { get; set; }
+}
+
+/// <summary>The sender of a chat room message as its line shows him.</summary>
+public class WK_Userinfo
+{
+    public int uid { get; set; }
+    public string nickname { get; set; }
+    public string color { get; set; }
+    public string medal { get; set; }
+    public string vipicon { get; set; }
+    public string pendant { get; set; }
+}
