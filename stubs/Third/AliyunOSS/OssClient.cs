@@ -1,8 +1,10 @@
 // Stand-in of the Aliyun OSS SDK. The storage service is not rebuilt: the client keeps each
 // bucket as a folder on this machine (under the temporary folder, "aliyun-oss"), and PutObject
 // copies the stream there in chunks, reporting its progress, and answers the content's MD5 as
-// the ETag, as OSS does for a simple upload.
+// the ETag, as OSS does for a simple upload. An upload's callback headers are kept; no callback
+// server is called, so the callback's response body is empty.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 
@@ -16,6 +18,14 @@ namespace Aliyun.OSS.Common
 
 namespace Aliyun.OSS
 {
+    /// <summary>An object's user headers, sent with the upload.</summary>
+    public class ObjectMetadata
+    {
+        public IDictionary<string, object> HttpMetadata { get; } = new Dictionary<string, object>();
+
+        public void AddHeader(string key, object value) => HttpMetadata[key] = value;
+    }
+
     public class StreamTransferProgressArgs : EventArgs
     {
         public StreamTransferProgressArgs(long incrementTransferred, long transferred, long total)
@@ -39,6 +49,12 @@ namespace Aliyun.OSS
             Content = content;
         }
 
+        public PutObjectRequest(string bucketName, string key, Stream content, ObjectMetadata metadata) : this(bucketName, key, content)
+        {
+            Metadata = metadata;
+        }
+
+        public ObjectMetadata Metadata { get; }
         public string BucketName { get; }
         public string Key { get; }
         public Stream Content { get; }
@@ -52,6 +68,7 @@ namespace Aliyun.OSS
     {
         public string ETag { get; internal set; }
         public string VersionId { get; internal set; }
+        public Stream ResponseStream { get; internal set; } = new MemoryStream();
     }
 
     public class OssClient
@@ -88,5 +105,40 @@ namespace Aliyun.OSS
                 return new PutObjectResult { ETag = BitConverter.ToString(md5.Hash).Replace("-", ""), VersionId = "" };
             }
         }
+    }
+}
+
+namespace Aliyun.OSS
+{
+    /// <summary>The x-oss-callback header: the callback's URL and body as JSON, in Base64.</summary>
+    public class CallbackHeaderBuilder
+    {
+        readonly string m_Url;
+        readonly string m_Body;
+
+        public CallbackHeaderBuilder(string callbackUrl, string callbackBody)
+        {
+            m_Url = callbackUrl;
+            m_Body = callbackBody;
+        }
+
+        public string Build() => Base64Json(new Dictionary<string, string> { ["callbackUrl"] = m_Url, ["callbackBody"] = m_Body });
+
+        internal static string Base64Json(Dictionary<string, string> values)
+            => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(System.Text.Json.JsonSerializer.Serialize(values)));
+    }
+
+    /// <summary>The x-oss-callback-var header: the custom variables as JSON, in Base64.</summary>
+    public class CallbackVariableHeaderBuilder
+    {
+        readonly Dictionary<string, string> m_Variables = new Dictionary<string, string>();
+
+        public CallbackVariableHeaderBuilder AddCallbackVariable(string key, string value)
+        {
+            m_Variables[key] = value;
+            return this;
+        }
+
+        public string Build() => CallbackHeaderBuilder.Base64Json(m_Variables);
     }
 }

@@ -1,6 +1,7 @@
-// Stand-in of the Spine runtime (Spine and Spine.Unity). A skeleton's JSON is read for its skins
-// and its animations (name and duration, the longest timeline); an AnimationState plays them on
-// tracks, advanced each frame by the SkeletonAnimation that holds it, and reports a track's end.
+// Stand-in of the Spine runtime (Spine and Spine.Unity). A skeleton's JSON is read for its skins,
+// its events and its animations (name, duration, the longest timeline, and the event keys); an
+// AnimationState plays them on tracks, advanced each frame by the SkeletonAnimation or
+// SkeletonGraphic that holds it, and reports a track's start, events, completion and end.
 // Nothing is posed or drawn.
 using System;
 using System.Collections.Generic;
@@ -38,15 +39,45 @@ namespace Spine
 
         public string Name { get; }
         public float Duration { get; }
+        /// <summary>The animation's event keys, by time.</summary>
+        internal readonly List<Event> Events = new List<Event>();
+    }
+
+    /// <summary>An event the skeleton declares, with its default values.</summary>
+    public class EventData
+    {
+        public EventData(string name) { Name = name; }
+        public string Name { get; }
+        public int Int { get; set; }
+        public float Float { get; set; }
+        public string String { get; set; }
+    }
+
+    /// <summary>An event key of an animation: its time and values.</summary>
+    public class Event
+    {
+        public Event(float time, EventData data)
+        {
+            Time = time;
+            Data = data;
+        }
+
+        public EventData Data { get; }
+        public float Time { get; }
+        public int Int { get; set; }
+        public float Float { get; set; }
+        public string String { get; set; }
     }
 
     public class SkeletonData
     {
         public ExposedList<Skin> Skins { get; } = new ExposedList<Skin>();
         public ExposedList<Animation> Animations { get; } = new ExposedList<Animation>();
+        public ExposedList<EventData> Events { get; } = new ExposedList<EventData>();
 
         public Skin FindSkin(string name) => Skins.Items.FirstOrDefault(s => s.Name == name);
         public Animation FindAnimation(string name) => Animations.Items.FirstOrDefault(a => a.Name == name);
+        public EventData FindEvent(string name) => Events.Items.FirstOrDefault(e => e.Name == name);
 
         /// <summary>Reads the skins (a list or, in older files, an object by name) and the
         /// animations, each as long as its latest key's time.</summary>
@@ -58,12 +89,32 @@ namespace Spine
                 foreach (JToken skin in skinList) data.Skins.Add(new Skin((string)skin["name"]));
             else if (root["skins"] is JObject skinMap)
                 foreach (var skin in skinMap.Properties()) data.Skins.Add(new Skin(skin.Name));
+            if (root["events"] is JObject events)
+            {
+                foreach (var e in events.Properties())
+                    data.Events.Add(new EventData(e.Name) { Int = (int?)e.Value["int"] ?? 0, Float = (float?)e.Value["float"] ?? 0f, String = (string)e.Value["string"] ?? "" });
+            }
             if (root["animations"] is JObject animations)
             {
                 foreach (var anim in animations.Properties())
                 {
                     float duration = anim.Value.SelectTokens("..time").Select(t => (float)t).DefaultIfEmpty(0f).Max();
-                    data.Animations.Add(new Animation(anim.Name, duration));
+                    var animation = new Animation(anim.Name, duration);
+                    if (anim.Value["events"] is JArray keys)
+                    {
+                        foreach (JToken key in keys)
+                        {
+                            EventData eventData = data.FindEvent((string)key["name"]);
+                            if (eventData == null) continue;
+                            animation.Events.Add(new Event((float?)key["time"] ?? 0f, eventData)
+                            {
+                                Int = (int?)key["int"] ?? eventData.Int,
+                                Float = (float?)key["float"] ?? eventData.Float,
+                                String = (string)key["string"] ?? eventData.String,
+                            });
+                        }
+                    }
+                    data.Animations.Add(animation);
                 }
             }
             return data;
@@ -76,6 +127,7 @@ namespace Spine
 
         public SkeletonData Data { get; }
         public Skin Skin { get; private set; }
+        public float ScaleX { get; set; } = 1f;
 
         public void SetSkin(string skinName)
         {
@@ -87,8 +139,6 @@ namespace Spine
 
     public class TrackEntry
     {
-        public delegate void TrackEntryDelegate(TrackEntry trackEntry);
-
         public int TrackIndex { get; internal set; }
         public Animation Animation { get; internal set; }
         public bool Loop { get; set; }
@@ -96,20 +146,39 @@ namespace Spine
         public float TrackTime { get; set; }
         public float TimeScale { get; set; } = 1f;
         internal TrackEntry Next;
+        internal bool Applied;
+
+        public event AnimationState.TrackEntryDelegate Start;
+        public event AnimationState.TrackEntryDelegate Complete;
+        public event AnimationState.TrackEntryDelegate End;
+        public event AnimationState.TrackEntryEventDelegate Event;
+
+        internal AnimationState State;
+
+        internal void OnStart() { Start?.Invoke(this); State.OnStart(this); }
+        internal void OnComplete() { Complete?.Invoke(this); State.OnComplete(this); }
+        internal void OnEnd() { End?.Invoke(this); State.OnEnd(this); }
+        internal void OnEvent(Spine.Event e) { Event?.Invoke(this, e); State.OnEvent(this, e); }
+    }
+
+    /// <summary>Plays animations on tracks: SetAnimation replaces a track's animation, AddAnimation
+    /// queues one after it; Complete fires at the end of each play-through, Event at each event key
+    /// the track's time passes. A track entry's listeners hear first, then the state's.</summary>
+    public class AnimationState
+    {
+        public delegate void TrackEntryDelegate(TrackEntry trackEntry);
+        public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Spine.Event e);
 
         public event TrackEntryDelegate Start;
         public event TrackEntryDelegate Complete;
         public event TrackEntryDelegate End;
+        public event TrackEntryEventDelegate Event;
 
-        internal void OnStart() => Start?.Invoke(this);
-        internal void OnComplete() => Complete?.Invoke(this);
-        internal void OnEnd() => End?.Invoke(this);
-    }
+        internal void OnStart(TrackEntry entry) => Start?.Invoke(entry);
+        internal void OnComplete(TrackEntry entry) => Complete?.Invoke(entry);
+        internal void OnEnd(TrackEntry entry) => End?.Invoke(entry);
+        internal void OnEvent(TrackEntry entry, Spine.Event e) => Event?.Invoke(entry, e);
 
-    /// <summary>Plays animations on tracks: SetAnimation replaces a track's animation, AddAnimation
-    /// queues one after it; Complete fires at the end of each play-through.</summary>
-    public class AnimationState
-    {
         readonly SkeletonData m_Data;
         readonly Dictionary<int, TrackEntry> m_Tracks = new Dictionary<int, TrackEntry>();
 
@@ -122,7 +191,7 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             if (m_Tracks.TryGetValue(trackIndex, out TrackEntry old)) old.OnEnd();
-            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = Find(animationName), Loop = loop };
+            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = Find(animationName), Loop = loop, State = this };
             m_Tracks[trackIndex] = entry;
             entry.OnStart();
             return entry;
@@ -130,7 +199,7 @@ namespace Spine
 
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
-            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = Find(animationName), Loop = loop, Delay = delay };
+            var entry = new TrackEntry { TrackIndex = trackIndex, Animation = Find(animationName), Loop = loop, Delay = delay, State = this };
             if (!m_Tracks.TryGetValue(trackIndex, out TrackEntry last)) return SetAnimation(trackIndex, animationName, loop);
             while (last.Next != null) last = last.Next;
             last.Next = entry;
@@ -144,6 +213,11 @@ namespace Spine
             e.OnEnd();
         }
 
+        public void ClearTracks()
+        {
+            foreach (int trackIndex in m_Tracks.Keys.ToArray()) ClearTrack(trackIndex);
+        }
+
         public void Update(float delta)
         {
             foreach (TrackEntry entry in m_Tracks.Values.ToArray())
@@ -151,6 +225,8 @@ namespace Spine
                 float duration = entry.Animation.Duration;
                 float before = entry.TrackTime;
                 entry.TrackTime += delta * TimeScale * entry.TimeScale;
+                FireEvents(entry, entry.Applied ? before : float.NegativeInfinity, entry.TrackTime);
+                entry.Applied = true;
                 if (duration <= 0f || (int)(entry.TrackTime / duration) == (int)(before / duration)) continue;
                 entry.OnComplete();
                 if (entry.Loop) continue;
@@ -161,6 +237,24 @@ namespace Spine
                     m_Tracks[entry.TrackIndex] = next;
                     next.OnStart();
                 }
+            }
+        }
+
+        /// <summary>Fires the entry's event keys whose time falls in (before, after]; a looping
+        /// entry's keys recur each play-through.</summary>
+        static void FireEvents(TrackEntry entry, float before, float after)
+        {
+            float duration = entry.Animation.Duration;
+            foreach (Spine.Event e in entry.Animation.Events)
+            {
+                if (!entry.Loop || duration <= 0f)
+                {
+                    if (e.Time > before && e.Time <= after) entry.OnEvent(e);
+                    continue;
+                }
+                float first = float.IsNegativeInfinity(before) ? 0f : duration * MathF.Floor(before / duration);
+                for (float t = first + e.Time; t <= after; t += duration)
+                    if (t > before) entry.OnEvent(e);
             }
         }
     }
@@ -215,6 +309,23 @@ namespace Spine.Unity
         public Skeleton Skeleton { get; private set; }
         public Spine.AnimationState AnimationState { get; private set; }
         public bool valid => Skeleton != null;
+        public bool loop;
+
+        /// <summary>The animation on track 0: setting it plays it (looping as loop says), or
+        /// clears the track when empty.</summary>
+        public string AnimationName
+        {
+            get => m_AnimationName;
+            set
+            {
+                Initialize(false);
+                if (!valid || value == m_AnimationName) return;
+                m_AnimationName = value;
+                if (string.IsNullOrEmpty(value)) AnimationState.ClearTrack(0);
+                else AnimationState.SetAnimation(0, value, loop);
+            }
+        }
+        string m_AnimationName;
 
         public static SkeletonAnimation NewSkeletonAnimationGameObject(SkeletonDataAsset skeletonDataAsset, bool quiet = false)
         {
@@ -237,5 +348,22 @@ namespace Spine.Unity
         {
             AnimationState?.Update(Time.deltaTime);
         }
+    }
+}
+
+namespace Spine.Unity
+{
+    /// <summary>Marks a string field as naming an animation of the skeleton (an inspector hint).</summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SpineAnimation : PropertyAttribute
+    {
+        public SpineAnimation(string startsWith = "", string dataField = "", bool includeInChildren = true, bool fallbackToTextField = false) { }
+    }
+
+    /// <summary>Marks a string field as naming an event of the skeleton (an inspector hint).</summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SpineEvent : PropertyAttribute
+    {
+        public SpineEvent(string startsWith = "", string dataField = "", bool includeInChildren = true, bool fallbackToTextField = false, bool audioOnly = false) { }
     }
 }

@@ -116,6 +116,7 @@ namespace Vuplex.WebView
         void Reload();
         void PostMessage(string message);
         void SetDefaultBackgroundEnabled(bool enabled);
+        void Scroll(int scrollDeltaX, int scrollDeltaY);
         Task WaitForNextPageLoadToFinish();
         void Dispose();
     }
@@ -165,6 +166,9 @@ namespace Vuplex.WebView
         }
 
         public void SetDefaultBackgroundEnabled(bool enabled) { DefaultBackgroundEnabled = enabled; }
+
+        /// <summary>No page is drawn, so there is nothing to scroll.</summary>
+        public void Scroll(int scrollDeltaX, int scrollDeltaY) { }
 
         /// <summary>Completes when the page load last asked for (or the next one) has finished.</summary>
         public Task WaitForNextPageLoadToFinish() { return _load.Task; }

@@ -6,5 +6,12 @@ namespace UnityEngine
         None = 0,
         Escape = 27,
         Space = 32,
+        A = 97,
+        B = 98,
+        E = 101,
+        F = 102,
+        H = 104,
+        I = 105,
+        S = 115,
     }
 }
