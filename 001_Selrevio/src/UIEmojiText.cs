@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Sprites;
 using UnityEngine.UI;
-using Debugger = Debugger;
 
 public class EmojiInfo
 {

@@ -54,7 +54,12 @@ namespace UnityEngine
         public Material GetPopMaterial(int index) => null;
         public void SetTexture(Texture texture) => m_Texture = texture;
         public void SetAlphaTexture(Texture texture) { }
-        public void SetMesh(Mesh mesh) => m_Mesh = mesh;
+        // Keeps its own copy, as the engine does: the graphics all fill one shared worker mesh.
+        public void SetMesh(Mesh mesh) => m_Mesh = mesh == null ? null : new Mesh
+        {
+            vertices = mesh.vertices, normals = mesh.normals, uv = mesh.uv, colors = mesh.colors,
+            colors32 = mesh.colors32, triangles = mesh.triangles,
+        };
         public Mesh GetMesh() => m_Mesh;
         public void Clear()
         {

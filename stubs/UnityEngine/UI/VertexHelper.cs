@@ -28,11 +28,16 @@ namespace UnityEngine.UI
 
         public void SetUIVertex(UIVertex vertex, int i) => m_Vertices[i] = vertex;
 
-        // The engine would upload the lists to the mesh; the stand-in mesh keeps nothing.
+        // Puts the lists into the mesh: positions, colours, first UVs and triangles.
         public void FillMesh(Mesh mesh)
         {
             if (m_Vertices.Count >= 65000)
                 throw new ArgumentException("Mesh can not have more than 65000 vertices");
+            mesh.Clear();
+            mesh.vertices = m_Vertices.ConvertAll(v => v.position).ToArray();
+            mesh.colors32 = m_Vertices.ConvertAll(v => v.color).ToArray();
+            mesh.uv = m_Vertices.ConvertAll(v => new Vector2(v.uv0.x, v.uv0.y)).ToArray();
+            mesh.triangles = m_Indices.ToArray();
         }
 
         public void Dispose() => Clear();
