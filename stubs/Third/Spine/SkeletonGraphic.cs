@@ -65,6 +65,8 @@ namespace Spine.Unity
             Update(unscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
         }
 
+        protected override void OnPopulateMesh(VertexHelper vh) => vh.Clear();
+
         public virtual void Update(float deltaTime)
         {
             if (!IsValid) return;
