@@ -1,5 +1,6 @@
 using UnityEngine;
 using WolfKill.Config;
+using GameCode.Scripts.Manager;
 
 public class WKFriendShareItem : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Game.Common;
 
 public class WKGamingExpressionListItem
 {
