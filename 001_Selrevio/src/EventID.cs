@@ -8,6 +8,8 @@ public static class EventID
     public const int TOP_SEARCH_CLICK = 20001;
     public const int ActBetFixDropdownBtn = 20002;
     public const int PAGEMESSAGE = 20003;
+    /// <summary>A button's click, under the number the buttons send it (WolfKill's privilege and season dialogs).</summary>
+    public const int EVT_GLOBAL_BUTTONCLICK = (int)UIEventName.UI_BTNCLICK;
 
     public enum UIEvent
     {

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using WolfKill;
 
-public class DlgWkMidPage : DlgBase
+public partial class DlgWkMidPage : DlgBase
 {
 	public static DlgWkMidPage _ins = new DlgWkMidPage();
 

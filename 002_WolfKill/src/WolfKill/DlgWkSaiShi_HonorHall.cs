@@ -11,7 +11,7 @@ namespace WolfKill
     /// Hall of honor dialog. For the selected menu entry it shows that entry's seasons, three
     /// top-rank cells, and up to three avatars with names.
     /// </summary>
-    public class DlgWkSaiShi_HonorHall : DlgBase
+    public partial class DlgWkSaiShi_HonorHall : DlgBase
     {
         public static readonly DlgWkSaiShi_HonorHall _ins = new DlgWkSaiShi_HonorHall();
 

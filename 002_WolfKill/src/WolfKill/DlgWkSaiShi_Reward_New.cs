@@ -28,7 +28,7 @@ namespace WolfKill
     /// Reward list dialog shared by the match types. Top and middle menus choose which list fills
     /// the loop list.
     /// </summary>
-    public class DlgWkSaiShi_Reward_New : DlgBase
+    public partial class DlgWkSaiShi_Reward_New : DlgBase
     {
         public static readonly DlgWkSaiShi_Reward_New _ins = new DlgWkSaiShi_Reward_New();
         private const string UIName = "DlgWkSaiShi_Reward_New";

@@ -16,7 +16,7 @@ namespace WolfKill
         public string imgRuleUrl;
     }
 
-    public class DlgWkSaiShi_Rule_New : DlgBase
+    public partial class DlgWkSaiShi_Rule_New : DlgBase
     {
         public static readonly DlgWkSaiShi_Rule_New _ins = new DlgWkSaiShi_Rule_New();
         private const string UIName = "DlgWkSaiShi_Rule_New";

@@ -8,7 +8,7 @@ namespace WolfKill
     /// Matchmaking wait dialog. It animates trailing dots every 0.5 seconds and adds a player count
     /// once the server sends one.
     /// </summary>
-    public class DlgWkSaishi_Pipei : DlgBase
+    public partial class DlgWkSaishi_Pipei : DlgBase
     {
         public static readonly DlgWkSaishi_Pipei _ins = new DlgWkSaishi_Pipei();
         private const string UIName = "DlgWkSaishi_Pipei";
