@@ -10,7 +10,7 @@ namespace WolfKill
     /// Plays a one-shot spine for day/night changes and game events, then closes itself after a
     /// fixed time.
     /// </summary>
-    public class DlgWkSpineFeedback : DlgBase
+    public partial class DlgWkSpineFeedback : DlgBase
     {
         public static DlgWkSpineFeedback _ins = new DlgWkSpineFeedback();
         
