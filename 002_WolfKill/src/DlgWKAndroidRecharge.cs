@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using LitJson;
 using BestHTTP.Extensions;
 using Newtonsoft.Json;
+using Selrevio.Proto;
 using IxsaRa;
 using Selrevio;
 using UnityEngine;

@@ -4,6 +4,7 @@ using BestHTTP;
 using LitJson;
 using BestHTTP.Extensions;
 using Newtonsoft.Json;
+using Selrevio.Proto;
 using IxsaRa;
 using Selrevio;
 using UnityEngine;

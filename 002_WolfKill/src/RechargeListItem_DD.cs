@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Selrevio.Proto;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
+using Selrevio.Proto;
 using IxsaRa;
 using Selrevio;
 using UnityEngine;
