@@ -1,8 +1,8 @@
 namespace WolfKill
 {
     /// <summary>
-    /// One cell of a goods or player list (Item, WkCommonSearchPlayerItem): what it shows, whether it
-    /// is picked, flagged or new, and what its click hands on (ExtraData).
+    /// What one shop or reward Item shows (icon, title, count, description, new/selected/flag
+    /// marks) and what a click reports: its ID, with ExtraData handed on as given.
     /// </summary>
     public class ItemData
     {
@@ -12,8 +12,8 @@ namespace WolfKill
         public string GoodTypeName;
         public string Num;
         public string Desc;
-        public bool bSelected;
         public bool bNewFlag;
+        public bool bSelected;
         public bool bFlag;
         public bool bShowTips;
         public object ExtraData;
