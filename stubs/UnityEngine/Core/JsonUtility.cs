@@ -1,15 +1,14 @@
+// The engine's JSON of an object's public fields, handed on to System.Text.Json.
 using System.Text.Json;
 
 namespace UnityEngine
 {
-    /// <summary>The engine's JSON writer: an object's public fields, by name.</summary>
     public static class JsonUtility
     {
-        private static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+        private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
 
-        public static string ToJson(object obj)
-        {
-            return JsonSerializer.Serialize(obj, obj.GetType(), options);
-        }
+        public static string ToJson(object obj) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), Options);
+
+        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, Options);
     }
 }
