@@ -10,7 +10,7 @@ using WolfKill;
 /// Dialog for donating coins or diamonds to a luxury room. One score point costs 1000 coins or 10
 /// diamonds. _addValue and _addValueDiamond hold points, not currency.
 /// </summary>
-public class DlgDeluxeUpgrade : DlgBase
+public partial class DlgDeluxeUpgrade : DlgBase
 {
     private List<DeluxeUpgradeDropdpwnData> m_CoinDropDown = new List<DeluxeUpgradeDropdpwnData>();
 

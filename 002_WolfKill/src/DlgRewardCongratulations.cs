@@ -5,7 +5,7 @@ using GameCode.Scripts.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using WolfKill;
-using static Common.TabelUtility;
+
 
 public class RewardCongratulationsItemData
 {

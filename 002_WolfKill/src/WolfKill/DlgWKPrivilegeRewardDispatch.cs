@@ -31,7 +31,7 @@ namespace WolfKill
     /// Dispatch dialog. It searches room members, then sends the chosen reward for the chosen
     /// number of days to the uid typed in the search field.
     /// </summary>
-    public class DlgWKPrivilegeRewardDispatch : DlgBase
+    public partial class DlgWKPrivilegeRewardDispatch : DlgBase
     {
         public static readonly DlgWKPrivilegeRewardDispatch _ins = new DlgWKPrivilegeRewardDispatch();
         

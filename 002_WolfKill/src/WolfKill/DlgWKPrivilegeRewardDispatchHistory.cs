@@ -9,7 +9,7 @@ namespace WolfKill
     /// Paged history of dispatched rewards. Pages are 1-based, and the server reply decides the
     /// current and last page.
     /// </summary>
-    public class DlgWkPrivilegeRewardDispatchHistory : DlgBase
+    public partial class DlgWkPrivilegeRewardDispatchHistory : DlgBase
     {
         public static readonly DlgWkPrivilegeRewardDispatchHistory _ins = new DlgWkPrivilegeRewardDispatchHistory();
         

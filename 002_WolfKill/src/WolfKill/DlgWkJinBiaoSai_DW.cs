@@ -7,6 +7,7 @@ using GameCode.Scripts.Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine;
+using Animation = UnityEngine.Animation;
 using Spine.Unity;
 using TMPro;
 namespace WolfKill

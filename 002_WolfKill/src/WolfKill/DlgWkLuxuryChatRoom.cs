@@ -10,7 +10,7 @@ using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;
 using static ResourceManager;
-using static WolfKillGame;
+using static WolfKill.WolfKillGame;
 using Object = UnityEngine.Object;
 using Random = System.Random;
 using IxsaRa;

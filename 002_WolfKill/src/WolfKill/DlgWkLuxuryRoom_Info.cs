@@ -2,7 +2,7 @@ using System;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;
-using static DailyTaskResult;
+
 
 namespace WolfKill
 {

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static IxsaRa.WkMessage;
+
 
 namespace WolfKill
 {

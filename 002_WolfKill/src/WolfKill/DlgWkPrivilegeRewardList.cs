@@ -8,7 +8,7 @@ namespace WolfKill
     /// <summary>
     /// Read-only list of one level's rewards, with a detail view per award.
     /// </summary>
-    public class DlgWkPrivilegeRewardList : DlgBase
+    public partial class DlgWkPrivilegeRewardList : DlgBase
     {
         public static readonly DlgWkPrivilegeRewardList _ins = new DlgWkPrivilegeRewardList();
         

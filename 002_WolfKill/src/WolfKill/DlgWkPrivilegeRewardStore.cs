@@ -19,7 +19,7 @@ namespace WolfKill
     /// Room reward warehouse. It rebuilds from each "LuxuryRoomStoreDataRefresh" payload and
     /// refetches itself after the dispatch dialog closes.
     /// </summary>
-    public class DlgWkPrivilegeRewardStore : DlgBase
+    public partial class DlgWkPrivilegeRewardStore : DlgBase
     {
         public static readonly DlgWkPrivilegeRewardStore _ins = new DlgWkPrivilegeRewardStore();
         

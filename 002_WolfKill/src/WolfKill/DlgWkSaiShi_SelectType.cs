@@ -3,7 +3,7 @@ using LitJson;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static WolfKill.SaishiMod.HttpSaiShi_Status;
+
 
 
 namespace WolfKill

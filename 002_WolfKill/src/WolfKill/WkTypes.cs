@@ -4,22 +4,19 @@
 
 namespace WolfKill
 {
-    /// <summary>The full-screen effect DlgWkSpineFeedback plays (its param; NONE shows nothing).</summary>
+    /// <summary>
+    /// The full-screen effect DlgWkSpineFeedback plays (its param; NONE shows nothing). The stages
+    /// ask for 2 or 3 (DlgWkGaming), a vote that put nobody out for 1 (EWkSpineFeedbackType.SafeDay).
+    /// </summary>
     public enum DayNightChangeSpineType
     {
         NONE = 0,
-        PEACE_NIGHT = 1,
+        PEACE_DAY = 1,
         DAY_NIGHT_CHANGE = 2,
         GROUP_HEARTBEAT = 3,
-        PEACE_DAY = 4,
+        PEACE_NIGHT = 4,
         FALL_LOVER = 5,
         GIVE_SKILL = 6,
-    }
-
-    /// <summary>The settlement of a vote that put nobody out: the peaceful day.</summary>
-    public enum EWkSpineFeedbackType
-    {
-        SafeDay = DayNightChangeSpineType.PEACE_DAY,
     }
 
     public partial class DlgWkSpineFeedback
@@ -68,4 +65,37 @@ public enum PlayType
     PLAY_TYPE_SEASON = 1,
     PLAY_TYPE_LUXURY = 2,
     PLAY_TYPE_ACHIEVEMENT = 3,
+}
+
+namespace WolfKill
+{
+    /// <summary>A player's rights over another, as the player card's reply lists them.</summary>
+    public enum PlayerAuths
+    {
+        Rate = 1,
+        ToWatch,
+        KickOut,
+        Forbidden,
+        Deduct,
+        ForbiddenMatch,
+        RemoveRoomManager,
+        InviteRoomMember,
+        RemoveRoomMember,
+        InviteRoomManager,
+        HeMute,
+    }
+
+    /// <summary>Analytics click ids of the player card.</summary>
+    public enum eClickId
+    {
+        Avatar_PlayerInfoBtnClick = 1,
+    }
+
+    /// <summary>The room sizes a quick match asks for.</summary>
+    public enum EnterRoomType
+    {
+        RoomType6P = 6,
+        RoomType9P = 9,
+        RoomType12P = 12,
+    }
 }

@@ -13,9 +13,15 @@ public static class E_Component
     public const int InputField_Online = 18;
 }
 
-public enum UIEventType
+public static class UIEventType
 {
-    Click = 10,
+    public const int Click = (int)UIEventName.UI_BTNCLICK;
+}
+
+/// <summary>The reward dialog's grey mask, a click.</summary>
+public static class EventIdWolfKill
+{
+    public const int ClickGrayMask04 = (int)UIEventName.UI_BTNCLICK;
 }
 
 public enum UIGOJumpName
@@ -175,6 +181,122 @@ public enum EWKRoomUIEvent
 
 namespace WolfKill
 {
+    public enum EUIEventTypes
+    {
+        OnClick = UIEventName.UI_BTNCLICK,
+        OnValueChanged = 22,
+        OnPoolRefresh = 201,
+    }
+
+    public enum UIWKEventIDs
+    {
+        BTN = UIEventName.UI_BTNCLICK,
+        TOGGLE = 22,
+        WITEM = MessageUGUI.ListItemOnUpdate,
+    }
+
+    public enum UIBtnEvtIDs
+    {
+        CLOSE = -1,
+        PIPEIQUIT = 1,
+        STARTSAISHI,
+        MIDERAN,
+        TEAMREWARD,
+        QUEDING,
+        MEMBERDETAIL,
+        SAISHISCORE,
+        RULE,
+        NO_CUZHAN,
+    }
+
+    public enum UIToggleEvtIDs
+    {
+        CUZHANLIST = 100,
+        MIDERAN,
+        JIFENSAI,
+        BAOMINGSAI,
+        HAIXUANSAI,
+    }
+
+    public enum UIItemraUpdateIDSs
+    {
+        TYPE_HHSYRANK = 200,
+        TYPE_HHSYNAME_TEAM,
+        TYPE_HHSYNAME_MEMBER,
+        TYPE_HHSYCHUZHAN,
+    }
+
+    /// <summary>The tournament pages' event kinds: a click, a toggle group's pick, the banner's page change.</summary>
+    public enum UIConID
+    {
+        Button = UIEventName.UI_BTNCLICK,
+        GroupToggleSelect = 22,
+        ScrollPageCtrl = BaseEnumUI.OnPageChange,
+    }
+
+    public static class EventDefineCls
+    {
+        public static class EventControlId
+        {
+            public const int UIButtonClick = (int)UIEventName.UI_BTNCLICK;
+            public const int UIInputEditEndListen = (int)MessageUGUI.InputOnSubmit;
+        }
+    }
+
+    public enum EWKSearchRoomIdx
+    {
+        BtnBackClick = -1,
+        BtnBgClick = -2,
+        BtnEnterRoomClick = 1,
+        InputSearchValueChanged = 2,
+    }
+
+    /// <summary>The skill test dialog's play buttons.</summary>
+    public enum BtnType
+    {
+        PlaySkillBtn_1 = 11,
+        PlaySkillBtn_2,
+        PlaySkillBtn_3,
+        PlaySkillBtn_4,
+        PlaySkillBtn_5,
+    }
+
+    public partial class DlgWKPrivilegeRewardDispatch
+    {
+        /// <summary>The privilege dialogs' event kinds: a click, the search input's change, click and submit.</summary>
+        static class EventTriggerType
+        {
+            public const int PointerClick = (int)UIEventName.UI_BTNCLICK;
+            public const int ValueChanged = (int)MessageUGUI.InputOnValueChange;
+            public const int Select = (int)MessageUGUI.InputOnPointerClick;
+            public const int EndDrag = (int)MessageUGUI.InputOnSubmit;
+        }
+    }
+
+    public partial class DlgWkPrivilegeRewardDispatchHistory
+    {
+        static class EventTriggerType
+        {
+            public const int PointerClick = (int)UIEventName.UI_BTNCLICK;
+        }
+    }
+
+    public partial class DlgWkPrivilegeRewardList
+    {
+        static class EventTriggerType
+        {
+            public const int PointerClick = (int)UIEventName.UI_BTNCLICK;
+        }
+    }
+
+    public partial class DlgWkPrivilegeRewardStore
+    {
+        static class EventTriggerType
+        {
+            public const int PointerClick = (int)UIEventName.UI_BTNCLICK;
+        }
+    }
+
     public enum ETogEvet
     {
         select = 1,
@@ -255,11 +377,6 @@ namespace WolfKill
         OnClick_Buy_zhiFuBao,
     }
 
-    public enum UINameEnum
-    {
-        BTN_CLOSE = -1,
-        BTN_DETAIL = 1,
-    }
 
     public enum UI_CONTROL_TYPE
     {
@@ -312,11 +429,6 @@ namespace WolfKill
         UIListViewItemRefresh = 201,
     }
 
-    public enum eUIGroup
-    {
-        eUIGroup10 = UIEventName.UI_BTNCLICK,
-        eUIGroup22 = 22,
-    }
 
     /// <summary>The season pass's widgets; nothing in the build sends a loop list event.</summary>
     public enum e_Child
@@ -442,5 +554,17 @@ namespace WolfKill
         enum UI_BtnCall { Btn_Left = 1, Btn_Right = 2 }
 
         enum UI_TglCall { Tgl_NotShowTips = 3 }
+    }
+}
+
+public partial class DlgDeluxeUpgrade
+{
+    /// <summary>The upgrade dialog's event kinds: a click, the +/- buttons' press and release, the diamond toggle.</summary>
+    static class EventTriggerType
+    {
+        public const int PointerClick = (int)UIEventName.UI_BTNCLICK;
+        public const int PointerDown = (int)UIEventName.UI_PRESS;
+        public const int PointerUp = (int)UIEventName.UI_PRESSUP;
+        public const int ToggleValueChanged = 22;
     }
 }

@@ -1,0 +1,51 @@
+// The analytics payloads WolfKill's dialogs hand to DaDianSystem, beside the modules' (WkPayloads.cs).
+
+/// <summary>An analytics entry: the page entered.</summary>
+public class j<T>
+{
+    public T page;
+
+    public j(T page)
+    {
+        this.page = page;
+    }
+}
+
+/// <summary>An analytics entry: the click's id.</summary>
+public class m<T>
+{
+    public T clickId;
+
+    public m(T clickId)
+    {
+        this.clickId = clickId;
+    }
+}
+
+/// <summary>An analytics entry: what happened, in which room, by whom.</summary>
+public class aj<T1, T2, T3>
+{
+    public T1 key;
+    public T2 roomId;
+    public T3 userId;
+
+    public aj(T1 key, T2 roomId, T3 userId)
+    {
+        this.key = key;
+        this.roomId = roomId;
+        this.userId = userId;
+    }
+}
+
+/// <summary>An analytics entry: what happened and its value.</summary>
+public class KeyValue<T1, T2>
+{
+    public T1 key;
+    public T2 value;
+
+    public KeyValue(T1 key, T2 value)
+    {
+        this.key = key;
+        this.value = value;
+    }
+}
