@@ -22,4 +22,9 @@ public enum AssetType
     RESOURCE_PREFAB = Prefab,
     Assets_Common_Prefab_Entity = Prefab,
     TIMELINE = Other,
+    // The names WolfKill's pages load prefabs by, and the native photo picker's plain picture (0).
+    GameObj = Prefab,
+    GAMEOBJECT = Prefab,
+    AssetBundle = Prefab,
+    ePhoto = 0,
 }

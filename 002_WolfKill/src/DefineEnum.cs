@@ -237,6 +237,9 @@ public enum WKNIMMsgLogSubStatus
     /// </summary>
     kNIMMsgLogSubStatusNotPlaying = 20,  //语音未播放
     kNIMMsgLogSubStatusPlayed,           //语音已播放
+    // A voice message's sub-status before any is set, under the names the chat cells test it by.
+    kNIMMsgLogSubStatusNotDefined = kNIMMsgLogSubStatusNone,
+    kNIMMsgLogSubStatusNotNotified = kNIMMsgLogSubStatusNone,
 };
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Game.Common;
 using System;
 using DG.Tweening;
 using IxsaRa;

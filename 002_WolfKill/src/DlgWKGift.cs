@@ -1,3 +1,4 @@
+using Const = Selrevio.Const;
 using DG.Tweening;
 using DG.Tweening.Core;
 using Game;

@@ -43,8 +43,8 @@ public class DlgWKMagicReward : DlgBase
         GameObject[] gos = m_Dlg.relatedGameObject;
         m_Cmp["Prefab_RewardItem"] = gos[0];
         m_Cmp["Panel_Reward"] = gos[1];
-        m_Cmp["Text_Open"] = gos[2].GetComponent<IxsaRa.UIText>();
-        m_Cmp["Toggle_Animation"] = gos[3].GetComponent<IxsaRa.UIToggle>();
+        m_Cmp["Text_Open"] = gos[2].GetComponent<UIText>();
+        m_Cmp["Toggle_Animation"] = gos[3].GetComponent<UIToggle>();
         SetEvent((int)EWK_UIEvent.UIClick_Close, -1, OnCloseButtonClick);
         // This shares the close event id with the close handler. The second key (-1 versus
         // BtnType_Open) decides which handler runs.
@@ -81,8 +81,8 @@ public class DlgWKMagicReward : DlgBase
 
     void SetBtnInfo()
     {
-        Tp<IxsaRa.UIText>.Get(m_Cmp["Text_Open"]).SetText(string.Format("再开启{0}次", m_OpenNum));
-        Tp<IxsaRa.UIToggle>.Get(m_Cmp["Toggle_Animation"]).isOn = m_CloseAnimation;
+        Tp<UIText>.Get(m_Cmp["Text_Open"]).SetText(string.Format("再开启{0}次", m_OpenNum));
+        Tp<UIToggle>.Get(m_Cmp["Toggle_Animation"]).isOn = m_CloseAnimation;
     }
 
     public void OnOpenClick(int a, object b)

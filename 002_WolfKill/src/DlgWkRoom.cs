@@ -1,3 +1,4 @@
+using Const = Selrevio.Const;
 using System;
 using System.Collections.Generic;
 using System.Net;

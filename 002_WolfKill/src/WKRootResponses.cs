@@ -410,3 +410,26 @@ public class WKDuanweiRewardGoods
     [JsonProperty("desc")]
     public string desc { get; set; }
 }
+
+/// <summary>The price of moving the room to another hall (LE_API_WolfKill.ChangeHall_changeRoom_getPrice), or a move's answer.</summary>
+public class ChangeHallPriceResponse
+{
+    [JsonProperty("code")]
+    public int code { get; set; }
+
+    [JsonProperty("message")]
+    public string message { get; set; }
+
+    [JsonProperty("data")]
+    public CHPriceData data { get; set; }
+}
+
+/// <summary>What the next hall change costs (nothing the first time) and when the price resets.</summary>
+public class CHPriceData
+{
+    [JsonProperty("price")]
+    public int price { get; set; }
+
+    [JsonProperty("refreshTime")]
+    public int refreshTime { get; set; }
+}

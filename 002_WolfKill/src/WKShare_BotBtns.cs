@@ -1,3 +1,4 @@
+using GameCode.Scripts.Manager;
 using UnityEngine;
 using WolfKill;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ using IxsaRa;
 using Selrevio;
 using UnityEngine;
 using WolfKill;
-public class WK_ErrorLogMod : ModuleBase<WK_ErrorLogMod>
+public partial class WK_ErrorLogMod : ModuleBase<WK_ErrorLogMod>
 {
     private string logFilePath;
     private string logFilePathTxt;

@@ -97,6 +97,12 @@ public class LE_Event_Mgr : LE_Single<LE_Event_Mgr>
         }
     }
 
+    /// <summary>Several values sent as one event: the handlers get them as an object[].</summary>
+    public void DispatchEvent(string Name, params object[] values)
+    {
+        DispatchEvent(Name, (object)values);
+    }
+
 
 
 

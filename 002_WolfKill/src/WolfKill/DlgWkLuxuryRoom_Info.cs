@@ -1,3 +1,4 @@
+using Store = Selrevio.Const.Store;
 using System;
 using Selrevio;
 using UnityEngine;

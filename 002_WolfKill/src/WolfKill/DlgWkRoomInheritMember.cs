@@ -1,3 +1,4 @@
+using Game.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;

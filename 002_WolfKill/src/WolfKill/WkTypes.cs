@@ -99,3 +99,16 @@ namespace WolfKill
         RoomType12P = 12,
     }
 }
+
+public partial class WK_ErrorLogMod
+{
+    /// <summary>The kind of problem a player reports (the feedback dialog's toggles; SubmitQuestion's type).</summary>
+    public enum QuestionFeedbackType
+    {
+        Lag = 1,
+        UI = 2,
+        Logic = 3,
+        Voice = 4,
+        Other = 5,
+    }
+}

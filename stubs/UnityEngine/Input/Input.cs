@@ -18,6 +18,9 @@ namespace UnityEngine
 
         public static int touchCount => 0;
 
+        /// <summary>No accelerometer: the device lies still.</summary>
+        public static Vector3 acceleration => Vector3.zero;
+
         public static float GetAxis(string axisName) => 0f;
 
         public static Touch GetTouch(int index) => throw new System.ArgumentException("Index out of bounds.");

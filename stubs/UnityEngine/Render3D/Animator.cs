@@ -51,6 +51,8 @@ namespace UnityEngine
 
         public void Play(string stateName) => Play(Hash(stateName), 0, 0f);
 
+        public void Play(string stateName, int layer, float normalizedTime) => Play(Hash(stateName), layer, normalizedTime);
+
         /// <summary>
         /// Starts the state on the layer at normalizedTime (0 when negative).
         /// </summary>
