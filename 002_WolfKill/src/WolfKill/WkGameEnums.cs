@@ -342,6 +342,19 @@ public static class GEventType
     public const int OnClick = 10;
 }
 
+public static class eUIGroup
+{
+    public const int eUIGroup10 = 10;
+    public const int eUIGroup22 = 22;
+}
+
+/// <summary>Control ids of the game's pages: -1 is a page's close button.</summary>
+public static class UINameEnum
+{
+    public const int BTN_CLOSE = -1;
+    public const int BTN_DETAIL = 1;
+}
+
 public static class UEEvent
 {
     public const int EndEditInputField = (int)MessageUGUI.InputOnSubmit;
