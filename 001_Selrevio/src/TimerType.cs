@@ -63,6 +63,17 @@ public enum TimerType
     INGORE_TIMESCALE_REALTIME = REAL,
     Delta = LOCAL,
     LuaScene_GameTimer = LOCAL,
+
+    // The names the hall's dialogs give them: only OnceTimeRealtime says real time.
+    DelayedTask = LOCAL,
+    PERMANENT = LOCAL,
+    IN_ESCAPED_TIME = LOCAL,
+    OneShort = LOCAL,
+    Repeat = LOCAL,
+    OnceTimeRealtime = REAL,
+    Macro = LOCAL,
+    HallTimer = LOCAL,
+    FrameTime = LOCAL,
 }
 
 /// <summary>

@@ -494,9 +494,9 @@ public class UIListViewPage : MonoBehaviour
 
     /// <summary>
     /// A negative page number (the refresh reply) adds nothing. Load-more stays on only when
-    /// exactly EveryNum rows arrive.
+    /// exactly EveryNum rows arrive; with no rows (AddPage()) the pull ends with no more to load.
     /// </summary>
-    public void AddPage(int N, int pIndex)
+    public void AddPage(int N = 0, int pIndex = 0)
     {
         if (pIndex < 0)
         {

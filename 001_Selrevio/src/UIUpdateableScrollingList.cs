@@ -1133,7 +1133,7 @@ public class UIUpdateableScrollingList : MonoBehaviour,
 
 
 
-    public void ResetContentInViewList(bool state, int contentLength, bool enableLoadMore, bool hasMore,bool enableReload = true)
+    public void ResetContentInViewList(bool state, int contentLength, bool enableLoadMore = false, bool hasMore = false,bool enableReload = true)
     {
         // Stops all motion before reindexing so Update does not move rows mid-reset.
         _moving = false;
@@ -1145,7 +1145,7 @@ public class UIUpdateableScrollingList : MonoBehaviour,
     }
 
 
-    public void UpdatePage(bool state, int contentLength, bool enableLoadMore, bool hasMore,bool enableReload = true)
+    public void UpdatePage(bool state, int contentLength, bool enableLoadMore = false, bool hasMore = false,bool enableReload = true)
     {
         dragUpExecute = false;
         if (!state)

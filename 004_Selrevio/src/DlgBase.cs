@@ -13,6 +13,9 @@ public class DlgBase
 
     public UISystem m_Dlg;
 
+    /// <summary>The dialog's loaded UISystem (m_Dlg), as some dialogs read it.</summary>
+    public UISystem Dlg => m_Dlg;
+
     /// <summary>
     /// Keyed by mz_Name. Entries leave only through OnDlgDestroy, or through OnDlgShow when the
     /// stored value is null.
@@ -193,7 +196,7 @@ public class DlgBase
     {
     }
 
-    public void LoadPrefab(string Name, System.Action closeF, Transform trs, string tp = "")
+    public void LoadPrefab(string Name, System.Action closeF = null, Transform trs = null, string tp = "")
     {
         this.mz_Name = Name;
         this.m_CloseFunc = closeF;

@@ -15,3 +15,14 @@ public static class Tp<T> where T : class
         return null;
     }
 }
+
+/// <summary>
+/// Tp's read as a call on the stored object (m_Cmp["Icon"].Get&lt;UIImage&gt;()).
+/// </summary>
+public static class TpExtensions
+{
+    public static T Get<T>(this object obj) where T : class
+    {
+        return Tp<T>.Get(obj);
+    }
+}

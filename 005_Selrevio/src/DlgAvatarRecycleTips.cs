@@ -75,8 +75,8 @@ public class DlgAvatarRecycleTips : DlgBase
     public override void OnShow()
     {
         base.OnShow();
-        UI.xiuQuan.SetActive(type == (int)CurrencyType.xiuquan);
-        UI.coin.SetActive(type == (int)CurrencyType.Coin);
+        UI.xiuQuan.SetActive(type == (int)CurrencyType.xiuTicket);
+        UI.coin.SetActive(type == (int)CurrencyType.coin);
         UI.diamond.SetActive(type == (int)CurrencyType.diamond);
         // All three amounts are written; only the matching row is active.
         UI.xiuQuanNum.text = string.Format("+{0}", num);

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using BestHTTP.Extensions;
 using GameCode.Scripts.Manager;
 
 

@@ -745,7 +745,7 @@ public class DlgInfoEdit : DlgBase
                 UINameStack.Pop();
                 if (UINameStack.Count > 0)
                 {
-                    this.TopUIName = UINameStack.Peek();
+                    TopUIName = UINameStack.Peek();
                 }
             }
         }

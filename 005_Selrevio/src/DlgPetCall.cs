@@ -87,12 +87,12 @@ public class DlgPetCall : DlgBase
         _petVideo = obj[10].GetComponent<PlayVapVideo>();
         _bg = obj[11].transform;
         
-        SetEvent((int)EventTriggerType.PointerClick, 100, OnCloseBtnClick);
-        SetEvent((int)EventTriggerType.PointerClick, 200, OnRuleClick);
-        SetEvent((int)EventTriggerType.PointerClick, 300, OnSetShowClick);
-        SetEvent((int)EventTriggerType.PointerClick, 400, OnBuyOrDonateClick);
-        SetEvent((int)EventTriggerType.ValueChanged, 500, OnCallPetItemClick);
-        SetEvent((int)EventTriggerType.ValueChanged, 600, OnLevelItemClick);
+        SetEvent(UIEventType.Click, 100, OnCloseBtnClick);
+        SetEvent(UIEventType.Click, 200, OnRuleClick);
+        SetEvent(UIEventType.Click, 300, OnSetShowClick);
+        SetEvent(UIEventType.Click, 400, OnBuyOrDonateClick);
+        SetEvent(UIEventType.Select, 500, OnCallPetItemClick);
+        SetEvent(UIEventType.Select, 600, OnLevelItemClick);
     }
 
     /// <summary>

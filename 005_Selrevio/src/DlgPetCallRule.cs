@@ -28,7 +28,7 @@ public class DlgPetCallRule : DlgBase
 
         _ruleUIText = obj[0].GetComponent<UIText>();
         
-        SetEvent((int)EventTriggerType.PointerClick, 100, OnCloseBtnClick);
+        SetEvent(UIEventType.Click, 100, OnCloseBtnClick);
     }
 
     public override void OnShow()

@@ -29,8 +29,8 @@ public class DlgPetCoinChargeConfirm : DlgBase
         _title = obj[0].GetComponent<UIText>();
         _toggle = obj[1].GetComponent<UIToggle>();
         
-        SetEvent((int)EventTriggerType.PointerClick, 100, OnCloseBtnClick);
-        SetEvent((int)EventTriggerType.PointerClick, 200, OnConfirmBtnClick);
+        SetEvent(UIEventType.Click, 100, OnCloseBtnClick);
+        SetEvent(UIEventType.Click, 200, OnConfirmBtnClick);
     }
 
     public override void OnShow()

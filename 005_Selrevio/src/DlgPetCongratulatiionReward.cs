@@ -37,7 +37,7 @@ public class DlgPetCongratulatiionReward : DlgBase
         _petRewardItemPrefab = obj[1];
         _bg = obj[2].transform;
         
-        SetEvent((int)EventTriggerType.PointerClick, 100, OnCloseBtnClick);
+        SetEvent(UIEventType.Click, 100, OnCloseBtnClick);
     }
 
     void OnCloseBtnClick(int a, object b)

@@ -116,12 +116,12 @@ public class DlgShowGiftDress : DlgBase
         for (int i = 0; i < teacherIds.Length; i++)
         {
             string uid = teacherIds[i];
-            int wheatPos = Selrevio.IxsaRa.Singleton<TW_RoomMod>.Inst.GetWheatPos(Convert.ToInt32(uid));
+            int wheatPos = IxsaRa.Singleton<TW_RoomMod>.Inst.GetWheatPos(Convert.ToInt32(uid));
             if (Convert.ToInt32(uid) == Selrevio.Const.Store.userData.uid)
             {
                 // Refreshes the local user's balance whenever they are a recipient, even if they
                 // have no seat.
-                Selrevio.IxsaRa.Singleton<TW_PlayerMod>.Inst.GetMoney();
+                IxsaRa.Singleton<TW_PlayerMod>.Inst.GetMoney();
             }
             if (wheatPos >= 0)
             {
@@ -133,7 +133,7 @@ public class DlgShowGiftDress : DlgBase
                 // The indexer throws if this seat has no entry in the map passed to Open.
                 Vector3 wheatPosition = _wheatPosDic[wheatPos].position;
                 // The singer's image goes to the fixed world point (0,1,0) instead of a seat.
-                if (Convert.ToInt32(uid) == Selrevio.IxsaRa.Singleton<TW_RoomMod>.Inst.GetSingerUid())
+                if (Convert.ToInt32(uid) == IxsaRa.Singleton<TW_RoomMod>.Inst.GetSingerUid())
                 {
                     wheatPosition = new Vector3(0, 1, 0);
                 }

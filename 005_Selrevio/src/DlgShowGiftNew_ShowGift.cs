@@ -166,7 +166,7 @@ public abstract class IShowGift
     {
         if (uid == Selrevio.Const.Store.userData.uid)
         {
-            Selrevio.IxsaRa.Singleton<TW_PlayerMod>.Inst.GetMoney();
+            IxsaRa.Singleton<TW_PlayerMod>.Inst.GetMoney();
         }
         int wheatPos = -1;
         // Chorus rooms look seats up through TW_ChorusMod instead of TW_RoomMod.
@@ -176,7 +176,7 @@ public abstract class IShowGift
         }
         else
         {
-            wheatPos = Selrevio.IxsaRa.Singleton<TW_RoomMod>.Inst.GetWheatPos(uid);
+            wheatPos = IxsaRa.Singleton<TW_RoomMod>.Inst.GetWheatPos(uid);
         }
         if (wheatPos < 0)
         {
@@ -204,7 +204,7 @@ public abstract class IShowGift
         }
         obj.sprite = sp;
         Vector3 wheatPosition = wheatPosDic[wheatPos].position;
-        if (uid == Selrevio.IxsaRa.Singleton<TW_RoomMod>.Inst.GetSingerUid())
+        if (uid == IxsaRa.Singleton<TW_RoomMod>.Inst.GetSingerUid())
         {
             wheatPosition = new Vector3(0, 1, 0);
         }
@@ -327,7 +327,7 @@ public class NativeShowGift : IShowGift
             list.Add(response.touserinfo[i].userid.ToString());
             if (response.touserinfo[i].userid == Selrevio.Const.Store.userData.uid)
             {
-                Selrevio.IxsaRa.Singleton<TW_PlayerMod>.Inst.GetMoney();
+                IxsaRa.Singleton<TW_PlayerMod>.Inst.GetMoney();
             }
         }
         string string2 = string.Join(",", list);

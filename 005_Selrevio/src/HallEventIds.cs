@@ -183,13 +183,16 @@ public static class UIWidgets
     public const int ListView = 53;
 }
 
-public static class SK_UIEventType
+namespace IxsaRa
 {
-    public const int UI_EVENT_CLICK = 10;
-    public const int UI_ITEM_UPDATE = 53;
-    public const int UI_EVENT_INPUTFIELD_SELECT = 20001;
-    public const int UI_EVENT_INPUTFIELD_ENDEDIT = 20002;
-    public const int UI_EVENT_INPUTFIELD_SUBMIT = 20003;
+    public static class SK_UIEventType
+    {
+        public const int UI_EVENT_CLICK = 10;
+        public const int UI_ITEM_UPDATE = 53;
+        public const int UI_EVENT_INPUTFIELD_SELECT = 20001;
+        public const int UI_EVENT_INPUTFIELD_ENDEDIT = 20002;
+        public const int UI_EVENT_INPUTFIELD_SUBMIT = 20003;
+    }
 }
 
 public static class Event_Index
@@ -501,4 +504,64 @@ public static class UI
     public const int RecordOne = 20014;
     public const int RecordTwo = 20015;
     public const int Shop = 20016;
+}
+
+// The names the gift, magic, KTV, song-list, bill and confession-wall dialogs give these numbers.
+public static class UIToggleEventType
+{
+    public const int OnValueChange = 22;
+}
+
+public static class ToggleEvent
+{
+    public const int SELECT = 20001;
+}
+
+public static class ListEvent
+{
+    public const int UPDATE = 20001;
+}
+
+public static class ENUM_ForumPublish
+{
+    public const int OnClickCloseBtn = -1;
+}
+
+public static class ENUM_COMMON_EVENTS
+{
+    public const int ENUM_SP_CHANGED = 22;
+}
+
+/// <summary>The song library's list (a UIUpdateableScrollingList: 180 a row to fill, 181 the
+/// pull to reload).</summary>
+public static class Lib_Evt
+{
+    public const int OnUpdate = 180;
+}
+
+public static class my_singlist_evt
+{
+    public const int Evt_PageReload = 181;
+}
+
+public static class UIButton2
+{
+    public static class ListenerEvent
+    {
+        public const int OnClick = 10;
+    }
+}
+
+/// <summary>The tag of the native SDK's answer when an SVGA it played ends (the other native gift
+/// dialogs wait on 1).</summary>
+public static class NATIVE_SHOW
+{
+    public const int NATIVE_SHOW_SVGA = 1;
+}
+
+/// <summary>Room type ids (RoomInfo.Typeid). No file names the PK room's number: it takes one
+/// that no other room type the files name uses (5, 28, 40, 51, 58).</summary>
+public static class E_RoomType
+{
+    public const int ERT_PKROOM = 60;
 }

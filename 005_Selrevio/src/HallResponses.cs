@@ -79,7 +79,7 @@ namespace Selrevio.Proto
         public int teacher { get; set; }
         public string medal { get; set; }
         public string color { get; set; }
-        public List<object> services { get; set; }
+        public List<ServiceResponse> services { get; set; }
     }
 
     /// <summary>One receiver of a gift.</summary>
