@@ -12,6 +12,36 @@ public enum TimerType
     TimeScaleOfUpdate = LOCAL,
     LuaTimerRepeat = REAL,
 
+    // The names the hall's dialogs give them: those that say real or unscaled time run on REAL.
+    DelayedTask = LOCAL,
+    PERMANENT = LOCAL,
+    IN_ESCAPED_TIME = LOCAL,
+    OneShort = LOCAL,
+    Repeat = LOCAL,
+    OnceTimeRealtime = REAL,
+    Macro = LOCAL,
+    HallTimer = LOCAL,
+    FrameTime = LOCAL,
+    UPDATEATIME = LOCAL,
+    ByFrame = LOCAL,
+    EndOfFrame = LOCAL,
+    Forever = LOCAL,
+    FrameByUpdate = LOCAL,
+    FrameLoop = LOCAL,
+    GAME_TIME = LOCAL,
+    InstanceSecUpdateInfinite = LOCAL,
+    LoopTime = LOCAL,
+    NEW = LOCAL,
+    OneMinute = LOCAL,
+    Scale = LOCAL,
+    ScaleTimer = LOCAL,
+    TypeGeneral = LOCAL,
+    UnScaledTimer = REAL,
+    Unity_Timer = LOCAL,
+    UpdateSecond = LOCAL,
+    delay = LOCAL,
+    realtime = REAL,
+
     // The names WolfKill's timers give the two clocks: those that say real time or ignore the
     // pause run on REAL, the others (game time, scaled time, plain counters) on LOCAL.
     CLIENT = LOCAL,
@@ -63,17 +93,6 @@ public enum TimerType
     INGORE_TIMESCALE_REALTIME = REAL,
     Delta = LOCAL,
     LuaScene_GameTimer = LOCAL,
-
-    // The names the hall's dialogs give them: only OnceTimeRealtime says real time.
-    DelayedTask = LOCAL,
-    PERMANENT = LOCAL,
-    IN_ESCAPED_TIME = LOCAL,
-    OneShort = LOCAL,
-    Repeat = LOCAL,
-    OnceTimeRealtime = REAL,
-    Macro = LOCAL,
-    HallTimer = LOCAL,
-    FrameTime = LOCAL,
 }
 
 /// <summary>

@@ -140,6 +140,8 @@ namespace UnityEngine
             info = default;
             return false;
         }
+
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) => GetCharacterInfo(ch, out info);
     }
 
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }

@@ -9,6 +9,20 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
 
         public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
+
+        /// <summary>Resamples one texture into the other's size (nearest pixel) where both hold
+        /// their pixels (Texture2D); false otherwise.</summary>
+        public static bool ConvertTexture(Texture src, Texture dst)
+        {
+            if (!(src is Texture2D s) || !(dst is Texture2D d) || s.width <= 0 || s.height <= 0) return false;
+            Color32[] from = s.GetPixels32();
+            var to = new Color32[d.width * d.height];
+            for (int y = 0; y < d.height; y++)
+                for (int x = 0; x < d.width; x++)
+                    to[y * d.width + x] = from[y * s.height / d.height * s.width + x * s.width / d.width];
+            d.SetPixels32(to);
+            return true;
+        }
     }
 
     public struct CharacterInfo

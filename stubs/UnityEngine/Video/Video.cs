@@ -37,6 +37,8 @@ namespace UnityEngine.Video
         public VideoAspectRatio aspectRatio { get; set; }
         public Camera targetCamera { get; set; }
         public RenderTexture targetTexture { get; set; }
+        /// <summary>The texture the frames go to (nothing is decoded: the target texture).</summary>
+        public Texture texture => targetTexture;
         public bool isPrepared { get; private set; }
         public bool isPlaying => m_Playing;
         public ulong frameCount => clip != null ? clip.frameCount : 0;
