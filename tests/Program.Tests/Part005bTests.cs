@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Part 005 (Hall), the hall's dialogs: each opens through DlgBase on the engine stand-in's
+/// UIManager; the prefab the engine would load from its bundle is the object tree the dialog reads,
+/// handed to it as the loader does (OnInit, then OnDlgShow), and the widgets' events come in by the
+/// dialog's name as Hall routes them (DlgBase.OnDlgEvent).
+/// </summary>
+public class Part005bTests
+{
+    /// <summary>The start scene's UI root and UIManager, after their first frame.</summary>
+    static void UIScene()
+    {
+        var root = new GameObject("UIRoot");
+        new GameObject("UICamera").AddComponent<Camera>().transform.SetParent(root.transform);
+        root.AddComponent<UIRoot>();
+        root.AddComponent<UIManager>();
+        new GameObject("Resources").AddComponent<ResourceManager>();
+        EngineLoop.Tick(StartScene.FrameSeconds);
+    }
+
+    /// <summary>The loaded prefab of dialog: an object holding the dialog's UI component T, whose
+    /// fields fill sets.</summary>
+    static T Loaded<T>(DlgBase dlg, System.Action<T, GameObject> fill) where T : Component
+    {
+        var go = new GameObject(dlg.mz_Name);
+        dlg.m_Dlg = go.AddComponent<UISystem>();
+        T ui = go.AddComponent<T>();
+        fill(ui, go);
+        dlg.OnInit(go);
+        DlgBase.OnDlgShow(dlg.mz_Name);
+        return ui;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component => Child(parent, name).AddComponent<T>();
+
+    [Fact]
+    public void AvatarRecycleTips_ShowsTheReturnedXiuTicketsOnTheirRow()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        var dlg = new DlgAvatarRecycleTips();
+        dlg.Open(null, null, new object[] { (int)CurrencyType.xiuTicket, 30 });
+        Assert.Equal("DlgAvatarRecycleTips", DlgBase.TopUIName);
+
+        var ui = Loaded<AvatarRecycleTipsUI>(dlg, (u, go) =>
+        {
+            u.xiuQuan = Child(go, "xiuQuan");
+            u.coin = Child(go, "coin");
+            u.diamond = Child(go, "diamond");
+            u.xiuQuanNum = Child<UIText>(u.xiuQuan, "num");
+            u.coinNum = Child<UIText>(u.coin, "num");
+            u.diamondNum = Child<UIText>(u.diamond, "num");
+        });
+
+        Assert.True(ui.xiuQuan.activeSelf);
+        Assert.False(ui.coin.activeSelf);
+        Assert.False(ui.diamond.activeSelf);
+        Assert.Equal("+30", ui.xiuQuanNum.text);
+
+        // The close button (-1) takes the tip off the dialog stack.
+        DlgBase.OnDlgEvent("DlgAvatarRecycleTips", 10, -1, null);
+        Assert.DoesNotContain("DlgAvatarRecycleTips", DlgBase.UINameStack);
+    }
+
+    [Fact]
+    public void PetCallRule_ShowsTheRuleAndClosesOnTheHallsClick()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        var dlg = new DlgPetCallRule();
+        dlg.Open(null, null, "feed it daily");
+        UIText rule = null;
+        Loaded<Transform>(dlg, (t, go) =>
+        {
+            rule = Child<UIText>(go, "rule");
+            dlg.m_Dlg.relatedGameObject = new[] { rule.gameObject };
+        });
+        Assert.Equal("feed it daily", rule.text);
+        Assert.Equal("DlgPetCallRule", DlgBase.TopUIName);
+
+        // The close button sends the click number every hall button sends (10).
+        DlgBase.OnDlgEvent("DlgPetCallRule", (int)UIEventName.UI_BTNCLICK, 100, null);
+        Assert.DoesNotContain("DlgPetCallRule", DlgBase.UINameStack);
+    }
+
+    [Fact]
+    public void MessageBox_ButtonRunsItsActionThenClosesOnlyWhenItSaysSo()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        var dlg = new DlgMessageBox();
+        var clicks = new List<string>();
+        bool closed = false;
+        dlg.OpenBox("Retry?", "The network failed", () => closed = true,
+            new ButtonInfo("Wait", false, () => clicks.Add("wait")),
+            new ButtonInfo("Retry", true, () => clicks.Add("retry")));
+        var ui = Loaded<MessageBoxUiCtrl>(dlg, (u, go) =>
+        {
+            u.title = Child<UnityEngine.UI.Text>(go, "title");
+            u.content = Child<UnityEngine.UI.Text>(go, "content");
+            for (int i = 0; i < 3; i++)
+            {
+                var item = Child<MessageBoxItem>(go, "btn" + i);
+                item.text = Child<UnityEngine.UI.Text>(item.gameObject, "text");
+                u.messageBoxItems.Add(item);
+            }
+        });
+        Assert.Equal("Retry?", ui.title.text);
+        Assert.Equal("The network failed", ui.content.text);
+        Assert.Equal("Retry", ui.messageBoxItems[1].text.text);
+        Assert.False(ui.messageBoxItems[2].gameObject.activeSelf);
+
+        // A button that keeps the box open, one with no ButtonInfo, then one that closes it; the
+        // numbered buttons never run the close callback.
+        DlgBase.OnDlgEvent("DlgMessageBox", 10, 1000, null);
+        DlgBase.OnDlgEvent("DlgMessageBox", 10, 1002, null);
+        Assert.Equal(new[] { "wait" }, clicks);
+        Assert.True(UIManager.instance.TryGetDlgSystem("DlgMessageBox", out _));
+        DlgBase.OnDlgEvent("DlgMessageBox", 10, 1001, null);
+        Assert.Equal(new[] { "wait", "retry" }, clicks);
+        Assert.False(UIManager.instance.TryGetDlgSystem("DlgMessageBox", out _));
+        Assert.False(closed);
+    }
+}
