@@ -116,6 +116,8 @@ public class AppConst
 
     public static int designWidth = 750;//设计分辨率
     public static int designHeight = 1334;
+    /// <summary>The main update dialog's prefab.</summary>
+    public const string MAIN_UI_DLG_MAINUPDATE_NAME = "DlgMainUpdate";
 
     //屏幕偏移量
     public static float offsetY = 0;

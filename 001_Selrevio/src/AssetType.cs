@@ -16,4 +16,7 @@ public enum AssetType
     ModelPrefab = Prefab,
     BYTES = Other,
     BYTE_COLD = Other,
+    // The main update's prefab, and the hall's resources (named by the update as "res_hall").
+    MAIN = Prefab,
+    RES_Hall = 6,
 }

@@ -7,6 +7,8 @@ public enum EGameType
     WolfKill,
     Werewolf,
     Rank,
+    /// <summary>Back in the hall from a game.</summary>
+    _SKIPHALL,
 }
 
 /// <summary>

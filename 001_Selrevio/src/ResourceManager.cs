@@ -756,6 +756,8 @@ public class ResourceManager: MonoBehaviour
     /// <param name="assetName"></param>
     /// <param name="type">资源类型： 1 Sprite  2 preafab 3 object</param>
     /// <param name="moduleName"></param>
+    public T LoadAsset<T>(string assetName, AssetType type, string moduleName, bool isTry = false) where T : UnityEngine.Object => LoadAsset<T>(assetName, (int)type, moduleName, isTry);
+
     public T LoadAsset<T>(string assetName, int type, string moduleName, bool isTry = false) where T : UnityEngine.Object
     {
         // The module name is the key for reference counts and for unloading, so loads without one

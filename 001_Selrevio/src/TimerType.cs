@@ -63,6 +63,20 @@ public enum TimerType
     INGORE_TIMESCALE_REALTIME = REAL,
     Delta = LOCAL,
     LuaScene_GameTimer = LOCAL,
+
+    // The names the hall's modules and items give the two clocks.
+    eTimerUnscaledTimeScale = REAL,
+    NoScale = REAL,
+    UnScale = REAL,
+    Realtime = REAL,
+    MSecond = LOCAL,
+    EveryFrame = LOCAL,
+    Thread = LOCAL,
+    FrameShotNoFrame = LOCAL,
+    OneSecond = LOCAL,
+    DelayalwaysLoop = LOCAL,
+    MONO_INTERVAL = LOCAL,
+    seconds = LOCAL,
 }
 
 /// <summary>

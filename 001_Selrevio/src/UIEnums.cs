@@ -15,6 +15,9 @@ public enum UIType
     UIType_PopUp,
     UIType_Timer,
     UIType_RefreshGame,
+    New,
+    NormalUI,
+    DlgMy,
 }
 
 /// <summary>

@@ -54,6 +54,8 @@ public class UIRoot : MonoBehaviour
             Objs[2].SetActive(false);
         }
     }
+    public void ShowBg() => ShowBg(true);
+
     public void ShowBg(bool isShow)
     {        
         if (Objs.Length > 1 && Objs[1] != null)

@@ -15,7 +15,16 @@ public class DressData
     public List<AvatarTabData> womanAvatarTabsList;
     public List<AvatarTabData> manDefaultAvatarList;
     public List<AvatarTabData> womanDefaultAvatarList;
+    public List<SaveAvatarData> manMatchingList;
+    public List<SaveAvatarData> womanMatchingList;
 }
+/// <summary>A saved outfit: the matching id and the parts worn, one a tab.</summary>
+public class SaveAvatarData
+{
+    public int matchingId;
+    public List<AvatarTabData> avatarTabsList;
+}
+
 // 装扮
 public class Item
 {

@@ -7,7 +7,11 @@ public enum AvatarChangeType
     model = 1,
     blender,
     texture,
-    makeup
+    makeup,
+    Model = model,
+    Blender = blender,
+    Texture = texture,
+    Makeup = makeup,
 }
 public enum AvatarTabs
 {

@@ -116,5 +116,22 @@ public class ConstDefine
         SendGift,
         Preview,
         GameRoom,
+        // Where the hall's pages open the dressing from (TW_GameMod, UIAvatar, AvatarUI).
+        Hall,
+        KillGame,
+        MyPage,
+        SelrevioMessageUserList,
+        Duokill,
+        BlindBox,
+        NewYearDuokill,
+        MyPrivateLetter,
+        PrivateLetterChat,
+        FullScreenShow,
+        Lobby,
+        NewPlayer,
+        hall_icon,
+        hall_floor_btn_avatar,
+        js_ring_avatar,
+        js_move_avatar,
     }
 }

@@ -38,7 +38,19 @@ public enum TouchRefreshState
 	/// <summary>
 	/// 右部正在刷新
 	/// </summary>
-	Right_Refresh
+	Right_Refresh,
+
+	// The names the hall's pages give the vertical states: pulling at the top or the bottom,
+	// released there, and none.
+	Positive = Top_WaitRefresh,
+	Reversed = Top_Refresh,
+	Entering = Bottom_WaitRefresh,
+	Ending = Bottom_Refresh,
+	PULL_UP_TOP = Top_WaitRefresh,
+	PULL_DOWN_TOP_RELEASE = Top_Refresh,
+	PULL_DOWN_BOTTOM = Bottom_WaitRefresh,
+	PULL_UP_BOTTOM_RELEASE = Bottom_Refresh,
+	NONE = None,
 }
 /// <summary>
 /// 刷新委托

@@ -714,7 +714,7 @@ public class ChatWindow : MonoBehaviour
     /// 设置图片
     /// </summary>
     /// <param name="border">百分比</param>
-    public void SetAsyncImage(string url, UIImage image, Vector4 border, Action callback)
+    public void SetAsyncImage(string url, UIImage image, Vector4 border, Action callback = null)
     {
         // A cache hit applies the image and calls back before returning. A miss downloads in a
         // coroutine, so the callback comes later.
@@ -887,7 +887,7 @@ public class ChatWindow : MonoBehaviour
         /// material. Any other value is used as given. With usePrefabColor, no color tag is added,
         /// but the material is still set.
         /// </summary>
-        protected void SetNameEffect(UIText text, string color, string nameStr, bool isSpeak, bool usePrefabColor = false)
+        protected void SetNameEffect(UIText text, string color, string nameStr, bool isSpeak = false, bool usePrefabColor = false)
         {
             var nameColor = isSpeak ? _defaultNameColorWhenSay : _defaultNameColor;
             var useColorful = false;

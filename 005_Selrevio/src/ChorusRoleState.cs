@@ -9,4 +9,5 @@ public enum ChorusRoleState
     Guest = 2,  // 合唱
     BackupSinger = 3, // 伴唱
     Audience = 4,   // 观众
+    BackupHost = 5, // the host's stand-in
 }

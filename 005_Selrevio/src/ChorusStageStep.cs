@@ -8,4 +8,8 @@ public enum ChorusStageStep
     Step2,
     Step3,
     Step4,
+    // The stages the chorus messages name: a song counting down, being sung, over.
+    Ready = Step2,
+    Playing = Step3,
+    End = Step4,
 }

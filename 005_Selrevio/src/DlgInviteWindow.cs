@@ -15,6 +15,13 @@ public class DlgInviteWindow : DlgBase
     {
         public Action<int, InviteMsg> onResult;
     }
+    /// <summary>The codes onResult gets.</summary>
+    public enum inviteType
+    {
+        close = -1,
+        refuse = 0,
+        accept = 1,
+    }
     public static DlgInviteWindow _ins = new DlgInviteWindow();
     private InviteWindowAction resultAction;
     private InviteMsg curInviteMsg;

@@ -26,6 +26,12 @@ public class PrivateMsgCellData
 
 public class DlgPrivateMsg : DlgBase
 {
+    /// <summary>Where the chat is opened from: the first entry of Open's data, nonzero in a room.</summary>
+    public enum SourceType
+    {
+        DlgUserCenter = 0,
+    }
+
     public int _uid;
 
     private readonly List<PrivateMsgCellData> _data = new List<PrivateMsgCellData>();

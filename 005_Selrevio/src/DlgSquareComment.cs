@@ -577,7 +577,7 @@ public class DlgSquareComment : DlgBase
     /// Mode 0 comments on the post, mode 1 replies to postCommentInfo, and mode 2 replies to
     /// subCommentInfo. The reply banner shows only for modes 1 and 2.
     /// </summary>
-    public void DoComment(int mode, PostCommentInfo postCommentInfo, SubCommentInfo subCommentInfo)
+    public void DoComment(int mode, PostCommentInfo postCommentInfo = null, SubCommentInfo subCommentInfo = null)
     {
         this.replyMode = mode;
         this.replyObj.SetActive(this.replyMode != 0);

@@ -95,7 +95,7 @@ public static class H5MsgHandler
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("RefreshBattleTeamH5", jsonNode);
         var result = new JSONObject();
         result["type"] = 105;
-        window.CallJs(result);
+        window.CallJs((JSONNode)result);
     }
 
     static void Do54(Common.H5Window window, JSONNode jsonNode)

@@ -95,7 +95,7 @@ public class ExchangeInfoSC : DressDataBase<ExchangeInfoSC>
     {
         public int isLeader;
         public WalletDataSC.Data wallet;
-        public List<object> currencyList;
+        public List<int> currencyList;
     }
 }
 
@@ -178,13 +178,6 @@ public class DoDrawPrizeSC : DressDataBase<DoDrawPrizeSC>
         public int num;
         public int price;
     }
-}
-
-/// <summary>A saved outfit: the matching id and the parts worn, one a tab.</summary>
-public class SaveAvatarData
-{
-    public int matchingId;
-    public List<AvatarTabData> avatarTabsList;
 }
 
 public class RecommendUserList : DressDataBase<RecommendUserList>

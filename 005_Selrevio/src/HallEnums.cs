@@ -207,6 +207,11 @@ public static class MsgMode
     public const int MODE_ALL = 3;
 }
 
+/// <summary>Which way a dressing tip's dot points; no file names a direction.</summary>
+public enum QiPaoPointDir
+{
+}
+
 /// <summary>Where a dressing tip points in from; Error when it points nowhere.</summary>
 public enum PointInType
 {

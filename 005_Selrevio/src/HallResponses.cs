@@ -28,8 +28,10 @@ public class WheatResponse
     public int charm { get; set; }
     public int owner { get; set; }
     public int live_rec { get; set; }
-    public int is_lead_singer { get; set; }
+    public bool is_lead_singer { get; set; }
     public int is_prepare { get; set; }
+    public int wheat_switch { get; set; }
+    public int isnew { get; set; }
 }
 
 /// <summary>A member of a team room's line-up.</summary>
@@ -79,7 +81,8 @@ namespace Selrevio.Proto
         public int teacher { get; set; }
         public string medal { get; set; }
         public string color { get; set; }
-        public List<object> services { get; set; }
+        public int age { get; set; }
+        public List<ServiceResponse> services { get; set; }
     }
 
     /// <summary>One receiver of a gift.</summary>

@@ -50,6 +50,9 @@ namespace Selrevio
 
         public bool IsConnected => _room.IsOpen;
 
+        /// <summary>Hands a reply that came another way to the listeners of its typeid, as if pushed.</summary>
+        public void onMessage(NetResponse response) => AMessageProcess.DoMessageNet(response.TypeId, response);
+
         private static string Frame(string type, object data)
         {
             return JsonConvert.SerializeObject(new MsgSocketResponse { type = type, data = data });

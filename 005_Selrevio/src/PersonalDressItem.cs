@@ -54,7 +54,7 @@ public class PersonalDressItem
             Tp<UIImage>.Get(aItem["Icon"]).gameObject.SetActive(false);
             Tp<SvgaComponent>.Get(aItem["SvgaIcon"]).gameObject.SetActive(true);
             Tp<SvgaComponent>.Get(aItem["SvgaIcon"]).Pause();
-            Tp<SvgaComponent>.Get(aItem["SvgaIcon"]).PlaySvga(data.icon,loops:0);
+            Tp<SvgaComponent>.Get(aItem["SvgaIcon"]).PlaySvga(data.icon,times:0);
         }
         else
         {

@@ -373,10 +373,10 @@ public class PrivateMsgCellView : MonoBehaviour
                     // The root is rebuilt once per nested LayoutGroup, so sizes settle through
                     // each nesting level before the height is read.
                     LayoutRebuilder.ForceRebuildLayoutImmediate(content);
-                    var layoutGroups = content.GetComponentsInChildren<LayoutGroup>();
-                    if (layoutGroups != null)
+                    var contentLayoutGroups = content.GetComponentsInChildren<LayoutGroup>();
+                    if (contentLayoutGroups != null)
                     {
-                        for (int i = 0; i < layoutGroups.Length; i++)
+                        for (int i = 0; i < contentLayoutGroups.Length; i++)
                         {
                             LayoutRebuilder.ForceRebuildLayoutImmediate(content);
                         }
@@ -400,12 +400,12 @@ public class PrivateMsgCellView : MonoBehaviour
                 if (response != null && response.type == 11)
                 {
                     msgGift.gameObject.SetActive(true);
-                    var icon = msgGift.relatedGameObject[0].GetComponent<UIImage>();
+                    var giftIcon = msgGift.relatedGameObject[0].GetComponent<UIImage>();
                     var number = msgGift.relatedGameObject[1].GetComponent<UIText>();
                     var score = msgGift.relatedGameObject[2].GetComponent<UIText>();
-                    if (icon.gameObject.activeSelf)
+                    if (giftIcon.gameObject.activeSelf)
                     {
-                        LoadImageFromUrl(response.pic, icon);
+                        LoadImageFromUrl(response.pic, giftIcon);
                     }
                     else
                     {
@@ -516,9 +516,9 @@ public class PrivateMsgCellView : MonoBehaviour
                     var title = gameInvite.GetComponent<UIItem>()
                         .relatedGameObject[0].GetComponent<UIText>();
                     title.SetText(inviteMsg.show_title);
-                    var icon = gameInvite.GetComponent<UIItem>()
+                    var inviteIcon = gameInvite.GetComponent<UIItem>()
                         .relatedGameObject[1].GetComponent<UIImage>();
-                    GameCode.Scripts.Manager.HttpLoad.inst.LoadGif(inviteMsg.gameImg, icon);
+                    GameCode.Scripts.Manager.HttpLoad.inst.LoadGif(inviteMsg.gameImg, inviteIcon);
                     var gameType = gameInvite.GetComponent<UIItem>()
                         .relatedGameObject[2].GetComponent<UIText>();
                     gameType.SetText(inviteMsg.game_area_title);

@@ -4,5 +4,8 @@
 public enum SourceDlgType
 {
     None = -1,
-    DlgSquarePage = 0
+    DlgSquarePage = 0,
+    SquarePage = DlgSquarePage,
+    /// <summary>The broadcast dialog's posts.</summary>
+    BroadcastDlg = 1,
 }

@@ -12,6 +12,12 @@ using LitJson;
 // 更新模块
 public class TW_GameUpdateMod : IxsaRa.ModuleBase<TW_GameUpdateMod>
 {
+    /// <summary>The list of the hall's files already downloaded (WolfKill's is "wkhavedownloadres").</summary>
+    public const string HAVEDOWNLOAD = "havedownloadres";
+    /// <summary>The report of an update's start, as StartUpdate sends it.</summary>
+    public const string EVENT_ResUpdate_Start = "u3d_start";
+    public const string EVENT_ResUpdate_DaDian_Indent = "game_loading";
+    public const string EVENT_ResUpdate_DaDian_Part = "game_loading";
     /// <summary>
     /// 下载器1
     /// </summary>

@@ -1,3 +1,4 @@
+using HttpResponse = Selrevio.Proto.RootMessageResponse;
 using System.Collections.Generic;
 using IxsaRa;
 using LitJson;

@@ -16,6 +16,8 @@ using Const = Selrevio.Const;
 /// <summary>
 /// Room部分
 /// </summary>
+using SocketManger = Selrevio.NetManager;
+
 public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
 {
     #region 队伍相关

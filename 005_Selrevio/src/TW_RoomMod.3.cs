@@ -734,7 +734,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
     /// <param name="img"></param>
     /// <param name="ratio"></param>
     /// <param name="payEmoji"></param>
-    public void SendChatImageMsg(int type, string thumb, string img, double ratio, bool payEmoji)
+    public void SendChatImageMsg(int type, string thumb, string img, double ratio, bool payEmoji = false)
     {
         // The thumb argument is sent as images and img as hd_images. The thumb field itself is
         // always 1.

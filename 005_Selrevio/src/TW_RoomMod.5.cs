@@ -127,7 +127,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
                 {//进房
                     Debug.Log(string.Format("[kai] GetChannelFid -> GetRoomInfo :{0}", cid));
                     // A cid of 0 falls back to tcid for the room to enter.
-                    Singleton<TW_RoomMod>.Inst.GetRoomInfo(cid == 0 ? teamInfoData.tcid : cid, true, null, type: enterRoomType);
+                    Singleton<TW_RoomMod>.Inst.GetRoomInfo(cid == 0 ? teamInfoData.tcid : cid, true, null, enterRoomType: enterRoomType);
 
                 }
                 else

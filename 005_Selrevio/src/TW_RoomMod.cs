@@ -30,6 +30,10 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
     public LoginRoomInfoData RoomInfo;
     /// <summary>The id of the room GetRoomInfo last asked for.</summary>
     public int Cid;
+    /// <summary>The room entered before this one.</summary>
+    public int LastCid;
+    /// <summary>What WolfKill does with the private-chat list in its own rooms; the game sets it.</summary>
+    public Action DealWKEventFunc = delegate { };
     /// <summary>How the current room was entered; GetRoomInfo keeps it for the socket login.</summary>
     public EnterRoomType enterRoomType = EnterRoomType.None;
     /// <summary>While true the volume report keeps running.</summary>

@@ -51,10 +51,10 @@ public class UIHallUtils
     }
 
     
-    public static void ShowMessageBoxByDay(string title, string content, System.Action ok = null, string _ok = "", System.Action cancle = null,string _cancle = "",string target = "messageTip")
+    public static void ShowMessageBoxByDay(string title, string content, System.Action ok = null, string _ok = "", System.Action cancle = null,string _cancle = "",string key = "messageTip")
     {
-        // Same order as the plain message box, with target appended as the seventh entry.
-        DlgMessageDayTip._ins.Open(null,null,new object[]{title,content,ok,_ok,cancle,_cancle,target});
+        // Same order as the plain message box, with key appended as the seventh entry.
+        DlgMessageDayTip._ins.Open(null,null,new object[]{title,content,ok,_ok,cancle,_cancle,key});
     }
 
     public static void ShowDynamicMessageBox(string title, string content, System.Action ok = null, string _ok = "",

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Cysharp.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Selrevio.Const;
 
 namespace Selrevio
@@ -19,9 +22,9 @@ namespace Selrevio
     {
         private static readonly HttpThread CommonThread = new HttpThread();
 
-        public static void AsyncGet(string requestUrl, Action<string> func = null)
+        public static void AsyncGet(string requestUrl, Action<string> func = null, WebHeaderCollection headers = null)
         {
-            AsyncGet(requestUrl, "", func);
+            AsyncGet(requestUrl, "", func, headers);
         }
 
         /// <summary>
@@ -94,6 +97,22 @@ namespace Selrevio
                 Debugger.LogWarning(requestUrl + " => " + e.Message, LogChannel.Network);
                 return "";
             }
+        }
+
+        /// <summary>
+        /// Posts an object: as JSON when the content type says so, else its public fields and
+        /// properties as a form.
+        /// </summary>
+        public static UniTask<string> POSTAsync(string requestUrl, object postData, string contentType)
+        {
+            if (contentType.Contains("json")) return POSTAsync(requestUrl, JsonConvert.SerializeObject(postData), contentType);
+            var pairs = new List<string>();
+            foreach (var p in JObject.FromObject(postData).Properties())
+            {
+                string value = p.Value.Type == JTokenType.String ? (string)p.Value : p.Value.ToString(Formatting.None);
+                pairs.Add(WebUtility.UrlEncode(p.Name) + "=" + WebUtility.UrlEncode(value));
+            }
+            return POSTAsync(requestUrl, string.Join("&", pairs), contentType);
         }
 
         /// <summary>

@@ -64,6 +64,13 @@ namespace NimUtility
             return ToSelrevioMsgTimeStrFromMsTimestamp(sec * 1000L, haveHourMin);
         }
 
+        /// <summary>A server's "yyyy-MM-dd HH:mm:ss" time, labelled the same way; the text itself when it doesn't parse.</summary>
+        public static string ToSelrevioMsgTimeStrFromStandardTimeStr(string time, bool haveHourMin)
+        {
+            if (!DateTime.TryParse(time, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeLocal, out DateTime dt)) return time ?? "";
+            return ToSelrevioMsgTimeStrFromMsTimestamp(ToTimetag(dt), haveHourMin);
+        }
+
         public static string ToSelrevioMsgTimeStrFromMsTimestampByMsgList(long ms)
         {
             DateTime dt = FromTimetag(ms, true);

@@ -81,6 +81,7 @@ namespace SuperScrollView
         readonly List<LoopListViewItem2> mItemList = new List<LoopListViewItem2>();
         readonly Dictionary<string, Stack<LoopListViewItem2>> mPools = new Dictionary<string, Stack<LoopListViewItem2>>();
         readonly Dictionary<int, float> mSizes = new Dictionary<int, float>();
+        readonly Dictionary<string, int> mPoolCapacity = new Dictionary<string, int>();
         Func<LoopListView2, int, LoopListViewItem2> mOnGetItemByIndex;
         LoopListViewInitParam mParam = new LoopListViewInitParam();
 
@@ -200,11 +201,34 @@ namespace SuperScrollView
             }
         }
 
-        public virtual void OnBeginDrag(PointerEventData eventData) { IsDraging = true; }
+        /// <summary>Told of each drag's start, move and end.</summary>
+        public Action<PointerEventData> mOnBeginDragAction;
+        public Action<PointerEventData> mOnDragingAction;
+        public Action<PointerEventData> mOnEndDragAction;
 
-        public virtual void OnDrag(PointerEventData eventData) { }
+        public virtual void OnBeginDrag(PointerEventData eventData) { IsDraging = true; mOnBeginDragAction?.Invoke(eventData); }
 
-        public virtual void OnEndDrag(PointerEventData eventData) { IsDraging = false; }
+        public virtual void OnDrag(PointerEventData eventData) { mOnDragingAction?.Invoke(eventData); }
+
+        public virtual void OnEndDrag(PointerEventData eventData) { IsDraging = false; mOnEndDragAction?.Invoke(eventData); }
+
+        /// <summary>How many closed items of a prefab the pool keeps; those beyond are destroyed.</summary>
+        public void SetPoolCapacity(string itemPrefabName, int capacity) => mPoolCapacity[itemPrefabName] = capacity;
+
+        /// <summary>Scrolls so that the item starts offset from the viewport's start.</summary>
+        public void MovePanelToItemIndex(int itemIndex, float offset)
+        {
+            if (!mListViewInited || ContainerTrans == null) return;
+            float scroll = Math.Max(0, Math.Min(Offset(Math.Min(itemIndex, ItemTotalCount)) - offset, Offset(ItemTotalCount) - ViewPortSize));
+            switch (ArrangeType)
+            {
+                case ListItemArrangeType.TopToBottom: ContainerTrans.anchoredPosition = new Vector2(ContainerTrans.anchoredPosition.x, scroll); break;
+                case ListItemArrangeType.BottomToTop: ContainerTrans.anchoredPosition = new Vector2(ContainerTrans.anchoredPosition.x, -scroll); break;
+                case ListItemArrangeType.LeftToRight: ContainerTrans.anchoredPosition = new Vector2(-scroll, ContainerTrans.anchoredPosition.y); break;
+                default: ContainerTrans.anchoredPosition = new Vector2(scroll, ContainerTrans.anchoredPosition.y); break;
+            }
+            UpdateListView();
+        }
 
         protected virtual void Update()
         {
@@ -251,7 +275,8 @@ namespace SuperScrollView
             item.ItemIndex = -1;
             if (!mPools.TryGetValue(item.ItemPrefabName ?? "", out Stack<LoopListViewItem2> pool))
                 mPools[item.ItemPrefabName ?? ""] = pool = new Stack<LoopListViewItem2>();
-            pool.Push(item);
+            if (mPoolCapacity.TryGetValue(item.ItemPrefabName ?? "", out int capacity) && pool.Count >= capacity) Destroy(item.gameObject);
+            else pool.Push(item);
         }
 
         /// <summary>Closes the items that went beyond reach, creates those that came within it, and

@@ -187,6 +187,9 @@ namespace Vuplex.WebView
 
         public Task WaitUntilInitialized() { return Task.CompletedTask; }
 
+        /// <summary>Whether the page shows; the prefab's object stays active either way.</summary>
+        public bool Visible { get; set; } = true;
+
         private void Update()
         {
             (WebView as StandInWebView)?.RunPending();

@@ -7,5 +7,12 @@ namespace UnityEngine
 
         /// <summary>The layer's number, or -1 for a name no layer has.</summary>
         public static int NameToLayer(string layerName) => System.Array.IndexOf(s_Names, layerName);
+
+        /// <summary>The mask's bits, one a layer.</summary>
+        public int value { get; set; }
+
+        public static implicit operator int(LayerMask mask) => mask.value;
+
+        public static implicit operator LayerMask(int bits) => new LayerMask { value = bits };
     }
 }

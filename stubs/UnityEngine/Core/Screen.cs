@@ -53,3 +53,14 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool fullscreen, int preferredRefreshRate) => SetResolution(w, h, fullscreen);
     }
 }
+
+namespace UnityEngine
+{
+    public enum ColorSpace { Uninitialized = -1, Gamma = 0, Linear = 1 }
+
+    /// <summary>The engine's quality settings: the colour space, the engine's default (gamma).</summary>
+    public static class QualitySettings
+    {
+        public static ColorSpace activeColorSpace => ColorSpace.Gamma;
+    }
+}

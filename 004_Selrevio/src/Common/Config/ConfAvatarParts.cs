@@ -59,6 +59,8 @@ public class ConfAvatarParts
 	public readonly int off_cost; // AB列-打折价格
 	public readonly int get_type; // AC列-获取方式
 	public readonly string get_tips; // AD列-获取提示
+	/// <summary>How the part is had (get_type), as the dressing page asks it.</summary>
+	public readonly int type;
 	
 	public static List<ConfAvatarParts> array => ConfigHelper<ConfAvatarParts>.GetArrayList(EDataTableType.Conf, confName, Create);
 
@@ -98,6 +100,7 @@ public class ConfAvatarParts
 		this.off_cost = off_cost;
 		this.get_type = get_type;
 		this.get_tips = get_tips;
+		this.type = get_type;
 	}
 
     public static bool GetConfig(int id, out ConfAvatarParts config)

@@ -132,6 +132,22 @@ namespace Selrevio.Enum
         PKResult = 162,
         PKCD = 165,
         PKPlayerRank = 166,
+        // Room messages the room module takes and leaves alone; no file gives their numbers,
+        // so they stand apart from the known ones.
+        RoomLikeMax = 1001,
+        RoomMicLikeMax = 1002,
+        RoomLikeReset = 1003,
+        RoomMicLikeReset = 1004,
+        RoomInfoNeedUpdateNoticeMicStatus = 1005,
+        RoomUpdateInfoNoticeMicStatus = 1006,
+        MatchMockUp = 1007,
+        RoomDrinkingGame = 1008,
+        ChargersWalk = 1009,
+        RoomFireworksShow = 1010,
+        RoomFireworks = 1011,
+        RoomPetCommonGifts = 1012,
+        GiveFriendsOrderSong = 1013,
+        RoomOrderSongTag = 1014,
     }
 
     /// <summary>

@@ -32,6 +32,7 @@ namespace Selrevio.Proto
         [JsonProperty("uid")] public int Uid { get; set; }
         [JsonProperty("time")] public int Time { get; set; }
         [JsonProperty("socket_token")] public string SocketToken { get; set; }
+        [JsonProperty("socket_domain")] public string SocketDomain { get; set; }
         [JsonProperty("socket_port")] public int SocketPort { get; set; }
 
         [JsonProperty("title")] public string Title { get; set; }
