@@ -19,4 +19,7 @@ public enum AssetType
     // The main update's prefab, and the hall's resources (named by the update as "res_hall").
     MAIN = Prefab,
     RES_Hall = 6,
+    // The dressing's part prefabs and its action effects.
+    DlgAvatar = Prefab,
+    Effect = Prefab,
 }

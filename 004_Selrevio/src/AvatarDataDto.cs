@@ -17,6 +17,7 @@ public class DressData
     public List<AvatarTabData> womanDefaultAvatarList;
     public List<SaveAvatarData> manMatchingList;
     public List<SaveAvatarData> womanMatchingList;
+    public int lotteryOpen;// 捏脸抽奖（0开启）
 }
 /// <summary>A saved outfit: the matching id and the parts worn, one a tab.</summary>
 public class SaveAvatarData
@@ -32,6 +33,15 @@ public class Item
     public int source;// 来源（0开通角色赠送、1普通资源商店、2局外玩法抽奖商城、3局外玩法抽奖池、4皮肤宝箱、5角色、6chat GPT、102排行榜赛季发放、103排行榜赛季转化）
     public int count;// 有限可重复购买物品的个数
     public int isLimit;//（0非限定、1限定）
+    public int colorID;// 颜色（-1无）
+
+    public Item() { }
+
+    public Item(int avatarPartSn, int colorID)
+    {
+        this.avatarPartSn = avatarPartSn;
+        this.colorID = colorID;
+    }
 }
 /// <summary>
 /// 装扮方案
@@ -69,6 +79,7 @@ public class ReceiveItem
     public int avatarPartSn = -1;// 部件sn
     public int count;// 有限可重复购买物品的个数
     public int isLimit;//（0非限定、1限定）
+    public string iconUrl;// 赠送者头像
 }
 
 public class BuyDataDto

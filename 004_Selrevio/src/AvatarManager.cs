@@ -19,6 +19,15 @@ public class AvatarManager
         get { return _instance ??= new AvatarManager(); }
     }
 
+    /// <summary>The player's own dress, as the dressing server last answered it.</summary>
+    public static PlayerDataSC playerData;
+
+    /// <summary>Keeps the player's own dress (the dressing dialog writes it on each answer).</summary>
+    public static void WriteData(PlayerDataSC data)
+    {
+        playerData = data;
+    }
+
     /// <summary>The loaded ReplaceAnimationClips prefab, shared by every character, and its loader.</summary>
     public GameObject replaceAnimClipsGo;
     public ResLoader replaceAnimClipsGoResLoader;

@@ -12,6 +12,8 @@ public enum AvatarChangeType
     Blender = blender,
     Texture = texture,
     Makeup = makeup,
+    MakeUp = makeup,
+    Blend = blender,
 }
 public enum AvatarTabs
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// The scroll list of the hall's and the game's dialogs: its first child is the row template, and
 /// SetDataNum shows one copy a data index. Each row is filled by the update function when one is
 /// set, else through the parent UIMod's ListItemOnUpdate with { data index, row, row index }.
-/// Rows are kept and reused when the count changes; forceRecreate refills them all.
+/// Rows are kept and reused when the count changes; ignoreSameEffect refills them all.
 /// </summary>
 public class UIWrapContent : MonoBehaviour
 {
@@ -26,10 +26,10 @@ public class UIWrapContent : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows count rows. selectedId is kept for the rows to read; updateItem refills the rows that
-    /// were already shown (new rows are always filled).
+    /// Shows count rows. selectedId is kept for the rows to read; ignoreSameEffect fills every row
+    /// as new; updateItem refills the rows that were already shown (new rows are always filled).
     /// </summary>
-    public void SetDataNum(int count, int selectedId = 0, bool forceRecreate = false, bool updateItem = true)
+    public void SetDataNum(int count, int selectedId = 0, bool ignoreSameEffect = false, bool updateItem = true)
     {
         if (Item == null && transform.childCount > 0)
         {
@@ -38,7 +38,7 @@ public class UIWrapContent : MonoBehaviour
         if (Item != null) Item.gameObject.SetActive(false);
         if (uiMod == null) uiMod = gameObject.GetComponentInParent<UIMod>();
 
-        int shown = forceRecreate ? 0 : Math.Min(DataNum, m_Rows.Count);
+        int shown = ignoreSameEffect ? 0 : Math.Min(DataNum, m_Rows.Count);
         DataNum = Math.Max(0, count);
         SelectedId = selectedId;
         while (m_Rows.Count < DataNum && Item != null)
@@ -66,5 +66,21 @@ public class UIWrapContent : MonoBehaviour
             return;
         }
         uiMod?.OnEvent((int)MessageUGUI.ListItemOnUpdate, controlID, new object[] { index, row, index });
+    }
+
+    /// <summary>
+    /// A grid of fixed columns takes as many columns as its width now holds, then shows the rows
+    /// again.
+    /// </summary>
+    public void ForceUpdateConstraintCount()
+    {
+        var grid = GetComponent<UnityEngine.UI.GridLayoutGroup>();
+        var rect = transform as RectTransform;
+        if (grid != null && rect != null && grid.constraint == UnityEngine.UI.GridLayoutGroup.Constraint.FixedColumnCount)
+        {
+            float cell = grid.cellSize.x + grid.spacing.x;
+            if (cell > 0) grid.constraintCount = Mathf.FloorToInt((rect.rect.width - grid.padding.horizontal + grid.spacing.x) / cell);
+        }
+        SetDataNum(DataNum, SelectedId, false, false);
     }
 }

@@ -645,7 +645,7 @@ public partial class DlgAvatar : DlgBase
         LoadClothWithIDList(dressIDs, itemData.type, curAvatarPartId);
     }
 
-    private void LoadClothWithIDList(List<int> list, int type, int dressID) {
+    private void LoadClothWithIDList(List<int> list, int type, int dressID = -1) {
 
         List<string> parts = new List<string>();
         List<AvatarTabData> avatarTabDatas = new List<AvatarTabData>();

@@ -267,7 +267,7 @@ public partial class DlgAvatar : DlgBase {
         
         // Default-avatar mode is reapplied once the model has loaded.
         if (loadDefaultMode) {
-            SetAvatar(false, null);
+            SetAvatar();
         }
     }
 
@@ -389,7 +389,7 @@ public partial class DlgAvatar : DlgBase {
     private void ClearActEffectObj() {
         // Unity's bool check treats destroyed objects as false.
         if (actEffectObj) {
-            Destroy(actEffectObj);
+            UnityEngine.Object.Destroy(actEffectObj);
         }
     }
 
@@ -601,7 +601,7 @@ public partial class DlgAvatar : DlgBase {
             UI.btn_scene.SetActive(isSceneScrollView);
             UI.btn_normal.SetActive(!isSceneScrollView);
             if (isSceneScrollView || isSaveScrollView) {
-                UI.SetListEmpty();
+                UI.SetListEmpty(false);
             }
         }
     }
@@ -875,7 +875,7 @@ public partial class DlgAvatar : DlgBase {
 
     public void SaveDressCloth(List<AvatarTabData> avatarTabsList) {
         // The face prefab for the gender always leads the list.
-        List<string> changeList = new List<string>() { CommonUtils.GetAvatarFace(playerSex) };
+        List<string> changeList = new List<string>() { Common.CommonUtils.GetAvatarFace(playerSex) };
         foreach (var itemData in avatarTabsList) {
             ConfAvatarParts partConf = ConfAvatarParts.Get(itemData.avatarPartSn);
             if (partConf == null) {

@@ -620,7 +620,7 @@ public partial class DlgAvatar : DlgBase
         {
             if (_characterElement == null)
             {
-                var objs = FindObjectsOfType<SelveVia.CharacterElement>();
+                var objs = UnityEngine.Object.FindObjectsOfType<SelveVia.CharacterElement>();
                 if (objs != null || objs.Length != 0)
                 {
                     foreach (var o in objs)
@@ -838,7 +838,7 @@ public partial class DlgAvatar : DlgBase
     private bool CheckNeedLoad(ItemData data)
     {
         // Loading is skipped when the part worn in the current tab already uses the same prefab.
-        if (data.confType == ItemData.AvatarConfType.Avatar && curDressDic.ContainsKey(curAvatarTabs))
+        if (data.confType == ItemData.AvatarConfType.AvatarParts && curDressDic.ContainsKey(curAvatarTabs))
         {
             var conf = ConfAvatarParts.Get(curDressDic[curAvatarTabs].avatarPartSn);
             if (conf != null && conf.prefab_name == data.confAvatarParts.prefab_name)

@@ -89,8 +89,8 @@ public class AvatarRecycleUI : MonoBehaviour
             switch (currency_type)
             {
                 case (int)CurrencyType.diamond: getObj = diamondNum; break;
-                case (int)CurrencyType.Coin: getObj = coinNum; break;
-                case (int)CurrencyType.xiuquan: getObj = xiuQuanNum; break;
+                case (int)CurrencyType.coin: getObj = coinNum; break;
+                case (int)CurrencyType.xiuTicket: getObj = xiuQuanNum; break;
             }
         }
         xiuQuanNum.gameObject.SetActive(xiuQuanNum == getObj);

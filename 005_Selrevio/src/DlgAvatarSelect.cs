@@ -596,7 +596,7 @@ public class DlgAvatarSelect : DlgBase
         {
             if(avatarOpenFrom == ConstDefine.AvatarOpenFrom.Mine)
             {
-                UINameStack.Push(DlgBase.mz_Name);
+                UINameStack.Push(mz_Name);
                 TopUIName = UINameStack.Peek();
             }
         }
@@ -1895,7 +1895,7 @@ public class DlgAvatarSelect : DlgBase
 
         if (avatarOpenFrom != ConstDefine.AvatarOpenFrom.Mine)
         {
-            UINameStack.Push(DlgBase.mz_Name);
+            UINameStack.Push(mz_Name);
             TopUIName = UINameStack.Peek();
         }
     }

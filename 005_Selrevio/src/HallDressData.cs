@@ -302,3 +302,69 @@ public class AvatarRecycleInfo
     public int avatarPartSn;
     public int count;
 }
+
+/// <summary>The dressing server's reply to saving the worn outfit: code 0 on success.</summary>
+public class SaveSC : DressDataBase<SaveSC>
+{
+    public int code;
+    public string message;
+}
+
+/// <summary>The reply to saving an outfit to the list: the list (by sex) it went to and the
+/// outfit as saved.</summary>
+public class SaveAvatarMatchingSC : DressDataBase<SaveAvatarMatchingSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public int sex;
+        public SaveAvatarData playerAvatarMatchingVo;
+    }
+}
+
+/// <summary>The new player's guide step (0 while it has not been seen).</summary>
+public class GetPlayerGuideStepSC : DressDataBase<GetPlayerGuideStepSC>
+{
+    public int code;
+    public string message;
+    public int data;
+}
+
+public class UpdatePlayerGuideStepSC : DressDataBase<UpdatePlayerGuideStepSC>
+{
+    public int code;
+    public string message;
+}
+
+public class ChangeGenderSC : DressDataBase<ChangeGenderSC>
+{
+    public int code;
+    public string message;
+}
+
+/// <summary>The reply to recycling a part: the currency and amount given back, the page it was
+/// recycled from (AvatarPageType) and the counts of the parts now held.</summary>
+public class RecycleSC : DressDataBase<RecycleSC>
+{
+    public int code;
+    public string message;
+    public Data data;
+
+    public class Data
+    {
+        public int addCurrencyType;
+        public int addCurrencyNum;
+        public int type;
+        public List<AvatarRecycleInfo> avatarPartCountInfos;
+    }
+}
+
+/// <summary>The reply to exchanging diamonds for coins.</summary>
+public class ExchangeSC : DressDataBase<ExchangeSC>
+{
+    public int code;
+    public string message;
+}

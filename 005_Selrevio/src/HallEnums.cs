@@ -233,3 +233,11 @@ public static class WebActEnum
 {
     public const int ALL_PORTRAIT = 0;
 }
+
+/// <summary>Where a part is recycled from (the recycle dialog's type: 1 the person, 2 the
+/// dressing room's wardrobe, whose rows are the gifted ones).</summary>
+public enum AvatarPageType
+{
+    AtPerson = 1,
+    AtAvatarChangeRoom = 2,
+}

@@ -565,3 +565,20 @@ public static class E_RoomType
 {
     public const int ERT_PKROOM = 60;
 }
+
+/// <summary>The character picker's list: a row to fill (the wrap content's ListItemOnUpdate).</summary>
+public static class ENUM_ItemEventType
+{
+    public const int OnReposition = 53;
+}
+
+/// <summary>The coin recharge dialog's amount buttons and its toggle (beside EvButton's).</summary>
+public static class XuanZhe
+{
+    public const int SheZhi = 20003;
+}
+
+public static class EvToggle
+{
+    public const int Click = 20004;
+}

@@ -524,6 +524,14 @@ public partial class DlgAvatar : DlgBase
 
 public static class AvatarMoneyBar
 {
+    /// <summary>The wallet's add buttons (the control ids the dressing dialogs give them).</summary>
+    public enum ClickType
+    {
+        Diamond = 1601,
+        XiuCoin = 1602,
+        Coin = 1603,
+    }
+
     public static void OnAddXiuCoinClick(int index, object data)
     {
         DlgRechargeCoin._ins.Open(null, null, DlgRechargeCoin.OpenType.XiuCoin);

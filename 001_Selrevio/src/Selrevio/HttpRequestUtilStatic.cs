@@ -103,7 +103,7 @@ namespace Selrevio
         /// Posts an object: as JSON when the content type says so, else its public fields and
         /// properties as a form.
         /// </summary>
-        public static UniTask<string> POSTAsync(string requestUrl, object postData, string contentType)
+        public static UniTask<string> POSTAsync(this string requestUrl, object postData, string contentType = "application/json")
         {
             if (contentType.Contains("json")) return POSTAsync(requestUrl, JsonConvert.SerializeObject(postData), contentType);
             var pairs = new List<string>();
