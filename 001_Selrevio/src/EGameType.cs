@@ -9,6 +9,8 @@ public enum EGameType
     Rank,
     /// <summary>Back in the hall from a game.</summary>
     _SKIPHALL,
+    /// <summary>The game a simple room's start button opens (DlgSimpleRoom).</summary>
+    GAMETYPE_RUYANG,
 }
 
 /// <summary>

@@ -9,7 +9,7 @@ using UnityEngine;
 public static partial class Utils
 {
     /// <summary>The first length characters of the text, with "..." when it was longer.</summary>
-    public static string SubString(string text, int length)
+    public static string SubString(this string text, int length)
     {
         if (string.IsNullOrEmpty(text) || text.Length <= length) return text ?? "";
         return text.Substring(0, length) + "...";

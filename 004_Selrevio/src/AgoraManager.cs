@@ -425,7 +425,7 @@ public class AgoraManager : MonoBehaviour
     /// When unmuting, the permission request starts, but publishing goes ahead without waiting for
     /// the user's answer.
     /// </summary>
-    public void MuteLocalAudioStream(bool mute, bool disChangeRole = true)
+    public void MuteLocalAudioStream(bool mute = true, bool disChangeRole = true)
     {
         if (!mute)
         {

@@ -16,6 +16,12 @@ public class DlgBase
     /// <summary>The dialog's loaded UISystem (m_Dlg), as some dialogs read it.</summary>
     public UISystem Dlg => m_Dlg;
 
+    // The engine's object copies and removal, called by the room dialogs as a behaviour calls them.
+    protected static T Instantiate<T>(T original) where T : Object => Object.Instantiate(original);
+    protected static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object => Object.Instantiate(original, parent, worldPositionStays);
+    protected static void Destroy(Object obj) => Object.Destroy(obj);
+    protected static void DestroyImmediate(Object obj) => Object.DestroyImmediate(obj);
+
     /// <summary>
     /// Keyed by mz_Name. Entries leave only through OnDlgDestroy, or through OnDlgShow when the
     /// stored value is null.

@@ -172,7 +172,7 @@ public class DlgFleetRoom : DlgSimpleRoom
 			TimerManager.Instance.RemoveTimer(_VolumeGgoraTimer);
 		}
 		// This undoes the SetRegularFrame(true, 30) done in OnShow.
-		FrameListener.inst.SetRegularFrame(isNormal: false, 30);
+		FrameListener.inst.SetRegularFrame(false, 30);
 	}
 
 	public override void OnShow()
@@ -181,13 +181,13 @@ public class DlgFleetRoom : DlgSimpleRoom
 		InitPlayers();
 		Debugger.LogError("DlgFleetRoom DOOnShow");
 		DoOnShow();
-		FrameListener.inst.SetRegularFrame(isNormal: true, 30);
+		FrameListener.inst.SetRegularFrame(true, 30);
 		// Per-show state is reset so that a reopened dialog starts fresh.
 		recordShowPlayerUid = 0;
 		hadGetSongLrc = false;
 		Avatar3DManager.instance.ChangeScene(0);
 		bgImage.gameObject.SetActive(value: false);
-		UIRoot.instance.ShowBg(isFlag: false);
+		UIRoot.instance.ShowBg(false);
 		RALBETOR.CloseSvga();
 		UIHallUtils.HideMask();
 		// The microphone opens automatically only in a self-created game room that is not a song
@@ -195,7 +195,7 @@ public class DlgFleetRoom : DlgSimpleRoom
 		if (IxsaRa.Singleton<TW_RoomMod>.Inst.IsSelfCreateSongOrGameRoom() && !IxsaRa.Singleton<TW_RoomMod>.Inst.IsSelfCreateSongRoom())
 		{
 			IsOpenMic = true;
-			AgoraManager.inst.MuteLocalAudioStream(mute: false);
+			AgoraManager.inst.MuteLocalAudioStream(false);
 		}
 		else
 		{
@@ -298,11 +298,11 @@ public class DlgFleetRoom : DlgSimpleRoom
 		{
 			if (item.Key == 2)
 			{
-				item.Value.GetComponent<PlayerItem>().SetFleetItem(item.Key, isLock: false, 0);
+				item.Value.GetComponent<PlayerItem>().SetFleetItem(item.Key, false, 0);
 			}
 			else
 			{
-				item.Value.GetComponent<PlayerItem>().SetFleetItem(item.Key, isLock: false, 8);
+				item.Value.GetComponent<PlayerItem>().SetFleetItem(item.Key, false, 8);
 			}
 			// Entries whose enumeration index reaches Fleetnum are locked. The singer seat was
 			// inserted first, so it counts as index 0.
@@ -350,10 +350,10 @@ public class DlgFleetRoom : DlgSimpleRoom
 			if (IsOpenMic)
 			{
 				Utils.SafeActive(child2);
-				Utils.SafeActive(child, isEnable: false);
+				Utils.SafeActive(child, false);
 				return;
 			}
-			Utils.SafeActive(child2, isEnable: false);
+			Utils.SafeActive(child2, false);
 			Utils.SafeActive(child);
 		}
 		else

@@ -58,7 +58,7 @@ public class DlgHomePage : DlgBase
         Debugger.Log("Open Home");
         StatusBarController.Inst.Show();
         DlgChatRoom._ins.RoomHidePage = RoomCurrentHidePage.Homepage;
-        LoadPrefab("DlgHomePage", closeF, parent: trs);
+        LoadPrefab("DlgHomePage", closeF, trs);
 
         UINameStack.Clear();
         UINameStack.Push(mz_Name);

@@ -174,11 +174,11 @@ public class DlgMidPage : DlgBase
 		this.m_ApplayTimer = null;
 		if (enable == 1)
 		{
-			this.m_ApplayTimer = TimerManager.Instance.CreateTimer(TimerManager.TimerType.delay, false, 3f, delegate()
+			this.m_ApplayTimer = TimerManager.Instance.CreateTimer(TimerType.delay, false, 3f, delegate()
 			{
 				(this.m_Cmp["Loading"] as GameObject).SetActive(false);
 				this.m_ApplayTimer = null;
-			}, null, null, false);
+			});
 		}
 	}
 

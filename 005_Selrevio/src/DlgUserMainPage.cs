@@ -137,7 +137,7 @@ public class DlgUserMainPage : DlgBase
     {
         DlgChatRoom._ins.CloseGiftAni();
         // Paired with the value 1 sent from OnCloseButtonClick.
-        Selrevio.LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_SHOW_MY_AVATAR", 0);
+        LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_SHOW_MY_AVATAR", 0);
         
         // param is an object[] with at least two entries. [0] is the user id: zero or less means
         // oneself, and null keeps the current userId. [1] is UserMainType. The optional [2] is the
@@ -729,7 +729,7 @@ public class DlgUserMainPage : DlgBase
         {
             DlgBottom._ins.Open(null, null, null);
         }
-        Selrevio.LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_SHOW_MY_AVATAR", 1);
+        LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_SHOW_MY_AVATAR", 1);
     }
     
     private void OnMoreButtonClick(int a, object b)

@@ -241,3 +241,15 @@ public enum AvatarPageType
     AtPerson = 1,
     AtAvatarChangeRoom = 2,
 }
+
+/// <summary>Where the search dialog is opened from (its OpenFrom: 5 the square).</summary>
+public static class SearchType
+{
+    public const int twj = 5;
+}
+
+/// <summary>What a single-field edit changes (DlgSingleItemEdit's operateId: 8 the bio).</summary>
+public enum SingleItemEditType
+{
+    EditPersonalDesc = 8,
+}

@@ -582,3 +582,19 @@ public static class EvToggle
 {
     public const int Click = 20004;
 }
+
+/// <summary>The system message list's drag and its rows (control ids).</summary>
+public static class Events
+{
+    public const int PointerDrag = 20001;
+    public const int ChangeObjInPool = 20002;
+}
+
+public static class GameDefine
+{
+    /// <summary>The gang-up page's activity button.</summary>
+    public static class DlgGangUpButtonActionType
+    {
+        public const int OpenActivityButtonAction = 20001;
+    }
+}

@@ -405,4 +405,10 @@ namespace Common
             }
         }
     }
+
+    /// <summary>The 3D show's scenes (Avatar3DManager.ChangeScene's id): 0 the plain one.</summary>
+    public enum Anim3DSceneType
+    {
+        Normal = 0,
+    }
 }
