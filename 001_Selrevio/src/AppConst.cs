@@ -116,6 +116,8 @@ public class AppConst
 
     public static int designWidth = 750;//设计分辨率
     public static int designHeight = 1334;
+    /// <summary>app.txt's ApiHost: where the web API calls go instead of the servers they name (empty: as named).</summary>
+    public static string apiHost = "";
     /// <summary>The main update dialog's prefab.</summary>
     public const string MAIN_UI_DLG_MAINUPDATE_NAME = "DlgMainUpdate";
 
@@ -258,6 +260,7 @@ public class AppConst
             loginPort = configHandler.ReadValue("LoginPort", "") + "";
 
         codeURL = configHandler.ReadValue("CodeURL", "") + "";
+        apiHost = configHandler.ReadValue("ApiHost", "") + "";
 
         resourceMode = int.Parse(configHandler.ReadValue("ResourceMode", "0") + "");
         lngType = int.Parse(configHandler.ReadValue("Language", "0") + "");

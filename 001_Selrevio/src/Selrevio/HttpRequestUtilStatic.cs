@@ -148,9 +148,19 @@ namespace Selrevio
             }
         }
 
+        /// <summary>
+        /// With app.txt's ApiHost set, a call to another machine goes to that host instead, with
+        /// its path and query.
+        /// </summary>
+        private static Uri ToApiHost(Uri uri)
+        {
+            if (string.IsNullOrEmpty(AppConst.apiHost) || uri.IsLoopback) return uri;
+            return new Uri(AppConst.apiHost.TrimEnd('/') + uri.PathAndQuery);
+        }
+
         private static HttpWebRequest CreateRequest(string url, string method)
         {
-            HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(new Uri(url));
+            HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(ToApiHost(new Uri(url)));
             webReq.Method = method;
             webReq.Proxy = null;
             webReq.Timeout = 5000;
