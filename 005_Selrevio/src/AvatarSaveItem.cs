@@ -1,47 +1,46 @@
-using IxsaRa;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// One cell of the saved outfits: cell 0 adds a new save (it shows how many are kept), the others
-/// show a saved outfit's picture and whether it is the one worn. The cell's button carries the
-/// outfit's index.
+/// A slot of the saved looks list (DlgAvatar's save page). Slot 0 saves the current look and shows
+/// how many are saved; the others show a saved look's picture, whether it is the look worn now, and
+/// whether it is the one picked (DlgAvatar.saveIndex).
 /// </summary>
 public class AvatarSaveItem : MonoBehaviour
 {
-	public UIButton btn;
-	public UnityEngine.UI.Image icon;
-	public GameObject addObj;
-	public UIText countText;
-	public GameObject choose;
-	public UIButton delBtn;
+    public Image icon;                                      //形象截图
+    public GameObject addRoot;                              //保存当前形象
+    public UIText countText;                                //已保存数量
+    public GameObject infoRoot;                             //已保存的形象
+    public GameObject curMark;                              //当前穿着
+    public GameObject selected;                             //选中
+    public UIButton btn;
 
-	private int index = -1;
+    int index = -1;
 
-	/// <summary>The add cell, with the count of saved outfits.</summary>
-	public void SetInfo(int count)
-	{
-		index = -1;
-		addObj.SetActive(true);
-		icon.gameObject.SetActive(false);
-		choose.SetActive(false);
-		delBtn.gameObject.SetActive(false);
-		countText.SetText($"{count}/{ParamUtils.GetInt(5, 0)}");
-	}
+    /// <summary>Slot 0: saves the current look; saveCount looks are saved.</summary>
+    public void SetInfo(int saveCount)
+    {
+        index = -1;
+        addRoot.SetActive(true);
+        infoRoot.SetActive(false);
+        countText.SetText(saveCount.ToString());
+    }
 
-	public void SetInfo(SaveAvatarData data, int index, bool isCur)
-	{
-		this.index = index;
-		btn.value = index;
-		delBtn.value = index;
-		addObj.SetActive(false);
-		icon.gameObject.SetActive(true);
-		delBtn.gameObject.SetActive(true);
-		choose.SetActive(isCur);
-	}
+    /// <summary>A saved look at index of the list; isCur when it is worn now.</summary>
+    public void SetInfo(SaveAvatarData data, int index, bool isCur)
+    {
+        this.index = index;
+        if (btn != null) btn.value = index;
+        addRoot.SetActive(false);
+        infoRoot.SetActive(true);
+        curMark.SetActive(isCur);
+        SetSelected();
+    }
 
-	/// <summary>Marks the cell when its outfit is the one picked last (DlgAvatar's saveIndex).</summary>
-	public void SetSelected()
-	{
-		choose.SetActive(index >= 0 && index == DlgAvatar._ins.saveIndex);
-	}
+    /// <summary>Marks the slot when its look is the one picked.</summary>
+    public void SetSelected()
+    {
+        selected.SetActive(index >= 0 && index == DlgAvatar._ins.saveIndex);
+    }
 }

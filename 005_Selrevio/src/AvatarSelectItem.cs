@@ -2,59 +2,56 @@ using Common.Config;
 using UnityEngine;
 
 /// <summary>
-/// One character of the character list: its icon and name, whether it is picked and worn, and in
-/// the shop its price in its currency. The cell's button carries the list index.
+/// A cell of the character list (DlgAvatar's character page, DlgAvatarSelect): the character's icon
+/// and name, whether it is picked and whether it is worn, and in the shop its price, or how many a
+/// gift entry holds.
 /// </summary>
 public class AvatarSelectItem : MonoBehaviour
 {
-	public UIButton btn;
-	public UIImage icon;
-	public UIText itemName;
-	public GameObject choose;
-	public GameObject useing;
-	public GameObject giftMark;
-	public GameObject priceObj;
-	public UIText price;
-	public GameObject coinMod;
-	public GameObject xiuTicket;
-	public GameObject diamondMod;
+    public UIImage icon;                                    //角色图标
+    public UIText itemName;                                 //角色名
+    public GameObject choose;                               //选中
+    public GameObject useing;                               //使用中
+    public GameObject priceObj;                             //价格
+    public UIText price;
+    public GameObject diamondMod;                           //价格的货币图标
+    public GameObject coinMod;
+    public GameObject xiuTicket;
+    public UIText count;                                    //赠送的数量
+    public UIButton btn;
 
-	private int index;
+    int index;
 
-	public void SetData(int index, int curIndex, int curUseIndex, DlgAvatar.CharacterItemData data, bool shopMode,
-		PriceInfo priceInfo, int characterPartId)
-	{
-		this.index = index;
-		btn.value = index;
-		if (data != null)
-		{
-			icon.SetSprite(data.data.dis_icon);
-			itemName.SetText(data.data.name);
-			giftMark.SetActive(!data.isBuy);
-			useing.SetActive(data.data.sn == characterPartId);
-		}
-		else
-		{
-			useing.SetActive(index == curUseIndex);
-			giftMark.SetActive(false);
-		}
+    /// <summary>Shows the cell at idx. data is null where the caller lists characters by index
+    /// only; the price shows in the shop when there is one, the count for a gift entry.</summary>
+    public void SetData(int idx, int curIndex, int curUseIndex, DlgAvatar.CharacterItemData data, bool shopMode,
+        PriceInfo info, int characterPartId)
+    {
+        index = idx;
+        if (btn != null) btn.value = idx;
+        ConfAvatarCharacter conf = data?.data;
+        if (conf != null)
+        {
+            icon.SetSprite(conf.dis_icon);
+            itemName.text = conf.name;
+        }
+        useing.SetActive(idx == curUseIndex || (conf != null && conf.sn == characterPartId));
+        priceObj.SetActive(shopMode && info != null && (data == null || data.isBuy));
+        if (info != null)
+        {
+            diamondMod.SetActive(info.currency_type == (int)CurrencyType.diamond);
+            coinMod.SetActive(info.currency_type == (int)CurrencyType.coin);
+            xiuTicket.SetActive(info.currency_type == (int)CurrencyType.xiuTicket);
+            price.text = $"{info.cost}";
+        }
+        count.gameObject.SetActive(data != null && !data.isBuy);
+        if (data != null && !data.isBuy) count.text = $"x{data.count}";
+        UpdateIsOn(curIndex, data);
+    }
 
-		// Price in the shop only: cost_type 1 coins, 2 xiuTicket, 3 diamonds.
-		bool showPrice = shopMode && priceInfo != null;
-		priceObj.SetActive(showPrice);
-		if (showPrice)
-		{
-			price.SetText(priceInfo.cost.ToString());
-			coinMod.SetActive(priceInfo.cost_type == 1);
-			xiuTicket.SetActive(priceInfo.cost_type == 2);
-			diamondMod.SetActive(priceInfo.cost_type == 3);
-		}
-
-		UpdateIsOn(curIndex);
-	}
-
-	public void UpdateIsOn(int curIndex, DlgAvatar.CharacterItemData data = null)
-	{
-		choose.SetActive(index == curIndex);
-	}
+    /// <summary>Marks the cell when it is the one picked.</summary>
+    public void UpdateIsOn(int curIndex, DlgAvatar.CharacterItemData data = null)
+    {
+        choose.SetActive(index == curIndex);
+    }
 }
