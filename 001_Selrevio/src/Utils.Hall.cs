@@ -9,7 +9,7 @@ using UnityEngine;
 public static partial class Utils
 {
     /// <summary>The first length characters of the text, with "..." when it was longer.</summary>
-    public static string SubString(string text, int length)
+    public static string SubString(this string text, int length)
     {
         if (string.IsNullOrEmpty(text) || text.Length <= length) return text ?? "";
         return text.Substring(0, length) + "...";
@@ -49,6 +49,14 @@ public static partial class Utils
         if (t.TotalDays >= 1) return $"{(int)t.TotalDays}天{t.Hours}小时";
         if (t.TotalHours >= 1) return $"{t.Hours}小时{t.Minutes}分钟";
         return $"{Math.Max(1, t.Minutes)}分钟";
+    }
+
+    /// <summary>A picture's size fitted within maxWidth x maxHeight, its shape kept.</summary>
+    public static void SetImageMaxSize(float width, float height, float maxWidth, float maxHeight, out float setWidth, out float setHeight)
+    {
+        float scale = width <= 0 || height <= 0 ? 1 : Math.Min(maxWidth / width, maxHeight / height);
+        setWidth = width * scale;
+        setHeight = height * scale;
     }
 
     /// <summary>The size of a file in bytes, 0 when it is missing.</summary>

@@ -12,6 +12,12 @@ using Const = Selrevio.Const;
 /// </summary>
 public class TW_PlayerMod : ModuleBase<TW_PlayerMod>
 {
+    /// <summary>The order kind a diamond recharge is paid under (RALBETOR.Pay's typeId).</summary>
+    public enum TwRechargeDiamondType
+    {
+        canShow = Pay_OrderType.recharge_diamond,
+    }
+
     public Selrevio.Proto.UserInfoResponsedData m_SelfUserInfo = new Selrevio.Proto.UserInfoResponsedData();
     public Selrevio.Proto.MoneyResponse m_MoneyInfo = new Selrevio.Proto.MoneyResponse();
 

@@ -51,7 +51,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod>
         });
     }
 
-    public void NationalGetAward(string baseId, int gameId, int isFinal)
+    public void NationalGetAward(string baseId = "", int gameId = 0, int isFinal = 0)
     {
         var url = $"{LE_API_Hall.NationalGetAward}&cid={Cid}&base_id={baseId}&game_id={gameId}&is_final={isFinal}";
         HttpRequestUtil.AsyncGet(url, string.Empty, (json) => {

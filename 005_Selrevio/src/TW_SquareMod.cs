@@ -446,7 +446,7 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
     }
     
     //话题TAB
-    public async void SquarePostLabelTabs(int secondLabelId, Action<bool,LabelTabListData> callback)
+    public async void SquarePostLabelTabs(int secondLabelId, Action<bool,LabelTabListData> callback = null)
     {
         var url = $"{Selrevio.Const.LE_API_Hall.SquarePostLabelTabs}&secondLabelId={secondLabelId}";
         Debugger.Log("SquarePostLabelTabs request:" + url);
@@ -472,7 +472,7 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
     }
     
     //话题详情
-    public async void SquarePostLabelDetail(int secondLabelId, Action<bool,LabelDetailData> callback)
+    public async void SquarePostLabelDetail(int secondLabelId, Action<bool,LabelDetailData> callback = null)
     {
         var url = $"{Selrevio.Const.LE_API_Hall.SquarePostLabelDetail}&secondLabelId={secondLabelId}";
         Debugger.Log("SquarePostLabelDetail request:" + url);
