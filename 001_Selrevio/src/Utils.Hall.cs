@@ -51,6 +51,14 @@ public static partial class Utils
         return $"{Math.Max(1, t.Minutes)}分钟";
     }
 
+    /// <summary>A picture's size fitted within maxWidth x maxHeight, its shape kept.</summary>
+    public static void SetImageMaxSize(float width, float height, float maxWidth, float maxHeight, out float setWidth, out float setHeight)
+    {
+        float scale = width <= 0 || height <= 0 ? 1 : Math.Min(maxWidth / width, maxHeight / height);
+        setWidth = width * scale;
+        setHeight = height * scale;
+    }
+
     /// <summary>The size of a file in bytes, 0 when it is missing.</summary>
     public static long FileSize(string path) => File.Exists(path) ? new FileInfo(path).Length : 0;
 
