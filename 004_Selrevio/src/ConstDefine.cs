@@ -158,5 +158,6 @@ public class ConstDefine
         Splash,
         StartLocalGame,
         StateMachine,
+        ROOMSHOPPING,
     }
 }

@@ -36,6 +36,14 @@ namespace Selrevio
         }
 
         /// <summary>
+        /// The game's form: the mask wish, and whether a failed request also answers "".
+        /// </summary>
+        public static void AsyncGet(string requestUrl, string paramData, Action<string> func, bool showMask, bool isCatch)
+        {
+            AsyncGet(requestUrl, paramData, func, null, isCatch, false);
+        }
+
+        /// <summary>
         /// Each call gets its own HttpThread. With isCatch, a failed request also answers "".
         /// </summary>
         public static void AsyncGet(string requestUrl, string paramData, Action<string> func, WebHeaderCollection headers = null, bool isCatch = false, bool noMac = false)
@@ -71,6 +79,14 @@ namespace Selrevio
             HttpWebRequest webReq = CreateRequest(requestUrl, "POST");
             WriteBody(webReq, postData, contentType);
             return ReadResponse(webReq);
+        }
+
+        /// <summary>
+        /// A request object posted as its JSON.
+        /// </summary>
+        public static UniTask<string> POSTAsync(string requestUrl, object postData, string contentType = "application/json")
+        {
+            return POSTAsync(requestUrl, Newtonsoft.Json.JsonConvert.SerializeObject(postData), contentType);
         }
 
         /// <summary>

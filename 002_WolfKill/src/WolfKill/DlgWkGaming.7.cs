@@ -38,15 +38,6 @@ namespace WolfKill
         }
         private List<HintRecord> _hintRecordList = new List<HintRecord>();
 
-        class HintInfo
-        {
-            public string Text { get; set; }
-            public float DelayTime { get; set; }
-            public int Type { get; set; }
-            public string AudioPath { get; set; }
-            public int Priority { get; set; }
-        }
-
         private Queue<HintInfo> m_hintQueue = new Queue<HintInfo>();
         private Queue<HintInfo> m_compareQueue = new Queue<HintInfo>();
 
@@ -63,6 +54,8 @@ namespace WolfKill
             PoliceChooseSpeak, //警长选择界面
             TrialVote, // 放逐投票
             Nominate, // 出局提名
+            NOMINATING = Nominate, // 提名中：可选座位
+            NOMINATE = NONE, // 提名结束：回到无选择
         }
 
         class GameStageInfo

@@ -1,8 +1,9 @@
+using Store = Selrevio.Const.Store;
 using System;
 using Selrevio;
 using UnityEngine;
 using UnityEngine.UI;
-using static DailyTaskResult;
+
 
 namespace WolfKill
 {
