@@ -28,7 +28,7 @@ public static class CommonUIUtils
     /// The color is hex without the leading '#', e.g. ("Hi", "ff0000") gives
     /// "&lt;color=#ff0000&gt;Hi&lt;/color&gt;".
     /// </summary>
-    public static string SetColor(string str, string color)
+    public static string SetColor(this string str, string color)
     {
         return string.Format("<color=#{0}>{1}</color>", color, str);
     }

@@ -10,6 +10,7 @@ using SelveVia;
 using Spine.Unity;
 using WolfKill;
 using UnityEngine;
+using static UnityEngine.Object;
 using UnityEngine.UI;
 using IxsaRa;
 using Selrevio;

@@ -58,6 +58,14 @@ public class UIWrapContent : MonoBehaviour
         }
     }
 
+    /// <summary>Destroys the rows made so far; the next SetDataNum makes them anew.</summary>
+    public void DestroyOldItem()
+    {
+        foreach (Transform row in m_Rows) Destroy(row.gameObject);
+        m_Rows.Clear();
+        DataNum = 0;
+    }
+
     private void UpdateItem(Transform row, int index)
     {
         if (m_UpdateItem != null)

@@ -83,8 +83,8 @@ namespace WolfKill
             {
                 //弹窗
                 CommonUIUtils.ShowDialogCommon(WkStrHelper.GetSafeStr(10190034),//放弃保存
-                    WkStrHelper.GetSafeStr(10180002),//放弃
-                    WkStrHelper.GetSafeStr(10180001), //保存
+                    10180002,//放弃
+                    10180001, //保存
                     ConfirmModify,
                     Close);
 

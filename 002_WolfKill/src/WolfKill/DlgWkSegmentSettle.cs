@@ -312,7 +312,7 @@ namespace WolfKill
             //传奇
             if (info.CurRankLevel == 7)
             {
-                objStarsGold.SetActive(false);
+                this.objStarsGold.SetActive(false);
                 rectCursor.gameObject.SetActive(true);
                 imgProgress.fillAmount = 1;
                 txtProgress.text = $"{info.currentScore}/{info.CurrentMaxScore}";

@@ -470,6 +470,7 @@ namespace WolfKill
     {
         const UIEventName CLICK = UIEventName.UI_BTNCLICK;
         const int TOGGLE_SELECTED = 22;
+        const MessageUGUI WRAPCONTENT_UPDATE = MessageUGUI.ListItemOnUpdate;
     }
 
     public partial class DlgWkSaishi_Pipei
@@ -538,6 +539,18 @@ namespace WolfKill
         enum Btn_Page { btn_Page = 10 }
 
         enum UI_Event { Fun_Close = -1 }
+    }
+
+    public partial class DlgWkPictureTips
+    {
+        /// <summary>The dialog's related objects, in the prefab's order.</summary>
+        enum GameObjs { Banner, Content, Item, PointList, Point, LeftBtnGo, RightBtnGo, CloseBtnGo, Txt_Close }
+
+        enum Btn_Page { btn_Page = 10 }
+
+        enum UI_Event { Fun_Close = -1 }
+
+        enum UI_BtnCall { Btn_LeftArrow = 1 }
     }
 
     public partial class DlgWkUseCoinConfirm

@@ -49,6 +49,9 @@ namespace UnityEngine
 
         public bool activeSelf => m_ActiveSelf;
 
+        /// <summary>The engine's old name of activeSelf and SetActive.</summary>
+        public bool active { get => activeSelf; set => SetActive(value); }
+
         public bool activeInHierarchy
         {
             get
