@@ -16,6 +16,12 @@ public enum AssetType
     ModelPrefab = Prefab,
     BYTES = Other,
     BYTE_COLD = Other,
+    // The main update's prefab, and the hall's resources (named by the update as "res_hall").
+    MAIN = Prefab,
+    RES_Hall = 6,
+    // The dressing's part prefabs and its action effects.
+    DlgAvatar = Prefab,
+    Effect = Prefab,
     PREFAB = Prefab,
     prefab = Prefab,
     ePRefab = Prefab,

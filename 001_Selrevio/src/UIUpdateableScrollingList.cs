@@ -1145,7 +1145,7 @@ public class UIUpdateableScrollingList : MonoBehaviour,
     }
 
 
-    public void UpdatePage(bool state, int contentLength, bool enableLoadMore, bool hasMore,bool enableReload = true)
+    public void UpdatePage(bool state, int contentLength, bool enableLoadMore = false, bool hasMore = false,bool enableReload = true)
     {
         dragUpExecute = false;
         if (!state)

@@ -7,7 +7,13 @@ public enum AvatarChangeType
     model = 1,
     blender,
     texture,
-    makeup
+    makeup,
+    Model = model,
+    Blender = blender,
+    Texture = texture,
+    Makeup = makeup,
+    MakeUp = makeup,
+    Blend = blender,
 }
 public enum AvatarTabs
 {

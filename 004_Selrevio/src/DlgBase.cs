@@ -13,6 +13,15 @@ public class DlgBase
 
     public UISystem m_Dlg;
 
+    /// <summary>The dialog's loaded UISystem (m_Dlg), as some dialogs read it.</summary>
+    public UISystem Dlg => m_Dlg;
+
+    // The engine's object copies and removal, called by the room dialogs as a behaviour calls them.
+    protected static T Instantiate<T>(T original) where T : Object => Object.Instantiate(original);
+    protected static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object => Object.Instantiate(original, parent, worldPositionStays);
+    protected static void Destroy(Object obj) => Object.Destroy(obj);
+    protected static void DestroyImmediate(Object obj) => Object.DestroyImmediate(obj);
+
     /// <summary>
     /// Keyed by mz_Name. Entries leave only through OnDlgDestroy, or through OnDlgShow when the
     /// stored value is null.
@@ -193,7 +202,7 @@ public class DlgBase
     {
     }
 
-    public void LoadPrefab(string Name, System.Action closeF, Transform trs, string tp = "")
+    public void LoadPrefab(string Name, System.Action closeF = null, Transform trs = null, string tp = "")
     {
         this.mz_Name = Name;
         this.m_CloseFunc = closeF;

@@ -207,6 +207,11 @@ public static class MsgMode
     public const int MODE_ALL = 3;
 }
 
+/// <summary>Which way a dressing tip's dot points; no file names a direction.</summary>
+public enum QiPaoPointDir
+{
+}
+
 /// <summary>Where a dressing tip points in from; Error when it points nowhere.</summary>
 public enum PointInType
 {
@@ -227,4 +232,24 @@ public static class WebEventEnum
 public static class WebActEnum
 {
     public const int ALL_PORTRAIT = 0;
+}
+
+/// <summary>Where a part is recycled from (the recycle dialog's type: 1 the person, 2 the
+/// dressing room's wardrobe, whose rows are the gifted ones).</summary>
+public enum AvatarPageType
+{
+    AtPerson = 1,
+    AtAvatarChangeRoom = 2,
+}
+
+/// <summary>Where the search dialog is opened from (its OpenFrom: 5 the square).</summary>
+public static class SearchType
+{
+    public const int twj = 5;
+}
+
+/// <summary>What a single-field edit changes (DlgSingleItemEdit's operateId: 8 the bio).</summary>
+public enum SingleItemEditType
+{
+    EditPersonalDesc = 8,
 }
