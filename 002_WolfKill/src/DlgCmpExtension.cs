@@ -15,21 +15,21 @@ public static class DlgCmpExtension
 
     public static T GetComponent<T>(this object obj) where T : class
     {
-        return obj.Get<T>();
+        return Get<T>(obj);
     }
 
     public static void SetActive(this object obj, bool value)
     {
-        obj.Get<GameObject>()?.SetActive(value);
+        Get<GameObject>(obj)?.SetActive(value);
     }
 
     public static void SetSprite(this object obj, string spriteName)
     {
-        obj.Get<UIImage>().SetSprite(spriteName);
+        Get<UIImage>(obj).SetSprite(spriteName);
     }
 
     public static void SetText(this object obj, string text)
     {
-        obj.Get<UIText>().SetText(text);
+        Get<UIText>(obj).SetText(text);
     }
 }
