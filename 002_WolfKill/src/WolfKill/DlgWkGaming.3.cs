@@ -510,7 +510,7 @@ namespace WolfKill
             {
                 SeatInfo seatInfo = new SeatInfo();
                 seatInfo.seatStatus = ESeatStatus.NoPlayer;
-                seatInfo.headType = _isLeft ? EHeadType.Copper : EHeadType.Silver;
+                seatInfo.headType = _isLeft ? EHeadType.Left : EHeadType.Right;
                 seatInfo.GrainUrl = "";
                 seatInfo.Online = false;
                 seatInfo.IsMuted = false;
@@ -521,7 +521,7 @@ namespace WolfKill
             SeatInfo info = new SeatInfo();
             info.seatStatus = ESeatStatus.HasPlayer;
             info.seatId = tablePlayer.SeatID;
-            info.headType = _isLeft ? EHeadType.Copper : EHeadType.Silver;
+            info.headType = _isLeft ? EHeadType.Left : EHeadType.Right;
             info.HeadFrame = tablePlayer.HeadBoxIcon;
             info.UserID = tablePlayer.PlayerUID;
 

@@ -89,9 +89,9 @@ public class WkSkillBox : MonoBehaviour
     {
         _canClick = true;
         BoxGo.SetActive(value: true);
-        Utils.SafeActive(EffDropDownGo, isOn: true);
-        Utils.SafeActive(EffShakeGo, isOn: false);
-        Utils.SafeActive(EffOpenGo, isOn: false);
+        Utils.SafeActive(EffDropDownGo, true);
+        Utils.SafeActive(EffShakeGo, false);
+        Utils.SafeActive(EffOpenGo, false);
         // Checked again because the phase may have started during the start delay.
         if (NeedAutoOpen())
         {
@@ -133,9 +133,9 @@ public class WkSkillBox : MonoBehaviour
             OnClickItem();
             return;
         }
-        Utils.SafeActive(EffDropDownGo, isOn: false);
-        Utils.SafeActive(EffShakeGo, isOn: true);
-        Utils.SafeActive(EffOpenGo, isOn: false);
+        Utils.SafeActive(EffDropDownGo, false);
+        Utils.SafeActive(EffShakeGo, true);
+        Utils.SafeActive(EffOpenGo, false);
         DoBoxShake();
         IxsaRa.Singleton<WkAudioMod>.Inst.CheckAndPlayUiEffect("baoxiangyaohuang");
         if (_boxShakeTimer != null)
@@ -187,9 +187,9 @@ public class WkSkillBox : MonoBehaviour
         }
         IxsaRa.Singleton<WkAudioMod>.Inst.CheckAndPlayUiEffect("baoxiangkaiqi");
         BoxAnimator.SetTrigger(_clickAnimTrigger);
-        Utils.SafeActive(EffDropDownGo, isOn: false);
-        Utils.SafeActive(EffShakeGo, isOn: false);
-        Utils.SafeActive(EffOpenGo, isOn: true);
+        Utils.SafeActive(EffDropDownGo, false);
+        Utils.SafeActive(EffShakeGo, false);
+        Utils.SafeActive(EffOpenGo, true);
         ShowUIArea();
         // DlgWkShowSkillBox hides its countdown on this event.
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("SkillBoxOpen");

@@ -7,11 +7,5 @@ namespace Sirenix.Utilities
     {
         /// <summary>True for a null list or one with no element.</summary>
         public static bool IsNullOrEmpty<T>(this IList<T> list) => list == null || list.Count == 0;
-
-        /// <summary>Adds each element of the range to the set.</summary>
-        public static void AddRange<T>(this HashSet<T> hashSet, IEnumerable<T> range)
-        {
-            foreach (T item in range) hashSet.Add(item);
-        }
     }
 }
