@@ -35,7 +35,7 @@ namespace WolfKill
                 OnShow();
                 return;
             }
-            LoadPrefab("DlgWkClickLikeMessage");
+            LoadPrefab("DlgWkClickLikeMessage", null, null);
         }
 
         public override void OnInit(GameObject Go)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using GameCode.Scripts.Manager;
 using UnityEngine;
+using static WolfKill.Events.TableBoard;
 
 namespace WolfKill
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Game;
+using Game.Common.Mono;
 using IxsaRa;
 using UnityEngine;
 

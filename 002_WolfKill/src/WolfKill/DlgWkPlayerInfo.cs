@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using WolfKill.Config;
 using static ConstDefine;
+using static WolfKill.Events;
 
 namespace WolfKill
 {
@@ -1040,7 +1041,7 @@ namespace WolfKill
             // GAME.
             int seatId = playerSeatInfo.SeatID;
             int tagId = Convert.ToInt32(b);
-            TableBoardInfo tableBoard = TableBoardMod.Inst.CurTableBoard;
+            TableBoard tableBoard = TableBoardMod.Inst.CurTableBoard;
             var table = ConfTableBoardBase.Get(tableBoard.BoardId);
             if (table.roleStatusIDs.Contains(tagId))
             {
