@@ -7,6 +7,10 @@ public enum EGameType
     WolfKill,
     Werewolf,
     Rank,
+    /// <summary>Back in the hall from a game.</summary>
+    _SKIPHALL,
+    /// <summary>The game a simple room's start button opens (DlgSimpleRoom).</summary>
+    GAMETYPE_RUYANG,
 }
 
 /// <summary>

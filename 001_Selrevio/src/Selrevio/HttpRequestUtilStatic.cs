@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Cysharp.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Selrevio.Const;
 
 namespace Selrevio
@@ -19,9 +22,9 @@ namespace Selrevio
     {
         private static readonly HttpThread CommonThread = new HttpThread();
 
-        public static void AsyncGet(string requestUrl, Action<string> func = null)
+        public static void AsyncGet(string requestUrl, Action<string> func = null, WebHeaderCollection headers = null)
         {
-            AsyncGet(requestUrl, "", func);
+            AsyncGet(requestUrl, "", func, headers);
         }
 
         /// <summary>
@@ -113,6 +116,22 @@ namespace Selrevio
         }
 
         /// <summary>
+        /// Posts an object: as JSON when the content type says so, else its public fields and
+        /// properties as a form.
+        /// </summary>
+        public static UniTask<string> POSTAsync(this string requestUrl, object postData, string contentType = "application/json")
+        {
+            if (contentType.Contains("json")) return POSTAsync(requestUrl, JsonConvert.SerializeObject(postData), contentType);
+            var pairs = new List<string>();
+            foreach (var p in JObject.FromObject(postData).Properties())
+            {
+                string value = p.Value.Type == JTokenType.String ? (string)p.Value : p.Value.ToString(Formatting.None);
+                pairs.Add(WebUtility.UrlEncode(p.Name) + "=" + WebUtility.UrlEncode(value));
+            }
+            return POSTAsync(requestUrl, string.Join("&", pairs), contentType);
+        }
+
+        /// <summary>
         /// Posts a file as multipart form data under fieldName; the answer's text, or "" on failure.
         /// </summary>
         public static async UniTask<string> UploadFile(string requestUrl, string filePath, CookieContainer cookies, string fieldName, string fileName)
@@ -145,9 +164,19 @@ namespace Selrevio
             }
         }
 
+        /// <summary>
+        /// With app.txt's ApiHost set, a call to another machine goes to that host instead, with
+        /// its path and query.
+        /// </summary>
+        private static Uri ToApiHost(Uri uri)
+        {
+            if (string.IsNullOrEmpty(AppConst.apiHost) || uri.IsLoopback) return uri;
+            return new Uri(AppConst.apiHost.TrimEnd('/') + uri.PathAndQuery);
+        }
+
         private static HttpWebRequest CreateRequest(string url, string method)
         {
-            HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(new Uri(url));
+            HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(ToApiHost(new Uri(url)));
             webReq.Method = method;
             webReq.Proxy = null;
             webReq.Timeout = 5000;

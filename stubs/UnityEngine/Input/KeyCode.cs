@@ -6,6 +6,8 @@ namespace UnityEngine
         None = 0,
         Escape = 27,
         Space = 32,
+        Alpha0 = 48,
+        Alpha1 = 49,
         A = 97,
         B = 98,
         E = 101,
