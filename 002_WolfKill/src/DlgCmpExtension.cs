@@ -2,17 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// The reads WolfKill's dialogs make on the entries of DlgBase.m_Cmp (stored as object: a
-/// GameObject or one of its components): the component or object asked for, shown or hidden,
-/// its sprite or text set.
+/// GameObject or one of its components), beside Common's Get: the component asked for, shown or
+/// hidden, its sprite or text set.
 /// </summary>
 public static class DlgCmpExtension
 {
-    public static T Get<T>(this object obj) where T : class
-    {
-        if (obj is Component component && typeof(T) == typeof(GameObject)) return component.gameObject as T;
-        return Tp<T>.Get(obj);
-    }
-
     public static T GetComponent<T>(this object obj) where T : class
     {
         return obj.Get<T>();
