@@ -9,21 +9,21 @@ public static class DlgCmpExtension
 {
     public static T GetComponent<T>(this object obj) where T : class
     {
-        return Get<T>(obj);
+        return obj.Get<T>();
     }
 
     public static void SetActive(this object obj, bool value)
     {
-        Get<GameObject>(obj)?.SetActive(value);
+        obj.Get<GameObject>()?.SetActive(value);
     }
 
     public static void SetSprite(this object obj, string spriteName)
     {
-        Get<UIImage>(obj).SetSprite(spriteName);
+        obj.Get<UIImage>().SetSprite(spriteName);
     }
 
     public static void SetText(this object obj, string text)
     {
-        Get<UIText>(obj).SetText(text);
+        obj.Get<UIText>().SetText(text);
     }
 }
