@@ -136,7 +136,7 @@ namespace WolfKill
                 return;
 
             // Normal-room complaint replies open the credit check dialog with the server message.
-            DlgWKCreditCheck.Ins.Open(upDate: msg);
+            DlgWKCreditCheck.Ins.Open(null, null, msg);
         }
 
         // 请求举报确认
@@ -196,9 +196,9 @@ namespace WolfKill
                 CreditScoreReportResponse response = (CreditScoreReportResponse)(JsonConvert.DeserializeObject<CreditScoreReportResponse>(data));
                 if (response.code == 0)
                 {
-                    DlgWkMessage._ins.Open(message: "购买成功 ");
+                    DlgWkMessage._ins.Open(null, null, "购买成功 ");
                 }else{
-                    DlgWkMessage._ins.Open(message: response.message);
+                    DlgWkMessage._ins.Open(null, null, response.message);
                 }
 
                 // The low-score dialog closes after any reply, whether the purchase succeeded or
@@ -236,7 +236,7 @@ namespace WolfKill
                 this.credit_InSufficient = credit_InSufficient;
                 isInsufficientCredit = true;
 
-                DlgWKCreditScoreLow.Ins.Open(upDate: credit_InSufficient);
+                DlgWKCreditScoreLow.Ins.Open(null, null, credit_InSufficient);
             }
         }
 
@@ -257,7 +257,7 @@ namespace WolfKill
             if (!this.isInsufficientCredit || this.credit_InSufficient == null )
                 return;
 
-            DlgWKCreditScoreLow.Ins.Open(upDate: this.credit_InSufficient);
+            DlgWKCreditScoreLow.Ins.Open(null, null, this.credit_InSufficient);
 
             this.isInsufficientCredit = false;
         }

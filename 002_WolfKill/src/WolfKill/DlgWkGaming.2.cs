@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using DG.Tweening.Core.Enums;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Video;

@@ -966,7 +966,7 @@ namespace WolfKill
                     var msg = succ
                         ? WkStrHelper.GetStrDictionary(10160023)
                         : WkStrHelper.GetStrDictionary(10160024);
-                    DlgWkMessage._ins.Open(null, null, msg, 1);
+                    DlgWkMessage._ins.Open(null, null, new object[] { msg, 1 });
                     _specialSkillTimer = TimerManager.Instance.CreateTimer(TimerType.FPS, false, 1f,
                         () =>
                         {
@@ -974,7 +974,7 @@ namespace WolfKill
                             if (self != null)
                             {
                                 var seatId = succ ? targetSeatID : self.SeatID;
-                                DlgWkMessage._ins.Open(null, null, string.Format("{0}号出局", seatId + 1), 1);
+                                DlgWkMessage._ins.Open(null, null, new object[] { string.Format("{0}号出局", seatId + 1), 1 });
                             }
                         });
                 });
@@ -991,10 +991,10 @@ namespace WolfKill
             {
                 _specialSkillTimer = TimerManager.Instance.CreateTimer(TimerType.FPS, false, 1.53f, () =>
                 {
-                    DlgWkMessage._ins.Open(null, null,
+                    DlgWkMessage._ins.Open(null, null, new object[] {
                         WkStrHelper.GetStrDictionary(
                             campType == 1 ? 10160052 : 10160053, new PhaseParamInfo {AimSeatID = targetSeatID}),
-                        1);
+                        1 });
                 });
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using BestHTTP.SecureProtocol.Org.BouncyCastle.Crypto.Engines;
 using GameCode.Scripts.Manager;
 using SimpleJSON;
 using IxsaRa;
