@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using UnityEngine;
+using WolfKill;
 using Xunit;
 
 /// <summary>
@@ -53,5 +56,85 @@ public class Part002bTests
             PlayerPDHelper.SetIntTime("shop_icon", WKDateTimeConvert.GetMidNightTimestamp());
             Assert.False(WKDateTimeConvert.GetIsNewDay("shop_icon"));
         }
+    }
+
+    /// <summary>The start scene's UI root and UIManager, after their first frame.</summary>
+    static void UIScene()
+    {
+        var root = new GameObject("UIRoot");
+        new GameObject("UICamera").AddComponent<Camera>().transform.SetParent(root.transform);
+        root.AddComponent<UIRoot>();
+        root.AddComponent<UIManager>();
+        new GameObject("Resources").AddComponent<ResourceManager>();
+        EngineLoop.Tick(StartScene.FrameSeconds);
+    }
+
+    /// <summary>The coin-use confirm as its prefab holds it (its objects in the dialog's order), loaded and shown.</summary>
+    static UIToggle LoadedCoinConfirm(DlgBase dlg, out UIText title)
+    {
+        var go = new GameObject(dlg.mz_Name);
+        dlg.m_Dlg = go.AddComponent<UISystem>();
+        var objs = new GameObject[11];
+        for (int i = 0; i < objs.Length; i++)
+        {
+            objs[i] = new GameObject("obj" + i);
+            objs[i].transform.SetParent(go.transform);
+        }
+        foreach (int i in new[] { 0, 1, 4, 8, 9 }) objs[i].AddComponent<UIText>();
+        objs[2].AddComponent<UIImage>();
+        UIToggle toggle = objs[5].AddComponent<UIToggle>();
+        dlg.m_Dlg.relatedGameObject = objs;
+        dlg.OnInit(go);
+        DlgBase.OnDlgShow(dlg.mz_Name);
+        title = objs[0].GetComponent<UIText>();
+        return toggle;
+    }
+
+    // Spending coins in a room asks first: the confirm shows its texts, hands the "don't ask again"
+    // choice to the caller's confirm, and closes; a confirm left open closes without an answer
+    // when the speaking seat moves on.
+    [Fact]
+    public void CoinUseConfirmHandsOnTheChoiceAndClosesWhenTheSpeakerMoves()
+    {
+        var answers = new List<bool>();
+        var param = new DlgWkUseCoinConfirm.UIOpenParam { type = 0, titleText = "Use 100 coins", rightBtnAction = on => answers.Add(on) };
+        using (new TestEngine())
+        {
+            UIScene();
+            var dlg = DlgWkUseCoinConfirm._ins;
+            dlg.Open(null, null, param);
+            UIToggle noMoreTips = LoadedCoinConfirm(dlg, out UIText title);
+            Assert.Equal("Use 100 coins", title.text);
+            noMoreTips.isOn = true;
+            DlgBase.OnDlgEvent("DlgWkUseCoinConfirm", (int)UIEventName.UI_BTNCLICK, 2, null);
+            Assert.Equal(new[] { true }, answers);
+            Assert.False(UIManager.instance.TryGetDlgSystem("DlgWkUseCoinConfirm", out _));
+        }
+        using (new TestEngine())
+        {
+            UIScene();
+            var dlg = DlgWkUseCoinConfirm._ins;
+            dlg.Open(null, null, param);
+            LoadedCoinConfirm(dlg, out _);
+            Assert.True(UIManager.instance.TryGetDlgSystem("DlgWkUseCoinConfirm", out _));
+            LE_Single<LE_Event_Mgr>.Get().DispatchEvent("NowSpeakSeatChange", 3);
+            Assert.False(UIManager.instance.TryGetDlgSystem("DlgWkUseCoinConfirm", out _));
+            Assert.Single(answers);
+        }
+    }
+
+    // The member lists' last login reads as the largest whole unit ago; an activity's countdown
+    // never goes below nothing once its time has passed.
+    [Fact]
+    public void LastLoginAgoAndCountdownToATime()
+    {
+        long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        Assert.Equal("刚刚", TimeUtil.FormatTimeAgo(TimeUtil.FromTimetag(now - 20_000, true)));
+        Assert.Equal("5分钟前", TimeUtil.FormatTimeAgo(TimeUtil.FromTimetag(now - 5 * 60_000 - 1000, true)));
+        Assert.Equal("2天前", TimeUtil.FormatTimeAgo(TimeUtil.FromTimetag(now - 50 * 3_600_000L, false)));
+
+        TimeSpan left = TimeUtil.FormatTimeFuture(TimeUtil.FromTimeTagByMilliSecond(now + 3 * 3_600_000L + 60_000, true));
+        Assert.Equal(3, left.Hours);
+        Assert.Equal(TimeSpan.Zero, TimeUtil.FormatTimeFuture(TimeUtil.FromTimeTagByMilliSecond(now - 1000, true)));
     }
 }

@@ -35,7 +35,7 @@ namespace WolfKill
                 OnShow();
                 return;
             }
-            LoadPrefab("DlgWkClickLikeMessage", null, null);
+            LoadPrefab("DlgWkClickLikeMessage");
         }
 
         public override void OnInit(GameObject Go)
