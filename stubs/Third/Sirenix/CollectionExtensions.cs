@@ -1,4 +1,5 @@
-// Odin's collection helpers (Sirenix.Utilities) that the files call.
+// Odin's collection helpers (Sirenix.Utilities) that the files call (a set's AddRange is in
+// LinqExtensions.cs).
 using System.Collections.Generic;
 
 namespace Sirenix.Utilities
