@@ -33,11 +33,6 @@ public class UIScrollView : ScrollRect
     public bool dragEventOn = false;
 
     /// <summary>Scrolls by placing the content at the position.</summary>
-    public void SetContentPos(Vector2 pos)
-    {
-        content.anchoredPosition = pos;
-    }
-
     public class DragEvent : UnityEvent<Vector2> { }
 
     public DragEvent OnDragBegin = new DragEvent();

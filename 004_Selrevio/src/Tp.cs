@@ -10,6 +10,7 @@ public static class Tp<T> where T : class
     public static T Get(object obj)
     {
         if (obj is T t) return t;
+        if (obj is Component component && typeof(T) == typeof(GameObject)) return component.gameObject as T;
         if (obj is GameObject go) return go.GetComponent<T>();
         if (obj is Component c) return c.GetComponent<T>();
         return null;

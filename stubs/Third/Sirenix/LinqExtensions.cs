@@ -1,18 +1,8 @@
 // Stand-in of Odin Inspector's utilities (Sirenix.Utilities): the collection and engine-object
 // helpers the hall's dialogs call.
-using System.Collections.Generic;
 
 namespace Sirenix.Utilities
 {
-    public static class LinqExtensions
-    {
-        /// <summary>Adds every item of range to the set.</summary>
-        public static void AddRange<T>(this HashSet<T> hashSet, IEnumerable<T> range)
-        {
-            foreach (T item in range) hashSet.Add(item);
-        }
-    }
-
     public static class UnityExtensions
     {
         /// <summary>True for null and for an engine object already destroyed.</summary>
