@@ -112,3 +112,69 @@ public partial class WK_ErrorLogMod
         Other = 5,
     }
 }
+
+namespace WolfKill
+{
+    /// <summary>
+    /// A list page's kind as the followed-rooms lists ask for a page: PAGE_TYPE_END_INDEX marks a
+    /// page asked for after the conditions changed (FollowRoomInfoNormal reads it as 1).
+    /// </summary>
+    public interface IPageInfo
+    {
+        public enum PAGE_TYPE
+        {
+            PAGE_TYPE_NONE = 0,
+            PAGE_TYPE_END_INDEX = 1,
+        }
+    }
+}
+
+/// <summary>The native SDK's answers as the native gift player waits on them (SDKType.PLAYSVGA).</summary>
+public static class Module
+{
+    public enum MsgIDDef
+    {
+        SDK_MSG = SDKType.PLAYSVGA,
+    }
+}
+
+/// <summary>Whether the player may speak, as the voice status request sends it.</summary>
+public enum EUpLoadSpeakType
+{
+    NoSpeak = 0,
+    Free = 1,
+}
+
+/// <summary>
+/// The messages the waiting room sends and listens to: the server's (MsgId's numbers) and the
+/// voice engine's volume report (-1000, as WolfKillAgoraMod and the settlement listen to it) and
+/// the native permission tip (RALBETOR.OpenPerssionTip's MsgType.PERMISSION_TIP).
+/// </summary>
+public enum EWebSocketMessageType
+{
+    RoomStartGame = MsgId.CsroomStartGame,
+    SitDown = MsgId.CssitDown,
+    VoiceStatus = MsgId.CsvoiceStatus,
+    AgoraVolume = -1000,
+    PermissionTipContent = Selrevio.Const.MsgType.PERMISSION_TIP,
+}
+
+public enum EWolfKillGameType
+{
+    WOLF_KILL = PBGameType.PBGameTypeWolkill,
+}
+
+/// <summary>The phone permissions the waiting room asks the player to turn on.</summary>
+public enum EPopOutPermissionType
+{
+    AudioPlayerPermission = 1,
+    SystemNotifyPermission = 2,
+    SuspensionPermission = 3,
+    HiddenHomePermission = 4,
+}
+
+/// <summary>The luxury game's messages: the voice engine's volume report (-1000).</summary>
+public enum MainId
+{
+    Emotion = EWebSocketMessageType.AgoraVolume,
+}
