@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using GameCode.Scripts;
-using Sirenix.Serialization;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;

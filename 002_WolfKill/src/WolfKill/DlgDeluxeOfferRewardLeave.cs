@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using GameCode.Scripts;
-using Sirenix.Serialization;
 using IxsaRa;
 using UnityEngine;
 using UnityEngine.UI;

@@ -478,7 +478,7 @@ namespace WolfKill
             }, false);
             _resLoaders.Add(loader);
         }
-        public void PlayEffectAtHead(Transform parent, string prefab, float playTime, Vector3 pos = new Vector3())
+        public void PlayEffectAtHead(Transform parent, string prefab, float playTime = 1f, Vector3 pos = new Vector3())
         {
             PlayOneAnimation(parent, prefab, pos);
             // The timer clears every tracked out effect, not only the one loaded here, and

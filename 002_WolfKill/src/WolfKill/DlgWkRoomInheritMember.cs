@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Coffee.UIExtensions;
 using DG.Tweening;
 using GameCode.Scripts.Manager;
 using UnityEngine;

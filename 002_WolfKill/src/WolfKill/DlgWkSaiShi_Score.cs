@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Coffee.UIExtensions;
 using DG.Tweening;
 using IxsaRa;
 using UnityEngine;

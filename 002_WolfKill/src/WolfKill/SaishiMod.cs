@@ -55,6 +55,12 @@ namespace WolfKill
         /// 当前比赛进入类型(0:默认，1：从比赛大厅点击，2：从比赛任务中点击）
         /// </summary>
         public int kEnterType = 0;
+
+        /// <summary>Where a tournament was entered from: 0 from the match hall itself; other values from the hall or a task.</summary>
+        public static class SaishiEnterType
+        {
+            public const int Match = 0;
+        }
         /// <summary>
         /// 当前场景名称
         /// </summary>
