@@ -1,5 +1,4 @@
-// Odin's collection helpers (Sirenix.Utilities) that the files call (a set's AddRange is in
-// LinqExtensions.cs).
+// Odin's collection helpers (Sirenix.Utilities) that the files call.
 using System.Collections.Generic;
 
 namespace Sirenix.Utilities
@@ -8,5 +7,11 @@ namespace Sirenix.Utilities
     {
         /// <summary>True for a null list or one with no element.</summary>
         public static bool IsNullOrEmpty<T>(this IList<T> list) => list == null || list.Count == 0;
+
+        /// <summary>Adds each element of the range to the set.</summary>
+        public static void AddRange<T>(this HashSet<T> hashSet, IEnumerable<T> range)
+        {
+            foreach (T item in range) hashSet.Add(item);
+        }
     }
 }

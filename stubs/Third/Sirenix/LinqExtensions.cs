@@ -3,15 +3,6 @@
 
 namespace Sirenix.Utilities
 {
-    public static class LinqExtensions
-    {
-        /// <summary>Adds each element of the range to the set.</summary>
-        public static void AddRange<T>(this System.Collections.Generic.HashSet<T> hashSet, System.Collections.Generic.IEnumerable<T> range)
-        {
-            foreach (T item in range) hashSet.Add(item);
-        }
-    }
-
     public static class UnityExtensions
     {
         /// <summary>True for null and for an engine object already destroyed.</summary>
