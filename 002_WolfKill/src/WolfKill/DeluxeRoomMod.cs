@@ -163,7 +163,7 @@ namespace WolfKill
             });
         }
 
-        public async void GetPermanentMembers(int roomId, bool isMemberListRequest = true)
+        public async void GetPermanentMembers(int roomId, bool isMember = true)
         {
             string result = await HttpRequestUtil.POSTAsync(string.Format(LE_API_WolfKill.PermanentMembersGet, roomId), string.Empty);
             if (string.IsNullOrEmpty(result))
@@ -180,9 +180,9 @@ namespace WolfKill
             }
             PermanentMembersGetData = response.data;
             Debugger.Log("GetPermanentMembers:" + response.data.roomId);
-            // isMemberListRequest only chooses which event is raised. The same data field is
+            // isMember only chooses which event is raised. The same data field is
             // replaced either way.
-            LE_Single<LE_Event_Mgr>.Get().DispatchEvent(isMemberListRequest ? "RefreshMemberList" : "RefreshRoomManagerList", null);
+            LE_Single<LE_Event_Mgr>.Get().DispatchEvent(isMember ? "RefreshMemberList" : "RefreshRoomManagerList", null);
         }
 
         public async void GetApplyList(int roomId)
@@ -205,10 +205,10 @@ namespace WolfKill
             LE_Single<LE_Event_Mgr>.Get().DispatchEvent("RefreshApplyList", null);
         }
 
-        public async void ApproveToPermanentMembers(int userId, int roomId, bool approveAll)
+        public async void ApproveToPermanentMembers(int userId, int roomId, bool allApprove)
         {
             // string.Format writes the bool as "True" or "False" in the URL.
-            string result = await HttpRequestUtil.POSTAsync(string.Format(LE_API_WolfKill.ApprovePermanentMember, roomId, userId, approveAll), string.Empty);
+            string result = await HttpRequestUtil.POSTAsync(string.Format(LE_API_WolfKill.ApprovePermanentMember, roomId, userId, allApprove), string.Empty);
             if (string.IsNullOrEmpty(result))
             {
                 return;
@@ -228,9 +228,9 @@ namespace WolfKill
             GetPermanentMembers(roomId, true);
         }
 
-        public async void RejectPermanentMembers(int userId, bool isRejectAll, int roomId)
+        public async void RejectPermanentMembers(int userId, bool allIgnore, int roomId)
         {
-            string result = await HttpRequestUtil.POSTAsync(string.Format(LE_API_WolfKill.RejectPermanentMember, roomId, userId, isRejectAll), string.Empty);
+            string result = await HttpRequestUtil.POSTAsync(string.Format(LE_API_WolfKill.RejectPermanentMember, roomId, userId, allIgnore), string.Empty);
             if (string.IsNullOrEmpty(result))
             {
                 return;

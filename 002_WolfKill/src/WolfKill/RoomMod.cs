@@ -2007,7 +2007,7 @@ namespace WolfKill
                 return 1;
             }
         }
-        public void SendGift(int giftid, int num, string uids, bool isConfirm = true, bool isTotal = false, int remind = 0)
+        public void SendGift(int giftid, int num, string uids, bool isConfirm = true, bool sendToAll = false, int remind = 0)
         {
             if (!GetCanSendGift())
             {
@@ -2122,7 +2122,7 @@ namespace WolfKill
             },false,false);
         }
 
-        public void SendMagicGift(int giftid, int num, string uids, bool isOpen = true, bool isNimMod = false, bool isConfirm = true, bool isTotal = false, int remind = 0)
+        public void SendMagicGift(int giftid, int num, string uids, bool isOpen = true, bool isNimMod = false, bool isConfirm = true, bool sendToAll = false, int remind = 0)
         {
             if (!GetCanSendGift())
             {
@@ -4646,6 +4646,8 @@ namespace WolfKill
         ChangeCall = 3,//换树  
         ChangeTable = 4,//换桌
         ChangeServer = 5,//换服
+        self = 6,//自己下座
+        other = 7,//让他人下座
     }
 
     public class KeyIndexWK
