@@ -135,7 +135,7 @@ namespace Selrevio
                 }
                 string realUrl = requestUrl + unionchar + paramData;
 
-                HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(new Uri(realUrl));
+                HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(HttpRequestUtil.ToApiHost(new Uri(realUrl)));
                 webReq.Method = "GET";
                 webReq.Proxy = null;
                 webReq.Timeout = 5000;

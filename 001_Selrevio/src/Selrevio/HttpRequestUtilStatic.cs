@@ -152,7 +152,7 @@ namespace Selrevio
         /// With app.txt's ApiHost set, a call to another machine goes to that host instead, with
         /// its path and query.
         /// </summary>
-        private static Uri ToApiHost(Uri uri)
+        public static Uri ToApiHost(Uri uri)
         {
             if (string.IsNullOrEmpty(AppConst.apiHost) || uri.IsLoopback) return uri;
             return new Uri(AppConst.apiHost.TrimEnd('/') + uri.PathAndQuery);
