@@ -22,4 +22,15 @@ public enum AssetType
     // The dressing's part prefabs and its action effects.
     DlgAvatar = Prefab,
     Effect = Prefab,
+    PREFAB = Prefab,
+    prefab = Prefab,
+    ePRefab = Prefab,
+    RESOURCE_PREFAB = Prefab,
+    Assets_Common_Prefab_Entity = Prefab,
+    TIMELINE = Other,
+    // The names WolfKill's pages load prefabs by, and the native photo picker's plain picture (0).
+    GameObj = Prefab,
+    GAMEOBJECT = Prefab,
+    AssetBundle = Prefab,
+    ePhoto = 0,
 }

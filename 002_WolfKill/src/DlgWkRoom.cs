@@ -1,3 +1,4 @@
+using Const = Selrevio.Const;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -9,6 +10,7 @@ using SelveVia;
 using Spine.Unity;
 using WolfKill;
 using UnityEngine;
+using static UnityEngine.Object;
 using UnityEngine.UI;
 using IxsaRa;
 using Selrevio;

@@ -28,6 +28,9 @@ public class AvatarManager
         playerData = data;
     }
 
+    /// <summary>The player's sex as the dress data holds it (SexType's numbers).</summary>
+    public static int GetSex(PlayerDataSC playerData) => playerData.data.sex;
+
     /// <summary>The loaded ReplaceAnimationClips prefab, shared by every character, and its loader.</summary>
     public GameObject replaceAnimClipsGo;
     public ResLoader replaceAnimClipsGoResLoader;
