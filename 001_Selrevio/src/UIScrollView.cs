@@ -21,13 +21,6 @@ public class UIScrollView : ScrollRect
 
     bool m_IsDragging;
 
-    /// <summary>Puts the content at pos and stops it there.</summary>
-    public void SetContentPos(Vector2 pos)
-    {
-        StopMovement();
-        if (content != null) content.anchoredPosition = pos;
-    }
-
     public int controlID = 0;
     public UIMod uiMod;
     public bool dragEventOn = false;

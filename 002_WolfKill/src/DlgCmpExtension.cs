@@ -7,12 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class DlgCmpExtension
 {
-    public static T Get<T>(this object obj) where T : class
-    {
-        if (obj is Component component && typeof(T) == typeof(GameObject)) return component.gameObject as T;
-        return Tp<T>.Get(obj);
-    }
-
     public static T GetComponent<T>(this object obj) where T : class
     {
         return obj.Get<T>();

@@ -23,6 +23,7 @@ public static class TpExtensions
 {
     public static T Get<T>(this object obj) where T : class
     {
+        if (obj is Component component && typeof(T) == typeof(GameObject)) return component.gameObject as T;
         return Tp<T>.Get(obj);
     }
 }

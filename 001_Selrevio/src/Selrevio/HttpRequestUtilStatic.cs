@@ -82,14 +82,6 @@ namespace Selrevio
         }
 
         /// <summary>
-        /// A request object posted as its JSON.
-        /// </summary>
-        public static UniTask<string> POSTAsync(string requestUrl, object postData, string contentType = "application/json")
-        {
-            return POSTAsync(requestUrl, Newtonsoft.Json.JsonConvert.SerializeObject(postData), contentType);
-        }
-
-        /// <summary>
         /// The answer's text, or "" when the request fails.
         /// </summary>
         public static async UniTask<string> POSTAsync(string requestUrl, string postData = "", string contentType = "application/x-www-form-urlencoded")

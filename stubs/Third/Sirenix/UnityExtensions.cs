@@ -1,0 +1,13 @@
+// Stand-in of Odin Inspector's utilities (Sirenix.Utilities): the engine-object check the hall's
+// dialogs call.
+namespace Sirenix.Utilities
+{
+    public static class UnityExtensions
+    {
+        /// <summary>True for null and for an engine object already destroyed.</summary>
+        public static bool SafeIsUnityNull(this UnityEngine.Object obj)
+        {
+            return obj == null;
+        }
+    }
+}
