@@ -131,4 +131,64 @@ public class Part005bTests
         Assert.False(UIManager.instance.TryGetDlgSystem("DlgMessageBox", out _));
         Assert.False(closed);
     }
+
+    [Fact]
+    public void ChatList_KeepsOnlyTheRowsInViewAndFollowsTheBottom()
+    {
+        using var engine = new TestEngine();
+        // The room's chat area: a 300x120 view over content anchored at its top, rows of 50.
+        var area = new GameObject("ChatArea", typeof(RectTransform));
+        ((RectTransform)area.transform).sizeDelta = new Vector2(300, 120);
+        var view = area.AddComponent<DyncScrollView>();
+        var content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+        content.SetParent(area.transform, false);
+        content.anchorMin = content.anchorMax = content.pivot = new Vector2(0, 1);
+        content.sizeDelta = new Vector2(300, 0);
+        view.content = content;
+
+        var rows = new List<string> { "a", "b", "c", "d", "e", "f" };
+        var pool = new Stack<RectTransform>();
+        var filled = new List<int>();
+        var recycled = new List<string>();
+        view.SetItemCountFunc(() => rows.Count);
+        view.SetItemSizeFunc(i => new Vector2(300, 50));
+        view.SetItemGetAndRecycleFunc(
+            i => pool.Count > 0 ? pool.Pop() : new GameObject("row", typeof(RectTransform)).GetComponent<RectTransform>(),
+            (i, row) => { recycled.Add(rows[i]); pool.Push(row); });
+        view.SetUpdateFunc((i, row) => { row.name = rows[i]; filled.Add(i); });
+        view.UpdateData();
+
+        // 120 of 300: rows a to c reach into the view, the content is as high as all six.
+        Assert.Equal(new[] { 0, 1, 2 }, filled);
+        Assert.Equal(300, content.sizeDelta.y);
+        Assert.Equal(2, view.GetBottomIndex());
+
+        // At the bottom, the rows above the view go back to the pool and d to f come out of it.
+        view.verticalNormalizedPosition = 0;
+        view.UpdateData();
+        Assert.Equal(new[] { "a", "b" }, recycled.GetRange(0, 2));
+        Assert.Equal(5, view.GetBottomIndex());
+        Assert.Equal(new[] { "d", "e", "f" }, ChildNames(content));
+
+        // A new message under a view at the bottom counts as in view, so the panel follows it.
+        rows.Add("g");
+        view.UpdateData();
+        Assert.Equal(6, view.GetBottomIndex());
+
+        // The oldest row leaves while its data still stands (the panel trims so), then the rows
+        // after it move up one index.
+        view.RemoveIndex(0);
+        rows.RemoveAt(0);
+        view.UpdateData();
+        Assert.Equal(300, content.sizeDelta.y);
+    }
+
+    static string[] ChildNames(Transform parent)
+    {
+        var names = new List<string>();
+        for (int i = 0; i < parent.childCount; i++)
+            if (parent.GetChild(i).gameObject.activeSelf) names.Add(parent.GetChild(i).name);
+        names.Sort();
+        return names.ToArray();
+    }
 }
