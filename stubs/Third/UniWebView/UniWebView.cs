@@ -1,6 +1,7 @@
 // Stand-in of UniWebView, a web view renderer on the phone: a plain stand-in that keeps the page it
 // is asked to load, where it stands and whether it shows; nothing is drawn and no page runs, so no
-// message arrives, no script answers and the page never asks to close.
+// message arrives, no script answers and the page never asks to close. Cookies set through it are
+// kept for GetCookie.
 using System;
 using UnityEngine;
 
