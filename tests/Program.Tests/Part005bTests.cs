@@ -10,14 +10,21 @@ using Xunit;
 /// </summary>
 public class Part005bTests
 {
-    /// <summary>The start scene's UI root and UIManager, after their first frame.</summary>
+    /// <summary>The start scene's UI root and UIManager, the managers Boot adds and the device's
+    /// SDK, after their first frame.</summary>
     static void UIScene()
     {
         var root = new GameObject("UIRoot");
         new GameObject("UICamera").AddComponent<Camera>().transform.SetParent(root.transform);
         root.AddComponent<UIRoot>();
         root.AddComponent<UIManager>();
-        new GameObject("Resources").AddComponent<ResourceManager>();
+        // The device's native SDK, under the Java class names the start registers it by.
+        var sdk = new NativeSdk.NativeGameSdk((int)SDKType.DEVICE_INFO, (int)SDKType.PAY, (int)SDKType.LOGIN);
+        EngineLoop.RegisterJavaClass("com.taole.gamesdk.GameSdkBridge", sdk);
+        EngineLoop.RegisterJavaClass("com.taole.gamesdk.AndroidCallUnity", sdk);
+        var boot = new GameObject("Boot");
+        boot.AddComponent<ResourceManager>();
+        boot.AddComponent<TimerManager>();
         EngineLoop.Tick(StartScene.FrameSeconds);
     }
 
@@ -190,5 +197,24 @@ public class Part005bTests
             if (parent.GetChild(i).gameObject.activeSelf) names.Add(parent.GetChild(i).name);
         names.Sort();
         return names.ToArray();
+    }
+
+    [Fact]
+    public void PunishmentWindow_PlaysOnTheDeviceAndClosesAfterTenSecondsWithoutItsEnd()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        var dlg = new DlgGetPunishmentWindow();
+        dlg.Open(null, null, new Selrevio.Proto.TotalRoomGiftData { svga_app = "punish.svga" });
+        Loaded<Transform>(dlg, (t, go) => dlg.m_Dlg.relatedGameObject = new[]
+        {
+            Child<UIImage>(go, "head").gameObject, Child(go, "svga"), Child<UIText>(go, "name").gameObject,
+            Child<UIText>(go, "desc").gameObject,
+        });
+        Assert.True(UIManager.instance.TryGetDlgSystem("DlgGetPunishmentWindow", out _));
+
+        // The device stand-in never reports the animation's end: the window's own timer closes it.
+        Assert.False(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgGetPunishmentWindow", out _), 540));
+        Assert.True(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgGetPunishmentWindow", out _), 120));
     }
 }
