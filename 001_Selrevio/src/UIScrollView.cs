@@ -21,16 +21,18 @@ public class UIScrollView : ScrollRect
 
     bool m_IsDragging;
 
+    /// <summary>Puts the content at pos and stops it there.</summary>
+    public void SetContentPos(Vector2 pos)
+    {
+        StopMovement();
+        if (content != null) content.anchoredPosition = pos;
+    }
+
     public int controlID = 0;
     public UIMod uiMod;
     public bool dragEventOn = false;
 
     /// <summary>Scrolls by placing the content at the position.</summary>
-    public void SetContentPos(Vector2 pos)
-    {
-        content.anchoredPosition = pos;
-    }
-
     public class DragEvent : UnityEvent<Vector2> { }
 
     public DragEvent OnDragBegin = new DragEvent();

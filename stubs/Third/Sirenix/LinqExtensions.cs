@@ -1,5 +1,6 @@
-// Stand-in of Odin Inspector's utilities (Sirenix.Utilities): the engine-object check the hall's
-// dialogs call.
+// Stand-in of Odin Inspector's utilities (Sirenix.Utilities): the collection and engine-object
+// helpers the hall's dialogs call.
+
 namespace Sirenix.Utilities
 {
     public static class UnityExtensions
