@@ -257,7 +257,7 @@ public class UIUpdateableListView : MonoBehaviour
         return trs;
     }
     //调用者视为 数据更新所有page
-    public async void ResetContentInViewList(int contentLength, bool enableLoadMore, bool hasMore)
+    public async void ResetContentInViewList(int contentLength, bool enableLoadMore = false, bool hasMore = false)
     {
         // The list is not rebuilt under the finger; this polls every 100 ms until the drag ends.
         while (draging)

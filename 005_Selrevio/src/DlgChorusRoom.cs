@@ -311,7 +311,7 @@ public class DlgChorusRoom : DlgSimpleRoom
         LE_Single<LE_Event_Mgr>.Get().AddEvent("UI_RefreshChatRoomPetInfo", RefreshPet);
         LE_Single<LE_Event_Mgr>.Get().AddEvent("UI_PetShowRoomStar", ShowRoomPetStar);
 
-        GameCode.Scripts.Manager.TextureLoader.Inst.CleanLoadList();
+        TextureLoader.Inst.CleanLoadList();
         base.OnShow();
         DoOnShow();
         _LyricViewCtr.UpdatePlayProgress(null);

@@ -342,7 +342,7 @@ public class DlgShowNativeGift : DlgBase
                         }
                         // 去除心形墙webview
                         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_OnHideLoveTreeWebView", null);
-                        DlgConfessionWindow._ins.Open(null, null, new object[2]
+                        DlgConfessionWindow._ins.Open(null, null, new object[3]
                         {
                             uids,
                             showName,b

@@ -253,3 +253,24 @@ public enum SingleItemEditType
 {
     EditPersonalDesc = 8,
 }
+
+/// <summary>Where a room goes back to when left: None (0) to the page before it.</summary>
+public static class GameEnums
+{
+    public enum GameWhereType
+    {
+        None = 0,
+    }
+}
+
+/// <summary>A mute in a room (TW_PlayerMod.AgoraBan): its kind and what it does; no file gives
+/// the server's numbers beyond these two.</summary>
+public enum BanAgoraType
+{
+    ChatBanType = 1,
+}
+
+public enum BanOperationType
+{
+    Close = 0,
+}

@@ -316,3 +316,34 @@ public class da_param<T> : DaDianEvent<T>
     {
     }
 }
+
+namespace Selrevio
+{
+    /// <summary>The lyric request (bp: uid, cid, platform) as the song room names it.</summary>
+    public class BP_int_int_string : bp<int, int, string>
+    {
+        public BP_int_int_string(int uid, int cid, string platform) : base(uid, cid, platform)
+        {
+        }
+    }
+
+    /// <summary>A song's play or stop to the room socket, as the music player sends it: the song,
+    /// who, the room, the platform, 1 play or 0 stop.</summary>
+    public class BP_long_int_int_string_int
+    {
+        public long id;
+        public int uid;
+        public int cid;
+        public string os;
+        public int type;
+
+        public BP_long_int_int_string_int(long id, int uid, int cid, string os, int type)
+        {
+            this.id = id;
+            this.uid = uid;
+            this.cid = cid;
+            this.os = os;
+            this.type = type;
+        }
+    }
+}

@@ -6,7 +6,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void BootAddsItsManagersAndLoadsTheHotUpdateAssemblies()
+    public void BootAddsItsManagersLoadsTheHotUpdateAssembliesAndOpensTheLogin()
     {
         using (var engine = new TestEngine())
         {
@@ -18,6 +18,11 @@ public class StartTests
             Assert.Contains("NetworkManager", names);
             Assert.Contains("SocketMgr", names);
             Assert.True(engine.RunUntil(() => engine.Log.Any(l => l.Contains("Engine.dll.bytes"))), string.Join("\n", engine.Log));
+            // Hall's ILCodeMain.DoInit adds the modules and, with app.txt's isQuickStartGame=false,
+            // asks UIManager for the login.
+            Assert.True(engine.RunUntil(() => engine.Log.Any(l => l.Contains("ILCodeMain::QuickStartGame"))), string.Join("\n", engine.Log));
+            Assert.Contains(engine.Log, l => l.Contains("TW_LoginMod Init"));
+            Assert.True(UIManager.instance.TryGetDlgSystem("DlgLogin", out _));
         }
     }
 }

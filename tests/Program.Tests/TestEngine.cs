@@ -44,7 +44,20 @@ public sealed class TestEngine : IDisposable
         if (Directory.Exists(EngineLoop.PersistentDataPath)) Directory.Delete(EngineLoop.PersistentDataPath, true);
         Directory.CreateDirectory(EngineLoop.PersistentDataPath);
         EngineLoop.Reset();
+        ResetProgram();
         Application.logMessageReceived += OnLog;
+    }
+
+    /// <summary>What the program keeps for the whole process beside the engine, as a new process
+    /// starts without it: the message listeners (a start's hall adds its modules' there) and the
+    /// pump that hands HTTP replies to the main thread, made on the first request's timer.</summary>
+    static void ResetProgram()
+    {
+        AMessageProcess.m_FuncDicStr.Clear();
+        AMessageProcess.m_FuncDicNet.Clear();
+        AMessageProcess.m_FuncDicNetCommon.Clear();
+        AMessageProcess.m_FuncDicTcp.Clear();
+        typeof(Selrevio.HttpThread).GetField("msTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
     void OnLog(string condition, string stackTrace, LogType type)
