@@ -1,12 +1,13 @@
 // The event numbers the hall's dialogs register their handlers under (DlgBase.SetEvent): the
 // kind of UI event first (10 a click, as the buttons send it; 22 a tab or toggle; 53 a list item
-// to fill; 61 a page change; 91 a drag or slider; 15 to 17 an input field), then the control
-// that sends it (-1 the dialog's close button, as in the dialogs that name the numbers).
+// to fill; 160 a page view's (PageMgr) page change; 91 a drag or slider; 15 to 17 an input
+// field), then the control that sends it (-1 the dialog's close button, as in the dialogs that
+// name the numbers).
 
 public static class UIEvent
 {
     public const int Click = 10;
-    public const int Page_Change = 61;
+    public const int Page_Change = 160;
     public const int Toggle_Change = 22;
     public const int OnPointUp = 12;
     public const int BUTTON_CLICK = 10;
@@ -63,9 +64,9 @@ public static class EventId
     public const int CLick_Close_MicSetWin = 20001;
     public const int EVT_Category_Slider = 91;
     public const int OnClick = 10;
-    public const int PageChange = 61;
+    public const int PageChange = 160;
     public const int WrapContentUpdateItem = 53;
-    public const int EVT_Category_PageMgr = 61;
+    public const int EVT_Category_PageMgr = 160;
     public const int EVT_Category_Common = 10;
     public const int Common_ScrollView_Item_Update = 20002;
     public const int Common_ScrollView_Item_Update2 = 20003;
@@ -109,7 +110,7 @@ public static class UIDefine
 
 public static class AssetEventID
 {
-    public const int E_PAGE_CHANGE = 61;
+    public const int E_PAGE_CHANGE = 160;
     public const int E_BTN_BEGINDRAG = 91;
 }
 
@@ -330,12 +331,14 @@ public static class ENUM_GlobleEvent
     public const int OnClickKTVConsoleSwitchSong = 20004;
 }
 
+/// <summary>A UIUpdateableScrollingList's events: 180 a row to fill, 181 the pull to refresh,
+/// 182 the pull to load more, 183 the retry after a failed load.</summary>
 public static class EventControlDefine
 {
-    public const int UpdateableScrollingList = 53;
-    public const int PageUpdate = 53;
-    public const int PageLoadMore = 53;
-    public const int ReloadAll = 53;
+    public const int UpdateableScrollingList = 180;
+    public const int PageUpdate = 181;
+    public const int PageLoadMore = 182;
+    public const int ReloadAll = 183;
 }
 
 public static class Tw_Enum_SignalType
@@ -356,7 +359,7 @@ public static class EventCode
 
 public static class UTEventType
 {
-    public const int EUT_PAGECLICK = 61;
+    public const int EUT_PAGECLICK = 160;
     public const int EUT_ITEM_UPDATED = 53;
 }
 
@@ -397,7 +400,7 @@ public static class Gift_evt
 
 public static class ENUM_Page
 {
-    public const int PageFastJump = 61;
+    public const int PageFastJump = 160;
     public const int Changed = 20001;
 }
 
@@ -427,7 +430,7 @@ public static class UIEventType
     public const int Click = 10;
     public const int UI_Click = 10;
     public const int UI_ScrollView_Item = 53;
-    public const int UI_PageViewChangeIndex = 61;
+    public const int UI_PageViewChangeIndex = 160;
     public const int UI_Same_Toggle = 22;
     public const int UI_Slider_value = 91;
     public const int UI_ValueChanged = 91;
