@@ -25,6 +25,7 @@ public class Part005bTests
         var boot = new GameObject("Boot");
         boot.AddComponent<ResourceManager>();
         boot.AddComponent<TimerManager>();
+        boot.AddComponent<StatusBarController>();
         EngineLoop.Tick(StartScene.FrameSeconds);
     }
 
@@ -39,6 +40,19 @@ public class Part005bTests
         dlg.OnInit(go);
         DlgBase.OnDlgShow(dlg.mz_Name);
         return ui;
+    }
+
+    /// <summary>Gives every public GameObject and component field of ui an object of its own under
+    /// root (the parts a prefab's inspector would link).</summary>
+    static void Link(object ui, GameObject root)
+    {
+        foreach (var f in ui.GetType().GetFields())
+        {
+            if (f.GetValue(ui) != null) continue;
+            if (f.FieldType == typeof(GameObject)) f.SetValue(ui, Child(root, f.Name));
+            else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                f.SetValue(ui, f.FieldType == typeof(Transform) ? Child(root, f.Name).transform : Child(root, f.Name).AddComponent(f.FieldType));
+        }
     }
 
     static GameObject Child(GameObject parent, string name)
@@ -216,5 +230,52 @@ public class Part005bTests
         // The device stand-in never reports the animation's end: the window's own timer closes it.
         Assert.False(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgGetPunishmentWindow", out _), 540));
         Assert.True(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgGetPunishmentWindow", out _), 120));
+    }
+
+    [Fact]
+    public void RechargeCoin_PricesTheChosenAmountInTheChosenCurrency()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        // The dressing server's host is app.txt's ApiHost, a port on this machine that nothing
+        // answers: its reply comes in below as the request's callback hands it on.
+        var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        free.Start();
+        string apiHost = AppConst.apiHost;
+        AppConst.apiHost = "http://127.0.0.1:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        try
+        {
+            var dlg = DlgRechargeCoin._ins;
+            dlg.Open(null, null, DlgRechargeCoin.OpenType.Coin);
+            var ui = Loaded<RechargeCoinUI>(dlg, (u, go) =>
+            {
+                var item = Child(go, "item").AddComponent<RechargeCoinItem>();
+                Link(item, item.gameObject);
+                u.rechargeCoinItem = item.gameObject;
+                Link(u, go);
+                u.diamondToggle.isOn = true;
+            });
+
+            LE_Event_Mgr.Get().DispatchEvent("GetRechargeCoinData",
+                "{\"code\":0,\"data\":{\"isLeader\":1,\"wallet\":{\"diamond\":30,\"golds\":7},\"currencyList\":[2500,15000]}}");
+            var items = ui.itemRoot.GetComponentsInChildren<RechargeCoinItem>();
+            Assert.Equal(new[] { "2500", "1w" }, System.Array.ConvertAll(items, i => i.priceText.text));
+            Assert.Equal("7", ui.coinNum.text);
+            Assert.True(items[0].selected.activeSelf);
+            Assert.Equal(25, dlg.GetCost());
+
+            // Paying in money instead: a thousand coins a unit, the remainder dropped.
+            ui.diamondToggle.isOn = false;
+            DlgBase.OnDlgEvent("DlgRechargeCoin", (int)ViewType.Toggle, EvToggle.Click, null);
+            Assert.Equal(2, dlg.GetCost());
+            DlgBase.OnDlgEvent("DlgRechargeCoin", (int)ViewType.Button, XuanZhe.SheZhi, 1);
+            Assert.True(items[1].selected.activeSelf);
+            Assert.Equal(15, dlg.GetCost());
+        }
+        finally
+        {
+            AppConst.apiHost = apiHost;
+        }
     }
 }
