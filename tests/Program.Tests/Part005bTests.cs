@@ -10,14 +10,22 @@ using Xunit;
 /// </summary>
 public class Part005bTests
 {
-    /// <summary>The start scene's UI root and UIManager, after their first frame.</summary>
+    /// <summary>The start scene's UI root and UIManager, the managers Boot adds and the device's
+    /// SDK, after their first frame.</summary>
     static void UIScene()
     {
         var root = new GameObject("UIRoot");
         new GameObject("UICamera").AddComponent<Camera>().transform.SetParent(root.transform);
         root.AddComponent<UIRoot>();
         root.AddComponent<UIManager>();
-        new GameObject("Resources").AddComponent<ResourceManager>();
+        // The device's native SDK, under the Java class names the start registers it by.
+        var sdk = new NativeSdk.NativeGameSdk((int)SDKType.DEVICE_INFO, (int)SDKType.PAY, (int)SDKType.LOGIN);
+        EngineLoop.RegisterJavaClass("com.taole.gamesdk.GameSdkBridge", sdk);
+        EngineLoop.RegisterJavaClass("com.taole.gamesdk.AndroidCallUnity", sdk);
+        var boot = new GameObject("Boot");
+        boot.AddComponent<ResourceManager>();
+        boot.AddComponent<TimerManager>();
+        boot.AddComponent<StatusBarController>();
         EngineLoop.Tick(StartScene.FrameSeconds);
     }
 
@@ -32,6 +40,19 @@ public class Part005bTests
         dlg.OnInit(go);
         DlgBase.OnDlgShow(dlg.mz_Name);
         return ui;
+    }
+
+    /// <summary>Gives every public GameObject and component field of ui an object of its own under
+    /// root (the parts a prefab's inspector would link).</summary>
+    static void Link(object ui, GameObject root)
+    {
+        foreach (var f in ui.GetType().GetFields())
+        {
+            if (f.GetValue(ui) != null) continue;
+            if (f.FieldType == typeof(GameObject)) f.SetValue(ui, Child(root, f.Name));
+            else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                f.SetValue(ui, f.FieldType == typeof(Transform) ? Child(root, f.Name).transform : Child(root, f.Name).AddComponent(f.FieldType));
+        }
     }
 
     static GameObject Child(GameObject parent, string name)
@@ -130,5 +151,131 @@ public class Part005bTests
         Assert.Equal(new[] { "wait", "retry" }, clicks);
         Assert.False(UIManager.instance.TryGetDlgSystem("DlgMessageBox", out _));
         Assert.False(closed);
+    }
+
+    [Fact]
+    public void ChatList_KeepsOnlyTheRowsInViewAndFollowsTheBottom()
+    {
+        using var engine = new TestEngine();
+        // The room's chat area: a 300x120 view over content anchored at its top, rows of 50.
+        var area = new GameObject("ChatArea", typeof(RectTransform));
+        ((RectTransform)area.transform).sizeDelta = new Vector2(300, 120);
+        var view = area.AddComponent<DyncScrollView>();
+        var content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+        content.SetParent(area.transform, false);
+        content.anchorMin = content.anchorMax = content.pivot = new Vector2(0, 1);
+        content.sizeDelta = new Vector2(300, 0);
+        view.content = content;
+
+        var rows = new List<string> { "a", "b", "c", "d", "e", "f" };
+        var pool = new Stack<RectTransform>();
+        var filled = new List<int>();
+        var recycled = new List<string>();
+        view.SetItemCountFunc(() => rows.Count);
+        view.SetItemSizeFunc(i => new Vector2(300, 50));
+        view.SetItemGetAndRecycleFunc(
+            i => pool.Count > 0 ? pool.Pop() : new GameObject("row", typeof(RectTransform)).GetComponent<RectTransform>(),
+            (i, row) => { recycled.Add(rows[i]); pool.Push(row); });
+        view.SetUpdateFunc((i, row) => { row.name = rows[i]; filled.Add(i); });
+        view.UpdateData();
+
+        // 120 of 300: rows a to c reach into the view, the content is as high as all six.
+        Assert.Equal(new[] { 0, 1, 2 }, filled);
+        Assert.Equal(300, content.sizeDelta.y);
+        Assert.Equal(2, view.GetBottomIndex());
+
+        // At the bottom, the rows above the view go back to the pool and d to f come out of it.
+        view.verticalNormalizedPosition = 0;
+        view.UpdateData();
+        Assert.Equal(new[] { "a", "b" }, recycled.GetRange(0, 2));
+        Assert.Equal(5, view.GetBottomIndex());
+        Assert.Equal(new[] { "d", "e", "f" }, ChildNames(content));
+
+        // A new message under a view at the bottom counts as in view, so the panel follows it.
+        rows.Add("g");
+        view.UpdateData();
+        Assert.Equal(6, view.GetBottomIndex());
+
+        // The oldest row leaves while its data still stands (the panel trims so), then the rows
+        // after it move up one index.
+        view.RemoveIndex(0);
+        rows.RemoveAt(0);
+        view.UpdateData();
+        Assert.Equal(300, content.sizeDelta.y);
+    }
+
+    static string[] ChildNames(Transform parent)
+    {
+        var names = new List<string>();
+        for (int i = 0; i < parent.childCount; i++)
+            if (parent.GetChild(i).gameObject.activeSelf) names.Add(parent.GetChild(i).name);
+        names.Sort();
+        return names.ToArray();
+    }
+
+    [Fact]
+    public void PunishmentWindow_PlaysOnTheDeviceAndClosesAfterTenSecondsWithoutItsEnd()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        var dlg = new DlgGetPunishmentWindow();
+        dlg.Open(null, null, new Selrevio.Proto.TotalRoomGiftData { svga_app = "punish.svga" });
+        Loaded<Transform>(dlg, (t, go) => dlg.m_Dlg.relatedGameObject = new[]
+        {
+            Child<UIImage>(go, "head").gameObject, Child(go, "svga"), Child<UIText>(go, "name").gameObject,
+            Child<UIText>(go, "desc").gameObject,
+        });
+        Assert.True(UIManager.instance.TryGetDlgSystem("DlgGetPunishmentWindow", out _));
+
+        // The device stand-in never reports the animation's end: the window's own timer closes it.
+        Assert.False(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgGetPunishmentWindow", out _), 540));
+        Assert.True(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgGetPunishmentWindow", out _), 120));
+    }
+
+    [Fact]
+    public void RechargeCoin_PricesTheChosenAmountInTheChosenCurrency()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        // The dressing server's host is app.txt's ApiHost, a port on this machine that nothing
+        // answers: its reply comes in below as the request's callback hands it on.
+        var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        free.Start();
+        string apiHost = AppConst.apiHost;
+        AppConst.apiHost = "http://127.0.0.1:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        try
+        {
+            var dlg = DlgRechargeCoin._ins;
+            dlg.Open(null, null, DlgRechargeCoin.OpenType.Coin);
+            var ui = Loaded<RechargeCoinUI>(dlg, (u, go) =>
+            {
+                var item = Child(go, "item").AddComponent<RechargeCoinItem>();
+                Link(item, item.gameObject);
+                u.rechargeCoinItem = item.gameObject;
+                Link(u, go);
+                u.diamondToggle.isOn = true;
+            });
+
+            LE_Event_Mgr.Get().DispatchEvent("GetRechargeCoinData",
+                "{\"code\":0,\"data\":{\"isLeader\":1,\"wallet\":{\"diamond\":30,\"golds\":7},\"currencyList\":[2500,15000]}}");
+            var items = ui.itemRoot.GetComponentsInChildren<RechargeCoinItem>();
+            Assert.Equal(new[] { "2500", "1w" }, System.Array.ConvertAll(items, i => i.priceText.text));
+            Assert.Equal("7", ui.coinNum.text);
+            Assert.True(items[0].selected.activeSelf);
+            Assert.Equal(25, dlg.GetCost());
+
+            // Paying in money instead: a thousand coins a unit, the remainder dropped.
+            ui.diamondToggle.isOn = false;
+            DlgBase.OnDlgEvent("DlgRechargeCoin", (int)ViewType.Toggle, EvToggle.Click, null);
+            Assert.Equal(2, dlg.GetCost());
+            DlgBase.OnDlgEvent("DlgRechargeCoin", (int)ViewType.Button, XuanZhe.SheZhi, 1);
+            Assert.True(items[1].selected.activeSelf);
+            Assert.Equal(15, dlg.GetCost());
+        }
+        finally
+        {
+            AppConst.apiHost = apiHost;
+        }
     }
 }
