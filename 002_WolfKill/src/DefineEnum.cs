@@ -100,8 +100,9 @@ public enum RoomActivityRewardPageType
 }
 
 /// <summary>
-/// Explicit ids start at 1001 with gaps: 1004, 1009 and 1010 are unused. Options are matched by
-/// number, so a new option needs a free id.
+/// Explicit ids start at 1001 with one gap: 1010 is unused. Options are matched by number, so a
+/// new option needs a free id. Theme and Edit (the room's theme and role head settings) take the
+/// free 1004 and 1009; AudioMode is AudioModeId under the name the settings dialog uses.
 /// </summary>
 public enum ShowOptions {
     RoomName = 1001,
@@ -128,6 +129,9 @@ public enum ShowOptions {
     BgPriority = 1025, // 背景优先级
     Mode = 1026,
     BgmOption = 1027, //BGM是否开启 指南针
+    Theme = 1004,
+    Edit = 1009,
+    AudioMode = AudioModeId,
 }
 
 /// <summary>

@@ -197,7 +197,7 @@ public class DlgBase
 
     public void Open(System.Action closeF, Transform trs) => Open(closeF, trs, null);
 
-    public virtual void Open(System.Action closeF = null, Transform trs = null, object param = null)
+    public virtual void Open(System.Action closeF, Transform trs, object param)
 
     {
     }

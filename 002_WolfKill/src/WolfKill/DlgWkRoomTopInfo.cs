@@ -1132,11 +1132,11 @@ namespace WolfKill
                         if (GameState.CurrentState.State == EWKStates.GAME && IxsaRa.Singleton<TablePlayerMod>.Inst.GetSelf() != null && !IxsaRa.Singleton<TablePlayerMod>.Inst.GetSelf().IsAudience())
                         {
                             DaDianSystem.DaDian(new KeyValue<string, int>("click", 2), "welf_home", "welf_home", "");
-                            DlgWkTutorialRoomGaming._ins.Open(param: detail);
+                            DlgWkTutorialRoomGaming._ins.Open(null, null, detail);
                         }
                         else
                         {
-                            DlgWkTutorialRoom._ins.Open(param: detail);
+                            DlgWkTutorialRoom._ins.Open(null, null, detail);
                         }
                     });
                 }
