@@ -31,6 +31,23 @@ public class AvatarManager
     /// <summary>The player's sex as the dress data holds it (SexType's numbers).</summary>
     public static int GetSex(PlayerDataSC playerData) => playerData.data.sex;
 
+    /// <summary>
+    /// Loads a prop prefab and puts it in the character's hand: under the bone of that name, at
+    /// the bone's place, turned by the given angles. Clearing the loader takes the prop away.
+    /// </summary>
+    public ResLoader AddHandheldObject(GameObject target, string prefabName, string boneName, Vector3 eulerAngles)
+    {
+        return ResourceManager.instance.CreateLoader(AssetType.Prefab, prefabName, prefabName, obj =>
+        {
+            var prop = obj as GameObject;
+            Transform bone = SelveVia.Utils.GameObjectUtils.GetBindPoint(target, boneName);
+            if (prop == null || bone == null) return;
+            prop.transform.SetParent(bone, false);
+            prop.transform.localPosition = Vector3.zero;
+            prop.transform.localEulerAngles = eulerAngles;
+        });
+    }
+
     /// <summary>The loaded ReplaceAnimationClips prefab, shared by every character, and its loader.</summary>
     public GameObject replaceAnimClipsGo;
     public ResLoader replaceAnimClipsGoResLoader;
