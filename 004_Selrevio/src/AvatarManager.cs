@@ -28,23 +28,6 @@ public class AvatarManager
         playerData = data;
     }
 
-    /// <summary>
-    /// Loads a prop into the character's hand: the prefab goes under the named bone (the character
-    /// itself when it has none), rotated by euler. The loader is handed back so that the caller can
-    /// drop the prop.
-    /// </summary>
-    public ResLoader AddHandheldObject(GameObject character, string prefab, string boneName, Vector3 euler)
-    {
-        Transform bone = SelveVia.Utils.GameObjectUtils.GetBindPoint(character, boneName) ?? character.transform;
-        return ResourceManager.instance.CreateLoader(AssetType.Prefab, prefab, prefab, obj =>
-        {
-            if (!(obj is GameObject prop) || bone == null) return;
-            prop.transform.SetParent(bone, false);
-            prop.transform.localPosition = Vector3.zero;
-            prop.transform.localEulerAngles = euler;
-        });
-    }
-
     /// <summary>The player's sex as the dress data holds it (SexType's numbers).</summary>
     public static int GetSex(PlayerDataSC playerData) => playerData.data.sex;
 
