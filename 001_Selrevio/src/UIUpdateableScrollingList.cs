@@ -1145,6 +1145,17 @@ public class UIUpdateableScrollingList : MonoBehaviour,
     }
 
 
+    // The form the room member lists call: one row per item (no grid, no head row), paged by load
+    // more; the reset always goes back to the first row.
+    public void ResetContentInViewList(bool reloadData, int contentLength, bool isGrid, bool hasHeadEvent, bool isNeedJumpContentIndex1, bool hasMore = false)
+        => ResetContentInViewList(reloadData, contentLength, true, hasMore);
+
+    public void UpdatePage(bool reloadData, int contentLength, bool isGrid, bool hasHeadEvent, bool isNeedJumpContentIndex1, bool hasMore = false)
+    {
+        if (isNeedJumpContentIndex1) ResetContentInViewList(reloadData, contentLength, true, hasMore);
+        else UpdatePage(reloadData, contentLength, true, hasMore);
+    }
+
     public void UpdatePage(bool state, int contentLength, bool enableLoadMore = false, bool hasMore = false,bool enableReload = true)
     {
         dragUpExecute = false;
@@ -1183,7 +1194,7 @@ public class UIUpdateableScrollingList : MonoBehaviour,
     /// 更新是否无数据的状态
     /// </summary>
     /// <param name="state"></param>
-    public void UpdateNoMoreState(bool state)
+    public void UpdateNoMoreState(bool state = true)
     {
         slideState = SlideState.None;
         // The "no more" row shows only when the content count is at least the pool size. It also
@@ -1207,9 +1218,9 @@ public class UIUpdateableScrollingList : MonoBehaviour,
         dragDownable = state;
     }
 
-    public void UpdateLoadingState(bool state)
+    public void UpdateLoadingState(bool isLoading)
     {
-        curLoadingState = state ? EDataLoadingState.Loading : EDataLoadingState.None;
+        curLoadingState = isLoading ? EDataLoadingState.Loading : EDataLoadingState.None;
     }
 
 

@@ -179,7 +179,7 @@ public class DlgWKGift : DlgBase
     {
         // The indices here must match the order of relatedGameObject on the prefab. A reordered
         // prefab binds the wrong components.
-        GameObject[] relatedGameObject = mod.relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         giftItemList = Tp<UIWrapContent>.Get(relatedGameObject[0].GetComponent<UIWrapContent>());
         contentRect = Tp<RectTransform>.Get(relatedGameObject[0].GetComponent<RectTransform>());
         m_Cmp["List_ToggleGroup"] = relatedGameObject[0].GetComponent<ToggleGroup>();

@@ -30,6 +30,12 @@ public class WKGiftItemResponse
     public int Num { get; set; }
     [JsonProperty("Tag")]
     public string Tag { get; set; }
+    [JsonProperty("Title")]
+    public string Title { get; set; }
+    [JsonProperty("Pic")]
+    public string Pic { get; set; }
+    [JsonProperty("Price")]
+    public int Price { get; set; }
 }
 
 /// <summary>A gift shown to the whole room: its animation, its picture or its video.</summary>

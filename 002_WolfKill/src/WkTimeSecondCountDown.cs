@@ -33,7 +33,7 @@ public class WkTimeSecondCountDown : MonoBehaviour
     /// <param name="duration">限(秒)</param>
     /// <param name="extraName">每次刷新倒计时间额外增加的字符串</param>
     /// <param name="fromatStr">普通字符串可在format中定义，格式方式为"ABC{0}",可先格式化自己的字符串，然后在传进来增加</param>
-    public void SetTimer(float duration, string extraName,string fromatStr, Action onFinish, Action<float> everyCountAction = null)
+    public void SetTimer(float duration, string extraName,string fromatStr, Action onFinish = null, Action<float> everyCountAction = null)
     {
         extra = extraName;
         _formatStr = fromatStr;

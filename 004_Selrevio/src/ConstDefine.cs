@@ -159,5 +159,8 @@ public class ConstDefine
         StartLocalGame,
         StateMachine,
         ROOMSHOPPING,
+        // Where the game's pages open it from (DlgWkMidPage, DlgWkPlayerInfo).
+        WolfKillStart,
+        PlayerInfo,
     }
 }

@@ -86,7 +86,7 @@ public class UIListViewIrregular : MonoBehaviour
     /// <summary>
     /// Each call overwrites the wait, hide and to-bottom flags from the previous call.
     /// </summary>
-    public void AddItemList(List<ListViewIrregularItem> ItemList, bool isWaitingOk, bool isHideOnWaiting, bool isToBottom)
+    public void AddItemList(List<ListViewIrregularItem> ItemList, bool isWaitingOk = false, bool isHideOnWaiting = false, bool isToBottom = false)
     {
         if (ItemList == null)
             return;

@@ -28,8 +28,10 @@ public class UIWrapContent : MonoBehaviour
     /// <summary>
     /// Shows count rows. selectedId is kept for the rows to read; ignoreSameEffect fills every row
     /// as new; updateItem refills the rows that were already shown (new rows are always filled).
+    /// resourceLoad (the game's gift list) asks for rows that load their pictures, as every row's
+    /// update does here.
     /// </summary>
-    public void SetDataNum(int count, int selectedId = 0, bool ignoreSameEffect = false, bool updateItem = true)
+    public void SetDataNum(int count, int selectedId = 0, bool ignoreSameEffect = false, bool updateItem = true, bool resourceLoad = false)
     {
         if (Item == null && transform.childCount > 0)
         {

@@ -134,14 +134,6 @@ public static class GM_Hall
     }
 }
 
-public static class LogicGlobal
-{
-    public static class EventID
-    {
-        public const int ActBetFixDropdownBtn = 20001;
-    }
-}
-
 public static class DlgGift_0327
 {
     /// <summary>The gift dialog's tabs, as its first parameter.</summary>

@@ -83,7 +83,7 @@ namespace WolfKill
             if (m_Timer == null)
             {
                 // Created only when none exists, so reopening reuses it until Clear removes it.
-                m_Timer = TimerManager.Instance.CreateTimer(TimerType.Once, enableTime:true, 0.1f, UpdateTime);
+                m_Timer = TimerManager.Instance.CreateTimer(TimerType.Once, loop:true, 0.1f, UpdateTime);
             }
         }
         
@@ -117,7 +117,7 @@ namespace WolfKill
             txtDesc.SetText(string.Format("号玩家是否存在" + msg.ReportInfo));
 
             // Rebuild now so the group fits the new text in this frame.
-            WolfKill.CommonUIUtils.ForceRebuildLayoutImmediate(groupDesc.transform);
+            CommonUIUtils.ForceRebuildLayoutImmediate(groupDesc.transform);
             
             StartShenheDaojishi();
         }

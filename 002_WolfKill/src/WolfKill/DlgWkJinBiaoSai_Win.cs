@@ -97,7 +97,7 @@ namespace WolfKill
             RemoveSpeakTimer();
             // Fallback close in case the avatar never reaches the timeline. PlayTimeLine removes
             // it before playing.
-            avatarTimer = TimerManager.Instance.CreateTimer(TimerType.Once, enableTime: false, 5, () =>
+            avatarTimer = TimerManager.Instance.CreateTimer(TimerType.Once, loop: false, 5, () =>
             {
                 CloseFunc();
             });

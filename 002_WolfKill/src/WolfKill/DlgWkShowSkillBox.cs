@@ -125,7 +125,7 @@ public class DlgWkShowSkillBox : DlgBase
         {
             GameObject gameObject = obj as GameObject;
             gameObject.transform.SetParent(_parent);
-            ((Component)gameObject).gameObject.SetActive(value: true);
+            gameObject.SetActive(value: true);
             gameObject.transform.localScale = Vector3.one;
             gameObject.transform.localPosition = Vector3.zero;
             _wkSkillBox = gameObject.GetComponent<WkSkillBox>();
@@ -158,7 +158,7 @@ public class DlgWkShowSkillBox : DlgBase
         if (endTime > 0)
         {
             TimerManager.Instance.RemoveTimer(_tipsTimer);
-            var (timer, num) = IxsaRa.Singleton<RoomMod>.Inst.CreateTimerByTimeStampUseServerTime(isLoop: false, endTime, delegate
+            var (timer, num) = IxsaRa.Singleton<RoomMod>.Inst.CreateTimerByTimeStampUseServerTime(loop: false, endTime, delegate
             {
                 TimerManager.Instance.RemoveTimer(_tipsTimer);
                 _tipsTimer = null;

@@ -13,6 +13,10 @@ namespace WolfKill
     /// </summary>
     public class PictureBannerWidget : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
+        /// <summary>The page change event a toggle raises, from the banner's scroll view (its default control id).</summary>
+        public const int EvtMsg = 160;
+        public const int EvtCid_SelectIndexChange = 0;
+
         public class BannerToggleView : MonoBehaviour
         {
             /// <summary>

@@ -47,7 +47,7 @@ namespace WolfKill
             InitDoneCallback?.Invoke(CurrentIndex);
         }
 
-        public void SetDataWithUpdateFunc(int count, Action<int, Transform> updateFunc, int startIndex, bool enablePadding, bool outSidePadding)
+        public void SetDataWithUpdateFunc(int count, Action<int, Transform> updateFunc, int startIndex = 0, bool enablePadding = false, bool outSidePadding = false)
         {
             ItemUpdateCallback = updateFunc;
             SetDataNum(count, startIndex, true, true);

@@ -11,5 +11,7 @@ namespace UnityEngine
         public bool Play(string animation) => isPlaying = true;
 
         public void Stop() => isPlaying = false;
+
+        public void Stop(string name) => isPlaying = false;
     }
 }
