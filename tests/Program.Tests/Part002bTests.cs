@@ -137,4 +137,35 @@ public class Part002bTests
         Assert.Equal(3, left.Hours);
         Assert.Equal(TimeSpan.Zero, TimeUtil.FormatTimeFuture(TimeUtil.FromTimeTagByMilliSecond(now - 1000, true)));
     }
+    // A gift dialog slot shows a magic card's price and hands the dialog its id with the tag flag
+    // digit, which the dialog reads back as the card's kind; a selected slot shows its worth.
+    [Fact]
+    public void GiftSlotCarriesTheGiftsIdAndKindToTheDialog()
+    {
+        using (new TestEngine())
+        {
+            new GameObject("http").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
+            var row = new GameObject("slot");
+            var objs = new GameObject[9];
+            for (int i = 0; i < objs.Length; i++) objs[i] = new GameObject("obj" + i);
+            objs[0].AddComponent<UIButton>();
+            objs[2].AddComponent<UIImage>();
+            foreach (int i in new[] { 3, 4, 7 }) objs[i].AddComponent<UIText>();
+            objs[5].AddComponent<UIImage>();
+            objs[8].AddComponent<UIButton>();
+            row.AddComponent<UIItem>().relatedGameObject = objs;
+            // The hall has a gift cell of the same name: the game's is taken from its own assembly.
+            Type cell = typeof(DlgWKGift).Assembly.GetType("GiftListItem");
+            object slot = cell.GetMethod("Make").Invoke(null, new object[] { row.transform });
+            var card = new WKGiftItemResponse { id = 42, Type = 7, Price = 150, Tag = "x2", Title = "Rose" };
+            cell.GetMethod("SetGiftItem").Invoke(null, new object[] { slot, card, 1 });
+            int value = Convert.ToInt32(objs[0].GetComponent<UIButton>().value);
+            Assert.Equal(421, value);
+            Assert.Equal(1, DlgWKGift._ins.GetFirstDigit(value));
+            Assert.Equal("15", objs[4].GetComponent<UIText>().text);
+            cell.GetMethod("SetCurrent").Invoke(null, new object[] { slot, true, true, false });
+            Assert.True(objs[6].activeSelf);
+            Assert.False(objs[8].activeSelf);
+        }
+    }
 }
