@@ -55,6 +55,18 @@ public class Part005bTests
         }
     }
 
+    /// <summary>Points app.txt's ApiHost (where the hall's requests go) at a port on this machine
+    /// that nothing answers; returns the host it had.</summary>
+    static string ApiHostHere()
+    {
+        var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        free.Start();
+        string apiHost = AppConst.apiHost;
+        AppConst.apiHost = "http://127.0.0.1:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        return apiHost;
+    }
+
     static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name);
@@ -237,13 +249,8 @@ public class Part005bTests
     {
         using var engine = new TestEngine();
         UIScene();
-        // The dressing server's host is app.txt's ApiHost, a port on this machine that nothing
-        // answers: its reply comes in below as the request's callback hands it on.
-        var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        free.Start();
-        string apiHost = AppConst.apiHost;
-        AppConst.apiHost = "http://127.0.0.1:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
+        // The dressing server's replies come in below as the request's callback hands them on.
+        string apiHost = ApiHostHere();
         try
         {
             var dlg = DlgRechargeCoin._ins;
@@ -272,6 +279,34 @@ public class Part005bTests
             DlgBase.OnDlgEvent("DlgRechargeCoin", (int)ViewType.Button, XuanZhe.SheZhi, 1);
             Assert.True(items[1].selected.activeSelf);
             Assert.Equal(15, dlg.GetCost());
+        }
+        finally
+        {
+            AppConst.apiHost = apiHost;
+        }
+    }
+
+    [Fact]
+    public void TransactionRecord_HidesARowTheListAsksForBeyondTheRecords()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        string apiHost = ApiHostHere();
+        try
+        {
+            var dlg = new DlgTransactionRecord();
+            dlg.Open(null, null, null);
+            Loaded<Transform>(dlg, (t, go) => dlg.m_Dlg.relatedGameObject = new[]
+            {
+                Child(go, "type"), Child(go, "types"), Child<PageMgr>(go, "pages").gameObject, Child(go, "list"),
+                Child(go, "failed"), Child<UIScrollView>(go, "scroll").gameObject, Child(go, "content"), Child(go, "loading"),
+            });
+
+            // The updateable list asks for a row with its own event number (180) and { index, row }:
+            // no record has come in yet, so the row is hidden.
+            var row = new GameObject("row");
+            DlgBase.OnDlgEvent("DlgTransactionRecord", 180, ENUM_TransactionRecord.UpdateableScrollingList, new object[] { 0, row.transform });
+            Assert.False(row.activeSelf);
         }
         finally
         {
