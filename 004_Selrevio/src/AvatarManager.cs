@@ -65,23 +65,6 @@ public class AvatarManager
     }
 
     /// <summary>
-    /// Loads a prop prefab and puts it in the character's hand: under the bone of that name, at
-    /// the bone's place, turned by the given angles. Clearing the loader takes the prop away.
-    /// </summary>
-    public ResLoader AddHandheldObject(GameObject target, string prefabName, string boneName, Vector3 eulerAngles)
-    {
-        return ResourceManager.instance.CreateLoader(AssetType.Prefab, prefabName, prefabName, obj =>
-        {
-            var prop = obj as GameObject;
-            Transform bone = SelveVia.Utils.GameObjectUtils.GetBindPoint(target, boneName);
-            if (prop == null || bone == null) return;
-            prop.transform.SetParent(bone, false);
-            prop.transform.localPosition = Vector3.zero;
-            prop.transform.localEulerAngles = eulerAngles;
-        });
-    }
-
-    /// <summary>
     /// A preset character as the body resource, the tabs it wears and the prefabs to load (its head
     /// first, then its clothes). isGame takes the clothes the game needs, else those of the close
     /// shot; a cloth missing from ConfAvatarParts is left out.
