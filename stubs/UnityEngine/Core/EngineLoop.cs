@@ -362,6 +362,8 @@ namespace UnityEngine
                     return other.m_Done;
                 case AsyncOperation op:
                     return op.isDone;
+                case CustomYieldInstruction instruction:
+                    return !instruction.keepWaiting;
                 case System.Threading.Tasks.Task task:
                     return task.IsCompleted;
                 default:
@@ -395,6 +397,13 @@ namespace UnityEngine
                     continue;
                 }
                 object current = top.Current;
+                // As in the engine, a yield instruction (WWW, WaitUntil ...) is first asked after the
+                // next frame's Update, even when it is already done.
+                if (current is CustomYieldInstruction instruction)
+                {
+                    co.m_Wait = instruction;
+                    return;
+                }
                 if (current is IEnumerator nested)
                 {
                     co.m_Stack.Push(nested);
