@@ -9,13 +9,7 @@ public static class TransformExtension
         Object.Destroy(transform.gameObject);
     }
 
-    public static void DestroyChild(this Transform transform)
-    {
-        for (int i = transform.childCount - 1; i >= 0; i--)
-        {
-            Object.Destroy(transform.GetChild(i).gameObject);
-        }
-    }
+    public static void DestroyChild(this Transform transform) => CommonUIUtils.DestroyChild(transform);
 
     public static void ForceRebuildLayoutImmediate(this Transform transform)
     {

@@ -38,14 +38,7 @@ public class aj<T1, T2, T3>
 }
 
 /// <summary>An analytics entry: what happened and its value.</summary>
-public class KeyValue<T1, T2>
+public class KeyValue<T1, T2> : Agr<T1, T2>
 {
-    public T1 key;
-    public T2 value;
-
-    public KeyValue(T1 key, T2 value)
-    {
-        this.key = key;
-        this.value = value;
-    }
+    public KeyValue(T1 key, T2 value) : base(key, value) { }
 }

@@ -26,40 +26,21 @@ public class Agr<T1, T2>
 }
 
 /// <summary>A match's analytics entry: the match id.</summary>
-public class p<T>
+public class p<T> : Agr<T>
 {
-    public T matchId;
-
-    public p(T matchId)
-    {
-        this.matchId = matchId;
-    }
+    public p(T matchId) : base(matchId) { }
 }
 
 /// <summary>An analytics entry: what happened and its value.</summary>
-public class Kvp<T1, T2>
+public class Kvp<T1, T2> : Agr<T1, T2>
 {
-    public T1 key;
-    public T2 value;
-
-    public Kvp(T1 key, T2 value)
-    {
-        this.key = key;
-        this.value = value;
-    }
+    public Kvp(T1 key, T2 value) : base(key, value) { }
 }
 
 /// <summary>An exception report: where it was caught and its text.</summary>
-public class Pair<T1, T2>
+public class Pair<T1, T2> : Agr<T1, T2>
 {
-    public T1 key;
-    public T2 value;
-
-    public Pair(T1 key, T2 value)
-    {
-        this.key = key;
-        this.value = value;
-    }
+    public Pair(T1 key, T2 value) : base(key, value) { }
 
     public override string ToString() => key + ": " + value;
 }
