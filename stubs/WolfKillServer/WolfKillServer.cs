@@ -20,7 +20,7 @@ public class WolfKillServer : IDisposable
 {
     public const int HeartbeatRequest = 10041, HeartbeatResponse = 10042;
     public const int AuthRequest = 1, AuthResponse = 2;
-    public const int ConnectRequest = 5015, ConnectResponse = 5016;
+    public const int ConnectRequest = 5015, ConnectRequestV2 = 5036, ConnectResponse = 5016;
 
     private readonly TcpListener _listener;
     private readonly List<WebSocket> _clients = new List<WebSocket>();
@@ -42,7 +42,7 @@ public class WolfKillServer : IDisposable
     public WolfKillServer Start()
     {
         _listener.Start();
-        _ = AcceptLoop();
+        _ = Task.Run(AcceptLoop);
         return this;
     }
 
@@ -121,6 +121,7 @@ public class WolfKillServer : IDisposable
                 await SendTo(socket, HeartbeatResponse, new SCPlatformHeartbeatResponse());
                 break;
             case ConnectRequest:
+            case ConnectRequestV2:
                 await SendTo(socket, ConnectResponse, new SCOnConnect { PbSnapshot = Snapshot(CSOnConnect.Parser.ParseFrom(body)) });
                 break;
             case AuthRequest:
@@ -129,24 +130,26 @@ public class WolfKillServer : IDisposable
         }
     }
 
-    /// <summary>The room the client asked for, with the client seated where it asked and one voice channel.</summary>
+    /// <summary>The room the client asked for, on the table type it asked for, with the client
+    /// seated where it asked (the first seat when it names none) and one voice channel.</summary>
     private static PBSnapshot Snapshot(CSOnConnect request)
     {
         int roomId = request.RoomId;
+        int seat = request.SeatId > 0 ? request.SeatId : 1;
         var snapshot = new PBSnapshot
         {
             RoomInfo = new PBRoomInfo { RoomId = roomId, RoomName = roomId.ToString(), ChannelName = "wolfkill_" + roomId, MaxPlayer = 12 },
-            Sid = request.SeatId,
+            Sid = seat,
         };
         if (request.ToRoomInfo != null)
         {
-            snapshot.RoomInfo.GameType = request.ToRoomInfo.GameTypeId;
+            snapshot.RoomInfo.GameType = request.ToRoomInfo.RoomType;
             snapshot.RoomInfo.Cid = request.ToRoomInfo.Cid;
         }
         snapshot.AgoraInfos.Add(new PBAgoraChannelInfo { Name = snapshot.RoomInfo.ChannelName, Token = "" });
         var user = request.UserInfo ?? new PBUserInfo();
         user.UserId = request.UserId;
-        snapshot.SeatInfos.Add(new PBSeatInfo { SeatNo = request.SeatId, UserInfo = user, Online = true, RoomOwner = true });
+        snapshot.SeatInfos.Add(new PBSeatInfo { SeatNo = seat, UserInfo = user, Online = true, RoomOwner = true });
         return snapshot;
     }
 
@@ -155,7 +158,8 @@ public class WolfKillServer : IDisposable
         return new SCAuth { Result = 0, Sid = sid, SnapShot = new SCSnapshotData() };
     }
 
-    /// <summary>Pushes a message to every connected client.</summary>
+    /// <summary>Pushes a message to every connected client; its sends go on without the caller's
+    /// thread, which waits for them.</summary>
     public void Send(int id, IMessage message)
     {
         WebSocket[] clients;
@@ -169,8 +173,8 @@ public class WolfKillServer : IDisposable
         byte[] frame = new byte[4 + body.Length];
         BitConverter.GetBytes(id).CopyTo(frame, 0);
         body.CopyTo(frame, 4);
-        await _sendLock.WaitAsync();
-        try { await socket.SendAsync(frame, WebSocketMessageType.Binary, true, _stop.Token); }
+        await _sendLock.WaitAsync().ConfigureAwait(false);
+        try { await socket.SendAsync(frame, WebSocketMessageType.Binary, true, _stop.Token).ConfigureAwait(false); }
         finally { _sendLock.Release(); }
     }
 

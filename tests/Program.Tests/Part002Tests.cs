@@ -73,7 +73,7 @@ public class Part002Tests
         }
     }
 
-    static void AddRow(string db, string table, params object[] values)
+    internal static void AddRow(string db, string table, params object[] values)
     {
         using var connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = db, Pooling = false }.ToString());
         connection.Open();

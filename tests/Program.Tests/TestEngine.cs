@@ -50,14 +50,15 @@ public sealed class TestEngine : IDisposable
 
     /// <summary>What the program keeps for the whole process beside the engine, as a new process
     /// starts without it: the message listeners (a start's hall adds its modules' there), the
-    /// pump that hands HTTP replies to the main thread, made on the first request's timer, and the
-    /// engine's log listeners.</summary>
+    /// pump that hands HTTP replies to the main thread, made on the first request's timer, the
+    /// parameters handed to the hot-update code, and the engine's log listeners.</summary>
     static void ResetProgram()
     {
         AMessageProcess.m_FuncDicStr.Clear();
         AMessageProcess.m_FuncDicNet.Clear();
         AMessageProcess.m_FuncDicNetCommon.Clear();
         AMessageProcess.m_FuncDicTcp.Clear();
+        ILParams.Clear();
         typeof(Selrevio.HttpThread).GetField("msTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         // The engine's log listeners too (a started game's error log writes to its own test's folder).
         typeof(Application).GetField("logMessageReceived", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
