@@ -184,26 +184,9 @@ public class PermanentOwnerHomeData
     public List<RewardsList> rewardsList { get; set; }
 }
 
-/// <summary>This room's own line of the activity ranking.</summary>
-public class SelfRank
+/// <summary>This room's own line of the activity ranking: a ranking line like the others.</summary>
+public class SelfRank : RankList
 {
-    [JsonProperty("rank")]
-    public string rank { get; set; }
-
-    [JsonProperty("roomId")]
-    public int roomId { get; set; }
-
-    [JsonProperty("ownerId")]
-    public int ownerId { get; set; }
-
-    [JsonProperty("roomName")]
-    public string roomName { get; set; }
-
-    [JsonProperty("roomAvatar")]
-    public string roomAvatar { get; set; }
-
-    [JsonProperty("score")]
-    public long score { get; set; }
 }
 
 /// <summary>The luxury room's daily tasks and activity points (LE_API_WolfKill.GetDailyTaskRewards).</summary>

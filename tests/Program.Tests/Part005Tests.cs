@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using Selrevio.Const;
 using UnityEngine;
 using Xunit;
@@ -10,21 +8,12 @@ using Xunit;
 /// </summary>
 public class Part005Tests
 {
-    static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
     [Fact]
     public void UserMessages_FetchTheLatestAnnouncementFromTheServer()
     {
         using var engine = new TestEngine();
         new GameObject("Timers").AddComponent<TimerManager>();
-        using var server = new HallServer(FreePort());
+        using var server = new HallServer(TestEngine.FreePort());
         string domain = LE_API_Hall.yapiDomain;
         LE_API_Hall.yapiDomain = server.Url;
         try

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using Selrevio;
 using Selrevio.Const;
 using Selrevio.Proto;
@@ -13,19 +12,10 @@ using Xunit;
 /// </summary>
 public class Part005aTests
 {
-    static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
     /// <summary>The stand-in server, the hall's calls pointed at it, and a signed-out session.</summary>
     static HallServer Server()
     {
-        var server = new HallServer(FreePort());
+        var server = new HallServer(TestEngine.FreePort());
         AppConst.apiHost = server.Url;
         Store.CookieValue = "";
         Store.SELREVIO_COOKIES = new CookieContainer();

@@ -59,11 +59,8 @@ public class Part005bTests
     /// that nothing answers; returns the host it had.</summary>
     static string ApiHostHere()
     {
-        var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        free.Start();
         string apiHost = AppConst.apiHost;
-        AppConst.apiHost = "http://127.0.0.1:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
+        AppConst.apiHost = "http://127.0.0.1:" + TestEngine.FreePort();
         return apiHost;
     }
 

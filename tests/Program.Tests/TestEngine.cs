@@ -69,6 +69,16 @@ public sealed class TestEngine : IDisposable
         lock (Log) Log.Add(type + ": " + condition);
     }
 
+    /// <summary>A port on this machine that nothing listens on now.</summary>
+    public static int FreePort()
+    {
+        var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
     /// <summary>Runs frames of the start's length until the condition holds or the count is used
     /// up; returns whether it held.</summary>
     public bool RunUntil(Func<bool> condition, int maxFrames = 600)
