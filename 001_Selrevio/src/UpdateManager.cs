@@ -5,9 +5,13 @@ using UnityEngine;
 using UnityEngine.Networking;
 
 /// <summary>
-/// The start's resource update: reads the server's file list (lines of DownloadFile.GetStr),
-/// checks each file in resourcesPath by md5 on ThreadManager's thread, and downloads those that
-/// are missing or differ. isFinish turns true when it is over, also when the list can't be had.
+/// The start's resource update: reads the server's file list "filelist" (lines of
+/// DownloadFile.GetStr), checks on ThreadManager's thread each listed file that the package holds
+/// (pacagefilelist) against the copy the start would load (the one in resourcesPath, else the
+/// package's), and downloads those that differ into resourcesPath; then keeps there the server's
+/// list as "filelist" and the package's list as the client now holds it as "pacagefilelist", which
+/// the hall's updates compare to take the files the package lacks. isFinish
+/// turns true when it is over, also when the list can't be had.
 /// </summary>
 public class UpdateManager : MonoBehaviour
 {
@@ -33,7 +37,7 @@ public class UpdateManager : MonoBehaviour
     private IEnumerator DoUpdate()
     {
         string url = DownLoadMgr._ins.mz_DownLoadUrl;
-        var request = UnityWebRequest.Get(url + "filelist.txt");
+        var request = UnityWebRequest.Get(url + "filelist");
         yield return request.SendWebRequest();
         if (!string.IsNullOrEmpty(request.error))
         {
@@ -43,6 +47,13 @@ public class UpdateManager : MonoBehaviour
         }
         var remote = new Dictionary<string, DownloadFile>();
         UnpackFileList(request.downloadHandler.text.Split('\n'), remote);
+        var package = new Dictionary<string, DownloadFile>();
+        TextAsset packageList = ResourceManager.instance.LoadAsset<TextAsset>("pacagefilelist", "pacagefilelist", "_001");
+        if (packageList != null)
+        {
+            UnpackFileList(packageList, package);
+            ResourceManager.instance.UnloadAssetBundle("pacagefilelist", "_001", true);
+        }
 
         var changed = new List<DownloadFile>();
         bool checkedAll = false;
@@ -51,7 +62,7 @@ public class UpdateManager : MonoBehaviour
             foreach (var file in remote.Values)
             {
                 string path = AppConst.resourcesPath + file.name;
-                if (!File.Exists(path) || DownLoadMgr.md5File(path) != file.md5)
+                if (package.ContainsKey(file.name) && (File.Exists(path) ? DownLoadMgr.md5File(path) : package[file.name].md5) != file.md5)
                 {
                     lock (changed) changed.Add(file);
                 }
@@ -59,6 +70,12 @@ public class UpdateManager : MonoBehaviour
             checkedAll = true;
         });
         while (!checkedAll) yield return null;
+        // The package's list as the client now holds it: a copy that matches the server's counts as
+        // held, so the hall's updates, which compare the server's list with this one, skip it.
+        foreach (var file in remote.Values)
+        {
+            if (package.ContainsKey(file.name) && !changed.Contains(file)) package[file.name] = file;
+        }
 
         foreach (var file in changed)
         {
@@ -72,7 +89,13 @@ public class UpdateManager : MonoBehaviour
             string path = AppConst.resourcesPath + file.name;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllBytes(path, fileRequest.downloadHandler.data);
+            package[file.name] = file;
         }
+        Directory.CreateDirectory(AppConst.resourcesPath);
+        File.WriteAllText(AppConst.resourcesPath + "filelist", request.downloadHandler.text);
+        var held = new List<string>();
+        foreach (var file in package.Values) held.Add(file.GetStr());
+        File.WriteAllText(AppConst.resourcesPath + "pacagefilelist", string.Join("\n", held));
         Debugger.Log("<UpdateManager> updated " + changed.Count + " of " + remote.Count);
         isFinish = true;
     }

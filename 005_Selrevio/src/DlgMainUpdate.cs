@@ -76,6 +76,9 @@ public class DlgMainUpdate : DlgBase
             // USE_PREFAB is false, so this code-built view is always the one used, and the prefab
             // fields from OnInit stay null.
             mainUpdateNoRes = DlgMainUpdateNoRes.Create();
+            // As LoadPrefab does, so that Close runs the caller's callback.
+            mz_Name = AppConst.MAIN_UI_DLG_MAINUPDATE_NAME;
+            m_CloseFunc = closeF;
         }
         // Handlers are registered before StartUpdate so that events it raises right away reach
         // this dialog.

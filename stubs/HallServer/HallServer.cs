@@ -1,6 +1,7 @@
 // Stand-in of the hall's game server. The real server is not rebuilt: this one listens on
 // 127.0.0.1 and answers, by path, the calls the hall's login (passport OAuth, first page, room
-// socket token), IM token, announcements and shop make. Any purchase is answered unpaid; any other path gets 404,
+// socket token), IM token, announcements and shop make; given a folder, the update server's paths
+// too (UpdateFolder). Any purchase is answered unpaid; any other path gets 404,
 // which the hall's HTTP helper reads as an empty reply.
 using System;
 using System.Collections.Generic;
@@ -25,6 +26,9 @@ public sealed class HallServer : IDisposable
     /// <summary>The port the room socket token names (app.txt's LoginPort).</summary>
     public int SocketPort { get; set; }
 
+    /// <summary>The folder the update server's stand-in hands out (UpdateFolder); none: 404.</summary>
+    public string UpdateDir { get; set; }
+
     public HallServer(int port)
     {
         Url = "http://127.0.0.1:" + port;
@@ -37,7 +41,8 @@ public sealed class HallServer : IDisposable
     public static int Main(string[] args)
     {
         int port = args.Length > 0 ? int.Parse(args[0]) : 17000;
-        using var server = new HallServer(port) { SocketPort = args.Length > 1 ? int.Parse(args[1]) : port + 1 };
+        // A folder among the arguments is the update server's: HallServer 17000 [17001] [folder].
+        using var server = new HallServer(port) { SocketPort = args.Length > 1 && int.TryParse(args[1], out int socket) ? socket : port + 1, UpdateDir = Array.Find(args, Directory.Exists) };
         Console.WriteLine("HallServer on " + server.Url);
         Thread.Sleep(Timeout.Infinite);
         return 0;
@@ -100,7 +105,7 @@ public sealed class HallServer : IDisposable
                 body = new { error = 2, error_msg = "余额不足" };
                 break;
             default:
-                ctx.Response.StatusCode = 404;
+                if (!UpdateFolder.Answer(ctx, UpdateDir)) ctx.Response.StatusCode = 404;
                 return;
         }
         byte[] bytes = JsonSerializer.SerializeToUtf8Bytes(body);

@@ -59,6 +59,8 @@ public sealed class TestEngine : IDisposable
         AMessageProcess.m_FuncDicNetCommon.Clear();
         AMessageProcess.m_FuncDicTcp.Clear();
         ILParams.Clear();
+        // Device info is asked of the native SDK once a process; a new start asks again.
+        AppConst.IsDeviceInfoInited = false;
         typeof(Selrevio.HttpThread).GetField("msTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         // The engine's log listeners too (a started game's error log writes to its own test's folder).
         typeof(Application).GetField("logMessageReceived", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);

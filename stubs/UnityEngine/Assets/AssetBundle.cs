@@ -1,6 +1,7 @@
 // Stand-in of UnityEngine.AssetBundle. A bundle is the engine's own packed format of built assets,
 // which only the engine reads: a bundle file that exists opens, and holds no asset this stand-in
-// can hand out.
+// can hand out, save the text asset named as the bundle (the file lists that the build writes
+// are that text itself).
 using System.IO;
 
 namespace UnityEngine
@@ -15,12 +16,15 @@ namespace UnityEngine
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
             if (!File.Exists(path)) return null;
-            return new AssetBundle { name = Path.GetFileName(path) };
+            return new AssetBundle { name = Path.GetFileName(path), m_Path = path };
         }
 
-        public T LoadAsset<T>(string name) where T : Object => null;
+        string m_Path;
 
-        public Object LoadAsset(string name) => null;
+        public T LoadAsset<T>(string name) where T : Object => LoadAsset(name) as T;
+
+        public Object LoadAsset(string name) =>
+            string.Equals(name, Path.GetFileName(m_Path), System.StringComparison.OrdinalIgnoreCase) ? new TextAsset(File.ReadAllBytes(m_Path)) : null;
 
         public string[] GetAllAssetNames() => new string[0];
 
