@@ -12,7 +12,7 @@ using System.Text.Json;
 using System.Threading;
 using System.Web;
 
-public sealed class HallServer : IDisposable
+public sealed partial class HallServer : IDisposable
 {
     public const string PassportCookie = "Selrevio_Passport";
 
@@ -25,8 +25,13 @@ public sealed class HallServer : IDisposable
     /// <summary>The port the room socket token names (app.txt's LoginPort).</summary>
     public int SocketPort { get; set; }
 
-    public HallServer(int port)
+    /// <summary>The users the server holds.</summary>
+    public HallUsers Users { get; }
+
+    /// <summary>A server on port whose users start on the first page numbered page (0 home).</summary>
+    public HallServer(int port, int page = 0)
     {
+        Users = new HallUsers(page);
         Url = "http://127.0.0.1:" + port;
         _listener.Prefixes.Add(Url + "/");
         _listener.Start();
@@ -118,6 +123,9 @@ public sealed class HallServer : IDisposable
         response.AppendCookie(new Cookie(PassportCookie, Token("passport:" + openid), "/"));
         return new { code = 0, msg = "" };
     }
+
+    /// <summary>The user whose passport cookie the request carries, or null when it is signed out.</summary>
+    public HallUser UserOf(HttpListenerRequest request) => Users.ByPassport(request.Cookies[PassportCookie]?.Value);
 
     private static int Int(string text, int fallback) => int.TryParse(text, out var n) ? n : fallback;
 
