@@ -27,7 +27,7 @@ public class DlgGangUpPage_New : DlgBase
     public override void Open(Action closeF, Transform trs, object param)
     {
         DlgChatRoom._ins.RoomHidePage = RoomCurrentHidePage.GangUp;
-        LoadPrefab(mz_Name, closeF, trs);
+        LoadPrefab("DlgGangUpPage_New", closeF, trs);
         // The stack is reset, so this page becomes the only and top entry.
         UINameStack.Clear();
         UINameStack.Push(mz_Name);

@@ -141,8 +141,9 @@ public class DlgLogin : DlgBase
 
         GetAppFirstPage((FirstPage page) => 
         {
-            // This branches on the isNerUser field, not on page.isNewUser. When the field is true,
-            // the youth and card checks are skipped.
+            // A new user chooses a gender first (SelectGender clears the flag once the server takes
+            // it); the youth and card checks are skipped.
+            isNerUser = page.isNewUser;
             if (!isNerUser)
             {
                 IxsaRa.Singleton<TW_LoginMod>.Inst.GetYouth();

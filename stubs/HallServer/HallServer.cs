@@ -1,6 +1,7 @@
 // Stand-in of the hall's game server. The real server is not rebuilt: this one listens on
-// 127.0.0.1 and answers, by path, the calls the hall's login (passport OAuth, first page, room
-// socket token), IM token, announcements and shop make. Any purchase is answered unpaid; any other path gets 404,
+// 127.0.0.1 and answers, by path, the calls the hall's login (the phone login, first page, room
+// socket token), IM token, announcements and shop make. A user's call made signed out is refused
+// (HallLogin.cs). Any purchase is answered unpaid; any other path gets 404,
 // which the hall's HTTP helper reads as an empty reply.
 using System;
 using System.Collections.Generic;
@@ -42,7 +43,7 @@ public sealed partial class HallServer : IDisposable
     public static int Main(string[] args)
     {
         int port = args.Length > 0 ? int.Parse(args[0]) : 17000;
-        using var server = new HallServer(port) { SocketPort = args.Length > 1 ? int.Parse(args[1]) : port + 1 };
+        using var server = new HallServer(port, args.Length > 2 ? int.Parse(args[2]) : 0) { SocketPort = args.Length > 1 ? int.Parse(args[1]) : port + 1 };
         Console.WriteLine("HallServer on " + server.Url);
         Thread.Sleep(Timeout.Infinite);
         return 0;
@@ -73,14 +74,11 @@ public sealed partial class HallServer : IDisposable
             foreach (string key in form) query[key] = form[key];
         }
         string path = req.Url.AbsolutePath;
-        object body;
-        switch (path)
+        object body = SignIn(path, query, req, ctx.Response);
+        if (body == null) switch (path)
         {
-            case "/api/umeng/callback.ashx":
-                body = OAuth(query, ctx.Response);
-                break;
             case "/Index/twStartupJump":
-                body = new { error = 0, data = new { targetId = 1 } };
+                body = FirstPage(UserOf(req), query);
                 break;
             case "/Api/getSocToken":
                 body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = SocketPort } };
@@ -111,17 +109,6 @@ public sealed partial class HallServer : IDisposable
         byte[] bytes = JsonSerializer.SerializeToUtf8Bytes(body);
         ctx.Response.ContentType = "application/json; charset=utf-8";
         ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-    }
-
-    /// <summary>The passport login: an app login with an openid and a token gets code 0 and the
-    /// passport cookie; anything else gets code 1 and no cookie.</summary>
-    private static object OAuth(System.Collections.Specialized.NameValueCollection form, HttpListenerResponse response)
-    {
-        string openid = form["openid"], token = form["token"];
-        if (string.IsNullOrEmpty(openid) || string.IsNullOrEmpty(token) || form["type"] != "applogin")
-            return new { code = 1, msg = "login refused" };
-        response.AppendCookie(new Cookie(PassportCookie, Token("passport:" + openid), "/"));
-        return new { code = 0, msg = "" };
     }
 
     /// <summary>The user whose passport cookie the request carries, or null when it is signed out.</summary>

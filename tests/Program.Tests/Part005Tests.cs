@@ -16,6 +16,7 @@ public class Part005Tests
         using var server = new HallServer(TestEngine.FreePort());
         string domain = LE_API_Hall.yapiDomain;
         LE_API_Hall.yapiDomain = server.Url;
+        Store.CookieValue = HallServer.PassportCookie + "=PASSPORT_TOKEN_PLACEHOLDER_01";
         try
         {
             var mod = new TW_UserMessageMod();

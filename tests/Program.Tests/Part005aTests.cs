@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Net;
 using Selrevio;
 using Selrevio.Const;
@@ -12,12 +11,13 @@ using Xunit;
 /// </summary>
 public class Part005aTests
 {
-    /// <summary>The stand-in server, the hall's calls pointed at it, and a signed-out session.</summary>
+    /// <summary>The stand-in server, the hall's calls pointed at it, and a session signed in as one
+    /// of DlgDebug's test accounts.</summary>
     static HallServer Server()
     {
         var server = new HallServer(TestEngine.FreePort());
         AppConst.apiHost = server.Url;
-        Store.CookieValue = "";
+        Store.CookieValue = HallServer.PassportCookie + "=PASSPORT_TOKEN_PLACEHOLDER_01";
         Store.SELREVIO_COOKIES = new CookieContainer();
         return server;
     }
@@ -32,31 +32,6 @@ public class Part005aTests
         new GameObject("Resources").AddComponent<ResourceManager>();
         new GameObject("Timers").AddComponent<TimerManager>();
         EngineLoop.Tick(StartScene.FrameSeconds);
-    }
-
-    [Fact]
-    public void Login_ThePassportLoginKeepsTheServersSessionCookie()
-    {
-        using var engine = new TestEngine();
-        using var server = Server();
-
-        bool ok = IxsaRa.Singleton<TW_LoginMod>.Inst.OAuth("openid-1", "union-1", "token-1", "name", "icon", "app");
-
-        Assert.True(ok);
-        Assert.StartsWith(HallServer.PassportCookie + "=", Store.CookieValue);
-        Assert.Contains(Store.SELREVIO_COOKIES.GetAllCookies(), c => c.Name == HallServer.PassportCookie && c.Domain == ".selrevio.com");
-    }
-
-    [Fact]
-    public void Login_RefusedByTheServerKeepsNoSession()
-    {
-        using var engine = new TestEngine();
-        using var server = Server();
-
-        bool ok = IxsaRa.Singleton<TW_LoginMod>.Inst.OAuth("", "union-1", "token-1", "name", "icon", "app");
-
-        Assert.False(ok);
-        Assert.Equal("", Store.CookieValue);
     }
 
     [Fact]

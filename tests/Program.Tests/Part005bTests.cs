@@ -12,11 +12,11 @@ public class Part005bTests
 {
     /// <summary>The start scene's UI root and UIManager, the managers Boot adds and the device's
     /// SDK, after their first frame.</summary>
-    static void UIScene()
+    internal static void UIScene()
     {
         var root = new GameObject("UIRoot");
         new GameObject("UICamera").AddComponent<Camera>().transform.SetParent(root.transform);
-        root.AddComponent<UIRoot>();
+        root.AddComponent<UIRoot>().m_LayerTrs = new Transform[0];
         root.AddComponent<UIManager>();
         // The device's native SDK, under the Java class names the start registers it by.
         var sdk = new NativeSdk.NativeGameSdk((int)SDKType.DEVICE_INFO, (int)SDKType.PAY, (int)SDKType.LOGIN);
