@@ -1,7 +1,8 @@
 // Stand-in of the hall's game server. The real server is not rebuilt: this one listens on
-// 127.0.0.1 and answers, by path, the calls the hall's login (passport OAuth, first page, room
+// 127.0.0.1 and answers, by path, the calls the hall's login (the phone login, first page, room
 // socket token), IM token, announcements and shop make; given a folder, the update server's paths
-// too (UpdateFolder). Any purchase is answered unpaid; any other path gets 404,
+// too (UpdateFolder). A user's call made signed out is refused (HallLogin.cs). Any purchase is
+// answered unpaid; any other path gets 404,
 // which the hall's HTTP helper reads as an empty reply.
 using System;
 using System.Collections.Generic;
@@ -13,7 +14,7 @@ using System.Text.Json;
 using System.Threading;
 using System.Web;
 
-public sealed class HallServer : IDisposable
+public sealed partial class HallServer : IDisposable
 {
     public const string PassportCookie = "Selrevio_Passport";
 
@@ -29,8 +30,13 @@ public sealed class HallServer : IDisposable
     /// <summary>The folder the update server's stand-in hands out (UpdateFolder); none: 404.</summary>
     public string UpdateDir { get; set; }
 
-    public HallServer(int port)
+    /// <summary>The users the server holds.</summary>
+    public HallUsers Users { get; }
+
+    /// <summary>A server on port whose users start on the first page numbered page (0 home).</summary>
+    public HallServer(int port, int page = 0)
     {
+        Users = new HallUsers(page);
         Url = "http://127.0.0.1:" + port;
         _listener.Prefixes.Add(Url + "/");
         _listener.Start();
@@ -41,8 +47,12 @@ public sealed class HallServer : IDisposable
     public static int Main(string[] args)
     {
         int port = args.Length > 0 ? int.Parse(args[0]) : 17000;
-        // A folder among the arguments is the update server's: HallServer 17000 [17001] [folder].
-        using var server = new HallServer(port) { SocketPort = args.Length > 1 && int.TryParse(args[1], out int socket) ? socket : port + 1, UpdateDir = Array.Find(args, Directory.Exists) };
+        // A folder among the arguments is the update server's: HallServer 17000 [17001] [page] [folder].
+        using var server = new HallServer(port, args.Length > 2 && int.TryParse(args[2], out int page) ? page : 0)
+        {
+            SocketPort = args.Length > 1 && int.TryParse(args[1], out int socket) ? socket : port + 1,
+            UpdateDir = Array.Find(args, Directory.Exists),
+        };
         Console.WriteLine("HallServer on " + server.Url);
         Thread.Sleep(Timeout.Infinite);
         return 0;
@@ -73,14 +83,11 @@ public sealed class HallServer : IDisposable
             foreach (string key in form) query[key] = form[key];
         }
         string path = req.Url.AbsolutePath;
-        object body;
-        switch (path)
+        object body = SignIn(path, query, req, ctx.Response);
+        if (body == null) switch (path)
         {
-            case "/api/umeng/callback.ashx":
-                body = OAuth(query, ctx.Response);
-                break;
             case "/Index/twStartupJump":
-                body = new { error = 0, data = new { targetId = 1 } };
+                body = FirstPage(UserOf(req), query);
                 break;
             case "/Api/getSocToken":
                 body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = SocketPort } };
@@ -113,16 +120,8 @@ public sealed class HallServer : IDisposable
         ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
     }
 
-    /// <summary>The passport login: an app login with an openid and a token gets code 0 and the
-    /// passport cookie; anything else gets code 1 and no cookie.</summary>
-    private static object OAuth(System.Collections.Specialized.NameValueCollection form, HttpListenerResponse response)
-    {
-        string openid = form["openid"], token = form["token"];
-        if (string.IsNullOrEmpty(openid) || string.IsNullOrEmpty(token) || form["type"] != "applogin")
-            return new { code = 1, msg = "login refused" };
-        response.AppendCookie(new Cookie(PassportCookie, Token("passport:" + openid), "/"));
-        return new { code = 0, msg = "" };
-    }
+    /// <summary>The user whose passport cookie the request carries, or null when it is signed out.</summary>
+    public HallUser UserOf(HttpListenerRequest request) => Users.ByPassport(request.Cookies[PassportCookie]?.Value);
 
     private static int Int(string text, int fallback) => int.TryParse(text, out var n) ? n : fallback;
 
