@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Security;
 using System.Net.WebSockets;
 using System.Text;
 using System.Threading;
@@ -95,6 +97,10 @@ namespace Selrevio
             {
                 Close();
                 var socket = _socket = new ClientWebSocket();
+                // The hall's socket stand-in on this machine serves wss with a certificate it made
+                // at its start: a loopback address is taken at its word, any other host is checked.
+                socket.Options.RemoteCertificateValidationCallback = (sender, certificate, chain, errors) =>
+                    errors == SslPolicyErrors.None || (IPAddress.TryParse(new Uri(url).Host, out var ip) && IPAddress.IsLoopback(ip));
                 var cancel = _cancel = new CancellationTokenSource();
                 var connected = _connected = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
                 _ = Run(socket, new Uri(url), received, connected, cancel.Token);

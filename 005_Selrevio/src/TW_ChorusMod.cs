@@ -1350,7 +1350,7 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
     private void _OnMsg108PerfectEvt(object list)
     {
         Chorus108PerfectData data = list as Chorus108PerfectData;
-        LE_Single<LE_Event_Mgr>.Get().DispatchEvent("CHORUS_ROOM_REFRESH_VOLUME", (object)data);
+        LE_Single<LE_Event_Mgr>.Get().DispatchEvent("CHORUS_ROOM_PERFECT", (object)data);
     }
 
     /// <summary>
@@ -1361,8 +1361,7 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
     {
         Chorus108VolumeData data = list as Chorus108VolumeData;
         _VolumeList = data.volume_list;
-        // A null payload tells listeners to read VolumeList, while the perfect message passes its
-        // data through the same event.
+        // A null payload tells listeners to read VolumeList.
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("CHORUS_ROOM_REFRESH_VOLUME", (object)null);
     }
 

@@ -89,6 +89,33 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
     private readonly System.Text.StringBuilder _SB = new System.Text.StringBuilder();
     #endregion
 
+    /// <summary>The room socket's messages this module reads: the seat list, the seat
+    /// applications, the channel's pushes and the texts.</summary>
+    public override void Init()
+    {
+        base.Init();
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.WHEATLIST, OnWheatListRecv);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.APPLY_WHEAT, OnApplyListRecv);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.SETCHANNEL, OnJoinChannelRecv);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.MSG_36, OnReceiveMsg36);
+    }
+
+    public override void Dispose()
+    {
+        base.Dispose();
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.WHEATLIST, OnWheatListRecv);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.APPLY_WHEAT, OnApplyListRecv);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.SETCHANNEL, OnJoinChannelRecv);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.MSG_36, OnReceiveMsg36);
+    }
+
+    /// <summary>The users asking for a seat, as the server lists them.</summary>
+    private void OnApplyListRecv(NetResponse response)
+    {
+        m_ApplyList = JsonConvert.DeserializeObject<List<UserInfoResponsedData>>(response.data.ToString());
+        LE_Single<LE_Event_Mgr>.Get().DispatchEvent("RefrenshWheatApplyList", null);
+    }
+
     /// <summary>The room's captain holds the hall (the room info says so).</summary>
     public bool IsHallCaptain => RoomInfo != null && RoomInfo.IsHallCaptain == 1;
 

@@ -22,8 +22,8 @@ public sealed partial class HallServer : IDisposable
     /// <summary>The base address, e.g. "http://127.0.0.1:17000".</summary>
     public string Url { get; }
 
-    /// <summary>The port the room socket token names (app.txt's LoginPort).</summary>
-    public int SocketPort { get; set; }
+    /// <summary>The hall's socket server the room calls and the socket token send the client to.</summary>
+    public RoomSocketServer Sockets { get; set; }
 
     /// <summary>The users the server holds.</summary>
     public HallUsers Users { get; }
@@ -42,8 +42,9 @@ public sealed partial class HallServer : IDisposable
     public static int Main(string[] args)
     {
         int port = args.Length > 0 ? int.Parse(args[0]) : 17000;
-        using var server = new HallServer(port) { SocketPort = args.Length > 1 ? int.Parse(args[1]) : port + 1 };
-        Console.WriteLine("HallServer on " + server.Url);
+        using var server = new HallServer(port) { Sockets = new RoomSocketServer(args.Length > 1 ? int.Parse(args[1]) : port + 1) };
+        server.Sockets.AddRoom(1001, 1, "聊天室");
+        Console.WriteLine("HallServer on " + server.Url + ", its socket server on wss://127.0.0.1:" + server.Sockets.Port + " (room 1001)");
         Thread.Sleep(Timeout.Infinite);
         return 0;
     }
@@ -83,7 +84,14 @@ public sealed partial class HallServer : IDisposable
                 body = new { error = 0, data = new { targetId = 1 } };
                 break;
             case "/Api/getSocToken":
-                body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = SocketPort } };
+                var (time, token) = Sockets.Issue(UserOf(req).Uid, 0);
+                body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = Sockets.Port, uid = UserOf(req).Uid, time, token, ver = 1, multi = 0 } };
+                break;
+            case "/Agora/appv2info":
+                body = Sockets.RoomInfo(UserOf(req).Uid, UserOf(req).Name, Int(query["channel"], 0));
+                break;
+            case "/chat/getChatv2":
+                body = Sockets.Chat(Int(query["cid"], 0), Int(query["limit"], 20));
                 break;
             case "/Netease/login":
                 string account = req.Headers["userid"];
@@ -138,5 +146,6 @@ public sealed partial class HallServer : IDisposable
     {
         _listener.Stop();
         _listener.Close();
+        Sockets?.Dispose();
     }
 }

@@ -23,7 +23,7 @@ public class Part005aTests
     }
 
     /// <summary>The start scene's UI root and UIManager, after their first frame.</summary>
-    static void UIScene()
+    internal static void UIScene()
     {
         var root = new GameObject("UIRoot");
         new GameObject("UICamera").AddComponent<Camera>().transform.SetParent(root.transform);
@@ -57,34 +57,6 @@ public class Part005aTests
 
         Assert.False(ok);
         Assert.Equal("", Store.CookieValue);
-    }
-
-    [Fact]
-    public void RoomLogin_TheLoginModuleAsksForTheRoomsListsWhenTheServerAcceptsIt()
-    {
-        using var engine = new TestEngine();
-        var modules = new IxsaRa.ModuleManager();
-        modules.AddModule(IxsaRa.Singleton<TW_LoginMod>.Inst);
-        modules.Init();
-        IxsaRa.Singleton<TW_RoomMod>.Inst.RoomInfo = new LoginRoomInfoData { Cid = 7, Uid = 3, Typeid = 1 };
-        bool loggedIn = false;
-        EventFunction onLogin = _ => loggedIn = true;
-        LE_Single<LE_Event_Mgr>.Get().AddEvent("UI_OnRoomLogin", onLogin);
-        try
-        {
-            AMessageProcess.DoMessageNet(eNetEvent.Login, new NetResponse());
-            Assert.True(loggedIn);
-        }
-        finally
-        {
-            LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomLogin", onLogin);
-            IxsaRa.Singleton<TW_LoginMod>.Inst.Dispose();
-        }
-
-        // Once disposed, the module no longer hears the login.
-        loggedIn = false;
-        AMessageProcess.DoMessageNet(eNetEvent.Login, new NetResponse());
-        Assert.False(loggedIn);
     }
 
     [Fact]

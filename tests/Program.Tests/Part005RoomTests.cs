@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Net;
+using System.Net.WebSockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using Selrevio;
+using Selrevio.Const;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Part 005 (Hall), a chat room on the hall server's stand-in and its socket server. The program's
+/// modules are one process's singletons, so the program is one client; the second is a connection
+/// the test drives in the client's own wire form (the room info call, then frames of
+/// {"type", "data"} over wss, as NetManager sends them).
+/// </summary>
+public class Part005RoomTests
+{
+    const int Room = 1001;
+
+    /// <summary>The servers, the hall's calls pointed at them, the program signed in as the
+    /// server's first test account, the start scene with the voice manager ILCodeMain adds, and
+    /// the modules ILCodeMain adds for a room.</summary>
+    static HallServer Servers(out IxsaRa.ModuleManager modules)
+    {
+        var server = new HallServer(TestEngine.FreePort()) { Sockets = new RoomSocketServer(TestEngine.FreePort()) };
+        server.Sockets.AddRoom(Room, 1, "聊天室");
+        AppConst.apiHost = server.Url;
+        Store.CookieValue = HallServer.PassportCookie + "=PASSPORT_TOKEN_PLACEHOLDER_01";
+        Store.SELREVIO_COOKIES = new CookieContainer();
+        Part005aTests.UIScene();
+        new GameObject("Boot").AddComponent<AgoraManager>();
+        modules = new IxsaRa.ModuleManager();
+        modules.AddModule(IxsaRa.Singleton<TW_LoginMod>.Inst);
+        modules.AddModule(IxsaRa.Singleton<TW_RoomMod>.Inst);
+        modules.Init();
+        return server;
+    }
+
+    /// <summary>A second client of the room: the room info call with its own passport, then the
+    /// room's socket, logged in with what the call answered.</summary>
+    sealed class SecondClient : IDisposable
+    {
+        readonly ClientWebSocket _socket = new ClientWebSocket();
+        public readonly BlockingCollection<JsonObject> Received = new BlockingCollection<JsonObject>();
+        public readonly int Uid;
+
+        public SecondClient(HallServer server, string passport)
+        {
+            var http = new System.Net.Http.HttpClient();
+            http.DefaultRequestHeaders.Add("Cookie", HallServer.PassportCookie + "=" + passport);
+            var info = JsonNode.Parse(http.GetStringAsync(server.Url + "/Agora/appv2info?apiver=3&format=json&channel=" + Room).Result)["data"];
+            Uid = (int)info["uid"];
+            _socket.Options.RemoteCertificateValidationCallback = (s, c, ch, e) => true;
+            _socket.ConnectAsync(new Uri("wss://" + info["socket_domain"] + ":" + info["socket_port"]), CancellationToken.None).Wait();
+            new Thread(Receive) { IsBackground = true }.Start();
+            Emit("login", new { room = 1, uid = Uid, time = (int)info["time"], token = (string)info["socket_token"], ver = 1 });
+        }
+
+        public void Emit(string type, object data)
+        {
+            var bytes = Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(new { type, data }));
+            _socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
+        }
+
+        void Receive()
+        {
+            var buffer = new byte[16 * 1024];
+            try
+            {
+                while (true)
+                {
+                    var result = _socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None).Result;
+                    if (result.MessageType == WebSocketMessageType.Close) break;
+                    Received.Add((JsonObject)JsonNode.Parse(Encoding.UTF8.GetString(buffer, 0, result.Count)));
+                }
+            }
+            catch (AggregateException) { }
+            Received.CompleteAdding();
+        }
+
+        /// <summary>The next frame of typeid that comes in.</summary>
+        public JsonObject Next(int typeid)
+        {
+            while (Received.TryTake(out var frame, 5000))
+            {
+                if ((int)frame["typeid"] == typeid) return frame;
+            }
+            return null;
+        }
+
+        public void Dispose() => _socket.Abort();
+    }
+
+    static bool Heard(ChatMsgType type, Func<object, bool> match) =>
+        Enumerable.Range(0, ChatReceiver.instance.msgCount).Select(ChatReceiver.instance.GetMsgData)
+            .Any(m => m.msgType == type && match(m.data));
+
+    [Fact]
+    public void ChatRoom_TwoClientsMeetSitAndTalkInOneRoom()
+    {
+        using var engine = new TestEngine();
+        using var server = Servers(out var modules);
+        var room = IxsaRa.Singleton<TW_RoomMod>.Inst;
+        try
+        {
+            bool loggedIn = false;
+            EventFunction onLogin = _ => loggedIn = true;
+            LE_Single<LE_Event_Mgr>.Get().AddEvent("UI_OnRoomLogin", onLogin);
+            room.GetRoomInfo(Room);
+            // The server takes the program's login, then answers its seat list (empty).
+            Assert.True(engine.RunUntil(() => loggedIn, 100000), string.Join("\n", engine.Log));
+            LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomLogin", onLogin);
+            int self = Store.userData.uid;
+            Assert.Equal(21837085, self);
+
+            using var second = new SecondClient(server, "PASSPORT_TOKEN_PLACEHOLDER_02");
+            Assert.NotNull(second.Next(0));
+            Assert.True(engine.RunUntil(() => Heard(ChatMsgType.Enter, d => ((Selrevio.Proto.ChatEnterMsgResponseData)d).uid == second.Uid), 100000));
+
+            // The program takes seat 3: both seat lists show it.
+            room.SetWheat(self, 3);
+            Assert.True(engine.RunUntil(() => room.m_WheatList.TryGetValue(3, out var s) && s.uid == self, 100000));
+            var seats = second.Next(1);
+            Assert.Equal(self, (int)seats["data"][0]["uid"]);
+
+            // A chat text the second client sends, in the client's form, reaches the program's chat list.
+            second.Emit("message", new { data = Newtonsoft.Json.JsonConvert.SerializeObject(new { uid = new { uid = second.Uid, nickname = "second" }, mode = 1, content = "你好" }) });
+            Assert.True(engine.RunUntil(() => Heard(ChatMsgType.Text, d => ((Selrevio.Proto.TextMsgResponseData)d).message == "你好"), 100000));
+        }
+        finally
+        {
+            NetManager.Inst.DisConnect();
+            ChatReceiver.instance.Stop();
+            modules.Dispose();
+        }
+    }
+
+    [Fact]
+    public void ChatRoom_ARoomTheServerDoesNotHoldIsRefused()
+    {
+        using var engine = new TestEngine();
+        using var server = Servers(out var modules);
+        try
+        {
+            IxsaRa.Singleton<TW_RoomMod>.Inst.GetRoomInfo(Room + 1);
+            // The client's refusal: its toast, and no room socket.
+            var toast = typeof(DlgMessage).GetField("m_Message", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.True(engine.RunUntil(() => (string)toast.GetValue(DlgMessage._ins) == "网络连接失败", 100000), string.Join("\n", engine.Log));
+            Assert.False(NetManager.Inst.IsConnected);
+        }
+        finally
+        {
+            modules.Dispose();
+        }
+    }
+}
