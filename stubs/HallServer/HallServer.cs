@@ -24,8 +24,8 @@ public sealed partial class HallServer : IDisposable
     /// <summary>The base address, e.g. "http://127.0.0.1:17000".</summary>
     public string Url { get; }
 
-    /// <summary>The port the room socket token names (app.txt's LoginPort).</summary>
-    public int SocketPort { get; set; }
+    /// <summary>The hall's socket server the room calls and the socket token send the client to.</summary>
+    public RoomSocketServer Sockets { get; set; }
 
     /// <summary>The folder the update server's stand-in hands out (UpdateFolder); none: 404.</summary>
     public string UpdateDir { get; set; }
@@ -50,10 +50,11 @@ public sealed partial class HallServer : IDisposable
         // A folder among the arguments is the update server's: HallServer 17000 [17001] [page] [folder].
         using var server = new HallServer(port, args.Length > 2 && int.TryParse(args[2], out int page) ? page : 0)
         {
-            SocketPort = args.Length > 1 && int.TryParse(args[1], out int socket) ? socket : port + 1,
+            Sockets = new RoomSocketServer(args.Length > 1 && int.TryParse(args[1], out int socket) ? socket : port + 1),
             UpdateDir = Array.Find(args, Directory.Exists),
         };
-        Console.WriteLine("HallServer on " + server.Url);
+        server.Sockets.AddRoom(1001, 1, "聊天室");
+        Console.WriteLine("HallServer on " + server.Url + ", its socket server on wss://127.0.0.1:" + server.Sockets.Port + " (room 1001)");
         Thread.Sleep(Timeout.Infinite);
         return 0;
     }
@@ -90,7 +91,14 @@ public sealed partial class HallServer : IDisposable
                 body = FirstPage(UserOf(req), query);
                 break;
             case "/Api/getSocToken":
-                body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = SocketPort } };
+                var (time, token) = Sockets.Issue(UserOf(req).Uid, 0);
+                body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = Sockets.Port, uid = UserOf(req).Uid, time, token, ver = 1, multi = 0 } };
+                break;
+            case "/Agora/appv2info":
+                body = Sockets.RoomInfo(UserOf(req).Uid, UserOf(req).Name, Int(query["channel"], 0));
+                break;
+            case "/chat/getChatv2":
+                body = Sockets.Chat(Int(query["cid"], 0), Int(query["limit"], 20));
                 break;
             case "/Netease/login":
                 string account = req.Headers["userid"];
@@ -134,5 +142,6 @@ public sealed partial class HallServer : IDisposable
     {
         _listener.Stop();
         _listener.Close();
+        Sockets?.Dispose();
     }
 }
