@@ -1,12 +1,14 @@
 // Stand-in of the WolfKill game server, which is not rebuilt. It listens on this machine only,
-// accepts the game's WebSocket, answers what the client needs to keep its connection (heartbeat,
-// connect, auth) from the request's own values, records every frame the client sends, and pushes
+// accepts the game's WebSocket, answers what the client needs to keep its connection (heartbeat
+// with the server's clock, connect, auth) from the request's own values and each room's seats and
+// owner, records every frame the client sends, and pushes
 // the messages a caller hands it. Frames: client to server [int32 id][int16 sid][payload],
 // server to client [int32 id][payload] (WolfKill.WebSocketManager).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
@@ -26,6 +28,15 @@ public class WolfKillServer : IDisposable
     private readonly List<WebSocket> _clients = new List<WebSocket>();
     private readonly CancellationTokenSource _stop = new CancellationTokenSource();
     private readonly SemaphoreSlim _sendLock = new SemaphoreSlim(1, 1);
+    private const int MaxPlayer = 12;
+
+    /// <summary>A room's seats (seat number to its player) and its owner, the first to join.</summary>
+    private class Room
+    {
+        public readonly SortedDictionary<int, PBUserInfo> Seats = new SortedDictionary<int, PBUserInfo>();
+        public int Owner;
+    }
+    private readonly Dictionary<int, Room> _rooms = new Dictionary<int, Room>();
 
     /// <summary>Every frame a client sent: message id, session id, payload.</summary>
     public readonly BlockingCollection<(int Id, short Sid, byte[] Body)> Received = new BlockingCollection<(int, short, byte[])>();
@@ -118,7 +129,7 @@ public class WolfKillServer : IDisposable
         switch (id)
         {
             case HeartbeatRequest:
-                await SendTo(socket, HeartbeatResponse, new SCPlatformHeartbeatResponse());
+                await SendTo(socket, HeartbeatResponse, new SCPlatformHeartbeatResponse { Timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
                 break;
             case ConnectRequest:
             case ConnectRequestV2:
@@ -130,16 +141,15 @@ public class WolfKillServer : IDisposable
         }
     }
 
-    /// <summary>The room the client asked for, on the table type it asked for, with the client
-    /// seated where it asked (the first seat when it names none) and one voice channel.</summary>
-    private static PBSnapshot Snapshot(CSOnConnect request)
+    /// <summary>The room the client asked for, on the table type it asked for, with every player
+    /// seated in it and one voice channel: the client keeps its seat when it comes back, else takes
+    /// the seat it asks for if free, else the first free seat; the first to join owns the room.</summary>
+    private PBSnapshot Snapshot(CSOnConnect request)
     {
         int roomId = request.RoomId;
-        int seat = request.SeatId > 0 ? request.SeatId : 1;
         var snapshot = new PBSnapshot
         {
-            RoomInfo = new PBRoomInfo { RoomId = roomId, RoomName = roomId.ToString(), ChannelName = "wolfkill_" + roomId, MaxPlayer = 12 },
-            Sid = seat,
+            RoomInfo = new PBRoomInfo { RoomId = roomId, RoomName = roomId.ToString(), ChannelName = "wolfkill_" + roomId, MaxPlayer = MaxPlayer },
         };
         if (request.ToRoomInfo != null)
         {
@@ -149,7 +159,18 @@ public class WolfKillServer : IDisposable
         snapshot.AgoraInfos.Add(new PBAgoraChannelInfo { Name = snapshot.RoomInfo.ChannelName, Token = "" });
         var user = request.UserInfo ?? new PBUserInfo();
         user.UserId = request.UserId;
-        snapshot.SeatInfos.Add(new PBSeatInfo { SeatNo = seat, UserInfo = user, Online = true, RoomOwner = true });
+        lock (_rooms)
+        {
+            if (!_rooms.TryGetValue(roomId, out Room room)) _rooms[roomId] = room = new Room();
+            int seat = room.Seats.FirstOrDefault(s => s.Value.UserId == user.UserId).Key;
+            if (seat == 0 && request.SeatId > 0 && !room.Seats.ContainsKey(request.SeatId)) seat = request.SeatId;
+            if (seat == 0) seat = Enumerable.Range(1, MaxPlayer).FirstOrDefault(s => !room.Seats.ContainsKey(s));
+            if (seat > 0) room.Seats[seat] = user;
+            if (room.Owner == 0) room.Owner = user.UserId;
+            snapshot.Sid = seat;
+            foreach (var taken in room.Seats)
+                snapshot.SeatInfos.Add(new PBSeatInfo { SeatNo = taken.Key, UserInfo = taken.Value, Online = true, RoomOwner = taken.Value.UserId == room.Owner });
+        }
         return snapshot;
     }
 
