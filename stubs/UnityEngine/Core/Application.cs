@@ -61,8 +61,6 @@ namespace UnityEngine
         public static string buildGUID => "";
         public static string installerName => "";
         public static string absoluteURL => "";
-        public static bool genuine => true;
-        public static bool genuineCheckAvailable => false;
         public static SystemLanguage systemLanguage => SystemLanguage.ChineseSimplified;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 

@@ -1,3 +1,4 @@
+// Stand-in of UnityEngine.Handheld, the phone's own features (a device, not rebuilt).
 namespace UnityEngine
 {
     /// <summary>The phone's own features; no vibration motor here.</summary>

@@ -17,7 +17,9 @@ namespace UnityEngine
         public static int processorFrequency => 0;
         public static string deviceName => Environment.MachineName;
         public static string deviceModel => "PC";
-        public static string deviceUniqueIdentifier => Environment.MachineName.GetHashCode().ToString("x8");
+        /// <summary>The same on every run on this machine: a SHA-1 of its machine id and name.</summary>
+        public static string deviceUniqueIdentifier { get; } = Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(
+            (System.IO.File.Exists("/etc/machine-id") ? System.IO.File.ReadAllText("/etc/machine-id").Trim() : "") + Environment.MachineName))).ToLowerInvariant();
         public static DeviceType deviceType => DeviceType.Desktop;
         public static string operatingSystem => Environment.OSVersion.ToString();
         public static OperatingSystemFamily operatingSystemFamily => OperatingSystemFamily.Linux;
