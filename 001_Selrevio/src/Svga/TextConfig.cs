@@ -1,4 +1,5 @@
-// Stand-in of the SVGA player library's TextConfig: the text drawn into an image slot.
+// The SVGA players' text for an image slot (Assets.SvgaPlayer.TextConfig), written from its callers:
+// SvgaPlayer, SvgaComponent (001) and SvgaPlayerNew (003).
 using UnityEngine;
 
 namespace Assets.SvgaPlayer
