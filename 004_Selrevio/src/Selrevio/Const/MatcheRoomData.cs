@@ -65,5 +65,23 @@ namespace Selrevio.Const
         
         public const string SetLiveRec = "setLiveRec";
 
+        // 005's copy adds these.
+        public const string FleetScoreList = "fleetScoreList";
+        /// <summary>
+        /// The member name is camelCase but the value is all lowercase. Only the value matters.
+        /// </summary>
+        public const string SetQueue = "setqueue";
+        public const string QueueList = "queuelist"; // 获取歌曲列表
+
+        // - 唱聊房
+        public const string SetSongPlay = "setSongPlay";                                           // 切换歌曲
+        public const string SetLrcTime = "setLrcTime";                                             // 更新进度
+        public const string GetSongLrc = "getSongLrc";                                             // 获取歌词
+
+        // - Truth游戏
+        public const string InitGameTruth = "initGameTruth";                                       // 获取初始状态
+        
+        // ktv舞台
+        public const string InitChatroomStage = "initChatroomStage";                                       // 初始化ktv房间舞台
     }
 }
