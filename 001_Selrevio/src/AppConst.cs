@@ -118,6 +118,8 @@ public class AppConst
     public static int designHeight = 1334;
     /// <summary>app.txt's ApiHost: where the web API calls go instead of the servers they name (empty: as named).</summary>
     public static string apiHost = "";
+    /// <summary>app.txt's WolfKillDebugHost: where the WolfKill debug view's room requests go.</summary>
+    public static string wolfKillDebugHost = "";
     /// <summary>The main update dialog's prefab.</summary>
     public const string MAIN_UI_DLG_MAINUPDATE_NAME = "DlgMainUpdate";
 
@@ -261,6 +263,7 @@ public class AppConst
 
         codeURL = configHandler.ReadValue("CodeURL", "") + "";
         apiHost = configHandler.ReadValue("ApiHost", "") + "";
+        wolfKillDebugHost = configHandler.ReadValue("WolfKillDebugHost", "") + "";
 
         resourceMode = int.Parse(configHandler.ReadValue("ResourceMode", "0") + "");
         lngType = int.Parse(configHandler.ReadValue("Language", "0") + "");

@@ -12,11 +12,11 @@ public class DlgTmpLogin : DlgBase
 	public override void Open(Action closeF, Transform trs, object param)
 	{
 		this.urlDic.Clear();
-		this.urlDic.Add(0, "ws://192.168.1.30:16002/gate");
-		this.urlDic.Add(1, "ws://172.18.0.28:16002/gate");
-		this.urlDic.Add(2, "ws://192.168.3.38:16002/gate");
-		this.urlDic.Add(3, "ws://203.0.113.10:16002/gate");
-		this.urlDic.Add(4, "ws://192.168.2.200:16002/gate");
+		this.urlDic.Add(0, AppConst.wolfservertmpUrl);
+		this.urlDic.Add(1, AppConst.wolfservertmpUrl);
+		this.urlDic.Add(2, AppConst.wolfservertmpUrl);
+		this.urlDic.Add(3, AppConst.wolfservertmpUrl);
+		this.urlDic.Add(4, AppConst.wolfservertmpUrl);
 		AppConst.isUseWolfPlatform = true;
 		AppConst.wolfservertmpSid = 0;
 		DlgWolfLoad._ins.Open(null, null, null);

@@ -794,7 +794,7 @@ namespace WolfKill
             int roomId = Singleton<RoomMod>.Inst.RoomID;
             if (roomId > 0)
             {
-                SendRequest(String.Format(@"http://192.168.0.42:39013/login/getRoles?roomId={0}", roomId));
+                SendRequest(String.Format(AppConst.wolfKillDebugHost + @"/login/getRoles?roomId={0}", roomId));
             }
             else
             {
@@ -834,7 +834,7 @@ namespace WolfKill
             int roomId = Singleton<RoomMod>.Inst.RoomID;
             if (roomId > 0)
             {
-                SendRequest(String.Format(@"http://192.168.0.42:39013/login/close?roomId={0}&type={1}", roomId, type));
+                SendRequest(String.Format(AppConst.wolfKillDebugHost + @"/login/close?roomId={0}&type={1}", roomId, type));
             }
             else
             {
