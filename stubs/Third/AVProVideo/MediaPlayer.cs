@@ -56,8 +56,6 @@ namespace RenderHeads.Media.AVProVideo
 
         public void AddListener(Listener listener) { _listeners.Add(listener); }
 
-        public void RemoveListener(Listener listener) { _listeners.Remove(listener); }
-
         public void RemoveAllListeners() { _listeners.Clear(); }
 
         public void Invoke(MediaPlayer player, EventType eventType, ErrorCode errorCode)

@@ -46,11 +46,6 @@ namespace Agora.Rtc
         private readonly HashSet<uint> _mutedRemote = new HashSet<uint>();
         private readonly Dictionary<int, string> _effects = new Dictionary<int, string>();
 
-        /// <summary>The channel this engine is in, or null.</summary>
-        public string ChannelId { get { return Main == null ? null : Main.channelId; } }
-
-        public bool IsRemoteAudioMuted(uint uid) { lock (_mutedRemote) return AllRemoteAudioMuted || _mutedRemote.Contains(uid); }
-
         internal void Raise(Action<IRtcEngineEventHandler> callback)
         {
             var handler = Handler;
@@ -64,14 +59,6 @@ namespace Agora.Rtc
             {
                 _callbacks = _callbacks.ContinueWith(_ => action(), TaskScheduler.Default);
             }
-        }
-
-        /// <summary>Waits until every callback raised so far has run (for a caller that must see them).</summary>
-        public void WaitForCallbacks()
-        {
-            Task tail;
-            lock (_callbackLock) tail = _callbacks;
-            tail.Wait();
         }
 
         public int Initialize(RtcEngineContext context)

@@ -30,12 +30,10 @@ namespace Aliyun.OSS
     {
         public StreamTransferProgressArgs(long incrementTransferred, long transferred, long total)
         {
-            IncrementTransferredBytes = incrementTransferred;
             TransferredBytes = transferred;
             TotalBytes = total;
         }
 
-        public long IncrementTransferredBytes { get; }
         public long TransferredBytes { get; }
         public long TotalBytes { get; }
     }
@@ -51,10 +49,8 @@ namespace Aliyun.OSS
 
         public PutObjectRequest(string bucketName, string key, Stream content, ObjectMetadata metadata) : this(bucketName, key, content)
         {
-            Metadata = metadata;
         }
 
-        public ObjectMetadata Metadata { get; }
         public string BucketName { get; }
         public string Key { get; }
         public Stream Content { get; }
@@ -68,7 +64,7 @@ namespace Aliyun.OSS
     {
         public string ETag { get; internal set; }
         public string VersionId { get; internal set; }
-        public Stream ResponseStream { get; internal set; } = new MemoryStream();
+        public Stream ResponseStream { get; } = new MemoryStream();
     }
 
     public class OssClient

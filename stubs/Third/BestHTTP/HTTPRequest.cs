@@ -32,20 +32,15 @@ namespace BestHTTP
         public HTTPRequestStates State { get; private set; } = HTTPRequestStates.Initial;
         public object Tag { get; set; }
         public TimeSpan ConnectTimeout { get; set; } = TimeSpan.FromSeconds(20);
-        public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(60);
-        public byte[] RawData { get; set; }
+        public TimeSpan Timeout { get; } = TimeSpan.FromSeconds(60);
+        public byte[] RawData { get; }
         public Exception Exception { get; private set; }
         public HTTPResponse Response { get; private set; }
-        public List<Cookies.Cookie> Cookies { get; set; } = new List<Cookies.Cookie>();
-        public Dictionary<string, List<string>> Headers => m_Headers;
-
-        public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, true, null) { }
+        public List<Cookies.Cookie> Cookies { get; } = new List<Cookies.Cookie>();
 
         public HTTPRequest(Uri uri, OnRequestFinishedDelegate callback) : this(uri, HTTPMethods.Get, true, callback) { }
 
         public HTTPRequest(Uri uri, HTTPMethods methodType) : this(uri, methodType, true, null) { }
-
-        public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback) : this(uri, methodType, true, callback) { }
 
         public HTTPRequest(Uri uri, HTTPMethods methodType, bool isKeepAlive, OnRequestFinishedDelegate callback)
         {
@@ -70,12 +65,6 @@ namespace BestHTTP
             m_Cancel = new CancellationTokenSource();
             _ = Run(m_Cancel.Token);
             return this;
-        }
-
-        public void Abort()
-        {
-            if (State > HTTPRequestStates.Processing) return;
-            m_Cancel?.Cancel();
         }
 
         async Task Run(CancellationToken abort)
@@ -142,17 +131,11 @@ namespace BestHTTP
 
     public class HTTPResponse
     {
-        public int StatusCode { get; }
-        public string Message { get; }
         public byte[] Data { get; }
-        public bool IsSuccess => StatusCode >= 200 && StatusCode < 300;
         public string DataAsText => Data == null ? null : Encoding.UTF8.GetString(Data);
-        public List<Cookies.Cookie> Cookies { get; } = new List<Cookies.Cookie>();
 
         public HTTPResponse(int statusCode, string message, byte[] data)
         {
-            StatusCode = statusCode;
-            Message = message;
             Data = data;
         }
 

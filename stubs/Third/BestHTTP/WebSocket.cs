@@ -55,7 +55,7 @@ namespace BestHTTP.WebSocket
 
         /// <summary>When set before Open, the socket pings every PingFrequency milliseconds.</summary>
         public bool StartPingThread { get; set; }
-        public int PingFrequency { get; set; } = 1000;
+        public int PingFrequency { get; } = 1000;
 
         public void Open()
         {

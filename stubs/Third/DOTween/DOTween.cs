@@ -51,17 +51,6 @@ namespace DG.Tweening
             return n;
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            int n = 0;
-            foreach (Tween t in TweenManager.All())
-            {
-                t.Kill(complete);
-                n++;
-            }
-            return n;
-        }
-
         public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
         {
             foreach (Tween t in TweenManager.All())

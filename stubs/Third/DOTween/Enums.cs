@@ -15,8 +15,6 @@ namespace DG.Tweening
     public enum LoopType { Restart, Yoyo, Incremental }
 
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-
-    public enum UpdateType { Normal, Late, Fixed, Manual }
 }
 
 namespace DG.Tweening.Core

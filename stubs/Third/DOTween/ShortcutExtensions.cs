@@ -19,9 +19,6 @@ namespace DG.Tweening
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
             => F(target, () => target.position.x, x => { var p = target.position; p.x = x; target.position = p; }, endValue, duration);
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-            => F(target, () => target.position.y, y => { var p = target.position; p.y = y; target.position = p; }, endValue, duration);
-
         public static TweenerCore<Vector3> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
             => V3(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
 

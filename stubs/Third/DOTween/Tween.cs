@@ -162,13 +162,6 @@ namespace DG.Tweening
         {
             _setter(_lerp(startValue, endValue, eased));
         }
-
-        public TweenerCore<T> ChangeEndValue(T newEndValue, bool snapStartValue = false)
-        {
-            endValue = newEndValue;
-            if (snapStartValue && startedUp) startValue = _getter();
-            return this;
-        }
     }
 
     public sealed class Sequence : Tween
@@ -252,7 +245,5 @@ namespace DG.Tweening
         {
             foreach (var (_, t) in _tweens) t.active = false;
         }
-
-        internal float End => _lastEnd;
     }
 }

@@ -20,12 +20,8 @@ namespace DG.Tweening
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.isIndependentUpdate = isIndependentUpdate; return t; }
-        public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate = false) where T : Tween { t.isIndependentUpdate = isIndependentUpdate; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
 
         public static T SetAs<T>(this T t, TweenParams tweenParams) where T : Tween
         {
@@ -37,14 +33,12 @@ namespace DG.Tweening
 
         public static Sequence Append(this Sequence s, Tween t) => s.Insert(s.duration, t);
         public static Sequence Join(this Sequence s, Tween t) => s.Insert(s.LastStart, t);
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) => s.Insert(atPosition, t);
         public static Sequence AppendInterval(this Sequence s, float interval)
         {
             s.duration += interval;
             return s;
         }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) => s.InsertCallback(s.duration, callback);
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) => s.InsertCallback(atPosition, callback);
     }
 
     public static class TweenExtensions
@@ -89,24 +83,7 @@ namespace DG.Tweening
             t.isPlaying = true;
         }
 
-        public static void Rewind(this Tween t)
-        {
-            if (t == null || !t.active) return;
-            t.Rewind();
-            t.isPlaying = false;
-        }
-
-        public static void Complete(this Tween t) => t?.GoTo(t.FullDuration, true);
-
-        public static bool IsActive(this Tween t) => t != null && t.active;
-
         public static bool IsPlaying(this Tween t) => t != null && t.active && t.isPlaying;
-
-        public static bool IsComplete(this Tween t) => t != null && t.isComplete;
-
-        public static float Duration(this Tween t, bool includeLoops = true) => includeLoops ? t.FullDuration - t.delay : t.duration;
-
-        public static float Elapsed(this Tween t, bool includeLoops = true) => Mathf.Max(0f, t.position - t.delay);
     }
 
     /// <summary>
@@ -123,18 +100,6 @@ namespace DG.Tweening
         {
             this.loops = loops;
             this.loopType = loopType ?? LoopType.Restart;
-            return this;
-        }
-
-        public TweenParams SetEase(Ease ease)
-        {
-            this.ease = ease;
-            return this;
-        }
-
-        public TweenParams SetDelay(float delay)
-        {
-            this.delay = delay;
             return this;
         }
     }

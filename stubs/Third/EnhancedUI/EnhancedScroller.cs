@@ -32,7 +32,7 @@ namespace EnhancedUI.EnhancedScroller
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
         public bool Loop { get; set; }
-        public bool IsTweening { get; private set; }
+        public bool IsTweening { get; }
         public int StartDataIndex { get; private set; }
         public int NumberOfCells { get; private set; }
 

@@ -11,7 +11,6 @@ namespace EnhancedUI
         public T this[int i]
         {
             get => data[i];
-            set => data[i] = value;
         }
 
         public void Add(T item)

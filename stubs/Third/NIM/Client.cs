@@ -25,16 +25,15 @@ namespace NIM
 
     public class NIMMultiClientLoginInfo
     {
-        public string DeviceID { get; set; }
-        public int ClientType { get; set; }
+        public string DeviceID { get; }
     }
 
     public class NIMLoginResult
     {
         public ResponseCode Code { get; set; }
         public NIMLoginStep LoginStep { get; set; }
-        public bool IsRelogin { get; set; }
-        public List<NIMMultiClientLoginInfo> LoginedClients { get; set; } = new List<NIMMultiClientLoginInfo>();
+        public bool IsRelogin { get; }
+        public List<NIMMultiClientLoginInfo> LoginedClients { get; } = new List<NIMMultiClientLoginInfo>();
     }
 
     public class NIMLogoutResult
@@ -44,15 +43,15 @@ namespace NIM
 
     public class NIMMultiSpotLoginNotifyResult
     {
-        public NIMMultiSpotNotifyType NotifyType { get; set; }
-        public List<NIMMultiClientLoginInfo> OtherClients { get; set; } = new List<NIMMultiClientLoginInfo>();
+        public NIMMultiSpotNotifyType NotifyType { get; }
+        public List<NIMMultiClientLoginInfo> OtherClients { get; } = new List<NIMMultiClientLoginInfo>();
         public string Serialize() => Newtonsoft.Json.JsonConvert.SerializeObject(this);
     }
 
     public class NIMKickoutResult
     {
-        public int ClientType { get; set; }
-        public int KickReason { get; set; }
+        public int ClientType { get; }
+        public int KickReason { get; }
     }
 
     public class NIMKickoutOtherDeviceInfo

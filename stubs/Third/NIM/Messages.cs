@@ -29,14 +29,13 @@ namespace NIM
         [JsonProperty("from_id")] public string SenderID { get; set; }
         [JsonProperty("time")] public long TimeStamp { get; set; }
         [JsonProperty("client_msg_id")] public string ClientMsgID { get; set; }
-        [JsonProperty("server_msg_id")] public long ServerMsgId { get; set; }
         [JsonProperty("local_res_path")] public string LocalFilePath { get; set; }
-        [JsonProperty("msg_attach")] public string Attach { get; set; }
+        [JsonProperty("msg_attach")] public string Attach { get; }
         [JsonProperty("log_status")] public Messagelog.NIMMsgLogStatus MsgLogStatus { get; set; }
         [JsonProperty("log_sub_status")] public Messagelog.NIMMsgLogSubStatus MsgLogSubStatus { get; set; }
         [JsonProperty("cloud_history")] public bool ServerSaveHistory { get; set; }
         [JsonProperty("roam_msg")] public bool Roaming { get; set; }
-        [JsonProperty("server_ext")] public string Extention { get; set; }
+        [JsonProperty("server_ext")] public string Extention { get; }
         [JsonProperty("offline_msg")] public bool SavedOffline { get; set; }
     }
 
@@ -49,7 +48,7 @@ namespace NIM
     public class NIMTipMessage : NIMIMMessage
     {
         public NIMTipMessage() { MessageType = NIMMessageType.kNIMMessageTypeTips; }
-        [JsonProperty("msg_body")] public string TextContent { get; set; }
+        [JsonProperty("msg_body")] public string TextContent { get; }
     }
 
     public class NIMMessageAttachment
@@ -87,7 +86,7 @@ namespace NIM
     public class NIMCustomMessage<T> : NIMIMMessage
     {
         public NIMCustomMessage() { MessageType = NIMMessageType.kNIMMessageTypeCustom; }
-        [JsonProperty("msg_attach_obj")] public T CustomContent { get; set; }
+        [JsonProperty("msg_attach_obj")] public T CustomContent { get; }
     }
 
     public class MessageArcInfo

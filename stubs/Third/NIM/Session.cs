@@ -17,7 +17,7 @@ namespace NIM.Session
         public long Timetag { get; set; }
         public string Content { get; set; }
         public string Attach { get; set; }
-        public NIM.Messagelog.NIMMsgLogStatus Status { get; set; }
+        public NIM.Messagelog.NIMMsgLogStatus Status { get; }
     }
 
     public class SesssionInfoList

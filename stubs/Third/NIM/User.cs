@@ -8,9 +8,9 @@ namespace NIM.User
 {
     public class UserNameCard
     {
-        public string AccountId { get; set; }
-        public string NickName { get; set; }
-        public string IconUrl { get; set; }
+        public string AccountId { get; }
+        public string NickName { get; }
+        public string IconUrl { get; }
     }
 
     public static class UserAPI

@@ -26,8 +26,6 @@ namespace Spine.Unity
             get { Initialize(false); return m_Skeleton; }
         }
 
-        public SkeletonData SkeletonData => Skeleton?.Data;
-
         public Spine.AnimationState AnimationState
         {
             get { Initialize(false); return m_State; }

@@ -1,7 +1,7 @@
 // Stand-in of the Spine runtime (Spine and Spine.Unity). A skeleton's JSON is read for its skins,
 // its events and its animations (name, duration, the longest timeline, and the event keys); an
 // AnimationState plays them on tracks, advanced each frame by the SkeletonAnimation or
-// SkeletonGraphic that holds it, and reports a track's start, events, completion and end.
+// SkeletonGraphic that holds it, and reports a track's events and completion.
 // Nothing is posed or drawn.
 using System;
 using System.Collections.Generic;
@@ -144,20 +144,16 @@ namespace Spine
         public bool Loop { get; set; }
         public float Delay { get; set; }
         public float TrackTime { get; set; }
-        public float TimeScale { get; set; } = 1f;
+        public float TimeScale { get; } = 1f;
         internal TrackEntry Next;
         internal bool Applied;
 
-        public event AnimationState.TrackEntryDelegate Start;
         public event AnimationState.TrackEntryDelegate Complete;
-        public event AnimationState.TrackEntryDelegate End;
         public event AnimationState.TrackEntryEventDelegate Event;
 
         internal AnimationState State;
 
-        internal void OnStart() { Start?.Invoke(this); State.OnStart(this); }
         internal void OnComplete() { Complete?.Invoke(this); State.OnComplete(this); }
-        internal void OnEnd() { End?.Invoke(this); State.OnEnd(this); }
         internal void OnEvent(Spine.Event e) { Event?.Invoke(this, e); State.OnEvent(this, e); }
     }
 
@@ -169,14 +165,10 @@ namespace Spine
         public delegate void TrackEntryDelegate(TrackEntry trackEntry);
         public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Spine.Event e);
 
-        public event TrackEntryDelegate Start;
         public event TrackEntryDelegate Complete;
-        public event TrackEntryDelegate End;
         public event TrackEntryEventDelegate Event;
 
-        internal void OnStart(TrackEntry entry) => Start?.Invoke(entry);
         internal void OnComplete(TrackEntry entry) => Complete?.Invoke(entry);
-        internal void OnEnd(TrackEntry entry) => End?.Invoke(entry);
         internal void OnEvent(TrackEntry entry, Spine.Event e) => Event?.Invoke(entry, e);
 
         readonly SkeletonData m_Data;
@@ -184,16 +176,14 @@ namespace Spine
 
         public AnimationState(SkeletonData data) { m_Data = data; }
 
-        public float TimeScale { get; set; } = 1f;
+        public float TimeScale { get; } = 1f;
 
         Animation Find(string name) => m_Data.FindAnimation(name) ?? throw new ArgumentException("Animation not found: " + name, nameof(name));
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            if (m_Tracks.TryGetValue(trackIndex, out TrackEntry old)) old.OnEnd();
             var entry = new TrackEntry { TrackIndex = trackIndex, Animation = Find(animationName), Loop = loop, State = this };
             m_Tracks[trackIndex] = entry;
-            entry.OnStart();
             return entry;
         }
 
@@ -208,9 +198,7 @@ namespace Spine
 
         public void ClearTrack(int trackIndex)
         {
-            if (!m_Tracks.TryGetValue(trackIndex, out TrackEntry e)) return;
             m_Tracks.Remove(trackIndex);
-            e.OnEnd();
         }
 
         public void ClearTracks()
@@ -232,10 +220,7 @@ namespace Spine
                 if (entry.Loop) continue;
                 if (entry.Next != null && entry.TrackTime >= duration + entry.Next.Delay)
                 {
-                    TrackEntry next = entry.Next;
-                    entry.OnEnd();
-                    m_Tracks[entry.TrackIndex] = next;
-                    next.OnStart();
+                    m_Tracks[entry.TrackIndex] = entry.Next;
                 }
             }
         }

@@ -51,7 +51,6 @@ namespace SuperScrollView
         public int ItemIndex { get; internal set; } = -1;
         public string ItemPrefabName { get; internal set; }
         public float Padding { get; internal set; }
-        public LoopListView2 ParentListView => mParentListView;
         public RectTransform CachedRectTransform => transform as RectTransform;
 
         /// <summary>The item's length along its list's arrangement.</summary>

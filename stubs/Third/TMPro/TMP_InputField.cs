@@ -43,8 +43,6 @@ namespace TMPro
             set => SetText(value, true);
         }
 
-        public void SetTextWithoutNotify(string input) => SetText(input, false);
-
         void SetText(string value, bool notify)
         {
             value ??= "";

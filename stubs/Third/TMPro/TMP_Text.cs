@@ -7,21 +7,6 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions
-    {
-        TopLeft = 257, Top = 258, TopRight = 260, Left = 513, Center = 514, Right = 516,
-        BottomLeft = 1025, Bottom = 1026, BottomRight = 1028, Midline = 4610, Justified = 544,
-    }
-
-    [Flags]
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32, Strikethrough = 64 }
-
-    public enum TextOverflowModes { Overflow, Ellipsis, Masking, Truncate, ScrollRect, Page, Linked }
-
-    public class TMP_FontAsset : ScriptableObject
-    {
-    }
-
     public class TMP_Text : MaskableGraphic, ILayoutElement
     {
         protected string m_text = string.Empty;
@@ -39,22 +24,11 @@ namespace TMPro
             }
         }
 
-        public void SetText(string sourceText) => text = sourceText;
-
-        public TMP_FontAsset font { get; set; }
         public float fontSize
         {
             get => m_fontSize;
             set { m_fontSize = value; SetLayoutDirty(); }
         }
-        public FontStyles fontStyle { get; set; }
-        public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
-        public bool richText { get; set; } = true;
-        public bool enableWordWrapping { get; set; } = true;
-        public bool enableAutoSizing { get; set; }
-        public TextOverflowModes overflowMode { get; set; }
-        public float characterSpacing { get; set; }
-        public float lineSpacing { get; set; }
 
         /// <summary>The text's length times half the font size, on one line.</summary>
         public virtual float preferredWidth => m_text.Length * m_fontSize * 0.5f;

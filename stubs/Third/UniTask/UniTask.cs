@@ -1,6 +1,6 @@
-// Stand-in of Cysharp's UniTask: UniTask and UniTask<T> wrap a Task (async methods returning them
-// are built on the Task builders), UniTaskCompletionSource wraps a TaskCompletionSource, and the
-// frame waits resume on the engine's main thread at the next frame.
+// Stand-in of Cysharp's UniTask: UniTask and UniTask<T> wrap a Task (async methods returning
+// UniTask<T> are built on the Task builder), UniTaskCompletionSource wraps a TaskCompletionSource,
+// and the frame waits resume on the engine's main thread at the next frame.
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 
 namespace Cysharp.Threading.Tasks
 {
-    [AsyncMethodBuilder(typeof(CompilerServices.AsyncUniTaskMethodBuilder))]
     public readonly struct UniTask
     {
         readonly Task m_Task;
@@ -22,13 +21,6 @@ namespace Cysharp.Threading.Tasks
 
         public TaskAwaiter GetAwaiter() => AsTask().GetAwaiter();
 
-        public static UniTask CompletedTask => new UniTask(Task.CompletedTask);
-
-        public static UniTask<T> FromResult<T>(T value) => new UniTask<T>(Task.FromResult(value));
-
-        public static UniTask Delay(int millisecondsDelay, bool ignoreTimeScale = false, CancellationToken cancellationToken = default)
-            => new UniTask(Task.Delay(millisecondsDelay, cancellationToken));
-
         /// <summary>Resumes at the next frame of the engine's loop.</summary>
         public static UniTask NextFrame()
         {
@@ -39,14 +31,7 @@ namespace Cysharp.Threading.Tasks
             return new UniTask(done.Task);
         }
 
-        public static UniTask Yield() => NextFrame();
-
         public static UniTask WaitForEndOfFrame() => NextFrame();
-
-        public void Forget()
-        {
-            AsTask().ContinueWith(t => UnityEngine.Debug.LogException(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
-        }
     }
 
     [AsyncMethodBuilder(typeof(CompilerServices.AsyncUniTaskMethodBuilder<>))]
@@ -62,13 +47,6 @@ namespace Cysharp.Threading.Tasks
         internal Task<T> AsTask() => m_Task ?? Task.FromResult(default(T));
 
         public TaskAwaiter<T> GetAwaiter() => AsTask().GetAwaiter();
-
-        public void Forget()
-        {
-            AsTask().ContinueWith(t => UnityEngine.Debug.LogException(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
-        }
-
-        public static implicit operator UniTask(UniTask<T> task) => new UniTask(task.AsTask());
     }
 
     public class UniTaskCompletionSource
@@ -78,10 +56,6 @@ namespace Cysharp.Threading.Tasks
         public UniTask Task => new UniTask(m_Source.Task);
 
         public bool TrySetResult() => m_Source.TrySetResult(true);
-
-        public bool TrySetException(Exception exception) => m_Source.TrySetException(exception);
-
-        public bool TrySetCanceled(CancellationToken cancellationToken = default) => m_Source.TrySetCanceled(cancellationToken);
     }
 
     public class UniTaskCompletionSource<T>
@@ -91,40 +65,11 @@ namespace Cysharp.Threading.Tasks
         public UniTask<T> Task => new UniTask<T>(m_Source.Task);
 
         public bool TrySetResult(T result) => m_Source.TrySetResult(result);
-
-        public bool TrySetException(Exception exception) => m_Source.TrySetException(exception);
-
-        public bool TrySetCanceled(CancellationToken cancellationToken = default) => m_Source.TrySetCanceled(cancellationToken);
     }
 }
 
 namespace Cysharp.Threading.Tasks.CompilerServices
 {
-    public struct AsyncUniTaskMethodBuilder
-    {
-        AsyncTaskMethodBuilder m_Builder;
-
-        public static AsyncUniTaskMethodBuilder Create() => new AsyncUniTaskMethodBuilder { m_Builder = AsyncTaskMethodBuilder.Create() };
-
-        public UniTask Task => new UniTask(m_Builder.Task);
-
-        public void Start<TStateMachine>(ref TStateMachine stateMachine) where TStateMachine : IAsyncStateMachine => m_Builder.Start(ref stateMachine);
-
-        public void SetStateMachine(IAsyncStateMachine stateMachine) => m_Builder.SetStateMachine(stateMachine);
-
-        public void SetResult() => m_Builder.SetResult();
-
-        public void SetException(Exception exception) => m_Builder.SetException(exception);
-
-        public void AwaitOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
-            where TAwaiter : INotifyCompletion where TStateMachine : IAsyncStateMachine
-            => m_Builder.AwaitOnCompleted(ref awaiter, ref stateMachine);
-
-        public void AwaitUnsafeOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
-            where TAwaiter : ICriticalNotifyCompletion where TStateMachine : IAsyncStateMachine
-            => m_Builder.AwaitUnsafeOnCompleted(ref awaiter, ref stateMachine);
-    }
-
     public struct AsyncUniTaskMethodBuilder<T>
     {
         AsyncTaskMethodBuilder<T> m_Builder;

@@ -50,12 +50,6 @@ namespace Vuplex.WebView
 
     public class ConsoleMessageEventArgs : EventArgs
     {
-        public ConsoleMessageEventArgs(ConsoleMessageLevel level, string message)
-        {
-            Level = level;
-            Message = message;
-        }
-
         public readonly ConsoleMessageLevel Level;
         public readonly string Message;
     }

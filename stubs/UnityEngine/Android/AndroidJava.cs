@@ -48,17 +48,8 @@ namespace UnityEngine
             }
         }
 
-        public void Call(string methodName, params object[] args) => Invoke(m_Target, methodName, args);
-        public T Call<T>(string methodName, params object[] args) => (T)Invoke(m_Target, methodName, args);
         public void CallStatic(string methodName, params object[] args) => Invoke(m_Target, methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) => (T)Invoke(m_Target, methodName, args);
-
-        public T Get<T>(string fieldName) => GetStatic<T>(fieldName);
-        public T GetStatic<T>(string fieldName)
-        {
-            object v = m_Target.GetType().GetProperty(fieldName)?.GetValue(m_Target) ?? m_Target.GetType().GetField(fieldName)?.GetValue(m_Target);
-            return v is T t ? t : default;
-        }
 
         public void Dispose() { }
     }

@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0, 0);
 
-        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path, crc, 0);
-
         /// <summary>null when there is no such file, as the engine gives.</summary>
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
@@ -22,12 +20,6 @@ namespace UnityEngine
 
         public Object LoadAsset(string name) => null;
 
-        public string[] GetAllAssetNames() => new string[0];
-
-        public string[] GetAllScenePaths() => new string[0];
-
-        public bool isStreamedSceneAssetBundle => false;
-
         public void Unload(bool unloadAllLoadedObjects)
         {
             Destroy(this);
@@ -37,7 +29,5 @@ namespace UnityEngine
     public class AssetBundleManifest : Object
     {
         public string[] GetAllDependencies(string assetBundleName) => new string[0];
-
-        public string[] GetAllAssetBundles() => new string[0];
     }
 }

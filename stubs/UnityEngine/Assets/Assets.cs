@@ -8,26 +8,17 @@ using System.Text;
 namespace UnityEngine
 {
     public enum SpriteMeshType { FullRect, Tight }
-    public enum SpritePackingMode { Tight, Rectangle }
 
     public sealed class Sprite : Object
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
         public Vector4 border { get; private set; }
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
-        public bool packed => false;
-        public Vector2[] uv => new[] { Vector2.zero, Vector2.up, Vector2.one, Vector2.right };
-        public Vector2[] vertices => new Vector2[0];
-        public ushort[] triangles => new ushort[0];
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot, pixelsPerUnit, 0, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude) => Create(texture, rect, pivot, pixelsPerUnit, extrude, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType) => Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, Vector4.zero);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
         {
             return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, border = border, name = texture != null ? texture.name : "" };
@@ -46,16 +37,7 @@ namespace UnityEngine
                 return id;
             }
         }
-        public static void EnableKeyword(string keyword) { }
-        public static void DisableKeyword(string keyword) { }
-        public static void SetGlobalFloat(string name, float value) { }
-        public static void SetGlobalFloat(int nameID, float value) { }
-        public static void SetGlobalColor(string name, Color value) { }
         public static void SetGlobalVector(string name, Vector4 value) { }
-        public static void SetGlobalTexture(string name, Texture value) { }
-        public static int globalMaximumLOD { get; set; }
-        public int maximumLOD { get; set; }
-        public bool isSupported => true;
     }
 
     public class Material : Object
@@ -74,12 +56,9 @@ namespace UnityEngine
 
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = -1;
-        public string[] shaderKeywords { get { return new List<string>(m_Keywords).ToArray(); } set { m_Keywords.Clear(); foreach (string k in value) m_Keywords.Add(k); } }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public bool enableInstancing { get; set; }
 
         T Get<T>(int id, T fallback) => m_Values.TryGetValue(id, out object v) && v is T t ? t : fallback;
 
@@ -95,7 +74,6 @@ namespace UnityEngine
         public void SetInt(int nameID, int value) => SetFloat(nameID, value);
         public void SetInteger(string name, int value) => SetFloat(name, value);
         public void SetInteger(int nameID, int value) => SetFloat(nameID, value);
-        public int GetInt(string name) => (int)GetFloat(name);
         public void SetColor(string name, Color value) => m_Values[Shader.PropertyToID(name)] = value;
         public void SetColor(int nameID, Color value) => m_Values[nameID] = value;
         public Color GetColor(string name) => Get(Shader.PropertyToID(name), Color.white);
@@ -108,31 +86,16 @@ namespace UnityEngine
         public void SetTexture(int nameID, Texture value) => m_Values[nameID] = value;
         public Texture GetTexture(string name) => Get<Texture>(Shader.PropertyToID(name), null);
         public Texture GetTexture(int nameID) => Get<Texture>(nameID, null);
-        public void SetTextureOffset(string name, Vector2 value) { }
-        public void SetTextureScale(string name, Vector2 value) { }
-        public void SetMatrix(string name, Matrix4x4 value) => m_Values[Shader.PropertyToID(name)] = value;
-        public void SetFloatArray(string name, float[] values) => m_Values[Shader.PropertyToID(name)] = values;
         public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
         public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => m_Keywords.Contains(keyword);
-        public void CopyPropertiesFromMaterial(Material mat) { foreach (var kv in mat.m_Values) m_Values[kv.Key] = kv.Value; }
-        public void SetPass(int pass) { }
     }
 
     public sealed class Font : Object
     {
         public Font() { }
         public Font(string name) { this.name = name; }
-        public Material material { get; set; }
-        public int fontSize => 14;
-        public bool dynamic => true;
-        public int lineHeight => 16;
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font(fontname);
-        public static string[] GetOSInstalledFontNames() => new string[0];
-        public void RequestCharactersInTexture(string characters) { }
-        public void RequestCharactersInTexture(string characters, int size) { }
+        public Material material { get; }
         public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
-        public bool HasCharacter(char c) => true;
         /// <summary>No glyph atlas is rendered here, so no character has a place in the font's
         /// texture.</summary>
         public bool GetCharacterInfo(char ch, out CharacterInfo info)
@@ -154,20 +117,9 @@ namespace UnityEngine
         public Color[] colors { get; set; } = new Color[0];
         public Color32[] colors32 { get; set; } = new Color32[0];
         public int[] triangles { get; set; } = new int[0];
-        public int vertexCount => vertices.Length;
         public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
-        public int blendShapeCount { get; set; }
-        public Bounds bounds { get; set; }
+        public int blendShapeCount { get; }
         public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
-        public void MarkDynamic() { }
-        public void SetVertices(List<Vector3> inVertices) => vertices = inVertices.ToArray();
-        public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) uv = uvs.ToArray(); }
-        public void SetColors(List<Color> inColors) => colors = inColors.ToArray();
-        public void SetColors(List<Color32> inColors) => colors32 = inColors.ToArray();
-        public void SetTriangles(List<int> inTriangles, int submesh) => triangles = inTriangles.ToArray();
-        public void SetTriangles(int[] inTriangles, int submesh) => triangles = inTriangles;
     }
 
     public class TextAsset : Object
@@ -196,25 +148,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class ResourceRequest : AsyncOperation
-    {
-        internal ResourceRequest(Object asset) { this.asset = asset; Complete(); }
-        public Object asset { get; }
-    }
-
     /// <summary>There is no asset database in this build: every Load finds nothing.</summary>
     public static class Resources
     {
         public static Object Load(string path) => null;
-        public static Object Load(string path, Type systemTypeInstance) => null;
         public static T Load<T>(string path) where T : Object => null;
-        public static Object[] LoadAll(string path) => new Object[0];
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
-        public static ResourceRequest LoadAsync(string path) => new ResourceRequest(null);
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => new ResourceRequest(null);
-        public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest(null);
-        public static void UnloadAsset(Object assetToUnload) { }
         public static AsyncOperation UnloadUnusedAssets() => AsyncOperation.Completed();
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object => Object.FindObjectsOfType<T>(true);
     }
 }

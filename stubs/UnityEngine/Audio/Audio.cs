@@ -1,4 +1,4 @@
-// Stand-in of the engine's sound: AudioClip holds samples, AudioSource plays a clip on the frame
+// Stand-in of the engine's sound: AudioClip holds no samples (none is made here), AudioSource plays a clip on the frame
 // clock (there is no sound device), AudioMixer keeps its exposed values, Microphone has no device.
 using System;
 using System.Collections.Generic;
@@ -11,34 +11,15 @@ namespace UnityEngine
     {
         float[] m_Data = new float[0];
 
-        public int samples { get; private set; }
-        public int channels { get; private set; } = 1;
-        public int frequency { get; private set; } = 44100;
+        public int samples { get; }
+        public int channels { get; } = 1;
+        public int frequency { get; } = 44100;
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip
-            {
-                name = name,
-                samples = lengthSamples,
-                channels = channels,
-                frequency = frequency,
-                m_Data = new float[lengthSamples * channels],
-            };
-        }
 
         public bool GetData(float[] data, int offsetSamples)
         {
             int start = offsetSamples * channels;
             Array.Copy(m_Data, start, data, 0, Math.Min(data.Length, Math.Max(0, m_Data.Length - start)));
-            return true;
-        }
-
-        public bool SetData(float[] data, int offsetSamples)
-        {
-            int start = offsetSamples * channels;
-            Array.Copy(data, 0, m_Data, start, Math.Min(data.Length, Math.Max(0, m_Data.Length - start)));
             return true;
         }
     }
@@ -51,9 +32,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public bool mute { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public float spatialBlend { get; set; }
         public float minDistance { get; set; } = 1f;
         public float maxDistance { get; set; } = 500f;
@@ -62,12 +40,6 @@ namespace UnityEngine
 
         /// <summary>True from Play until Stop, Pause or the end of a clip that does not loop.</summary>
         public bool isPlaying => m_Playing && (loop || clip == null || Time.time - m_StartedAt < clip.length);
-
-        public float time
-        {
-            get { return m_Playing ? Time.time - m_StartedAt : 0f; }
-            set { m_StartedAt = Time.time - value; }
-        }
 
         public void Play()
         {
@@ -129,8 +101,6 @@ namespace UnityEngine.Audio
         }
 
         public bool GetFloat(string name, out float value) => m_Values.TryGetValue(name, out value);
-
-        public bool ClearFloat(string name) => m_Values.Remove(name);
 
         public AudioMixerGroup[] FindMatchingGroups(string subPath) => new[] { Group(subPath) };
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text, GUIStyle style) => false;
 
-        public static bool Toggle(Rect position, bool value, string text) => value;
-
         public static bool Toggle(Rect position, bool value, string text, GUIStyle style) => value;
 
         public static void DrawTexture(Rect position, Texture image) { }

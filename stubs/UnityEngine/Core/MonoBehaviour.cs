@@ -26,8 +26,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
         internal readonly List<EngineLoop.Invocation> m_Invokes = new List<EngineLoop.Invocation>();
 
-        public bool useGUILayout { get; set; } = true;
-
         internal override void ResetEngineState()
         {
             m_Awoken = m_Started = m_EnabledCalled = false;
@@ -60,8 +58,6 @@ namespace UnityEngine
             if (co != null) co.m_MethodName = methodName;
             return co;
         }
-
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 
         public void StopCoroutine(Coroutine routine)
         {
@@ -98,15 +94,5 @@ namespace UnityEngine
         {
             m_Invokes.Add(new EngineLoop.Invocation { method = methodName, at = Time.time + time, repeat = repeatRate });
         }
-
-        public void CancelInvoke() => m_Invokes.Clear();
-
-        public void CancelInvoke(string methodName) => m_Invokes.RemoveAll(i => i.method == methodName);
-
-        public bool IsInvoking() => m_Invokes.Count > 0;
-
-        public bool IsInvoking(string methodName) => m_Invokes.Exists(i => i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -7,11 +7,6 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public class PlayerPrefsException : Exception
-    {
-        public PlayerPrefsException(string error) : base(error) { }
-    }
-
     public static class PlayerPrefs
     {
         static Dictionary<string, JsonElement> s_Values;
@@ -61,7 +56,6 @@ namespace UnityEngine
                 return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
         }
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue)
         {
             lock (s_Lock)
@@ -83,11 +77,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             lock (s_Lock) Values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            lock (s_Lock) Values.Clear();
         }
 
         public static void Save()

@@ -5,10 +5,6 @@ namespace UnityEngine
     {
         readonly string m_Name;
 
-        public PropertyName(string name) { m_Name = name ?? ""; }
-
-        public static implicit operator PropertyName(string name) => new PropertyName(name);
-
         public bool Equals(PropertyName other) => (m_Name ?? "") == (other.m_Name ?? "");
         public override bool Equals(object obj) => obj is PropertyName other && Equals(other);
         public override int GetHashCode() => (m_Name ?? "").GetHashCode();

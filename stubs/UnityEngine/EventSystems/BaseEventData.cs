@@ -1,5 +1,5 @@
-// Stand-in of Unity's event data base classes: what every UI event carries (the event system,
-// whether the event was used, the selected object).
+// Stand-in of Unity's event data base classes: what every UI event carries (the event system
+// and the selected object).
 namespace UnityEngine.EventSystems
 {
     public abstract class AbstractEventData
@@ -7,10 +7,6 @@ namespace UnityEngine.EventSystems
         protected bool m_Used;
 
         public virtual void Reset() => m_Used = false;
-
-        public virtual void Use() => m_Used = true;
-
-        public virtual bool used => m_Used;
     }
 
     public class BaseEventData : AbstractEventData
@@ -21,8 +17,6 @@ namespace UnityEngine.EventSystems
         {
             m_EventSystem = eventSystem;
         }
-
-        public BaseInputModule currentInputModule => m_EventSystem != null ? m_EventSystem.currentInputModule : null;
 
         public GameObject selectedObject
         {
@@ -35,8 +29,7 @@ namespace UnityEngine.EventSystems
 
     public class AxisEventData : BaseEventData
     {
-        public Vector2 moveVector { get; set; }
-        public MoveDirection moveDir { get; set; }
+        public MoveDirection moveDir { get; }
 
         public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
     }

@@ -9,18 +9,6 @@ namespace UnityEngine.EventSystems
 
         public abstract void Process();
 
-        public virtual bool IsPointerOverGameObject(int pointerId) => false;
-
-        public virtual bool ShouldActivateModule() => enabled && gameObject.activeInHierarchy;
-
-        public virtual void ActivateModule() { }
-
-        public virtual void DeactivateModule() { }
-
-        public virtual void UpdateModule() { }
-
-        public virtual bool IsModuleSupported() => true;
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -44,14 +32,6 @@ namespace UnityEngine.EventSystems
 
     public class StandaloneInputModule : PointerInputModule
     {
-        public string horizontalAxis { get; set; } = "Horizontal";
-        public string verticalAxis { get; set; } = "Vertical";
-        public string submitButton { get; set; } = "Submit";
-        public string cancelButton { get; set; } = "Cancel";
-        public float inputActionsPerSecond { get; set; } = 10f;
-        public float repeatDelay { get; set; } = 0.5f;
-        public bool forceModuleActive { get; set; }
-
         public override void Process() { }
     }
 }

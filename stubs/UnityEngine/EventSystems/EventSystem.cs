@@ -20,43 +20,11 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get => m_EventSystems.Count > 0 ? m_EventSystems[0] : null;
-            set
-            {
-                int index = m_EventSystems.IndexOf(value);
-                if (index >= 0)
-                {
-                    m_EventSystems.RemoveAt(index);
-                    m_EventSystems.Insert(0, value);
-                }
-            }
-        }
-
-        public bool sendNavigationEvents
-        {
-            get => m_sendNavigationEvents;
-            set => m_sendNavigationEvents = value;
-        }
-
-        public int pixelDragThreshold
-        {
-            get => m_DragThreshold;
-            set => m_DragThreshold = value;
         }
 
         public BaseInputModule currentInputModule { get; private set; }
 
-        public GameObject firstSelectedGameObject
-        {
-            get => m_FirstSelected;
-            set => m_FirstSelected = value;
-        }
-
         public GameObject currentSelectedGameObject => m_CurrentSelected;
-
-        [System.Obsolete("lastSelectedGameObject is no longer supported")]
-        public GameObject lastSelectedGameObject => null;
-
-        public bool isFocused => true;
 
         public bool alreadySelecting => m_SelectionGuard;
 
@@ -102,36 +70,6 @@ namespace UnityEngine.EventSystems
         }
 
         public void SetSelectedGameObject(GameObject selected) => SetSelectedGameObject(selected, baseEventDataCache);
-
-        // Nearer results first: the higher sorting order, then the greater depth, then the shorter distance.
-        private static int RaycastComparer(RaycastResult lhs, RaycastResult rhs)
-        {
-            if (lhs.sortingLayer != rhs.sortingLayer)
-                return rhs.sortingLayer.CompareTo(lhs.sortingLayer);
-            if (lhs.sortingOrder != rhs.sortingOrder)
-                return rhs.sortingOrder.CompareTo(lhs.sortingOrder);
-            if (lhs.depth != rhs.depth && lhs.module != null && rhs.module != null && lhs.module.rootRaycaster == rhs.module.rootRaycaster)
-                return rhs.depth.CompareTo(lhs.depth);
-            if (lhs.distance != rhs.distance)
-                return lhs.distance.CompareTo(rhs.distance);
-            return lhs.index.CompareTo(rhs.index);
-        }
-
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
-        {
-            raycastResults.Clear();
-            foreach (BaseRaycaster raycaster in BaseRaycaster.s_Raycasters.ToArray())
-            {
-                if (raycaster == null || !raycaster.IsActive())
-                    continue;
-                raycaster.Raycast(eventData, raycastResults);
-            }
-            raycastResults.Sort(RaycastComparer);
-        }
-
-        public bool IsPointerOverGameObject() => IsPointerOverGameObject(PointerInputModule.kMouseLeftId);
-
-        public bool IsPointerOverGameObject(int pointerId) => currentInputModule != null && currentInputModule.IsPointerOverGameObject(pointerId);
 
         protected override void OnEnable()
         {

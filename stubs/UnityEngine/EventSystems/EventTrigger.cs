@@ -56,14 +56,6 @@ namespace UnityEngine.EventSystems
         public List<Entry> triggers
         {
             get => m_Delegates ?? (m_Delegates = new List<Entry>());
-            set => m_Delegates = value;
-        }
-
-        [Obsolete("Please use triggers instead")]
-        public List<Entry> delegates
-        {
-            get => triggers;
-            set => triggers = value;
         }
 
         private void Execute(EventTriggerType id, BaseEventData eventData)

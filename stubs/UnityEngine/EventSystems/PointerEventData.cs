@@ -9,36 +9,18 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
-        public enum FramePressState { Pressed, Released, PressedAndReleased, NotChanged }
-
-        public GameObject pointerEnter { get; set; }
-        public GameObject lastPress { get; private set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public GameObject pointerClick { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
+        public GameObject pointerEnter { get; }
+        public GameObject pointerDrag { get; }
+        public RaycastResult pointerCurrentRaycast { get; }
+        public RaycastResult pointerPressRaycast { get; }
         public List<GameObject> hovered = new List<GameObject>();
         public bool eligibleForClick { get; set; }
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public Vector3 worldPosition { get; set; }
-        public Vector3 worldNormal { get; set; }
-        public float clickTime { get; set; }
-        public int clickCount { get; set; }
-        public Vector2 scrollDelta { get; set; }
+        public Vector2 scrollDelta { get; }
         public bool useDragThreshold { get; set; }
-        public bool dragging { get; set; }
-        public InputButton button { get; set; }
-        public float pressure { get; set; } = 1f;
-        public float tangentialPressure { get; set; }
-        public float altitudeAngle { get; set; }
-        public float azimuthAngle { get; set; }
-        public float twist { get; set; }
-        public Vector2 radius { get; set; }
-        public Vector2 radiusVariance { get; set; }
+        public InputButton button { get; }
 
         private GameObject m_PointerPress;
 
@@ -53,20 +35,11 @@ namespace UnityEngine.EventSystems
         public GameObject pointerPress
         {
             get => m_PointerPress;
-            set
-            {
-                if (m_PointerPress == value)
-                    return;
-                lastPress = m_PointerPress;
-                m_PointerPress = value;
-            }
         }
 
         public Camera enterEventCamera => pointerCurrentRaycast.module == null ? null : pointerCurrentRaycast.module.eventCamera;
 
         public Camera pressEventCamera => pointerPressRaycast.module == null ? null : pointerPressRaycast.module.eventCamera;
-
-        public bool IsPointerMoving() => delta.sqrMagnitude > 0f;
 
         public bool IsScrolling() => scrollDelta.sqrMagnitude > 0f;
 

@@ -19,15 +19,9 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject
         {
             get => m_GameObject;
-            set => m_GameObject = value;
         }
 
         public bool isValid => module != null && gameObject != null;
-
-        public void Clear()
-        {
-            this = default;
-        }
 
         public override string ToString()
         {

@@ -1,9 +1,6 @@
-// Stand-in of Unity's UnityAction delegates (zero to four arguments): the callbacks that a UnityEvent holds.
+// Stand-in of Unity's UnityAction delegates (no argument or one): the callbacks that a UnityEvent holds.
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 }

@@ -5,10 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
-
-    public enum UnityEventCallState { Off, EditorAndRuntime, RuntimeOnly }
-
     [Serializable]
     public abstract class UnityEventBase
     {
@@ -29,14 +25,6 @@ namespace UnityEngine.Events
 
         // A copy is handed out, so a listener may add or remove listeners while the event runs.
         protected Delegate[] Calls => m_Calls.ToArray();
-
-        public int GetPersistentEventCount() => 0;
-
-        public Object GetPersistentTarget(int index) => null;
-
-        public string GetPersistentMethodName(int index) => string.Empty;
-
-        public void SetPersistentListenerState(int index, UnityEventCallState state) { }
 
         public void RemoveAllListeners() => m_Calls.Clear();
 

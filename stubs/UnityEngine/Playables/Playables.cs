@@ -86,7 +86,6 @@ namespace UnityEngine.Playables
         public PlayableAsset playableAsset;
         public double time;
         public event Action<PlayableDirector> stopped;
-        public event Action<PlayableDirector> played;
 
         readonly Dictionary<Object, Object> m_Bindings = new Dictionary<Object, Object>();
         readonly Dictionary<PropertyName, Object> m_References = new Dictionary<PropertyName, Object>();
@@ -103,10 +102,7 @@ namespace UnityEngine.Playables
         public void Play()
         {
             state = PlayState.Playing;
-            played?.Invoke(this);
         }
-
-        public void Pause() { state = PlayState.Paused; }
 
         public void Stop()
         {

@@ -10,10 +10,7 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public class ParticleSystem : Component
@@ -56,12 +53,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
 
-        public Plane(Vector3 inNormal, Vector3 inPoint)
-        {
-            normal = inNormal.normalized;
-            distance = -Vector3.Dot(normal, inPoint);
-        }
-
         public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
         {
             normal = inNormal.normalized;
@@ -73,7 +64,7 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; }
+        public Vector2 offset { get; }
 
         public virtual bool OverlapPoint(Vector2 point) => false;
     }
@@ -81,7 +72,7 @@ namespace UnityEngine
     /// <summary>A polygon in its object's local space; OverlapPoint tests a world point.</summary>
     public class PolygonCollider2D : Collider2D
     {
-        public Vector2[] points { get; set; } = new Vector2[0];
+        public Vector2[] points { get; } = new Vector2[0];
 
         public override bool OverlapPoint(Vector2 point)
         {

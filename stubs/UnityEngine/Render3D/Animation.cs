@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine: the legacy animation component (not a renderer). It plays no
-// clips: Play marks it playing until Stop.
+// clips: Play marks it playing.
 namespace UnityEngine
 {
     public class Animation : Behaviour
@@ -9,8 +9,6 @@ namespace UnityEngine
         public bool Play() => isPlaying = true;
 
         public bool Play(string animation) => isPlaying = true;
-
-        public void Stop() => isPlaying = false;
 
         public void Stop(string name) => isPlaying = false;
     }

@@ -1,8 +1,7 @@
-// Stand-in of the engine's AnimationClip asset: a named clip with a length; no curves.
+// Stand-in of the engine's AnimationClip asset: a named clip; no curves.
 namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        public float length { get; set; }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         public int positionCount
         {
             get => mPositions.Length;
-            set => System.Array.Resize(ref mPositions, value);
         }
 
         public LineTextureMode textureMode { get; set; }

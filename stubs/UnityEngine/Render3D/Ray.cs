@@ -11,11 +11,5 @@ namespace UnityEngine
             this.origin = origin;
             mDirection = direction.normalized;
         }
-
-        public Vector3 direction
-        {
-            get => mDirection;
-            set => mDirection = value.normalized;
-        }
     }
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
                 }
                 return (Material[])mInstances.Clone();
             }
-            set => sharedMaterials = value;
         }
 
         public Material material
@@ -60,7 +59,6 @@ namespace UnityEngine
                 var mats = materials;
                 return mats.Length > 0 ? mats[0] : null;
             }
-            set => sharedMaterial = value;
         }
 
         public void SetPropertyBlock(MaterialPropertyBlock properties)

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         private readonly Dictionary<int, float> mBlendShapeWeights = new Dictionary<int, float>();
 
-        public Mesh sharedMesh { get; set; }
+        public Mesh sharedMesh { get; }
         public Transform rootBone { get; set; }
         public Transform[] bones { get; set; } = new Transform[0];
 

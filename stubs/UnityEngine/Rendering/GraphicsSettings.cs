@@ -4,7 +4,7 @@ namespace UnityEngine.Rendering
 {
     public static class GraphicsSettings
     {
-        public static RenderPipelineAsset currentRenderPipeline { get; set; }
+        public static RenderPipelineAsset currentRenderPipeline { get; }
     }
 
     public abstract class RenderPipelineAsset : ScriptableObject

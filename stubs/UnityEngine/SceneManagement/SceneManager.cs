@@ -14,15 +14,9 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
         public string name { get; }
         public int buildIndex { get; }
-        public string path => name;
-        public bool isLoaded => true;
-        public bool IsValid() => name != null;
-        public int rootCount => GetRootGameObjects().Length;
         public GameObject[] GetRootGameObjects() => EngineLoop.RootObjects().Where(g => !g.m_DontDestroyOnLoad).ToArray();
         public override bool Equals(object other) => other is Scene s && s.name == name;
         public override int GetHashCode() => name?.GetHashCode() ?? 0;
-        public static bool operator ==(Scene a, Scene b) => a.name == b.name;
-        public static bool operator !=(Scene a, Scene b) => a.name != b.name;
     }
 
     public static class SceneManager
@@ -33,17 +27,10 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => 1;
-
         public static Scene GetActiveScene() => s_Active;
-        public static Scene GetSceneAt(int index) => s_Active;
-        public static Scene GetSceneByName(string name) => name == s_Active.name ? s_Active : default;
-        public static bool SetActiveScene(Scene scene) { s_Active = scene; return true; }
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(int sceneBuildIndex) => LoadScene("Scene" + sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene("Scene" + sceneBuildIndex, mode);
 
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {

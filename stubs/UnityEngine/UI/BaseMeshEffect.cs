@@ -73,17 +73,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool useGraphicAlpha
-        {
-            get => m_UseGraphicAlpha;
-            set
-            {
-                m_UseGraphicAlpha = value;
-                if (graphic != null)
-                    graphic.SetVerticesDirty();
-            }
-        }
-
         // Appends a copy of verts[start..end) and turns the originals into the shadow: moved by
         // (x, y) and tinted, so the untouched copy comes after and draws on top.
         protected void ApplyShadowZeroAlloc(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)

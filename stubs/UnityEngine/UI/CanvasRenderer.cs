@@ -11,8 +11,6 @@ namespace UnityEngine
         private Texture m_Texture;
         private Mesh m_Mesh;
 
-        public bool cull { get; set; }
-        public bool hasPopInstruction { get; set; }
         public int materialCount
         {
             get => m_Materials.Count;
@@ -22,19 +20,12 @@ namespace UnityEngine
                 if (m_Materials.Count > value) m_Materials.RemoveRange(value, m_Materials.Count - value);
             }
         }
-        public int popMaterialCount { get; set; }
-        public int absoluteDepth => 0;
-        public bool hasMoved => false;
-        public bool cullTransparentMesh { get; set; }
         public bool hasRectClipping { get; private set; }
         public Rect clippingRect { get; private set; }
-        public Vector2 clippingSoftness { get; set; }
 
         public void SetColor(Color color) => m_Color = color;
         public Color GetColor() => m_Color;
         public void SetAlpha(float alpha) => m_Color.a = alpha;
-        public float GetAlpha() => m_Color.a;
-        public float GetInheritedAlpha() => m_Color.a;
 
         public void SetMaterial(Material material, int index)
         {
@@ -42,18 +33,7 @@ namespace UnityEngine
             m_Materials[index] = material;
         }
 
-        public void SetMaterial(Material material, Texture texture)
-        {
-            SetMaterial(material, 0);
-            m_Texture = texture;
-        }
-
-        public Material GetMaterial() => GetMaterial(0);
-        public Material GetMaterial(int index) => index < m_Materials.Count ? m_Materials[index] : null;
-        public void SetPopMaterial(Material material, int index) { }
-        public Material GetPopMaterial(int index) => null;
         public void SetTexture(Texture texture) => m_Texture = texture;
-        public void SetAlphaTexture(Texture texture) { }
         // Keeps its own copy, as the engine does: the graphics all fill one shared worker mesh.
         public void SetMesh(Mesh mesh) => m_Mesh = mesh == null ? null : new Mesh
         {
@@ -61,12 +41,6 @@ namespace UnityEngine
             colors32 = mesh.colors32, triangles = mesh.triangles,
         };
         public Mesh GetMesh() => m_Mesh;
-        public void Clear()
-        {
-            m_Mesh = null;
-            m_Materials.Clear();
-            m_Texture = null;
-        }
 
         public void EnableRectClipping(Rect rect)
         {

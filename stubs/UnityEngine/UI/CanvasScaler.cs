@@ -18,16 +18,16 @@ namespace UnityEngine.UI
         private float m_PrevScaleFactor = 1;
         private float m_PrevReferencePixelsPerUnit = 100;
 
-        public ScaleMode uiScaleMode { get; set; } = ScaleMode.ConstantPixelSize;
-        public float referencePixelsPerUnit { get; set; } = 100;
-        public float scaleFactor { get; set; } = 1;
+        public ScaleMode uiScaleMode { get; } = ScaleMode.ConstantPixelSize;
+        public float referencePixelsPerUnit { get; } = 100;
+        public float scaleFactor { get; } = 1;
         public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
-        public ScreenMatchMode screenMatchMode { get; set; } = ScreenMatchMode.MatchWidthOrHeight;
-        public float matchWidthOrHeight { get; set; }
-        public Unit physicalUnit { get; set; } = Unit.Points;
-        public float fallbackScreenDPI { get; set; } = 96;
-        public float defaultSpriteDPI { get; set; } = 96;
-        public float dynamicPixelsPerUnit { get; set; } = 1;
+        public ScreenMatchMode screenMatchMode { get; } = ScreenMatchMode.MatchWidthOrHeight;
+        public float matchWidthOrHeight { get; }
+        public Unit physicalUnit { get; } = Unit.Points;
+        public float fallbackScreenDPI { get; } = 96;
+        public float defaultSpriteDPI { get; } = 96;
+        public float dynamicPixelsPerUnit { get; } = 1;
 
         protected CanvasScaler() { }
 

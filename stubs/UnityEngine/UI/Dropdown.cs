@@ -25,12 +25,6 @@ namespace UnityEngine.UI
             public OptionData(string text) => this.text = text;
 
             public OptionData(Sprite image) => this.image = image;
-
-            public OptionData(string text, Sprite image)
-            {
-                this.text = text;
-                this.image = image;
-            }
         }
 
         [Serializable]
@@ -67,11 +61,7 @@ namespace UnityEngine.UI
         }
 
 
-        public RectTransform template { get => m_Template; set { m_Template = value; RefreshShownValue(); } }
-        public Text captionText { get => m_CaptionText; set { m_CaptionText = value; RefreshShownValue(); } }
-        public Image captionImage { get => m_CaptionImage; set { m_CaptionImage = value; RefreshShownValue(); } }
-        public Text itemText { get => m_ItemText; set { m_ItemText = value; RefreshShownValue(); } }
-        public Image itemImage { get => m_ItemImage; set { m_ItemImage = value; RefreshShownValue(); } }
+        public Text captionText { get => m_CaptionText; }
 
         public List<OptionData> options
         {
@@ -83,17 +73,13 @@ namespace UnityEngine.UI
             }
         }
 
-        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-
-        public float alphaFadeSpeed { get => m_AlphaFadeSpeed; set => m_AlphaFadeSpeed = value; }
+        public DropdownEvent onValueChanged { get => m_OnValueChanged; }
 
         public int value
         {
             get => m_Value;
             set => Set(value);
         }
-
-        public void SetValueWithoutNotify(int input) => Set(input, false);
 
         private void Set(int value, bool sendCallback = true)
         {
@@ -104,8 +90,6 @@ namespace UnityEngine.UI
             if (sendCallback)
                 m_OnValueChanged.Invoke(m_Value);
         }
-
-        public bool IsExpanded => m_Dropdown != null;
 
         protected override void Awake()
         {
@@ -141,33 +125,6 @@ namespace UnityEngine.UI
         }
 
         private static readonly OptionData s_NoOptionData = new OptionData();
-
-        public void AddOptions(List<OptionData> options)
-        {
-            this.options.AddRange(options);
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (string option in options)
-                this.options.Add(new OptionData(option));
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<Sprite> options)
-        {
-            foreach (Sprite option in options)
-                this.options.Add(new OptionData(option));
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
-        }
 
         public virtual void OnPointerClick(PointerEventData eventData) => Show();
 

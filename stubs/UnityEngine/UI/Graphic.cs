@@ -76,14 +76,6 @@ namespace UnityEngine.UI
             set => m_RaycastTarget = value;
         }
 
-        public Vector4 raycastPadding
-        {
-            get => m_RaycastPadding;
-            set => m_RaycastPadding = value;
-        }
-
-        public int depth => canvasRenderer.absoluteDepth;
-
         public RectTransform rectTransform => m_RectTransform ? m_RectTransform : (m_RectTransform = GetComponent<RectTransform>());
 
         public Canvas canvas
@@ -262,8 +254,6 @@ namespace UnityEngine.UI
             vh.AddTriangle(2, 3, 0);
         }
 
-        public virtual void OnCullingChanged() { }
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -283,39 +273,6 @@ namespace UnityEngine.UI
         {
             CanvasUpdateRegistry.UnRegisterCanvasElementForRebuild(this);
             base.OnDestroy();
-        }
-
-        // A point hits unless an ICanvasRaycastFilter on the object or a parent turns it down;
-        // a CanvasGroup that ignores its parents ends the walk.
-        public virtual bool Raycast(Vector2 sp, Camera eventCamera)
-        {
-            if (!isActiveAndEnabled)
-                return false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                bool stop = false;
-                foreach (Component component in t.GetComponents<Component>())
-                {
-                    if (component is Canvas c && c.overrideSorting)
-                        stop = true;
-                    if (!(component is ICanvasRaycastFilter filter))
-                        continue;
-                    if (component is Behaviour b && !b.isActiveAndEnabled)
-                        continue;
-                    if (component is CanvasGroup group)
-                    {
-                        if (!group.IsRaycastLocationValid(sp, eventCamera))
-                            return false;
-                        if (group.ignoreParentGroups)
-                            stop = true;
-                    }
-                    else if (!filter.IsRaycastLocationValid(sp, eventCamera))
-                        return false;
-                }
-                if (stop)
-                    return true;
-            }
-            return true;
         }
 
         public Vector2 PixelAdjustPoint(Vector2 point)
@@ -350,13 +307,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => canvasRenderer.SetAlpha(alpha);
-
-        public void RegisterDirtyLayoutCallback(UnityAction action) => m_OnDirtyLayoutCallback += action;
-        public void UnregisterDirtyLayoutCallback(UnityAction action) => m_OnDirtyLayoutCallback -= action;
-        public void RegisterDirtyVerticesCallback(UnityAction action) => m_OnDirtyVertsCallback += action;
-        public void UnregisterDirtyVerticesCallback(UnityAction action) => m_OnDirtyVertsCallback -= action;
-        public void RegisterDirtyMaterialCallback(UnityAction action) => m_OnDirtyMaterialCallback += action;
-        public void UnregisterDirtyMaterialCallback(UnityAction action) => m_OnDirtyMaterialCallback -= action;
 
         public virtual void SetNativeSize() { }
     }

@@ -10,16 +10,6 @@ namespace UnityEngine.UI
 
         public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 
-        public enum OriginHorizontal { Left, Right }
-
-        public enum OriginVertical { Bottom, Top }
-
-        public enum Origin90 { BottomLeft, TopLeft, TopRight, BottomRight }
-
-        public enum Origin180 { Bottom, Left, Top, Right }
-
-        public enum Origin360 { Bottom, Right, Top, Left }
-
         protected static Material s_ETC1DefaultUI;
 
         private Sprite m_Sprite;
@@ -78,43 +68,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool preserveAspect
-        {
-            get => m_PreserveAspect;
-            set
-            {
-                if (m_PreserveAspect == value)
-                    return;
-                m_PreserveAspect = value;
-                SetVerticesDirty();
-            }
-        }
-
-        public bool fillCenter
-        {
-            get => m_FillCenter;
-            set
-            {
-                if (m_FillCenter == value)
-                    return;
-                m_FillCenter = value;
-                SetVerticesDirty();
-            }
-        }
-
-        public FillMethod fillMethod
-        {
-            get => m_FillMethod;
-            set
-            {
-                if (m_FillMethod == value)
-                    return;
-                m_FillMethod = value;
-                m_FillOrigin = 0;
-                SetVerticesDirty();
-            }
-        }
-
         public float fillAmount
         {
             get => m_FillAmount;
@@ -128,63 +81,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool fillClockwise
-        {
-            get => m_FillClockwise;
-            set
-            {
-                if (m_FillClockwise == value)
-                    return;
-                m_FillClockwise = value;
-                SetVerticesDirty();
-            }
-        }
-
-        public int fillOrigin
-        {
-            get => m_FillOrigin;
-            set
-            {
-                if (m_FillOrigin == value)
-                    return;
-                m_FillOrigin = value;
-                SetVerticesDirty();
-            }
-        }
-
-        public float alphaHitTestMinimumThreshold
-        {
-            get => m_AlphaHitTestMinimumThreshold;
-            set => m_AlphaHitTestMinimumThreshold = value;
-        }
-
-        [Obsolete("eventAlphaThreshold has been deprecated. Use eventMinimumAlphaThreshold instead (UnityUpgradable) -> alphaHitTestMinimumThreshold")]
-        public float eventAlphaThreshold
-        {
-            get => 1 - alphaHitTestMinimumThreshold;
-            set => alphaHitTestMinimumThreshold = 1 - value;
-        }
-
-        public bool useSpriteMesh
-        {
-            get => m_UseSpriteMesh;
-            set
-            {
-                if (m_UseSpriteMesh == value)
-                    return;
-                m_UseSpriteMesh = value;
-                SetVerticesDirty();
-            }
-        }
-
-        public float pixelsPerUnitMultiplier
-        {
-            get => m_PixelsPerUnitMultiplier;
-            set => m_PixelsPerUnitMultiplier = Mathf.Max(0.01f, value);
-        }
-
-        public static Material defaultETC1GraphicMaterial => s_ETC1DefaultUI ?? (s_ETC1DefaultUI = Canvas.GetETC1SupportedCanvasMaterial());
-
         public override Texture mainTexture
         {
             get
@@ -196,8 +92,6 @@ namespace UnityEngine.UI
                 return s_WhiteTexture;
             }
         }
-
-        public bool hasBorder => activeSprite != null && activeSprite.border.sqrMagnitude > 0f;
 
         public float pixelsPerUnit
         {
@@ -272,7 +166,5 @@ namespace UnityEngine.UI
 
         // Without pixel data the alpha test cannot be made: a point inside the rect hits.
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) => true;
-
-        public void DisableSpriteOptimizations() { }
     }
 }

@@ -78,7 +78,6 @@ namespace UnityEngine.UI
         public bool shouldActivateOnSelect
         {
             get => m_ShouldActivateOnSelect;
-            set => m_ShouldActivateOnSelect = value;
         }
 
         public string text
@@ -124,79 +123,29 @@ namespace UnityEngine.UI
 
         public bool isFocused => m_AllowInput;
 
-        public float caretBlinkRate
-        {
-            get => m_CaretBlinkRate;
-            set => m_CaretBlinkRate = value;
-        }
-
-        public int caretWidth
-        {
-            get => m_CaretWidth;
-            set => m_CaretWidth = value;
-        }
-
         public Text textComponent
         {
             get => m_TextComponent;
-            set
-            {
-                m_TextComponent = value;
-                UpdateLabel();
-            }
         }
 
         public Graphic placeholder
         {
             get => m_Placeholder;
-            set
-            {
-                m_Placeholder = value;
-                UpdateLabel();
-            }
-        }
-
-        public Color caretColor
-        {
-            get => customCaretColor ? m_CaretColor : (textComponent != null ? textComponent.color : m_CaretColor);
-            set => m_CaretColor = value;
-        }
-
-        public bool customCaretColor
-        {
-            get => m_CustomCaretColor;
-            set => m_CustomCaretColor = value;
-        }
-
-        public Color selectionColor
-        {
-            get => m_SelectionColor;
-            set => m_SelectionColor = value;
         }
 
         public EndEditEvent onEndEdit
         {
             get => m_OnDidEndEdit;
-            set => m_OnDidEndEdit = value;
         }
 
         public SubmitEvent onSubmit
         {
             get => m_OnSubmit;
-            set => m_OnSubmit = value;
         }
 
         public OnChangeEvent onValueChanged
         {
             get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
-        }
-
-        [Obsolete("onValueChange has been renamed to onValueChanged")]
-        public OnChangeEvent onValueChange
-        {
-            get => onValueChanged;
-            set => onValueChanged = value;
         }
 
         public OnValidateInput onValidateInput
@@ -230,52 +179,22 @@ namespace UnityEngine.UI
         public LineType lineType
         {
             get => m_LineType;
-            set
-            {
-                m_LineType = value;
-                SetToCustomIfContentTypeIsNot(ContentType.Standard, ContentType.Autocorrected);
-            }
         }
 
         public InputType inputType
         {
             get => m_InputType;
-            set
-            {
-                m_InputType = value;
-                SetToCustom();
-            }
         }
 
         public CharacterValidation characterValidation
         {
             get => m_CharacterValidation;
-            set
-            {
-                m_CharacterValidation = value;
-                SetToCustom();
-            }
         }
-
-        public bool readOnly
-        {
-            get => m_ReadOnly;
-            set => m_ReadOnly = value;
-        }
-
-        public bool multiLine => m_LineType == LineType.MultiLineNewline || lineType == LineType.MultiLineSubmit;
 
         public char asteriskChar
         {
             get => m_AsteriskChar;
-            set
-            {
-                m_AsteriskChar = value;
-                UpdateLabel();
-            }
         }
-
-        public bool wasCanceled => m_WasCanceled;
 
         public int caretPosition
         {
@@ -306,14 +225,6 @@ namespace UnityEngine.UI
                 m_CaretSelectPosition = position;
             else
                 m_CaretPosition = m_CaretSelectPosition = position;
-        }
-
-        public void MoveTextStart(bool shift)
-        {
-            if (shift)
-                m_CaretSelectPosition = 0;
-            else
-                m_CaretPosition = m_CaretSelectPosition = 0;
         }
 
         protected override void OnEnable()
@@ -347,8 +258,6 @@ namespace UnityEngine.UI
             if (m_Placeholder != null)
                 m_Placeholder.enabled = string.IsNullOrEmpty(m_Text);
         }
-
-        public void ForceLabelUpdate() => UpdateLabel();
 
         // The check that the content type's validation makes on each added character.
         protected char Validate(string text, int pos, char ch)
@@ -508,21 +417,6 @@ namespace UnityEngine.UI
                     break;
             }
             UpdateLabel();
-        }
-
-        private void SetToCustomIfContentTypeIsNot(params ContentType[] allowedContentTypes)
-        {
-            if (contentType == ContentType.Custom)
-                return;
-            if (Array.IndexOf(allowedContentTypes, contentType) < 0)
-                contentType = ContentType.Custom;
-        }
-
-        private void SetToCustom()
-        {
-            if (contentType == ContentType.Custom)
-                return;
-            contentType = ContentType.Custom;
         }
     }
 }

@@ -19,14 +19,14 @@ namespace UnityEngine.UI
 
         protected LayoutElement() { }
 
-        public virtual bool ignoreLayout { get => m_IgnoreLayout; set => Set(ref m_IgnoreLayout, value); }
-        public virtual float minWidth { get => m_MinWidth; set => Set(ref m_MinWidth, value); }
-        public virtual float minHeight { get => m_MinHeight; set => Set(ref m_MinHeight, value); }
+        public virtual bool ignoreLayout { get => m_IgnoreLayout; }
+        public virtual float minWidth { get => m_MinWidth; }
+        public virtual float minHeight { get => m_MinHeight; }
         public virtual float preferredWidth { get => m_PreferredWidth; set => Set(ref m_PreferredWidth, value); }
         public virtual float preferredHeight { get => m_PreferredHeight; set => Set(ref m_PreferredHeight, value); }
-        public virtual float flexibleWidth { get => m_FlexibleWidth; set => Set(ref m_FlexibleWidth, value); }
-        public virtual float flexibleHeight { get => m_FlexibleHeight; set => Set(ref m_FlexibleHeight, value); }
-        public virtual int layoutPriority { get => m_LayoutPriority; set => Set(ref m_LayoutPriority, value); }
+        public virtual float flexibleWidth { get => m_FlexibleWidth; }
+        public virtual float flexibleHeight { get => m_FlexibleHeight; }
+        public virtual int layoutPriority { get => m_LayoutPriority; }
 
         public virtual void CalculateLayoutInputHorizontal() { }
 

@@ -116,8 +116,6 @@ namespace UnityEngine.UI
             m_TotalFlexibleSize[axis] = totalFlexible;
         }
 
-        protected void SetChildAlongAxis(RectTransform rect, int axis, float pos) => SetChildAlongAxisWithScale(rect, axis, pos, 1.0f);
-
         protected void SetChildAlongAxisWithScale(RectTransform rect, int axis, float pos, float scaleFactor)
         {
             if (rect == null)
@@ -178,8 +176,6 @@ namespace UnityEngine.UI
             if (isRootLayoutGroup)
                 SetDirty();
         }
-
-        protected virtual void OnTransformChildrenChanged() => SetDirty();
 
         protected void SetProperty<T>(ref T currentValue, T newValue)
         {

@@ -19,21 +19,6 @@ namespace UnityEngine.UI
 
         public Graphic graphic => m_Graphic ? m_Graphic : (m_Graphic = GetComponent<Graphic>());
 
-        public bool showMaskGraphic
-        {
-            get => m_ShowMaskGraphic;
-            set
-            {
-                if (m_ShowMaskGraphic == value)
-                    return;
-                m_ShowMaskGraphic = value;
-                if (graphic != null)
-                    graphic.SetMaterialDirty();
-            }
-        }
-
-        public virtual bool MaskEnabled() => IsActive() && graphic != null;
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -67,7 +52,7 @@ namespace UnityEngine.UI
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class RectMask2D : UIBehaviour, IClipper, ICanvasRaycastFilter
+    public class RectMask2D : UIBehaviour, ICanvasRaycastFilter
     {
         private Vector4 m_Padding;
         private Vector2Int m_Softness;
@@ -75,27 +60,6 @@ namespace UnityEngine.UI
         private HashSet<IClippable> m_ClipTargets = new HashSet<IClippable>();
 
         protected RectMask2D() { }
-
-        public Vector4 padding
-        {
-            get => m_Padding;
-            set => m_Padding = value;
-        }
-
-        public Vector2Int softness
-        {
-            get => m_Softness;
-            set => m_Softness = new Vector2Int(Mathf.Max(0, value.x), Mathf.Max(0, value.y));
-        }
-
-        public Rect canvasRect
-        {
-            get
-            {
-                Rect r = rectTransform.rect;
-                return new Rect(r.x + m_Padding.x, r.y + m_Padding.y, r.width - m_Padding.x - m_Padding.z, r.height - m_Padding.y - m_Padding.w);
-            }
-        }
 
         public RectTransform rectTransform => m_RectTransform ? m_RectTransform : (m_RectTransform = GetComponent<RectTransform>());
 
@@ -110,26 +74,6 @@ namespace UnityEngine.UI
             if (!isActiveAndEnabled)
                 return true;
             return RectTransformUtility.RectangleContainsScreenPoint(rectTransform, sp, eventCamera, m_Padding);
-        }
-
-        public virtual void PerformClipping()
-        {
-            foreach (IClippable clipTarget in m_ClipTargets)
-                clipTarget.SetClipRect(canvasRect, true);
-        }
-
-        public void AddClippable(IClippable clippable)
-        {
-            if (clippable != null)
-                m_ClipTargets.Add(clippable);
-        }
-
-        public void RemoveClippable(IClippable clippable)
-        {
-            if (clippable == null)
-                return;
-            clippable.SetClipRect(new Rect(), false);
-            m_ClipTargets.Remove(clippable);
         }
 
         protected override void OnDisable()

@@ -19,12 +19,6 @@ namespace UnityEngine.UI
         private bool m_IsMaskingGraphic;
         private CullStateChangedEvent m_OnCullStateChanged = new CullStateChangedEvent();
 
-        public CullStateChangedEvent onCullStateChanged
-        {
-            get => m_OnCullStateChanged;
-            set => m_OnCullStateChanged = value;
-        }
-
         // A copy made by Instantiate gets its own events and engine state, as a deserialized copy
         // does: listeners added at run time stay with the original.
         internal override void ResetEngineState()
@@ -33,36 +27,7 @@ namespace UnityEngine.UI
             m_OnCullStateChanged = new CullStateChangedEvent();
         }
 
-        public bool maskable
-        {
-            get => m_Maskable;
-            set
-            {
-                if (value == m_Maskable)
-                    return;
-                m_Maskable = value;
-                m_ShouldRecalculateStencil = true;
-                SetMaterialDirty();
-            }
-        }
-
-        public bool isMaskingGraphic
-        {
-            get => m_IsMaskingGraphic;
-            set => m_IsMaskingGraphic = value;
-        }
-
         public virtual Material GetModifiedMaterial(Material baseMaterial) => baseMaterial;
-
-        public virtual void Cull(Rect clipRect, bool validRect)
-        {
-            bool cull = !validRect || !clipRect.Overlaps(rectTransform.rect);
-            if (canvasRenderer.cull == cull)
-                return;
-            canvasRenderer.cull = cull;
-            m_OnCullStateChanged.Invoke(cull);
-            OnCullingChanged();
-        }
 
         public virtual void SetClipRect(Rect clipRect, bool validRect)
         {
@@ -71,10 +36,6 @@ namespace UnityEngine.UI
             else
                 canvasRenderer.DisableRectClipping();
         }
-
-        public virtual void SetClipSoftness(Vector2 clipSoftness) => canvasRenderer.clippingSoftness = clipSoftness;
-
-        public virtual void RecalculateClipping() { }
 
         public virtual void RecalculateMasking()
         {

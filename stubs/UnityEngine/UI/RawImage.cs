@@ -42,13 +42,6 @@ namespace UnityEngine.UI
         public Rect uvRect
         {
             get => m_UVRect;
-            set
-            {
-                if (m_UVRect == value)
-                    return;
-                m_UVRect = value;
-                SetVerticesDirty();
-            }
         }
 
         public override void SetNativeSize()

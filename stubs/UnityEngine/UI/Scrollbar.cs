@@ -35,27 +35,6 @@ namespace UnityEngine.UI
         }
 
 
-        public RectTransform handleRect
-        {
-            get => m_HandleRect;
-            set
-            {
-                m_HandleRect = value;
-                UpdateCachedReferences();
-                UpdateVisuals();
-            }
-        }
-
-        public Direction direction
-        {
-            get => m_Direction;
-            set
-            {
-                m_Direction = value;
-                UpdateVisuals();
-            }
-        }
-
         public float value
         {
             get
@@ -67,8 +46,6 @@ namespace UnityEngine.UI
             }
             set => Set(value);
         }
-
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         public float size
         {
@@ -83,23 +60,9 @@ namespace UnityEngine.UI
             }
         }
 
-        public int numberOfSteps
-        {
-            get => m_NumberOfSteps;
-            set
-            {
-                if (m_NumberOfSteps == value)
-                    return;
-                m_NumberOfSteps = value;
-                Set(m_Value);
-                UpdateVisuals();
-            }
-        }
-
         public ScrollEvent onValueChanged
         {
             get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
         }
 
         private float stepSize => m_NumberOfSteps > 1 ? 1f / (m_NumberOfSteps - 1) : 0.1f;
@@ -268,11 +231,5 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) => eventData.useDragThreshold = false;
-
-        public void SetDirection(Direction direction, bool includeRectLayouts)
-        {
-            m_Direction = direction;
-            UpdateVisuals();
-        }
     }
 }

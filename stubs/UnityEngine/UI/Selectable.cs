@@ -44,86 +44,9 @@ namespace UnityEngine.UI
         }
 
 
-        public static Selectable[] allSelectablesArray
-        {
-            get
-            {
-                var temp = new Selectable[s_SelectableCount];
-                Array.Copy(s_Selectables, temp, s_SelectableCount);
-                return temp;
-            }
-        }
-
-        public static int allSelectableCount => s_SelectableCount;
-
-        [Obsolete("Replaced with allSelectablesArray to have better performance when disabling a element", false)]
-        public static List<Selectable> allSelectables => new List<Selectable>(allSelectablesArray);
-
-        public static int AllSelectablesNoAlloc(Selectable[] selectables)
-        {
-            int copyCount = Math.Min(selectables.Length, s_SelectableCount);
-            Array.Copy(s_Selectables, selectables, copyCount);
-            return copyCount;
-        }
-
         public Navigation navigation
         {
             get => m_Navigation;
-            set
-            {
-                m_Navigation = value;
-                OnSetProperty();
-            }
-        }
-
-        public Transition transition
-        {
-            get => m_Transition;
-            set
-            {
-                m_Transition = value;
-                OnSetProperty();
-            }
-        }
-
-        public ColorBlock colors
-        {
-            get => m_Colors;
-            set
-            {
-                m_Colors = value;
-                OnSetProperty();
-            }
-        }
-
-        public SpriteState spriteState
-        {
-            get => m_SpriteState;
-            set
-            {
-                m_SpriteState = value;
-                OnSetProperty();
-            }
-        }
-
-        public AnimationTriggers animationTriggers
-        {
-            get => m_AnimationTriggers;
-            set
-            {
-                m_AnimationTriggers = value;
-                OnSetProperty();
-            }
-        }
-
-        public Graphic targetGraphic
-        {
-            get => m_TargetGraphic;
-            set
-            {
-                m_TargetGraphic = value;
-                OnSetProperty();
-            }
         }
 
         public bool interactable
@@ -143,7 +66,6 @@ namespace UnityEngine.UI
         public Image image
         {
             get => m_TargetGraphic as Image;
-            set => m_TargetGraphic = value;
         }
 
         protected override void Awake()
@@ -344,20 +266,6 @@ namespace UnityEngine.UI
             if (image == null)
                 return;
             image.overrideSprite = newSprite;
-        }
-
-        protected bool IsHighlighted()
-        {
-            if (!IsActive() || !IsInteractable())
-                return false;
-            return isPointerInside && !isPointerDown && !hasSelection;
-        }
-
-        protected bool IsPressed()
-        {
-            if (!IsActive() || !IsInteractable())
-                return false;
-            return isPointerDown;
         }
 
         private void EvaluateAndTransitionToSelectionState()

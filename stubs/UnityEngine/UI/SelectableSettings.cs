@@ -34,19 +34,15 @@ namespace UnityEngine.UI
         public override bool Equals(object obj) => obj is ColorBlock other && Equals(other);
 
         public override int GetHashCode() => base.GetHashCode();
-
-        public static bool operator ==(ColorBlock point1, ColorBlock point2) => point1.Equals(point2);
-
-        public static bool operator !=(ColorBlock point1, ColorBlock point2) => !point1.Equals(point2);
     }
 
     [Serializable]
     public struct SpriteState : IEquatable<SpriteState>
     {
-        public Sprite highlightedSprite { get; set; }
-        public Sprite pressedSprite { get; set; }
-        public Sprite selectedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
+        public Sprite highlightedSprite { get; }
+        public Sprite pressedSprite { get; }
+        public Sprite selectedSprite { get; }
+        public Sprite disabledSprite { get; }
 
         public bool Equals(SpriteState other) =>
             highlightedSprite == other.highlightedSprite && pressedSprite == other.pressedSprite &&
@@ -56,11 +52,6 @@ namespace UnityEngine.UI
     [Serializable]
     public class AnimationTriggers
     {
-        public string normalTrigger { get; set; } = "Normal";
-        public string highlightedTrigger { get; set; } = "Highlighted";
-        public string pressedTrigger { get; set; } = "Pressed";
-        public string selectedTrigger { get; set; } = "Selected";
-        public string disabledTrigger { get; set; } = "Disabled";
     }
 
     [Serializable]
@@ -78,10 +69,10 @@ namespace UnityEngine.UI
 
         public Mode mode { get; set; }
         public bool wrapAround { get; set; }
-        public Selectable selectOnUp { get; set; }
-        public Selectable selectOnDown { get; set; }
-        public Selectable selectOnLeft { get; set; }
-        public Selectable selectOnRight { get; set; }
+        public Selectable selectOnUp { get; }
+        public Selectable selectOnDown { get; }
+        public Selectable selectOnLeft { get; }
+        public Selectable selectOnRight { get; }
 
         public static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic, wrapAround = false };
 

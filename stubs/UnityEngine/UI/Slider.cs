@@ -40,46 +40,16 @@ namespace UnityEngine.UI
         public RectTransform fillRect
         {
             get => m_FillRect;
-            set
-            {
-                m_FillRect = value;
-                UpdateCachedReferences();
-                UpdateVisuals();
-            }
         }
 
         public RectTransform handleRect
         {
             get => m_HandleRect;
-            set
-            {
-                m_HandleRect = value;
-                UpdateCachedReferences();
-                UpdateVisuals();
-            }
-        }
-
-        public Direction direction
-        {
-            get => m_Direction;
-            set
-            {
-                m_Direction = value;
-                UpdateVisuals();
-            }
         }
 
         public float minValue
         {
             get => m_MinValue;
-            set
-            {
-                if (m_MinValue == value)
-                    return;
-                m_MinValue = value;
-                Set(m_Value);
-                UpdateVisuals();
-            }
         }
 
         public float maxValue
@@ -98,14 +68,6 @@ namespace UnityEngine.UI
         public bool wholeNumbers
         {
             get => m_WholeNumbers;
-            set
-            {
-                if (m_WholeNumbers == value)
-                    return;
-                m_WholeNumbers = value;
-                Set(m_Value);
-                UpdateVisuals();
-            }
         }
 
         public virtual float value
@@ -113,8 +75,6 @@ namespace UnityEngine.UI
             get => wholeNumbers ? Mathf.Round(m_Value) : m_Value;
             set => Set(value);
         }
-
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         public float normalizedValue
         {
@@ -130,7 +90,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged
         {
             get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
         }
 
         private float stepSize => wholeNumbers ? 1 : (maxValue - minValue) * 0.1f;
@@ -275,11 +234,5 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) => eventData.useDragThreshold = false;
-
-        public void SetDirection(Direction direction, bool includeRectLayouts)
-        {
-            m_Direction = direction;
-            UpdateVisuals();
-        }
     }
 }

@@ -56,17 +56,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void FontTextureChanged()
-        {
-            if (!this || m_DisableFontTextureRebuiltCallback || !IsActive())
-                return;
-            cachedTextGenerator.Invalidate();
-            if (CanvasUpdateRegistry.IsRebuildingGraphics() || CanvasUpdateRegistry.IsRebuildingLayout())
-                UpdateGeometry();
-            else
-                SetAllDirty();
-        }
-
         public Font font
         {
             get => m_Font;
@@ -103,53 +92,6 @@ namespace UnityEngine.UI
         public bool supportRichText
         {
             get => m_RichText;
-            set
-            {
-                if (m_RichText == value)
-                    return;
-                m_RichText = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
-        }
-
-        public bool resizeTextForBestFit
-        {
-            get => m_BestFit;
-            set
-            {
-                if (m_BestFit == value)
-                    return;
-                m_BestFit = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
-        }
-
-        public int resizeTextMinSize
-        {
-            get => m_MinSize;
-            set
-            {
-                if (m_MinSize == value)
-                    return;
-                m_MinSize = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
-        }
-
-        public int resizeTextMaxSize
-        {
-            get => m_MaxSize;
-            set
-            {
-                if (m_MaxSize == value)
-                    return;
-                m_MaxSize = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
         }
 
         public TextAnchor alignment
@@ -165,18 +107,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool alignByGeometry
-        {
-            get => m_AlignByGeometry;
-            set
-            {
-                if (m_AlignByGeometry == value)
-                    return;
-                m_AlignByGeometry = value;
-                SetVerticesDirty();
-            }
-        }
-
         public int fontSize
         {
             get => m_FontSize;
@@ -185,58 +115,6 @@ namespace UnityEngine.UI
                 if (m_FontSize == value)
                     return;
                 m_FontSize = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
-        }
-
-        public HorizontalWrapMode horizontalOverflow
-        {
-            get => m_HorizontalOverflow;
-            set
-            {
-                if (m_HorizontalOverflow == value)
-                    return;
-                m_HorizontalOverflow = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
-        }
-
-        public VerticalWrapMode verticalOverflow
-        {
-            get => m_VerticalOverflow;
-            set
-            {
-                if (m_VerticalOverflow == value)
-                    return;
-                m_VerticalOverflow = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
-        }
-
-        public float lineSpacing
-        {
-            get => m_LineSpacing;
-            set
-            {
-                if (m_LineSpacing == value)
-                    return;
-                m_LineSpacing = value;
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
-        }
-
-        public FontStyle fontStyle
-        {
-            get => m_FontStyle;
-            set
-            {
-                if (m_FontStyle == value)
-                    return;
-                m_FontStyle = value;
                 SetVerticesDirty();
                 SetLayoutDirty();
             }

@@ -18,6 +18,4 @@ namespace UnityEngine
     public enum HorizontalWrapMode { Wrap = 0, Overflow = 1 }
 
     public enum VerticalWrapMode { Truncate = 0, Overflow = 1 }
-
-    public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
 }

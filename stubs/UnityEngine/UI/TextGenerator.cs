@@ -68,14 +68,9 @@ namespace UnityEngine
         }
 
         public Rect rectExtents { get; private set; }
-        public int vertexCount => m_Verts.Count;
-        public int characterCount => m_Characters.Count;
-        public int characterCountVisible => m_Verts.Count / 4;
         public int lineCount => m_Lines.Count;
         public int fontSizeUsedForBestFit { get; private set; }
         public IList<UIVertex> verts => m_Verts;
-        public IList<UICharInfo> characters => m_Characters;
-        public IList<UILineInfo> lines => m_Lines;
 
         public void Invalidate() => m_HasGenerated = false;
 
@@ -84,22 +79,6 @@ namespace UnityEngine
             characters.Clear();
             characters.AddRange(m_Characters);
         }
-
-        public void GetLines(List<UILineInfo> lines)
-        {
-            lines.Clear();
-            lines.AddRange(m_Lines);
-        }
-
-        public void GetVertices(List<UIVertex> vertices)
-        {
-            vertices.Clear();
-            vertices.AddRange(m_Verts);
-        }
-
-        public UIVertex[] GetVerticesArray() => m_Verts.ToArray();
-        public UICharInfo[] GetCharactersArray() => m_Characters.ToArray();
-        public UILineInfo[] GetLinesArray() => m_Lines.ToArray();
 
         public float GetPreferredWidth(string str, TextGenerationSettings settings)
         {

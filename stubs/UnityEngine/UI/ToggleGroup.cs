@@ -99,22 +99,5 @@ namespace UnityEngine.UI
         public IEnumerable<Toggle> ActiveToggles() => m_Toggles.Where(x => x.isOn);
 
         public Toggle GetFirstActiveToggle() => ActiveToggles().FirstOrDefault();
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            if (sendCallback)
-            {
-                for (int i = 0; i < m_Toggles.Count; i++)
-                    m_Toggles[i].isOn = false;
-            }
-            else
-            {
-                for (int i = 0; i < m_Toggles.Count; i++)
-                    m_Toggles[i].SetIsOnWithoutNotify(false);
-            }
-            m_AllowSwitchOff = oldAllowSwitchOff;
-        }
     }
 }

@@ -18,18 +18,8 @@ namespace UnityEngine.UI
         void RecalculateMasking();
     }
 
-    public interface IClipper
-    {
-        void PerformClipping();
-    }
-
     public interface IClippable
     {
-        GameObject gameObject { get; }
-        void RecalculateClipping();
-        RectTransform rectTransform { get; }
-        void Cull(Rect clipRect, bool validRect);
         void SetClipRect(Rect value, bool validRect);
-        void SetClipSoftness(Vector2 clipSoftness);
     }
 }

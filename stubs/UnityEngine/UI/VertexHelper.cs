@@ -22,8 +22,6 @@ namespace UnityEngine.UI
 
         public int currentVertCount => m_Vertices.Count;
 
-        public int currentIndexCount => m_Indices.Count;
-
         public void PopulateUIVertex(ref UIVertex vertex, int i) => vertex = m_Vertices[i];
 
         public void SetUIVertex(UIVertex vertex, int i) => m_Vertices[i] = vertex;
@@ -79,14 +77,6 @@ namespace UnityEngine.UI
                 AddVert(verts[i]);
             AddTriangle(startIndex, startIndex + 1, startIndex + 2);
             AddTriangle(startIndex + 2, startIndex + 3, startIndex);
-        }
-
-        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
-        {
-            if (verts != null)
-                m_Vertices.AddRange(verts);
-            if (indices != null)
-                m_Indices.AddRange(indices);
         }
 
         public void AddUIVertexTriangleStream(List<UIVertex> verts)

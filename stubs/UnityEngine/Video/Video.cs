@@ -9,8 +9,8 @@ namespace UnityEngine.Video
 
     public sealed class VideoClip : Object
     {
-        public ulong frameCount { get; set; }
-        public double frameRate { get; set; } = 30;
+        public ulong frameCount { get; }
+        public double frameRate { get; } = 30;
         public double length => frameRate > 0 ? frameCount / frameRate : 0;
     }
 

@@ -5,6 +5,5 @@ namespace UnityEngine.Rendering.Universal
 {
     public abstract class ScriptableRenderer
     {
-        protected List<ScriptableRendererFeature> rendererFeatures { get; } = new List<ScriptableRendererFeature>();
     }
 }

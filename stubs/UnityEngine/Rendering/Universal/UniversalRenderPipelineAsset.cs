@@ -3,6 +3,6 @@ namespace UnityEngine.Rendering.Universal
 {
     public class UniversalRenderPipelineAsset : RenderPipelineAsset
     {
-        public ScriptableRenderer scriptableRenderer { get; set; }
+        public ScriptableRenderer scriptableRenderer { get; }
     }
 }
