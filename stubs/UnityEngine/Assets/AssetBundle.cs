@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0, 0);
 
-        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path, crc, 0);
-
         /// <summary>null when there is no such file, as the engine gives.</summary>
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
@@ -26,12 +24,6 @@ namespace UnityEngine
         public Object LoadAsset(string name) =>
             string.Equals(name, Path.GetFileName(m_Path), System.StringComparison.OrdinalIgnoreCase) ? new TextAsset(File.ReadAllBytes(m_Path)) : null;
 
-        public string[] GetAllAssetNames() => new string[0];
-
-        public string[] GetAllScenePaths() => new string[0];
-
-        public bool isStreamedSceneAssetBundle => false;
-
         public void Unload(bool unloadAllLoadedObjects)
         {
             Destroy(this);
@@ -41,7 +33,5 @@ namespace UnityEngine
     public class AssetBundleManifest : Object
     {
         public string[] GetAllDependencies(string assetBundleName) => new string[0];
-
-        public string[] GetAllAssetBundles() => new string[0];
     }
 }
