@@ -1,3 +1,4 @@
+extern alias Hall;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -133,6 +134,78 @@ public class Part005RoomTests
         }
         finally
         {
+            NetManager.Inst.DisConnect();
+            ChatReceiver.instance.Stop();
+            modules.Dispose();
+        }
+    }
+
+    /// <summary>A chorus seat as DlgChorusRoom's prefab holds it (the objects IniChorustRoom
+    /// reads, and its Perfect child's Animator), set up as OnInit does and given its singer as
+    /// the user-list push does (Hall::, as WolfKill holds a PlayerItem of its own).</summary>
+    static Hall::PlayerItem ChorusSeat(long uid)
+    {
+        var seat = new GameObject("Seat");
+        var parts = Enumerable.Range(0, 11).Select(i => new GameObject("Part" + i)).ToArray();
+        var charm = new GameObject("Charm");
+        charm.AddComponent<UIImage>();
+        parts[2].transform.SetParent(charm.transform);
+        parts[0].AddComponent<UIImage>();
+        parts[1].AddComponent<UIText>();
+        parts[2].AddComponent<UIText>();
+        parts[3].AddComponent<UIButton>();
+        foreach (int i in new[] { 5, 6, 7 }) parts[i].AddComponent<SvgaComponent>();
+        parts[8].AddComponent<UIImage>();
+        parts[10].AddComponent<UIButton>();
+        seat.AddComponent<UIItem>().relatedGameObject = parts;
+        new GameObject("Perfect").AddComponent<Animator>().transform.SetParent(seat.transform);
+        var item = seat.AddComponent<Hall::PlayerItem>();
+        item.IniChorustRoom();
+        item.SetChorusUserListItem(new ChorusUserInfo { uid = uid, nickname = "用户" + uid, avatar = "" });
+        return item;
+    }
+
+    [Fact]
+    public void ChorusRoom_APerfectPushPlaysOnItsSingersSeat()
+    {
+        using var engine = new TestEngine();
+        using var server = Servers(out var modules);
+        modules.AddModule(IxsaRa.Singleton<TW_ChorusMod>.Inst);
+        // The seats load their singers' avatars through the loader Boot adds beside the voice manager.
+        GameObject.Find("Boot").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
+        var chorus = IxsaRa.Singleton<TW_ChorusMod>.Inst;
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        // Reflection, kept to the dialog's seat list (OnInit fills it) and the listener OnShow
+        // adds: both need the whole prefab.
+        var seats = (System.Collections.Generic.List<Hall::PlayerItem>)typeof(DlgChorusRoom).GetField("_DistPlayerItemList", flags).GetValue(DlgChorusRoom._ins);
+        var onPerfect = (EventFunction)Delegate.CreateDelegate(typeof(EventFunction), DlgChorusRoom._ins, "_OnPerfect");
+        try
+        {
+            IxsaRa.Singleton<TW_RoomMod>.Inst.GetRoomInfo(Room);
+            Assert.True(engine.RunUntil(() => NetManager.Inst.IsConnected, 100000), string.Join("\n", engine.Log));
+            // The hall server's stand-in holds no chorus data, so TW_RoomMod's chorus entry can't
+            // run: the chorus is entered here as that entry does once GetBaseData has kept its
+            // data (an empty one, so that Leave can run).
+            typeof(TW_ChorusMod).GetField("_BaseData", flags).SetValue(chorus, new ChorusBaseData());
+            chorus.Enter();
+            seats.Add(ChorusSeat(7001));
+            seats.Add(ChorusSeat(7002));
+            LE_Single<LE_Event_Mgr>.Get().AddEvent("CHORUS_ROOM_PERFECT", onPerfect);
+
+            // The push as the room socket's connection hands it on.
+            var push = Newtonsoft.Json.JsonConvert.DeserializeObject<NetResponse>(
+                "{\"typeid\":33,\"error\":0,\"type\":108,\"cid\":" + Room + ",\"data\":{\"mark\":\"perfect\",\"uid_list\":[7002]}}");
+            AMessageProcess.DoMessageNet(push.TypeId, push);
+
+            bool Perfect(Hall::PlayerItem seat) => seat.transform.Find("Perfect").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("perfect");
+            Assert.True(Perfect(seats[1]));
+            Assert.False(Perfect(seats[0]));
+        }
+        finally
+        {
+            LE_Single<LE_Event_Mgr>.Get().DelEvent("CHORUS_ROOM_PERFECT", onPerfect);
+            seats.Clear();
+            chorus.Leave();
             NetManager.Inst.DisConnect();
             ChatReceiver.instance.Stop();
             modules.Dispose();
