@@ -1,5 +1,5 @@
-// Stand-in of Unity's event data base classes: what every UI event carries (the event system
-// and the selected object).
+// Stand-in of Unity's event data base classes: what every UI event carries (the event system it
+// belongs to).
 namespace UnityEngine.EventSystems
 {
     public abstract class AbstractEventData
@@ -17,20 +17,5 @@ namespace UnityEngine.EventSystems
         {
             m_EventSystem = eventSystem;
         }
-
-        public GameObject selectedObject
-        {
-            get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-        }
-    }
-
-    public enum MoveDirection { Left, Up, Right, Down, None }
-
-    public class AxisEventData : BaseEventData
-    {
-        public MoveDirection moveDir { get; }
-
-        public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 }

@@ -1,12 +1,12 @@
-// Stand-in of Unity's UI Button: holds its onClick event and fires it on a left click or a submit
-// while active and interactable; no rendering.
+// Stand-in of Unity's UI Button: holds its onClick event and fires it on a left click while active
+// and interactable; no rendering.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
@@ -40,14 +40,6 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left)
                 return;
             Press();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            Press();
-            if (!IsActive() || !IsInteractable())
-                return;
-            DoStateTransition(SelectionState.Pressed, false);
         }
     }
 }

@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
     {
         [Serializable]
         public class OptionData
@@ -129,8 +129,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData) => Show();
 
         public virtual void OnSubmit(BaseEventData eventData) => Show();
-
-        public virtual void OnCancel(BaseEventData eventData) => Hide();
 
         // The path from an ancestor down to a descendant, to find the same object in a clone.
         private static string PathFrom(Transform ancestor, Transform t)

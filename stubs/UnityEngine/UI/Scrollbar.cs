@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Scrollbar : Selectable, IBeginDragHandler, IDragHandler, IInitializePotentialDragHandler
+    public class Scrollbar : Selectable, IBeginDragHandler, IDragHandler
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 
@@ -64,8 +64,6 @@ namespace UnityEngine.UI
         {
             get => m_OnValueChanged;
         }
-
-        private float stepSize => m_NumberOfSteps > 1 ? 1f / (m_NumberOfSteps - 1) : 0.1f;
 
         protected override void OnEnable()
         {
@@ -201,35 +199,5 @@ namespace UnityEngine.UI
             isPointerDownAndNotDragging = false;
             base.OnPointerUp(eventData);
         }
-
-        public override void OnMove(AxisEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                base.OnMove(eventData);
-                return;
-            }
-            switch (eventData.moveDir)
-            {
-                case MoveDirection.Left:
-                    if (axis == Axis.Horizontal) Set(Mathf.Clamp01(reverseValue ? value + stepSize : value - stepSize));
-                    else base.OnMove(eventData);
-                    break;
-                case MoveDirection.Right:
-                    if (axis == Axis.Horizontal) Set(Mathf.Clamp01(reverseValue ? value - stepSize : value + stepSize));
-                    else base.OnMove(eventData);
-                    break;
-                case MoveDirection.Up:
-                    if (axis == Axis.Vertical) Set(Mathf.Clamp01(reverseValue ? value - stepSize : value + stepSize));
-                    else base.OnMove(eventData);
-                    break;
-                case MoveDirection.Down:
-                    if (axis == Axis.Vertical) Set(Mathf.Clamp01(reverseValue ? value + stepSize : value - stepSize));
-                    else base.OnMove(eventData);
-                    break;
-            }
-        }
-
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) => eventData.useDragThreshold = false;
     }
 }

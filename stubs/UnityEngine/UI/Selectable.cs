@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, ISelectHandler, IDeselectHandler
     {
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
 
@@ -220,39 +220,6 @@ namespace UnityEngine.UI
             }
         }
 
-        // Only explicit navigation is followed: there are no screen positions to search by.
-        private Selectable ExplicitPick(Selectable pick) => m_Navigation.mode == Navigation.Mode.Explicit ? pick : null;
-
-        public virtual Selectable FindSelectableOnLeft() => ExplicitPick(m_Navigation.selectOnLeft);
-        public virtual Selectable FindSelectableOnRight() => ExplicitPick(m_Navigation.selectOnRight);
-        public virtual Selectable FindSelectableOnUp() => ExplicitPick(m_Navigation.selectOnUp);
-        public virtual Selectable FindSelectableOnDown() => ExplicitPick(m_Navigation.selectOnDown);
-
-        private void Navigate(AxisEventData eventData, Selectable sel)
-        {
-            if (sel != null && sel.IsActive())
-                eventData.selectedObject = sel.gameObject;
-        }
-
-        public virtual void OnMove(AxisEventData eventData)
-        {
-            switch (eventData.moveDir)
-            {
-                case MoveDirection.Right:
-                    Navigate(eventData, FindSelectableOnRight());
-                    break;
-                case MoveDirection.Up:
-                    Navigate(eventData, FindSelectableOnUp());
-                    break;
-                case MoveDirection.Left:
-                    Navigate(eventData, FindSelectableOnLeft());
-                    break;
-                case MoveDirection.Down:
-                    Navigate(eventData, FindSelectableOnDown());
-                    break;
-            }
-        }
-
         // No tween: the target graphic's renderer takes the colour at once.
         private void StartColorTween(Color targetColor, bool instant)
         {
@@ -296,12 +263,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerEnter(PointerEventData eventData)
         {
             isPointerInside = true;
-            EvaluateAndTransitionToSelectionState();
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-            isPointerInside = false;
             EvaluateAndTransitionToSelectionState();
         }
 

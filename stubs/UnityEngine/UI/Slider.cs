@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
+    public class Slider : Selectable, IDragHandler
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 
@@ -91,8 +91,6 @@ namespace UnityEngine.UI
         {
             get => m_OnValueChanged;
         }
-
-        private float stepSize => wholeNumbers ? 1 : (maxValue - minValue) * 0.1f;
 
         protected override void OnEnable()
         {
@@ -204,35 +202,5 @@ namespace UnityEngine.UI
                 return;
             UpdateDrag(eventData, eventData.pressEventCamera);
         }
-
-        public override void OnMove(AxisEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                base.OnMove(eventData);
-                return;
-            }
-            switch (eventData.moveDir)
-            {
-                case MoveDirection.Left:
-                    if (axis == Axis.Horizontal) Set(reverseValue ? value + stepSize : value - stepSize);
-                    else base.OnMove(eventData);
-                    break;
-                case MoveDirection.Right:
-                    if (axis == Axis.Horizontal) Set(reverseValue ? value - stepSize : value + stepSize);
-                    else base.OnMove(eventData);
-                    break;
-                case MoveDirection.Up:
-                    if (axis == Axis.Vertical) Set(reverseValue ? value - stepSize : value + stepSize);
-                    else base.OnMove(eventData);
-                    break;
-                case MoveDirection.Down:
-                    if (axis == Axis.Vertical) Set(reverseValue ? value + stepSize : value - stepSize);
-                    else base.OnMove(eventData);
-                    break;
-            }
-        }
-
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) => eventData.useDragThreshold = false;
     }
 }

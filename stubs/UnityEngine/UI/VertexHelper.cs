@@ -12,8 +12,6 @@ namespace UnityEngine.UI
 
         public VertexHelper() { }
 
-        public VertexHelper(Mesh m) { }
-
         public void Clear()
         {
             m_Vertices.Clear();
