@@ -34,7 +34,6 @@ namespace BestHTTP
         public TimeSpan ConnectTimeout { get; set; } = TimeSpan.FromSeconds(20);
         public TimeSpan Timeout { get; } = TimeSpan.FromSeconds(60);
         public byte[] RawData { get; }
-        public Exception Exception { get; private set; }
         public HTTPResponse Response { get; private set; }
         public List<Cookies.Cookie> Cookies { get; } = new List<Cookies.Cookie>();
 
@@ -98,19 +97,16 @@ namespace BestHTTP
                 Response = new HTTPResponse((int)reply.StatusCode, reply.ReasonPhrase, data);
                 end = HTTPRequestStates.Finished;
             }
-            catch (OperationCanceledException e)
+            catch (OperationCanceledException)
             {
-                Exception = e;
                 end = abort.IsCancellationRequested ? HTTPRequestStates.Aborted : HTTPRequestStates.TimedOut;
             }
             catch (HttpRequestException e) when (e.InnerException is System.Net.Sockets.SocketException se && se.SocketErrorCode == System.Net.Sockets.SocketError.TimedOut)
             {
-                Exception = e;
                 end = HTTPRequestStates.ConnectionTimedOut;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                Exception = e;
                 end = HTTPRequestStates.Error;
             }
             Finish(end);

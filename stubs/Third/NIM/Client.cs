@@ -38,7 +38,6 @@ namespace NIM
 
     public class NIMLogoutResult
     {
-        public ResponseCode Code { get; set; }
     }
 
     public class NIMMultiSpotLoginNotifyResult
@@ -105,7 +104,7 @@ namespace NIM
         public static void Logout(NIMLogoutType type, Action<NIMLogoutResult> handler)
         {
             Account = null;
-            handler?.Invoke(new NIMLogoutResult { Code = ResponseCode.kNIMResSuccess });
+            handler?.Invoke(new NIMLogoutResult());
         }
 
         public static void RegMultiSpotLoginNotifyCb(Action<NIMMultiSpotLoginNotifyResult> handler) { }

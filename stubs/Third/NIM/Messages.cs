@@ -92,9 +92,7 @@ namespace NIM
     public class MessageArcInfo
     {
         public string MsgId { get; set; }
-        public string TalkId { get; set; }
         public ResponseCode Response { get; set; }
-        public long MsgTimetag { get; set; }
     }
 
     public class MessageArcEventArgs : EventArgs
@@ -104,7 +102,6 @@ namespace NIM
 
     public class NIMReceivedMessage
     {
-        public ResponseCode ResponseCode { get; set; }
         public NIMIMMessage MessageContent { get; set; }
     }
 
@@ -124,7 +121,7 @@ namespace NIM
         public static void SendMessage(NIMIMMessage message)
         {
             string me = ClientAPI.Account;
-            var arc = new MessageArcInfo { MsgId = message.ClientMsgID, TalkId = message.ReceiverID };
+            var arc = new MessageArcInfo { MsgId = message.ClientMsgID };
             if (me == null)
             {
                 arc.Response = ResponseCode.kNIMResForbidden;
@@ -133,7 +130,6 @@ namespace NIM
             }
             message.SenderID = me;
             if (message.TimeStamp == 0) message.TimeStamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-            arc.MsgTimetag = message.TimeStamp;
             arc.Response = ResponseCode.kNIMResSuccess;
             Store.Add(me, message.ReceiverID, message, false);
             if (message.ReceiverID != me) Store.Add(message.ReceiverID, me, message, true);
@@ -142,7 +138,7 @@ namespace NIM
             {
                 OnReceiveMessageHandler?.Invoke(null, new NIMReceiveMessageEventArgs
                 {
-                    Message = new NIMReceivedMessage { ResponseCode = ResponseCode.kNIMResSuccess, MessageContent = message },
+                    Message = new NIMReceivedMessage { MessageContent = message },
                 });
             }
         }

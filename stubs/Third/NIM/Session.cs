@@ -28,9 +28,7 @@ namespace NIM.Session
 
     public class SessionChangedEventArgs : EventArgs
     {
-        public ResponseCode ResCode { get; set; }
         public SessionInfo Info { get; set; }
-        public int TotalUnreadCount { get; set; }
     }
 
     public delegate void SessionChangeHandler(int rescode, SessionInfo result, int totalUnreadCounts);
@@ -47,10 +45,7 @@ namespace NIM.Session
 
         internal static void RaiseChanged(SessionInfo info)
         {
-            RecentSessionChangedHandler?.Invoke(null, new SessionChangedEventArgs
-            {
-                ResCode = ResponseCode.kNIMResSuccess, Info = info, TotalUnreadCount = GetAllUnreadMsgCount(),
-            });
+            RecentSessionChangedHandler?.Invoke(null, new SessionChangedEventArgs { Info = info });
         }
 
         public static int GetAllUnreadMsgCount()

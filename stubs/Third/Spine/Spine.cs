@@ -43,17 +43,14 @@ namespace Spine
         internal readonly List<Event> Events = new List<Event>();
     }
 
-    /// <summary>An event the skeleton declares, with its default values.</summary>
+    /// <summary>An event the skeleton declares.</summary>
     public class EventData
     {
         public EventData(string name) { Name = name; }
         public string Name { get; }
-        public int Int { get; set; }
-        public float Float { get; set; }
-        public string String { get; set; }
     }
 
-    /// <summary>An event key of an animation: its time and values.</summary>
+    /// <summary>An event key of an animation: its time and the event it fires.</summary>
     public class Event
     {
         public Event(float time, EventData data)
@@ -64,9 +61,6 @@ namespace Spine
 
         public EventData Data { get; }
         public float Time { get; }
-        public int Int { get; set; }
-        public float Float { get; set; }
-        public string String { get; set; }
     }
 
     public class SkeletonData
@@ -92,7 +86,7 @@ namespace Spine
             if (root["events"] is JObject events)
             {
                 foreach (var e in events.Properties())
-                    data.Events.Add(new EventData(e.Name) { Int = (int?)e.Value["int"] ?? 0, Float = (float?)e.Value["float"] ?? 0f, String = (string)e.Value["string"] ?? "" });
+                    data.Events.Add(new EventData(e.Name));
             }
             if (root["animations"] is JObject animations)
             {
@@ -106,12 +100,7 @@ namespace Spine
                         {
                             EventData eventData = data.FindEvent((string)key["name"]);
                             if (eventData == null) continue;
-                            animation.Events.Add(new Event((float?)key["time"] ?? 0f, eventData)
-                            {
-                                Int = (int?)key["int"] ?? eventData.Int,
-                                Float = (float?)key["float"] ?? eventData.Float,
-                                String = (string)key["string"] ?? eventData.String,
-                            });
+                            animation.Events.Add(new Event((float?)key["time"] ?? 0f, eventData));
                         }
                     }
                     data.Animations.Add(animation);

@@ -81,7 +81,6 @@ namespace UnityEngine.Audio
 {
     public class AudioMixerGroup : Object
     {
-        public AudioMixer audioMixer { get; internal set; }
     }
 
     /// <summary>
@@ -108,7 +107,7 @@ namespace UnityEngine.Audio
         {
             if (!m_Groups.TryGetValue(path, out AudioMixerGroup g))
             {
-                g = new AudioMixerGroup { name = path, audioMixer = this };
+                g = new AudioMixerGroup { name = path };
                 m_Groups[path] = g;
             }
             return g;

@@ -10,10 +10,9 @@ namespace UnityEngine.Networking
     public class DownloadHandler : IDisposable
     {
         internal byte[] m_Data;
-        public bool isDone { get; internal set; }
         public virtual byte[] data => m_Data;
         public virtual string text => m_Data == null ? "" : Encoding.UTF8.GetString(m_Data);
-        internal virtual void Receive(byte[] bytes) { m_Data = bytes; isDone = true; }
+        internal virtual void Receive(byte[] bytes) => m_Data = bytes;
         public virtual void Dispose() { }
     }
 
@@ -98,7 +97,6 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
         public bool isDone { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
 
@@ -115,7 +113,6 @@ namespace UnityEngine.Networking
         void Finish(WebResult r)
         {
             if (isDone) return;
-            responseCode = r.responseCode;
             m_ResponseHeaders = r.headers;
             error = r.error;
             if (r.error == null) result = Result.Success;

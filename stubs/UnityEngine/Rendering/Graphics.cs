@@ -54,8 +54,6 @@ namespace UnityEngine.Rendering
     {
         public enum StopBehavior { StopImmediate, FadeOut }
 
-        public static bool isFinished { get; private set; } = true;
-
-        public static void Stop(StopBehavior stopBehavior) => isFinished = true;
+        public static void Stop(StopBehavior stopBehavior) { }
     }
 }

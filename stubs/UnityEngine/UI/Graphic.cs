@@ -31,7 +31,6 @@ namespace UnityEngine.UI
         protected UnityAction m_OnDirtyVertsCallback;
         protected UnityAction m_OnDirtyMaterialCallback;
 
-        protected bool useLegacyMeshGeneration { get; set; } = true;
         // A copy made by Instantiate gets its own events and engine state, as a deserialized copy
         // does: listeners added at run time stay with the original.
         internal override void ResetEngineState()

@@ -25,10 +25,7 @@ namespace UnityEngine.UI
         private bool m_UseSpriteMesh;
         private float m_PixelsPerUnitMultiplier = 1f;
 
-        protected Image()
-        {
-            useLegacyMeshGeneration = false;
-        }
+        protected Image() { }
 
         public Sprite sprite
         {

@@ -199,23 +199,7 @@ namespace UnityEngine.UI
         public int caretPosition
         {
             get => m_CaretSelectPosition;
-            set
-            {
-                selectionAnchorPosition = value;
-                selectionFocusPosition = value;
-            }
-        }
-
-        public int selectionAnchorPosition
-        {
-            get => m_CaretPosition;
-            set => m_CaretPosition = Mathf.Clamp(value, 0, text.Length);
-        }
-
-        public int selectionFocusPosition
-        {
-            get => m_CaretSelectPosition;
-            set => m_CaretSelectPosition = Mathf.Clamp(value, 0, text.Length);
+            set => m_CaretPosition = m_CaretSelectPosition = Mathf.Clamp(value, 0, text.Length);
         }
 
         public void MoveTextEnd(bool shift)

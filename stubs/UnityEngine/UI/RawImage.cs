@@ -7,10 +7,7 @@ namespace UnityEngine.UI
         private Texture m_Texture;
         private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
 
-        protected RawImage()
-        {
-            useLegacyMeshGeneration = false;
-        }
+        protected RawImage() { }
 
         public override Texture mainTexture
         {

@@ -1,5 +1,6 @@
 // Stand-in of Unity's Selectable settings: ColorBlock (state colours), SpriteState (state sprites),
-// AnimationTriggers (state trigger names) and Navigation (how selection moves).
+// AnimationTriggers (state trigger names) and Navigation (its mode: None keeps a press from
+// selecting).
 using System;
 
 namespace UnityEngine.UI
@@ -68,16 +69,9 @@ namespace UnityEngine.UI
         }
 
         public Mode mode { get; set; }
-        public bool wrapAround { get; set; }
-        public Selectable selectOnUp { get; }
-        public Selectable selectOnDown { get; }
-        public Selectable selectOnLeft { get; }
-        public Selectable selectOnRight { get; }
 
-        public static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic, wrapAround = false };
+        public static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic };
 
-        public bool Equals(Navigation other) =>
-            mode == other.mode && selectOnUp == other.selectOnUp && selectOnDown == other.selectOnDown &&
-            selectOnLeft == other.selectOnLeft && selectOnRight == other.selectOnRight;
+        public bool Equals(Navigation other) => mode == other.mode;
     }
 }

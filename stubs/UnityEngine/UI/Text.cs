@@ -26,10 +26,7 @@ namespace UnityEngine.UI
         protected static Material s_DefaultText;
         private readonly UIVertex[] m_TempVerts = new UIVertex[4];
 
-        protected Text()
-        {
-            useLegacyMeshGeneration = false;
-        }
+        protected Text() { }
 
         // A copy made by Instantiate gets its own events and engine state, as a deserialized copy
         // does: listeners added at run time stay with the original.

@@ -67,9 +67,7 @@ namespace UnityEngine
             m_Lines.Capacity = 20;
         }
 
-        public Rect rectExtents { get; private set; }
         public int lineCount => m_Lines.Count;
-        public int fontSizeUsedForBestFit { get; private set; }
         public IList<UIVertex> verts => m_Verts;
 
         public void Invalidate() => m_HasGenerated = false;
@@ -114,7 +112,6 @@ namespace UnityEngine
                 while (size > settings.resizeTextMinSize && !Fits(str ?? "", settings, size))
                     size--;
             }
-            fontSizeUsedForBestFit = size;
             Generate(str ?? "", settings, size);
             return true;
         }
@@ -233,7 +230,6 @@ namespace UnityEngine
                     cx += advances[i];
                 }
             }
-            rectExtents = new Rect(rect.xMin, top - textHeight, m_PreferredWidth, textHeight);
         }
 
         private void AddQuad(float xMin, float yMin, float xMax, float yMax, Color32 color)
