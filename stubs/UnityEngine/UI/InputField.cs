@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable, IUpdateSelectedHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerClickHandler, ISubmitHandler
+    public class InputField : Selectable, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerClickHandler, ISubmitHandler
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
 
@@ -199,23 +199,7 @@ namespace UnityEngine.UI
         public int caretPosition
         {
             get => m_CaretSelectPosition;
-            set
-            {
-                selectionAnchorPosition = value;
-                selectionFocusPosition = value;
-            }
-        }
-
-        public int selectionAnchorPosition
-        {
-            get => m_CaretPosition;
-            set => m_CaretPosition = Mathf.Clamp(value, 0, text.Length);
-        }
-
-        public int selectionFocusPosition
-        {
-            get => m_CaretSelectPosition;
-            set => m_CaretSelectPosition = Mathf.Clamp(value, 0, text.Length);
+            set => m_CaretPosition = m_CaretSelectPosition = Mathf.Clamp(value, 0, text.Length);
         }
 
         public void MoveTextEnd(bool shift)
@@ -359,8 +343,6 @@ namespace UnityEngine.UI
                 DeactivateInputField();
             }
         }
-
-        public virtual void OnUpdateSelected(BaseEventData eventData) { }
 
         public virtual void OnBeginDrag(PointerEventData eventData) { }
 
