@@ -88,14 +88,17 @@ public static class Debugger
 
         var dt = DateTime.Now;
         // The result is hour:minute:second.millisecond-frame: message. Milliseconds are unpadded,
-        // so 7 ms prints as ".7".
-        Sb.Clear();
-        Sb.Append(ConstStringTable.GetTimeIntern(dt.Hour)).Append(":")
-            .Append(ConstStringTable.GetTimeIntern(dt.Minute)).Append(":")
-            .Append(ConstStringTable.GetTimeIntern(dt.Second)).Append(".")
-            .Append(dt.Millisecond).Append("-")
-            .Append(frameCount).Append(": ").Append(str);
-        return Sb.ToString();
+        // so 7 ms prints as ".7". The one builder is shared by the threads that log (HTTP, sockets).
+        lock (Sb)
+        {
+            Sb.Clear();
+            Sb.Append(ConstStringTable.GetTimeIntern(dt.Hour)).Append(":")
+                .Append(ConstStringTable.GetTimeIntern(dt.Minute)).Append(":")
+                .Append(ConstStringTable.GetTimeIntern(dt.Second)).Append(".")
+                .Append(dt.Millisecond).Append("-")
+                .Append(frameCount).Append(": ").Append(str);
+            return Sb.ToString();
+        }
     }
 
     private static readonly object Lock = new object();
