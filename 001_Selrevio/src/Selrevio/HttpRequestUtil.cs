@@ -84,14 +84,19 @@ namespace Selrevio
         /// </summary>
         private static void OnMainThread()
         {
-            if (msActLst.Count > 0)
+            ActInfo info = null;
+            // The request threads add to the list while this takes from it.
+            lock (msActLst)
             {
-                ActInfo info = msActLst[0];
-                msActLst.RemoveAt(0);
-                if (info != null && info.f != null)
+                if (msActLst.Count > 0)
                 {
-                    info.f(info.m_Str);
+                    info = msActLst[0];
+                    msActLst.RemoveAt(0);
                 }
+            }
+            if (info != null && info.f != null)
+            {
+                info.f(info.m_Str);
             }
         }
         private void OnRun()
@@ -178,7 +183,7 @@ namespace Selrevio
                         ActInfo info = new ActInfo();
                         info.f = Func;
                         info.m_Str = m_Str;
-                        msActLst.Add(info);
+                        lock (msActLst) msActLst.Add(info);
                     }
                 }
             }
@@ -190,7 +195,7 @@ namespace Selrevio
                 ActInfo info = new ActInfo();
                 info.f = Func;
                 info.m_Str = m_Str;
-                msActLst.Add(info);
+                lock (msActLst) msActLst.Add(info);
             }
         }
     }
