@@ -55,7 +55,9 @@ public class Part002Tests
     public void ConfigRowsAreReadFromTheGamesDataFile()
     {
         using var engine = new TestEngine();
-        string db = Path.Combine(engine.Dir, "StreamingAssets", "WolfKillData.bytes");
+        // A copy: the package's own file is shared by the whole run (the update tests compare it).
+        string db = Path.Combine(engine.Dir, "Persistent", "WolfKillData.bytes");
+        File.Copy(Path.Combine(engine.Dir, "StreamingAssets", "WolfKillData.bytes"), db);
         AddRow(db, "conf_TableBotAction", 7, "wait", 1, 3, 2, "[10,11]", "[60,40]", "", "[1]");
         SqliteManager.Initialize(EDataTableType.WolfKill, db, _ => { }, _ => { });
         try
