@@ -477,7 +477,7 @@ public class Part004Tests
     [Fact]
     public async System.Threading.Tasks.Task HotHttp_ReadsTheServersCodeAndTreatsABadBodyAsFailure()
     {
-        int port = new System.Random().Next(20000, 40000);
+        int port = TestEngine.FreePort();
         using var listener = new System.Net.HttpListener();
         listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         listener.Start();
