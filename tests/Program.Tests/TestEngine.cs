@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -19,7 +18,8 @@ public sealed class TestEngine : IDisposable
 {
     static readonly string s_Dir = MakeDir();
     public readonly string Dir = s_Dir;
-    public readonly List<string> Log = new List<string>();
+    /// <summary>What the program logged, on any thread (a snapshot when read).</summary>
+    public readonly System.Collections.Concurrent.ConcurrentQueue<string> Log = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
     static string MakeDir()
     {
@@ -68,7 +68,7 @@ public sealed class TestEngine : IDisposable
 
     void OnLog(string condition, string stackTrace, LogType type)
     {
-        lock (Log) Log.Add(type + ": " + condition);
+        Log.Enqueue(type + ": " + condition);
     }
 
     /// <summary>A port on this machine that nothing listens on now.</summary>
