@@ -50,8 +50,11 @@ public sealed class TestEngine : IDisposable
 
     /// <summary>What the program keeps for the whole process beside the engine, as a new process
     /// starts without it: the message listeners (a start's hall adds its modules' there), the
-    /// pump that hands HTTP replies to the main thread, made on the first request's timer, the
-    /// parameters handed to the hot-update code, and the engine's log listeners.</summary>
+    /// pump that hands HTTP replies to the main thread, made on the first request's timer, and the
+    /// replies it holds, the parameters handed to the hot-update code, the engine's log listeners,
+    /// and the settings: app.txt's, as the start reads them (AppConst.Init), not what an earlier
+    /// test set or the program switched to (an analytics or backup host that is not this machine
+    /// goes to the ApiHost a test points at its own server).</summary>
     static void ResetProgram()
     {
         AMessageProcess.m_FuncDicStr.Clear();
@@ -62,8 +65,12 @@ public sealed class TestEngine : IDisposable
         // Device info is asked of the native SDK once a process; a new start asks again.
         AppConst.IsDeviceInfoInited = false;
         typeof(Selrevio.HttpThread).GetField("msTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        // The replies waiting for that pump, with their callbacks into the old objects.
+        var replies = (System.Collections.IList)typeof(Selrevio.HttpThread).GetField("msActLst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        lock (replies) replies.Clear();
         // The engine's log listeners too (a started game's error log writes to its own test's folder).
         typeof(Application).GetField("logMessageReceived", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        AppConst.Init();
     }
 
     void OnLog(string condition, string stackTrace, LogType type)
