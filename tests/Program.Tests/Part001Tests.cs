@@ -76,7 +76,7 @@ public class Part001Tests
             client.Init();
             client.ConnectServer("127.0.0.1", port);
             using TcpClient server = listener.AcceptTcpClient();
-            Assert.True(engine.RunUntil(() => network.netStatus == NetStatus.OK));
+            Assert.True(engine.RunUntil(() => network.netStatus == NetStatus.OK, 100000));
 
             byte[] payload = { 1, 2, 3 };
             var frame = new byte[8 + payload.Length];
@@ -90,13 +90,13 @@ public class Part001Tests
             Assert.Equal(frame, echoed);
             stream.Write(echoed, 0, echoed.Length);
 
-            Assert.True(engine.RunUntil(() => ILParams.ms_SysParamList.Count > 0 && ILParams.ms_SysParamList[0] is RecvMsg));
+            Assert.True(engine.RunUntil(() => ILParams.ms_SysParamList.Count > 0 && ILParams.ms_SysParamList[0] is RecvMsg, 100000));
             var msg = (RecvMsg)ILParams.ms_SysParamList[0];
             Assert.Equal(42, msg.ID);
             Assert.Equal(payload, msg.m_Bts);
 
             server.Close();
-            Assert.True(engine.RunUntil(() => network.netStatus != NetStatus.OK));
+            Assert.True(engine.RunUntil(() => network.netStatus != NetStatus.OK, 100000));
         }
         finally
         {

@@ -17,10 +17,10 @@ public class StartTests
             Assert.Contains("TimerManager", names);
             Assert.Contains("NetworkManager", names);
             Assert.Contains("SocketMgr", names);
-            Assert.True(engine.RunUntil(() => engine.Log.Any(l => l.Contains("Engine.dll.bytes"))), string.Join("\n", engine.Log));
+            Assert.True(engine.RunUntil(() => engine.Log.Any(l => l.Contains("Engine.dll.bytes")), 100000), string.Join("\n", engine.Log));
             // Hall's ILCodeMain.DoInit adds the modules and, with app.txt's isQuickStartGame=false,
             // asks UIManager for the login.
-            Assert.True(engine.RunUntil(() => engine.Log.Any(l => l.Contains("ILCodeMain::QuickStartGame"))), string.Join("\n", engine.Log));
+            Assert.True(engine.RunUntil(() => engine.Log.Any(l => l.Contains("ILCodeMain::QuickStartGame")), 100000), string.Join("\n", engine.Log));
             Assert.Contains(engine.Log, l => l.Contains("TW_LoginMod Init"));
             Assert.True(UIManager.instance.TryGetDlgSystem("DlgLogin", out _));
         }

@@ -89,7 +89,9 @@ public sealed class TestEngine : IDisposable
     }
 
     /// <summary>Runs frames of the start's length until the condition holds or the count is used
-    /// up; returns whether it held.</summary>
+    /// up; returns whether it held. The count is game time: a wait on work of other threads (a
+    /// socket, a server's reply, a file read) is given 100000 frames, ten seconds or more, as the
+    /// frames run much faster than those threads on a busy machine.</summary>
     public bool RunUntil(Func<bool> condition, int maxFrames = 600)
     {
         for (int i = 0; i < maxFrames; i++)
