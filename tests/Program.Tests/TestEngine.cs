@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -19,7 +18,8 @@ public sealed class TestEngine : IDisposable
 {
     static readonly string s_Dir = MakeDir();
     public readonly string Dir = s_Dir;
-    public readonly List<string> Log = new List<string>();
+    /// <summary>What the program logged, on any thread (a snapshot when read).</summary>
+    public readonly System.Collections.Concurrent.ConcurrentQueue<string> Log = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
     static string MakeDir()
     {
@@ -50,8 +50,12 @@ public sealed class TestEngine : IDisposable
 
     /// <summary>What the program keeps for the whole process beside the engine, as a new process
     /// starts without it: the message listeners (a start's hall adds its modules' there), the
-    /// pump that hands HTTP replies to the main thread, made on the first request's timer, the
-    /// parameters handed to the hot-update code, and the engine's log listeners.</summary>
+    /// pump that hands HTTP replies to the main thread, made on the first request's timer, and the
+    /// replies it holds, the parameters handed to the hot-update code, the program's log file and
+    /// the engine's log listeners, and the settings: app.txt's, as the start reads them
+    /// (AppConst.Init), not what an earlier test set or the program switched to (an analytics or
+    /// backup host that is not this machine goes to the ApiHost a test points at its own
+    /// server).</summary>
     static void ResetProgram()
     {
         AMessageProcess.m_FuncDicStr.Clear();
@@ -62,13 +66,20 @@ public sealed class TestEngine : IDisposable
         // Device info is asked of the native SDK once a process; a new start asks again.
         AppConst.IsDeviceInfoInited = false;
         typeof(Selrevio.HttpThread).GetField("msTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        // The replies waiting for that pump, with their callbacks into the old objects.
+        var replies = (System.Collections.IList)typeof(Selrevio.HttpThread).GetField("msActLst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        lock (replies) replies.Clear();
+        // The log file a start's Debugger writes from its own thread, closed as the start's quit
+        // closes it (a second start closed the file under the first one's writer).
+        Debugger.Close();
         // The engine's log listeners too (a started game's error log writes to its own test's folder).
         typeof(Application).GetField("logMessageReceived", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        AppConst.Init();
     }
 
     void OnLog(string condition, string stackTrace, LogType type)
     {
-        lock (Log) Log.Add(type + ": " + condition);
+        Log.Enqueue(type + ": " + condition);
     }
 
     /// <summary>A port on this machine that nothing listens on now.</summary>
@@ -82,7 +93,9 @@ public sealed class TestEngine : IDisposable
     }
 
     /// <summary>Runs frames of the start's length until the condition holds or the count is used
-    /// up; returns whether it held.</summary>
+    /// up; returns whether it held. The count is game time: a wait on work of other threads (a
+    /// socket, a server's reply, a file read) is given 100000 frames, ten seconds or more, as the
+    /// frames run much faster than those threads on a busy machine.</summary>
     public bool RunUntil(Func<bool> condition, int maxFrames = 600)
     {
         for (int i = 0; i < maxFrames; i++)
