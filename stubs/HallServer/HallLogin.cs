@@ -38,9 +38,9 @@ public sealed partial class HallServer
         lock (_codes) return _codes.TryGetValue(phone, out int code) ? code : null;
     }
 
-    /// <summary>The answer to a sign-in call, or to a user's call made signed out; null for any
-    /// other call.</summary>
-    object SignIn(string path, NameValueCollection form, HttpListenerRequest request, HttpListenerResponse response)
+    /// <summary>The answer to a sign-in call, or to a user's call made signed out (user null, the
+    /// request's passport unknown); null for any other call.</summary>
+    object SignIn(string path, NameValueCollection form, HallUser user, HttpListenerResponse response)
     {
         switch (path)
         {
@@ -63,11 +63,10 @@ public sealed partial class HallServer
                         return new { code = 1, msg = "验证码错误" };
                     _codes.Remove(tel);
                 }
-                HallUser user = Users.SignIn(tel);
-                response.AppendCookie(new Cookie(PassportCookie, user.Passport, "/"));
+                response.AppendCookie(new Cookie(PassportCookie, Users.SignIn(tel).Passport, "/"));
                 return new { code = 0, msg = "" };
         }
-        return UserCalls.Contains(path) && UserOf(request) == null ? SignedOut : null;
+        return UserCalls.Contains(path) && user == null ? SignedOut : null;
     }
 
     /// <summary>The JSON the client sealed with the server's public key (base64 of RSA blocks,

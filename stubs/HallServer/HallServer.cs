@@ -84,18 +84,19 @@ public sealed partial class HallServer : IDisposable
             foreach (string key in form) query[key] = form[key];
         }
         string path = req.Url.AbsolutePath;
-        object body = SignIn(path, query, req, ctx.Response);
+        HallUser user = UserOf(req);
+        object body = SignIn(path, query, user, ctx.Response);
         if (body == null) switch (path)
         {
             case "/Index/twStartupJump":
-                body = FirstPage(UserOf(req), query);
+                body = FirstPage(user, query);
                 break;
             case "/Api/getSocToken":
-                var (time, token) = Sockets.Issue(UserOf(req).Uid, 0);
-                body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = Sockets.Port, uid = UserOf(req).Uid, time, token, ver = 1, multi = 0 } };
+                var (time, token) = Sockets.Issue(user.Uid, 0);
+                body = new { error = 0, data = new { server_url = "127.0.0.1", server_port = Sockets.Port, uid = user.Uid, time, token, ver = 1, multi = 0 } };
                 break;
             case "/Agora/appv2info":
-                body = Sockets.RoomInfo(UserOf(req).Uid, UserOf(req).Name, Int(query["channel"], 0));
+                body = Sockets.RoomInfo(user.Uid, user.Name, Int(query["channel"], 0));
                 break;
             case "/chat/getChatv2":
                 body = Sockets.Chat(Int(query["cid"], 0), Int(query["limit"], 20));

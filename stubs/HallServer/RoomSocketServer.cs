@@ -147,7 +147,7 @@ public sealed class RoomSocketServer : IDisposable
             using (var tls = new SslStream(tcp.GetStream()))
             {
                 await tls.AuthenticateAsServerAsync(_certificate);
-                if (!await Upgrade(tls)) return;
+                if (!await WebSocketHandshake.Answer(tls)) return;
                 client.Socket = WebSocket.CreateFromStream(tls, new WebSocketCreationOptions { IsServer = true });
                 lock (_lock) _clients.Add(client);
                 var buffer = new byte[16 * 1024];
@@ -173,27 +173,6 @@ public sealed class RoomSocketServer : IDisposable
         }
         Leave(client);
         lock (_lock) _clients.Remove(client);
-    }
-
-    /// <summary>The WebSocket handshake: reads the client's HTTP upgrade and answers 101.</summary>
-    static async Task<bool> Upgrade(Stream stream)
-    {
-        var head = new StringBuilder();
-        var one = new byte[1];
-        while (!head.ToString().EndsWith("\r\n\r\n"))
-        {
-            if (await stream.ReadAsync(one, 0, 1) == 0 || head.Length > 8192) return false;
-            head.Append((char)one[0]);
-        }
-        string key = head.ToString().Split("\r\n")
-            .Select(l => l.Split(':', 2))
-            .Where(p => p.Length == 2 && p[0].Trim().Equals("Sec-WebSocket-Key", StringComparison.OrdinalIgnoreCase))
-            .Select(p => p[1].Trim()).FirstOrDefault();
-        if (key == null) return false;
-        string accept = Convert.ToBase64String(SHA1.HashData(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
-        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
-        await stream.WriteAsync(answer, 0, answer.Length);
-        return true;
     }
 
     void Handle(Client client, JsonObject frame)
@@ -282,11 +261,9 @@ public sealed class RoomSocketServer : IDisposable
             room.Clients.Remove(client);
             if (room.Clients.Any(c => c.Uid == client.Uid)) return;
             if (room.Applicants.Remove(client.Uid)) SendAll(room, ApplyList(room));
-            foreach (var seat in room.Seats.Where(s => s.Value == client.Uid).ToList())
-            {
-                room.Seats.Remove(seat.Key);
-                SendAll(room, SeatList(room));
-            }
+            var held = room.Seats.Where(s => s.Value == client.Uid).Select(s => s.Key).ToList();
+            foreach (int seat in held) room.Seats.Remove(seat);
+            if (held.Count > 0) SendAll(room, SeatList(room));
         }
     }
 

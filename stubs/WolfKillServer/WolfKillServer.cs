@@ -12,7 +12,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -73,7 +72,7 @@ public class WolfKillServer : IDisposable
         using (tcp)
         {
             NetworkStream stream = tcp.GetStream();
-            if (!await Handshake(stream)) return;
+            if (!await WebSocketHandshake.Answer(stream)) return;
             WebSocket socket = WebSocket.CreateFromStream(stream, new WebSocketCreationOptions { IsServer = true, KeepAliveInterval = TimeSpan.Zero });
             lock (_clients) _clients.Add(socket);
             try
@@ -94,29 +93,6 @@ public class WolfKillServer : IDisposable
             catch (Exception) { }
             finally { lock (_clients) _clients.Remove(socket); }
         }
-    }
-
-    /// <summary>The HTTP upgrade: reads the request head and answers 101 with the key's accept value.</summary>
-    private static async Task<bool> Handshake(NetworkStream stream)
-    {
-        var head = new StringBuilder();
-        var one = new byte[1];
-        while (!head.ToString().EndsWith("\r\n\r\n"))
-        {
-            if (await stream.ReadAsync(one, 0, 1) == 0) return false;
-            head.Append((char)one[0]);
-        }
-        string key = null;
-        foreach (string line in head.ToString().Split("\r\n"))
-        {
-            if (line.StartsWith("Sec-WebSocket-Key:", StringComparison.OrdinalIgnoreCase))
-                key = line.Substring(line.IndexOf(':') + 1).Trim();
-        }
-        if (key == null) return false;
-        string accept = Convert.ToBase64String(SHA1.HashData(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
-        byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
-        await stream.WriteAsync(reply, 0, reply.Length);
-        return true;
     }
 
     private async Task OnFrame(WebSocket socket, byte[] data)
