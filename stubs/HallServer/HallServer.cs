@@ -134,7 +134,8 @@ public sealed partial class HallServer : IDisposable
 
     private static int Int(string text, int fallback) => int.TryParse(text, out var n) ? n : fallback;
 
-    private static string Token(string seed)
+    /// <summary>A token made for seed: the IM's for an account, the voice channel's for a user.</summary>
+    internal static string Token(string seed)
     {
         return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(seed))).Substring(0, 32).ToLowerInvariant();
     }

@@ -93,8 +93,8 @@ public sealed class RoomSocketServer : IDisposable
         return (ticket.Time, token);
     }
 
-    /// <summary>The room info call's answer for uid: the room and a login to it, or error 10
-    /// (no such channel) for a room the server does not hold.</summary>
+    /// <summary>The room info call's answer for uid: the room, its voice channel's key for uid and
+    /// a login to it, or error 10 (no such channel) for a room the server does not hold.</summary>
     public object RoomInfo(int uid, string nickname, int cid)
     {
         Room room;
@@ -111,7 +111,7 @@ public sealed class RoomSocketServer : IDisposable
             data = new
             {
                 cid = room.Cid, typeid = room.Typeid, title = room.Title, desc = room.Desc,
-                channel = "room" + room.Cid, channel_key = "", uid, time, socket_token = token,
+                channel = "room" + room.Cid, channel_key = HallServer.Token("rtc:room" + room.Cid + ":" + uid), uid, time, socket_token = token,
                 socket_domain = "127.0.0.1", socket_port = Port, seats = LastSeat - HostSeat + 1,
             },
         };

@@ -118,8 +118,9 @@ public class WolfKillServer : IDisposable
     }
 
     /// <summary>The room the client asked for, on the table type it asked for, with every player
-    /// seated in it and one voice channel: the client keeps its seat when it comes back, else takes
-    /// the seat it asks for if free, else the first free seat; the first to join owns the room.</summary>
+    /// seated in it and one voice channel, with a key made for the channel and the player: the
+    /// client keeps its seat when it comes back, else takes the seat it asks for if free, else the
+    /// first free seat; the first to join owns the room.</summary>
     private PBSnapshot Snapshot(CSOnConnect request)
     {
         int roomId = request.RoomId;
@@ -132,9 +133,10 @@ public class WolfKillServer : IDisposable
             snapshot.RoomInfo.GameType = request.ToRoomInfo.RoomType;
             snapshot.RoomInfo.Cid = request.ToRoomInfo.Cid;
         }
-        snapshot.AgoraInfos.Add(new PBAgoraChannelInfo { Name = snapshot.RoomInfo.ChannelName, Token = "" });
         var user = request.UserInfo ?? new PBUserInfo();
         user.UserId = request.UserId;
+        string key = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes("rtc:" + snapshot.RoomInfo.ChannelName + ":" + user.UserId)));
+        snapshot.AgoraInfos.Add(new PBAgoraChannelInfo { Name = snapshot.RoomInfo.ChannelName, Token = key.Substring(0, 32).ToLowerInvariant() });
         lock (_rooms)
         {
             if (!_rooms.TryGetValue(roomId, out Room room)) _rooms[roomId] = room = new Room();

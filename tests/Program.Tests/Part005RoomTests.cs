@@ -108,6 +108,8 @@ public class Part005RoomTests
         var room = IxsaRa.Singleton<TW_RoomMod>.Inst;
         try
         {
+            string voice = null;
+            GameObject.Find("Boot").GetComponent<AgoraManager>().OnJoinChannel += (channel, uid) => voice = channel + " " + uid;
             bool loggedIn = false;
             EventFunction onLogin = _ => loggedIn = true;
             LE_Single<LE_Event_Mgr>.Get().AddEvent("UI_OnRoomLogin", onLogin);
@@ -117,6 +119,9 @@ public class Part005RoomTests
             LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomLogin", onLogin);
             int self = Store.userData.uid;
             Assert.Equal(21837085, self);
+            // The room's voice channel joined with the key the room info gave, as the program's
+            // join callback reports it.
+            Assert.True(engine.RunUntil(() => voice == "room" + Room + " " + self, 100000), voice);
 
             using var second = new SecondClient(server, "PASSPORT_TOKEN_PLACEHOLDER_02");
             Assert.NotNull(second.Next(0));
