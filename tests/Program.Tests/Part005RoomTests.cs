@@ -23,8 +23,8 @@ public class Part005RoomTests
     const int Room = 1001;
 
     /// <summary>The servers, the hall's calls pointed at them, the program signed in as the
-    /// server's first test account, the start scene with the voice manager ILCodeMain adds, and
-    /// the modules ILCodeMain adds for a room.</summary>
+    /// server's first test account, the start scene with Boot's ILCodeHelper and the voice manager
+    /// ILCodeMain adds, and the modules ILCodeMain adds for a room.</summary>
     static HallServer Servers(out IxsaRa.ModuleManager modules)
     {
         var server = new HallServer(TestEngine.FreePort()) { Sockets = new RoomSocketServer(TestEngine.FreePort()) };
@@ -33,7 +33,9 @@ public class Part005RoomTests
         Store.CookieValue = HallServer.PassportCookie + "=PASSPORT_TOKEN_PLACEHOLDER_01";
         Store.SELREVIO_COOKIES = new CookieContainer();
         Part005aTests.UIScene();
-        new GameObject("Boot").AddComponent<AgoraManager>();
+        var boot = new GameObject("Boot");
+        boot.AddComponent<ILCodeHelper>();
+        boot.AddComponent<AgoraManager>();
         modules = new IxsaRa.ModuleManager();
         modules.AddModule(IxsaRa.Singleton<TW_LoginMod>.Inst);
         modules.AddModule(IxsaRa.Singleton<TW_RoomMod>.Inst);
