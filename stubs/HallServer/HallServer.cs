@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -105,7 +104,7 @@ public sealed partial class HallServer : IDisposable
                 string account = req.Headers["userid"];
                 body = string.IsNullOrEmpty(account)
                     ? new { error = 1, appkey = "", token = "" }
-                    : new { error = 0, appkey = "local", token = Token("nim:" + account) };
+                    : new { error = 0, appkey = "local", token = ServerToken.Make("nim:" + account) };
                 break;
             case "/article/list":
                 // No announcement is published on this machine: the page asked for, empty.
@@ -133,12 +132,6 @@ public sealed partial class HallServer : IDisposable
     public HallUser UserOf(HttpListenerRequest request) => Users.ByPassport(request.Cookies[PassportCookie]?.Value);
 
     private static int Int(string text, int fallback) => int.TryParse(text, out var n) ? n : fallback;
-
-    /// <summary>A token made for seed: the IM's for an account, the voice channel's for a user.</summary>
-    internal static string Token(string seed)
-    {
-        return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(seed))).Substring(0, 32).ToLowerInvariant();
-    }
 
     public void Dispose()
     {

@@ -111,7 +111,7 @@ public sealed class RoomSocketServer : IDisposable
             data = new
             {
                 cid = room.Cid, typeid = room.Typeid, title = room.Title, desc = room.Desc,
-                channel = "room" + room.Cid, channel_key = HallServer.Token("rtc:room" + room.Cid + ":" + uid), uid, time, socket_token = token,
+                channel = "room" + room.Cid, channel_key = ServerToken.Make("rtc:room" + room.Cid + ":" + uid), uid, time, socket_token = token,
                 socket_domain = "127.0.0.1", socket_port = Port, seats = LastSeat - HostSeat + 1,
             },
         };

@@ -135,8 +135,7 @@ public class WolfKillServer : IDisposable
         }
         var user = request.UserInfo ?? new PBUserInfo();
         user.UserId = request.UserId;
-        string key = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes("rtc:" + snapshot.RoomInfo.ChannelName + ":" + user.UserId)));
-        snapshot.AgoraInfos.Add(new PBAgoraChannelInfo { Name = snapshot.RoomInfo.ChannelName, Token = key.Substring(0, 32).ToLowerInvariant() });
+        snapshot.AgoraInfos.Add(new PBAgoraChannelInfo { Name = snapshot.RoomInfo.ChannelName, Token = ServerToken.Make("rtc:" + snapshot.RoomInfo.ChannelName + ":" + user.UserId) });
         lock (_rooms)
         {
             if (!_rooms.TryGetValue(roomId, out Room room)) _rooms[roomId] = room = new Room();
