@@ -20,7 +20,8 @@ public sealed partial class HallServer
     static readonly HashSet<string> UserCalls = new HashSet<string>
     {
         "/Index/twStartupJump", "/Api/getSocToken", "/Netease/login", "/article/list", "/shop/buyV2", "/shop/buyV2Give", "/shop/buyCoins",
-        "/Agora/appv2info", "/chat/getChatv2",
+        "/Agora/appv2info", "/chat/getChatv2", "/User/indexInfo", "/Chatroom/getUserInfo", "/Teacher/getMoney", "/User/getYouth",
+        "/Card/check", "/systemMessage/getList", "/chatroomtw/getAppNavMiddle", "/chatroomtw/getAppNav", "/chatroomtw/getIndexV1",
     };
 
     /// <summary>A signed-out call's answer, as the client reads it (error -1: the login expired).</summary>

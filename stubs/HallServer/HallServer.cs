@@ -1,9 +1,9 @@
 // Stand-in of the hall's game server. The real server is not rebuilt: this one listens on
 // 127.0.0.1 and answers, by path, the calls the hall's login (the phone login, first page, room
-// socket token), IM token, announcements and shop make; given a folder, the update server's paths
-// too (UpdateFolder). A user's call made signed out is refused (HallLogin.cs). Any purchase is
-// answered unpaid; any other path gets 404,
-// which the hall's HTTP helper reads as an empty reply.
+// socket token), IM token, announcements and shop make, and those that load the user and its
+// home page (HallHome.cs); given a folder, the update server's paths too (UpdateFolder). A user's
+// call made signed out is refused (HallLogin.cs). Any purchase is answered unpaid; any other path
+// gets 404, which the hall's HTTP helper reads as an empty reply.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,7 +84,7 @@ public sealed partial class HallServer : IDisposable
         }
         string path = req.Url.AbsolutePath;
         HallUser user = UserOf(req);
-        object body = SignIn(path, query, user, ctx.Response);
+        object body = SignIn(path, query, user, ctx.Response) ?? Home(path, query, user);
         if (body == null) switch (path)
         {
             case "/Index/twStartupJump":

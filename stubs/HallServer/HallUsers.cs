@@ -2,6 +2,7 @@
 // server made for it at a phone login, or by one of the test accounts the client's DlgDebug lists.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography;
 
 /// <summary>A user of the server: its uid, its phone (none for a test account), its name and the
@@ -13,6 +14,8 @@ public sealed class HallUser
     public string Name;
     public int Page;
     public string Passport;
+    /// <summary>The user's balance of diamonds: none, as no purchase is paid on this machine.</summary>
+    public int Diamond;
 }
 
 /// <summary>The server's users by passport and by phone. Safe to use from the server's thread
@@ -52,6 +55,12 @@ public sealed class HallUsers
     {
         if (string.IsNullOrEmpty(passport)) return null;
         lock (_byPassport) return _byPassport.TryGetValue(passport, out var user) ? user : null;
+    }
+
+    /// <summary>The user with the uid, or null.</summary>
+    public HallUser ByUid(int uid)
+    {
+        lock (_byPassport) return _byPassport.Values.FirstOrDefault(user => user.Uid == uid);
     }
 
     /// <summary>Signs the phone's user in (adding it the first time, on the server's page) with a

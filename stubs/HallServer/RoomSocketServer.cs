@@ -6,8 +6,8 @@
 // issued it (getSocToken for the common one, the room info call for a room). The server holds
 // its rooms, who is in each and who sits where, and answers login, initlist's seat list,
 // setwheat (take or leave a seat), setorder (apply for a seat or drop an application) and a
-// chat text from that state, sending to every client of the room; the hall server's room info
-// and chat history calls answer from the same rooms.
+// chat text from that state, sending to every client of the room; the hall server's room info,
+// chat history and home room list calls answer from the same rooms.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -115,6 +115,20 @@ public sealed class RoomSocketServer : IDisposable
                 socket_domain = "127.0.0.1", socket_port = Port, seats = LastSeat - HostSeat + 1,
             },
         };
+    }
+
+    /// <summary>The rooms as the home page lists them (data_type 1: entered by id), each with its
+    /// title and its taken seats of all.</summary>
+    public object Rooms()
+    {
+        lock (_lock)
+        {
+            return _rooms.Values.Select(room => new
+            {
+                id = room.Cid, cid = room.Cid, typeid = room.Typeid, title = room.Title, channel = "room" + room.Cid, data_type = 1,
+                number = room.Seats.Count, fleet_num = LastSeat - HostSeat + 1,
+            }).ToList();
+        }
     }
 
     /// <summary>The chat history call's answer: the room's last limit texts, oldest first.</summary>

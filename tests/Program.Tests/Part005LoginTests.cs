@@ -26,6 +26,7 @@ public class Part005LoginTests
         Store.SELREVIO_COOKIES = new CookieContainer();
         PlayerPrefs.SetString("Cookie", "");
         IxsaRa.Singleton<TW_PlayerMod>.Inst.IsRequestedTargetPage = false;
+        IxsaRa.Singleton<TW_HallMod>.Inst.CleanPreloadState();
         DlgLogin._ins.Open();
         Loaded(DlgLogin._ins, typeof(Transform));
         return server;
@@ -45,6 +46,15 @@ public class Part005LoginTests
     /// <summary>The same, each linked part an object holding one of the given components.</summary>
     static void Loaded(DlgBase dlg, params System.Type[] related) =>
         Loaded(dlg, System.Array.ConvertAll(related, t => new GameObject(t.Name, t)));
+
+    /// <summary>Home's data asked for as Home's view asks it: what PrepareHomepageData reports.</summary>
+    static bool? HomepageData(TestEngine engine)
+    {
+        bool? ready = null;
+        IxsaRa.Singleton<TW_HallMod>.Inst.PrepareHomepageData(r => ready ??= r);
+        engine.RunUntil(() => ready != null, 100000);
+        return ready;
+    }
 
     /// <summary>Whether the dialog named is open (asked of the UIManager and not closed).</summary>
     static bool Opened(string name) => UIManager.instance.TryGetDlgSystem(name, out _);
@@ -108,6 +118,8 @@ public class Part005LoginTests
     {
         using var engine = new TestEngine();
         using var server = Hall();
+        server.Sockets = new RoomSocketServer(TestEngine.FreePort());
+        server.Sockets.AddRoom(1001, 1, "聊天室");
 
         // The guest button (100) opens the test accounts' list: a row of the template per account.
         DlgBase.OnDlgEvent("DlgLogin", 10, 100, null);
@@ -125,6 +137,14 @@ public class Part005LoginTests
         Assert.True(engine.RunUntil(() => Opened("DlgHomePage"), 100000), string.Join("\n", engine.Log));
         Assert.False(Opened("DlgDebug"));
         Assert.False(Opened("DlgLogin"));
+
+        // The program loaded its user from the server, and Home's data holds the server's room.
+        var player = IxsaRa.Singleton<TW_PlayerMod>.Inst;
+        Assert.True(engine.RunUntil(() => player.m_SelfUserInfo?.uid == 18713535, 100000), string.Join("\n", engine.Log));
+        Assert.Equal(18713535, Store.userData.uid);
+        Assert.Equal(server.Users.ByUid(18713535).Name, Store.userData.nickName);
+        Assert.True(HomepageData(engine));
+        Assert.Contains(IxsaRa.Singleton<TW_HallMod>.Inst.HomePageChatRoomInfoResponse.peopleSearch, room => room.cid == 1001);
     }
 
     [Fact]
@@ -153,5 +173,11 @@ public class Part005LoginTests
 
         Assert.True(engine.RunUntil(() => Opened("DlgGangUpPage_New"), 100000), string.Join("\n", engine.Log));
         Assert.False(Opened("DlgHomePage"));
+
+        // Home's data on that cookie: the user's load is refused, so the login is asked for again;
+        // it enters on the saved cookie again and is refused again, so the KaiHei hall opens anew.
+        DlgGangUpPage_New._ins.Close();
+        Assert.NotEqual(true, HomepageData(engine));
+        Assert.True(engine.RunUntil(() => Opened("DlgGangUpPage_New"), 100000), string.Join("\n", engine.Log));
     }
 }

@@ -26,6 +26,7 @@ public class Part005bTests
         boot.AddComponent<ResourceManager>();
         boot.AddComponent<TimerManager>();
         boot.AddComponent<StatusBarController>();
+        boot.AddComponent<NetworkManager>();
         EngineLoop.Tick(StartScene.FrameSeconds);
     }
 

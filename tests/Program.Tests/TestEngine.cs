@@ -50,8 +50,8 @@ public sealed class TestEngine : IDisposable
 
     /// <summary>What the program keeps for the whole process beside the engine, as a new process
     /// starts without it: the message listeners (a start's hall adds its modules' there), the
-    /// pump that hands HTTP replies to the main thread, made on the first request's timer, and the
-    /// replies it holds, the parameters handed to the hot-update code, the program's log file and
+    /// pumps that hand HTTP replies and the hall's socket messages to the main thread, made on the
+    /// first request's or connection's timer, and the replies the first holds, the parameters handed to the hot-update code, the program's log file and
     /// the engine's log listeners, and the settings: app.txt's, as the start reads them
     /// (AppConst.Init), not what an earlier test set or the program switched to (an analytics or
     /// backup host that is not this machine goes to the ApiHost a test points at its own
@@ -69,6 +69,7 @@ public sealed class TestEngine : IDisposable
         // The replies waiting for that pump, with their callbacks into the old objects.
         var replies = (System.Collections.IList)typeof(Selrevio.HttpThread).GetField("msActLst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
         lock (replies) replies.Clear();
+        typeof(Selrevio.NetManager).GetField("_pump", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Selrevio.NetManager.Inst, null);
         // The log file a start's Debugger writes from its own thread, closed as the start's quit
         // closes it (a second start closed the file under the first one's writer).
         Debugger.Close();
