@@ -27,7 +27,7 @@ using System.Threading.Tasks;
 public sealed class RoomSocketServer : IDisposable
 {
     /// <summary>The seats of a room: 2 is the host's, 3 to 10 the others'.</summary>
-    const int HostSeat = 2, LastSeat = 10;
+    const int HostSeat = 2, LastSeat = 10, SeatCount = LastSeat - HostSeat + 1;
     /// <summary>The client's message ids (Selrevio.Enum.MsgType).</summary>
     const int Error = -2, Login = 0, WheatList = 1, ApplyWheat = 5, SetChannel = 33, Msg36 = 36;
     /// <summary>SetChannel's kind for a user entering the room, Msg36's for a chat text.</summary>
@@ -37,6 +37,8 @@ public sealed class RoomSocketServer : IDisposable
     {
         public int Cid, Typeid;
         public string Title, Desc;
+        /// <summary>The room's voice channel.</summary>
+        public string Channel => "room" + Cid;
         public readonly SortedDictionary<int, int> Seats = new SortedDictionary<int, int>();
         public readonly List<int> Applicants = new List<int>();
         /// <summary>The room's chat texts, oldest first, as the history call lists them.</summary>
@@ -111,8 +113,8 @@ public sealed class RoomSocketServer : IDisposable
             data = new
             {
                 cid = room.Cid, typeid = room.Typeid, title = room.Title, desc = room.Desc,
-                channel = "room" + room.Cid, channel_key = ServerToken.Make("rtc:room" + room.Cid + ":" + uid), uid, time, socket_token = token,
-                socket_domain = "127.0.0.1", socket_port = Port, seats = LastSeat - HostSeat + 1,
+                channel = room.Channel, channel_key = ServerToken.Make("rtc:" + room.Channel + ":" + uid), uid, time, socket_token = token,
+                socket_domain = "127.0.0.1", socket_port = Port, seats = SeatCount,
             },
         };
     }
@@ -125,8 +127,8 @@ public sealed class RoomSocketServer : IDisposable
         {
             return _rooms.Values.Select(room => new
             {
-                id = room.Cid, cid = room.Cid, typeid = room.Typeid, title = room.Title, channel = "room" + room.Cid, data_type = 1,
-                number = room.Seats.Count, fleet_num = LastSeat - HostSeat + 1,
+                id = room.Cid, cid = room.Cid, typeid = room.Typeid, title = room.Title, channel = room.Channel, data_type = 1,
+                number = room.Seats.Count, fleet_num = SeatCount,
             }).ToList();
         }
     }
