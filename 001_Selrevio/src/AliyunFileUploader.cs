@@ -51,7 +51,7 @@ public class AliyunFileUploader
         private static string suffix = AppConst.IS_DEV ? "-test" : "";
 
         public static string GetSecurityToken = $"https://u{suffix}.upload.example/Oss/sts";
-        public const string EndPoint = "http://oss-cn-qingdao.aliyuncs.com";
+        public const string EndPoint = "https://oss-cn-qingdao.aliyuncs.com";
 
         public const string Bucket = "tuwanpicshare";
     }
@@ -59,6 +59,15 @@ public class AliyunFileUploader
     private static bool init;
     private static AliyunConfig config;
     private static OssClient client;
+    private static AliyunConfig clientConfig;
+
+    private static bool IsExpired()
+    {
+        DateTime expiration;
+        return config != null
+            && DateTime.TryParse(config.Expiration, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal, out expiration)
+            && expiration <= DateTime.UtcNow;
+    }
 
     /// <summary>
     /// 初始化
@@ -94,6 +103,7 @@ public class AliyunFileUploader
             catch (Exception e)
             {
                 Debugger.LogException(e);
+                init = true;
             }
         });
 
@@ -114,18 +124,24 @@ public class AliyunFileUploader
     /// <returns></returns>
     public static async void UploadFile(string filePath, string folderName, Action<float> processAction, Action<string> resultAction, bool staticFilePath = false)
     {
-        // Credentials are fetched lazily on the first upload.
-        if (!init)
+        // Credentials are fetched lazily on the first upload, and again when missing or expired.
+        if (!init || config == null || IsExpired())
         {
             await Init();
         }
 
         Debugger.Log("UploadFile start");
-        // Built once from the first credentials and reused for every later upload.
-        if (client == null)
+        if (config == null)
+        {
+            Debugger.LogWarning("UploadFile no credentials");
+            return;
+        }
+        // Rebuilt whenever new credentials have been fetched, otherwise reused.
+        if (client == null || clientConfig != config)
         {
             Debugger.Log($"{config.AccessKeyId}");
             client = new OssClient(Config.EndPoint, config.AccessKeyId, config.AccessKeySecret, config.SecurityToken);
+            clientConfig = config;
         }
 
         try
