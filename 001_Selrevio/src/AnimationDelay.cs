@@ -48,7 +48,7 @@ public class AnimationDelay : MonoBehaviour {
 		if(m_is_OnPlay)
 		{
 			//true--->false，动画结束
-			if( !gameObject.GetComponent<Animation>().isPlaying ) {
+			if( gameObject.GetComponent<Animation>() == null || !gameObject.GetComponent<Animation>().isPlaying ) {
 				m_is_OnPlay = false;
 				m_is_PlayOK = true;
 				if(m_ActiveObj != null) m_ActiveObj.gameObject.SetActive(true);
