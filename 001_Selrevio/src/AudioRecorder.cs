@@ -116,7 +116,7 @@ public class AudioRecorder : MonoBehaviour
         int wavFileLength = 44 + sampleCount * channelCount * 2; // 16位PCM需要2字节每采样
 
         // 创建WAV文件头
-        byte[] wavData = new byte[wavFileLength];
+        byte[] wavData = new byte[wavFileLength - 44];
         float[] samples = new float[sampleCount];
         clip.GetData(samples, 0);
 
