@@ -59,7 +59,7 @@ public class BannerWidget : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
         float tscrollWith = rect.content.rect.width - rWid;
 
         for (int i = 0; i < rect.content.transform.childCount; ++i) {
-            var preX = rWid * i / tscrollWith;
+            var preX = tscrollWith > 0 ? rWid * i / tscrollWith : 0;
             posList.Add(preX);
         }
 
