@@ -119,8 +119,11 @@ public class MWebClientModify
                 MDownLoadInfo F = null;
                 lock (lock0)
                 {
-                    F = m_DownList[0];
-                    m_DownList.RemoveAt(0);
+                    if (m_DownList.Count > 0)
+                    {
+                        F = m_DownList[0];
+                        m_DownList.RemoveAt(0);
+                    }
                 }
                 do
                 {
@@ -228,6 +231,12 @@ public class MWebClientModify
                 // existing file.
                 F_ReadFromObj_req.AddRange(m_LoadCnt);
                 F_ReadFromObj = (System.Net.HttpWebResponse)F_ReadFromObj_req.GetResponse();
+                if (m_LoadCnt > 0 && ((System.Net.HttpWebResponse)F_ReadFromObj).StatusCode != System.Net.HttpStatusCode.PartialContent)
+                {
+                    System.IO.File.Delete(F.mz_OutPath + System.IO.Path.AltDirectorySeparatorChar + F.mz_FileName);
+                    m_LoadedSize -= m_LoadCnt;
+                    m_LoadCnt = 0;
+                }
                 F_StrmFromObj = F_ReadFromObj.GetResponseStream();
                 int _iCnt = 0;
                 while (true)
@@ -515,9 +524,15 @@ public class MWebClientSystem
     {
         if (DownLoadFileCompleted != null)
         {
-            // Always reports code 0 with the URL, not the file name; e.Error and e.Cancelled are
-            // not examined.
-            DownLoadFileCompleted(mDUrl, 0, "");
+            // Reports with the file name; a failed or cancelled download gives code 1.
+            if (e.Error != null || e.Cancelled)
+            {
+                DownLoadFileCompleted(mFileName, 1, e.Error != null ? e.Error.Message : "Cancelled");
+            }
+            else
+            {
+                DownLoadFileCompleted(mFileName, 0, "");
+            }
         }
     }
 
