@@ -93,13 +93,14 @@ public class CustomUIImage : Image
             {
                 if (UIMod.ms_isASync)
                 {
+                    if (_defaultMat == null) _defaultMat = material;
                     if (m_Loader2 != null) m_Loader2.Clear();
                     // The grey material is applied only when the load completes.
                     m_Loader2 = ResourceManager.instance.CreateLoader(AssetType.Other, "UI_Mat_SpriteGray", "UIMod", OnLoadMat);
                 }
                 else
                 {
-                    if (!defaultMaterial) _defaultMat = material;
+                    if (_defaultMat == null) _defaultMat = material;
                     if (_resModuleUtility == null)
                     {
                         _resModuleUtility = GetComponentInParent<ResModuleUtility>();
@@ -114,7 +115,11 @@ public class CustomUIImage : Image
                 }
 
             }
-            else if (defaultMaterial) material = _defaultMat;
+            else if (_defaultMat != null)
+            {
+                material = _defaultMat;
+                _defaultMat = null;
+            }
         }
     }
     private void OnLoadMat(object o)
