@@ -107,7 +107,7 @@ public class DownLoadMgr
 
     public void Tick()
     {
-        if (m_DownLoadList == null || m_DownLoadList.Count < 1) return;
+        if (m_DownLoadList == null || (m_DownLoadList.Count < 1 && m_ErrorList.Count < 1 && m_LoadOKList.Count < 1)) return;
         string id = "";
         lock (lock0)
         {
@@ -159,6 +159,7 @@ public class DownLoadMgr
                     m_DownLoadList.Remove(id);
                     m_ErrorList.Remove(id);
                     m_DloadSize += df.size;
+                    if (File.Exists(AppConst.resourcesPath + id)) File.Delete(AppConst.resourcesPath + id);
                     File.Move(tmpPath, AppConst.resourcesPath + id);
                     DeleteFileInfo(id);
                     ResetUpdateInfo(id, df.md5);
