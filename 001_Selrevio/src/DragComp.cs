@@ -134,7 +134,7 @@ public class DragComp : UIBehaviour, IPointerClickHandler, IBeginDragHandler, ID
         if (_collider)
             _collider.gameObject.SetActive(true);
         // Only the collider's z is aligned to the dragged object; its x and y are kept.
-        if (_dragObj)
+        if (_dragObj && _collider)
             _collider.transform.position = new Vector3(_collider.transform.position.x, _collider.transform.position.y,
                 _dragObj.position.z);
         _value[0] = 0;
