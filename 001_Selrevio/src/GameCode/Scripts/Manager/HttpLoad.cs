@@ -78,6 +78,7 @@ namespace GameCode.Scripts.Manager
             var gifeContent = image.gameObject.GetComponent<GifTextureContent>();
             if (gifeContent != null)
             {
+                url = ReplacePath(url);
                 gifeContent.LoadGif(url, null, true, null, false);
             }
             else
@@ -91,7 +92,7 @@ namespace GameCode.Scripts.Manager
         [Obsolete("推荐使用新方法，HotUtils.LoadSprite(url,Action<Sprite> callback)")]
         public void DownSprite(string url, int index, Action<int, Sprite> callback)
         {
-            url = ReplacePath(url);
+            url = string.IsNullOrEmpty(url) ? url : ReplacePath(url);
             // With no URL, the "Total_Head" sprite is returned instead.
             if (string.IsNullOrEmpty(url))
             {
