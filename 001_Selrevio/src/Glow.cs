@@ -86,10 +86,10 @@ public class Glow : MonoBehaviour
         temporary2 = RenderTexture.GetTemporary(temporary1.width, temporary1.height, 0 , RenderTextureFormat.Default);
         for ( int i = 0 ; i < downsampleSteps; i++)
         {
-            // Every level is a quarter of targetTex, not of the previous level; a 270x480
-            // targetTex gives 67x120 at each step.
-            int width = targetTex.width / 4;
-            int height = targetTex.height / 4;
+            // Every level is a quarter of the previous level; a 270x480
+            // targetTex gives 67x120, then 16x30.
+            int width = targetTex.width >> (2 * (i + 1));
+            int height = targetTex.height >> (2 * (i + 1));
             // When a quarter rounds to zero, the remaining slots stay null and the upsample pass
             // skips them.
             if (width == 0 || height == 0)
