@@ -95,7 +95,7 @@ public class Gm_File
 			{
 				m_StrRead.Close();
 			}
-			m_StrRead = new StreamReader( m_FileStream );
+			m_StrRead = new StreamReader( m_FileStream, Encoding.UTF8, true, 1024, true );
 		}
 		return m_StrRead;
 	}
