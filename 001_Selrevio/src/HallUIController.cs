@@ -357,6 +357,8 @@ public class HallUIController :IUIController
         GameObject go = dlg.m_GameObj;
     
         dlg.m_System = go.GetComponent<UISystem>();//获取UISystem有的没有UISystem
+        if (dlg.m_System == null)
+            return;
     
         if (!dlg.mz_UIName.Equals(dlg.m_System.uiName))
         {
@@ -517,7 +519,7 @@ public class HallUIController :IUIController
             {
                 return;
             }
-            else if (uiSystem.autoManageLevel == AutoManageLevel.POP)
+            else if (uiSystem.autoManageLevel == AutoManageLevel.POP && !_OnShowPopList.Contains(uiSystem))
             {
                 _OnShowPopList.Add(UIStack_New[i]);
             }
@@ -544,7 +546,7 @@ public class HallUIController :IUIController
         if (uis.autoManageLevel == AutoManageLevel.FIXED1)
             return _UILayerAry.Length - 5;
         //pop
-        return _OnShowPopList.Count + 1; //1 是FULL 界面优先级，永远为0,弹窗界面放在后面_OnShowPopList.Count-1位置
+        return Math.Min(_OnShowPopList.Count + 1, _UILayerAry.Length - 4); //1 是FULL 界面优先级，永远为0,弹窗界面放在后面_OnShowPopList.Count-1位置
     }
     
     private void SetUIParent(UISystem uis, Transform trs)
@@ -693,6 +695,8 @@ public class HallUIController :IUIController
     public void GoBack(bool closeCurrent = true)
     {
         UISystem current = GetCurrentEscUI();
+        if (current == null)
+            return;
         
         if (current.flag.uiType == UIType.Ignore ||
             current.flag.uiType == UIType.Dress)
