@@ -47,7 +47,7 @@ public class HttpMgr
         // and FormatJson then adds "&format=json".
         string url = requestUrl + GetParam(_paramData);
         url = FormatJson(url);
-        GetData(url, BestHTTP.HTTPMethods.Get, successCallback);
+        GetData(url, BestHTTP.HTTPMethods.Post, successCallback);
     }
 
     public static void Post(string requestUrl, string _paramData, Action<string> successCallback = null)
