@@ -267,9 +267,12 @@ public class AudioManager : MonoBehaviour
             PlayerPrefs.SetInt(totalSoundIsOn, 1);
         }
         bool isOpen = PlayerPrefs.GetInt(totalSoundIsOn) == 1;
-        if (isOpen) EnableAll();
+        if (isOpen)
+        {
+            EnableAll();
+            InitVolumeFromRoomSetting();
+        }
         else MuteAll();
-        InitVolumeFromRoomSetting();
     }
     private void InitVolumeFromRoomSetting()
     {
@@ -464,6 +467,7 @@ public class AudioManager : MonoBehaviour
     bool isDownFightV = false;
     private void DownBGM()
     {
+        if (!isDownBgmV) audioMixer.GetFloat("BGMusicVolume", out backValue);
         if (backValue > minVolume)
         {
             isDownBgmV = true;
@@ -476,6 +480,7 @@ public class AudioManager : MonoBehaviour
     }
     private void DownUI()
     {
+        if (!isDownUiV) uiEffectMixer.GetFloat("MasterVolume", out uiValue);
         if (uiValue > minVolume)
         {
             isDownUiV = true;
@@ -488,6 +493,7 @@ public class AudioManager : MonoBehaviour
     }
     private void DownFight()
     {
+        if (!isDownFightV) fightEffectMixer.GetFloat("MasterVolume", out fightValue);
         if (fightValue > minVolume)
         {
             isDownFightV = true;
@@ -717,6 +723,21 @@ public class AudioManager : MonoBehaviour
             dTime += Time.deltaTime * (backValue - minVolume) * 0.3f;
             dTime2 += Time.deltaTime * (uiValue - minVolume) * 0.3f;
             dTime3 += Time.deltaTime * (fightValue - minVolume) * 0.3f;
+            if (isDownBgmV)
+            {
+                audioMixer.SetFloat("BGMusicVolume", Mathf.Min(minVolume + dTime, backValue));
+                if (minVolume + dTime >= backValue) isDownBgmV = false;
+            }
+            if (isDownUiV)
+            {
+                uiEffectMixer.SetFloat("MasterVolume", Mathf.Min(minVolume + dTime2, uiValue));
+                if (minVolume + dTime2 >= uiValue) isDownUiV = false;
+            }
+            if (isDownFightV)
+            {
+                fightEffectMixer.SetFloat("MasterVolume", Mathf.Min(minVolume + dTime3, fightValue));
+                if (minVolume + dTime3 >= fightValue) isDownFightV = false;
+            }
         }
         //检测特效片段是否已经结束 剔除 
         deadEffect.Clear();
