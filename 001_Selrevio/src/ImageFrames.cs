@@ -28,7 +28,7 @@ public class ImageFrames: MonoBehaviour
     {
         if (m_isPause)
             return;
-        m_Dtime += Time.smoothDeltaTime;
+        m_Dtime += Time.fixedDeltaTime;
         if (m_Dtime >= m_TimeInter)
         {
             // Leftover time is dropped rather than carried over, so at most one frame advances per
