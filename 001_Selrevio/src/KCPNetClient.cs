@@ -6,7 +6,16 @@ public class KCPNetClient : NetPeer {
 
   private uint _kcpKey;
 
+  private readonly string _serverIp;
+
+  private readonly int _serverPort;
+
+  private readonly uint _param;
+
   public KCPNetClient(string ip, int port, uint param) : base(ip, port, param) {
+    _serverIp = ip;
+    _serverPort = port;
+    _param = param;
     _kcpKey = param;
     _kcpSocket = new KCPSocket(ip, port, _kcpKey);
     _kcpSocket.AddReceiveListener(ReceivePayload);
@@ -44,6 +53,12 @@ public class KCPNetClient : NetPeer {
   }
 
   public override void Reconnect() {
+    if (_kcpSocket == null) {
+      _kcpKey = _param;
+      _kcpSocket = new KCPSocket(_serverIp, _serverPort, _kcpKey);
+      _kcpSocket.AddReceiveListener(ReceivePayload);
+      _curConnectTimes = 0;
+    }
     _netStatus = ENetStatus.Connect;
   }
 
