@@ -42,6 +42,7 @@ public class MWebClient
     int m_SpeedLmt = 0;
     int m_SpeedSet = 0;
     bool isOnLoad = false;
+    bool m_isRunning = false;
     public int m_LoadedSize = 0;
     bool m_isStop = false;
     byte[] m_RecvBuff = null;
@@ -106,8 +107,9 @@ public class MWebClient
             lock (msLock)
             {
                 // Null or idle clients are removed while searching, so an empty list leaves worker
-                // null.
-                while (worker == null && msClientLst.Count > 0)
+                // null. Clients already being run by another thread are skipped.
+                int tried = 0;
+                while (worker == null && msClientLst.Count > 0 && tried++ < msClientLst.Count)
                 {
                     if (msDealIndex >= msClientLst.Count)
                         msDealIndex = 0;
@@ -118,9 +120,10 @@ public class MWebClient
                     {
                         msClientLst.RemoveAt(dealIndex);
                     }
-                    else
+                    else if (!msClientLst[dealIndex].m_isRunning)
                     {
                         worker = msClientLst[dealIndex];
+                        worker.m_isRunning = true;
                     }
                 }
             }
@@ -129,7 +132,17 @@ public class MWebClient
             // per-client file queue is guarded by lock0.
             if (worker != null)
             {
-                worker.Run(ID);
+                try
+                {
+                    worker.Run(ID);
+                }
+                finally
+                {
+                    lock (msLock)
+                    {
+                        worker.m_isRunning = false;
+                    }
+                }
             }
         }
     }
@@ -350,9 +363,15 @@ public class MWebClient
                 request.CachePolicy = null;
                 request.Timeout = 5000;
                 // Requests only the bytes after m_LoadCnt, so a resumed file is appended rather
-                // than rewritten.
+                // than rewritten, unless the server ignores the range and sends the whole body.
                 request.AddRange(m_LoadCnt);
                 w3 = request.GetResponse();
+                if (m_LoadCnt > 0 && ((HttpWebResponse)w3).StatusCode != HttpStatusCode.PartialContent)
+                {
+                    DelLocalFile(F);
+                    m_LoadedSize -= m_LoadCnt;
+                    m_LoadCnt = 0;
+                }
 
                 objStream = w3.GetResponseStream();
                 {
@@ -426,7 +445,7 @@ public class MWebClient
                     m_isException = false;
                     // A size mismatch sets the exception flag and returns without reporting, so
                     // Run tries again.
-                    if (isTry && m_LoadedSize != m_MaxCnt) 
+                    if (isTry && !m_isStop && m_LoadedSize != m_MaxCnt) 
                     {
                         m_isException = true;
 
@@ -605,8 +624,8 @@ public class MWebClient
     {
         get
         {
-            long dTime = DateTime.Now.Ticks / 10000;//毫秒
-            int curTimeStamp = (int)(Math.Abs(dTime - m_BeginTime) / 1000);//秒级别的当前时间戳
+            long dTime = GetTickScend();//tenths of a second, wrapping hourly
+            int curTimeStamp = (int)((dTime - m_BeginTime + 36000) % 36000 / 10);//elapsed seconds
 
             // Divides the loaded bytes by the whole seconds elapsed. Under one second it returns
             // the loaded size itself.
