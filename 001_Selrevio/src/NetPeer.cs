@@ -155,9 +155,12 @@ public abstract class NetPeer
             {
                 if (IsHeartBeatTimeOut)
                 {
-                    // Close sets the status to None, so Update takes no further action and no
-                    // OnDisConnect is raised on this path.
-                    Close();
+                    // The timer is dropped and the status set to KEEP_ALIVE_ERROR, so the next
+                    // Update calls OnKeepAliveError on the main thread.
+                    TimerManager.Instance.RemoveTimer(_heartBeatTimer);
+                    _heartBeatTimer = null;
+                    _lastHeartBeatStamp = 0;
+                    SetNetStatus(ENetStatus.KEEP_ALIVE_ERROR);
                     return;
                 }
 
