@@ -144,7 +144,7 @@ public class NetworkManager : MonoBehaviour
     //系统消息窗口 or onfocuson
     private void OnApplicationPause(bool focus)
     {
-        if (focus && _isforntBack == -1)
+        if (focus)
         {
             _isforntBack = 0;
         }
