@@ -39,6 +39,8 @@ public class OperateAsyncQueue : OperateQueueBase
     /// <param name="operate"></param>
     public void Over(IOperate operate)
     {
+        if (isDisposed) return;
+
         OperateAsyncHandler ophandler = null;
         // Searches newest first and finishes only the first match. Every handler here is an
         // OperateAsyncHandler because Add creates only that type.
