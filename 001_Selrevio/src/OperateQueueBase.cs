@@ -123,6 +123,7 @@ public abstract class OperateQueueBase
     {
         public void Over()
         {
+            if (opQueue == null) return;
             opQueue.OnOver(this);
         }
     }
