@@ -46,7 +46,7 @@ public class OutLineEx : Shadow
         }
         else if (type == OutLineType.OutLineDown)
         {
-            ApplyShadowZeroAlloc(verts, effectColor, start, verts.Count, -effectDistance.x, effectDistance.y);
+            ApplyShadowZeroAlloc(verts, effectColor, start, verts.Count, -effectDistance.x, -effectDistance.y);
         }
         else if(type == OutLineType.OutLine4)
         {
