@@ -15,6 +15,8 @@ public class PageMgr : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
 
     int curIndex;
 
+    Coroutine moveCo;
+
     public bool isDirty = false;
 
     //如果为true adjust会直接调整到目标位置
@@ -32,6 +34,7 @@ public class PageMgr : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
     public void Clear()
     {
         curIndex = 0;
+        pageLst.Clear();
         Utils.ClearChild(base.gameObject.GetComponent<UIScrollView>().content);
     }
 
@@ -40,7 +43,7 @@ public class PageMgr : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         isFast = false;
         // Page i sits at normalized position i/(count-1), so two or more pages are expected. With
         // 5 pages the offset is 0.25, and position 0.6 gives t 2.4, page 2.
-        float offset = 1.0f / (pageLst.Count - 1.0f);
+        float offset = pageLst.Count > 1 ? 1.0f / (pageLst.Count - 1.0f) : 0.0f;
         ScrollRect ret = GetComponent<ScrollRect>();
 
         if (ret != null)
@@ -64,7 +67,8 @@ public class PageMgr : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
 
             curIndex = index;
 
-            StartCoroutine(On2Pos(index * offset));
+            if (moveCo != null) StopCoroutine(moveCo);
+            moveCo = StartCoroutine(On2Pos(index * offset));
         }
     }
 
@@ -111,12 +115,15 @@ public class PageMgr : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         curIndex = index;
         isFast = Fast;
 
-        float offset = 1.0f / (pageLst.Count - 1.0f);
+        float offset = pageLst.Count > 1 ? 1.0f / (pageLst.Count - 1.0f) : 0.0f;
         ResetSpeed();
 
         ScrollRect ret = GetComponent<ScrollRect>();
         if (ret != null)
-            StartCoroutine(On2Pos(index * offset));
+        {
+            if (moveCo != null) StopCoroutine(moveCo);
+            moveCo = StartCoroutine(On2Pos(index * offset));
+        }
     }
 
 
