@@ -146,7 +146,7 @@ public static class RALBETOR
         set
         {
             
-            _hasNativePhoto = false;
+            _hasNativePhoto = value;
         }
     }
 
