@@ -591,9 +591,10 @@ public class ResourceManager: MonoBehaviour
 
             Debugger.Log("<ResourceManager> 加载ab资源：" + assetBundleName + " " + filePath);
         }
-        // RecordModule returns true only when this module is newly recorded on the bundle, so
-        // dependencies are walked once per module and bundle pair and not again on later loads.
-        if (RecordModule(bundleInfo, moduleName, isReg))
+        // RecordModule returns true only when this module is newly recorded on the bundle. A
+        // registered load walks dependencies every time, so one still downloading earlier is
+        // loaded on a later call; dependency loads walk only when newly recorded.
+        if (RecordModule(bundleInfo, moduleName, isReg) || isReg)
         {
             LoadDependencies(assetBundleName, moduleName, asName);
         }
