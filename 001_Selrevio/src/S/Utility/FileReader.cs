@@ -99,7 +99,7 @@ namespace S.Utility
                     activeOpDict.TryRemove(path, out op);
             }
 
-            if (op == null)
+            if (op == null || op.binaryCompletionSource == null)
             {
                 // The first caller's fileEncry and cancelToken control the shared read. Later
                 // callers for the same path get the same result whatever values they pass.
@@ -120,8 +120,7 @@ namespace S.Utility
             }
             else
             {
-                // A text read of this path may have created the op. Adding a binary source lets
-                // one file read serve both kinds of caller.
+                // Only an op that already has a binary source is joined here.
                 if (op.binaryCompletionSource == null)
                     op.binaryCompletionSource = new TaskCompletionSource<IArgs<byte[]>>();
             }
@@ -154,7 +153,7 @@ namespace S.Utility
 
             // Same sharing rules as ReadBytesAsync. The text result is decoded as UTF-8 from the
             // same bytes.
-            if (op == null)
+            if (op == null || op.textCompletionSource == null)
             {
                 op = new ReadOperation()
                 {
@@ -361,8 +360,8 @@ namespace S.Utility
         }
         
         /// <summary>
-        /// One pending read per path. Either completion source, or both, may be set, depending on
-        /// which async read methods joined it.
+        /// One pending read per path. The completion source that is set depends on which async
+        /// read method created it.
         /// </summary>
         protected class ReadOperation : FileOperation
         {
