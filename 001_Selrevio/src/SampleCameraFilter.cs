@@ -25,6 +25,7 @@ public class SampleCameraFilter : MonoBehaviour
             rt.MarkRestoreExpected();
             Graphics.Blit(src, rt);
         }
+        Graphics.Blit(src, des);
     }
 
     void OnDestroy()
