@@ -38,6 +38,8 @@ public class ScrollerContentChild : MonoBehaviour, IBeginDragHandler, IDragHandl
     /// </summary>
     public void SetStartState(){
         // Disabling the other list lets this one take the first drags.
+        dragging = false;
+        viewport.raycastTarget = true;
         if (anotherScrollRect != null)
         {
             anotherScrollRect.enabled = false;
@@ -46,9 +48,9 @@ public class ScrollerContentChild : MonoBehaviour, IBeginDragHandler, IDragHandl
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-       // dragging is set only below the threshold and never cleared in this class, so after one
+       // dragging is set only below the threshold and cleared only by SetStartState, so after one
        // hand-off every later event keeps the other list active.
-       if (dragging)
+       if (dragging && anotherScrollRect != null)
         {
             anotherScrollRect.enabled = true;
             viewport.raycastTarget = false;
@@ -84,7 +86,7 @@ public class ScrollerContentChild : MonoBehaviour, IBeginDragHandler, IDragHandl
     /// </summary>
     public void OnDrag(PointerEventData eventData)
     {
-         if (dragging)
+         if (dragging && anotherScrollRect != null)
         {
             anotherScrollRect.enabled = true;
             viewport.raycastTarget = false;
@@ -114,7 +116,7 @@ public class ScrollerContentChild : MonoBehaviour, IBeginDragHandler, IDragHandl
     }
     public void OnEndDrag(PointerEventData eventData)
     {
-         if (dragging)
+         if (dragging && anotherScrollRect != null)
         {
             anotherScrollRect.enabled = true;
             viewport.raycastTarget = false;
