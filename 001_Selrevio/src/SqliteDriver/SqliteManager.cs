@@ -19,8 +19,8 @@ namespace SqliteDriver
             new Dictionary<EDataTableType, SQLiteHelper>(3);
 
         /// <summary>
-        /// For a kind already present, the existing helper is closed and returned as is, and
-        /// dbPath, onLog and onError are ignored.
+        /// For a kind already present, the existing helper is closed and replaced by a new one
+        /// built from dbPath, onLog and onError.
         /// </summary>
         public static SQLiteHelper Initialize(EDataTableType dataTableType, string dbPath, Action<string> onLog,
             Action<string> onError)
@@ -28,6 +28,7 @@ namespace SqliteDriver
             if (_liteHelpers.ContainsKey(dataTableType))
             {
                 _liteHelpers[dataTableType].CloseSql();
+                _liteHelpers[dataTableType] = new SQLiteHelper(dbPath, onLog, onError);
             }
             else
             {
