@@ -218,16 +218,24 @@ namespace Svga
                 if (!string.IsNullOrEmpty(json))
                 {
                     SvgaCache cache = null;
-                    await Task.Run(() =>
+                    try
                     {
-                        cache = JsonConvert.DeserializeObject<SvgaCache>(json);
-                        // inflatedBytes are stored only so the MovieEntity can be parsed again
-                        // here.
-                        cache.movieEntity = MovieEntity.Parser.ParseFrom(cache.inflatedBytes);
-                    });
-                    // After the await this resumes on Unity's main thread, which ToUse needs to
-                    // create textures.
-                    cache?.ToUse();
+                        await Task.Run(() =>
+                        {
+                            cache = JsonConvert.DeserializeObject<SvgaCache>(json);
+                            // inflatedBytes are stored only so the MovieEntity can be parsed again
+                            // here.
+                            cache.movieEntity = MovieEntity.Parser.ParseFrom(cache.inflatedBytes);
+                        });
+                        // After the await this resumes on Unity's main thread, which ToUse needs to
+                        // create textures.
+                        cache?.ToUse();
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                        cache = null;
+                    }
                     callBack?.Invoke(cache);
                 }
                 else callBack?.Invoke(null);
@@ -357,7 +365,7 @@ namespace Svga
                             string json = args.data;
                             SvgaCache.LoadJson(json, (SvgaCache localCache) =>
                             {
-                                AddPoolCache(url, localCache);
+                                if (localCache != null) AddPoolCache(url, localCache);
                                 callback?.Invoke(localCache);
                             });
                         }
@@ -528,11 +536,11 @@ namespace Svga
                 }
                 else
                 {
-                    // A failed picture is counted but not passed on, so its slot keeps the image
-                    // embedded in the file.
+                    // A failed picture is counted and passed on only for its title, so its slot
+                    // keeps the image embedded in the file.
                     byte[] bytes = web == null || !string.IsNullOrEmpty(web.error) ? null : web.downloadHandler.data;
                     web?.Dispose();
-                    if (bytes != null)
+                    if (bytes != null || !string.IsNullOrEmpty(attr.data.title))
                     {
                         attrCallBack?.Invoke(attr, bytes);
                     }
@@ -618,12 +626,14 @@ namespace Svga
                 OnLoad(url, AttrList, atlasMaxSize, callBack);
             }
 
-            // A waiter that receives null retries with its own load.
+            // A waiter that receives null retries with its own load, or joins a retry already
+            // running.
             void LoadOver(SvgaCache cache)
             {
                 if (cache == null)
                 {
-                    OnLoad(url, AttrList, atlasMaxSize, callBack);
+                    if (loadingDict.ContainsKey(url)) loadingDict[url] += LoadOver;
+                    else OnLoad(url, AttrList, atlasMaxSize, callBack);
                 }
                 else
                 {
@@ -683,6 +693,16 @@ namespace Svga
                         // Runs only after every download has reported, so ReplaceImages is
                         // complete. CreateVAT must follow packing because both write textures into
                         // m, which SaveCache then reads back.
+                        if (InflatedBytes == null)
+                        {
+                            if (loadingDict.ContainsKey(url))
+                            {
+                                var failedWaiting = loadingDict[url];
+                                loadingDict.Remove(url);
+                                failedWaiting?.Invoke(null);
+                            }
+                            return;
+                        }
                         Profiler.BeginSample("Svga_New");
                         GetMovieEntity();
                         PackageTextureToAtlas(atlasMaxSize);
@@ -746,7 +766,7 @@ namespace Svga
             PlayedCount = 0;
             _isPlaying = true;
             LoopCount = times;
-            _currentFrame = 5;
+            _currentFrame = startFrame;
             if (svgaCorutine != null) StopCoroutine(svgaCorutine);
             svgaCorutine = StartCoroutine(UpdateFrameRange(callBack, startFrame, endFrame));
         }
@@ -767,6 +787,7 @@ namespace Svga
                         yield break;
                     }
                 }
+                DrawFrame(_currentFrame);
                 dtm += Time.deltaTime;
                 // Frames advance by a fixed 0.03 s (about 33 per second), at most one per update,
                 // whatever the file's frame rate is.
@@ -775,7 +796,6 @@ namespace Svga
                     dtm = 0;
                     _currentFrame++;
                 }
-                DrawFrame(_currentFrame);
                 if (!_isPlaying) yield break;
                 yield return null;
             }
@@ -792,7 +812,7 @@ namespace Svga
             _isPlaying = true;
             LoopCount = times;
             _isPlaying = true;
-            _currentFrame = 5;
+            _currentFrame = 0;
             if (svgaCorutine != null)
             {
                 StopCoroutine(svgaCorutine);
@@ -1061,6 +1081,10 @@ namespace Svga
                 TextInfo atlasInfo = new TextInfo(arrRect[i], atlasSize, new Vector2Int(texData[i].Value.width, texData[i].Value.height));
                 m_arrAtlasInfo.Add(texData[i].Key, atlasInfo);
             }
+            foreach (var kv in texData)
+            {
+                if (!(ReplaceImages.TryGetValue(kv.Key, out var replaced) && replaced == kv.Value)) Destroy(kv.Value);
+            }
 
         }
 
@@ -1322,12 +1346,16 @@ namespace Svga
             {
                 if (!m_arrAtlasInfo.ContainsKey(sprites[i].ImageKey)) continue;
                 ShaderPropertyController sp = null;
-                // Reused children are renamed and re-offset here. Size and material are set in
-                // SetShaderProperty.
+                // Reused children are renamed, re-offset and rescaled here. Size and material are
+                // set in SetShaderProperty.
                 if (count < transform.childCount)
                 {
                     var rect = transform.GetChild(count) as RectTransform;
                     rect.anchoredPosition = m_Offset;
+                    Vector2 rectSize = m_arrAtlasInfo[sprites[i].ImageKey].m_ImageSize;
+                    float scale = MovieParams.ViewBoxHeight > MovieParams.ViewBoxWidth ? MovieParams.ViewBoxWidth / rectSize.x : MovieParams.ViewBoxHeight / rectSize.y;
+                    rect.localScale = Vector3.one * scale;
+                    scaleList.Add(1 / scale);
                     sp = rect.GetComponent<ShaderPropertyController>();
                     rect.name = sprites[i].ImageKey;
                 }
