@@ -28,7 +28,8 @@ public class SvgaComponent : MonoBehaviour {
     private void Awake()
     {
         isLoad = false;
-        if (gameObject.GetComponent<SvgaPlayer>() == null)
+        Player = gameObject.GetComponent<SvgaPlayer>();
+        if (Player == null)
         {
             Player = gameObject.AddComponent<SvgaPlayer>();
             Player.m = new Material(HttpLoad.inst.GetSvgaMaterial());
@@ -87,7 +88,7 @@ public class SvgaComponent : MonoBehaviour {
     {
         byte[] _gifBytes = null;
         FilePathName filePathName = FilePathName.Instance;
-        string localPath = filePathName.GetDownloadedSVGASaveFullPath("",url);
+        string localPath = filePathName.GetDownloadedSVGASaveFullPath("",path);
         string fileName = filePathName.GetFileName(path);
 
 
@@ -106,6 +107,10 @@ public class SvgaComponent : MonoBehaviour {
             using (UnityEngine.Networking.UnityWebRequest web = UnityEngine.Networking.UnityWebRequest.Get(path))
             {
                 yield return web.SendWebRequest();
+                if (web.result != UnityEngine.Networking.UnityWebRequest.Result.Success)
+                {
+                    yield break;
+                }
                 _gifBytes = web.downloadHandler.data;
                 SetBytes(_gifBytes, startFrame, endFrame);
                 var isSuccess = filePathName.FileStreamTo(localPath, _gifBytes);
@@ -181,6 +186,8 @@ public class SvgaComponent : MonoBehaviour {
         {
             if (!Player._isPlaying)
             {
+                complete = finishCallback;
+                Times = times;
                 OnLoadOk(startFrame, endFrame);
             }
         }
