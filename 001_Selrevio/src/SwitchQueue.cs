@@ -19,6 +19,7 @@ public class SwitchQueue<T> where T : class
 {
     private Queue mConsumeQueue; // For pop. 消费主要来源
     private Queue mProduceQueue; // For push. 响应网络层传入的数据（向队列队尾压数据
+    private readonly object mLock = new object();
     
     public SwitchQueue()
     {
@@ -36,7 +37,7 @@ public class SwitchQueue<T> where T : class
     // 响应网络层传入的数据（向队列队尾压数据
     public void Push(T obj)
     {
-        lock (mProduceQueue)
+        lock (mLock)
         {
             mProduceQueue.Enqueue(obj);
         }
@@ -62,7 +63,7 @@ public class SwitchQueue<T> where T : class
     /// </summary>
     public void Switch()
     {
-        lock (mProduceQueue)
+        lock (mLock)
         {
             Utility.Swap(ref mConsumeQueue, ref mProduceQueue);
         }
@@ -70,7 +71,7 @@ public class SwitchQueue<T> where T : class
 
     public void Clear()
     {
-        lock (mProduceQueue)
+        lock (mLock)
         {
             mConsumeQueue.Clear();
             mProduceQueue.Clear();
