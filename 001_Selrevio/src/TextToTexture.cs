@@ -46,8 +46,10 @@ public class TextToTexture {
 		CalculateTextSize (customFont, text, textGap, spaceGap, convertFontTexture, out calcWith, out calcHeight, out calcSingleHeight, out maxMinY);
 
 		//如果没有绘制内容则返回NULL
-		if (calcWith == 0 || calcHeight == 0)
+		if (calcWith == 0 || calcHeight == 0) {
+			UnityEngine.Object.Destroy (convertFontTexture);
 			return null;
+		}
 
 		// A non-zero width or height replaces the measured size outright, including the drawing
 		// offsets.
@@ -178,6 +180,7 @@ public class TextToTexture {
 
 		}
 
+		UnityEngine.Object.Destroy (convertFontTexture);
 		return textTex;
 	}
 
@@ -210,6 +213,7 @@ public class TextToTexture {
 		char[] texts;
 
 
+        bool madeCopy = convertFontTexture == null;
         if(convertFontTexture==null){
             //还原整个图集
             var fontTexture = (Texture2D)customFont.material.mainTexture;
@@ -222,7 +226,10 @@ public class TextToTexture {
             
 			if (texts [i] == ' ') {
 				//只进行相应的空格操作
-				width += spaceGap;
+				if (currentRow > 1)
+					nextHeight += spaceGap;
+				else
+					width += spaceGap;
 
 			} else{
                 //这里把遇到”\n“换行提前，并且做为普通文字处理
@@ -279,7 +286,7 @@ public class TextToTexture {
 				//进行文字的分解处理，不管换行否，都要视为横着的文字，不然就歪了
 				if (!isRotate) {
 
-					if (isNewLine) {
+					if (currentRow > 1) {
                         //换行新起一行
                         isNewLine = false;
                         nextHeight += tempWidth+textGap;
@@ -296,7 +303,7 @@ public class TextToTexture {
 					}
 				} else {
 
-					if (isNewLine) {
+					if (currentRow > 1) {
 						//换行新起一行
 						isNewLine = false;
 						nextHeight += tempHeight+textGap;
@@ -323,6 +330,9 @@ public class TextToTexture {
 		//判断自动换行
 		if(nextHeight>width)
 			width = nextHeight;
+
+		if (madeCopy)
+			UnityEngine.Object.Destroy (convertFontTexture);
 	}
 
 
