@@ -40,7 +40,7 @@ public class TextureCacheMgr
             get
             {
                 // Returns (0,0) when the entry was built from a texture alone.
-                return _sprite == null ? new UnityEngine.Vector2(0f, 0f) : _sprite.pivot;
+                return _sprite == null ? new UnityEngine.Vector2(0f, 0f) : new UnityEngine.Vector2(_sprite.pivot.x / _sprite.rect.width, _sprite.pivot.y / _sprite.rect.height);
             }
         }
 
