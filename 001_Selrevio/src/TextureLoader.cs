@@ -242,7 +242,8 @@ public class TextureLoader : MonoBehaviour
                     else
                     {
                         Debugger.LogWarning(temp.url + " 三次尝试下载失败");
-                        InvokeCallback(loadingTaskStore[temp.url], string.Empty);
+                        if (loadingTaskStore.ContainsKey(temp.url))
+                            InvokeCallback(loadingTaskStore[temp.url], string.Empty);
                         loadingTaskStore.Remove(temp.url);
                         failedTaskStore.TryAdd(temp.url, temp);
                     }
@@ -302,7 +303,7 @@ public class TextureLoader : MonoBehaviour
 
     private void ProcessTaskDone(TextureLoadTask task)
     {
-        // If saving throws, the failure is logged and no callback is made for this task.
+        // If saving throws, the failure is logged and the callback receives an empty path.
         try
         {
             StandardSaveFile(task);
@@ -311,6 +312,7 @@ public class TextureLoader : MonoBehaviour
         catch (Exception e)
         {
             Debugger.LogWarning(e.Message);
+            InvokeCallback(task, string.Empty);
         }
     }
     
@@ -572,7 +574,9 @@ public class TextureLoader : MonoBehaviour
                         ScaleToFitLimitWH(texture2d.width, texture2d.height, tempW, tempH, out var tempDW, out var tempDH);
                         int w = (int)tempDW;
                         int h = (int)tempDH;
-                        texture2d = CompressTexture(texture2d, w, h);
+                        var compressed = CompressTexture(texture2d, w, h);
+                        UnityEngine.Object.DestroyImmediate(texture2d);
+                        texture2d = compressed;
                         if (!File.Exists(temp.destinationPath))
                         {
                             path = Path.GetDirectoryName(temp.destinationPath);
