@@ -15,7 +15,6 @@ public static class TweenUtils
     public static Tween DOLocalMove(Transform trans, Vector3 to, float duration, Ease ease = Ease.Linear)
     {
         Tween tween = trans.DOLocalMove(to, duration).SetEase(ease).SetAutoKill(true);
-        tween.Kill();
         return tween;
     }
 
