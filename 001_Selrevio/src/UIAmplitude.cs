@@ -33,10 +33,31 @@ public class UIAmplitude : MonoBehaviour
     [Header("动画时间")]
     public float AnimTime = 3;
     private Tweener m_CurTween;
+    private Texture2D m_SourceTexture;
+    private Texture2D m_CopyTexture;
 
     private void Awake()
     {
         InitData();
+    }
+
+    private void OnEnable()
+    {
+        if (m_CurTween != null) m_CurTween.Play();
+    }
+
+    private void OnDisable()
+    {
+        if (m_CurTween != null) m_CurTween.Pause();
+    }
+
+    private void OnDestroy()
+    {
+        if (m_CurTween != null)
+        {
+            m_CurTween.Kill();
+            m_CurTween = null;
+        }
     }
 
     private void InitData()
@@ -57,9 +78,11 @@ public class UIAmplitude : MonoBehaviour
         }
 
         if (ShowTexture == null) return;
-        // Works on a copy so the source texture is not written to. The field then points at the
-        // copy, so each later call copies the copy.
-        ShowTexture = Instantiate(ShowTexture);
+        // Works on a copy so the source texture is not written to. The source is kept, so each
+        // later call copies the original image.
+        if (ShowTexture != m_CopyTexture) m_SourceTexture = ShowTexture;
+        ShowTexture = Instantiate(m_SourceTexture);
+        m_CopyTexture = ShowTexture;
 
         // Amplitude in pixel rows, for example 0.1 * 256 = 25.6, which becomes 26.
         m_CurSwingValue = System.Convert.ToInt32(CurSwingPrecent * ShowTexture.height);
