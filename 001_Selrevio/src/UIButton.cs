@@ -281,7 +281,8 @@ public class UIButton : Button
         base.OnEnable();
 
         // Refreshes the notification dot each time the button becomes active.
-        if (redName != "" && red!=null)
+        if (uiMod == null) uiMod = gameObject.GetComponentInParent<UIMod>();
+        if (redName != "" && red!=null && uiMod != null)
         {
             uiMod.OnRedEvent(redName, red.gameObject);
         }
