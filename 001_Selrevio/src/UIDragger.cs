@@ -113,6 +113,8 @@ IEndDragHandler
         else if (moveLimit != Vector2.zero && navigation == Navigation.offset)
             curPosOffset = new Vector2(Mathf.Clamp(newPos.x - _startPos.x, -moveLimit.x, moveLimit.x)
                 , Mathf.Clamp(newPos.y - _startPos.y, -moveLimit.y, moveLimit.y));
+        else if (navigation == Navigation.offset)
+            curPosOffset = new Vector2(newPos.x - _startPos.x, newPos.y - _startPos.y);
         
         switch (navigation)
         {
