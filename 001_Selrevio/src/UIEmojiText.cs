@@ -74,6 +74,11 @@ public class UIEmojiText : Text, IPointerClickHandler
     protected override void Awake()
     {
         base.Awake();
+        if (_curentTagParser == null)
+        {
+            _curentTagParser = _oldVersionTagParser;
+            _curentTagParser.InputText = m_Text;
+        }
         // 多语言
         if (this.textID != "")
         {
@@ -169,12 +174,13 @@ public class UIEmojiText : Text, IPointerClickHandler
             {
                 if (UIMod.ms_isASync)
                 {
+                    _defaultMat = this.material;
                     if (m_Loader2 != null) m_Loader2.Clear();
                     m_Loader2 = ResourceManager.instance.CreateLoader(AssetType.Other, "UI_Mat_SpriteGray", "UIMod", OnLoadMat);
                 }
                 else
                 {
-                    if (!this.defaultMaterial) _defaultMat = this.material;
+                    _defaultMat = this.material;
                     if (!_resModuleUtility)
                     {
                         _resModuleUtility = this.GetComponentInParent<ResModuleUtility>();
@@ -217,7 +223,7 @@ public class UIEmojiText : Text, IPointerClickHandler
         get
         {
             // The generator is sized from the parsed text length on first access only, and it
-            // needs text set to a non-empty value so that a parser exists.
+            // reads the parsed text of the current parser.
             return m_TextCache ?? (m_TextCache = (_curentTagParser.ActuallyText.Length != 0) ? new TextGenerator(_curentTagParser.ActuallyText.Length) : new TextGenerator());
         }
     }
@@ -249,14 +255,15 @@ public class UIEmojiText : Text, IPointerClickHandler
         get { return base.text; }
         set
         {
-            // An empty value clears the text without marking layout dirty and leaves the parser
-            // and its parsed text as they were.
+            // An empty value clears the text and the parsed text without marking layout dirty.
             if (String.IsNullOrEmpty(value))
             {
                 if (String.IsNullOrEmpty(m_Text))
                     return;
                 
                 m_Text = "";
+                _curentTagParser = _oldVersionTagParser;
+                _curentTagParser.InputText = m_Text;
                 SetVerticesDirty();
             }
             else if (m_Text != value)
@@ -414,8 +421,12 @@ public class UIEmojiText : Text, IPointerClickHandler
             // Each character is taken to own one quad of four vertices, with LineCount characters
             // removed before it; for example, Index 10 with LineCount 2 starts at vertex 32.
             var curIndex = (hrefInfo.Index - currLineIndex) * 4;
+            // Characters cut off by the rect have no vertices, so only the drawn part gets boxes.
+            var strCount = Math.Min(hrefInfo.StrCount, (vertices.Count - curIndex) / 4);
+            if (strCount <= 0)
+                continue;
             bounds = new Bounds(vertices[curIndex].position, Vector3.zero);
-            for (int j = 1; j < hrefInfo.StrCount; j++)
+            for (int j = 1; j < strCount; j++)
             {
                 // Vertices 0 and 2 are opposite corners of a character's quad, so together they
                 // cover its full extent.
@@ -435,7 +446,7 @@ public class UIEmojiText : Text, IPointerClickHandler
             }
             // The last character's far corner closes the final box; StrCount must be at least 1
             // for this index to lie inside the link.
-            bounds.Encapsulate(vertices[curIndex + (hrefInfo.StrCount - 1) * 4 + 2].position);
+            bounds.Encapsulate(vertices[curIndex + (strCount - 1) * 4 + 2].position);
             hrefInfo.ClickRects.Add(new Rect(bounds.min, bounds.size));
         }
         
