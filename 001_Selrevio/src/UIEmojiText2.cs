@@ -158,16 +158,18 @@ public class UIEmojiText2 : Text
 
             if (value)
             {
-                // Material and colour are applied in OnLoadMat once loading finishes.
+                // Colour is applied now; the material is applied in OnLoadMat once loading finishes.
                 if (UIMod.ms_isASync)
                 {
+                    _defaultMat = this.material;
+                    this.color = new Color(this.color.r * _colorByGrayFactor, this.color.g * _colorByGrayFactor, this.color.b * _colorByGrayFactor, this.color.a);
                     if (m_Loader2 != null)
                         m_Loader2.Clear();
                     m_Loader2 = ResourceManager.instance.CreateLoader(AssetType.Other, "UI_Mat_SpriteGray", "UIMod", OnLoadMat);
                 }
                 else
                 {
-                    if (!this.defaultMaterial)
+                    if (this.material)
                         _defaultMat = this.material;
                     if (!_resModuleUtility)
                     {
@@ -193,8 +195,9 @@ public class UIEmojiText2 : Text
 
     private void OnLoadMat(System.Object o)
     {
+        if (!_isGray)
+            return;
         this.material = o as Material;
-        this.color = new Color(this.color.r * _colorByGrayFactor, this.color.g * _colorByGrayFactor, this.color.b * _colorByGrayFactor, this.color.a);
     }
 
     /// <summary>
@@ -329,6 +332,14 @@ public class UIEmojiText2 : Text
                 m_TempVerts[tempVertsIndex].position.y += roundingOffset.y;
                 if (tempVertsIndex == 3)
                 {
+                    if (emojiTextInfo.TryGetValue(i / 4, out EmojiHelper.EmojiInfo emojiInfo))
+                    {
+                        float spaceForFix = emojiInfo.size / 32f / 2f;
+                        m_TempVerts[3].uv1 = new Vector2(emojiInfo.x + spaceForFix, emojiInfo.y + spaceForFix);
+                        m_TempVerts[2].uv1 = new Vector2(emojiInfo.x - spaceForFix + emojiInfo.size, emojiInfo.y + spaceForFix);
+                        m_TempVerts[1].uv1 = new Vector2(emojiInfo.x - spaceForFix + emojiInfo.size, emojiInfo.y - spaceForFix + emojiInfo.size);
+                        m_TempVerts[0].uv1 = new Vector2(emojiInfo.x + spaceForFix, emojiInfo.y - spaceForFix + emojiInfo.size);
+                    }
                     toFill.AddUIVertexQuad(m_TempVerts);
                 }
             }
