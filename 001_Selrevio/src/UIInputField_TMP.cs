@@ -185,7 +185,12 @@ public class UIInputField_TMP : TMP_InputField
             returnType = returnWord
         };
         // With onlyDispatchEvent set, no keyboard opens but the click event is still raised.
-        if (!onlyDispatchEvent)
+        if (!onlyDispatchEvent && InputType == 0)
+        {
+            if (eventData != null) base.OnPointerClick(eventData);
+            else ActivateInputField();
+        }
+        else if (!onlyDispatchEvent)
         {
             RALBETOR.NativeInput(obj);
         }
