@@ -106,6 +106,10 @@ public class UIListView : MonoBehaviour
             {
                 StartCoroutine(ResetPos());
             }
+            else if (willShowLst.Count < 1)
+            {
+                RetrunPos();
+            }
         }
     }
 
@@ -150,8 +154,8 @@ public class UIListView : MonoBehaviour
         }
         else
         {
-            if (!flip) _scrollRect.horizontalNormalizedPosition = 1f;
-            else _scrollRect.horizontalNormalizedPosition = 0f;
+            if (!flip) _scrollRect.horizontalNormalizedPosition = 0f;
+            else _scrollRect.horizontalNormalizedPosition = 1f;
         }
         if (willShowLst.Count < 1)
         {
@@ -217,6 +221,7 @@ public class UIListView : MonoBehaviour
             }
         }
         m_ShowList.Clear();
+        willShowLst.Clear();
         if (An > 0)
         {
             if (An > N) An = N;
