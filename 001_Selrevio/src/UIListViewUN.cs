@@ -147,11 +147,22 @@ public class UIListViewUN : MonoBehaviour
         {
             int Index = mNeedUpdateLst[0];
             mNeedUpdateLst.RemoveAt(0);             //移除一个RT
+            if (mInfoLst[Index].Trs == null) return;    // not created yet; OnAdd builds it with current data
             mCurUpdateMono = mInfoLst[Index].Trs.GetComponent<LstItemMono>();
 
             if (mCurUpdateMono == null)         //新生成的
             {
                 GameObject go = Instantiate(mModelLst[mInfoLst[Index].ModelIndex].gameObject);
+                go.SetActive(true);
+                RectTransform PrefabRt = (RectTransform)mInfoLst[Index].Trs;
+                RectTransform CurPrefabRect = (RectTransform)go.transform;
+                CurPrefabRect.parent = PrefabRt.parent;
+                PrefabRt.parent = null;
+                CurPrefabRect.anchoredPosition3D = new Vector3(PrefabRt.anchoredPosition3D.x, PrefabRt.anchoredPosition3D.y, 0);
+                CurPrefabRect.localScale = new Vector3(1, 1, 1);
+                CurPrefabRect.SetSiblingIndex(Index);
+                mInfoLst[Index].Trs = CurPrefabRect.transform;
+                PushTrs(PrefabRt);
                 mCurUpdateMono = go.GetComponent<LstItemMono>();
                 if (mCurUpdateMono == null)
                 {
@@ -175,6 +186,16 @@ public class UIListViewUN : MonoBehaviour
             if (!IsInSight(mInfoLst[mCurUpdateMono.Index]))
             {
                 Debug.Log("更新不可见=" + mCurUpdateMono.Index.ToString());
+                LstItem Info = mInfoLst[mCurUpdateMono.Index];
+                RectTransform DemoRectTrans = PopTrs();
+                RectTransform prefabRt = (RectTransform)Info.Trs;
+                DemoRectTrans.parent = prefabRt.parent;
+                prefabRt.parent = null;
+                DemoRectTrans.anchoredPosition3D = new Vector3(prefabRt.anchoredPosition3D.x, prefabRt.anchoredPosition3D.y, 0);
+                DemoRectTrans.localScale = new Vector3(1, 1, 1);
+                DemoRectTrans.sizeDelta = new Vector2(Info.Size.x, Info.Size.y);
+                DemoRectTrans.SetSiblingIndex(Info.Index);
+                Info.Trs = DemoRectTrans.transform;
                 Destroy(mCurUpdateMono.gameObject);
             }
             mCurUpdateMono = null;
@@ -265,7 +286,8 @@ public class UIListViewUN : MonoBehaviour
             }
             else
             {
-                if (I.Trs != null && I.Trs.GetComponent<LstItemMono>() != null)
+                LstItemMono M = I.Trs != null ? I.Trs.GetComponent<LstItemMono>() : null;
+                if (M != null && M != mCurMono && M != mCurUpdateMono)
                 {
                     RectTransform DemoRectTrans = PopTrs();             //产生一个新RectTransform	
                     RectTransform prefabRtbgTrans = (RectTransform)I.Trs;
