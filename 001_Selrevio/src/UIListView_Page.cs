@@ -190,7 +190,7 @@ public class UIListViewPage : MonoBehaviour
                 break;
         }
         // During a drag the snap is skipped. Releasing the drag changes the state, which runs it
-        // then.
+        // then; a bottom request sent during the drag keeps its state, so OnDragEnd runs it.
         if (!draging)
         {
             StartCoroutine(ResetPos());
@@ -409,6 +409,7 @@ public class UIListViewPage : MonoBehaviour
                 slideState = SlideState.DragUp_Update;
                 break;
             case SlideState.DragUp_Update:
+                StartCoroutine(ResetPos());
                 break;
             case SlideState.DragDown_Update:
                 Debugger.LogError("错误的状态设定" + slideState.ToString());
