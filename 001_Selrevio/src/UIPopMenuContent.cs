@@ -51,6 +51,15 @@ public class UIPopMenuContent : MonoBehaviour
         m_UIMod.OnEvent(150, controlID, this); //去注册;
     }
 
+    void OnEnable()
+    {
+        // A build coroutine stopped by deactivation is queued again from the start.
+        if (isCreateItm)
+        {
+            ReSize(m_ShowList.Count + willShowLst.Count, maxShowCnt, defIndex);
+        }
+    }
+
     void Update()
     {
         // isCreateItm keeps a second build coroutine from starting while one is running.
