@@ -34,6 +34,7 @@ public class UIScrollObj : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndD
 
     public void OnBeginDrag(PointerEventData d)
     {
+        prePos = d.position;
     }
 
     public void OnEndDrag(PointerEventData d)
