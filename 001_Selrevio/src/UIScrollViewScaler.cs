@@ -87,6 +87,7 @@ public class UIScrollViewScaler : MonoBehaviour
                 _OldPosition1 = tempPosition1;
                 _OldPosition2 = tempPosition2;
 
+                _contantPos = scrollView.content.localPosition;
                 ScaleScrollView(dis);
             }
             else
