@@ -63,10 +63,11 @@ public class UITab : MonoBehaviour
             var lastTabIdx = _curSelIdx; 
             _curSelIdx = index;
             _toggleList[_curSelIdx].isOn = !_toggleList[_curSelIdx].isOn;
-            // Both the new and the previous tab are reported so each can redraw. The previous
+            // The new tab, and the previous one when it exists, are reported so each can redraw. The previous
             // state is read after the flip.
             _updateFunc?.Invoke(_curSelIdx, _toggleList[_curSelIdx].rectTransform(), _toggleList[_curSelIdx].isOn);
-            _updateFunc?.Invoke( lastTabIdx,  _toggleList[lastTabIdx].rectTransform(),  _toggleList[lastTabIdx].isOn);
+            if (0 <= lastTabIdx && lastTabIdx < _toggleList.Count)
+                _updateFunc?.Invoke( lastTabIdx,  _toggleList[lastTabIdx].rectTransform(),  _toggleList[lastTabIdx].isOn);
         }
         
     }
