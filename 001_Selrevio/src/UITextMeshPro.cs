@@ -144,6 +144,8 @@ public class UITextMeshPro : TextMeshProUGUI
             {
                 if (UIMod.ms_isASync)
                 {
+                    if (!_defaultMat)
+                        _defaultMat = material;
                     if (m_Loader2 != null)
                         m_Loader2.Clear();
                     // The previous loader is cleared first so only the latest request calls
@@ -152,7 +154,7 @@ public class UITextMeshPro : TextMeshProUGUI
                 }
                 else
                 {
-                    if (!defaultMaterial)
+                    if (!_defaultMat)
                         _defaultMat = material;//缓存原始Material,
                     if (!_resModuleUtility)
                     {
