@@ -101,11 +101,12 @@ public class UITimeCountDown : MonoBehaviour
             // get a final update at 0.
             if (_onFinish != null)
             {
-                _onFinish();
+                Action onFinish = _onFinish;
                 _onFinish = null;
+                onFinish();
             }
 
-            if (_isZeroHide)
+            if (_isZeroHide && !_start)
             {
                 EnableObject(false);
             }
