@@ -102,11 +102,10 @@ public class UITimeSecondCountDown : MonoBehaviour
             // _start is false, so onFinish does not repeat.
             if (_Img != null)
                 _Img.gameObject.SetActive(false);
-            if (_text != null)
-                if (_onFinish != null)
-                {
-                    _onFinish();
-                }
+            if (_onFinish != null)
+            {
+                _onFinish();
+            }
         }
         if (_Img != null)
         {
