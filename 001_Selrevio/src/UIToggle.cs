@@ -116,6 +116,7 @@ public class UIToggle : Toggle
         base.OnEnable();
 
         // The badge is requested again each time the toggle becomes active.
+        SetMode();
         if (redName != "" && red != null)
         {
             uiMod.OnRedEvent(redName, red.gameObject);
