@@ -337,7 +337,14 @@ public class UIUpdateableListView : MonoBehaviour
                 newPage.childLst.Add(trs);
             }
 
-            mPageLst.Add(newPage);
+            if (faceToHead)
+            {
+                mPageLst.Insert(0, newPage);
+            }
+            else
+            {
+                mPageLst.Add(newPage);
+            }
             // This caps the page list at pageCountInShow pages and sends the extra page's items
             // back to the pool.
             if (mPageLst.Count >= (pageCountInShow + 1))
@@ -551,6 +558,7 @@ public class UIUpdateableListView : MonoBehaviour
     {
         for (int i = 0; i < P.childLst.Count; i++)
         {
+            P.childLst[i].gameObject.SetActive(false);
             m_ShowList.Remove(P.childLst[i]);
             m_PoolList.Add(P.childLst[i]);
         }
