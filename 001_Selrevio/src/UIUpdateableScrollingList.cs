@@ -404,7 +404,7 @@ public class UIUpdateableScrollingList : MonoBehaviour,
         anchorTopPos = anchorHeightHalf + rect.pivot.y * itemHeight;
         // The wrap span runs from anchorTopPos down by the whole pool height, so wrapping one row
         // never overlaps the others.
-        anchorBottomPos = anchorHeightHalf - sizeOffset + rect.pivot.y * itemHeight;
+        anchorBottomPos = anchorHeightHalf - (sizeOffset - itemSpace) + rect.pivot.y * itemHeight;
         _exceedingDistanceLimit = itemHeight * 0.3f;
 
         firstItemAlignPos = itemList[0].item.anchoredPosition.y;
@@ -774,7 +774,7 @@ public class UIUpdateableScrollingList : MonoBehaviour,
         var dest2 = tailDragUp;
 
         // Pull-up is only tracked when the content needs most of the pool rows. dragUpExecute
-        // makes the load-more event fire once per drag until UpdatePage clears it.
+        // makes the load-more event fire once per drag until UpdatePage or the timeout clears it.
         if (dest2 > lastItemAlignPos && dragUpable && maxContentIndex >= itemList.Count - 2)
         {
             if (dest2 > bottomReachPos)
@@ -1110,6 +1110,7 @@ public class UIUpdateableScrollingList : MonoBehaviour,
             Debugger.LogError("刷新请求超时");
             curLoadingState = EDataLoadingState.LoadFailed;
             slideState = SlideState.None;
+            dragUpExecute = false;
         }
     }
 
