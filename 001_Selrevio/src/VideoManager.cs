@@ -104,6 +104,8 @@ public class VideoManager : MonoBehaviour
         _videPlayer.waitForFirstFrame = true;
         _videPlayer.skipOnDrop = true;
         _videPlayer.renderMode = VideoRenderMode.RenderTexture;
+        m_Rt = new RenderTexture(Screen.width, Screen.height, 0);
+        _videPlayer.targetTexture = m_Rt;
         _videPlayer.audioOutputMode = VideoAudioOutputMode.None;
         _videPlayer.targetCamera = UIManager.instance.GetUICamera();
         _videPlayer.aspectRatio = VideoAspectRatio.FitHorizontally;
@@ -113,7 +115,7 @@ public class VideoManager : MonoBehaviour
         _rawImg = MovObj.gameObject.GetComponent<UIRawImage>();
         _rawImg.enabled = false;
         _rawImg.color = Color.black;
-        _rawImg.texture = null;
+        _rawImg.texture = m_Rt;
         _rawImg.raycastTarget = true;
 
         m_PlayMovieNameList = new List<string>();
@@ -132,6 +134,9 @@ public class VideoManager : MonoBehaviour
         {
             _videPlayer.clip = vdClip;
             _videPlayer.isLooping = isLoop;
+            _videPlayer.enabled = true;
+            _rawImg.enabled = true;
+            _rawImg.color = Color.white;
             _videPlayer.Play();
             m_isPlaying = true;
 
