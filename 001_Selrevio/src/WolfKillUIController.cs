@@ -298,7 +298,7 @@ public class WolfKillUIController : IUIController
 
     public void ClearStack()
     {
-        for (int i = 0; i < _UIStackList.Count; i++)
+        for (int i = _UIStackList.Count - 1; i >= 0; i--)
         {
             Close(_UIStackList[i], false);
         }
