@@ -181,6 +181,7 @@ public static class CommonUIUtils
             tw.Join(DG.Tweening.ShortcutExtensions46.DOFade(bg, 178.0f / 255.0f, 0.1f).SetEase(Ease.InSine));
         }
         tw.Join(gameObject.transform.DOScale(Vector3.one, 0.1f).SetEase(Ease.InSine));
+        tw.AppendCallback(ShowAnim);
         tw.Play();
     }
     
