@@ -257,7 +257,7 @@ public class DlgDeluxeCoinSetting : DlgBase
     private bool IsModify()
     {
         // This compares ids, so choosing the option that was already set counts as unmodified.
-        return !(_needCoinsLimits[_currentSelectIndex].id == _initNeedCoinId);
+        return _currentSelectIndex >= 0 && !(_needCoinsLimits[_currentSelectIndex].id == _initNeedCoinId);
     }
 
     #endregion
