@@ -444,7 +444,7 @@ public class DlgDeluxeRoomConfig : DlgBase
         if (_gameTypes[selectedIndex].@lock == 1)
         {
             CommonUIUtils.ShowToast(_gameTypes[selectedIndex].lockDesc);
-            Tp<Dropdown>.Get(m_Cmp["dropdownGameType"]).value = _gameTypes.FindIndex(value => value.id == _gameTypeChoose);
+            Tp<Dropdown>.Get(m_Cmp["dropdownGameType"]).SetValueWithoutNotify(_gameTypes.FindIndex(value => value.id == _gameTypeChoose));
             return;
         }
         _gameTypeChoose = _gameTypes[selectedIndex].id;
@@ -960,7 +960,7 @@ public class DlgDeluxeRoomConfig : DlgBase
                 return;
             }
             pid = _roomSetInfo.gameType;
-            _originalDisableRoles = _roomSetInfo.currDisableRoleIds;
+            _originalDisableRoles = new List<int>(_roomSetInfo.currDisableRoleIds);
 
             // A separate copy is made so that toggling roles cannot change _originalDisableRoles,
             // which IsModify compares against.
@@ -1949,7 +1949,7 @@ public class DlgDeluxeRoomConfig : DlgBase
     {
         ConfTableBoardBase board = ConfTableBoardBase.Get(_gameTypeChoose);
         if (_roomSetInfo.roomRewardCosts != null && (long)_roomSetInfo.roomRewardCosts > 0 &&
-            board.number <= 6)
+            board != null && board.number <= 6)
         {
             TimerManager.Instance.CreateTimer(TimerType.RealTime, false, 1.5f,
                 () => { CommonUIUtils.ShowToast(WkStrHelper.GetSafeStr(10180104)); });
@@ -2570,7 +2570,7 @@ public class DlgDeluxeRoomConfig : DlgBase
             if (checkLock && limits != null && index < limits.Count)
             {
                 var limitItem = limits[index];
-                var lockProperty = limitItem.GetType().GetProperty("@lock");
+                var lockProperty = limitItem.GetType().GetProperty("lock");
                 var lockDescProperty = limitItem.GetType().GetProperty("lockDesc");
                 
                 if (lockProperty != null && (int)lockProperty.GetValue(limitItem) == 1 && lockDescProperty != null)

@@ -81,6 +81,8 @@ namespace UnityEngine.UI
             set => Set(value);
         }
 
+        public void SetValueWithoutNotify(int input) => Set(input, false);
+
         private void Set(int value, bool sendCallback = true)
         {
             if (value == m_Value || options.Count == 0)
