@@ -453,7 +453,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
         }
 
 
-        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenu"]).SetText(m_CoinDropDown[0].CoinCount + "");
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenu"]).SetText(curSelectCoinNum + "");
     }
 
 
@@ -472,11 +472,11 @@ public partial class DlgDeluxeUpgrade : DlgBase
         if (m_DiamondDropDown.Count > 0)
         {
             m_DiamondDropDown[0].IsChoose = true;
+            curSelectDiamondNum = Convert.ToInt32(m_DiamondDropDown[0].CoinCount);
         }
 
 
-        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenuDiamond"]).SetText(m_DiamondDropDown[0].CoinCount + "");
-        curSelectDiamondNum = Convert.ToInt32(m_DiamondDropDown[0].CoinCount);
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenuDiamond"]).SetText(curSelectDiamondNum + "");
     }
 
 
@@ -695,11 +695,11 @@ public partial class DlgDeluxeUpgrade : DlgBase
             }
 
 
-            long total = _maxDiamondCount / 1000;
-            int totalDiveTime = (int) ((_maxDiamondCount - _addValueDiamond * 10) / 5000);
+            long total = _maxDiamondCount / 10;
+            int totalDiveTime = (int) ((_maxDiamondCount - _addValueDiamond * 10) / 50);
 
             Debugger.Log("  _totalDiveTime:" + totalDiveTime);
-            int remain = (int) ((_maxDiamondCount - _addValueDiamond * 10) % 5000);
+            int remain = (int) ((_maxDiamondCount - _addValueDiamond * 10) % 50);
 
 
             Debugger.Log("  _addValue:" + _addValueDiamond);
@@ -720,7 +720,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
                     }
                     else
                     {
-                        int remians = remain / 1000;
+                        int remians = remain / 10;
                         _addValueDiamond += remians;
                     }
 
@@ -735,13 +735,13 @@ public partial class DlgDeluxeUpgrade : DlgBase
                 if (_timesAddDiaMond <= 10)
                 {
                     int addVal = (int) (_maxDiamondCount * 0.02);
-                    _addValueDiamond += addVal / 1000;
+                    _addValueDiamond += addVal / 10;
                     _remainderDiamond = _maxDiamondCount - _addValueDiamond * 10;
                 }
                 else
                 {
                     int addVal = (int) (_remainderDiamond * 0.08);
-                    _addValueDiamond += (int) (addVal / 1000);
+                    _addValueDiamond += (int) (addVal / 10);
                     if (_timesAddDiaMond >= 20)
                     {
                         long re = _maxDiamondCount - _addValueDiamond * 10;
@@ -1101,7 +1101,10 @@ public partial class DlgDeluxeUpgrade : DlgBase
         }
 
         // Marks the first presets as chosen again, matching ResetAddValue.
-        m_CoinDropDown[0].IsChoose = true;
+        if (m_CoinDropDown.Count > 0)
+        {
+            m_CoinDropDown[0].IsChoose = true;
+        }
 
         for (int i = 0; i < m_CoinDropDown.Count; i++)
         {
@@ -1114,7 +1117,10 @@ public partial class DlgDeluxeUpgrade : DlgBase
         Tp<UIPopMenu>.Get(m_Cmp["UIPopMenu"]).ClearOptions();
 
 
-        m_DiamondDropDown[0].IsChoose = true;
+        if (m_DiamondDropDown.Count > 0)
+        {
+            m_DiamondDropDown[0].IsChoose = true;
+        }
 
         for (int i = 0; i < m_DiamondDropDown.Count; i++)
         {
