@@ -536,6 +536,7 @@ public class DlgRoomActivity : DlgBase
              var rewardsList = homeData.rewardsList.FirstOrDefault(item => rank >= item.startRank && rank <= item.endRank);
                  if (rewardsList != null)
                  {
+                     selfRankItemRelatedGo[5].SetActive(true);
                      HttpLoad.inst.LoadGif(rewardsList.closedMinBoxIcon,
                          selfRankItemRelatedGo[5].GetComponent<UIImage>());
                      selfRankItemRelatedGo[6].SetActive(homeData.redDot);
