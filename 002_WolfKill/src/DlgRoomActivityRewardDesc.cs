@@ -78,7 +78,7 @@ public class DlgRoomActivityRewardDesc : DlgBase
         this._activityDetail.SetActive(true);
         RectTransform component = this._activityDetail.GetComponent<RectTransform>();
         Vector2 localPoint;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(component, this.rewardInfo.ScreenPoint, Camera.main, out localPoint);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)component.parent, this.rewardInfo.ScreenPoint, Camera.main, out localPoint);
         // The panel sits 30 units left of and 60 below the tapped point. A tap mapped to (100,
         // 200) puts it at (70, 140).
         component.localPosition = new Vector3((localPoint.x - 30f), localPoint.y - 60f);
