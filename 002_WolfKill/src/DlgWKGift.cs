@@ -104,6 +104,7 @@ public class DlgWKGift : DlgBase
         CurrentSelectUids.Clear();
         TotalGiftUids.Clear();
         UserInfo = null;
+        _curMode = GIFT_MODE_CHAT_ROOM;
         giveAllPlayer = false;
         GiftBagList.Clear();
         GiftMagicList.Clear();
