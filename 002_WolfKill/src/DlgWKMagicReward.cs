@@ -107,6 +107,7 @@ public class DlgWKMagicReward : DlgBase
             return;
         }
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("MagicGold_SetMoneyInfo_WK");
+        m_GiftList = obj as List<OpenMagicResponse>;
         InitRewardList();
     }
 
