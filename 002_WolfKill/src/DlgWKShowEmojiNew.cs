@@ -151,7 +151,12 @@ public class DlgWKShowEmojiNew : DlgBase
         for (int i = 0; i < recvUserIdArr.Length; i++)
         {
             int uid = Convert.ToInt32(recvUserIdArr[i]);
-            var targetpos = GetReceiverPos(uid, response.GiveUserId).Value;
+            var receiverPos = GetReceiverPos(uid, response.GiveUserId);
+            if (!receiverPos.HasValue)
+            {
+                continue;
+            }
+            var targetpos = receiverPos.Value;
             for (int j = 1; j <= comboNum; j++)
             {
                 // The count goes up before the async load, so CheckClose will not close the dialog
@@ -226,6 +231,9 @@ public class DlgWKShowEmojiNew : DlgBase
     void ShowOneSpineAnimNew(float delaytime, Vector3 targetposition, int emojiId)
     {
         var info = emojiSpineInfoDic[emojiId];
+        var fromPos = senderPos;
+        var fromAudience = senderIsAudience;
+        var toAudience = receiverIsAudience;
         //显示spine
         ResourceManager.instance.CreateLoader(AssetType.Prefab, info.spineName, info.spineName, (obj =>
         {
@@ -241,6 +249,9 @@ public class DlgWKShowEmojiNew : DlgBase
             var sk = GetSpinieAnim(emojiId, target);
             var parentObject = m_Cmp["rootSpine"] as GameObject;
             target.transform.parent = parentObject.transform;
+            senderPos = fromPos;
+            senderIsAudience = fromAudience;
+            receiverIsAudience = toAudience;
             target.transform.position = senderPos;
             this.SetSpineScale(emojiId,targetposition,target);
 
@@ -326,6 +337,9 @@ public class DlgWKShowEmojiNew : DlgBase
     void PlaySpineMoveAnim(float delaytime, int emojiId, GameObject obj, Vector3 targetposition,SkeletonGraphic sk)
     {
         var animInfo = this.emojiSpineInfoDic[emojiId];
+        var fromPos = senderPos;
+        var fromAudience = senderIsAudience;
+        var toAudience = receiverIsAudience;
         var startTime = this.GetSpineAnimTime(sk, animInfo.startName);
         var moveTime = this.GetSpineAnimTime(sk, animInfo.moveName);
         var endTime = this.GetSpineAnimTime(sk, animInfo.endName);
@@ -336,6 +350,9 @@ public class DlgWKShowEmojiNew : DlgBase
             .AppendCallback(() =>
             {
                 //播放起始动画，获取起始动画时间
+                senderPos = fromPos;
+                senderIsAudience = fromAudience;
+                receiverIsAudience = toAudience;
                 if (changeRotateList.Contains(emojiId))
                 {
                     float ang = GetAngleBetweenPoints(senderPos, targetposition);
@@ -349,6 +366,9 @@ public class DlgWKShowEmojiNew : DlgBase
             .AppendCallback(() =>
             {
                 //播放移动动画，获取移动动画时间
+                senderPos = fromPos;
+                senderIsAudience = fromAudience;
+                receiverIsAudience = toAudience;
                 if (moveTime > 0 && changeRotateList.Contains(emojiId))
                 {
                     float ang = GetAngleBetweenPoints(senderPos, targetposition);
