@@ -48,8 +48,8 @@ public class DlgWKShowGiftBarrage : DlgBase
         //如果列表已经没有连送动画
         if (m_GiftList.Count == 0){
             //如果有连送动画正在播放
-            if (isOnshow){
-                // A banner lasts 4 s, so this check can close the dialog while one is still
+            if (isOnshow && !DOTween.IsTweening(this)){
+                // A banner lasts 4 s, so this check waits until no banner is still
                 // scrolling.
                 isOnshow = false;
                 Close();
@@ -137,7 +137,7 @@ public class DlgWKShowGiftBarrage : DlgBase
             isOnshow = false;
             if (m_GiftList.Count == 0)
                 Close();
-        }).Play();
+        }).SetTarget(this).Play();
 
     }
 
