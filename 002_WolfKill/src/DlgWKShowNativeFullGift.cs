@@ -42,6 +42,7 @@ public class DlgWKShowNativeFullGift : DlgBase
     {
         base.Clear();
         m_GiftList.Clear();
+        isOnshow = false;
     }
 
 
@@ -63,8 +64,8 @@ public class DlgWKShowNativeFullGift : DlgBase
             return;
         }
 	
-		// Only an SDK reply clears this flag: either a failure code, or a success whose icon path
-		// leads to CloseGift.
+		// An SDK reply clears this flag (a failure code, or a success once its icon has flown or
+		// when it has none), and so does hiding the dialog.
 		isOnshow = true;
         // The balance is refreshed when playback is requested, not when it ends.
         if (response.teacherid == Store.userData.uid)
@@ -152,6 +153,7 @@ public class DlgWKShowNativeFullGift : DlgBase
     {
         base.OnHide(Code);
 		AMessageProcess.DelMessageListenerStr((int)Module.MsgIDDef.SDK_MSG,OnPlayFinish);
+		isOnshow = false;
     }
 
     public override void OnShow()
@@ -169,6 +171,8 @@ public class DlgWKShowNativeFullGift : DlgBase
 			{
 				if (!string.IsNullOrEmpty(call_back.icon))
 					ShowImage(call_back.icon,call_back.pos);
+				else
+					CloseGift();
             }
             else
             {
