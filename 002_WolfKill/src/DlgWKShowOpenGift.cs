@@ -29,7 +29,7 @@ public class DlgWKShowOpenGift : DlgBase
 
     private void UpdateTime()
     {
-        if (m_GiftList.Count > 0 && m_GiftList.Count < 10)
+        if (m_GiftList.Count > 0)
         {
             var giftResponse = m_GiftList.Dequeue();
             ShowSvga(giftResponse);
