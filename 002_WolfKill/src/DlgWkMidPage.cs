@@ -437,6 +437,10 @@ public partial class DlgWkMidPage : DlgBase
 
             if (string.IsNullOrEmpty(btnKey))
             {
+                if (items.Count > i)
+                {
+                    items[i].SetActive(false);
+                }
                 continue;
             }
 
