@@ -241,7 +241,7 @@
 		public static readonly string CoinExchange = WKApiGameServer + "/user/diamondExCoin?autoExStatus={0}&exchangeData={1}";
 		public static readonly string WalletInfo = WKApiGameServer + "/wallet/info";
 		public static readonly string Wallet_setRechargeSuredFlag = papiDomain + "/wallet/setRechargeSuredFlag?money={0}&format=json";
-		public static readonly string YueKaH5 = "https://y-test.platform.example/events/wolfcard3d";
+		public static readonly string YueKaH5 = "https://y" + suffix_2 + ".platform.example/events/wolfcard3d";
 		public static readonly string GetMonthCardInfo = WKApiGameServer + "/user/vipCard/infoV2?platform={0}";
 		/// <summary>
 		/// selectedRewards is one placeholder and is inserted as is. Any list it carries must be
