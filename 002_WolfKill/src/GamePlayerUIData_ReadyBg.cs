@@ -60,6 +60,10 @@ public class GamePlayerUIData_ReadyBg : MonoBehaviour
             // Config rows start at 1, so season level 0 reads row 1. Rating 6 picks rankSpine1 and
             // rating 7 picks rankSpine2; any other rating hides both.
             ConfTableRankStar conf = ConfTableRankStar.Get(seasonLv + 1);
+            if (conf == null)
+            {
+                conf = ConfTableRankStar.Get(1);
+            }
             int lvItem = conf.rating_level;
             isRank1 = lvItem == 6;
             isRank2 = lvItem == 7;
@@ -77,6 +81,8 @@ public class GamePlayerUIData_ReadyBg : MonoBehaviour
         else
         {
             Rank.text = tag;
+            rankSpine1.gameObject.SetActive(false);
+            rankSpine2.gameObject.SetActive(false);
         }
 
         OwnerImg.SetActive(isOwn);
