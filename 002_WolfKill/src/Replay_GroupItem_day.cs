@@ -90,7 +90,7 @@ public class Replay_GroupItem_day : MonoBehaviour
                     items.gameObject.SetActive(attackDatas[i].voteShows.Count > 0 || attackDatas[i].voteSeatIds_giveUp.Count > 0);
                     SetItem(attackDatas[i], items);
                 }
-                else if (attackDatas[i].replayType != EReplayType.VORE_BCT_PK)
+                else if (attackDatas[i].replayType == EReplayType.VOTE_PK || attackDatas[i].replayType == EReplayType.VORE_PLLICE_PK || attackDatas[i].replayType == EReplayType.VORE_BCT_PK)
                 {
                     var parent_PK = GameObject.Instantiate<Replay_GroupItem_TicketPK>(replay_GroupItem_Ticket_PK, groupRoot);
                     parent_PK.gameObject.SetActive(true);
@@ -193,6 +193,7 @@ public class Replay_GroupItem_day : MonoBehaviour
         if (oneData.voteSeatIds_giveUp.Count > 0)
         {
             var item = GameObject.Instantiate<Replay_GroupItem_Ticket>(replay_GroupItem_Ticket, parent);
+            item.gameObject.SetActive(true);
             item.SetDataVote_GiveUp(oneData, oneData.voteSeatIds_giveUp, vtShows.Count <= 0);
         }
     }
