@@ -191,6 +191,7 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
                     ? "<color='#EBEBF5af'>已接受图片,</color> <color='#2683CB'>立刻前去查看</color>"
                     : "<color='#EBEBF5'>已发送图片,</color> <color='#2683CB'>立刻前去查看</color>";
                 imgMsg.relatedGameObject[0].GetComponent<UIText>().SetText(tmpS);
+                panelRectTransform.GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
                 panelRectTransform.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
                 {
                     object[] param = {0, DlgWKChatRoomPrivateChat._ins.Uid, 1};
@@ -279,7 +280,7 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
                 }
                 else
                 {
-                    if (openSendResponse.type != 11)
+                    if (openSendResponse != null && openSendResponse.type != 11)
                     {
                         imgMsg.gameObject.SetActive( false);
                     }
@@ -287,7 +288,7 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
 
                 // Type 20 is a game invite. Only typeid 32 gets the invite text, and any other
                 // value shows the unsupported notice.
-                if (response.type == 20)
+                if (response != null && response.type == 20)
                 {
                     imgMsg.gameObject.SetActive( true);
                     var inviteResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<WKNimMsgInviteResponse>(ext);
@@ -296,6 +297,7 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
                         : "该消息类型当前不可查看";
                     var uiTxt = imgMsg.relatedGameObject[0].GetComponent<UIText>();
                     uiTxt.SetText(txt);
+                    panelRectTransform.GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
                     panelRectTransform.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
                     {
                         object[] param = {0, DlgWKChatRoomPrivateChat._ins.Uid, 1};
