@@ -240,9 +240,9 @@ public class WKDateTimeConvert
     
     public static string ToSelrevioMsgTimeStrFromStandardTimeStrByMsgListSys(string timeStr)
     {
-        // Expects slashes, a single-digit month and a two-digit day. A two-digit month fails the
+        // Expects slashes, with a one- or two-digit month and day. Anything else fails the
         // match, and the string is returned unchanged.
-        string timeStrFormat = @"^\d{4}/\d{1}/\d{2} \d{2}:\d{2}(:\d{2})?$";
+        string timeStrFormat = @"^\d{4}/\d{1,2}/\d{1,2} \d{2}:\d{2}(:\d{2})?$";
         var isValid = Regex.IsMatch(timeStr, timeStrFormat);
         if (!isValid)
         {
