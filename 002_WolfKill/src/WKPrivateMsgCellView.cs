@@ -35,6 +35,8 @@ public class WKPrivateMsgCellView : MonoBehaviour
     int dataType  = 0; 
     public GameObject[] relatedGameObject;
     private UIImage imgIcon;
+    private WKPrivateMsgCellData boundCellData;
+    private RectOffset basePadding;
 
     public void OnEnable()
     {
@@ -147,6 +149,7 @@ public class WKPrivateMsgCellView : MonoBehaviour
         // Sign of cellType picks side-specific behaviour (red dot, sender/receiver names, invite
         // padding); |cellType| == 1 is a bubble row, anything else a centred text row.
         this.dataType = cellData.cellType;
+        this.boundCellData = cellData;
 
         var nimMsgType = cellData.nimMsg != null ? (WKNIMMessageType)cellData.nimMsg.MessageType : (WKNIMMessageType)1000;
         if (Math.Abs(cellData.cellType) == 1)
@@ -163,6 +166,14 @@ public class WKPrivateMsgCellView : MonoBehaviour
             GameObject AudioDot = relatedGameObject[8];
             var LogDelete = relatedGameObject[9].transform;
             var inviteItem = relatedGameObject[10];
+            var hLayout = panelRectTrsf.GetComponent<HorizontalLayoutGroup>();
+            if (basePadding == null)
+            {
+                basePadding = new RectOffset(hLayout.padding.left, hLayout.padding.right, hLayout.padding.top, hLayout.padding.bottom);
+            }
+            hLayout.padding.left = basePadding.left;
+            hLayout.padding.right = basePadding.right;
+            inviteItem.SetActive(false);
 
             // cellType 1 shows the dot only for refused log status; -1 gets its dot from the audio
             // branch below.
@@ -200,6 +211,7 @@ public class WKPrivateMsgCellView : MonoBehaviour
                 var finalStr = EmojiHelper.ReplaceEmojiToTMPText((cellData.nimMsg as WKNIMTextMessage)?.TextContent);
                 msgText.fontSize = 40;
                 msgText.SetText(finalStr);                                            
+                panelRectTrsf.GetComponent<Button>().onClick.RemoveAllListeners();
             }
             else if (nimMsgType == WKNIMMessageType.kNIMMessageTypeAudio)
             {
@@ -252,16 +264,16 @@ public class WKPrivateMsgCellView : MonoBehaviour
                     // other rows with the same attachment reuse the file.
                     ResourceManager.instance.W3Load(audioMsg.AudioAttachment.RemoteUrl, audioMsg.AudioAttachment.MD5 + "." + audioMsg.AudioAttachment.FileExtension, Application.persistentDataPath, (string url, string s, string s2, WWW w) =>
                     {
-                        var filePath = Path.Combine(Application.persistentDataPath, s);
+                        var filePath = Path.Combine(Application.persistentDataPath, Path.GetFileName(s));
 
                         DlgWKPrivateMsg._ins.AudioDownloadDic[audioMsg.AudioAttachment.MD5] = filePath;
 
                         File.WriteAllBytes(filePath, w.bytes);
 
-                        // The play listener is attached only if the dialog is still open when the
-                        // download finishes. Until then this branch gives the button no play
-                        // handler.
-                        if (DlgWKPrivateMsg._ins.isOpen)
+                        // The play listener is attached only if the dialog is still open and this
+                        // cell still shows the same message when the download finishes. Until then
+                        // this branch gives the button no play handler.
+                        if (DlgWKPrivateMsg._ins.isOpen && this.boundCellData == cellData)
                         {
                             // Cells are reused, so listeners from an earlier message are removed
                             // before adding; otherwise one click would run several handlers.
@@ -612,6 +624,7 @@ public class WKPrivateMsgCellView : MonoBehaviour
         }
         else
         {
+            this.iconLoaded = false;
             this.iconUrl = url;
         }
     }
