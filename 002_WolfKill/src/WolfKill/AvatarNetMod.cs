@@ -1015,6 +1015,11 @@ namespace WolfKill
             string json = await HttpRequestUtil.POSTAsync( $"{LE_COMMON_API.getPlayerDataUrl}?toUserId={uid}", string.Empty);
             // Dequeue comes after the await. Only one chain runs at a time, and new uids go to the
             // tail, so this removes the same uid that was peeked.
+            if (m_requestQueue.Count == 0)
+            {
+                m_isLoading = false;
+                return;
+            }
             int dequeUid = m_requestQueue.Dequeue();
             if (string.IsNullOrEmpty(json))
             {
@@ -1226,10 +1231,9 @@ namespace WolfKill
                             if (defaultSex == 0)
                             {
                         
-                                // The batch response carries homeData.sex. Any value of 0 or below
-                                // maps to 2 and any positive value maps to 1, for example 0 → 2
-                                // and 1 → 1.
-                                int playerSex = tmpData.homeData.sex <= 0 ? 2 : 1;
+                                // The batch response carries homeData.sex. Only 1 maps to 1 and
+                                // any other value maps to 2, for example 0 → 2, 1 → 1 and 2 → 2.
+                                int playerSex = tmpData.homeData.sex == 1 ? 1 : 2;
                                 m_sexDic[tmpData.userId] = playerSex;
                                 if (Selrevio.Const.Store.userData.uid == tmpData.userId)
                                 {
