@@ -181,7 +181,7 @@ namespace WolfKill
 
         private void UpdateItemFunction(int index, Transform item)
         {
-            if (_outComeList.Count < index)
+            if (_outComeList.Count <= index)
             {
                 return;
             }
