@@ -53,9 +53,7 @@ namespace WolfKill
         public int CompareTo(OneReplayData other)
         {
             if (other == null) { return 1; }
-            if (timeSpan > other.timeSpan)
-            { return 1; }
-            return -1;
+            return timeSpan.CompareTo(other.timeSpan);
         }
     }
 
