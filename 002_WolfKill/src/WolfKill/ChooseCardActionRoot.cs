@@ -169,6 +169,8 @@ namespace WolfKill
                 card.HandleClickCardIndex(index);
             }
 
+            SetSkillParam(_skillIds[index]);
+
             // Any pending timer is dropped first, so a burst of picks confirms once. For example,
             // picks at 0 s and 0.5 s confirm once, at 1.5 s.
             ClearTimer();
