@@ -29,7 +29,7 @@ namespace WolfKill
 			// A blank or whitespace color leaves the number's color unchanged.
 			if (!color.IsNullOrWhitespace())
 			{
-				CommonUIUtils.SetColor(numText.text, color);
+				numText.text = CommonUIUtils.SetColor(numText.text, color);
 			}
 		}
 	}
