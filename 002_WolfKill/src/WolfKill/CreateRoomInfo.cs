@@ -121,9 +121,18 @@ namespace WolfKill
                 dropdownGameType.value = 0;
             }
 
+            foreach (Transform child in objParentBackground.transform)
+            {
+                if (child.gameObject != objItemBackground)
+                {
+                    Destroy(child.gameObject);
+                }
+            }
+
             for (int i = 0; i < data.imageAttachments.Count; i++)
             {
                 var tab = Instantiate(objItemBackground, objParentBackground.transform);
+                tab.SetActive(true);
                 var scriptItem = tab.GetComponent<CreateRoomBackgroundItem>();
 
                 scriptItem.Init(data.imageAttachments[i], i == 0);
