@@ -195,7 +195,7 @@ namespace WolfKill
         /// </summary>
         private void OnConfirmBtnClick(int conId, object obj)
         {
-            int exp = limitData.donateExps[m_CurrentSelectExpIndex];
+            int exp = m_CurrentSelectExpIndex >= 0 ? limitData.donateExps[m_CurrentSelectExpIndex] : limitData.currDonateExp;
             int diwei = limitData.ratingRanks[m_CurrentSelectDwIndex].level;
             IxsaRa.Singleton<DeluxeRoomMod>.Inst.SetRoomJoinLimit(exp, diwei);
         }
