@@ -120,6 +120,8 @@ namespace WolfKill
         {
             base.OnShow();
 
+            InitUI();
+
             InitEventListener();
         }
 
