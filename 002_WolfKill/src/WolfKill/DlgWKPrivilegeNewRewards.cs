@@ -138,12 +138,20 @@ namespace WolfKill
         {
             // The background goes transparent immediately (duration 0). The dialog shrinks to 0.1
             // over 0.2s while the panel moves for 0.5s, and Close runs when the move finishes.
-            _bgGo.GetComponent<UIImage>().DOFade(0f, 0f);
+            var bgImage = _bgGo.GetComponent<UIImage>();
+            var bgAlpha = bgImage.color.a;
+            var oriScale = m_Dlg.gameObject.transform.localScale;
+            bgImage.DOFade(0f, 0f);
             m_Dlg.gameObject.transform.DOScale(new Vector3(0.1f, 0.1f), 0.2f);
             var startPosTr = _rewardGo.transform;
             // Needs targetPosTr, which is set only when Open received a param.
             var targetPos = _targetPosTr.position;
             startPosTr.DOMove(targetPos, 0.5f, false).OnComplete(delegate() {
+                var bgColor = bgImage.color;
+                bgColor.a = bgAlpha;
+                bgImage.color = bgColor;
+                m_Dlg.gameObject.transform.localScale = oriScale;
+                _rewardGo.transform.rectTransform().localPosition = _rewardOriPos;
                 Close();
             });
         }
