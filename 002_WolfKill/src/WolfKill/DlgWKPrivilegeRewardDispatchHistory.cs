@@ -140,7 +140,7 @@ namespace WolfKill
             if (_uiItemList.Count == 0)
             {
                 int count = 15;
-                for (int i = 1; i < count; i++)
+                for (int i = 0; i < count; i++)
                 {
                     var go = UnityEngine.Object.Instantiate(_cellTemplate, _contentGo.transform);
                     var item = go.GetComponent<WKPrivilegeRewardHistoryItem>();
