@@ -174,6 +174,14 @@ namespace WolfKill
 
         private void RefreshItemList(WKShopItem itemData)
         {
+            for (int i = 0; i < itemList.Count; i++)
+            {
+                if (itemList[i].sn == itemData.sn)
+                {
+                    itemList[i] = itemData;
+                    break;
+                }
+            }
             for (int i = 0; i < goodsList.Count; i++)
             {
                 if (goodsList[i].sn == itemData.sn)
