@@ -188,7 +188,7 @@ namespace WolfKill
                 items[3].SetActive(!question.questionOptions[i].answerRight && question.questionOptions[i].answerSelect);
             }
 
-            _showNextObj.SetActive(false);
+            _showNextObj.SetActive(hadAnswerIndex != -1);
         }
 
         //更新当前题目答案
