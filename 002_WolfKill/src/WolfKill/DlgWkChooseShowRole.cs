@@ -156,7 +156,7 @@ namespace WolfKill
                 _endCountDown = null;
             }
             long serverTime = TimerManager.ServerTime;
-            long endTime = TimerManager.ServerTime + 10;
+            long endTime = TimerManager.ServerTime + 10 * 1000;
             // Role -1 always shows the countdown. Other roles show it only while the table holds
             // phase 1010003, and otherwise show the normal text.
             if (RoleID == -1)
