@@ -166,6 +166,7 @@ namespace WolfKill
             // Restores the scale that DealShare shrinks to 0.85 for the capture.
             panelDW.transform.localScale = Vector3.one;
             InitRecordPart();
+            InitRewardPart();
             SetBotBtnsInfo();
         }
 
@@ -242,11 +243,22 @@ namespace WolfKill
             // gain.
             speed = Mathf.Ceil(addScore * Time.deltaTime / 2);
             float oldScore = WkDuanweiMod.Inst.GetDuanweiCurrentScoreByData(beforeData.sn, gameResultInfo.LastScore);
-            // A zero or negative change plays no animation, so the bar stays at the starting
-            // score.
+            // A zero or negative change plays no animation; the bar, title and Spine jump to the
+            // current score and rank.
             if (addScore > 0)
             {
                 AddScore(addScore, oldScore, gameResultInfo.lastRatingLevel);
+            }
+            else
+            {
+                SetTitle(afterData.rating, afterData.rating_level);
+                _levelSpine.PlaySpine($"idle{afterData.rating_level}", false);
+                currentSpine = afterData.rating_level;
+                float current = WkDuanweiMod.Inst.GetDuanweiCurrentScoreByData(afterData.sn, gameResultInfo.currentScore);
+                float max = WkDuanweiMod.Inst.GetDuanweiMaxScoreByLevel(afterData.sn);
+                _sliderStarScore.value = current / max;
+                _txtCurrent.text = current.ToString();
+                _txtMax.text = max.ToString();
             }
         }
 
@@ -311,6 +323,10 @@ namespace WolfKill
             _txtResult.text = gameResultInfo.isMyWin ? "本局胜利" : "本局失败";
             // The total shown is the sum of these four score parts.
             int totalScore = gameResultInfo.actionScore + gameResultInfo.continueWinScore + gameResultInfo.ProtectScore + gameResultInfo.NewActionScore;
+            _txtBaseScore.text = gameResultInfo.actionScore.ToString();
+            _txtProtectScore.text = gameResultInfo.ProtectScore.ToString();
+            _txtActionScore.text = gameResultInfo.NewActionScore.ToString();
+            _txtMutWinScore.text = gameResultInfo.continueWinScore.ToString();
             _txtTotalScore.text = totalScore.ToString();
         }
 
@@ -346,6 +362,11 @@ namespace WolfKill
                     }
                     goodsItem.SetActive(true);
                     goodsItem.SetTempItemData(tempItemList[i]);
+                }
+                // Pooled items past this result's rewards are an earlier result's, so they hide.
+                for (int i = tempItemList.Count; i < itemList.Count; i++)
+                {
+                    itemList[i].SetActive(false);
                 }
             }
         }
