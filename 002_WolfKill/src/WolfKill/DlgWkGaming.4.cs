@@ -540,8 +540,8 @@ namespace WolfKill
                 }
                 // showTime is indexed 1-based by the room audio type, and an out-of-range type
                 // falls back to 1. With 3 entries, type 2 reads showTime[1], while type 3 reads
-                // showTime[0]. The value is divided by 1000, so 3500 becomes a 3.5 second display.
-                int roomAudioType = Singleton<WkAudioMod>.Inst.NowRoomAudioType >= cfg.showTime.Length ? 1 :
+                // showTime[2]. The value is divided by 1000, so 3500 becomes a 3.5 second display.
+                int roomAudioType = Singleton<WkAudioMod>.Inst.NowRoomAudioType > cfg.showTime.Length ? 1 :
                     Singleton<WkAudioMod>.Inst.NowRoomAudioType;
                 CheckAndPlayHint(str, cfg.showTime[roomAudioType - 1] / 1000f, 2,  cfg.showPriority, null);
             }
