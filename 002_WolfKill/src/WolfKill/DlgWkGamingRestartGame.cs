@@ -39,6 +39,7 @@ namespace WolfKill
         private UIItem _VoteResultAreaUIItem;                        // 投票结果区
         private GameObject _BtnOpenPanelGo, _BtnClosePanelGo;
         private Vector2 _panelOriPos;
+        private bool _panelOriPosRecorded;
         private float _panelWidth;                                  // 透视窗口固定宽度
         private float _panelOffX;                                   // 窗口锚点X
         private GmTimer mTimerVote;
@@ -125,6 +126,7 @@ namespace WolfKill
                 TimerManager.Instance.RemoveTimer(mTimerVoteResult);
                 mTimerVoteResult = null;
             }
+            _panelOriPosRecorded = false;
             base.OnDestroy();
         }
         public override void Clear()
@@ -164,8 +166,13 @@ namespace WolfKill
         }
         private void RecordOriPos()
         {
-            // This is recorded on every show, so ClosePanel and OpenPanel both work from the
-            // panel's position at that moment.
+            // This is recorded on the first show only, so ClosePanel and OpenPanel both work from
+            // the panel's original position.
+            if (_panelOriPosRecorded)
+            {
+                return;
+            }
+            _panelOriPosRecorded = true;
             _panelOriPos = _PanelRt.localPosition;
             _panelWidth = _PanelRt.sizeDelta.x;
             _panelOffX = _PanelRt.anchoredPosition.x;
