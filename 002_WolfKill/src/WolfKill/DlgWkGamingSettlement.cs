@@ -230,9 +230,9 @@ namespace WolfKill
                     _item.SetGrainAnimation(sInfo.GrainUrl);
                 }
 
-                // speakBtn is one shared object, so the last real seat rendered decides whether it
-                // is visible.
-                bool bShowApply = TablePlayerMod.Inst.GetSelf() == null || player.IsAudience(); //观众不显示麦位申请
+                // speakBtn is one shared object, shown unless the local user is absent or in the
+                // audience.
+                bool bShowApply = TablePlayerMod.Inst.GetSelf() == null || TablePlayerMod.Inst.GetSelf().IsAudience(); //观众不显示麦位申请
                 speakBtn.SetActive(!bShowApply);
                 //死亡原因
                 string str = "";
@@ -614,13 +614,13 @@ namespace WolfKill
 
         private void OnPlayerSpeakStateChange(int uid, int status)
         {
-            // Own status is handled by OnBtnClick_speak. For others, the itemDic indexer throws if
-            // the seat id was never added.
+            // Own status is handled by OnBtnClick_speak. For others, seat ids that were never
+            // added are skipped.
             if (uid == Selrevio.Const.Store.userData.uid) return;
             int seatId = RoomMod.Inst.GetSeatIdByUid(uid);
-            if (itemDic[seatId] != null)
+            if (itemDic.TryGetValue(seatId, out GamePlayerUIData seatItem) && seatItem != null)
             {
-                itemDic[seatId].SetSpeak(isSpeakING);
+                seatItem.SetSpeak(status == 1);
             }
         }
 
