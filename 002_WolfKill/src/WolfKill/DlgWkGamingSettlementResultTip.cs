@@ -62,11 +62,17 @@ namespace WolfKill
         /// </summary>
         public void RefreshUI()
         {
-            // The instance is shared across opens, so all three win effects are reset before one
-            // is switched on.
+            // The instance is shared across opens, so all three win effects, victory animations and
+            // contents are reset before one is switched on.
             goodWinEffect.SetActive(false);
             wolfWinEffect.SetActive(false);
             thirdWinEffect.SetActive(false);
+            goodVictory.gameObject.SetActive(false);
+            wolfVictory.gameObject.SetActive(false);
+            ThirdVictory.gameObject.SetActive(false);
+            goodContent.SetActive(false);
+            wolfContent.SetActive(false);
+            thirdContent.SetActive(false);
             var victoryCamp = gameResultInfo.victoryCamp;
             IxsaRa.Singleton<WkAudioMod>.Inst.PlayWinAudio(victoryCamp);
             Spine.Unity.SkeletonGraphic skeletonGraphic_leg;
@@ -80,7 +86,7 @@ namespace WolfKill
                     goodWinEffect.SetActive(true);
                     // With coins, the MVP mark and the multiplier badge follow isMvp together. The
                     // coin group appears only when isMyWin. Without coins, only an MVP sees the
-                    // content, with no coin parts. Otherwise the content is left untouched.
+                    // content, with no coin parts. Otherwise the content stays hidden.
                     if (gameResultInfo.isNeedCoin)
                     {
                         goodContent.SetActive(true);
