@@ -25,6 +25,7 @@ namespace WolfKill
             base.OnInit(go);
             InitUIEvent();
             InitUIObjs();
+            RecordOriPos();     // 记录审判窗口位置
         }
 
         #region  UI组件
@@ -64,8 +65,13 @@ namespace WolfKill
             _VoteResultAreaUIItem = _VoteResultAreaGo.GetComponent<UIItem>();
             _BtnOpenPanelGo = objs[7];
             _BtnClosePanelGo = objs[8];
+            RefreshCampText();
+        }
 
-            // The camp text is filled in here in OnInit, not in OnShow. An unmapped camp gives an
+        private void RefreshCampText()
+        {
+            GameObject[] objs = m_Dlg.relatedGameObject;
+            // The camp text is filled in on every show. An unmapped camp gives an
             // empty string, which leaves the camp part of both lines blank.
             string campStr = GetSurrenderCampStr();
             UIText text = objs[9].GetComponent<UIText>();
@@ -91,9 +97,8 @@ namespace WolfKill
             base.OnShow();
             InitEventListener();
 
-            // This must run before OpenPanel, because OpenPanel moves the panel back to the
-            // position recorded here.
-            RecordOriPos();     // 记录审判窗口位置
+            // OpenPanel moves the panel back to the position recorded once in OnInit.
+            RefreshCampText();
             RefreshUIStyle();   // 根据当前状态刷新界面样式
             OpenPanel();        // 打开判定窗口
         }
@@ -174,8 +179,8 @@ namespace WolfKill
         }
         private void RecordOriPos()
         {
-            // This is recorded on every show, so ClosePanel and OpenPanel both work from the
-            // panel's position at that moment.
+            // This is recorded once at init, so ClosePanel and OpenPanel both work from the
+            // panel's original position.
             _panelOriPos = _PanelRt.localPosition;
             _panelWidth = _PanelRt.sizeDelta.x;
             _panelOffX = _PanelRt.anchoredPosition.x;
