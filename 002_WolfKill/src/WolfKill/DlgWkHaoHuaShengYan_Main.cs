@@ -876,7 +876,7 @@ namespace WolfKill
 
             var list = GetRankList();
             //index从0开始，Info数据中要从index=3处开始
-            var listCount = list.Count - 3;
+            var listCount = list != null ? list.Count - 3 : 0;
             if (list == null || index >= listCount)
             {//定高列表有东西可以刷新，所以得用满格的空白Rank
                 // The list has a fixed height, so cells past the data still show a blank row with
