@@ -414,7 +414,7 @@ namespace WolfKill
             groupStarUp.SetActive(true);
             spineStarUp.AnimationState.SetAnimation(0, "start1", false);
             SetStarUpText(curInfo.BeforeStar, upNum);
-            string animName = StarUpAnimList[upNum - 1];
+            string animName = StarUpAnimList[Math.Min(upNum, StarUpAnimList.Count) - 1];
             groupStarUpAnim.Play(animName);
         }
 
