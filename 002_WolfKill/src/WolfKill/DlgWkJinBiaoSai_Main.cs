@@ -206,7 +206,7 @@ namespace WolfKill
             var rankList = isTotalRank ? homeData.totalRankList : homeData.rankList;
             // Row index 0 is the fourth rank, since the top three are shown apart. With 20
             // entries, rows 0 to 16 get data and later rows get placeholders.
-            int mCutRankNum = rankList.Count - 3;
+            int mCutRankNum = rankList != null ? rankList.Count - 3 : 0;
             if (rankList != null && nItem_Idx < mCutRankNum)
             {
                 JinBiaoSai_HomeRank rankInfo = rankList[nItem_Idx + 3];
