@@ -334,6 +334,7 @@ namespace WolfKill
 
             m_WheatMap.Clear();
             wheatPosDic.Clear();
+            ChatList.Clear();
         }
 
 
