@@ -76,7 +76,8 @@ public class DlgWkLuxuryRoom_NoticeEvent : DlgBase {
     }
 
     private void RefreshView() {
-        // Element 0 is read before the loop, so an empty list throws here.
+        // Element 0 is read before the loop, so an empty list shows no rows.
+        if (eventNoticeList.Count == 0) return;
         lastDateTime = WKDateTimeConvert.FromTimetag(eventNoticeList[0].date);
         EventItem _eventItem;
         DateItem _dateItem;
