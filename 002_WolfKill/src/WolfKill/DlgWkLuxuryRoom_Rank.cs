@@ -347,7 +347,11 @@ namespace WolfKill
         /// </summary>
         private void OnReloadButtonClick(int a, object b)
         {
-            GetRankData();
+            foreach (var oldPage in m_PageList)
+            {
+                UnityEngine.Object.Destroy(oldPage);
+            }
+            InitUI();
         }
 
         /// <summary>
@@ -376,6 +380,7 @@ namespace WolfKill
             Debugger.Log("PageToByData _currentToggleIndex:" + _currentToggleIndex);
             _currentToggleIndex = index;
             this.currentPage = page;
+            currentList = page.GetComponent<UIItem>().relatedGameObject[0].GetComponent<UIUpdateableScrollingList>();
             var navId = m_toggleIndexToNavId[_currentToggleIndex];
             var roomDataList = GetRoomDataList(navId);
             if (roomDataList.Count == 0)
