@@ -133,7 +133,8 @@ namespace WolfKill
         {
             HandleBeforeMessage();
 
-            GmTimer t = TimerManager.Instance.CreateTimer(TimerType.Sec, false, _everyShowTime, OnNewTimerCountDown);
+            GameObject go = null;
+            GmTimer t = TimerManager.Instance.CreateTimer(TimerType.Sec, false, _everyShowTime, () => OnNoticeTimerCountDown(go));
             GameObject prefab;
             UIText uiText;
             if (dm.type == DlgMsgType.Normal)
@@ -151,7 +152,7 @@ namespace WolfKill
             // The text is set on the template before cloning, so the clone carries it.
             uiText.text = dm.content;
             
-            GameObject go = UnityEngine.Object.Instantiate(prefab, prefab.transform.parent);
+            go = UnityEngine.Object.Instantiate(prefab, prefab.transform.parent);
             go.SafeActive(true);
             // Location 3 starts the stack 600 units lower.
             if (location == 3)
@@ -185,7 +186,7 @@ namespace WolfKill
         }
 
         /// <summary>
-        /// Always removes the oldest notice, whichever timer fired. Its own timer is cancelled, so
+        /// Always removes the oldest notice. Its own timer is cancelled, so
         /// a notice evicted early cannot later remove a newer one.
         /// </summary>
         private void OnNewTimerCountDown()
@@ -205,6 +206,31 @@ namespace WolfKill
                 }
                 GameObject.Destroy(obj);
             }
+            if (_showMessageQueue.Count <= 0)
+            {
+                Close();
+            }
+        }
+
+        // Removes the notice whose own timer fired.
+        private void OnNoticeTimerCountDown(GameObject target)
+        {
+            GmTimer t;
+            if (!m_OnOpen || target == null || !_allTimers.Remove(target, out t))
+            {
+                return;
+            }
+            TimerManager.Instance.RemoveTimer(t);
+            int count = _showMessageQueue.Count;
+            for (int i = 0; i < count; i++)
+            {
+                GameObject obj = _showMessageQueue.Dequeue();
+                if (obj != target)
+                {
+                    _showMessageQueue.Enqueue(obj);
+                }
+            }
+            GameObject.Destroy(target);
             if (_showMessageQueue.Count <= 0)
             {
                 Close();
