@@ -352,7 +352,8 @@ namespace WolfKill
             userInfo = playerInfo.userInfo;
             teamInfo = playerInfo.teamInfo;
             SetUserInfo();
-            RefreshEmojiGiftList();
+            if (!showBG1)
+                RefreshEmojiGiftList();
             RefreshPlayerAuthsBtn();
             SetTeamAudioInfo();
         }
