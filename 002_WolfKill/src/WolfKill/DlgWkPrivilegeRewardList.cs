@@ -117,6 +117,14 @@ namespace WolfKill
                 return;
             }
             TextTitle.SetText(_data.name);
+            for (int c = ContentGo.transform.childCount - 1; c >= 0; c--)
+            {
+                var child = ContentGo.transform.GetChild(c).gameObject;
+                if (child != CellTemplate)
+                {
+                    UnityEngine.Object.Destroy(child);
+                }
+            }
             // Cells are instantiated on every show and are not kept in a list here.
             for (int i = 0; i < _data.awardList.Count; i++)
             {
