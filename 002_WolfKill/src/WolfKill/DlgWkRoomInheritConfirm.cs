@@ -10,6 +10,7 @@ namespace WolfKill
     {
         public override void Open(System.Action closeF, UnityEngine.Transform trs, object param)
         {
+            _heriConsume = 0;
             if (param != null)
             {
                 // param is the diamond cost to show. When it is absent or not above 0,
