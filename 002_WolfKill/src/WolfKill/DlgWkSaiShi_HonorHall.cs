@@ -269,6 +269,7 @@ namespace WolfKill
             var teamUsers = curRankListData[curSelectRankIdx].teamUserIds;
             var teamCount = teamUsers.Count;
             var count = teamUsers.Count;
+            uidList.Clear();
 
 
             // At most modelList.Count members are shown. Extra team members are skipped.
