@@ -192,6 +192,7 @@ namespace WolfKill
         {
             if (obj == null) return;
             Utils.ClearChild(rightBtnsRoot);
+            txzBtnDic.Clear();
             // Any payload that is not a List<JinBiaoSaiTXZ_SeasonData> becomes null after the 'as'
             // cast.
             List<JinBiaoSaiTXZ_SeasonData> seasonList = obj as List<JinBiaoSaiTXZ_SeasonData>;
