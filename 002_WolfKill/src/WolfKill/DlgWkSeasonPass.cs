@@ -194,6 +194,7 @@ namespace WolfKill
                 SetPassportInfo();
                 SetExtraBoxReward();
                 loopListReward.SetDataNum(maxLv);
+                SetExpProgress();
             }
             else
             {
@@ -206,8 +207,8 @@ namespace WolfKill
             // Clearing the flags makes the next task-tab visit request fresh lists.
             dailyTaskDataIsNew = false;
             seasonTaskDataIsNew = false;
-            spLvRewardList.Clear();
-            spLvConfList.Clear();
+            spLvRewardList = new List<SeasonPassLvReward>();
+            spLvConfList = new List<SeasonPassLvConf>();
             dailyTaskList.Clear();
             seasonTaskList.Clear();
 
@@ -555,6 +556,8 @@ namespace WolfKill
             curTopToggleType = 0;
             groupReward.SetActive(true);
             groupTask.SetActive(false);
+            SetExtraBoxReward();
+            SetPassportInfo();
 
             loopListReward.SetDataNum(maxLv);
         }
