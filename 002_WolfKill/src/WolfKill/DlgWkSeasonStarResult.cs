@@ -176,6 +176,7 @@ namespace WolfKill
         private void InitView()
         {
             InitRecordPart();
+            InitRewardPart();
             SetBotBtnsInfo();
         }
 
