@@ -369,8 +369,8 @@ namespace WolfKill
             //赋值
             skeletonSegment.transform.GetChild(info.CurRankLevel - 1).gameObject.SetActive(true);
             
-            // The animation is named by the previous rank, as show1, show2 and so on.
-            skeletonSegment.AnimationState.SetAnimation(0, $"show{info.LastRankLevel}", false);
+            // The animation is named by the current rank, as show1, show2 and so on.
+            skeletonSegment.AnimationState.SetAnimation(0, $"show{info.CurRankLevel}", false);
                 
             int curMaxStarCount = ConfTableRankBase.Get(info.currentRatingLevel).max_star;
             int lastMaxStarCount = ConfTableRankBase.Get(info.lastRatingLevel).max_star;
