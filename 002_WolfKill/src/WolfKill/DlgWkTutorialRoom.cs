@@ -18,6 +18,7 @@ namespace WolfKill
         private TutorialBoardItem _boardItem;
         private UIText _roomRule;
         private RectTransform contentRect;
+        private float _contentBaseHeight;
 
         public override void Open(Action closeF, Transform trs, object param)
         {
@@ -47,6 +48,7 @@ namespace WolfKill
            _boardItem  = _boardItemObj.GetComponent<TutorialBoardItem>();
            _roomRule = relatedGameObject[3].GetComponent<UIText>();
            contentRect = relatedGameObject[4].GetComponent<RectTransform>();
+           _contentBaseHeight = contentRect.sizeDelta.y;
            
             SetEvent(10, 100, OnBackBtnClick);
             SetEvent(10, 500, OnBackBtnClick);
@@ -64,8 +66,9 @@ namespace WolfKill
 
         
         /// <summary>
-        /// Passed to SetRoomInfo as a callback. Each call shrinks again: a height of 500 becomes
-        /// 400, then 320.
+        /// Passed to SetRoomInfo as a callback, which first sizes the board item to its content.
+        /// The content scales from the height read in OnInit: a height of 500 becomes 400, every
+        /// time.
         /// </summary>
         private void ResetSize()
         {
@@ -76,7 +79,7 @@ namespace WolfKill
             rect.sizeDelta = newSize;
             
             Vector2 size = contentRect.sizeDelta;
-            size.y = (contentRect.sizeDelta.y * 0.8f);
+            size.y = (_contentBaseHeight * 0.8f);
             contentRect.sizeDelta = size;
         }
         
