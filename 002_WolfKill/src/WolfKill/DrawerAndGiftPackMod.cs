@@ -486,9 +486,9 @@ namespace WolfKill
                     gameEndGiftInfo.countDown = firstWinPackage.countDown;
                     gameEndGiftInfo.showType = firstWinPackage.showType;
 
-                    // long.Parse throws on a null or non-numeric countDown. That stops the
+                    // Convert.ToInt64 reads a null countDown as 0 and throws on a non-numeric one. That stops the
                     // callback before the red dot is set and before the caller's callback runs.
-                    SetDrawerData(true, long.Parse(firstWinPackage.countDown));  // 进入房间可以有礼包的需求
+                    SetDrawerData(true, Convert.ToInt64(firstWinPackage.countDown));  // 进入房间可以有礼包的需求
 
                     SetRedPoint(EDrawerItemType.LIBAO,true);   // 请求/推送 包存在  设置礼包红点
                 }
