@@ -141,9 +141,12 @@ namespace WolfKill
                 BuffIcon.enabled = false;
             }
             SetThemeImage();
-            // The priority list is rebuilt on every enable, and each entry stores the local
+            // The priority list is built on the first enable, and each entry stores the local
             // position its object has at that moment.
-            InitUniqueGoInfo();
+            if (_uniqueGoInfoList != null && _uniqueGoInfoList.Count == 0)
+            {
+                InitUniqueGoInfo();
+            }
         }
         void OnDisable()
         {
