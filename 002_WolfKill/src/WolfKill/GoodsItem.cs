@@ -27,8 +27,8 @@ namespace WolfKill
         /// </summary>
         private void OnClick()
         {
-            // Only items with a goods type name open a tip. This reads _data, which only SetData
-            // assigns.
+            // Only items with a goods type name open a tip. This reads _data, which SetData
+            // assigns and SetTempItemData clears.
             if (_data.goodTypeName != null)
             {
                 var itemTipsInfo = new ItemTipsInfo()
@@ -68,8 +68,9 @@ namespace WolfKill
         /// <param name="data"></param>
         public void SetTempItemData(TempItem data)
         {
-            // This leaves _data unchanged. The count is shown from the preformatted string as
+            // This clears _data. The count is shown from the preformatted string as
             // given.
+            _data = default;
             SetIcon(data.iconUrl);
             SetName(data.itemName);
             txtCount.text = data.itemNumStr;
