@@ -271,6 +271,10 @@ namespace WolfKill
             private List<AvatarTabData> GetAvatarTabList()
             {
                 var list = new List<AvatarTabData>();
+                if (_playerDataSc == null || _playerDataSc.data == null)
+                {
+                    return list;
+                }
                 if (AvatarManager.GetSex(_playerDataSc) == (int)SexType.boy)
                 {
                     list = _playerDataSc.data.manAvatarTabsList;
