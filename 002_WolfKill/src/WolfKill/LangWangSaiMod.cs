@@ -93,6 +93,11 @@ namespace WolfKill
             Selrevio.HttpRequestUtil.AsyncGet(LE_API_WolfKill.LangWangSai_TakeOtherRewards, args, (data) =>
             {
                 LangWangSaiDayReward2Response response = Newtonsoft.Json.JsonConvert.DeserializeObject<LangWangSaiDayReward2Response>(data);
+                if (response == null)
+                {
+                    CommonUIUtils.ShowToast(10191037);
+                    return;
+                }
                 if (response.code == 0)
                 {
                     LE_Single<LE_Event_Mgr>.Get().DispatchEvent("LangWangSai_GetRewardInfo", response.data);
@@ -117,6 +122,11 @@ namespace WolfKill
             Selrevio.HttpRequestUtil.AsyncGet(LE_API_WolfKill.LangWangSai_RequestGoGame, args, (data) =>
             {
                 LangWangSaiMain_SignUpRoot response = Newtonsoft.Json.JsonConvert.DeserializeObject<LangWangSaiMain_SignUpRoot>(data);
+                if (response == null)
+                {
+                    CommonUIUtils.ShowToast(10191037);
+                    return;
+                }
                 if(response.code == 0)
                 {
                     // type decides the follow-up. -1, 1 and 6 show desc as a toast; 0 reports
