@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GameCode.Scripts.Manager;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,14 +16,21 @@ namespace WolfKill
         public UIText txtDescription;
         public GameObject objItem;
         public GameObject objParent;
+        private readonly List<GameObject> spawnedItems = new List<GameObject>();
 
         public void Show(LuckyBagResponseData luckyBag)
         {
             gameObject.SetActive(true);
+            foreach (GameObject old in spawnedItems)
+            {
+                if (old != null) Destroy(old);
+            }
+            spawnedItems.Clear();
             for (int i = 0; i < luckyBag.lotteryRewards.Count; i++)
             {
                 LuckyBagResponseLotteryReward reward = luckyBag.lotteryRewards[i];
                 GameObject go = Instantiate(objItem, objParent.transform);
+                spawnedItems.Add(go);
                 LuckyBagDescItem item = go.GetComponent<LuckyBagDescItem>();
                 // Odd rows get the dark background, giving alternating stripes that start with a
                 // plain row 0.
