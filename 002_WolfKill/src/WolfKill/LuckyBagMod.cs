@@ -107,7 +107,7 @@ namespace WolfKill
 				if (res["data"] != null
 				    && res["data"].ToString() != string.Empty
 				    && res["data"]["updateTime"] != null
-				    && PlayerPrefs.GetString(PlayerPrefsFirstInstall, "0") != res["data"]["updateTime"].ToString()) 
+				    && PlayerPrefs.GetString(PlayerPrefsLuckyBagUpdateTime, "0") != res["data"]["updateTime"].ToString()) 
 				{
 					showRed = true;
 				}
