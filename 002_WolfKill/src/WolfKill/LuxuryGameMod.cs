@@ -611,7 +611,10 @@ namespace WolfKill
 				}
 				GameState.EnterState(EWKStates.GAME);
 				WkRecordMod.Inst.SendCsCouncilInfo();
-				ConvertToGameData(msg.TableInfo);
+				if (msg.TableInfo != null)
+				{
+					ConvertToGameData(msg.TableInfo);
+				}
 				// The isDead values just built from IsAlive are reset. Deaths come back only
 				// through the snapshot death notices replayed in HandleGameSnapShot.
 				ClearAllDeadState();
