@@ -56,7 +56,7 @@ namespace WolfKill
         public void OnClickCreateRoom(int a, object b)
         {
             // Nothing is sent until a build type has been chosen.
-            if (_createRoomInfoResponseBuildTypeInfo == null) 
+            if (_createRoomInfoResponseBuildTypeInfo == null || !_createRoomInfoResponseBuildTypeInfo.roomTypes.Any()) 
                 return;
             
             int roomType= _createRoomInfoResponseBuildTypeInfo.typeId;
@@ -130,9 +130,16 @@ namespace WolfKill
             }
 
 
+            foreach (Transform child in objParentBackground.transform)
+            {
+                if (child.gameObject != objItemBackground)
+                    Destroy(child.gameObject);
+            }
+
             for (var i = 0; i < data.imageAttachments.Count; i++)
             {
                 var goItem= Instantiate(objItemBackground,objParentBackground.transform);
+                goItem.SetActive(true);
                 var msgItem = goItem.GetComponent<LuxuryRoomCreateRoomBackgroundItem>();
                 msgItem.Init(data.imageAttachments[i],i==0);
             }
