@@ -179,7 +179,7 @@ namespace WolfKill {
         public void ResetRoomClaim(string claimStr) {
             // Sends the new claim for the current roomId. On success the server's returned text is
             // treated as the saved claim.
-            HttpRequestUtil.AsyncGet(string.Format(LE_API_WolfKill.LuxuryRoomEditClaim, roomId, claimStr), "", delegate (string data) {
+            HttpRequestUtil.AsyncGet(string.Format(LE_API_WolfKill.LuxuryRoomEditClaim, roomId, Uri.EscapeDataString(claimStr ?? string.Empty)), "", delegate (string data) {
                 var rsp = JsonConvert.DeserializeObject<LuxuryRoomClaimResponse>(data);
                 if(rsp == null) {
                     return;
@@ -416,7 +416,7 @@ namespace WolfKill {
                 WKUserInfoResponse http = JsonConvert.DeserializeObject<WKUserInfoResponse>(json);
                 // This response reports failure through error, not code. A non-zero error does
                 // nothing.
-                if (http.error == 0) {
+                if (http != null && http.error == 0) {
                     var userList = http.data;
                     // Only one uid is requested, so the first entry is that user.
                     if (userList.Count > 0) {
