@@ -128,7 +128,7 @@ namespace WolfKill
 
         private void UpdateItemFunction(int index, Transform item)
         {
-            if (_playerInfos.Count < index)
+            if (_playerInfos.Count <= index)
             {
                 return;
             }
