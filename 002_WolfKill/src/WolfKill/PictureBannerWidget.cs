@@ -229,6 +229,7 @@ namespace WolfKill
             if (Math.Abs(endPosX - startDragPosX) < minDragOffset)
             {
                 MoveToPage(curIndex);
+                if (isAuto) StartCoroutine(AutoDrag());
                 return;
             }
 
@@ -241,6 +242,9 @@ namespace WolfKill
             {
                 MovePre();
             }
+
+            // No page beyond the end: snap back to the current page.
+            if (isDrag) MoveToPage(curIndex);
 
             if (isAuto) StartCoroutine(AutoDrag());
         }
