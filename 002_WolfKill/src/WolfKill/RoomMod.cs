@@ -2948,7 +2948,7 @@ namespace WolfKill
                 RootHttpResponse rootResponse = JsonConvert.DeserializeObject<RootHttpResponse>(json);
                 if (rootResponse == null || rootResponse.code != (int)HttpCode.success)
                 {
-                    failCallBack?.Invoke(rootResponse.message);
+                    failCallBack?.Invoke(rootResponse?.message);
                     return;
                 }
                 if (rootResponse.data == null)
