@@ -91,6 +91,8 @@ namespace WolfKill
             specialHintList.Clear();
             _csSkillSelectTarget = null;
             SpecialSkillParam = null;
+            InPlaySkill = false;
+            InUseSkill.Clear();
             if (_specialSkillTimer != null)
             {
                 TimerManager.Instance.RemoveTimer(_specialSkillTimer);
