@@ -144,7 +144,7 @@ namespace WolfKill
 
 		    private void OnClickRoleItem(int roleId)
 		    {
-			for (int i = 0; i < AllItemTemplate.Count; i++)
+			for (int i = 0; AllItemTemplate != null && i < AllItemTemplate.Count; i++)
 		        {
 		            AllItemTemplate[i].CheckIfClick(roleId);
 		        }
