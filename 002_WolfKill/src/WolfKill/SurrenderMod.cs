@@ -63,6 +63,7 @@ namespace WolfKill
         {
             if (WolfKillGame.Instance.IsLuxury)
             {
+                base.Dispose();
                 return;
             }
             MsgHandler.UnRegisterListener(MsgId.ScquickGameOverResponse,OnSCQuickGameOverResponse);
