@@ -129,7 +129,7 @@ namespace WolfKill
 
                 // Compares the phase instance Id, while UpdatePhaseInfo compares PhaseTableID;
                 // both pass PhaseTableID to OnPhaseIDChanged.
-                if (CurPhaseInfo == null || timeStageInfo.PhaseGroup.CurrentPhase.Id != CurPhaseInfo.Id)
+                if (timeStageInfo.PhaseGroup.CurrentPhase != null && (CurPhaseInfo == null || timeStageInfo.PhaseGroup.CurrentPhase.Id != CurPhaseInfo.Id))
                 {
                     CurPhaseInfo = timeStageInfo.PhaseGroup.CurrentPhase;
                     Events.TableBoard.OnPhaseIDChanged.SafeInvoke(CurPhaseInfo.PhaseTableID);
