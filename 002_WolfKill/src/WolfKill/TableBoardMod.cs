@@ -1077,7 +1077,8 @@ namespace WolfKill
             // the string has audio configured.
             if (!IxsaRa.Singleton<RoomMod>.Inst.GetGameTypeIsBct())
                 return;
-            if (IxsaRa.Singleton<TablePlayerMod>.Inst.GetSelf().RoleID !=3505)
+            var self = IxsaRa.Singleton<TablePlayerMod>.Inst.GetSelf();
+            if (self == null || self.RoleID !=3505)
                 return;
             var dic = ConfStrDictionary.Get(strId);
             if (!string.IsNullOrEmpty(dic.AudioWithString))
@@ -1096,7 +1097,7 @@ namespace WolfKill
             }
 
             int seatId = msg.SeatID;
-            TablePlayer player = IxsaRa.Singleton<TablePlayerMod>.Inst.GetPlayer(seatId);
+            TablePlayer player = IxsaRa.Singleton<TablePlayerMod>.Inst.GetPlayerBySeatID(seatId);
             if (player != null)
             {
                 player.StopTalkAnim();
@@ -1284,7 +1285,7 @@ namespace WolfKill
             {
                 Debugger.LogError(string.Format("ConfTableTimeConfig not found id {0} ",notice.Id));
  
-                delayTime = 2000;
+                delayTime = 2000/1000f;
                 return;
             }
 
@@ -1298,7 +1299,8 @@ namespace WolfKill
             if (config.type == (int) EnumTableTimeType.RoleInfo && notice.RoleInfo.Count > 0)
             {
                 IxsaRa.Singleton<TablePlayerMod>.Inst.UpdateRoleInfo(notice.RoleInfo[0], true);
-                IxsaRa.Singleton<TablePlayerMod>.Inst.UpdateRoleInfo(notice.RoleInfo[1], false);
+                if (notice.RoleInfo.Count > 1)
+                    IxsaRa.Singleton<TablePlayerMod>.Inst.UpdateRoleInfo(notice.RoleInfo[1], false);
             }
 
             // Death stages mark the seat dead directly and raise OnRoleDeath with 0 instead of the
