@@ -25,7 +25,7 @@ namespace WolfKill
             {
                 for (int j = 0; j < characterElement[i].SkRenders.Count; j++)
                 {
-                    characterElement[i].SkRenders[j].material.DOFloat(0, "TranslucencyScale", 0.25f);
+                    characterElement[i].SkRenders[j].material.DOFloat(0, "_TranslucencyScale", 0.25f);
                 }
             }
         }
@@ -95,8 +95,8 @@ namespace WolfKill
         private Coroutine _currentCoroutine;
         
         /// <summary>
-        /// Cancels any pending fade, shared across players, and shows the avatar fully opaque at
-        /// once. Talk animation polling stops.
+        /// Cancels any pending fade-in timer, shared across players, and this avatar's own fade,
+        /// and shows the avatar fully opaque at once. Talk animation polling stops.
         /// </summary>
         public void DirectlyShowActor()
         {
@@ -111,12 +111,6 @@ namespace WolfKill
                 _aplahTimer = null;
             }
 		
-            if (_lastTweener != null)
-            {
-                _lastTweener.Kill();
-                _lastTweener = null;
-            }
-		
             GameObject gameObject = _actorEntity.GameObject;
             CharacterBlendEffect blend = gameObject.GetComponent<CharacterBlendEffect>();
             if (blend == null)
@@ -125,6 +119,7 @@ namespace WolfKill
                 blend.m_bTest = true;
             }
 		
+            DOTween.Kill(blend);
             blend.m_fTranslucency = 1;
             gameObject.SetActive(true);
             RemoveTalkAnim();
@@ -163,7 +158,7 @@ namespace WolfKill
                     blend.m_fTranslucency = 0;
                     gameObject.SetActive(true);
                     callback?.Invoke();
-                    _lastTweener = DOTween.To(() => blend.m_fTranslucency, x => blend.m_fTranslucency = x, 1, 0.5f);
+                    _lastTweener = DOTween.To(() => blend.m_fTranslucency, x => blend.m_fTranslucency = x, 1, 0.5f).SetTarget(blend);
                 });
             }
             else
@@ -192,7 +187,7 @@ namespace WolfKill
                 // Starts opaque and fades to 0 over 0.5s. The avatar is reset to stand before it
                 // is deactivated, so the next show does not resume a reaction pose.
                 blend.m_fTranslucency = 1;
-                _lastTweener = DOTween.To(() => blend.m_fTranslucency, x => blend.m_fTranslucency = x, 0, 0.5f).OnComplete(
+                _lastTweener = DOTween.To(() => blend.m_fTranslucency, x => blend.m_fTranslucency = x, 0, 0.5f).SetTarget(blend).OnComplete(
                     delegate
                     {
                         RemoveTalkAnim();
@@ -872,7 +867,7 @@ namespace WolfKill
         /// </summary>
         private void PlayerPlayAnim(TablePlayer player)
         {
-            if (player == null)
+            if (player == null || player._actorEntity == null)
             {
                 return;
             }
