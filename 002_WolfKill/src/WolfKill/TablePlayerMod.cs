@@ -461,6 +461,7 @@ namespace WolfKill
                 m_IndexInfo.diamond = m_MoneyInfo.diamond; /*顶部栏钻石*/
                 m_IndexInfo.diamond_str = m_MoneyInfo.diamond_str;
                 LE_Event_Mgr.Get().DispatchEvent("MoneyUpdate");
+                callback?.Invoke();
             });
         }
 
@@ -557,7 +558,7 @@ namespace WolfKill
             // Only code 0 records the like and its follow flag and raises OnClickLikeSuccess.
             if (json.code == 0)
             {
-                SelfLikedResults.Add(userId, json.data.follow);
+                SelfLikedResults[userId] = json.data.follow;
                 Events.TableBoard.OnClickLikeSuccess.SafeInvoke(userId, json.data.follow);
             }
         }
