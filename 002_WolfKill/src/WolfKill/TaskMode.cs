@@ -22,14 +22,14 @@ namespace WolfKill
             base.Init();
             // Luxury mode skips registration, and Dispose skips unregistration to match.
             if (WolfKillGame.Instance.IsLuxury) return;
-            MsgHandler.RegisterListener(MsgId.ScbattleRecord, OnAllTask);
+            MsgHandler.RegisterListener(MsgId.ScbattleRecord, OnSCBattleRecord);
         }
 
 
         public override void Dispose()
         {
             if (WolfKillGame.Instance.IsLuxury) return;
-            MsgHandler.UnRegisterListener(MsgId.ScbattleRecord, OnAllTask);
+            MsgHandler.UnRegisterListener(MsgId.ScbattleRecord, OnSCBattleRecord);
             base.Dispose();
         }
 
