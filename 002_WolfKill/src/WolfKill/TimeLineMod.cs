@@ -18,9 +18,8 @@ namespace WolfKill
     {
         /// <summary>
         /// This is not const. PlayTimeLine rewrites it and ControlFaceTrack on each call, and a
-        /// TimeLineItem reads both through the singleton only when its prefab finishes loading. So
-        /// a later PlayTimeLine call made before that load changes the track names an earlier item
-        /// binds.
+        /// TimeLineItem copies both through the singleton when it is created. So a later
+        /// PlayTimeLine call does not change the track names an earlier item binds.
         /// </summary>
         private string TAGET_TRACKER_NAME = "player";   // 紧跟动画上下文的用户轨道名
         private string TAGET_EXCLUDE_NAME = "exclude";      // 排除的轨道名
@@ -106,7 +105,6 @@ namespace WolfKill
         private void OnStopped(int id)
         {
             StopTimeLine(id);
-            Events.TimeLine.OnTimeLineStopped.SafeInvoke(id);
         }
 
         /// <summary>
@@ -157,6 +155,8 @@ namespace WolfKill
             private GmTimer _gmTimer;
             private PlayerDataSC playerDataSc;
             private PlayerDataSC secondPlayerDataSc;
+            private readonly string _trackerName;
+            private readonly string _faceTrackName;
 
 
 
@@ -178,6 +178,8 @@ namespace WolfKill
                 _skillEvent = skillEvent;
                 this.playerDataSc = playerDataSc;
                 this.secondPlayerDataSc = secondPlayerDataSc;
+                _trackerName = Singleton<TimeLineMod>.Inst.TAGET_TRACKER_NAME;
+                _faceTrackName = Singleton<TimeLineMod>.Inst.ControlFaceTrack;
 
                 // If the actor is still loading, the prefab load waits for its OnLoadResource, so
                 // binding finds the actor's objects. In every other state the prefab loads at
@@ -241,10 +243,10 @@ namespace WolfKill
                     {
                         timeLineController.SetBindActor(_bindTargetActor);
 
-                        timeLineController.SetBinding(Singleton<TimeLineMod>.Inst.TAGET_TRACKER_NAME, partGo);
+                        timeLineController.SetBinding(_trackerName, partGo);
 
-                        Debugger.Log("#TimeLine# bind first actor,track name = " + Singleton<TimeLineMod>.Inst.TAGET_TRACKER_NAME);
-                        timeLineController.SetBindingFace(Singleton<TimeLineMod>.Inst.ControlFaceTrack, _bindTargetActor);
+                        Debugger.Log("#TimeLine# bind first actor,track name = " + _trackerName);
+                        timeLineController.SetBindingFace(_faceTrackName, _bindTargetActor);
                         // playerDataSc and its data must be non-null whenever an actor is bound,
                         // because data is read here without a check.
                         timeLineController.SetBindingExclude(Singleton<TimeLineMod>.Inst.TAGET_EXCLUDE_NAME, playerDataSc.data.characterPartId);
