@@ -89,7 +89,7 @@ namespace WolfKill
             // stops at the end: view 400 and content 600 limit it to -200.
             float pos = -((toggleWidth + layoutGroup.spacing) * index) -
                         (index == 0 ? 0 : layoutGroup.padding.left);
-            content.anchoredPosition = new Vector2(Mathf.Max(pos, maxWidth - contentWidth), 0f);
+            content.anchoredPosition = new Vector2(Mathf.Min(0f, Mathf.Max(pos, maxWidth - contentWidth)), 0f);
             
             //page切换时，需要刷新红点
             RefreshRed();
@@ -133,7 +133,8 @@ namespace WolfKill
             float pos = Mathf.Abs(content.anchoredPosition.x);
 
             //计算在左侧隐藏的个数
-            int lCount = (int) Mathf.Floor(pos / toggleWidth);
+            int lCount = Mathf.Max(0, (int) Mathf.Floor((pos - layoutGroup.padding.left + layoutGroup.spacing) /
+                                                        (toggleWidth + layoutGroup.spacing)));
             if (leftCount != lCount)
             {
                 leftCount = lCount;
@@ -153,7 +154,8 @@ namespace WolfKill
 
             //计算在右侧隐藏的个数
             var show = contentWidth - maxWidth - pos;
-            int rCount = (int) Mathf.Ceil(show / toggleWidth);
+            int rCount = Mathf.Max(0, (int) Mathf.Ceil((show - layoutGroup.padding.right) /
+                                                       (toggleWidth + layoutGroup.spacing)));
             if (rightCount != rCount)
             {
                 rightCount = rCount;
