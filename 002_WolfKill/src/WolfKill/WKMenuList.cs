@@ -27,10 +27,10 @@ namespace WolfKill
         /// </summary>
         private Dictionary<int, WKMenuItem> activeItems = new Dictionary<int, WKMenuItem>();
         /// <summary>
-        /// This is static, so every list shares it and the last CreateMenuItems call wins, even one
-        /// that passes null.
+        /// Each list keeps the handler of its own last CreateMenuItems call, even one that passes
+        /// null.
         /// </summary>
-        public static Action<int, WKMenuItem> onDataHandler;
+        public Action<int, WKMenuItem> onDataHandler;
         
         private WKMenuItem GetOrCreateItem()
         {
@@ -64,7 +64,10 @@ namespace WolfKill
         {
             foreach (var kvp in activeItems) 
             {
-                DestroyImmediate(kvp.Value);
+                if (kvp.Value != null)
+                {
+                    DestroyImmediate(kvp.Value.gameObject);
+                }
             }
             
             activeItems.Clear();
@@ -74,7 +77,7 @@ namespace WolfKill
                 var item = itemPool.Dequeue();
                 if (item != null)
                 {
-                    DestroyImmediate(item);
+                    DestroyImmediate(item.gameObject);
                 }
             }
             
