@@ -183,7 +183,7 @@ namespace WolfKill
                 platform = 2,
                 data = new RechargeGift_data()
                 {
-                    price = Convert.ToSingle(price),
+                    price = Convert.ToSingle(price, System.Globalization.CultureInfo.InvariantCulture),
                     bewrite = bewrite,
                 },
             };
