@@ -67,6 +67,7 @@ public class WKShopLiBaoCell : MonoBehaviour
     public void SetData(int idx, WKShopBaseData data)
     {
         cellIdx = idx;
+        RemoveBaoMingTimer();
         // kShopResUrl is a format string, and each asset name fills its placeholder.
         string url = string.Format(imgPreUrl, data.packageBg);
         HttpLoad.inst.LoadGif(url, imgDi);
