@@ -139,6 +139,7 @@ namespace WolfKill
             // Volume / 100 gives the fill; for example, 85 gives 0.85.
             float valume = AgoraManager.inst.GetVolumeValueByUid(uid == Selrevio.Const.Store.userData.uid ? 0 : uid) / 100.0f;
             VolumImage.fillAmount = valume;
+            gameObject.SetActive(true);
         }
 
         private void SetThemeImage()
