@@ -65,11 +65,7 @@ namespace WolfKill
 		public int CompareTo(WKGamingPrivateChatPlayerUIData other)
 		{
 			if (other == null) return 1;
-			if (SeatID > other.SeatID)
-			{
-				return 1;
-			}
-			return -1;
+			return SeatID.CompareTo(other.SeatID);
 		}
 		/// <summary>
 		/// 玩家ID
