@@ -83,6 +83,7 @@ namespace WolfKill
 			textMember.SetText(memberCountStr);
 
 			btnJoin.gameObject.SetActive(!data.hasJoinRoom);
+			joinAppliedGo.SetActive(false);
 			_showJoinArea = !data.hasJoinRoom;
 			_pcid = data.pcid;
 		}
