@@ -184,6 +184,10 @@ namespace WolfKill
                     ruleItem.SetActive(true);
                     ruleItem.SetData(ruleList[i], i);
                 }
+                for (int i = ruleList.Count; i < ruleItemList.Count; i++)
+                {
+                    ruleItemList[i].SetActive(false);
+                }
                 // Height is n*275 + (n-1)*25 + 205; for example, 3 rules give 825 + 50 + 205 =
                 // 1080. The width stays fixed at 1080.
                 int ruleWidth = (ruleList.Count * 275 + (ruleList.Count - 1) * 25) + 205; //单个高度+道具间隔+顶部高度
