@@ -77,7 +77,7 @@ namespace WolfKill {
                 copy.GetComponent<PageChild>().fScrollRect = pageMgr.GetComponent<UIScrollView>();
                 copy.GetComponent<PageChild>().mIndex = i;
                 pageList.Add(copy.GetComponent<UIItem>());
-                pageMgr.AddChild(i, uiItem.transform);
+                pageMgr.AddChild(i, copy.transform);
                 // The list controlID is 2000 plus the page index. OnItemUpdate subtracts 2000 to
                 // recover the index, and only 2000..2004 are registered, which matches the
                 // five-page limit.
@@ -221,13 +221,18 @@ namespace WolfKill {
                     }
                     else {
                         // The user was already requested, possibly from another page, so a new
-                        // slot is built right away from whatever is stored for that user.
+                        // slot is built right away once that user's data is stored; until then it
+                        // waits for OnAvatarDataLoad.
                         if (!avatarFinished.ContainsKey(id)) {
-                            avatarFinished.Add(id, true);
-                            CreateActor(id, avatarMap[item.userId], topGo[i].relatedGameObject[0].transform, $"T{id}", item.userNick);
+                            bool ready = !string.IsNullOrEmpty(avatarMap[item.userId]);
+                            avatarFinished.Add(id, ready);
+                            if (ready) {
+                                CreateActor(id, avatarMap[item.userId], topGo[i].relatedGameObject[0].transform, $"T{id}", item.userNick);
+                            }
                         }
-                        if (avatarFinished.ContainsKey(id) && !avatarFinished[id]) {
+                        if (avatarFinished.ContainsKey(id) && !avatarFinished[id] && !string.IsNullOrEmpty(avatarMap[item.userId])) {
                             //在这里创建
+                            avatarFinished[id] = true;
                             CreateActor(id, avatarMap[item.userId], topGo[i].relatedGameObject[0].transform, $"T{id}", item.userNick);
                         }
                         
