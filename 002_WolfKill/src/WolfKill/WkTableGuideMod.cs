@@ -139,6 +139,7 @@ namespace WolfKill
             }
 
             _bctIsShowingSelfRepresentation = false;
+            InGuideStep = false;
         }
 
         // 检查该条目是否在当前局模式下启用
