@@ -915,10 +915,11 @@ namespace WolfKill
 
         private void AddTimeResetSelfSpeakTime(long endTime)
         {
-            // This also removes _skipMic, the speak-count timer and the activity-check timer. Only
-            // Init recreates the activity timer. The speak timer is recreated on the next unmute
+            // This also removes _skipMic, the speak-count timer and the activity-check timer. The
+            // activity timer is recreated right away. The speak timer is recreated on the next unmute
             // in a game.
             RemoveAllTimer();
+            CreateActiveTimer();
             long RealTime = TimerManager.ServerTime;
             long playTime = (endTime - RealTime) / 1000; 
             SelfOpenMicing = 1;
