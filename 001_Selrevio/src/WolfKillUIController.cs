@@ -533,8 +533,8 @@ public class WolfKillUIController : IUIController
             return _UILayerAry.Length - 4;
         else if (uis.autoManageLevel == AutoManageLevel.FIXED1)
             return _UILayerAry.Length - 5;
-        // This is a POP: one above the pops already showing.
-        return _OnShowPopList.Count + 1;
+        // This is a POP: one above the pops already showing, capped at the FIXED2 slot.
+        return Math.Min(_OnShowPopList.Count + 1, _UILayerAry.Length - 4);
     }
 
     //显示界面的数量(view画面数量统计)
