@@ -9,9 +9,15 @@ using System.Net.Sockets;
 public class TCPNetClient : NetPeer
 {
     private TcpClient _socket;
+
+    private readonly string _serverIp;
+
+    private readonly int _serverPort;
     
     public TCPNetClient(string ip, int port,uint param):base(ip,port,param)
     {
+        _serverIp = ip;
+        _serverPort = port;
     }
 
     protected override ENetClientType ClientType => ENetClientType.TCP;
@@ -72,6 +78,8 @@ public class TCPNetClient : NetPeer
     public override void Reconnect()
     {
         Close();
+        _ip = _serverIp;
+        _port = _serverPort;
         if (string.IsNullOrEmpty(_ip) || _port <= 0)
         {
             Debugger.LogError(string.Format("IP :{0} Port :{1}", _ip, _port));
