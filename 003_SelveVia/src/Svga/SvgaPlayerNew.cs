@@ -746,7 +746,7 @@ namespace Svga
             PlayedCount = 0;
             _isPlaying = true;
             LoopCount = times;
-            _currentFrame = 5;
+            _currentFrame = startFrame;
             if (svgaCorutine != null)
             {
                 StopCoroutine(svgaCorutine);
