@@ -796,7 +796,7 @@ namespace Svga
             _isPlaying = true;
             LoopCount = times;
             _isPlaying = true;
-            _currentFrame = 5;
+            _currentFrame = 0;
             if (svgaCorutine != null)
             {
                 StopCoroutine(svgaCorutine);
