@@ -773,6 +773,7 @@ namespace Svga
                         yield break;
                     }
                 }
+                DrawFrame(_currentFrame);
                 // Advances at most one frame per rendered frame, once 0.03 s has built up, which
                 // is about 33 fps. Leftover time is dropped, not carried over.
                 dtm += Time.deltaTime;
@@ -781,7 +782,6 @@ namespace Svga
                     dtm = 0;
                     _currentFrame++;
                 }
-                DrawFrame(_currentFrame);
 
                 if (!_isPlaying)
                     yield break;
