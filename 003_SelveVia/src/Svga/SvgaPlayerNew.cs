@@ -1006,12 +1006,20 @@ namespace Svga
                     SvgaCache cache = null;
                     // Deserialization and protobuf parsing run on the thread pool. ToUse runs
                     // after the await because it creates textures.
-                    await Task.Run(() =>
+                    try
                     {
-                        cache = DeserializeObject<SvgaCache>(json);
-                        cache.movieEntity = MovieEntity.Parser.ParseFrom(cache.inflatedBytes);
-                    });
-                    cache?.ToUse();
+                        await Task.Run(() =>
+                        {
+                            cache = DeserializeObject<SvgaCache>(json);
+                            cache.movieEntity = MovieEntity.Parser.ParseFrom(cache.inflatedBytes);
+                        });
+                        cache?.ToUse();
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                        cache = null;
+                    }
                     callBack?.Invoke(cache);
                 }
                 else
@@ -1163,7 +1171,7 @@ namespace Svga
                             Debugger.Log("Svga Cache 储存中:" + url);
                             SvgaCache.LoadJson(json, (cache) =>
                             {
-                                AddPoolCache(url, cache);
+                                if (cache != null) AddPoolCache(url, cache);
                                 callback?.Invoke(cache);
                             });
                         }
