@@ -1341,10 +1341,11 @@ namespace Svga
                     web?.Dispose();
                     return;
                 }
-                // Failed attachments skip attrCallBack but still count as finished.
+                // Failed attachments are passed on only for their title, and still count as
+                // finished.
                 byte[] bytes = (web != null && string.IsNullOrEmpty(web.error)) ? web.downloadHandler.data : null;
                 web?.Dispose();
-                if (bytes != null)
+                if (bytes != null || !string.IsNullOrEmpty(attr.data.title))
                 {
                     attrCallBack?.Invoke(attr, bytes);
                 }
