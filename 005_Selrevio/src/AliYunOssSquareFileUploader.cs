@@ -23,8 +23,8 @@ public class AliYunOssSquareFileUploader
     static OssClient client;
     
     /// <summary>
-    /// Clears init, then polls every 20 ms. Only a token response with StatusCode "200" sets init
-    /// and ends the wait.
+    /// Clears init, then polls every 20 ms. A token response with StatusCode "200", or one that
+    /// fails to parse, sets init and ends the wait.
     /// </summary>
     public static async Task Init()
     {
@@ -70,6 +70,7 @@ public class AliYunOssSquareFileUploader
         catch (Exception e)
         {
             Debugger.LogException(e);
+            init = true;
         }
 
         // Cleared after success, rejection and exceptions alike, so a later Init can request
@@ -89,10 +90,15 @@ public class AliYunOssSquareFileUploader
         System.Action<string> resultAction, AttachmentMediaData attachmentMediaData)
     {
         // Every upload without valid credentials waits for a token first.
-        if (!init)
+        if (!init || config == null)
             await Init();
 
         Debugger.Log("UploadFile start");
+        if (config == null)
+        {
+            Debugger.LogWarning("UploadFile no credentials");
+            return;
+        }
         // The client is built once from the first credentials and then reused. A later Init
         // replaces config but does not rebuild this client.
         if (client == null)
