@@ -21,6 +21,7 @@ public class AliYunOssSquareFileUploader
     static bool init = false;
     static AliyunConfig config;
     static OssClient client;
+    static AliyunConfig clientConfig;
     
     /// <summary>
     /// Clears init, then polls every 20 ms. A token response with StatusCode "200", or one that
@@ -89,8 +90,9 @@ public class AliYunOssSquareFileUploader
     public static async void UploadFile(string filePath, string folderName, System.Action<float> processAction,
         System.Action<string> resultAction, AttachmentMediaData attachmentMediaData)
     {
-        // Every upload without valid credentials waits for a token first.
-        if (!init || config == null)
+        // Every upload without valid credentials waits for a token first, and so does one whose
+        // credentials have expired.
+        if (!init || config == null || config.Expiration.ToUniversalTime() <= DateTime.UtcNow)
             await Init();
 
         Debugger.Log("UploadFile start");
@@ -99,12 +101,12 @@ public class AliYunOssSquareFileUploader
             Debugger.LogWarning("UploadFile no credentials");
             return;
         }
-        // The client is built once from the first credentials and then reused. A later Init
-        // replaces config but does not rebuild this client.
-        if (client == null)
+        // Rebuilt whenever a later Init has replaced config, otherwise reused.
+        if (client == null || clientConfig != config)
         {
             Debugger.Log(config.AccessKeyId);
             client = new OssClient(config.EndPoint, config.AccessKeyId, config.AccessKeySecret, config.SecurityToken);
+            clientConfig = config;
         }
 
         try
