@@ -179,4 +179,89 @@ public class Part001Tests
         Assert.Equal("hello", read.data);
         Assert.Equal(FileCode.NotFile, fs.ArgsToFileCode(fs.ReadBytesAsync(path + ".missing").Result));
     }
+
+    [Fact]
+    public void ASecondInitializeOfADataKindReadsTheNewDataFile()
+    {
+        using var engine = new TestEngine();
+        SqliteManager.Initialize(EDataTableType.TB_COMMON, BuildData(engine.Dir, "conf_before"), null, null);
+        try
+        {
+            SqliteManager.Initialize(EDataTableType.TB_COMMON, BuildData(engine.Dir, "conf_after"), null, null);
+            Assert.Equal("seer", ConfigHelper<ConfItem>.Get(EDataTableType.TB_COMMON, "2", "conf_after", Create).name);
+        }
+        finally
+        {
+            SqliteManager.CloseSql(EDataTableType.TB_COMMON);
+        }
+    }
+
+    [Fact]
+    public void AResumedDownloadFromAServerThatSendsTheWholeFileSavesTheFileOnce()
+    {
+        using var engine = new TestEngine();
+        byte[] content = System.Text.Encoding.ASCII.GetBytes("0123456789abcdef");
+        string dir = Path.Combine(engine.Dir, "Persistent", "big");
+        Directory.CreateDirectory(dir);
+        File.WriteAllBytes(Path.Combine(dir, "res.bin"), new byte[] { (byte)'0', (byte)'1', (byte)'2' });
+        using var web = new HttpListener();
+        int port = TestEngine.FreePort();
+        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        web.Start();
+        // A server without ranges: every request gets the whole file with 200.
+        System.Threading.Tasks.Task.Run(async () =>
+        {
+            while (true)
+            {
+                HttpListenerContext call;
+                try { call = await web.GetContextAsync(); }
+                catch (System.Exception) { return; }
+                call.Response.ContentLength64 = content.Length;
+                if (call.Request.HttpMethod != "HEAD") call.Response.OutputStream.Write(content, 0, content.Length);
+                call.Response.Close();
+            }
+        });
+        var loader = new MWebClientModify();
+        int code = -1;
+        var done = new System.Threading.ManualResetEventSlim();
+        loader.DownLoadFileCompleted = (name, c, err) => { code = c; done.Set(); };
+        loader.DownLoadFileAsync("http://127.0.0.1:" + port + "/res.bin", "res.bin", dir);
+        Assert.True(done.Wait(20000));
+        Assert.Equal(0, code);
+        Assert.Equal(content, File.ReadAllBytes(Path.Combine(dir, "res.bin")));
+    }
+
+    [Fact]
+    public void AFailedWholeFileDownloadIsReportedAsFailedWithItsFileName()
+    {
+        using var engine = new TestEngine();
+        string dir = Path.Combine(engine.Dir, "Persistent", "sys");
+        Directory.CreateDirectory(dir);
+        var loader = new MWebClientSystem();
+        string name = null;
+        int code = -1;
+        var done = new System.Threading.ManualResetEventSlim();
+        loader.DownLoadFileCompleted = (n, c, err) => { name = n; code = c; done.Set(); };
+        loader.DownLoadFileAsync("http://127.0.0.1:" + TestEngine.FreePort() + "/res.bin", "res.bin", dir);
+        Assert.True(done.Wait(20000));
+        Assert.Equal(1, code);
+        Assert.Equal("res.bin", name);
+    }
+
+    [Fact]
+    public void PausingTheAppTellsTheHotUpdateCodeItWentToTheBackgroundAndResumingTheForeground()
+    {
+        using var engine = new TestEngine();
+        var boot = new UnityEngine.GameObject("Boot");
+        boot.AddComponent<ILCodeHelper>();
+        var network = boot.AddComponent<NetworkManager>();
+        var pause = typeof(NetworkManager).GetMethod("OnApplicationPause", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        // 0 is the background (WolfKillAgoraMod sends Back = value == 0), -1 the foreground.
+        pause.Invoke(network, new object[] { true });
+        Assert.Equal(0, ILParams.ms_SysParamList[0]);
+        pause.Invoke(network, new object[] { false });
+        Assert.Equal(-1, ILParams.ms_SysParamList[0]);
+        pause.Invoke(network, new object[] { true });
+        Assert.Equal(0, ILParams.ms_SysParamList[0]);
+    }
 }
