@@ -264,4 +264,42 @@ public class Part001Tests
         pause.Invoke(network, new object[] { true });
         Assert.Equal(0, ILParams.ms_SysParamList[0]);
     }
+
+    [Fact]
+    public void AnUploadWhoseTokenReplyDoesNotParseEndsInsteadOfWaitingForever()
+    {
+        using var engine = new TestEngine();
+        using var web = new HttpListener();
+        int port = TestEngine.FreePort();
+        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        web.Start();
+        System.Threading.Tasks.Task.Run(async () =>
+        {
+            while (true)
+            {
+                HttpListenerContext call;
+                try { call = await web.GetContextAsync(); }
+                catch (System.Exception) { return; }
+                byte[] body = System.Text.Encoding.UTF8.GetBytes("<html>Bad Gateway</html>");
+                call.Response.OutputStream.Write(body, 0, body.Length);
+                call.Response.Close();
+            }
+        });
+        string tokenHost = AliyunFileUploader.Config.GetSecurityToken;
+        AliyunFileUploader.Config.GetSecurityToken = "http://127.0.0.1:" + port + "/Oss/sts";
+        try
+        {
+            // The uploader logs "Init finished" when its wait for the token ends.
+            Debugger.Create(Path.Combine(engine.Dir, "Persistent", "Log"));
+            new UnityEngine.GameObject("timers").AddComponent<TimerManager>();
+            string file = Path.Combine(engine.Dir, "Persistent", "upload.txt");
+            File.WriteAllText(file, "log");
+            AliyunFileUploader.UploadFile(file, "", null, null);
+            Assert.True(engine.RunUntil(() => System.Linq.Enumerable.Any(engine.Log, l => l.Contains("Init finished")), 100000), string.Join("\n", engine.Log));
+        }
+        finally
+        {
+            AliyunFileUploader.Config.GetSecurityToken = tokenHost;
+        }
+    }
 }
