@@ -175,6 +175,7 @@ public class UIEmojiText : Text, IPointerClickHandler
                 if (UIMod.ms_isASync)
                 {
                     _defaultMat = this.material;
+                    this.color = new Color(this.color.r * _colorByGrayFactor, this.color.g * _colorByGrayFactor, this.color.b * _colorByGrayFactor, this.color.a);
                     if (m_Loader2 != null) m_Loader2.Clear();
                     m_Loader2 = ResourceManager.instance.CreateLoader(AssetType.Other, "UI_Mat_SpriteGray", "UIMod", OnLoadMat);
                 }
@@ -206,8 +207,8 @@ public class UIEmojiText : Text, IPointerClickHandler
 
     private void OnLoadMat(System.Object o)
     {
+        if (!_isGray) return;
         this.material = o as Material;
-        this.color = new Color(this.color.r * _colorByGrayFactor, this.color.g * _colorByGrayFactor, this.color.b * _colorByGrayFactor, this.color.a);
     }
 
     private void OnDestroy()
