@@ -146,10 +146,11 @@ public class UITextMeshPro : TextMeshProUGUI
                 {
                     if (!_defaultMat)
                         _defaultMat = material;
+                    color = new Color(color.r * _colorByGrayFactor, color.g * _colorByGrayFactor, color.b * _colorByGrayFactor, color.a);//灰度之后系数修正
                     if (m_Loader2 != null)
                         m_Loader2.Clear();
                     // The previous loader is cleared first so only the latest request calls
-                    // OnLoadMat, which applies the color factor.
+                    // OnLoadMat, which applies the gray material while still gray.
                     m_Loader2 = ResourceManager.instance.CreateLoader(AssetType.Other, "UI_Mat_SpriteGray", "UIMod", OnLoadMat, null, "");
                 }
                 else
@@ -180,14 +181,14 @@ public class UITextMeshPro : TextMeshProUGUI
         }
     }
     /// <summary>
-    /// Async counterpart of the sync branch: it sets the material and applies the same color
-    /// factor.
+    /// Async counterpart of the sync branch: it sets the material, unless gray was turned off
+    /// before loading finished. The color factor is applied when gray is set.
     /// </summary>
     void OnLoadMat(UnityEngine.Object o)
     {
-
+        if (!_isGray)
+            return;
         material = o as Material;
-        color = new Color(color.r * _colorByGrayFactor, color.g * _colorByGrayFactor, color.b * _colorByGrayFactor, color.a);//灰度之后系数修正
     }
 
     /// <summary>
