@@ -124,6 +124,8 @@ public class CustomUIImage : Image
     }
     private void OnLoadMat(object o)
     {
+        // Gray turned off before loading finished restored the material and cleared _defaultMat.
+        if (_defaultMat == null) return;
         material = o as Material;
     }
 
