@@ -141,7 +141,12 @@ public class UIInputField : InputField
             showRoomMenu = showRoomMenu,
             returnType = returnType == KeyboradReturnType.defaults ? "" : returnType.ToString()
         };
-        if (!onlyDispatchEvent)
+        if (!onlyDispatchEvent && InputType == 0)
+        {
+            if (eventData != null) base.OnPointerClick(eventData);
+            else ActivateInputField();
+        }
+        else if (!onlyDispatchEvent)
         {
             RALBETOR.NativeInput(obj);
         }
