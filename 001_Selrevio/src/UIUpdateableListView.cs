@@ -459,6 +459,7 @@ public class UIUpdateableListView : MonoBehaviour
                 break;
             // The bottom request was already sent during the drag in OnScroll.
             case SlideState.DragUp_Update:
+                StartCoroutine(ResetPos());
                 break;
             case SlideState.DragDown_Update:
                 Debugger.LogError("错误的状态设定" + slideState.ToString());
