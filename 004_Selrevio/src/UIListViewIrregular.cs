@@ -326,6 +326,7 @@ public class UIListViewIrregular : MonoBehaviour
             {
                 int Index = mNeedUpdateLst[0];
                 mNeedUpdateLst.RemoveAt(0);
+                if (mInfoLst[Index].Trs == null) return;    // not created yet; OnAdd builds it with current data
 
                 mCurUpdateMono = mInfoLst[Index].Trs.GetComponent<ListViewItemMono>();
                 if (mCurUpdateMono == null)
