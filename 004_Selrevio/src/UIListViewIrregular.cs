@@ -358,6 +358,16 @@ public class UIListViewIrregular : MonoBehaviour
                 if (IsInSight(mInfoLst[mCurUpdateMono.Index]) == false)
                 {
                     Debug.Log("更新不可见=" + mCurUpdateMono.Index.ToString());
+                    ListViewIrregularItem Item = mInfoLst[mCurUpdateMono.Index];
+                    RectTransform Empty = PopTrs();
+                    RectTransform Trs = (RectTransform)Item.Trs;
+                    Empty.parent = Trs.parent;
+                    Trs.parent = null;
+                    Empty.anchoredPosition3D = new Vector3(Trs.anchoredPosition3D.x, Trs.anchoredPosition3D.y, 0);
+                    Empty.localScale = new Vector3(1, 1, 1);
+                    Empty.sizeDelta = new Vector2(Item.Size.x, Item.Size.y);
+                    Empty.SetSiblingIndex(Item.Index);
+                    Item.Trs = Empty.transform;
                     GameObject.Destroy(mCurUpdateMono.gameObject);
                 }
 
