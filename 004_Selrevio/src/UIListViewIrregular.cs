@@ -332,6 +332,17 @@ public class UIListViewIrregular : MonoBehaviour
                 if (mCurUpdateMono == null)
                 {
                     GameObject go = GameObject.Instantiate(mModelLst[mInfoLst[Index].ModelIndex].gameObject);
+                    go.SetActive(true);
+                    RectTransform tempOldItemRect = (RectTransform)mInfoLst[Index].Trs;
+                    RectTransform tempRect = (RectTransform)go.transform;
+                    tempRect.parent = tempOldItemRect.parent;
+                    tempOldItemRect.parent = null;
+                    tempRect.anchoredPosition3D = new Vector3(tempOldItemRect.anchoredPosition3D.x, tempOldItemRect.anchoredPosition3D.y, 0);
+                    tempRect.localScale = new Vector3(1, 1, 1);
+                    tempRect.sizeDelta = new Vector2(tempRect.sizeDelta.x, mInfoLst[Index].Size.y);
+                    tempRect.SetSiblingIndex(Index);
+                    mInfoLst[Index].Trs = go.transform;
+                    PushTrs(tempOldItemRect);
                     mCurUpdateMono = go.GetComponent<ListViewItemMono>();
                     if (mCurUpdateMono == null)
                     {
