@@ -97,4 +97,21 @@ public class Part001EmojiTests
         Vector3 lastLetter = (text[13 * 4] + text[13 * 4 + 2]) / 2;
         Assert.True(Click(label.Text, lastLetter));
     }
+
+    [Fact]
+    public void ClearingTheTextClearsWhatIsShownAndItsLink()
+    {
+        using var engine = new TestEngine();
+        EmojiLabel label = MakeLabel(600);
+        label.Text.text = "see <a href=7>link</a>";
+        Canvas.ForceUpdateCanvases();
+        Vector3[] text = Mesh(label.Text);
+        Vector3 linkLetter = (text[5 * 4] + text[5 * 4 + 2]) / 2;
+        Assert.True(Click(label.Text, linkLetter));
+
+        label.Text.text = "";
+        Canvas.ForceUpdateCanvases();
+        Assert.Empty(Mesh(label.Text));
+        Assert.False(Click(label.Text, linkLetter));
+    }
 }
