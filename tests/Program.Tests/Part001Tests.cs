@@ -302,4 +302,25 @@ public class Part001Tests
             AliyunFileUploader.Config.GetSecurityToken = tokenHost;
         }
     }
+
+    [Fact]
+    public void ACountdownRestartedFromItsFinishStaysShownAndFinishesAgain()
+    {
+        using var engine = new TestEngine();
+        var countdown = new UnityEngine.GameObject("countdown").AddComponent<UITimeCountDown>();
+        var label = new UnityEngine.GameObject("time", typeof(UnityEngine.RectTransform)).AddComponent<UIText>();
+        label.fontIndex = "";
+        label.transform.SetParent(countdown.transform);
+        countdown._text = label;
+        int first = 0, second = 0;
+        countdown.SetTimer(0.1f, () =>
+        {
+            first++;
+            countdown.SetTimer(0.1f, () => second++);
+        });
+        Assert.True(engine.RunUntil(() => first == 1, 60));
+        Assert.True(label.gameObject.activeSelf);
+        Assert.True(engine.RunUntil(() => second == 1, 60));
+        Assert.False(label.gameObject.activeSelf);
+    }
 }
