@@ -323,4 +323,41 @@ public class Part001Tests
         Assert.True(engine.RunUntil(() => second == 1, 60));
         Assert.False(label.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void ClearingTheGameUIStackClosesEveryPanelOnIt()
+    {
+        using var engine = new TestEngine();
+        var root = new UnityEngine.GameObject("UIRoot");
+        new UnityEngine.GameObject("UICamera").AddComponent<UnityEngine.Camera>().transform.SetParent(root.transform);
+        var layers = new UnityEngine.Transform[8];
+        for (int i = 0; i < layers.Length; i++)
+        {
+            layers[i] = new UnityEngine.GameObject("Layer" + i).transform;
+            layers[i].SetParent(root.transform);
+        }
+        root.AddComponent<UIRoot>().m_LayerTrs = layers;
+        root.AddComponent<UIManager>();
+        new UnityEngine.GameObject("Resources").AddComponent<ResourceManager>();
+        new UnityEngine.GameObject("Boot").AddComponent<ILCodeHelper>();
+        UnityEngine.EngineLoop.Tick(StartScene.FrameSeconds);
+        WolfKillUIController controller = UIManager.instance.GetWolfKillUIController();
+        var panels = new System.Collections.Generic.List<UISystem>();
+        foreach (string name in new[] { "DlgWkA", "DlgWkB", "DlgWkC" })
+        {
+            var panel = new UnityEngine.GameObject(name).AddComponent<UISystem>();
+            panel.uiName = name;
+            panel.uiState = UIState.Hide;
+            var dlg = new DlgSystem(name, null, null, null, null) { m_System = panel };
+            UIManager.instance.SetDlgSystem(name, dlg);
+            controller.Open(name, null, null);
+            panels.Add(panel);
+        }
+        Assert.Equal(3, controller.GetStackCount());
+        Assert.All(panels, p => Assert.True(p.gameObject.activeSelf));
+
+        controller.ClearStack();
+        Assert.Equal(0, controller.GetStackCount());
+        Assert.All(panels, p => Assert.False(p.gameObject.activeSelf));
+    }
 }
