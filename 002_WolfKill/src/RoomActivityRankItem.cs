@@ -68,6 +68,7 @@ public class RoomActivityRankItem
         // are left unset.
         if (int.TryParse(data.rank, out var rank))
         {
+            Tp<UIImage>.Get(aItem["BoxReceiveBtnImage"]).gameObject.SetActive(true);
             // Picks the first reward tier whose inclusive range holds the rank. For example, rank
             // 5 matches 4 to 10. With no match, the box icon is not loaded.
             var rewardsList = IxsaRa.Singleton<DeluxeRoomMod>.Inst.PermanentOwnerHomeData.rewardsList.
