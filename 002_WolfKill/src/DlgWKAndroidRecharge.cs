@@ -274,6 +274,11 @@ public class DlgWKAndroidRecharge : DlgBase
         // message is toasted.
         HttpRequestUtil.AsyncGet(string.Format(LE_API_WolfKill.recharge_createOrder, goodsId, 1, 0), "", (data) =>
         {
+            if (string.IsNullOrEmpty(data))
+            {
+                CommonUIUtils.ShowToast("数据获取失败");
+                return;
+            }
             RechargeResponse payresponse = JsonConvert.DeserializeObject<RechargeResponse>(data);
             if (payresponse.code == 0)
             {
