@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Plays queued full-room gifts one at a time. isOnshow is set before playback starts and is
-/// cleared only in CloseGift.
+/// cleared in CloseGift, and when the dialog hides or is cleared.
 /// </summary>
 public class DlgWKShowFullGift : DlgBase
 {
@@ -47,6 +47,7 @@ public class DlgWKShowFullGift : DlgBase
     {
         base.Clear();
         m_GiftList.Clear();
+        isOnshow = false;
     }
 
 
@@ -161,6 +162,7 @@ public class DlgWKShowFullGift : DlgBase
         Utils.ClearChild((m_Cmp["ShowImage"] as GameObject).transform);
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("OnMemClear");
         base.OnHide(Code);
+        isOnshow = false;
     }
 
     public override void OnShow()
