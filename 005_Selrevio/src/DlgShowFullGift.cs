@@ -39,7 +39,8 @@ public class DlgShowFullGift : DlgBase
 
     private void UpdateTime()
     {
-        // isOnshow stops a second gift from starting until CloseGift runs for the current one.
+        // isOnshow stops a second gift from starting until CloseGift runs for the current one (or
+        // the dialog hides).
         if (m_GiftList.Count > 0 && !isOnshow)
         {
             var Gift = m_GiftList.Dequeue();
@@ -51,6 +52,7 @@ public class DlgShowFullGift : DlgBase
     {
         base.Clear();
         m_GiftList.Clear();
+        this.isOnshow = false;
     }
 
     public override void OnInit(GameObject Go)
@@ -170,6 +172,7 @@ public class DlgShowFullGift : DlgBase
         base.OnHide(Code);
         // Empties the shared gift-info cache that ShowSvga looks gifts up in.
         IxsaRa.Singleton<TW_RoomMod>.Inst.GiftIdToInfoDic.Clear();
+        this.isOnshow = false;
     }
 
     public override void OnShow()
