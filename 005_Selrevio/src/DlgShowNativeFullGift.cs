@@ -70,7 +70,7 @@ public class DlgShowNativeFullGift : DlgBase
 	}
 
 	/// <summary>
-	/// Polled every 0.25 s. The next gift starts only after CloseGift clears isOnshow.
+	/// Polled every 0.25 s. The next gift starts only after CloseGift, or a hide, clears isOnshow.
 	/// </summary>
 	private void UpdateTime()
 	{
@@ -90,6 +90,7 @@ public class DlgShowNativeFullGift : DlgBase
 		_orderToGiftDic.Clear();
 		_giftIdToInfoDic.Clear();
 		_curPlayNum = 0;
+		isOnshow = false;
 	}
 
 	public override void OnInit(GameObject Go)
@@ -244,6 +245,7 @@ public class DlgShowNativeFullGift : DlgBase
 		_giftIdToInfoDic.Clear();
 		_enqueueNum = 0;
 		_curPlayNum = 0;
+		isOnshow = false;
 	}
 
 	//打开界面
