@@ -291,6 +291,8 @@ public class DlgShowNativeFullGift : DlgBase
 				// When an icon is given, ShowImage calls CloseGift on every path.
 				if (!string.IsNullOrEmpty(data.icon))
 					ShowImage(data.icon, data.pos);
+				else
+					closeFlag = true;
 			}
 
 			if (closeFlag)
