@@ -59,6 +59,7 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
                 string match = EmojiHelper.ReplaceEmojiToTMPText((cellData.nimMsg as WKNIMTextMessage)?.TextContent);
                 msgTex.fontSize = 40;
                 msgTex.SetText(match);
+                panelRectTransform.GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
             }
             else if (msgType == WKNIMMessageType.kNIMMessageTypeAudio)
             {
