@@ -118,7 +118,7 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
                         msg.AudioAttachment.MD5 + "." + msg.AudioAttachment.FileExtension,
                         Path.Combine(Application.persistentDataPath, "nim_audio"), (url, fileName, downFileExt, www) =>
                         {
-                            var saveFilePath = Path.Combine(Application.persistentDataPath, $"{fileName}");
+                            var saveFilePath = Path.Combine(Application.persistentDataPath, Path.GetFileName(fileName));
                             DlgWKChatRoomPrivateChat._ins.AudioDownloadDic[msg.AudioAttachment.MD5] = saveFilePath;
                             File.WriteAllBytes(saveFilePath, www.bytes);
                             // The play handler is attached only if the chat dialog is still open
