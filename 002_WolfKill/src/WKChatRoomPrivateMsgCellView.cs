@@ -10,9 +10,11 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
 {
     private UIImage imgIcon;
     public GameObject [] relatedGameObject;
+    private WKPrivateMsgCellData boundCellData;
 
     public void SetData(WKPrivateMsgCellData cellData)
     {
+        this.boundCellData = cellData;
         // cellType is 1 for the local player's row and -1 for the other player's. Any other value
         // leaves the row untouched.
         if (Math.Abs(cellData.cellType) == 1)
@@ -122,8 +124,9 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
                             DlgWKChatRoomPrivateChat._ins.AudioDownloadDic[msg.AudioAttachment.MD5] = saveFilePath;
                             File.WriteAllBytes(saveFilePath, www.bytes);
                             // The play handler is attached only if the chat dialog is still open
-                            // when the download finishes. Otherwise this row stays without one.
-                            if (DlgWKChatRoomPrivateChat._ins.m_OnOpen)
+                            // and this row still shows the same message when the download
+                            // finishes. Otherwise this row stays without one.
+                            if (DlgWKChatRoomPrivateChat._ins.m_OnOpen && this.boundCellData == cellData)
                             {
                                 // Listeners are cleared first so rebuilding the row does not stack
                                 // several play handlers.
