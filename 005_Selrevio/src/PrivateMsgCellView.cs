@@ -168,6 +168,7 @@ public class PrivateMsgCellView : MonoBehaviour
                 content = EmojiHelper.ReplaceEmojiToTMPText(content);
                 msgTextTMP.fontSize = 34f;
                 msgTextTMP.SetText(content);
+                panelRectTrsf.GetComponent<Button>().onClick.RemoveAllListeners();
             }
             else if (cellData.nimMsg.MessageType == NIMMessageType.kNIMMessageTypeAudio)
             {
