@@ -91,6 +91,7 @@ public class ChatRoomPrivateMsgCellView : MonoBehaviour
                 content.fontSize = 28;
                 content.SetText(text);
                 content.color = new Color32(0xEB, 0xEB, 0xF5, 153);
+                panelRectTransform.GetComponent<Button>().onClick.RemoveAllListeners();
             }
             else if (cellData.nimMsg.MessageType == NIMMessageType.kNIMMessageTypeAudio)
             {
