@@ -222,7 +222,7 @@ public class PrivateMsgCellView : MonoBehaviour
                         Application.persistentDataPath,
                         (url, s, s2, w) =>
                         {
-                            var filePath = System.IO.Path.Combine(Application.persistentDataPath, s);
+                            var filePath = System.IO.Path.Combine(Application.persistentDataPath, System.IO.Path.GetFileName(s));
                             DlgPrivateMsg._ins.AudioDownloadDic[msg.AudioAttachment.MD5] = filePath;
                             System.IO.File.WriteAllBytes(filePath, w.bytes);
                             // The play listener is attached only after the bytes are written, and
