@@ -145,6 +145,7 @@ public class PrivateMsgCellView : MonoBehaviour
                         }
                         else
                         {
+                            iconLoaded = false;
                             iconUrl = card.IconUrl;
                         }
                     }
