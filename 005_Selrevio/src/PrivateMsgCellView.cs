@@ -39,6 +39,7 @@ public class PrivateMsgCellView : MonoBehaviour
     /// Holds the last cellType passed to SetData. Zero makes OnEnable skip all deferred loads.
     /// </summary>
     private int dataType = 0;
+    private PrivateMsgCellData boundCellData;
 
     /// <summary>
     /// Retries every deferred image whose URL is set and whose flag is still false. A flag turns
@@ -97,6 +98,7 @@ public class PrivateMsgCellView : MonoBehaviour
     public void SetData(PrivateMsgCellData cellData)
     {
         this.dataType = cellData.cellType;
+        this.boundCellData = cellData;
         
         // Only ±1 are chat bubbles. 1 is shown as the local user's own message (named 您 below),
         // and -1 as the peer's. Every other value uses the centered text row in the else branch.
@@ -227,9 +229,9 @@ public class PrivateMsgCellView : MonoBehaviour
                             DlgPrivateMsg._ins.AudioDownloadDic[msg.AudioAttachment.MD5] = filePath;
                             System.IO.File.WriteAllBytes(filePath, w.bytes);
                             // The play listener is attached only after the bytes are written, and
-                            // only while the dialog is open. Until then, this branch adds no
-                            // listener of its own.
-                            if (DlgPrivateMsg._ins.isOpen)
+                            // only while the dialog is open and this cell still shows the same
+                            // message. Until then, this branch adds no listener of its own.
+                            if (DlgPrivateMsg._ins.isOpen && this.boundCellData == cellData)
                             {
                                 panelRectTrsf.GetComponent<Button>().onClick.RemoveAllListeners();
                                 panelRectTrsf.GetComponent<Button>().onClick.AddListener(
