@@ -19,9 +19,11 @@ using Const = Selrevio.Const;
 public class ChatRoomPrivateMsgCellView : MonoBehaviour
 {
     public GameObject[] relatedGameObject;
+    private PrivateMsgCellData boundCellData;
 
     public void SetData(PrivateMsgCellData cellData)
     {
+        this.boundCellData = cellData;
         if (Math.Abs(cellData.cellType) == 1)
         {
             var panelRectTransform = relatedGameObject[0].GetComponent<RectTransform>();
@@ -184,9 +186,10 @@ public class ChatRoomPrivateMsgCellView : MonoBehaviour
                         DlgChatRoomPrivateChat._ins.AudioDownloadDic[msg.AudioAttachment.MD5] = filePath;
                         File.WriteAllBytes(filePath, w.bytes);
 
-                        // The handler is attached only while the chat dialog is open. Otherwise
-                        // the file stays cached and the next SetData takes the dictionary branch.
-                        if (DlgChatRoomPrivateChat._ins.m_OnOpen)
+                        // The handler is attached only while the chat dialog is open and this
+                        // row still shows the same message. Otherwise the file stays cached and
+                        // the next SetData takes the dictionary branch.
+                        if (DlgChatRoomPrivateChat._ins.m_OnOpen && this.boundCellData == cellData)
                         {
                             panelRectTransform.GetComponent<Button>().onClick.RemoveAllListeners();
                             panelRectTransform.GetComponent<Button>().onClick.AddListener(() =>
