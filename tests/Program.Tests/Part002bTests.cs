@@ -123,6 +123,51 @@ public class Part002bTests
         }
     }
 
+    // A luxury room's entry coin setting whose saved coin is no longer among the offered options
+    // (none is marked): confirming without a new pick changes nothing and closes the dialog.
+    [Fact]
+    public void EntryCoinConfirmWithTheSavedCoinNotOfferedCloses()
+    {
+        using (var engine = new TestEngine())
+        {
+            UIScene();
+            var dlg = DlgDeluxeCoinSetting._ins;
+            dlg.Open(null, null, new RoomSetInfo
+            {
+                needCoins = 7,
+                needCoinsLimits = new List<NeedCoinsLimit>
+                {
+                    new NeedCoinsLimit { id = 0, value = "0" },
+                    new NeedCoinsLimit { id = 1, value = "1000" },
+                },
+            });
+            var go = new GameObject(dlg.mz_Name);
+            dlg.m_Dlg = go.AddComponent<UISystem>();
+            var objs = new GameObject[5];
+            for (int i = 0; i < objs.Length; i++) objs[i] = new GameObject("obj" + i);
+            var rows = new GameObject[2];
+            for (int r = 0; r < rows.Length; r++)
+            {
+                var parts = new GameObject[5];
+                for (int i = 0; i < parts.Length; i++) parts[i] = new GameObject("part" + i);
+                parts[2].AddComponent<UIText>();
+                rows[r] = new GameObject("row" + r);
+                rows[r].AddComponent<UIItem>().relatedGameObject = parts;
+            }
+            objs[0].AddComponent<UIItem>().relatedGameObject = rows;
+            objs[2].AddComponent<UIText>();
+            objs[3].AddComponent<UIScrollView>();
+            objs[4].AddComponent<UIImage>();
+            dlg.m_Dlg.relatedGameObject = objs;
+            dlg.OnInit(go);
+            DlgBase.OnDlgShow(dlg.mz_Name);
+            Assert.True(UIManager.instance.TryGetDlgSystem("DlgDeluxeCoinSetting", out _));
+
+            DlgBase.OnDlgEvent("DlgDeluxeCoinSetting", 10, 200, null);
+            Assert.True(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgDeluxeCoinSetting", out _), 60));
+        }
+    }
+
     // The member lists' last login reads as the largest whole unit ago; an activity's countdown
     // never goes below nothing once its time has passed.
     [Fact]
