@@ -168,6 +168,32 @@ public class Part002bTests
         }
     }
 
+    // A full-screen gift played by the native SDK, whose answer has no icon to fly to the seat,
+    // ends there: with nothing else queued the gift dialog closes.
+    [Fact]
+    public void NativeFullGiftAnsweredWithoutAnIconEnds()
+    {
+        using (var engine = new TestEngine())
+        {
+            UIScene();
+            new GameObject("timers").AddComponent<TimerManager>();
+            var dlg = DlgWKShowNativeFullGift._ins;
+            var gift = new WKTotalRoomGiftData { teacherid = 5, giftid = 3, svga_app = "https://cdn.example/rose_app.svga" };
+            dlg.Open(null, null, new object[] { gift, new Dictionary<int, Transform>() });
+            var go = new GameObject(dlg.mz_Name);
+            dlg.m_Dlg = go.AddComponent<UISystem>();
+            var image = new GameObject("PrefabImage");
+            image.AddComponent<UIImage>();
+            dlg.m_Dlg.relatedGameObject = new[] { image, new GameObject("ShowImage") };
+            dlg.OnInit(go);
+            DlgBase.OnDlgShow(dlg.mz_Name);
+            engine.RunUntil(() => false, 30); // the queue's timer hands the gift to the SDK
+
+            AMessageProcess.DoMessageStr((int)SDKType.PLAYSVGA, "{\"tag\":8,\"code\":0,\"pos\":\"5\"}");
+            Assert.True(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgWKShowNativeFullGift", out _), 60));
+        }
+    }
+
     // The member lists' last login reads as the largest whole unit ago; an activity's countdown
     // never goes below nothing once its time has passed.
     [Fact]
