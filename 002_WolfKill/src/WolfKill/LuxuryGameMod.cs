@@ -434,9 +434,8 @@ namespace WolfKill
 		private void GiveOutSingleNotice(SCNoticeStageInfo notice, out float delayTime)
 		{
 			// Stage delay comes from config showTime in milliseconds, picked by the room audio
-			// type. An audio type at or past the array length falls back to 1. Example: with
-			// showTime {1500, 3000} and audio type 2, 2 >= 2 selects type 1, so the delay is 1.5
-			// s.
+			// type. An audio type past the array length falls back to 1. Example: with
+			// showTime {1500, 3000} and audio type 2, the delay is 3 s.
 			WolfKill.Config.ConfTableTimeConfig config = WolfKill.Config.ConfTableTimeConfig.Get(notice.Id);
 			if (config==null)
 			{
@@ -445,7 +444,7 @@ namespace WolfKill
 				return;
 			}
 			//获取当前音效类型
-			var audioType = Singleton<WkAudioMod>.Inst.NowRoomAudioType >= config.showTime.Length
+			var audioType = Singleton<WkAudioMod>.Inst.NowRoomAudioType > config.showTime.Length
 				? 1
 				: Singleton<WkAudioMod>.Inst.NowRoomAudioType;
 			//根据音效类型进行延迟处理
