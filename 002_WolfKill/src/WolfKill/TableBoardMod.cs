@@ -1289,11 +1289,11 @@ namespace WolfKill
                 return;
             }
 
-            // The sound type selects which showTime entry to use. Values at or past the array
+            // The sound type selects which showTime entry to use. Values past the array
             // length fall back to 1, the first entry. The entry is in milliseconds: 3000 becomes a
             // 3 second wait.
             var playType = IxsaRa.Singleton<WkAudioMod>.Inst.NowRoomAudioType; //1:真人，2：机器人
-            if (playType >= config.showTime.Length)
+            if (playType > config.showTime.Length)
                 playType = 1;
             delayTime = config.showTime[playType - 1]/1000f;
             if (config.type == (int) EnumTableTimeType.RoleInfo && notice.RoleInfo.Count > 0)
