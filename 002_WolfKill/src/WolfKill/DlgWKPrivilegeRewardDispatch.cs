@@ -72,6 +72,9 @@ namespace WolfKill
             
             InitUIEvent();
             InitUIObjs();
+            // The shown position is captured once, before any hide or show. SetMemberListActive
+            // relies on it, and a hidden list must not be taken as shown on the next show.
+            _memberListNodeOriPos = objMemberListInfo.transform.rectTransform().localPosition;
         }
 
         void InitUIObjs()
@@ -122,9 +125,6 @@ namespace WolfKill
         {
             base.OnShow();
             InitEventListener();
-            // The shown position is captured here, after OnInit. SetMemberListActive relies on it,
-            // so no hide or show may run before this line.
-            _memberListNodeOriPos = objMemberListInfo.transform.rectTransform().localPosition;
             // The reply arrives through "LuxuryRoomDispatchDataRefresh". _param stays unset until
             // then.
             IxsaRa.Singleton<LuxuryRoomMod>.Inst.GetAwardDispatchUIData(_roomId);
