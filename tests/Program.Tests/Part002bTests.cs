@@ -239,4 +239,198 @@ public class Part002bTests
             Assert.False(objs[8].activeSelf);
         }
     }
+
+    /// <summary>A dialog's prefab as its UI objects in the dialog's order, each with the component
+    /// given for it (null: none more), arranged as the prefab holds them, loaded and shown.</summary>
+    static GameObject[] ShownWithParts(DlgBase dlg, Action<GameObject[]> arrange, params Type[] parts)
+    {
+        var go = new GameObject(dlg.mz_Name, typeof(RectTransform));
+        dlg.m_Dlg = go.AddComponent<UISystem>();
+        var objs = new GameObject[parts.Length];
+        for (int i = 0; i < objs.Length; i++)
+        {
+            objs[i] = new GameObject("obj" + i, typeof(RectTransform));
+            objs[i].transform.SetParent(go.transform);
+            if (parts[i] != null) objs[i].AddComponent(parts[i]);
+        }
+        arrange?.Invoke(objs);
+        dlg.m_Dlg.relatedGameObject = objs;
+        dlg.OnInit(go);
+        DlgBase.OnDlgShow(dlg.mz_Name);
+        return objs;
+    }
+
+    // Each game notice goes when its own time is up: a short notice shown after a long one leaves
+    // first, and the long one stays its full time.
+    [Fact]
+    public void GameNoticesLeaveEachAfterItsOwnTime()
+    {
+        using (new TestEngine())
+        {
+            UIScene();
+            new GameObject("Timers").AddComponent<TimerManager>();
+            var dlg = DlgWkMessage._ins;
+            try
+            {
+                dlg.Open(null, null, new object[] { "long", DlgMsgType.Normal, 5 });
+                // The text sits on its background, so a clone of the background carries it.
+                GameObject[] objs = ShownWithParts(dlg, o =>
+                {
+                    o[1].transform.SetParent(o[0].transform);
+                    o[3].transform.SetParent(o[2].transform);
+                }, null, typeof(UIText), null, typeof(UIText));
+                dlg.Open(null, null, new object[] { "short", DlgMsgType.Normal, 2 });
+                Transform root = objs[0].transform.parent;
+                Func<string> shown = () =>
+                {
+                    var texts = new List<string>();
+                    for (int i = 0; i < root.childCount; i++)
+                    {
+                        GameObject child = root.GetChild(i).gameObject;
+                        if (Array.IndexOf(objs, child) < 0 && child.activeSelf) texts.Add(child.GetComponentInChildren<UIText>().text);
+                    }
+                    return string.Join(",", texts);
+                };
+                Assert.Equal("long,short", shown());
+                for (int i = 0; i < 180; i++) EngineLoop.Tick(1f / 60);
+                Assert.Equal("long", shown());
+                for (int i = 0; i < 150; i++) EngineLoop.Tick(1f / 60);
+                Assert.Equal("", shown());
+            }
+            finally
+            {
+                DlgBase.OnDlgHide(dlg.mz_Name, 1);
+            }
+        }
+    }
+
+    // A course quiz resumed at a question already answered right shows the way on, so the player
+    // can go to the next question.
+    [Fact]
+    public void QuizResumedAtAnAnsweredQuestionLetsThePlayerGoOn()
+    {
+        QuestionOption Option(int id, bool right) => new QuestionOption { id = id, answerRight = right, answerSelect = right, showName = "o" + id };
+        CourseQuestion Question(int id, bool answered) => new CourseQuestion
+        {
+            id = id, questionName = "q" + id,
+            questionOptions = new List<QuestionOption> { Option(1, false), Option(2, answered), Option(3, false), Option(4, false) },
+        };
+        using (new TestEngine())
+        {
+            UIScene();
+            CourseQuestionData before = WkAnswerMod.Inst.CourseQuestionData;
+            WkAnswerMod.Inst.CourseQuestionData = new CourseQuestionData
+            {
+                courseQuestions = new List<CourseQuestion> { Question(10, true), Question(11, false) },
+                totalQtCount = 2,
+                answerQtCount = 1,
+            };
+            var dlg = DlgWkAnswerNew._ins;
+            try
+            {
+                dlg.Open(null, null, 3);
+                var parts = new Type[12];
+                foreach (int i in new[] { 5, 6, 8, 10, 11 }) parts[i] = typeof(UIText);
+                parts[9] = typeof(UISlider);
+                var go = new GameObject(dlg.mz_Name);
+                // Each answer slot: its selected mark, its text, its right and wrong marks.
+                var slots = new GameObject[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    slots[i] = new GameObject("answer" + i);
+                    slots[i].AddComponent<UIButton>();
+                    var marks = new[] { new GameObject("sel"), new GameObject("text"), new GameObject("right"), new GameObject("wrong") };
+                    marks[1].AddComponent<UIText>();
+                    slots[i].AddComponent<UIItem>().relatedGameObject = marks;
+                }
+                dlg.m_Dlg = go.AddComponent<UISystem>();
+                var objs = new GameObject[12];
+                for (int i = 0; i < objs.Length; i++)
+                {
+                    objs[i] = i < 4 ? slots[i] : new GameObject("obj" + i);
+                    if (i >= 4 && parts[i] != null) objs[i].AddComponent(parts[i]);
+                }
+                dlg.m_Dlg.relatedGameObject = objs;
+                dlg.OnInit(go);
+                DlgBase.OnDlgShow(dlg.mz_Name);
+                Assert.True(objs[7].activeSelf);
+                DlgBase.OnDlgEvent(dlg.mz_Name, 10, 200, null);
+                Assert.Equal("2.q11", objs[5].GetComponent<UIText>().text);
+                Assert.False(objs[7].activeSelf);
+            }
+            finally
+            {
+                DlgBase.OnDlgHide(dlg.mz_Name, 1);
+                WkAnswerMod.Inst.CourseQuestionData = before;
+            }
+        }
+    }
+
+    // A page of the luxury room's reward dispatch history shows every record it holds, the
+    // fifteenth too.
+    [Fact]
+    public void DispatchHistoryPageShowsAllItsRecords()
+    {
+        using (new TestEngine())
+        {
+            UIScene();
+            var dlg = DlgWkPrivilegeRewardDispatchHistory._ins;
+            try
+            {
+                dlg.Open(null, null, 9);
+                // The row template holds its four texts.
+                GameObject[] objs = ShownWithParts(dlg, o =>
+                {
+                    var texts = new UIText[4];
+                    for (int i = 0; i < 4; i++)
+                    {
+                        var text = new GameObject("text" + i, typeof(RectTransform));
+                        text.transform.SetParent(o[1].transform);
+                        texts[i] = text.AddComponent<UIText>();
+                    }
+                    var cell = o[1].GetComponent<WKPrivilegeRewardHistoryItem>();
+                    cell.TextSender = texts[0]; cell.TextItem = texts[1]; cell.TextReceiver = texts[2]; cell.TextTime = texts[3];
+                }, null, typeof(WKPrivilegeRewardHistoryItem), typeof(UIText), typeof(UIButton), typeof(UIButton), typeof(UIText));
+                var page = new LuxuryRoomSaijiAwardRecordData { currentPageNum = 1, totalPageNum = 1, recordList = new List<LuxuryRoomSaijiAwardRecordItemData>() };
+                for (int i = 0; i < 15; i++)
+                {
+                    page.recordList.Add(new LuxuryRoomSaijiAwardRecordItemData { operatorName = "op", awardName = "award" + i, receiveName = "to", datetime = 1700000000000 });
+                }
+                LE_Single<LE_Event_Mgr>.Get().DispatchEvent("LuxuryRoomDispatchHistoryRefresh", page);
+                Transform content = objs[0].transform;
+                int shown = 0;
+                for (int i = 0; i < content.childCount; i++)
+                {
+                    if (content.GetChild(i).gameObject.activeSelf) shown++;
+                }
+                Assert.Equal(15, shown);
+            }
+            finally
+            {
+                DlgBase.OnDlgHide(dlg.mz_Name, 1);
+            }
+        }
+    }
+
+    // A luxury room with no event notices opens its notice list empty.
+    [Fact]
+    public void EventNoticeListOpensEmpty()
+    {
+        using (new TestEngine())
+        {
+            UIScene();
+            var dlg = DlgWkLuxuryRoom_NoticeEvent._ins;
+            try
+            {
+                dlg.Open(null, null, new List<PicWallNotice>());
+                GameObject[] objs = ShownWithParts(dlg, null, null, typeof(UIImage), null, null, null);
+                Assert.True(dlg.m_OnOpen);
+                Assert.Equal(0, objs[2].transform.childCount);
+            }
+            finally
+            {
+                DlgBase.OnDlgHide(dlg.mz_Name, 1);
+            }
+        }
+    }
 }
