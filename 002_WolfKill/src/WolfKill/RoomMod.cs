@@ -1431,9 +1431,9 @@ namespace WolfKill
 
         public void SetRoomInfo(RoomSetChooseInfo setInfo, int type = (int)DeluxeViewType.baseInfo/*0*/)
         {
-            // string.Format inserts the values as-is. The argument order must match the
-            // placeholders in the RoomSetInfo template.
-            var url = string.Format(LE_API_WolfKill.RoomSetInfo, setInfo.Cid, setInfo.RoomId, setInfo.RoomName, setInfo.RoomNotice,
+            // string.Format inserts the values as-is, the typed name and notice escaped. The
+            // argument order must match the placeholders in the RoomSetInfo template.
+            var url = string.Format(LE_API_WolfKill.RoomSetInfo, setInfo.Cid, setInfo.RoomId, Uri.EscapeDataString(setInfo.RoomName ?? string.Empty), Uri.EscapeDataString(setInfo.RoomNotice ?? string.Empty),
             setInfo.GameType, setInfo.RoomTag, setInfo.Naming, setInfo.DaySpeakDuration, setInfo.GrabIdentity, setInfo.ImgCover,
             setInfo.ShowNaming, setInfo.RoomBgImg, setInfo.AudioModeId, setInfo.KillWolf, setInfo.BuildTypeId, setInfo.LimitRating,
             setInfo.HomePageMatch, setInfo.FreeWheat,setInfo.OwnerWheat, setInfo.CoinsRoom, setInfo.needCoins, setInfo.wolfChannelState,setInfo.disableRoleIds,
@@ -2529,7 +2529,7 @@ namespace WolfKill
 
         public void SendMuteInfo(int userId, string desc)
         {
-            var fetch = string.Format(LE_API_WolfKill.MuteUser, userId, desc);
+            var fetch = string.Format(LE_API_WolfKill.MuteUser, userId, Uri.EscapeDataString(desc ?? string.Empty));
             Selrevio.HttpRequestUtil.AsyncGet(fetch, "", (data) =>
             {
             },false, false);
