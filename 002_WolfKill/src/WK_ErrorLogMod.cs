@@ -109,7 +109,7 @@ public partial class WK_ErrorLogMod : ModuleBase<WK_ErrorLogMod>
         var localVer = PlayerPrefs.GetString("wkversion", "");
         // Argument order must match the ProblemSubmit placeholders: room, type, description,
         // device, platform, app version, pack version, local version.
-        string url = string.Format(LE_API_WolfKill.ProblemSubmit, p, type, desc, v, r, plat, code, localVer);
+        string url = string.Format(LE_API_WolfKill.ProblemSubmit, p, type, Uri.EscapeDataString(desc ?? string.Empty), v, r, plat, code, localVer);
 
 
 
