@@ -164,4 +164,105 @@ public class Part002Tests
         Assert.Equal(EWKStates.GAME, GameState.CurrentState.State);
         Assert.DoesNotContain("enter LUXURYGAME", calls);
     }
+
+    /// <summary>The game's web API on this machine (app.txt's ApiHost pointed at it): the path
+    /// answered with body and its request handed to asked, any other path not found.</summary>
+    static System.Net.HttpListener GameApiAnswering(string path, string body, Action<System.Net.HttpListenerRequest> asked)
+    {
+        var web = new System.Net.HttpListener();
+        int port = TestEngine.FreePort();
+        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        web.Start();
+        AppConst.apiHost = "http://127.0.0.1:" + port;
+        System.Threading.Tasks.Task.Run(async () =>
+        {
+            while (true)
+            {
+                System.Net.HttpListenerContext call;
+                try { call = await web.GetContextAsync(); }
+                catch (Exception) { return; }
+                if (call.Request.Url.AbsolutePath == path)
+                {
+                    asked?.Invoke(call.Request);
+                    byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+                    call.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                }
+                else call.Response.StatusCode = 404;
+                call.Response.Close();
+            }
+        });
+        return web;
+    }
+
+    // A luxury room's claim typed with '&', '#' and '+' reaches the game's web API whole, as the
+    // text to save.
+    [Fact]
+    public void LuxuryRoomClaimReachesTheServerWhole()
+    {
+        using var engine = new TestEngine();
+        new UnityEngine.GameObject("Timers").AddComponent<TimerManager>();
+        string apiHost = AppConst.apiHost;
+        string content = null;
+        using var web = GameApiAnswering("/permanent/editClaim", "{\"code\":1,\"message\":\"\"}", r => content = r.QueryString["content"]);
+        try
+        {
+            IxsaRa.Singleton<LuxuryRoomMod>.Inst.ResetRoomClaim("Wolves & seers #1 + 2");
+            Assert.True(engine.RunUntil(() => content != null, 100000));
+            Assert.Equal("Wolves & seers #1 + 2", content);
+        }
+        finally
+        {
+            AppConst.apiHost = apiHost;
+        }
+    }
+
+    // The lucky bag's red point shows for a pool updated since the player last opened it, and not
+    // for the update the player has seen (LuckyBagInfo stores it on opening).
+    [Fact]
+    public void LuckyBagRedPointShowsOnlyForAnUnseenUpdate()
+    {
+        using var engine = new TestEngine();
+        new UnityEngine.GameObject("Timers").AddComponent<TimerManager>();
+        string apiHost = AppConst.apiHost;
+        object shown = null;
+        EventFunction onRed = o => shown = o;
+        LE_Single<LE_Event_Mgr>.Get().AddEvent("LuckyBagNewInfo", onRed);
+        using var web = GameApiAnswering("/coinBox/lotteryUpdateInfo", "{\"code\":0,\"data\":{\"updateTime\":1700}}", null);
+        try
+        {
+            UnityEngine.PlayerPrefs.SetString(LuckyBagMod.PlayerPrefsLuckyBagUpdateTime, "1700");
+            UnityEngine.PlayerPrefs.SetInt(LuckyBagMod.PlayerPrefsFirstInstall, 1);
+            Assert.False(LuckyBagMod.GetRedState());
+            Assert.True(engine.RunUntil(() => shown != null, 100000));
+            Assert.Equal(false, shown);
+
+            UnityEngine.PlayerPrefs.SetString(LuckyBagMod.PlayerPrefsLuckyBagUpdateTime, "1600");
+            shown = null;
+            LuckyBagMod.GetRedState();
+            Assert.True(engine.RunUntil(() => shown != null, 100000));
+            Assert.Equal(true, shown);
+        }
+        finally
+        {
+            LE_Single<LE_Event_Mgr>.Get().DelEvent("LuckyBagNewInfo", onRed);
+            AppConst.apiHost = apiHost;
+        }
+    }
+
+    // The season pass keeps its home data from one open to the next: hiding the screen leaves the
+    // data's level rewards and pass configs, which the next open shows and its buy buttons read.
+    [Fact]
+    public void SeasonPassHideLeavesTheKeptHomeData()
+    {
+        using var engine = new TestEngine();
+        var data = new SeasonPassHomeDataResponse
+        {
+            passportRewards = new System.Collections.Generic.List<SeasonPassLvReward> { new SeasonPassLvReward { level = 1 }, new SeasonPassLvReward { level = 2 } },
+            passportConfigVos = new System.Collections.Generic.List<SeasonPassLvConf> { new SeasonPassLvConf { goodsId = "star" }, new SeasonPassLvConf { goodsId = "vip" } },
+        };
+        DlgWkSeasonPass._ins.ResetViewData(data);
+        DlgWkSeasonPass._ins.OnHide(0);
+        Assert.Equal(new[] { 1, 2 }, data.passportRewards.ConvertAll(r => r.level));
+        Assert.Equal(new[] { "star", "vip" }, data.passportConfigVos.ConvertAll(c => c.goodsId));
+    }
 }
