@@ -112,8 +112,7 @@ public class BannerWidget : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
     public void OnBeginDrag(UnityEngine.EventSystems.PointerEventData eventData) {
         if (!isInit) return;
         isDrag = true;
-        // Auto paging stops during a drag. OnEndDrag restarts it only when the drag moved far
-        // enough to change page.
+        // Auto paging stops during a drag. OnEndDrag restarts it.
         StopAllCoroutines();
 
         startDragPosX = rect.horizontalNormalizedPosition;
@@ -143,8 +142,11 @@ public class BannerWidget : MonoBehaviour, IBeginDragHandler, IEndDragHandler {
                 MovePre();
             }
 
-            StartCoroutine(AutoDrag());
+            // No page beyond the end: snap back to the current page.
+            if (isDrag) MoveToPage(curIndex);
         }
+
+        StartCoroutine(AutoDrag());
     }
 
     #endregion
