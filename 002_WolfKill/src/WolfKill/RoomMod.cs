@@ -2652,7 +2652,7 @@ namespace WolfKill
             WkSimpleResponse responseObject = JsonConvert.DeserializeObject<WkSimpleResponse>(response);
             if (responseObject == null || responseObject.code != (int)HttpCode.success)
             {
-                Debugger.LogError($"RequestCoinExchange code={responseObject.code}");
+                Debugger.LogError($"RequestCoinExchange code={responseObject?.code}");
                 return;
             }
             onComplete?.Invoke();
