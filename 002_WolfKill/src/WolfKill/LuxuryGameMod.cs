@@ -682,7 +682,7 @@ namespace WolfKill
 
 				// This path compares phases by Id, while UpdatePhaseInfo compares them by
 				// PhaseTableID. The event carries PhaseTableID in both cases.
-				if (CurPhaseInfo == null || timeStageInfo.PhaseGroup.CurrentPhase.Id != CurPhaseInfo.Id)
+				if (timeStageInfo.PhaseGroup.CurrentPhase != null && (CurPhaseInfo == null || timeStageInfo.PhaseGroup.CurrentPhase.Id != CurPhaseInfo.Id))
 				{
 					CurPhaseInfo = timeStageInfo.PhaseGroup.CurrentPhase;
 					Events.TableBoard.OnPhaseIDChanged.SafeInvoke(CurPhaseInfo.PhaseTableID);
