@@ -781,7 +781,7 @@ namespace WolfKill
 				mGameActionRoot.SetTips("");
 
 				//关闭头顶说话动效
-				TablePlayer player = IxsaRa.Singleton<TablePlayerMod>.Inst.GetPlayer(mGameStageInfo.SeatID);
+				TablePlayer player = IxsaRa.Singleton<TablePlayerMod>.Inst.GetPlayerBySeatID(mGameStageInfo.SeatID);
 				//播放关闭头顶说话动效
 				if (player != null)
 				{
