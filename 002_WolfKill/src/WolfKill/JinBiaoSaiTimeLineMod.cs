@@ -80,8 +80,7 @@ namespace WolfKill
             {
                 item.Stop();
                 _timeLineItems.Remove(id);
-                // On the auto-clear path, OnStopped raises this event again, so listeners get it
-                // twice for that id. Unknown or already removed ids raise nothing.
+                // Unknown or already removed ids raise nothing.
                 Events.TimeLine.OnTimeLineStopped.SafeInvoke(id);
             }
         }
@@ -89,7 +88,6 @@ namespace WolfKill
         private void OnStopped(int id)
         {
             StopTimeLine(id);
-            Events.TimeLine.OnTimeLineStopped.SafeInvoke(id);
         }
 
         public override void Clear()
