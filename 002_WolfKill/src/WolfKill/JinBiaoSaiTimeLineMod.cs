@@ -36,10 +36,10 @@ namespace WolfKill
                 Debugger.Log("targetBind Actor is null");
                 return -1;
             }
-            // These binding names are module fields and are overwritten on every call. Items read
-            // them only when their resource finishes loading, so a later call with another
-            // characterPartId changes the names an earlier pending item binds. characterPartId 0
-            // selects the base names, and any other value selects the "_1" variants.
+            // These binding names are module fields and are overwritten on every call. Items copy
+            // them when they are created, so a later call with another characterPartId does not
+            // change the names an earlier pending item binds. characterPartId 0 selects the base
+            // names, and any other value selects the "_1" variants.
             if (playerDataSc != null && playerDataSc.data != null)
             {
                 FaceName_Man = playerDataSc.data.characterPartId == 0 ? "face_man" : "face_man_1";
@@ -136,6 +136,7 @@ namespace WolfKill
             private readonly int _id;
             private readonly string _resName;
             private readonly PlayerDataSC _playerDataSc;
+            private readonly string _faceNameMan, _bodyNameMan, _faceNameWoman, _bodyNameWoman;
 
             private TimeLineController timeLineController;
             public JinBiaoSaiTimeLineItem(int id, string resName, ISKActorEntity bindTargetActor, PlayerDataSC playerDataSc,
@@ -149,6 +150,10 @@ namespace WolfKill
                 _onTimeLineLoadAct = onTimeLineLoadAct;
 
                 _playerDataSc = playerDataSc;
+                _faceNameMan = IxsaRa.Singleton<JinBiaoSaiTimeLineMod>.Inst.FaceName_Man;
+                _bodyNameMan = IxsaRa.Singleton<JinBiaoSaiTimeLineMod>.Inst.BodyName_Man;
+                _faceNameWoman = IxsaRa.Singleton<JinBiaoSaiTimeLineMod>.Inst.FaceName_Woman;
+                _bodyNameWoman = IxsaRa.Singleton<JinBiaoSaiTimeLineMod>.Inst.BodyName_Woman;
 
                 // 加载单一贴图
                 if (_bindTargetActor.ResStatus != ResStatus.RESOurces_Already &&
@@ -239,13 +244,13 @@ namespace WolfKill
 
                 if (AvatarManager.GetSex(_playerDataSc) == (int)SexType.boy)
                 {
-                    timeLineController.SetBinding(IxsaRa.Singleton<JinBiaoSaiTimeLineMod>.Inst.BodyName_Man, targetGo);
-                    timeLineController.SetBindingFace(IxsaRa.Singleton<JinBiaoSaiTimeLineMod>.Inst.FaceName_Man, _bindTargetActor);
+                    timeLineController.SetBinding(_bodyNameMan, targetGo);
+                    timeLineController.SetBindingFace(_faceNameMan, _bindTargetActor);
                 }
                 else
                 {
-                    timeLineController.SetBinding(IxsaRa.Singleton<JinBiaoSaiTimeLineMod>.Inst.BodyName_Woman, targetGo);
-                    timeLineController.SetBindingFace(IxsaRa.Singleton<JinBiaoSaiTimeLineMod>.Inst.FaceName_Woman, _bindTargetActor);
+                    timeLineController.SetBinding(_bodyNameWoman, targetGo);
+                    timeLineController.SetBindingFace(_faceNameWoman, _bindTargetActor);
                 }
             }
 
