@@ -1261,7 +1261,7 @@ namespace WolfKill
         }
 
         /// <summary>
-        /// Orders by seat, ascending. A null other sorts before this player. Equal seats give -1.
+        /// Orders by seat, ascending. A null other sorts before this player. Equal seats give 0.
         /// </summary>
         public int CompareTo(TablePlayer other)
         {
@@ -1270,12 +1270,7 @@ namespace WolfKill
                 return 1;
             }
 
-            if (SeatID > other.SeatID)
-            {
-                return 1;
-            }
-
-            return -1;
+            return SeatID.CompareTo(other.SeatID);
         }
 
         /// <summary>
