@@ -305,9 +305,9 @@ namespace WolfKill
                     sortedLevelList.Add(levelAwardDatas[i]);
                 }
 
-                // Sorts by level, highest first. The comparer never returns 0, so entries with
-                // equal levels have no fixed order.
-                sortedLevelList.Sort((a, b) => { return a.level < b.level ? 1 : -1;});
+                // Sorts by level, highest first. List.Sort is not stable, so entries with equal
+                // levels have no fixed order.
+                sortedLevelList.Sort((a, b) => { return b.level.CompareTo(a.level);});
         
                 // Destroy takes effect at the end of the frame, so child indexes stay valid during
                 // this loop.
