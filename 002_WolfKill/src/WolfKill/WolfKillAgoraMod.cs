@@ -391,7 +391,8 @@ namespace WolfKill
         {
             AgoraManager.inst.MuteAllRemoteAudioStreams(false);
             // Audiences hear everyone but never enter the waiting-to-speak state.
-            if (Singleton<TablePlayerMod>.Inst.GetSelf().IsAudience())
+            var self = Singleton<TablePlayerMod>.Inst.GetSelf();
+            if (self == null || self.IsAudience())
             {
                 return;
             }
