@@ -265,4 +265,42 @@ public class Part002Tests
         Assert.Equal(new[] { 1, 2 }, data.passportRewards.ConvertAll(r => r.level));
         Assert.Equal(new[] { "star", "vip" }, data.passportConfigVos.ConvertAll(c => c.goodsId));
     }
+
+    // A picture banner turns its pages by itself; a drag past its first page settles back on
+    // that page with its dot lit, and a drag too short to turn a page leaves the paging going on.
+    [Fact]
+    public void BannerSettlesAfterADragAndKeepsPaging()
+    {
+        using var engine = new TestEngine();
+        var view = new UnityEngine.GameObject("banner", typeof(UnityEngine.RectTransform));
+        ((UnityEngine.RectTransform)view.transform).sizeDelta = new UnityEngine.Vector2(600, 300);
+        var scroll = view.AddComponent<UnityEngine.UI.ScrollRect>();
+        var content = new UnityEngine.GameObject("content", typeof(UnityEngine.RectTransform));
+        content.transform.SetParent(view.transform, false);
+        scroll.content = (UnityEngine.RectTransform)content.transform;
+        var dots = new UnityEngine.GameObject("dots");
+        dots.transform.SetParent(view.transform, false);
+        dots.AddComponent<UnityEngine.UI.ToggleGroup>();
+        var toggles = new UnityEngine.UI.Toggle[3];
+        for (int i = 0; i < 3; i++)
+        {
+            new UnityEngine.GameObject("page" + i, typeof(UnityEngine.RectTransform)).transform.SetParent(content.transform, false);
+            var dot = new UnityEngine.GameObject("dot" + i);
+            dot.transform.SetParent(dots.transform, false);
+            toggles[i] = dot.AddComponent<UnityEngine.UI.Toggle>();
+        }
+        var banner = view.AddComponent<PictureBannerWidget>();
+        Assert.True(engine.RunUntil(() => toggles[0].isOn));
+        banner.SetSliderTime(1);
+
+        banner.OnBeginDrag(null);
+        scroll.horizontalNormalizedPosition = -0.05f;
+        banner.OnEndDrag(null);
+        Assert.True(toggles[0].isOn);
+        Assert.True(engine.RunUntil(() => Math.Abs(scroll.horizontalNormalizedPosition) < 0.01f, 30));
+
+        banner.OnBeginDrag(null);
+        banner.OnEndDrag(null);
+        Assert.True(engine.RunUntil(() => toggles[1].isOn, 120));
+    }
 }
