@@ -204,28 +204,17 @@ public class Part001Tests
         string dir = Path.Combine(engine.Dir, "Persistent", "big");
         Directory.CreateDirectory(dir);
         File.WriteAllBytes(Path.Combine(dir, "res.bin"), new byte[] { (byte)'0', (byte)'1', (byte)'2' });
-        using var web = new HttpListener();
-        int port = TestEngine.FreePort();
-        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        web.Start();
         // A server without ranges: every request gets the whole file with 200.
-        System.Threading.Tasks.Task.Run(async () =>
+        using var web = TestEngine.Serve(call =>
         {
-            while (true)
-            {
-                HttpListenerContext call;
-                try { call = await web.GetContextAsync(); }
-                catch (System.Exception) { return; }
-                call.Response.ContentLength64 = content.Length;
-                if (call.Request.HttpMethod != "HEAD") call.Response.OutputStream.Write(content, 0, content.Length);
-                call.Response.Close();
-            }
-        });
+            call.Response.ContentLength64 = content.Length;
+            if (call.Request.HttpMethod != "HEAD") call.Response.OutputStream.Write(content, 0, content.Length);
+        }, out string host);
         var loader = new MWebClientModify();
         int code = -1;
         var done = new System.Threading.ManualResetEventSlim();
         loader.DownLoadFileCompleted = (name, c, err) => { code = c; done.Set(); };
-        loader.DownLoadFileAsync("http://127.0.0.1:" + port + "/res.bin", "res.bin", dir);
+        loader.DownLoadFileAsync(host + "/res.bin", "res.bin", dir);
         Assert.True(done.Wait(20000));
         Assert.Equal(0, code);
         Assert.Equal(content, File.ReadAllBytes(Path.Combine(dir, "res.bin")));
@@ -269,24 +258,13 @@ public class Part001Tests
     public void AnUploadWhoseTokenReplyDoesNotParseEndsInsteadOfWaitingForever()
     {
         using var engine = new TestEngine();
-        using var web = new HttpListener();
-        int port = TestEngine.FreePort();
-        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        web.Start();
-        System.Threading.Tasks.Task.Run(async () =>
+        using var web = TestEngine.Serve(call =>
         {
-            while (true)
-            {
-                HttpListenerContext call;
-                try { call = await web.GetContextAsync(); }
-                catch (System.Exception) { return; }
-                byte[] body = System.Text.Encoding.UTF8.GetBytes("<html>Bad Gateway</html>");
-                call.Response.OutputStream.Write(body, 0, body.Length);
-                call.Response.Close();
-            }
-        });
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("<html>Bad Gateway</html>");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out string host);
         string tokenHost = AliyunFileUploader.Config.GetSecurityToken;
-        AliyunFileUploader.Config.GetSecurityToken = "http://127.0.0.1:" + port + "/Oss/sts";
+        AliyunFileUploader.Config.GetSecurityToken = host + "/Oss/sts";
         try
         {
             // The uploader logs "Init finished" when its wait for the token ends.

@@ -169,28 +169,16 @@ public class Part002Tests
     /// answered with body and its request handed to asked, any other path not found.</summary>
     static System.Net.HttpListener GameApiAnswering(string path, string body, Action<System.Net.HttpListenerRequest> asked)
     {
-        var web = new System.Net.HttpListener();
-        int port = TestEngine.FreePort();
-        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        web.Start();
-        AppConst.apiHost = "http://127.0.0.1:" + port;
-        System.Threading.Tasks.Task.Run(async () =>
+        var web = TestEngine.Serve(call =>
         {
-            while (true)
+            if (call.Request.Url.AbsolutePath == path)
             {
-                System.Net.HttpListenerContext call;
-                try { call = await web.GetContextAsync(); }
-                catch (Exception) { return; }
-                if (call.Request.Url.AbsolutePath == path)
-                {
-                    asked?.Invoke(call.Request);
-                    byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
-                    call.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                }
-                else call.Response.StatusCode = 404;
-                call.Response.Close();
+                asked?.Invoke(call.Request);
+                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+                call.Response.OutputStream.Write(bytes, 0, bytes.Length);
             }
-        });
+            else call.Response.StatusCode = 404;
+        }, out AppConst.apiHost);
         return web;
     }
 

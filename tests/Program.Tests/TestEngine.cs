@@ -83,6 +83,28 @@ public sealed class TestEngine : IDisposable
         Log.Enqueue(type + ": " + condition);
     }
 
+    /// <summary>A web server on this machine (its address in host) that hands each call to answer
+    /// and closes it.</summary>
+    public static System.Net.HttpListener Serve(Action<System.Net.HttpListenerContext> answer, out string host)
+    {
+        var web = new System.Net.HttpListener();
+        host = "http://127.0.0.1:" + FreePort();
+        web.Prefixes.Add(host + "/");
+        web.Start();
+        System.Threading.Tasks.Task.Run(async () =>
+        {
+            while (true)
+            {
+                System.Net.HttpListenerContext call;
+                try { call = await web.GetContextAsync(); }
+                catch (Exception) { return; }
+                answer(call);
+                call.Response.Close();
+            }
+        });
+        return web;
+    }
+
     /// <summary>A port on this machine that nothing listens on now.</summary>
     public static int FreePort()
     {
