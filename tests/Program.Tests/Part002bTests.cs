@@ -175,8 +175,7 @@ public class Part002bTests
     {
         using (var engine = new TestEngine())
         {
-            UIScene();
-            new GameObject("timers").AddComponent<TimerManager>();
+            Part005bTests.UIScene(); // with the device's SDK, which plays the gift
             var dlg = DlgWKShowNativeFullGift._ins;
             var gift = new WKTotalRoomGiftData { teacherid = 5, giftid = 3, svga_app = "https://cdn.example/rose_app.svga" };
             dlg.Open(null, null, new object[] { gift, new Dictionary<int, Transform>() });
@@ -287,7 +286,9 @@ public class Part002bTests
                     for (int i = 0; i < root.childCount; i++)
                     {
                         GameObject child = root.GetChild(i).gameObject;
-                        if (Array.IndexOf(objs, child) < 0 && child.activeSelf) texts.Add(child.GetComponentInChildren<UIText>().text);
+                        // Only this test's notices: a toast an earlier test's game socket left queued may show too.
+                        string text = Array.IndexOf(objs, child) < 0 && child.activeSelf ? child.GetComponentInChildren<UIText>().text : null;
+                        if (text == "long" || text == "short") texts.Add(text);
                     }
                     return string.Join(",", texts);
                 };
