@@ -152,17 +152,7 @@ public class UIListViewUN : MonoBehaviour
 
             if (mCurUpdateMono == null)         //新生成的
             {
-                GameObject go = Instantiate(mModelLst[mInfoLst[Index].ModelIndex].gameObject);
-                go.SetActive(true);
-                RectTransform PrefabRt = (RectTransform)mInfoLst[Index].Trs;
-                RectTransform CurPrefabRect = (RectTransform)go.transform;
-                CurPrefabRect.parent = PrefabRt.parent;
-                PrefabRt.parent = null;
-                CurPrefabRect.anchoredPosition3D = new Vector3(PrefabRt.anchoredPosition3D.x, PrefabRt.anchoredPosition3D.y, 0);
-                CurPrefabRect.localScale = new Vector3(1, 1, 1);
-                CurPrefabRect.SetSiblingIndex(Index);
-                mInfoLst[Index].Trs = CurPrefabRect.transform;
-                PushTrs(PrefabRt);
+                GameObject go = ShowPrefab(mInfoLst[Index]);
                 mCurUpdateMono = go.GetComponent<LstItemMono>();
                 if (mCurUpdateMono == null)
                 {
@@ -186,16 +176,7 @@ public class UIListViewUN : MonoBehaviour
             if (!IsInSight(mInfoLst[mCurUpdateMono.Index]))
             {
                 Debug.Log("更新不可见=" + mCurUpdateMono.Index.ToString());
-                LstItem Info = mInfoLst[mCurUpdateMono.Index];
-                RectTransform DemoRectTrans = PopTrs();
-                RectTransform prefabRt = (RectTransform)Info.Trs;
-                DemoRectTrans.parent = prefabRt.parent;
-                prefabRt.parent = null;
-                DemoRectTrans.anchoredPosition3D = new Vector3(prefabRt.anchoredPosition3D.x, prefabRt.anchoredPosition3D.y, 0);
-                DemoRectTrans.localScale = new Vector3(1, 1, 1);
-                DemoRectTrans.sizeDelta = new Vector2(Info.Size.x, Info.Size.y);
-                DemoRectTrans.SetSiblingIndex(Info.Index);
-                Info.Trs = DemoRectTrans.transform;
+                ShowPlaceholder(mInfoLst[mCurUpdateMono.Index]);
                 Destroy(mCurUpdateMono.gameObject);
             }
             mCurUpdateMono = null;
@@ -260,18 +241,7 @@ public class UIListViewUN : MonoBehaviour
             {
                 if (I.Trs.GetComponent<LstItemMono>() == null)
                 {
-                    GameObject go = Instantiate(mModelLst[I.ModelIndex].gameObject);
-                    go.SetActive(true);
-                    RectTransform PrefabRt = (RectTransform)I.Trs;                      //被回收RetS
-                    RectTransform CurPrefabRect = (RectTransform)go.transform;          //currRetS
-                    CurPrefabRect.parent = PrefabRt.parent;
-                    PrefabRt.parent = null;
-                    CurPrefabRect.anchoredPosition3D = new Vector3(PrefabRt.anchoredPosition3D.x, PrefabRt.anchoredPosition3D.y, 0);
-                    CurPrefabRect.localScale = new Vector3(1, 1, 1);
-                    // Sibling order follows the item index so the content layout keeps the list
-                    // order.
-                    CurPrefabRect.SetSiblingIndex(I.Index);
-                    I.Trs = CurPrefabRect.transform;
+                    GameObject go = ShowPrefab(I);
 
                     LstItemMono Mono = go.GetComponent<LstItemMono>();
                     if (Mono == null)
@@ -279,8 +249,6 @@ public class UIListViewUN : MonoBehaviour
                         Mono = go.AddComponent<LstItemMono>();
                     }
                     Mono.Index = I.Index;
-                    // The old placeholder goes back to the pool only after it has been detached.
-                    PushTrs(PrefabRt);
                     m_UIMod?.OnEvent(201,controlID, I.Index, go.transform);
                 }
             }
@@ -289,20 +257,51 @@ public class UIListViewUN : MonoBehaviour
                 LstItemMono M = I.Trs != null ? I.Trs.GetComponent<LstItemMono>() : null;
                 if (M != null && M != mCurMono && M != mCurUpdateMono)
                 {
-                    RectTransform DemoRectTrans = PopTrs();             //产生一个新RectTransform	
-                    RectTransform prefabRtbgTrans = (RectTransform)I.Trs;
-                    DemoRectTrans.parent = (prefabRtbgTrans).parent;
-                    (prefabRtbgTrans).parent = null;
-                    DemoRectTrans.anchoredPosition3D = new Vector3((prefabRtbgTrans).anchoredPosition3D.x, (prefabRtbgTrans).anchoredPosition3D.y, 0);
-                    DemoRectTrans.localScale = new Vector3(1, 1, 1);
-                    DemoRectTrans.sizeDelta = new Vector2(I.Size.x, I.Size.y);
-                    DemoRectTrans.SetSiblingIndex(I.Index);
-
-                    I.Trs = DemoRectTrans.transform;
-                    Destroy(prefabRtbgTrans.gameObject);
+                    Destroy(ShowPlaceholder(I).gameObject);
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// Puts a new instance of the item's prefab where its placeholder stands; the placeholder,
+    /// once detached, goes back to the pool.
+    /// </summary>
+    private GameObject ShowPrefab(LstItem I)
+    {
+        GameObject go = Instantiate(mModelLst[I.ModelIndex].gameObject);
+        go.SetActive(true);
+        RectTransform PrefabRt = (RectTransform)I.Trs;                      //被回收RetS
+        RectTransform CurPrefabRect = (RectTransform)go.transform;          //currRetS
+        CurPrefabRect.parent = PrefabRt.parent;
+        PrefabRt.parent = null;
+        CurPrefabRect.anchoredPosition3D = new Vector3(PrefabRt.anchoredPosition3D.x, PrefabRt.anchoredPosition3D.y, 0);
+        CurPrefabRect.localScale = new Vector3(1, 1, 1);
+        // Sibling order follows the item index so the content layout keeps the list
+        // order.
+        CurPrefabRect.SetSiblingIndex(I.Index);
+        I.Trs = CurPrefabRect.transform;
+        PushTrs(PrefabRt);
+        return go;
+    }
+
+    /// <summary>
+    /// Puts a pooled placeholder of the item's size where its live object stands, and returns
+    /// that object's transform, detached.
+    /// </summary>
+    private RectTransform ShowPlaceholder(LstItem I)
+    {
+        RectTransform DemoRectTrans = PopTrs();             //产生一个新RectTransform	
+        RectTransform prefabRtbgTrans = (RectTransform)I.Trs;
+        DemoRectTrans.parent = (prefabRtbgTrans).parent;
+        (prefabRtbgTrans).parent = null;
+        DemoRectTrans.anchoredPosition3D = new Vector3((prefabRtbgTrans).anchoredPosition3D.x, (prefabRtbgTrans).anchoredPosition3D.y, 0);
+        DemoRectTrans.localScale = new Vector3(1, 1, 1);
+        DemoRectTrans.sizeDelta = new Vector2(I.Size.x, I.Size.y);
+        DemoRectTrans.SetSiblingIndex(I.Index);
+
+        I.Trs = DemoRectTrans.transform;
+        return prefabRtbgTrans;
     }
 
     /// <summary>

@@ -331,18 +331,7 @@ public class UIListViewIrregular : MonoBehaviour
                 mCurUpdateMono = mInfoLst[Index].Trs.GetComponent<ListViewItemMono>();
                 if (mCurUpdateMono == null)
                 {
-                    GameObject go = GameObject.Instantiate(mModelLst[mInfoLst[Index].ModelIndex].gameObject);
-                    go.SetActive(true);
-                    RectTransform tempOldItemRect = (RectTransform)mInfoLst[Index].Trs;
-                    RectTransform tempRect = (RectTransform)go.transform;
-                    tempRect.parent = tempOldItemRect.parent;
-                    tempOldItemRect.parent = null;
-                    tempRect.anchoredPosition3D = new Vector3(tempOldItemRect.anchoredPosition3D.x, tempOldItemRect.anchoredPosition3D.y, 0);
-                    tempRect.localScale = new Vector3(1, 1, 1);
-                    tempRect.sizeDelta = new Vector2(tempRect.sizeDelta.x, mInfoLst[Index].Size.y);
-                    tempRect.SetSiblingIndex(Index);
-                    mInfoLst[Index].Trs = go.transform;
-                    PushTrs(tempOldItemRect);
+                    GameObject go = ShowPrefab(mInfoLst[Index]);
                     mCurUpdateMono = go.GetComponent<ListViewItemMono>();
                     if (mCurUpdateMono == null)
                     {
@@ -369,16 +358,7 @@ public class UIListViewIrregular : MonoBehaviour
                 if (IsInSight(mInfoLst[mCurUpdateMono.Index]) == false)
                 {
                     Debug.Log("更新不可见=" + mCurUpdateMono.Index.ToString());
-                    ListViewIrregularItem Item = mInfoLst[mCurUpdateMono.Index];
-                    RectTransform Empty = PopTrs();
-                    RectTransform Trs = (RectTransform)Item.Trs;
-                    Empty.parent = Trs.parent;
-                    Trs.parent = null;
-                    Empty.anchoredPosition3D = new Vector3(Trs.anchoredPosition3D.x, Trs.anchoredPosition3D.y, 0);
-                    Empty.localScale = new Vector3(1, 1, 1);
-                    Empty.sizeDelta = new Vector2(Item.Size.x, Item.Size.y);
-                    Empty.SetSiblingIndex(Item.Index);
-                    Item.Trs = Empty.transform;
+                    ShowPlaceholder(mInfoLst[mCurUpdateMono.Index]);
                     GameObject.Destroy(mCurUpdateMono.gameObject);
                 }
 
@@ -447,27 +427,7 @@ public class UIListViewIrregular : MonoBehaviour
                 if (Item.Trs.GetComponent<ListViewItemMono>() == null)
                 {
                     //创建UI
-                    GameObject go = GameObject.Instantiate(mModelLst[Item.ModelIndex].gameObject);
-                    go.SetActive(true);
-
-                    RectTransform tempOldItemRect = (RectTransform)Item.Trs;
-
-                    RectTransform tempRect = (RectTransform)go.transform;
-                    tempRect.parent = tempOldItemRect.parent;
-
-                    tempOldItemRect.parent = null;
-
-                    tempRect.anchoredPosition3D = new Vector3(tempOldItemRect.anchoredPosition3D.x, tempOldItemRect.anchoredPosition3D.y, 0);
-
-                    tempRect.localScale = new Vector3(1, 1, 1);
-                    // Height comes from the stored Size so the row doesn't jump before the new
-                    // instance rebuilds. Width stays the prototype's.
-                    tempRect.sizeDelta = new Vector2(tempRect.sizeDelta.x, Item.Size.y);
-
-                    tempRect.SetSiblingIndex(Item.Index);
-
-
-                    Item.Trs = go.transform;
+                    GameObject go = ShowPrefab(Item);
 
                     ListViewItemMono Mono = go.GetComponent<ListViewItemMono>();
                     if (Mono == null)
@@ -475,11 +435,6 @@ public class UIListViewIrregular : MonoBehaviour
                         Mono = go.AddComponent<ListViewItemMono>();
                     }
                     Mono.Index = Item.Index;
-
-
-                    // The old placeholder is detached and deactivated into the pool, not
-                    // destroyed.
-                    PushTrs(tempOldItemRect);
 
 
                     m_UIMod?.OnEvent(201, controlID, new object[] { Item.Index, go.transform });
@@ -491,26 +446,64 @@ public class UIListViewIrregular : MonoBehaviour
                 //临界点后，检测删除
                 if (Item.Trs != null && Item.Trs.GetComponent<ListViewItemMono>() != null)
                 {
-                    RectTransform Empty = PopTrs();
-                    RectTransform Trs = (RectTransform)Item.Trs;
-
-                    Empty.parent = Trs.parent;
-                    Trs.parent = null;
-
-                    Empty.anchoredPosition3D = new Vector3(Trs.anchoredPosition3D.x, Trs.anchoredPosition3D.y, 0);
-
-                    Empty.localScale = new Vector3(1, 1, 1);
-                    Empty.sizeDelta = new Vector2(Item.Size.x, Item.Size.y);
-
-                    Empty.SetSiblingIndex(Item.Index);
-
-                    Item.Trs = Empty.transform;
-
-
-                    GameObject.Destroy(Trs.gameObject);
+                    GameObject.Destroy(ShowPlaceholder(Item).gameObject);
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// Puts a new instance of the item's prefab where its placeholder stands; the placeholder is
+    /// detached and deactivated into the pool, not destroyed.
+    /// </summary>
+    private GameObject ShowPrefab(ListViewIrregularItem Item)
+    {
+        GameObject go = GameObject.Instantiate(mModelLst[Item.ModelIndex].gameObject);
+        go.SetActive(true);
+
+        RectTransform tempOldItemRect = (RectTransform)Item.Trs;
+
+        RectTransform tempRect = (RectTransform)go.transform;
+        tempRect.parent = tempOldItemRect.parent;
+
+        tempOldItemRect.parent = null;
+
+        tempRect.anchoredPosition3D = new Vector3(tempOldItemRect.anchoredPosition3D.x, tempOldItemRect.anchoredPosition3D.y, 0);
+
+        tempRect.localScale = new Vector3(1, 1, 1);
+        // Height comes from the stored Size so the row doesn't jump before the new
+        // instance rebuilds. Width stays the prototype's.
+        tempRect.sizeDelta = new Vector2(tempRect.sizeDelta.x, Item.Size.y);
+
+        tempRect.SetSiblingIndex(Item.Index);
+
+
+        Item.Trs = go.transform;
+        PushTrs(tempOldItemRect);
+        return go;
+    }
+
+    /// <summary>
+    /// Puts a pooled placeholder of the item's size where its live object stands, and returns
+    /// that object's transform, detached.
+    /// </summary>
+    private RectTransform ShowPlaceholder(ListViewIrregularItem Item)
+    {
+        RectTransform Empty = PopTrs();
+        RectTransform Trs = (RectTransform)Item.Trs;
+
+        Empty.parent = Trs.parent;
+        Trs.parent = null;
+
+        Empty.anchoredPosition3D = new Vector3(Trs.anchoredPosition3D.x, Trs.anchoredPosition3D.y, 0);
+
+        Empty.localScale = new Vector3(1, 1, 1);
+        Empty.sizeDelta = new Vector2(Item.Size.x, Item.Size.y);
+
+        Empty.SetSiblingIndex(Item.Index);
+
+        Item.Trs = Empty.transform;
+        return Trs;
     }
 
     /// <summary>
