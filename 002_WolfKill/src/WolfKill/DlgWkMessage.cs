@@ -191,28 +191,14 @@ namespace WolfKill
         /// </summary>
         private void OnNewTimerCountDown()
         {
-            // Timers that fire after the dialog hides do nothing.
-            if (_showMessageQueue.Count <= 0 || !m_OnOpen)
+            if (_showMessageQueue.Count > 0)
             {
-                return;
-            }
-            GameObject obj;
-            if (_showMessageQueue.TryDequeue(out obj))
-            {
-                GmTimer t;
-                if (_allTimers.Remove(obj, out t))
-                {
-                    TimerManager.Instance.RemoveTimer(t);
-                }
-                GameObject.Destroy(obj);
-            }
-            if (_showMessageQueue.Count <= 0)
-            {
-                Close();
+                OnNoticeTimerCountDown(_showMessageQueue.Peek());
             }
         }
 
-        // Removes the notice whose own timer fired.
+        // Removes the notice whose own timer fired. Timers that fire after the dialog hides do
+        // nothing.
         private void OnNoticeTimerCountDown(GameObject target)
         {
             GmTimer t;
