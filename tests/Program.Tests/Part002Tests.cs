@@ -165,8 +165,9 @@ public class Part002Tests
         Assert.DoesNotContain("enter LUXURYGAME", calls);
     }
 
-    /// <summary>The game's web API on this machine (app.txt's ApiHost pointed at it): the path
-    /// answered with body and its request handed to asked, any other path not found.</summary>
+    /// <summary>The game's web API on this machine (app.txt's ApiHost pointed at it for this test;
+    /// the next TestEngine reads app.txt again): the path answered with body and its request
+    /// handed to asked, any other path not found.</summary>
     static System.Net.HttpListener GameApiAnswering(string path, string body, Action<System.Net.HttpListenerRequest> asked)
     {
         var web = TestEngine.Serve(call =>
@@ -189,19 +190,11 @@ public class Part002Tests
     {
         using var engine = new TestEngine();
         new UnityEngine.GameObject("Timers").AddComponent<TimerManager>();
-        string apiHost = AppConst.apiHost;
         string content = null;
         using var web = GameApiAnswering("/permanent/editClaim", "{\"code\":1,\"message\":\"\"}", r => content = r.QueryString["content"]);
-        try
-        {
-            IxsaRa.Singleton<LuxuryRoomMod>.Inst.ResetRoomClaim("Wolves & seers #1 + 2");
-            Assert.True(engine.RunUntil(() => content != null, 100000));
-            Assert.Equal("Wolves & seers #1 + 2", content);
-        }
-        finally
-        {
-            AppConst.apiHost = apiHost;
-        }
+        IxsaRa.Singleton<LuxuryRoomMod>.Inst.ResetRoomClaim("Wolves & seers #1 + 2");
+        Assert.True(engine.RunUntil(() => content != null, 100000));
+        Assert.Equal("Wolves & seers #1 + 2", content);
     }
 
     // The lucky bag's red point shows for a pool updated since the player last opened it, and not
@@ -211,7 +204,6 @@ public class Part002Tests
     {
         using var engine = new TestEngine();
         new UnityEngine.GameObject("Timers").AddComponent<TimerManager>();
-        string apiHost = AppConst.apiHost;
         object shown = null;
         EventFunction onRed = o => shown = o;
         LE_Single<LE_Event_Mgr>.Get().AddEvent("LuckyBagNewInfo", onRed);
@@ -233,7 +225,6 @@ public class Part002Tests
         finally
         {
             LE_Single<LE_Event_Mgr>.Get().DelEvent("LuckyBagNewInfo", onRed);
-            AppConst.apiHost = apiHost;
         }
     }
 
