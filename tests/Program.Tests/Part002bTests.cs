@@ -141,26 +141,19 @@ public class Part002bTests
                     new NeedCoinsLimit { id = 1, value = "1000" },
                 },
             });
-            var go = new GameObject(dlg.mz_Name);
-            dlg.m_Dlg = go.AddComponent<UISystem>();
-            var objs = new GameObject[5];
-            for (int i = 0; i < objs.Length; i++) objs[i] = new GameObject("obj" + i);
-            var rows = new GameObject[2];
-            for (int r = 0; r < rows.Length; r++)
+            ShownWithParts(dlg, o =>
             {
-                var parts = new GameObject[5];
-                for (int i = 0; i < parts.Length; i++) parts[i] = new GameObject("part" + i);
-                parts[2].AddComponent<UIText>();
-                rows[r] = new GameObject("row" + r);
-                rows[r].AddComponent<UIItem>().relatedGameObject = parts;
-            }
-            objs[0].AddComponent<UIItem>().relatedGameObject = rows;
-            objs[2].AddComponent<UIText>();
-            objs[3].AddComponent<UIScrollView>();
-            objs[4].AddComponent<UIImage>();
-            dlg.m_Dlg.relatedGameObject = objs;
-            dlg.OnInit(go);
-            DlgBase.OnDlgShow(dlg.mz_Name);
+                var rows = new GameObject[2];
+                for (int r = 0; r < rows.Length; r++)
+                {
+                    var parts = new GameObject[5];
+                    for (int i = 0; i < parts.Length; i++) parts[i] = new GameObject("part" + i);
+                    parts[2].AddComponent<UIText>();
+                    rows[r] = new GameObject("row" + r);
+                    rows[r].AddComponent<UIItem>().relatedGameObject = parts;
+                }
+                o[0].GetComponent<UIItem>().relatedGameObject = rows;
+            }, typeof(UIItem), null, typeof(UIText), typeof(UIScrollView), typeof(UIImage));
             Assert.True(UIManager.instance.TryGetDlgSystem("DlgDeluxeCoinSetting", out _));
 
             DlgBase.OnDlgEvent("DlgDeluxeCoinSetting", 10, 200, null);
@@ -179,13 +172,7 @@ public class Part002bTests
             var dlg = DlgWKShowNativeFullGift._ins;
             var gift = new WKTotalRoomGiftData { teacherid = 5, giftid = 3, svga_app = "https://cdn.example/rose_app.svga" };
             dlg.Open(null, null, new object[] { gift, new Dictionary<int, Transform>() });
-            var go = new GameObject(dlg.mz_Name);
-            dlg.m_Dlg = go.AddComponent<UISystem>();
-            var image = new GameObject("PrefabImage");
-            image.AddComponent<UIImage>();
-            dlg.m_Dlg.relatedGameObject = new[] { image, new GameObject("ShowImage") };
-            dlg.OnInit(go);
-            DlgBase.OnDlgShow(dlg.mz_Name);
+            ShownWithParts(dlg, null, typeof(UIImage), null);
             engine.RunUntil(() => false, 30); // the queue's timer hands the gift to the SDK
 
             AMessageProcess.DoMessageStr((int)SDKType.PLAYSVGA, "{\"tag\":8,\"code\":0,\"pos\":\"5\"}");
@@ -331,29 +318,19 @@ public class Part002bTests
             {
                 dlg.Open(null, null, 3);
                 var parts = new Type[12];
+                for (int i = 0; i < 4; i++) parts[i] = typeof(UIButton);
                 foreach (int i in new[] { 5, 6, 8, 10, 11 }) parts[i] = typeof(UIText);
                 parts[9] = typeof(UISlider);
-                var go = new GameObject(dlg.mz_Name);
                 // Each answer slot: its selected mark, its text, its right and wrong marks.
-                var slots = new GameObject[4];
-                for (int i = 0; i < 4; i++)
+                GameObject[] objs = ShownWithParts(dlg, o =>
                 {
-                    slots[i] = new GameObject("answer" + i);
-                    slots[i].AddComponent<UIButton>();
-                    var marks = new[] { new GameObject("sel"), new GameObject("text"), new GameObject("right"), new GameObject("wrong") };
-                    marks[1].AddComponent<UIText>();
-                    slots[i].AddComponent<UIItem>().relatedGameObject = marks;
-                }
-                dlg.m_Dlg = go.AddComponent<UISystem>();
-                var objs = new GameObject[12];
-                for (int i = 0; i < objs.Length; i++)
-                {
-                    objs[i] = i < 4 ? slots[i] : new GameObject("obj" + i);
-                    if (i >= 4 && parts[i] != null) objs[i].AddComponent(parts[i]);
-                }
-                dlg.m_Dlg.relatedGameObject = objs;
-                dlg.OnInit(go);
-                DlgBase.OnDlgShow(dlg.mz_Name);
+                    for (int i = 0; i < 4; i++)
+                    {
+                        var marks = new[] { new GameObject("sel"), new GameObject("text"), new GameObject("right"), new GameObject("wrong") };
+                        marks[1].AddComponent<UIText>();
+                        o[i].AddComponent<UIItem>().relatedGameObject = marks;
+                    }
+                }, parts);
                 Assert.True(objs[7].activeSelf);
                 DlgBase.OnDlgEvent(dlg.mz_Name, 10, 200, null);
                 Assert.Equal("2.q11", objs[5].GetComponent<UIText>().text);
