@@ -25,6 +25,7 @@ namespace WolfKill
             base.OnInit(go);
             InitUIEvent();
             InitUIObjs();
+            RecordOriPos();     // 记录审判窗口位置
         }
 
         #region  UI组件
@@ -39,7 +40,6 @@ namespace WolfKill
         private UIItem _VoteResultAreaUIItem;                        // 投票结果区
         private GameObject _BtnOpenPanelGo, _BtnClosePanelGo;
         private Vector2 _panelOriPos;
-        private bool _panelOriPosRecorded;
         private float _panelWidth;                                  // 透视窗口固定宽度
         private float _panelOffX;                                   // 窗口锚点X
         private GmTimer mTimerVote;
@@ -83,9 +83,7 @@ namespace WolfKill
             base.OnShow();
             InitEventListener();
 
-            // This must run before OpenPanel, because OpenPanel moves the panel back to the
-            // position recorded here.
-            RecordOriPos();     // 记录审判窗口位置
+            // OpenPanel moves the panel back to the position recorded once in OnInit.
             RefreshUIStyle();   // 根据当前状态刷新界面样式
             OpenPanel();        // 打开判定窗口
         }
@@ -126,7 +124,6 @@ namespace WolfKill
                 TimerManager.Instance.RemoveTimer(mTimerVoteResult);
                 mTimerVoteResult = null;
             }
-            _panelOriPosRecorded = false;
             base.OnDestroy();
         }
         public override void Clear()
@@ -166,13 +163,8 @@ namespace WolfKill
         }
         private void RecordOriPos()
         {
-            // This is recorded on the first show only, so ClosePanel and OpenPanel both work from
-            // the panel's original position.
-            if (_panelOriPosRecorded)
-            {
-                return;
-            }
-            _panelOriPosRecorded = true;
+            // This is recorded once at init, so ClosePanel and OpenPanel both work from the
+            // panel's original position.
             _panelOriPos = _PanelRt.localPosition;
             _panelWidth = _PanelRt.sizeDelta.x;
             _panelOffX = _PanelRt.anchoredPosition.x;
