@@ -246,6 +246,7 @@ namespace WolfKill
             Singleton<WolfKillAgoraMod>.Clear();
             Singleton<WkAudioMod>.Clear();
             Singleton<WkRecordMod>.Clear();
+            Singleton<ReConnectMod>.Clear();
 
             Singleton<RoomMod>.Clear();
             Singleton<BuffMod>.Clear();
@@ -286,10 +287,13 @@ namespace WolfKill
             Singleton<LangWangSaiMod>.Clear(); //狼王赛
             Singleton<HaoHuaShengYanMod>.Clear(); //耗画针眼
             Singleton<GamingChatMod>.Clear(); //游戏中聊天
+            Singleton<XunfeiMod>.Clear(); //讯飞语音
+            Singleton<ServerVersionUpdateCheckMod>.Clear(); //服务器版本更新检测
             Singleton<RestartGameMod>.Clear(); //再来一局
             Singleton<SurrenderMod>.Clear(); //投降
             Singleton<LuxuryChatRoomMod>.Clear(); //豪华局聊天
             Singleton<WKJumpMod>.Clear();
+            Singleton<WK_ErrorLogMod>.Clear(); //异常日志上报
             Singleton<WkCommonMod>.Clear();
             Singleton<AchievementMod>.Clear(); //勋章
             Singleton<WkDuanweiMod>.Clear(); //段位
