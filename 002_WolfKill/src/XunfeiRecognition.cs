@@ -42,17 +42,16 @@ public class XunfeiRecognition
         }
 
 
-        // Status and accumulated text are reset even when the open-socket check below rejects the
-        // call.
-        status = StatusFirstFrame;
-        stringBuilder.Clear();
-        // Only one session at a time. A socket still open means a previous recording is still
-        // streaming.
-        if (speechWebSocket != null && speechWebSocket.State == WebSocketStates.Open)
+        // Only one session at a time. A socket still open or connecting means a previous recording
+        // is still streaming.
+        if (speechWebSocket != null && (speechWebSocket.State == WebSocketStates.Open || speechWebSocket.State == WebSocketStates.Connecting))
         {
             UnityEngine.Debug.LogWarning("StartSpeech  fail");
             return;
         }
+        // Status and accumulated text are reset only once the open-socket check above has passed.
+        status = StatusFirstFrame;
+        stringBuilder.Clear();
 
 
 
@@ -255,7 +254,7 @@ public class XunfeiRecognition
         UnityEngine.Debug.LogError("-------------------SendVoiceData");
         yield return new WaitUntil(() =>
         {
-            return speechWebSocket.State == WebSocketStates.Open;
+            return speechWebSocket.State != WebSocketStates.Connecting;
         });
 
         // GetPosition stays at 0 until the microphone has delivered its first samples.
