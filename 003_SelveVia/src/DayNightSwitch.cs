@@ -622,9 +622,15 @@ public class DayNightSwitch : MonoBehaviour
         switch (dayNight)
         {
             case DayNight.Day:
+                m_DayNight = dayNight;
+                m_bEnableLerp = false;
+                m_fLerp = 0f;
                 DayNightLerp(0);
                 break;
             case DayNight.Night:
+                m_DayNight = dayNight;
+                m_bEnableLerp = false;
+                m_fLerp = 1f;
                 DayNightLerp(1);
                 break;
             default:

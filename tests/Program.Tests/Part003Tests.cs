@@ -261,4 +261,23 @@ public class Part003Tests
     {
         Assert.Equal(new Vector3(x, y, z), (Vector3)Vector3Jason.DserializeVector3(text));
     }
+
+    [Fact]
+    public void DayNightSwitchTurnsToDayAgainAfterAnInstantNight()
+    {
+        using var engine = new TestEngine();
+        var sw = new GameObject("DayNight").AddComponent<DayNightSwitch>();
+        Frames(1);
+
+        sw.Alternate(DayNightSwitch.DayNight.Day, 0.5f);
+        Frames(40);
+        sw.Alternate(DayNightSwitch.DayNight.Night);
+        Assert.Equal(1f, sw.m_fLerp);
+
+        // The timed switch back to day starts from the night it is in.
+        sw.Alternate(DayNightSwitch.DayNight.Day, 0.5f);
+        Assert.True(sw.m_bEnableLerp);
+        Frames(40);
+        Assert.Equal(0f, sw.m_fLerp);
+    }
 }
