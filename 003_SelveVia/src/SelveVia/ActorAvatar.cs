@@ -403,6 +403,22 @@ namespace SelveVia
                     Debugger.LogError("MainElement is null ");
                     return;
                 }
+                // Parts that cannot be bound are released and left out of the group, so the
+                // finished count can reach the group size.
+                for (int i = _curLoadedDic.Count - 1; i >= 0; i--)
+                {
+                    var part = _curLoadedDic[i];
+                    if (part.PartGo == null || part.PartGo.GetComponentInChildren<CharacterElement>() == null)
+                    {
+                        Debugger.LogError("Bind Part is Invalid Name:" + part.ResName);
+                        part.Release();
+                        _curLoadedDic.RemoveAt(i);
+                    }
+                }
+                if (_curLoadedDic.Count == 0)
+                {
+                    return;
+                }
                 _isBinding = true;
                 // BindMain's callback can clear _curLoadedDic, so the loop runs over a copy.
                 List<AvatarPartData> curLoadedDic = new List<AvatarPartData>();
