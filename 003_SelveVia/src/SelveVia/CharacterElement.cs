@@ -106,7 +106,7 @@ namespace SelveVia
                             // neither lookup finds it, the object ends up under the scene root.
                             if (bindTrans == null)                                      //同一个身体部件上，包含多个需要绑定其他骨骼的部件的特殊处理
                             {
-                                var bindTransData = BindParentDatas.Find(o => o.BindParentTrans.name == bindTransName);
+                                var bindTransData = BindParentDatas.Find(o => o.BindParentTrans != null && o.BindParentTrans.name == bindTransName);
                                 if (bindTransData != null)
                                 {
                                     bindTrans = bindTransData.BindParentTrans;
