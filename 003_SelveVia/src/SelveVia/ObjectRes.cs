@@ -83,6 +83,7 @@ namespace SelveVia
             // The loader that delivered the object is kept for the object's lifetime, and the
             // previous one is cleared.
             mResLoader = mTempLoader;
+            mTempLoader = null;
             mResStatus = ResStatus.OK;
             // Subclasses react to the loaded object through this virtual overload.
             OnLoadRes(Name);
