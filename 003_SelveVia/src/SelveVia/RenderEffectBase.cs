@@ -18,9 +18,9 @@ namespace SelveVia
 
         public virtual bool InitParams(List<Renderer> renderers,List<Material> matList,EAvatarPartType partType, params object[] param)
         {
-            _renderers = renderers;
-            // Materials are copied into this effect's own list. The renderer list is kept by
-            // reference, and Dispose clears that same list.
+            _renderers = renderers != null ? new List<Renderer>(renderers) : null;
+            // Materials are copied into this effect's own list. The renderer list is copied
+            // as well, so Dispose clears only this effect's copy.
             _effectMaterials.Clear();
             for (int i = 0; i < matList.Count; i++)
             {
