@@ -293,8 +293,8 @@ namespace SelveVia
             mActorAvatar.SetBindBineAct(OnBindBoneAct);
             mEntityACComp = AddComponent<SKEntityACComponent>();
             mEntityAniRecorderComp = AddComponent<SKEntityAnimatorRecorder>();
-            // 15 sets the low four bits. GetMotionAbilityFlags returns the separate
-            // MotionAbilityFlags property, not this one.
+            // 15 sets the low four bits. GetMotionAbilityFlags returns this
+            // property.
             MotionAbilityFlag = 15;
         }
 
@@ -357,7 +357,7 @@ namespace SelveVia
 
         public int GetMotionAbilityFlags()
         {
-            return MotionAbilityFlags;
+            return MotionAbilityFlag;
         }
         
         private RenderEffectController m_RenderEffectController;
