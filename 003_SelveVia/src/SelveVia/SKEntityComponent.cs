@@ -49,6 +49,7 @@ namespace SelveVia
             // Deferred during Update because changing the list while the foreach runs would throw.
             if (mIsUpdating)
             {
+                component.Owner = this;
                 mAddingList.Add(component);
                 return;
             }
