@@ -280,4 +280,24 @@ public class Part003Tests
         Frames(40);
         Assert.Equal(0f, sw.m_fLerp);
     }
+
+    [Fact]
+    public void SpeedFollowEffectEndsOnReachingItsTarget()
+    {
+        using var engine = new TestEngine();
+        StartRoot(() => { });
+        var actor = SkRoot.Scene.AddActor(string.Empty);
+        actor.Load();
+        var target = new GameObject("Target");
+        target.transform.position = new Vector3(3, 0, 0);
+        var move = ((Entity)actor).AddComponent<SKEntityEffectMove>();
+        move.EffectMoveType = SKEntityEffectMove.EEffectMoveType.MOVE_BY_SPEED_FOLLOW;
+        move.EndTrans = target.transform;
+        move.Speed = 10f;
+        move.EffectName = "fx_hit";
+        move.StartMove();
+        Assert.NotNull(GameObject.Find("fx_hit"));
+
+        Assert.True(engine.RunUntil(() => GameObject.Find("fx_hit") == null, 60));
+    }
 }

@@ -107,7 +107,7 @@ namespace SelveVia
         }
 
         /// <summary>
-        /// This mode has no time limit. Only a lost EndTrans sets LifeOver here.
+        /// This mode has no time limit. A lost EndTrans or reaching EndTrans sets LifeOver here.
         /// </summary>
         private void UpdateBySpeedFollow()
         {
@@ -120,11 +120,17 @@ namespace SelveVia
 
             Vector3 curPos = mEffectEntity.Position;
 
+            if ((EndTrans.position - curPos).sqrMagnitude <= REACH_RANGE * REACH_RANGE)
+            {
+                this.LifeOver = true;
+                return;
+            }
+
             Vector3 dir = (EndTrans.position - curPos).normalized;
             Quaternion rotX = Quaternion.LookRotation(dir);
             if (mEffectEntity != null)
             {
-                mEffectEntity.Position += Time.deltaTime * Speed * dir;
+                mEffectEntity.Position = Vector3.MoveTowards(curPos, EndTrans.position, Time.deltaTime * Speed);
                 mEffectEntity.Rotation = rotX;
             }
         }
