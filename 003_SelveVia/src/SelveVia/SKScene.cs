@@ -300,6 +300,7 @@ namespace SelveVia
             }
             
             LeaveScene();
+            mIsLoadOk = false;
             // Releases the old scene's reference before mSceneName is overwritten; swapping these
             // two lines would release the new name instead.
             ResourceManager.instance.DelModuleRef(mSceneName);
@@ -341,9 +342,9 @@ namespace SelveVia
             }
             LeaveScene();
             
+            ResourceManager.instance.DelModuleRef(mSceneName);
             mSceneName = SkRoot.EmptySceneName;
 
-            ResourceManager.instance.DelModuleRef(mSceneName);
             Resources.UnloadUnusedAssets();
             SkRoot.root.StartCoroutine(LoadSingleEmpty());
         }
@@ -377,8 +378,7 @@ namespace SelveVia
 
         void OnSceneLoaded(UnityEngine.Object obj)
         {
-            mIsLoadOk = true;
-            EnterScene();
+            LoadNavMeshData(mSceneName);
         }
 
         void LoadNavMeshData(string sceneName)
@@ -419,6 +419,13 @@ namespace SelveVia
 
         void LeaveScene()
         {
+            // The navigation data loader of the scene being left is released, so a load still
+            // pending cannot enter the next scene early.
+            if (mNaveMeshDataLoader != null)
+            {
+                mNaveMeshDataLoader.Clear();
+                mNaveMeshDataLoader = null;
+            }
             OnLeave();
         }
 
