@@ -23,6 +23,7 @@ namespace SelveVia
         private float m_BackBlendTime = 1.0f;
         private float m_orignalBlendTime;
         private Cinemachine.CinemachineBrain m_CameraBrain;
+        private bool m_CameraSet;
 
         public override ActType ActType
         {
@@ -190,10 +191,16 @@ namespace SelveVia
             float fieldOfView = FOV == 0.0f ? m_DefaultFOV : FOV;
             SkRoot.CameraImp.SetCameraInfo(EVcCameraType.SKILL, pos, rot, fieldOfView);
             SkRoot.CameraImp.SetCameraEnable(EVcCameraType.SKILL, true);
+            m_CameraSet = true;
         }
 
         private void Clear()
         {
+            if (!m_CameraSet)
+            {
+                return;
+            }
+            m_CameraSet = false;
             // The blend time is set before the camera is disabled, so the return to the main
             // camera takes BackBlendTime.
             SkRoot.CameraImp.SetCameraBrainBlendTime(BackBlendTime);
