@@ -300,4 +300,18 @@ public class Part003Tests
 
         Assert.True(engine.RunUntil(() => GameObject.Find("fx_hit") == null, 60));
     }
+
+    [Fact]
+    public void ActorMovingStraightToAHigherPointReachesIt()
+    {
+        using var engine = new TestEngine();
+        StartRoot(() => { });
+        var actor = (SKActorEntity)((IxsaRaScene)SkRoot.Scene).AddActor((int)EActorType.HERO);
+        actor.Load();
+
+        actor.GetComponent<SkEntityMoveComponent>().MoveStraight(new Vector3(4, 2, 0), 4f);
+        Frames(90);
+        Assert.Equal(4f, actor.Position.x, 3);
+        Assert.Equal(2f, actor.Position.y, 3);
+    }
 }

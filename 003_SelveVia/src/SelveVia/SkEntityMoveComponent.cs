@@ -412,7 +412,9 @@ namespace SelveVia
             frameDis = Mathf.Min(frameDis, mCurDistance);
             mCurDistance -= frameDis;
 
-            Vector3 xzSp = mMoveDirection * frameDis;
+            Vector3 xzDir = mMoveDirection;
+            xzDir.y = 0;
+            Vector3 xzSp = xzDir.normalized * frameDis;
 
             if (Actor.IsAdjustHeight == false)
             {
