@@ -96,9 +96,10 @@ public class AMessageProcess
         {
             var count = funList?.Count ?? 0;
             if (count == 0) return;
+            var listeners = funList.ToArray();
             for (int i = 0; i < count; i++)
             {
-                funList[i]?.Invoke(msg);
+                listeners[i]?.Invoke(msg);
             }
         }
     }
@@ -123,9 +124,10 @@ public class AMessageProcess
         {
             var count = funList?.Count ?? 0;
             if (count == 0) return;
+            var listeners = funList.ToArray();
             for (int i = 0; i < count; i++)
             {
-                funList[i]?.Invoke(msg);
+                listeners[i]?.Invoke(msg);
             }
         }
     }
@@ -135,9 +137,10 @@ public class AMessageProcess
         {
             var count = funList?.Count ?? 0;
             if (count == 0) return;
+            var listeners = funList.ToArray();
             for (int i = 0; i < count; i++)
             {
-                funList[i]?.Invoke(msg);
+                listeners[i]?.Invoke(msg);
             }
         }
     }
@@ -151,9 +154,10 @@ public class AMessageProcess
         {
             var count = funList?.Count ?? 0;
             if (count == 0) return;
+            var listeners = funList.ToArray();
             for (int i = 0; i < count; i++)
             {
-                funList[i]?.Invoke(msgbuffer);
+                listeners[i]?.Invoke(msgbuffer);
             }
         }
     }

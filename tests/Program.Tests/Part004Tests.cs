@@ -504,4 +504,33 @@ public class Part004Tests
         Assert.Null(bad.GetServerError());
         await served;
     }
+
+    [Fact]
+    public void AMessageProcess_AListenerMayUnregisterWhileItsMessageIsDispatched()
+    {
+        var got = new List<string>();
+        Action<string> once = null;
+        once = m => { got.Add("once " + m); AMessageProcess.DelMessageListenerStr(9005, once); };
+        Action<string> always = m => got.Add("always " + m);
+        Action<Selrevio.NetResponse> onceNet = null;
+        onceNet = m => { got.Add("once net"); AMessageProcess.DelMessageListenerNet(9005, onceNet); };
+        Action<Selrevio.NetResponse> alwaysNet = m => got.Add("always net");
+        AMessageProcess.AddMessageListenerStr(9005, once);
+        AMessageProcess.AddMessageListenerStr(9005, always);
+        AMessageProcess.AddMessageListenerNet(9005, onceNet);
+        AMessageProcess.AddMessageListenerNet(9005, alwaysNet);
+        try
+        {
+            AMessageProcess.DoMessageStr(9005, "a");
+            AMessageProcess.DoMessageStr(9005, "b");
+            AMessageProcess.DoMessageNet(9005, new Selrevio.NetResponse());
+            Assert.Equal(new[] { "once a", "always a", "always b", "once net", "always net" }, got);
+        }
+        finally
+        {
+            AMessageProcess.DelMessageListenerStr(9005, always);
+            AMessageProcess.DelMessageListenerNet(9005, alwaysNet);
+        }
+    }
+
 }
