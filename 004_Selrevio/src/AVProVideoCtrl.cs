@@ -239,6 +239,11 @@ public class AVProVideoCtrl : IVideo
           return;
         }
       }
+      if (tempInfo.url != url)
+      {
+        tempInfo.time = 0;
+        tempInfo.url = url;
+      }
       isLoading = true;
       isPrepared = false;
       if (isPlaying)
