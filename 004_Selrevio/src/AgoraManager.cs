@@ -248,7 +248,7 @@ public class AgoraManager : MonoBehaviour
     /// </summary>
     public void Resume()
     {
-        _RtcServer.Release();
+        _RtcServer.Resume();
     }
     /// <summary>
     /// 暂停播放
@@ -842,7 +842,7 @@ public class AgoraManager : MonoBehaviour
             if (StopOne == true)
             {
                 int tPos = GetEffectCurrentPosition(SoundId);
-                if (tPos > 0 && tPos < 1)
+                if (tPos > 0)
                 {
                     return;
                 }
@@ -992,7 +992,7 @@ public class AgoraManager : MonoBehaviour
     ///INT_MIN: 未定义错误。</returns>
     public int EnableAudioVolumeIndication(int interval, int smooth, bool reportVad)
     {
-        return _RtcServer.EnableAudioVolumeIndication(200, 3, true);
+        return _RtcServer.EnableAudioVolumeIndication(interval, smooth, reportVad);
     }
     void Update()
     {

@@ -533,4 +533,16 @@ public class Part004Tests
         }
     }
 
+    [Fact]
+    public void AgoraManager_ResumeKeepsTheVoiceEngine()
+    {
+        using var engine = new TestEngine();
+        var agora = new GameObject("Boot").AddComponent<AgoraManager>();
+        Assert.True(engine.RunUntil(() => AgoraManager.inst == agora));
+
+        agora.Pause();
+        agora.Resume();
+        Assert.Equal(0, agora.EnableAudioVolumeIndication(500, 3, false));
+    }
+
 }
