@@ -135,7 +135,17 @@ namespace Common
                 sceneResloader.Clear();
             }
 
+            if (_actorEntity != null)
+            {
+                SkRoot.Scene.DelEntity(_actorEntity);
+            }
             _actorEntity = null;
+
+            if (MainCharacter != null)
+            {
+                MainCharacter.Release();
+                MainCharacter = null;
+            }
 
             // After this, the next access to instance creates a fresh manager with empty state.
             _instance = null;
