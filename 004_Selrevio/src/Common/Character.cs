@@ -340,7 +340,7 @@ namespace Common
             if (this._parts == null)
             {
                 //没有部件也有回调
-                _onModelLoaded(-1);
+                _onModelLoaded?.Invoke(-1);
                 return;
             }
 
