@@ -545,4 +545,19 @@ public class Part004Tests
         Assert.Equal(0, agora.EnableAudioVolumeIndication(500, 3, false));
     }
 
+    [Fact]
+    public void H5Window_ASecondLoadBeforeTheFirstEndsReportsNoFailure()
+    {
+        using var engine = new TestEngine();
+        new GameObject("Timers").AddComponent<TimerManager>();
+        var prefab = new GameObject("H5").AddComponent<CanvasWebViewPrefab>();
+        var states = new List<ProgressChangeType>();
+        Common.H5Window window = Common.H5Window.OpenUrl("https://h5.example.test/game", prefab).OnLoadStateChanged(a => states.Add(a.Type));
+        window.Load("https://h5.example.test/two");
+        Assert.True(engine.RunUntil(() => window.isLoaded));
+
+        // Past the first load's timeout.
+        engine.RunUntil(() => false, (window.timeout + 1) * 60);
+        Assert.DoesNotContain(ProgressChangeType.Failed, states);
+    }
 }

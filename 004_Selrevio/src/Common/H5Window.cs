@@ -175,6 +175,7 @@ namespace Common
 
             // Unscaled time keeps the timeout running while timeScale is 0. OnLoadOk and
             // OnLoadFail cancel it.
+            CloseLoadTimer();
             loadTimer = TimerManager.Instance.CreateTimer(TimerType.UnscaledTime, false, timeout,
                 () => { OnLoadProgressChanged(null, failArgs); });
 
