@@ -170,9 +170,9 @@ namespace Common
             {
                 //如果已绑定则先移除绑定
                 var bindObj = FetchAttachOfTrack(playableBinding.sourceObject as TrackAsset);
-                // The object already bound to the track is destroyed before the new one is bound;
-                // it is not reused.
-                if (bindObj != null)
+                // The object already bound to the track is destroyed before the new one is bound,
+                // unless it is the same object.
+                if (bindObj != null && bindObj != gameObject)
                 {
                     DestroyImmediate(bindObj.gameObject);
                 }
@@ -208,7 +208,7 @@ namespace Common
             {
                 //如果已绑定则先移除绑定
                 var bindObj = FetchAttachOfTrack(playableBinding.sourceObject as TrackAsset);
-                if (bindObj != null)
+                if (bindObj != null && bindObj != gameObject)
                 {
                     DestroyImmediate(bindObj.gameObject);
                 }
