@@ -142,6 +142,7 @@ public partial class CommonAvatarUI : MonoBehaviour
         ResetBlinkNextTime();
         // The check runs once a second, so a blink fires up to one second after the random
         // deadline.
+        TimerManager.Instance.RemoveTimer(mTimer);
         mTimer = TimerManager.Instance.CreateTimer(TimerType.Second, true, 1f, () =>
         {
             //眨眼
