@@ -144,6 +144,7 @@ public class DlgMessage : DlgBase
     {
         if (Time.time - m_CurTime >= m_WaitTime)
         {
+            TimerManager.Instance.RemoveTimer(m_Timer);
             FadeOut();
         }
     }
