@@ -272,7 +272,7 @@ public class DlgRoot : DlgBase
         // Pending loads are dropped first so the updater cannot push a panel while the stack is
         // being emptied.
         while (loadInfos.Count > 0) {
-            loadInfos.Dequeue();
+            loadInfos.Dequeue().panel?.Close();
         }
         while (panelCount > 0) {
             panels.Pop()?.Close();
@@ -280,6 +280,9 @@ public class DlgRoot : DlgBase
     }
     public virtual void CloseTopPanel()
     {
+        if (panelCount == 0) {
+            return;
+        }
         panels.Pop()?.Close();
         ((IPrivatePanel)GetTopPanel())?.EnterTop();
         if (panelCount == 0) {
