@@ -170,6 +170,17 @@ public class ILDownloadSpine : MonoBehaviour
         // Resetting to 0 makes CheckAndPlaySpine start a fresh download, even after an earlier
         // success or failure.
         this._progressState = 0;
+        // A new spine drops what was built from the old one; the same URLs keep it.
+        if (atlasUrl != _atlasUrl || jsonUrl != _jsonUrl || pngUrl != _pngUrl)
+        {
+            if (RuntimeSkeletonAnimation != null)
+            {
+                Destroy(RuntimeSkeletonAnimation.gameObject);
+                RuntimeSkeletonAnimation = null;
+            }
+            _runtimeAtlasAsset = null;
+            _runtimeSkeletonDataAsset = null;
+        }
 
         this._folderName = atlasFolderName;
         this._atlasUrl = atlasUrl;
@@ -190,7 +201,7 @@ public class ILDownloadSpine : MonoBehaviour
         _progressState = 1;
 
         // 获取本地缓存路径
-        var cachePath = Application.persistentDataPath + "/SpineCache/";
+        var cachePath = Application.persistentDataPath + "/SpineCache/" + _folderName + "/";
 
         // 如果文件夹不存在，则创建文件夹
         if (!System.IO.Directory.Exists(cachePath))
@@ -198,8 +209,8 @@ public class ILDownloadSpine : MonoBehaviour
             System.IO.Directory.CreateDirectory(cachePath);
         }
 
-        // The cache path uses only _spineName, so files with the same name from different folders
-        // share cache entries.
+        // The cache path uses _folderName and _spineName, so files with the same name from different
+        // folders keep separate cache entries.
         var atlasPath = cachePath + _spineName + ".atlas";
         // 下载文件
         if (System.IO.File.Exists(atlasPath))
@@ -314,7 +325,7 @@ public class ILDownloadSpine : MonoBehaviour
     /// </summary>
     private void CreateRuntimeAssetsAndGameObject()
     {
-        // Each asset is built once per component, and later calls reuse the existing ones.
+        // Each asset is built once per spine URL, and later calls reuse the existing ones.
         if (_runtimeAtlasAsset == null)
         {
             _runtimeAtlasAsset = SpineAtlasAsset.CreateRuntimeInstance(_atlasText, _textures, new Material(shader), true);
