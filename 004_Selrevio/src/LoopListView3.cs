@@ -216,7 +216,7 @@ public class LoopListView3 : LoopListView2
         var bottom = itemPos.y - item.ItemSize;
         if (ArrangeType == ListItemArrangeType.TopToBottom)
         {
-            if (bottom > 0 || top > ViewPortHeight)
+            if (bottom > 0 || top < -ViewPortHeight)
                 return false;
             else return true;
         }
@@ -283,7 +283,10 @@ public class LoopListView3 : LoopListView2
             {
                 var value = ContentAnpValue + Time.deltaTime * scrollSpeed * 20;
                 if (value > ContentSize - ViewPortSize) value = ContentSize - ViewPortSize;
-                ContainerTrans.SetAnchoredPosY(value);
+                if (ArrangeType == ListItemArrangeType.TopToBottom || ArrangeType == ListItemArrangeType.BottomToTop)
+                    ContainerTrans.SetAnchoredPosY(value);
+                else
+                    ContainerTrans.anchoredPosition = new Vector2(value, ContainerTrans.anchoredPosition.y);
                 yield return Yielders.EndOfFrame;
             }
 
