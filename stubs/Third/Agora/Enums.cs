@@ -54,6 +54,16 @@ namespace Agora.Rtc
         EAR_MONITORING_FILTER_BUILT_IN_AUDIO_FILTERS,
     }
 
+    public enum AUDIO_FRAME_POSITION
+    {
+        AUDIO_FRAME_POSITION_RECORD = 2,
+    }
+
+    public enum OBSERVER_MODE
+    {
+        RAW_DATA = 1,
+    }
+
     public enum RAW_AUDIO_FRAME_OP_MODE_TYPE
     {
         RAW_AUDIO_FRAME_OP_MODE_READ_ONLY = 0,

@@ -75,6 +75,12 @@ namespace Agora.Rtc
             return 0;
         }
 
+        /// <summary>No sound is captured here, so the observer is never handed a frame.</summary>
+        public int RegisterAudioFrameObserver(IAudioFrameObserver audioFrameObserver, AUDIO_FRAME_POSITION position, OBSERVER_MODE mode)
+        {
+            return 0;
+        }
+
         public void Dispose(bool sync = false)
         {
             LeaveChannel();

@@ -112,6 +112,8 @@ namespace Selrevio.Rtc
             // The recording and playback frame formats set below decide the sample rate and
             // channel count that OnRecordAudioFrame receives.
             RtcEngine.InitEventHandler(_AgoraSDKHandlerConfig.UserEventHandler);
+            RtcEngine.RegisterAudioFrameObserver(_AgoraSDKHandlerConfig.AudioFrameObserver,
+                AUDIO_FRAME_POSITION.AUDIO_FRAME_POSITION_RECORD, OBSERVER_MODE.RAW_DATA);
             RtcEngine.SetRecordingAudioFrameParameters(_InitConfigData.RecordingAudioFrameParameters.SampleRate, 
                 _InitConfigData.RecordingAudioFrameParameters.Channel, 
                 _InitConfigData.RecordingAudioFrameParameters.Type,
@@ -143,6 +145,7 @@ namespace Selrevio.Rtc
             // Cleared before teardown so the base class sees the SDK as not initialised while the
             // engine is being released.
             _HasInited = false;
+            _IsInit = false;
             MusicContentCenter.UnregisterEventHandler();
             RtcEngine.InitEventHandler(null);
             RtcEngine.LeaveChannel();
@@ -172,7 +175,7 @@ namespace Selrevio.Rtc
         {
             AgoraInitMusicPlayerData initData = data as AgoraInitMusicPlayerData;
             // After the first call, this method only renews the token. The vendor, event handlers
-            // and player are set up once per instance.
+            // and player are set up once per SDK initialisation.
             if (_IsInit )
             {
                 return MusicContentCenter.RenewToken(_MusicContentCenterVendorID, initData.Token);
