@@ -622,18 +622,20 @@ namespace Selrevio.Rtc
         }
 
         /// <summary>
-        /// Unlike the other handlers, this dispatches at once on the calling thread instead of
-        /// through the queue.
+        /// Like the other handlers, this dispatches through the queue when Update drains it.
         /// </summary>
         public void NoticeOnCDNTokenWillExpire()
         {
-            var msg = new RecvMsg();
-            msg.ID = -10020;
-            var netMsg = new NetResponse();
-            msg.m_Data = netMsg;
-            ILParams.Clear();
-            ILParams.ms_SysParamList.Add(msg);
-            ILCodeHelper.Get().DoFunc("DoMsg");
+            AddCallBack(() =>
+            {
+                var msg = new RecvMsg();
+                msg.ID = -10020;
+                var netMsg = new NetResponse();
+                msg.m_Data = netMsg;
+                ILParams.Clear();
+                ILParams.ms_SysParamList.Add(msg);
+                ILCodeHelper.Get().DoFunc("DoMsg");
+            });
         }
 
         public int SetAudioProfile(int type) => _Impl.SetAudioProfile(type);
