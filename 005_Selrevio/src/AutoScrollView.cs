@@ -25,6 +25,7 @@ public class AutoScrollView : UIScrollView
     Vector2 pos;
     bool isFast;
     float speed = 0;
+    Coroutine scrollRoutine;
 
     public void Refresh()
     {
@@ -76,7 +77,9 @@ public class AutoScrollView : UIScrollView
         // curIndex changes and onPageChangeBefore fires before the scroll starts. oldIndex is
         // taken first so the end event gets the old and new pair.
         OnIndexChangeBefore(tempIndex);
-        StartCoroutine(On2Pos(tempIndex * step, oldIndex));
+        speed = (float)speedMax / itemCount;
+        if (scrollRoutine != null) StopCoroutine(scrollRoutine);
+        scrollRoutine = StartCoroutine(On2Pos(tempIndex * step, oldIndex));
     }
 
     public void ToIndex(int index, bool Fast = false)
@@ -98,7 +101,8 @@ public class AutoScrollView : UIScrollView
         // Speed is normalized units per second. With 5 items it is 1.0, so one 0.25 step takes
         // 0.25 s.
         speed = (float)speedMax / itemCount;
-        StartCoroutine(On2Pos(index * step, oldIndex));
+        if (scrollRoutine != null) StopCoroutine(scrollRoutine);
+        scrollRoutine = StartCoroutine(On2Pos(index * step, oldIndex));
     }
 
     protected virtual void OnIndexChangeBefore(int targetIndex)
