@@ -143,7 +143,11 @@ public class AvatarCaptureScreenshot : MonoBehaviour
     void SetSprite(Image image, Data data)
     {
         if (data == null || data.data.avatarTabsList.Count < 1)
+        {
+            cur = null;
+            DoSet();
             return;
+        }
         ConfirmPath();
         if (data.exists)
         {
