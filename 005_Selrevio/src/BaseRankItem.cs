@@ -87,6 +87,10 @@ public abstract class BaseRankItem : MonoBehaviour
 
         HotUtils.LoadTexture2D(url, (tex) =>
         {
+            if (this == null || _Material == null)
+            {
+                return;
+            }
             _Material.SetTexture("_CharacterCaptureTex", tex);
             _RawImgHalfIcon.gameObject.SetActive(true);
         });
