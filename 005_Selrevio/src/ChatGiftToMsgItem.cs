@@ -208,6 +208,7 @@ public class ChatGiftToMsgItem : ChatWindow.MsgItem
         this.actText.SetText(isGetGift? "赠送":"打赏");
 
         // Colour comes from the touserinfo entry, and the name comes from the looked-up user.
+        this.toUser.SetActive(true);
         TW_PlayerMod.Inst.GetUserInfoByUidByCatche(touserinfo.userid, (userData) =>
         {
             if (this.toUser != null && this.toUser.activeSelf)
