@@ -112,13 +112,15 @@ public class ChatPKController : MonoBehaviour
         for (int i = 0; i < redPlayerRoot.childCount; i++)
         {
             PKPlayerItem player = redPlayerRoot.GetChild(i).GetComponent<PKPlayerItem>();
-            DestroyPlayer(player);
+            if (!playerPool.Contains(player))
+                DestroyPlayer(player);
         }
 
         for (int i = 0; i < bluePlayerRoot.childCount; i++)
         {
             PKPlayerItem player = bluePlayerRoot.GetChild(i).GetComponent<PKPlayerItem>();
-            DestroyPlayer(player);
+            if (!playerPool.Contains(player))
+                DestroyPlayer(player);
         }
     }
     
@@ -466,7 +468,7 @@ public class ChatPKController : MonoBehaviour
                     {
                         //最后替换内容
                         PKPlayerItem min = GetMinScorePlayer(team == 1);
-                        if (min.score >= score)
+                        if (min == null || min.score >= score)
                             break;
                         player = min;
                     }
