@@ -550,6 +550,8 @@ public class ChatWheatMsgItem : ChatWindow.MsgItem
         {
             transform.sizeDelta = new Vector2(430, 60);
         }
+        if (msgBoxBtn != null)
+            msgBoxBtn.value = item.userinfo.uid;
         SetMsgUserinfo(userInfoUIItem, item.userinfo, true, true);
         Utils.SafeActive(up, false);
         Utils.SafeActive(down, true);
