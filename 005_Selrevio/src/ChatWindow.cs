@@ -116,7 +116,8 @@ public class ChatWindow : MonoBehaviour
         loopList.mOnDragingAction += OnDrag;
         loopList.mOnEndDragAction += OnEndDrag;
 
-        // The list starts with zero items, and counts come later from OnReceive and OnEnable.
+        // The list starts with zero items and is synced with the receiver below; later counts come
+        // from OnReceive and OnEnable.
         // Items are created within 200 units of the viewport and recycled beyond 250. The larger
         // recycle distance keeps an item at the edge from being created and recycled repeatedly.
         loopList.AutoUpdateSize = true;
@@ -142,6 +143,9 @@ public class ChatWindow : MonoBehaviour
         loopList.SetPoolCapacity(ChatTeamMsg, 2);
         loopList.SetPoolCapacity(ChatWolfInvateMsg, 1);
         loopList.SetPoolCapacity(ChatGiftBoxMsg, 2);
+
+        loopList.SetListItemCount(ChatReceiver.instance.msgCount, false, false);
+        ScrollToBottom();
     }
 
     /// <summary>
@@ -943,20 +947,26 @@ public class ChatWindow : MonoBehaviour
             {
                 if (!string.IsNullOrEmpty(infoData.medal))
                 {
-                    medal.SetActive(true);
+                    medal.GetComponent<UIImage>().enabled = true;
                     HttpLoad.inst.LoadGif(infoData.medal, medal.GetComponent<UIImage>(), null, false);
                 }
                 else
                 {
                     // Cleared so a recycled view does not show the previous user's medal.
                     medal.GetComponent<UIImage>().sprite = null;
-                    medal.SetActive(false);
+                    medal.GetComponent<UIImage>().enabled = false;
                 }
             }
 
             if (!string.IsNullOrEmpty(infoData.vipicon))
             {
+                vipIcon.GetComponent<UIImage>().enabled = true;
                 HttpLoad.inst.LoadGif(infoData.vipicon, vipIcon.GetComponent<UIImage>(), null, false);
+            }
+            else
+            {
+                vipIcon.GetComponent<UIImage>().sprite = null;
+                vipIcon.GetComponent<UIImage>().enabled = false;
             }
 
             SetNameEffect(nickname.GetComponent<UIText>(), infoData.color, infoData.nickname, isSpeak, usePrefabColor);
