@@ -28,7 +28,7 @@ public class ChorusTotalRankView : MonoBehaviour
     {
         _Data = data;
         _ChorusRanSelfView.SetData(data.self_data);
-        _ChorusTopThreeView.SetData(data.list);
+        _ChorusTopThreeView.SetData(data.list ?? new());
         // For example, 10 entries give 7 rows; three or fewer give none.
         var count = data.list is { Count: > 3 } ? data.list.Count - 3 : 0;
         _UIWrapperContent.SetDataNum(count);
