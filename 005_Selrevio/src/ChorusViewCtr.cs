@@ -563,7 +563,7 @@ public class ChorusOriginViewCtr
         _OpenObj.SetActive(!isOpen);
         _CloseObj.SetActive(isOpen);
 
-        var origin = isOpen ? MusicPlayMode.kMusicPlayModeOriginal : MusicPlayMode.kMusicPlayModeOriginal;
+        var origin = isOpen ? MusicPlayMode.kMusicPlayModeOriginal : MusicPlayMode.kMusicPlayModeAccompany;
         IxsaRa.Singleton<TW_MusicPlayerMod>.Inst.curMusicPlayMode = origin;
         IxsaRa.Singleton<TW_ChorusMod>.Inst.LocalRecordData.Origin = isOpen ? 1 : 2;
         IxsaRa.Singleton<TW_ChorusMod>.Inst.SaveLocalData();
