@@ -46,6 +46,14 @@ public class DlgActivity : DlgBase
 
     private void OnCloseButtonClick(int a, object b)
     {
+        if (UINameStack.Count > 0 && UINameStack.Peek() == mz_Name)
+        {
+            UINameStack.Pop();
+        }
+        if (UINameStack.Count > 0)
+        {
+            TopUIName = UINameStack.Peek();
+        }
         Close();
     }
 
