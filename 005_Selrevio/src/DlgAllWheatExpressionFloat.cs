@@ -18,6 +18,7 @@ public class DlgAllWheatExpressionFloat : DlgBase
     GameObject _mask;
 
     Vector2 _originalExpressionLocalPosition;
+    Vector3 _originalMaskLocalPosition;
     public override void Open(Action closeF, Transform trs, object param)
     {
         // The param is object[] holding the mask offset then the emoji list. Without it, the
@@ -38,6 +39,7 @@ public class DlgAllWheatExpressionFloat : DlgBase
         m_Cmp["ExpressionContent"] = goes[0].GetComponent<RectTransform>();
         _expressionItemPrefab = goes[1];
         _mask = goes[2];
+        _originalMaskLocalPosition = _mask.transform.localPosition;
 
         // Rest position of the list, used as the slide target each time it is shown.
         _originalExpressionLocalPosition = new Vector2(
@@ -92,9 +94,9 @@ Tp<RectTransform>.Get(m_Cmp["ExpressionContent"]).localPosition.y);
            
         }
 
-        var oldPostion = _mask.transform.localPosition;
+        var oldPostion = _originalMaskLocalPosition;
         Debugger.Log("DLg OnShow:" + _offset);
-        // The caller's offset is added to the mask's current position.
+        // The caller's offset is added to the mask's rest position.
         _mask.transform.localPosition = new Vector2(oldPostion.x + _offset.x, oldPostion.y + _offset.y);
         tran.DOLocalMoveY(_originalExpressionLocalPosition.y, 0.2f).SetEase(Ease.InOutQuart);
     }
