@@ -85,6 +85,7 @@ public class DlgAnnouncement : DlgBase
     {
         _data.Clear();
         _announceTypeList ??= new List<(int, string)>();
+        _announceTypeList.Clear();
         foreach (var t in _curAnnouncementResponse.typeList)
         {
             _announceTypeList.Add(new ValueTuple<int, string>(t.id, t.name));
