@@ -233,6 +233,8 @@ public class DlgAuctionRoom : DlgSimpleRoom
     {
         TimerManager.Instance.RemoveTimer(m_Timer);
         m_Timer = null;
+        TimerManager.Instance.RemoveTimer(_gmTimer);
+        _gmTimer = null;
         base.OnHide(Code);
 
         DoOnHide();
@@ -559,7 +561,7 @@ public class DlgAuctionRoom : DlgSimpleRoom
             timeCount--;
             if (timeCount <= 0)
             {
-                m_ApplayTimer = null;
+                m_AuctionTimer = null;
                 auctionTimerText.text = "";
                 UpdateAuctionState(0);
             }
