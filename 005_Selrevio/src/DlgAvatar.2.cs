@@ -22,17 +22,13 @@ public partial class DlgAvatar : DlgBase
     #region AvatarCS 获取
     private void GetPlayerData(object o,bool isCheck) {
         string str = (string)o;
-        defaultJsonStr = str;
-        var playerData = DressDataBase<PlayerDataSC>.FromJson(defaultJsonStr);
-        AvatarManager.WriteData(playerData); // 写入个人虚拟形象缓存       
-        defaultDressData = playerData.data;
-        orgDefaultDressData = DressDataBase<PlayerDataSC>.FromJson(defaultJsonStr).data;
+        var playerData = DressDataBase<PlayerDataSC>.FromJson(str);
 
         UI.SetPlayerDataLoadingObj(false);
 
-        // The cache write and both dress data fields above are set before this check, so they also
-        // run for a failed response.
-        if (string.IsNullOrEmpty(str) || playerData.code != 0) {
+        // The cache write and both dress data fields are set after this check, so a failed
+        // response leaves them as they were.
+        if (string.IsNullOrEmpty(str) || playerData == null || playerData.code != 0) {
             Action retry = () => {           
                 LoadPlayerMode();
                 UI.SetPlayerDataLoadingObj(true);
@@ -45,6 +41,10 @@ public partial class DlgAvatar : DlgBase
                new ButtonInfo(GetConfLocalize(10020060), true, retry));
             return;
         }
+        defaultJsonStr = str;
+        AvatarManager.WriteData(playerData); // 写入个人虚拟形象缓存       
+        defaultDressData = playerData.data;
+        orgDefaultDressData = DressDataBase<PlayerDataSC>.FromJson(defaultJsonStr).data;
         _lotteryOpen = playerData.data.lotteryOpen;
 
         // 初始化 GetPlayerData的结果数据
