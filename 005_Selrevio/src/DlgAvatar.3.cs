@@ -471,7 +471,14 @@ public partial class DlgAvatar : DlgBase
             }
             else
             {
-                curDressDic[tabID].avatarPartSn = partSn;
+                if (!curDressDic.ContainsKey(tabID))
+                {
+                    curDressDic[tabID] = new AvatarTabData(tabID, partSn);
+                }
+                else
+                {
+                    curDressDic[tabID].avatarPartSn = partSn;
+                }
             }
         }
     }
