@@ -175,18 +175,17 @@ public partial class DlgAvatar : DlgBase
         
         PrintDressDic("穿衣 后");
         
-        // m_CurrentStep advances on every accepted click even when no step is recorded (suit
-        // clicks), so it can run past stepDatas.Count. This guard keeps RemoveRange from getting a
-        // negative count. Otherwise it drops the redo tail: with 5 steps and m_CurrentStep 3,
+        // m_CurrentStep advances only when a step is recorded. This guard keeps RemoveRange from
+        // getting a negative count. Otherwise it drops the redo tail: with 5 steps and m_CurrentStep 3,
         // steps 4 and 5 go, and the new step becomes step 4.
         if (m_CurrentStep <= stepDatas.Count)
         {
             stepDatas.RemoveRange(m_CurrentStep, stepDatas.Count - m_CurrentStep);
         }
 
-        m_CurrentStep++;
         if (stepData != null)
         {
+            m_CurrentStep++;
             stepDatas.Add(stepData);
         }
 
@@ -297,7 +296,10 @@ public partial class DlgAvatar : DlgBase
             return;
         }
 
-        ItemData itemData = new ItemData(conf, data.count, !data.isBuy, data.receiveItem);
+        if (!CheckCountIsEnough(data))
+            return;
+        bool isInuse = defaultDressData.characterPartId == data.data.sn;
+        ItemData itemData = new ItemData(conf, isInuse ? data.count - 1 : data.count, !data.isBuy, data.receiveItem);
         DlgAvatarGiveSelect._ins.Open(null, null, itemData);
         SetColorMode(true);
     }
@@ -408,8 +410,9 @@ public partial class DlgAvatar : DlgBase
     private void OnCloseButtonClick(int a, object b)
     {
 
-        // Pops only when this dialog is on top of the stack; TopUIName then follows the new top.
-        if (DlgBase.UINameStack.Count > 0 && DlgBase.UINameStack.Peek() == mz_Name)
+        // Pops only when this press closes the avatar screen and this dialog is on top of the
+        // stack; TopUIName then follows the new top.
+        if (!this.isCloseCenter && !this.isDlgColorOpen && !this.isSceneShopOpen && DlgBase.UINameStack.Count > 0 && DlgBase.UINameStack.Peek() == mz_Name)
         {
             DlgBase.UINameStack.Pop();
             if (DlgBase.UINameStack.Count > 0)
@@ -701,7 +704,7 @@ public partial class DlgAvatar : DlgBase
                 if (m_Step.undressID != 0)
                 {
                     StepData temp = GetStepData(m_CurrentStep);
-                    int temp_id = GetStepDreesID(temp, true);
+                    int temp_id = temp != null && temp.changeType == AvatarChangeType.Model ? GetStepDreesID(temp, true) : 0;
 
                     PrintStepDatas();
 
@@ -950,7 +953,8 @@ public partial class DlgAvatar : DlgBase
             curDressDic[id].avatarTabsSn  = id;
             curDressDic[id].avatarPartSn  = isDress ? dressId : GetDefaultPartID(id);
 
-            set.Add(before);
+            if (before > 0)
+                set.Add(before);
 
             if (ConfAvatarParts.Get(before) != null)
                 LoadPart(curDressDic[id].avatarPartSn, before);
@@ -1102,9 +1106,10 @@ public partial class DlgAvatar : DlgBase
             GameObject root = dic["root"] as GameObject;
             Image backImage = dic["backimage"] as Image;
 
-            // The item whose button value equals curAvatarPartId is raised 8 units; all others
-            // drop back to 0, tweened over 0.2s when doTween is set.
-            if (Tp<UIButton>.Get(dic["btn"]).value == curAvatarPartId)
+            // The item whose button value indexes the part curAvatarPartId is raised 8 units; all
+            // others drop back to 0, tweened over 0.2s when doTween is set.
+            var curIdx = (int)Tp<UIButton>.Get(dic["btn"]).value;
+            if (curIdx >= 0 && curIdx < itemDataList.Count && itemDataList[curIdx].sn == curAvatarPartId)
             {
                 if (doTween)
                 {
