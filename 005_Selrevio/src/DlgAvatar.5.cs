@@ -748,6 +748,7 @@ public partial class DlgAvatar : DlgBase
 							linkLoader = null;
 						}
 
+						var linkRoot = link;
 						linkLoader = ResourceManager.instance.CreateLoader(AssetType.Prefab, linkConf.prefab_name,
 							linkConf.prefab_name, obj =>
 							{
@@ -760,7 +761,7 @@ public partial class DlgAvatar : DlgBase
 								var robj = obj as GameObject;
 								// Setting parent keeps the world pose, so the local transform is
 								// reset afterwards to sit exactly on the bone.
-								robj.transform.parent = link;
+								robj.transform.parent = linkRoot;
 								robj.transform.localEulerAngles =
 									new Vector3(linkConf.angle[0], linkConf.angle[1], linkConf.angle[2]);
 								robj.transform.localPosition = Vector3.zero;
