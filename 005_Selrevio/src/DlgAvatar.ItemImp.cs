@@ -265,8 +265,11 @@ public class AvatarClothesItem
 
         Utils.SafeActive(((UIImage)aItem["qualityTag"]).gameObject, true);
         ConfQualityType qualityTag = ConfQualityType.Get(itemData.quality_level);
-        Tp<UIImage>.Get(aItem["qualityTag"]).SetSprite(qualityTag.quality_icon);
-        Tp<UIText>.Get(aItem["qualityTagText"]).SetText(ConfLocalize.Get(qualityTag.quality_name).str);
+        if (qualityTag != null)
+        {
+            Tp<UIImage>.Get(aItem["qualityTag"]).SetSprite(qualityTag.quality_icon);
+            Tp<UIText>.Get(aItem["qualityTagText"]).SetText(ConfLocalize.Get(qualityTag.quality_name).str);
+        }
     }
 
     /// <summary>
