@@ -208,7 +208,12 @@ public partial class DlgAvatar : DlgBase {
 
         switch (curAvatarTabs) {
             case 2001://皮肤
-                UI.role3D.StartMarkUpEffect(EAvatarPartType.HAIR, EMakeUpType.Skin, color, conf.intensity);
+                if (conf != null) {
+                    UI.role3D.StartMarkUpEffect(EAvatarPartType.HAIR, EMakeUpType.Skin, color, conf.intensity);
+                }
+                else {
+                    UI.role3D.StartMarkUpEffect(EAvatarPartType.HAIR, EMakeUpType.Skin, color);
+                }
                 break;
             case 2007://眉毛
                 UI.role3D.StartMarkUpEffect(EAvatarPartType.EYEBROW, EMakeUpType.EyeBrow, color);
@@ -483,9 +488,9 @@ public partial class DlgAvatar : DlgBase {
                 else {
                     // Matches against the tab of the item's first cloth_type, and the worn entry
                     // must also have the item's type.
-                    AvatarTabData curAvatarTabsDressData = curDressDic[conf.confAvatarParts.cloth_type[0]];
+                    AvatarTabData curAvatarTabsDressData = curDressDic.ContainsKey(conf.confAvatarParts.cloth_type[0]) ? curDressDic[conf.confAvatarParts.cloth_type[0]] : null;
                     var newAvatarTabsDressData = curAvatarTabsDressData != null && curAvatarTabsDressData.type == conf.type;
-                    flag = (curAvatarTabsDressData.avatarPartSn > 0 && curAvatarTabsDressData.avatarPartSn == conf.sn) && newAvatarTabsDressData;
+                    flag = newAvatarTabsDressData && (curAvatarTabsDressData.avatarPartSn > 0 && curAvatarTabsDressData.avatarPartSn == conf.sn);
                     if (!flag) {
                         // When this tab has no entry or wears sn 0, the empty-part row is the one
                         // marked current.
@@ -533,7 +538,7 @@ public partial class DlgAvatar : DlgBase {
             // non-gift copy comes before the gift. After that, higher sortWeight comes first, then
             // higher sn, so weight 5 comes before weight 3.
             if (IsEmptyPartId(a.sn)) {
-                return -1;
+                return IsEmptyPartId(b.sn) ? 0 : -1;
             }
 
             if (IsEmptyPartId(b.sn)) {
@@ -543,11 +548,11 @@ public partial class DlgAvatar : DlgBase {
             var typeA = a.currency_type;
             var typeB = b.currency_type;
 
-            if (typeA == -1) {
+            if (typeA == -1 && typeB != -1) {
                 return 1;
             }
 
-            if (typeB == -1) {
+            if (typeB == -1 && typeA != -1) {
                 return -1;
             }
 
@@ -844,14 +849,16 @@ public partial class DlgAvatar : DlgBase {
 
                 ConfAvatarTabs tabConf = ConfAvatarTabs.Get(partConf.cloth_type[0]);
                 if (tabConf.change_type != 1) {
-                    return;
+                    continue;
                 }
 
                 ConfAvatarParts oldConf = ConfAvatarParts.Get(curDressDic[itemData.avatarTabsSn].avatarPartSn);
 
-                UnloadPart(oldConf.sn);
+                if (oldConf != null) {
+                    UnloadPart(oldConf.sn);
 
-                oldHideSet.AddRange(oldConf.dis_part);
+                    oldHideSet.AddRange(oldConf.dis_part);
+                }
                 hideSet.AddRange(partConf.dis_part);
                 changeList.Add(partConf.prefab_name);
 
