@@ -215,7 +215,7 @@ public partial class DlgAvatar : DlgBase
                 // Entries are ordered by descending sortWeight; on a tie the comparer puts an
                 // entry with isBuy after the other one, so gifted copies tend to come before
                 // bought ones.
-                return a.isBuy ? 1 : -1;
+                return a.isBuy == b.isBuy ? 0 : a.isBuy ? 1 : -1;
             }
 
             // Descending order, e.g. weights 5 and 3 give 3 - 5 = -2, so the weight-5 entry comes
@@ -1105,9 +1105,13 @@ public partial class DlgAvatar : DlgBase
     private void GetWalletUrl(object o)
     {
         string data = (string)o;
-        // No network check here; a null diamond, gold or ticket string is shown as empty in both
-        // text sets.
-        walletData = DressDataBase<WalletDataSC>.FromJson(data);
+        if (CheckNetError(data))
+            return;
+        // A null diamond, gold or ticket string is shown as empty in both text sets.
+        var walletSc = DressDataBase<WalletDataSC>.FromJson(data);
+        if (walletSc?.data == null)
+            return;
+        walletData = walletSc;
         Debugger.Log("钱包数据sc\r\n" + data);
         UI.UIText_diamond.text = UI.UIText_diamond_1.text = walletData.data.diamondStr ?? "";
         UI.UIText_money.text = UI.UIText_money_1.text = walletData.data.goldsStr ?? "";
