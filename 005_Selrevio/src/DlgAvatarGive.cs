@@ -81,7 +81,7 @@ public class DlgAvatarGive : DlgBase
 
         if (sc != null && sc.code == 0)
         {
-            Close();
+            OnCloseButtonClick(0, null);
             if (sc.data != null)
             {
                 LE_Single<LE_Event_Mgr>.Get().DispatchEvent("GiveAvatarSuccess", sc.data);
