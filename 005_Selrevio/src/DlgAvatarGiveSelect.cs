@@ -124,6 +124,14 @@ public class DlgAvatarGiveSelect : DlgBase
     /// </summary>
     public void OpenAvatarGive(RecommendUserList.RecommendUserInfo data)
     {
+        if (UINameStack.Count > 0 && UINameStack.Peek() == mz_Name)
+        {
+            UINameStack.Pop();
+            if (UINameStack.Count > 0)
+            {
+                TopUIName = UINameStack.Peek();
+            }
+        }
         Close();
         DlgAvatarGive._ins.Open(() =>
         {
