@@ -200,8 +200,7 @@ public class DlgAvatarRecycle : DlgBase
             LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_ShopBuyCoinSuccess", null);
             // Closes first, then shows the reward popup with the currency type and amount. After
             // that, the avatar lists are rebuilt from the server's updated part counts.
-            Close();
-            DlgAvatar._ins.SetColorMode(false);
+            OnCloseButtonClick(0, null);
             DlgAvatarRecycleTips._ins.Open(null, null, new object[] { json.data.addCurrencyType, json.data.addCurrencyNum });
             // True when the server reports the dressing-room page.
             DlgAvatar._ins.UpdateItemDataList(json.data.type==(int)AvatarPageType.AtAvatarChangeRoom, json.data.avatarPartCountInfos);
