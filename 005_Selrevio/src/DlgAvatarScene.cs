@@ -210,15 +210,20 @@ public class DlgAvatarScene : DlgBase
 		AvatarSceneItem item;
 		// Cards are cached by data index. The cache is cleared in OnShow before rows are bound
 		// again.
-		if (!itemDic.TryGetValue(index_int, out item))
+		if (!itemDic.TryGetValue(index_int, out item) || item.transform != tgoItem)
 		{
 			item = tgoItem.GetComponent<AvatarSceneItem>();
-			itemDic.Add(index_int, item);
+			foreach (var key in itemDic.Where(o => o.Value == item).Select(o => o.Key).ToList())
+			{
+				itemDic.Remove(key);
+			}
+			itemDic[index_int] = item;
 		}
 		
 		item.SetInfo(confList[index_int], index_int);
 
-		item.SetMod(DlgAvatar._ins.defaultDressData.scene == confList[index_int].sn);
+		item.ResetState();
+		item.SetMod(confList[index_int] == cur);
 	}
 
 	float hideY = -750f;
