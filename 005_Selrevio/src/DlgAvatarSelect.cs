@@ -204,6 +204,7 @@ public class DlgAvatarSelect : DlgBase
     private ResLoader tLoader;
     private ResLoader mLoader;
     private ResLoader linkLoader;
+    private List<ResLoader> linkLoaders = new List<ResLoader>();
 
     private ResLoader actEffectLoader;
     private GameObject actEffectObj;
@@ -321,9 +322,9 @@ public class DlgAvatarSelect : DlgBase
         var str = (string)o;
         walletData = DressDataBase<WalletDataSC>.FromJson(str);
         Debugger.Log("钱包数据sc\r\n" + str);
-        UI.UIText_diamond.text = UI.UIText_diamond_1.text = walletData.data.diamondStr ?? "";
-        UI.UIText_money.text = UI.UIText_money_1.text = walletData.data.goldsStr ?? "";
-        UI.UIText_xiuTicket.text = UI.UIText_xiuTicket_1.text = walletData.data.xiuTicketStr ?? "";
+        UI.UIText_diamond.text = UI.UIText_diamond_1.text = walletData?.data?.diamondStr ?? "";
+        UI.UIText_money.text = UI.UIText_money_1.text = walletData?.data?.goldsStr ?? "";
+        UI.UIText_xiuTicket.text = UI.UIText_xiuTicket_1.text = walletData?.data?.xiuTicketStr ?? "";
         ResetMoneyBar();
     }
 
@@ -377,6 +378,10 @@ public class DlgAvatarSelect : DlgBase
         var str = (string)o;
         Debugger.Log("getConfigInfo sc\r\n" + str);
         var sc = DressDataBase<ConfigInfoSC>.FromJson(str);
+        if (sc == null)
+        {
+            return;
+        }
         if (sc.code != 0)
         {
             DlgTips._ins.Open(null, null, sc.message);
@@ -472,9 +477,9 @@ public class DlgAvatarSelect : DlgBase
         Debugger.Log("玩家装扮sc\r\n" + str);
         defaultJsonStr = str;
         var sc = DressDataBase<PlayerDataSC>.FromJson(defaultJsonStr);
-        defaultDressData = sc.data;
+        defaultDressData = sc?.data;
         UI.SetPlayerDataLoadingObj(false);
-        if (string.IsNullOrEmpty(str) || sc.code != 0)
+        if (string.IsNullOrEmpty(str) || sc == null || sc.code != 0)
         {
             Action reset = () =>
             {
@@ -1003,9 +1008,13 @@ public class DlgAvatarSelect : DlgBase
                     }
                 }
             }
-            else
+            else if (curDressDic.ContainsKey(tabID))
             {
                 curDressDic[tabID].avatarPartSn = one;
+            }
+            else if (tabID != -1)
+            {
+                curDressDic[tabID] = new AvatarTabData(tabID, one, 0, 1);
             }
         }
     }
@@ -1057,6 +1066,7 @@ public class DlgAvatarSelect : DlgBase
     /// </summary>
     private void InitataList()
     {
+        OnGetConfigInfo = priceDic == null ? (Action)RefreshDataListAfterPrice : null;
         dataList.Clear();
         ConfAvatarCharacter.ForEach((a) =>
         {
@@ -1071,6 +1081,19 @@ public class DlgAvatarSelect : DlgBase
             }
         });
         dataList.Sort((ConfAvatarCharacter a, ConfAvatarCharacter b) => { return b.sortWeight - a.sortWeight; });
+    }
+
+    /// <summary>
+    /// Rebuilds the character list when prices arrive after it was built without them, keeping the
+    /// current selection.
+    /// </summary>
+    private void RefreshDataListAfterPrice()
+    {
+        int sn = dataList[curIndex].sn;
+        InitataList();
+        curIndex = Math.Max(0, dataList.FindIndex((c) => { return c.sn == sn; }));
+        InitCurIndex(defaultDressData, false);
+        RefreshItemList();
     }
 
     #endregion
@@ -1426,7 +1449,7 @@ public class DlgAvatarSelect : DlgBase
         {
             PrepareData(useList);
         }
-        else if (!useShop)
+        else if (!useShop && orgAvatarTabsList != null)
         {
             foreach (var one in orgAvatarTabsList)
             {
@@ -1605,8 +1628,12 @@ public class DlgAvatarSelect : DlgBase
     {
         LoadClothLink(dressId);
         CloseLoadingMode(dressId);
-        SetDefaultColor(curAvatarPartId);
-        var acnConf = ConfAvatarParts.Get(curAvatarPartId);
+        var acnConf = ConfAvatarParts.Get(dressId);
+        if (acnConf == null)
+        {
+            return;
+        }
+        SetDefaultColor(dressId);
         if (acnConf.act_id.Length != 0)
         {
             var index = UnityEngine.Random.Range(0, acnConf.act_id.Length);
@@ -2088,6 +2115,7 @@ public class DlgAvatarSelect : DlgBase
             clothPartList.Add(id);
         }
         Transform targetT = null;
+        bool linkCleared = false;
         foreach (var one in clothPartList)
         {
             var partConf = ConfAvatarParts.Get(one);
@@ -2107,11 +2135,17 @@ public class DlgAvatarSelect : DlgBase
                         {
                             if (characterElement.ChildTrans.TryGetValue(linkConf.root_name, out targetT) && targetT != null)
                             {
-                                if (linkLoader != null)
+                                if (!linkCleared)
                                 {
-                                    linkLoader.Clear();
+                                    linkCleared = true;
+                                    foreach (var loader in linkLoaders)
+                                    {
+                                        loader.Clear();
+                                    }
+                                    linkLoaders.Clear();
                                     linkLoader = null;
                                 }
+                                var linkTarget = targetT;
                                 linkLoader = ResourceManager.instance.CreateLoader(AssetType.Prefab, linkConf.prefab_name, linkConf.prefab_name, (obj) =>
                                 {
                                     if (obj == null)
@@ -2121,7 +2155,7 @@ public class DlgAvatarSelect : DlgBase
                                     }
                                     var linkObj = obj as GameObject;
 
-                                    linkObj.transform.parent = targetT;
+                                    linkObj.transform.parent = linkTarget;
                                     linkObj.transform.localEulerAngles = new Vector3(linkConf.angle[0], linkConf.angle[1], linkConf.angle[2]);
                                     linkObj.transform.localPosition = Vector3.zero;
                                     linkObj.transform.localScale = Vector3.one;
@@ -2132,6 +2166,7 @@ public class DlgAvatarSelect : DlgBase
                                         dic[partConf.prefab_name].AddComponent<DestroyAction>().obj = linkObj;
                                     }
                                 });
+                                linkLoaders.Add(linkLoader);
                                 break;
                             }
                         }
@@ -2292,6 +2327,7 @@ public class DlgAvatarSelect : DlgBase
             this.mLoader.Clear();
             this.mLoader = null;
         }
+        OnGetConfigInfo = null;
 
         TimerManager.Instance.RemoveTimer(mTimer);
         TimerManager.Instance.RemoveTimer(mNetCheckTm);
