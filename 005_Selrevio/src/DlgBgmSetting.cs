@@ -317,6 +317,8 @@ public class DlgBgmSetting : DlgBase
         item.isOn = isCurrent;
         mods[1].SetActive(!isCurrent);
         mods[2].SetActive(isCurrent);
+        mods[1].GetComponent<UnityEngine.UI.ContentSizeFitter>().SetLayoutHorizontal();
+        mods[2].GetComponent<UnityEngine.UI.ContentSizeFitter>().SetLayoutHorizontal();
    
         int width = (int)Mathf.Max(mods[1].transform.rectTransform().rect.width, mods[2].transform.rectTransform().rect.width);
         item.rectTransform().sizeDelta = new Vector2(width, item.rectTransform().sizeDelta.y);
