@@ -1197,6 +1197,17 @@ namespace IxsaRa
             AsyncPlay(songData);
         }
 
+        // 按偏移切换播放列表中的歌曲，首尾相接
+        public void PlayByOffset(int step)
+        {
+            if (curPlayList.Count == 0)
+            {
+                return;
+            }
+            songIndex = ((songIndex + step) % curPlayList.Count + curPlayList.Count) % curPlayList.Count;
+            SetIndexAndPlay(curPlayList[songIndex]);
+        }
+
         public void SetRoomPlayState()
         {
             var request = $"{Const.LE_API_Hall.AgoraSetSongPlay}&cid={IxsaRa.Singleton<TW_RoomMod>.Inst.Cid}&song_code={curYinsudaSongData.song_code}";
