@@ -33,6 +33,13 @@ public class DlgBuyPackSuccess : DlgBase {
 
     public override void OnShow() {
         base.OnShow();
+        for (int c = _scrollViewContent.transform.childCount - 1; c >= 0; c--) {
+            GameObject child = _scrollViewContent.transform.GetChild(c).gameObject;
+            if (child != _rewardItemPrefab) {
+                child.SetActive(false);
+                GameObject.Destroy(child);
+            }
+        }
         for (int i = 0; i < _buyPackSuccessParam.Count; i++) {
             GameObject go = GameObject.Instantiate(_rewardItemPrefab, _scrollViewContent.transform, false);
             go.SetActive(true);
