@@ -292,6 +292,13 @@ public class DlgBuyPopUpWindow : DlgBase
                 _giveButton.GetComponent<UIImage>().color = new Color(1, 1, 1, 0.6f);
                 _giveButton.GetComponent<UIButton>().interactable = false;
             }
+            else
+            {
+                _confirmButton.GetComponent<UIImage>().color = Color.white;
+                _confirmButton.GetComponent<UIButton>().interactable = true;
+                _giveButton.GetComponent<UIImage>().color = Color.white;
+                _giveButton.GetComponent<UIButton>().interactable = true;
+            }
             // vipTitle is the default, which states 0, 1 and 2 overwrite below.
             Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["RemainTime"]).SetText(_itemList.vipTitle);
             if (_itemList.payType!=0)
