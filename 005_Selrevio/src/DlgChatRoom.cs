@@ -261,7 +261,7 @@ public partial class DlgChatRoom : DlgSimpleRoom
             Utils.SafeActive(h5Player, false);
             m_WheatMap[2] = m_Dlg.relatedGameObject[0];
             wheatPosDic[2] = m_Dlg.relatedGameObject[0].transform;
-            var pi = m_WheatMap[2].AddComponent<PlayerItem>();
+            var pi = m_WheatMap[2].GetOrAddComponent<PlayerItem>();
             singerPlayerItem = pi;
             pi.InitRoom();
 
@@ -269,7 +269,7 @@ public partial class DlgChatRoom : DlgSimpleRoom
 
             for (int i = 0; i < childList.Length; i++)
             {
-                var item = childList[i].AddComponent<PlayerItem>();
+                var item = childList[i].GetOrAddComponent<PlayerItem>();
                 item.InitRoom();
                 // Guest child i maps to position i + 3. For example, child 0 maps to 3 and child 7
                 // to 10. ToNormalLayout and ToMiniGameLayout expect keys 3 to 10 to exist.
