@@ -430,10 +430,18 @@ public class DlgChatRoomPrivateChat : DlgBase
             
                 Debugger.Log("[chat] giftMsg.msgJson=" + msgString);
             
-                NimMsgResponse data = Newtonsoft.Json.JsonConvert.DeserializeObject<NimMsgResponse>(msgString);
+                NimMsgResponse data = null;
+                try
+                {
+                    data = Newtonsoft.Json.JsonConvert.DeserializeObject<NimMsgResponse>(msgString);
+                }
+                catch (Exception e)
+                {
+                    Debugger.LogError("[chat] custom msg parse failed: " + e.Message);
+                }
                 // Only custom payloads whose type is 11, 13 or 14 become rows. Every other custom
                 // message is skipped.
-                if (data.type != 11 && data.type != 13 && data.type != 14)
+                if (data == null || (data.type != 11 && data.type != 13 && data.type != 14))
                 {
                     continue;
                 }
