@@ -169,7 +169,7 @@ public class DlgChorusBigRank : DlgBase
 
         foreach (var toggleView in _ToggleViews)
         {
-            GameObject.Destroy(toggleView);
+            GameObject.Destroy(toggleView.gameObject);
         }
         _ToggleViews.Clear();
     }
