@@ -228,9 +228,10 @@ public class DlgChorusMiniRank : DlgBase
         var args = b as object[];
         var index = (int)args[0];
         var t = (Transform)args[1];
-        // Rows are routed to the page of the current tab. This runs only once _SetTabInfo has set
-        // an index; at -1 the list lookup would throw.
-        _PageViews[_CurrentTabIndex].SetItem(t, index);
+        // Rows are routed to the page that holds them, so a reply for one page fills only its own
+        // rows.
+        ChorusRankPageView pageView = t.GetComponentInParent<ChorusRankPageView>();
+        pageView.SetItem(t, index);
     }
 
     public void SetUIState(UIState state)
