@@ -267,7 +267,7 @@ public class DlgChorusMusicLibrary : DlgBase
 
     Transform _SreachLabelParent;
     List<Selrevio.SongTypeInfo> _SearchLabelConfigs = new List<Selrevio.SongTypeInfo>();
-    List<SearchLabelItem> _SearchLabelItems;
+    List<SearchLabelItem> _SearchLabelItems = new List<SearchLabelItem>();
     int _TagSelectedIndex = 0;
 
     UIText _TxtOrder0;
@@ -768,6 +768,10 @@ public class DlgChorusMusicLibrary : DlgBase
             item.OnSelected(i == index);
             if(i == index)
             {
+                if(_TagSelectedIndex != i)
+                {
+                    _LibLoaded = false;
+                }
                 _TagSelectedIndex = i;
                 Singleton<TW_ChorusMod>.Inst.GetOrderLibSongListByTag(item.Type, (ret,count,hasMore)=>{
                     if(!_LibLoaded)
