@@ -850,7 +850,7 @@ public class DlgChorusRoom : DlgSimpleRoom
     #region 上下麦
 
     /// <summary>
-    /// Toggles TW_ChorusMod's publish flag, then redraws. The redraw reads TW_KTVMod's flag.
+    /// Toggles TW_ChorusMod's publish flag, then redraws. The redraw reads TW_ChorusMod's flag.
     /// </summary>
     protected override void OnTurnMicClick(int a, object b)
     {
@@ -867,7 +867,7 @@ public class DlgChorusRoom : DlgSimpleRoom
         ChatRoomMenuItem item = bottomMenu.Show(ChatRoomMenuType.OpenOrCloseMic);
         var _openWheat = item.GetChild("OpenWheat");
         var _downWheat = item.GetChild("DownWheat");
-        if (TW_KTVMod.Inst.IsPublishMic)
+        if (TW_ChorusMod.Inst.IsPublishMic)
         {
             Utils.SafeActive(_downWheat, true);
             Utils.SafeActive(_openWheat, false);
@@ -877,7 +877,7 @@ public class DlgChorusRoom : DlgSimpleRoom
             Utils.SafeActive(_downWheat, false);
             Utils.SafeActive(_openWheat, true);
         }
-        AgoraManager.inst.PublishMicrophoneTrack(TW_KTVMod.Inst.IsPublishMic);
+        AgoraManager.inst.PublishMicrophoneTrack(TW_ChorusMod.Inst.IsPublishMic);
     }
 
     #endregion
