@@ -97,7 +97,7 @@ public class DlgCoinCharge : DlgBase
         param.isShowAvatar = false;
         param.content = coinItem.moneyTitle;
         param.iconUrl = coinItem.icon;
-        Close();
+        OnCancelBtnClick(0, null);
         DlgBuySuccess._ins.Open(null, null, param);
     }
     
