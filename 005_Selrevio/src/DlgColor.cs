@@ -161,7 +161,10 @@ public class DlgColor : DlgBase
 				UI.CC.setShowColor(false);
 			}
 			
-			toggles[0].isOn = true;
+			for (int i = 0; i < toggles.Count; i++)
+			{
+				toggles[i].isOn = m_currentColor == "#" + ConfChangeColor.Get(colorList[i]).color;
+			}
 			
 			DlgAvatar._ins.SetDefaultColor(conf.sn);
 		}
