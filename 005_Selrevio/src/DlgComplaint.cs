@@ -36,7 +36,7 @@ public class DlgComplaint : DlgBase
 
         LoadPrefab("DlgComplaint", closeF, trs);
         // A non-null param is object[] { int uid, string name } for reporting a user; null reports
-        // the current room. The flag is cleared only after a successful submit.
+        // the current room. The flag is cleared for a room report and after a successful submit.
         if (param != null)
         {
             _isFromChatSetting = true;
@@ -44,6 +44,8 @@ public class DlgComplaint : DlgBase
             _userId = (int)data[0];
             _userName = (string)data[1];
         }
+        else
+            _isFromChatSetting = false;
         DlgBase.UINameStack.Push(mz_Name);
         DlgBase.TopUIName = DlgBase.UINameStack.Peek();
     }
@@ -106,7 +108,7 @@ public class DlgComplaint : DlgBase
     {
         var content = Tp<UIInputField>.Get(m_Cmp["ComplaintUser"]).text;
 
-        var complaintContent = Tp<UIInputField>.Get(m_Cmp["ComplaintContent"]).text;
+        var complaintContent = Uri.EscapeDataString(Tp<UIInputField>.Get(m_Cmp["ComplaintContent"]).text);
         // An empty description stops the submit with a toast; whitespace-only text passes.
         if (complaintContent.Length == 0)
         {
@@ -134,6 +136,6 @@ public class DlgComplaint : DlgBase
         if (JsonConvert.DeserializeObject<RootResponse>(result).error != 0)
             return;
         _isFromChatSetting = false;
-        Close();
+        GoBack(0, null);
     }
 }
