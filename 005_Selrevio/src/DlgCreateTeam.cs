@@ -289,9 +289,9 @@ public class DlgCreateTeam : DlgBase
                 continue;
             }
             GameObject itemGo;
-            // Entry 0 reuses the template object itself, and later entries are cloned beside it.
-            // Entry 0 also sets the initial _typeId.
-            if (i == 0)
+            // The first shown entry reuses the template object itself, and later entries are
+            // cloned beside it. The first shown entry also sets the initial _typeId.
+            if (_typeToggleList.Count == 0)
             {
                 itemGo = go;
                 _typeId = _creatableTeamInfoList[i].typeid;
@@ -382,10 +382,10 @@ public class DlgCreateTeam : DlgBase
         
         // The level list is rebuilt only for type 0 with more than one level. RefreshUI hides the
         // level menu otherwise.
+        _levelId = 0;
         if(typeid==0 && _creatableTeameData.infos.levels.Count>1)
         {
             int j = 0;
-            _levelId = 0;
             m_LevelDropDown.Clear();
             foreach (var item in _creatableTeameData.infos.levels)
             {
