@@ -238,6 +238,14 @@ public class DlgCreateWKRoom : DlgBase
         }
 
         GameObject go = ((Dictionary<string, object>)m_Cmp)["itemTemplate"] as GameObject;
+        foreach (UIToggle old in _typeToggleList)
+        {
+            if (old != null && old.gameObject != go)
+            {
+                GameObject.Destroy(old.gameObject);
+            }
+        }
+        _typeToggleList.Clear();
         List<BuildTypeInfo> b = _wkRoomInfo.buildTypeInfos;
         for (int i = 0; i < b.Count; i++)
         {
@@ -458,7 +466,7 @@ public class DlgCreateWKRoom : DlgBase
 
     void OnCloseTeameCreate(object b)
     {
-        Close();
+        OnCloseButtonClick(0, null);
     }
 
     /// <summary>
