@@ -89,6 +89,6 @@ public class DlgDatePicker : DlgBase
         // The callback runs before Close and always reports true with the picker's selected date.
         // curData must be set here.
         curData.callback(true, _datePickerGroup._selectDate);
-        Close();
+        GoBack(0, null);
     }
 }

@@ -311,4 +311,29 @@ public class Part005bTests
             AppConst.apiHost = apiHost;
         }
     }
+
+    [Fact]
+    public void DatePicker_ConfirmHandsOnTheDateAndLeavesTheDialogStack()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        var picked = new List<System.DateTime>();
+        var dlg = new DlgDatePicker();
+        dlg.Open(null, null, new DatePickData
+        {
+            title = "birthday", defaultDateTime = new System.DateTime(2000, 1, 2),
+            MinDateTime = new System.DateTime(1950, 1, 1), MaxDateTime = new System.DateTime(2020, 1, 1),
+            callback = (ok, date) => picked.Add(date),
+        });
+        Loaded<Transform>(dlg, (t, go) => dlg.m_Dlg.relatedGameObject = new[]
+        {
+            Child<DatePickerGroup>(go, "wheels").gameObject, Child<UIText>(go, "title").gameObject,
+        });
+        Assert.Equal("DlgDatePicker", DlgBase.TopUIName);
+
+        // The ensure button (100) hands on the date and closes, as the back button does.
+        DlgBase.OnDlgEvent("DlgDatePicker", UIWidget.Button, 100, null);
+        Assert.Equal(new[] { new System.DateTime(2000, 1, 2) }, picked);
+        Assert.DoesNotContain("DlgDatePicker", DlgBase.UINameStack);
+    }
 }
