@@ -71,6 +71,11 @@ public class DlgDrawPrize : DlgBase
     // 开始抽奖
     private void DoDrawPrize(bool isOne)
     {
+        if (data == null)
+        {
+            GetDrawPrizeData();
+            return;
+        }
         // This local diamond check runs before any request. A server-side rejection is still
         // handled through code -2 in OnDoDrawPrize.
         var needDiamondNum = isOne ? data.price : data.priceTen;
