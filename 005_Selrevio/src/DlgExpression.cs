@@ -358,6 +358,7 @@ public class DlgExpression : DlgBase
         // Close is called rather than CloseDlg, so no slide-out animation runs before the native
         // keyboard takes over.
         this.Close();
+        this.PopUIName();
     }
 
     /// <summary>
@@ -388,6 +389,7 @@ public class DlgExpression : DlgBase
         TW_RoomMod.Inst.TakePhotoFromNative();
         // Close is called directly, so there is no slide-out before the native camera opens.
         this.Close();
+        this.PopUIName();
     }
 
     /// <summary>
@@ -399,6 +401,19 @@ public class DlgExpression : DlgBase
     {
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_PullUpNativeKeyBoard", "");
         this.Close();
+        this.PopUIName();
+    }
+
+    private void PopUIName()
+    {
+        if (DlgBase.UINameStack.Count > 0 && DlgBase.UINameStack.Peek() == this.mz_Name)
+        {
+            DlgBase.UINameStack.Pop();
+            if (DlgBase.UINameStack.Count > 0)
+            {
+                DlgBase.TopUIName = DlgBase.UINameStack.Peek();
+            }
+        }
     }
 
     //请求表情列表数据
@@ -499,10 +514,15 @@ public class DlgExpression : DlgBase
 
     private void NotifyGetFavoriteExpression(object obj)
     {
-        // Any favorites change re-requests the first page for the current tab.
+        // Any favorites change re-requests the first page for the favorites tab.
         // GetChatFavoritesExpressionInfo updates the visible list only if the reply's tab is still
         // selected.
-        TW_RoomMod.Inst.RequestChatFavoritesExpression(1, this.m_TableId);
+        int favIdx = this._menuInfoData == null ? -1 : this._menuInfoData.FindIndex(m => m.type_id == ExpressionType.Favorites.GetHashCode());
+        if (favIdx < 0)
+        {
+            return;
+        }
+        TW_RoomMod.Inst.RequestChatFavoritesExpression(1, favIdx);
     }
 
     /// <summary>
