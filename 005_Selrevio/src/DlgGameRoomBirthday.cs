@@ -769,6 +769,8 @@ public class DlgGameRoomBirthday : DlgSimpleRoom
         // running; otherwise two coroutines would both tick the same label.
         if (!_isInCountDown)
         {
+            relatedGameObject[0].SetActive(true);
+            relatedGameObject[2].GetComponent<UIButton>().interactable = true;
             relatedGameObject[0].GetComponent<UITextMeshPro>().text = curGameData.countdown.ToString();
             UIManager.instance.StartCoroutine(CountDown(relatedGameObject[0].GetComponent<UITextMeshPro>(), curGameData.countdown));
         }
@@ -896,6 +898,7 @@ public class DlgGameRoomBirthday : DlgSimpleRoom
         _compareDigitalSvgaList.Clear();
         _isShowCompareDigitalAnim = false;
 
+        bool isEntering = !_showPunishmentPeopleStage.activeSelf;
         _isInCountDown = false;
         HideChoosePunishmentBtn();
         _idiomGameBeginStage.SetActive(false);
@@ -913,8 +916,11 @@ public class DlgGameRoomBirthday : DlgSimpleRoom
         string desc = curGameData.TruthFailUser.wheat_number.ToString() + "号麦 <color=#FFFFFFFF>" + curGameData.TruthFailUser.nickname + "</color> " + curGameData.TruthFailUser.desc;
         relatedGameObject[1].GetComponent<UIText>().SetText(desc);
         var uiTextMeshPro = relatedGameObject[2].GetComponent<UITextMeshPro>();
-        uiTextMeshPro.text = curGameData.countdown.ToString();
-        UIManager.instance.StartCoroutine(CountDown(uiTextMeshPro, curGameData.countdown));
+        if (isEntering)
+        {
+            uiTextMeshPro.text = curGameData.countdown.ToString();
+            UIManager.instance.StartCoroutine(CountDown(uiTextMeshPro, curGameData.countdown));
+        }
     }
 
     private void SeizingThePowerOfPunishmentStage()
@@ -1073,9 +1079,13 @@ public class DlgGameRoomBirthday : DlgSimpleRoom
                 }
                 foreach (var numlist in curGameData.number_list)
                 {
-                    _compareDigitalImageList[numlist.uid].SetActive(true); //最后同步出的数字
-                    HttpLoad.inst.LoadGif(numlist.pic, _compareDigitalImageList[numlist.uid].GetComponent<UIImage>());
+                    if (_compareDigitalImageList.TryGetValue(numlist.uid, out GameObject numImage))
+                    {
+                        numImage.SetActive(true); //最后同步出的数字
+                        HttpLoad.inst.LoadGif(numlist.pic, numImage.GetComponent<UIImage>());
+                    }
                 }
+                _isInCountDown = false;
                 yield break; //停止迭代器的执行
             }
             yield return new WaitForSeconds(1f);
