@@ -1133,6 +1133,10 @@ public class DlgGameRoomLoveTree : DlgSimpleRoom
 
                 foreach (var image in curGameData.number_list)
                 {
+                    if (!_compareDigitalImageList.ContainsKey(image.uid))
+                    {
+                        continue;
+                    }
                     _compareDigitalImageList[image.uid].SetActive(true);
                     GameCode.Scripts.Manager.HttpLoad.inst.LoadGif(image.pic, _compareDigitalImageList[image.uid].GetComponent<UIImage>());
                 }
