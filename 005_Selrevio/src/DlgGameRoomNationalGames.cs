@@ -401,7 +401,7 @@ public class DlgGameRoomNationalGames : DlgSimpleRoom
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomLogin", OnRoomLogin);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnGetPunishmentPower", OnGetPunishmentPower);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnGetTruthGameRedPackage", OnGetTruthGameRedPackage);
-        LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomGameStageUpdate", OnStageUpdate);
+        LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomGameNationalStageUpdate", OnStageUpdate);
         AMessageProcess.DelMessageListenerNet(-1001, OnMySelfVolumeRecv);
         AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
         TimerManager.Instance.RemoveTimer(m_ApplayTimer);
@@ -1486,7 +1486,7 @@ public class DlgGameRoomNationalGames : DlgSimpleRoom
     {
         // Both the answer data and the stage must be present. This method is also called from
         // OnStageUpdate, where data may not have arrived yet.
-        if (curGameData.GameData == null)
+        if (curGameData == null || curGameData.GameData == null)
         {
             return;
         }
@@ -1559,10 +1559,10 @@ public class DlgGameRoomNationalGames : DlgSimpleRoom
         while (countdownTime > 0)
         {
             // Pre-decrement, so the first value shown is one below the start. Example: 10 shows
-            // "9s" at once and "0s" after nine waits. The in-countdown flag clears when "1s" is
-            // shown, so a stage push in the last two seconds may start a new countdown.
+            // "9s" at once and "0s" after nine waits. The in-countdown flag clears once "1s" or
+            // less is shown, so a stage push in the last two seconds may start a new countdown.
             uiText.SetText(--countdownTime + "s");
-            if (countdownTime == 1)
+            if (countdownTime <= 1)
             {
                 _isInCountDown = false;
             }
