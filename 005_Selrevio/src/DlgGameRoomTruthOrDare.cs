@@ -771,6 +771,8 @@ public class DlgGameRoomTruthOrDare : DlgSimpleRoom
         // after this dialog hides.
         if (!_isInCountDown)
         {
+            gameObjects[0].SetActive(true);
+            gameObjects[2].GetComponent<UIButton>().interactable = !Singleton<TW_RoomMod>.Inst.IsHost();
             gameObjects[0].GetComponent<UITextMeshPro>().text = curGameData.countdown.ToString();
             UIManager.instance.StartCoroutine(CountDown(gameObjects[0].GetComponent<UITextMeshPro>(), curGameData.countdown));
         }
@@ -903,6 +905,7 @@ public class DlgGameRoomTruthOrDare : DlgSimpleRoom
         _digitalBombBeginStage.SetActive(false);
         _seizingRePackageBeginStage.SetActive(false);
         _compareDigitalBeginStage.SetActive(false);
+        bool wasShown = _showPunishmentPeopleStage.activeSelf;
         _showPunishmentPeopleStage.SetActive(true);
         GameObject[] gameObjects = _showPunishmentPeopleStage.GetComponent<UIItem>().relatedGameObject;
         GameObject[] gameObjects2 = gameObjects[0].GetComponent<UIItem>().relatedGameObject;
@@ -911,8 +914,11 @@ public class DlgGameRoomTruthOrDare : DlgSimpleRoom
         String str = curGameData.TruthFailUser.wheat_number + "号麦 " + "<color=#FFFFFFFF>" + curGameData.TruthFailUser.nickname + "</color> " + curGameData.TruthFailUser.desc;
         gameObjects[1].GetComponent<UIText>().SetText(str);
         var tmpTextMeshPro = gameObjects[2].GetComponent<UITextMeshPro>();
-        tmpTextMeshPro.text = curGameData.countdown.ToString();
-        UIManager.instance.StartCoroutine(CountDown(tmpTextMeshPro, curGameData.countdown));
+        if (!wasShown)
+        {
+            tmpTextMeshPro.text = curGameData.countdown.ToString();
+            UIManager.instance.StartCoroutine(CountDown(tmpTextMeshPro, curGameData.countdown));
+        }
     }
     
     private void SeizingThePowerOfPunishmentStage()
@@ -1095,8 +1101,11 @@ public class DlgGameRoomTruthOrDare : DlgSimpleRoom
                 // 展示结果
                 foreach (var item in curGameData.number_list)
                 {
-                    _compareDigitalImageList[item.uid].SetActive(true);
-                    HttpLoad.inst.LoadGif(item.pic, _compareDigitalImageList[item.uid].GetComponent<UIImage>(), null, false);
+                    if (_compareDigitalImageList.TryGetValue(item.uid, out GameObject diceObj))
+                    {
+                        diceObj.SetActive(true);
+                        HttpLoad.inst.LoadGif(item.pic, diceObj.GetComponent<UIImage>(), null, false);
+                    }
                 }
                 
                 yield break;
