@@ -291,6 +291,11 @@ public class DlgGangUpPage : DlgBase
     
     private void SetActivity(GameObject activityLayout,GameObject activityItem,List<BannerResponse> list)
     {
+        foreach (Transform child in activityLayout.transform)
+        {
+            if (child.gameObject != activityItem)
+                GameObject.Destroy(child.gameObject);
+        }
         for (int i = 0; i < list.Count; i++)
         {
             GameObject go = GameObject.Instantiate(activityItem);
@@ -575,6 +580,7 @@ public class DlgGangUpPage : DlgBase
         DaDian("switch");
         // The reload handlers use currentPage and currentList. Without a page they do nothing.
         currentPage = page;
+        currentList = page.GetComponent<UIItem>().relatedGameObject[0].GetComponent<UIListViewPage>();
         List<GangUpListItemData> m_PeopleSearchList = new List<GangUpListItemData>();
         if (m_RoomDic.ContainsKey(navId))
         {
