@@ -433,6 +433,7 @@ public class DlgHall : DlgBase
         // The room is left before the chat room dialog and the hall close.
         TW_RoomMod.Inst.LeaveRoom();
         m_CurrentRoomItem = null;
+        _curHallType = 0;
         DlgChatRoom._ins.Close();
         base.Close();
     }
