@@ -85,6 +85,6 @@ public class DlgGenderPicker : DlgBase
     {
         // Reports the picker's current value, not curData.curValue, before closing.
         curData.callback(true, _genderPicker.curValue);
-        Close();
+        GoBack(0, null);
     }
 }
