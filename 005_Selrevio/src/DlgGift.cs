@@ -217,6 +217,10 @@ public class DlgGift : DlgBase
             {
                 foreach (var info in TW_ChorusMod.Inst.ChorusUserList)
                 {
+                    if ((int)info.uid == Const.Store.userData.uid)
+                    {
+                        continue;
+                    }
                     var wheatResponse = new WheatResponse();
                     wheatResponse.uid = (int)info.uid;
                     wheatResponse.avatar = info.avatar;
@@ -359,7 +363,8 @@ public class DlgGift : DlgBase
     {
         if(string.IsNullOrEmpty(arg2.ToString()))
         {
-            (m_Cmp["Text_CustomNum"] as UIText).text = "";
+            if (m_Cmp.ContainsKey("Text_CustomNum"))
+                (m_Cmp["Text_CustomNum"] as UIText).text = "";
             CurrentGiftCount = 1;
             DropdownCount.captionText.text = CurrentGiftCount.ToString() ?? "";
         }
@@ -917,7 +922,8 @@ public class DlgGift : DlgBase
         else if (m_CildIndex == 3)
         {
             string uids = string.Join(",", CurrentSelectUids);
-            DressInfo dressInfo = _currentDressInfoList.Find(dressInfoItem => dressInfoItem.id == m_CurrentGiftId);
+            DressInfo dressInfo = _currentDressInfoList?.Find(dressInfoItem => dressInfoItem.id == m_CurrentGiftId);
+            if (dressInfo == null) return;
             // Dress ids are stored raw, so m_CurrentGiftId is passed as-is. The dress must be in
             // the current boy or girl list.
             TW_RoomMod.Inst.GiveDress(m_CurrentGiftId, CurrentGiftCount, uids, dressInfo.worth);
