@@ -129,8 +129,8 @@ public class DlgGiftData : DlgBase
         is_rebroadcast = jsonNode["is_rebroadcast"];
         gift_user_id = jsonNode["gift_user_id"];
 
-        // The replay button is hidden each time the dialog shows.
-        Utils.SafeActive(playBtnObj, false);
+        // The replay button is shown only when the gift's rebroadcast flag is set.
+        Utils.SafeActive(playBtnObj, is_rebroadcast != 0);
         HotUtils.LoadSprite(jsonNode["pic"], new Action<Sprite>(a =>
         {
             // The ratio keeps the picture undistorted, e.g. a 300×150 sprite gives 2.
@@ -182,7 +182,7 @@ public class DlgGiftData : DlgBase
 
     protected virtual void OnPlayGift()
     {
-        // The reply's data node goes to DlgGiftPlayer; GiftPlayerBase then reads data.svga_app,
+        // The whole reply goes to DlgGiftPlayer; GiftPlayerBase then reads data.svga_app,
         // data.video_app_url and data.attr from the node it receives.
         HttpRequestUtil.AsyncGet($"{Const.LE_API_Hall.GiftRebrodCast}&gift_user_id={gift_user_id}", json =>
         {
@@ -193,7 +193,7 @@ public class DlgGiftData : DlgBase
             if ((int)jn["error"] != 0)
                 UIHallUtils.ShowToast((string)jn["error_msg"]);
             else
-                DlgGiftPlayer.ins.Open(null, null, jn["data"]);
+                DlgGiftPlayer.ins.Open(null, null, jn);
         });
     }
 
