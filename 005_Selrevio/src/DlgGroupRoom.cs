@@ -168,6 +168,7 @@ public class DlgGroupRoom : DlgSimpleRoom
         DoOnHide();
 
         AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
+        LE_Single<LE_Event_Mgr>.Get().DelEvent("RefrenshPlayerInfo", this.SetPlayerInfo);
 
         TimerManager.Instance.RemoveTimer(m_ApplayTimer);
         DlgFloatActivity._ins.Close();
