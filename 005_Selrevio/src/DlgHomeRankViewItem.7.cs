@@ -19,7 +19,7 @@ public class CharmRankSelf : RankSelf
         gameObject.SetActive(true);
 
         //提示语
-        if (data.id != 0)
+        if (data.id == 0)
         {
             _CenterObj.SafeActive(false);
             _Desc.gameObject.SafeActive(true);
