@@ -187,7 +187,7 @@ public class DlgHomeRank_New : DlgBase
         {
             // Responses that arrive after the dialog has closed are dropped.
             if (!m_OnOpen) return;
-            _Index2PageView[_CurrentTabIndex].SetData(itemList, owner);
+            _Index2PageView[0].SetData(itemList, owner);
         });
     }
 
@@ -196,7 +196,7 @@ public class DlgHomeRank_New : DlgBase
         TW_HallMod.Inst.GetHomeGiftRank(_IsWeekRank ? 1 : 2, (itemList, owner) =>
         {
             if(!m_OnOpen) return;
-            _Index2PageView[_CurrentTabIndex].SetData(itemList, owner);
+            _Index2PageView[1].SetData(itemList, owner);
         });
     }
 
