@@ -981,7 +981,8 @@ public class DlgInfoEdit : DlgBase
 
     /// <summary>
     /// callback restores the previous local value and runs only on failure, followed by a redraw.
-    /// Success needs no action because the new value is already stored.
+    /// On success the new value is already stored; a nickname change also marks hall user info
+    /// as stale.
     /// </summary>
     void UpdateUserInfo(string type, string value, Action callback)
     {
@@ -989,6 +990,10 @@ public class DlgInfoEdit : DlgBase
         {
             if (result)
             {
+                if (type == "nickname")
+                {
+                    IxsaRa.Singleton<TW_HallMod>.Inst.UserInfoLoaded = false;
+                }
                 return;
             }
 
