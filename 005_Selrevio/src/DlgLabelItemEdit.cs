@@ -206,7 +206,10 @@ public class DlgLabelItemEdit : DlgBase
             }
         }
         // Reports false with the local count; toggles made here are not saved.
-        _itemEditInfo.callback?.Invoke(false, curLabelData.label_num);
+        if (curLabelData != null)
+        {
+            _itemEditInfo.callback?.Invoke(false, curLabelData.label_num);
+        }
         Close();
     }
     
