@@ -179,6 +179,8 @@ public class DlgMagic : DlgBase
             // not guarded.
             isCanClick = false;
             Utils.SafeActive(m_Cmp["Video"] as GameObject, true);
+            m_VideoPlayer.loopPointReached -= OnVideoCompete;
+            m_VideoPlayer.loopPointReached += OnVideoCompete;
             m_VideoPlayer.Play();
         }), 1);
     }
