@@ -39,6 +39,7 @@ using Selrevio.Const; using System; using System.Collections; using System.Colle
 	#endregion
 
 	List<RoomItemResponse> m_MyRoomList = new List<RoomItemResponse>();
+	string m_RoomListCid = null;
 
 	protected override string daDianName { get { return "group_page"; } }
 	public override void Open(Action closeF, Transform trs, object param)
@@ -284,11 +285,11 @@ using Selrevio.Const; using System; using System.Collections; using System.Colle
 
 	void UpdateHallData(Transform page)
 	{
-		// Fetched only while empty. OnHide clears it, so each showing loads once; an empty result
-		// is fetched again on every visit.
-		if (m_RoomList.Count == 0)
+		// Fetched while empty or when it was loaded for another tag id. OnHide clears it, so each
+		// showing loads once; an empty result is fetched again on every visit.
+		string cid = _detailData.tag[_currentToggleIndex].id.ToString();
+		if (m_RoomList.Count == 0 || cid != m_RoomListCid)
 		{
-			string cid = _detailData.tag[_currentToggleIndex].id.ToString();
 			LE_Single<LE_Event_Mgr>.Get().DispatchEvent("MidPageShowLoading", 1);
 			TW_MidPageMod.Inst.GetMidPageHallList(m_NavId, cid, list =>
 			{
@@ -299,6 +300,7 @@ using Selrevio.Const; using System; using System.Collections; using System.Colle
 				}
 				LE_Single<LE_Event_Mgr>.Get().DispatchEvent("MidPageShowLoading", 0);
 				m_RoomList = list;
+				m_RoomListCid = cid;
 				page.GetComponent<UIUpdateableScrollingList>().ResetContentInViewList(true, m_RoomList.Count);
 			}, () => {
 				if (m_OnOpen == false)
@@ -463,6 +465,7 @@ using Selrevio.Const; using System; using System.Collections; using System.Colle
 			{
 				return;
 			}
+			wholePageLoadFailedEffect.SetActive(false);
 			_detailData = data;
 			InitUI();
 		}
