@@ -14,9 +14,11 @@ public class DlgMobileLogin : DlgBase
 {
 	public override void Open(Action closeF, Transform trs, object param)
 	{
-		// Resetting to 60 leaves the button usable. OnYzmButtonClick only blocks while the count
-		// is 1 to 59.
+		// Resetting to 60 and dropping a countdown left from an earlier show leaves the button
+		// usable. OnYzmButtonClick blocks while a countdown runs.
 		this.m_YzmTime = 60;
+		TimerManager.Instance.RemoveTimer(this.m_Timer);
+		this.m_Timer = null;
 		base.LoadPrefab("DlgMobileLogin", closeF, trs, "");
 	}
 
@@ -45,6 +47,7 @@ public class DlgMobileLogin : DlgBase
 		base.OnHide(Code);
 		// Stops the countdown ticks once the dialog is hidden.
 		TimerManager.Instance.RemoveTimer(this.m_Timer);
+		this.m_Timer = null;
 	}
 
 	public override void OnShow()
@@ -58,8 +61,8 @@ public class DlgMobileLogin : DlgBase
 			UIHallUtils.ShowToast("手机号为空");
 			return;
 		}
-		// A countdown is running, so the tap is ignored. Both 0 and 60 count as idle.
-		if (this.m_YzmTime > 0 && this.m_YzmTime < 60)
+		// A countdown is running, so the tap is ignored.
+		if (this.m_Timer != null || (this.m_YzmTime > 0 && this.m_YzmTime < 60))
 		{
 			return;
 		}

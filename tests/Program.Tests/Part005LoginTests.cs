@@ -180,4 +180,22 @@ public class Part005LoginTests
         Assert.NotEqual(true, HomepageData(engine));
         Assert.True(engine.RunUntil(() => Opened("DlgGangUpPage_New"), 100000), string.Join("\n", engine.Log));
     }
+
+    [Fact]
+    public void PhoneLogin_ASecondTapOnTheCodeButtonInItsFirstSecondSendsNoNewCode()
+    {
+        using var engine = new TestEngine();
+        using var server = Hall();
+        GameObject[] ui = PhoneLogin();
+
+        DlgBase.OnDlgEvent("DlgMobileLogin", 10, 100, null);
+        int? code = server.CodeOf(Phone);
+        DlgBase.OnDlgEvent("DlgMobileLogin", 10, 100, null);
+
+        // The code sent first stays the phone's, and one countdown runs, a second a step.
+        Assert.Equal(code, server.CodeOf(Phone));
+        var time = ui[2].GetComponent<UIText>();
+        Assert.True(engine.RunUntil(() => time.text != "60s", 2 * 60));
+        Assert.Equal("59s", time.text);
+    }
 }
