@@ -301,7 +301,7 @@ public class DlgMusicLibrary : DlgBase
         int i = (int)objs[0];
         var trs = objs[1] as UnityEngine.Transform;
 
-        var item = TW_MusicPlayerMod.Inst.yinsudaOrderedData[i];
+        var item = i < TW_MusicPlayerMod.Inst.yinsudaOrderedData.Count ? TW_MusicPlayerMod.Inst.yinsudaOrderedData[i] : null;
 
         if (item == null)
             return;
@@ -328,7 +328,6 @@ public class DlgMusicLibrary : DlgBase
     public override void OnShow()
     {
         base.OnShow();
-        LE_Event_Mgr.Get().AddEvent("UI_UpdateMusicLibrary", UpdatePage);
         LE_Event_Mgr.Get().AddEvent("UI_UpdateMusicLibrary", UpdatePage);
         // _currentToggleIndex keeps its value across hides, so the dialog reopens on the last page
         // shown.
