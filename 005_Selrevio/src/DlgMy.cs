@@ -383,6 +383,8 @@ public class DlgMy : DlgBase
             }
             else
             {
+                Tp<GameObject>.Get(m_Cmp["Record"]).transform.Find("Record1").gameObject.SetActive(true);
+                Tp<GameObject>.Get(m_Cmp["Record"]).transform.Find("Record2").gameObject.SetActive(true);
                 HttpLoad.inst.LoadImage(userInfo.footprint_list[0].img_cover, Tp<UIImage>.Get(m_Cmp["RecordOneHeadImage"]));
                 HttpLoad.inst.LoadImage(userInfo.footprint_list[1].img_cover, Tp<UIImage>.Get(m_Cmp["RecordTwoHeadImage"]));
                 // Titles and host lines longer than 12 places, as measured by CalculatePlaces, are
