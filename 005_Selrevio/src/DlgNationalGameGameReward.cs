@@ -39,7 +39,7 @@ public class DlgNationalGameGameReward : DlgBase
         }
         LoadPrefab("DlgNationalGameGameReward", closeF, trs);
         // Pushes onto the shared name stack so the back button closes only the topmost dialog.
-        // OnCloseButtonClick pops it.
+        // OnCloseButtonClick and the auto-close timer pop it.
         UINameStack.Push(mz_Name);
         TopUIName = UINameStack.Peek();
     }
@@ -91,7 +91,7 @@ public class DlgNationalGameGameReward : DlgBase
         _blueSquarePower.SetText($"蓝队力量: {_gameAward.BlueSquarePower}");
         _redSquarePower.SetText($"红队力量: {_gameAward.RedSquarePower}");
         // Only the first award is shown.
-        Selrevio.Proto.AwardList awardList = _gameAward.GameAward.AwardList[0];
+        Selrevio.Proto.AwardList awardList = _gameAward.GameAward.AwardList.Count > 0 ? _gameAward.GameAward.AwardList[0] : null;
         if (awardList != null)
         {
             _item.SetActive(true);
@@ -120,6 +120,15 @@ public class DlgNationalGameGameReward : DlgBase
         _gmTimer = TimerManager.Instance.CreateTimer(TimerType.Delta, false, 5f,
             delegate
             {
+                // Popped before the ranking dialog pushes its own name on top of this one.
+                if (UINameStack.Count > 0 && UINameStack.Peek() == mz_Name)
+                {
+                    UINameStack.Pop();
+                    if (UINameStack.Count > 0)
+                    {
+                        TopUIName = UINameStack.Peek();
+                    }
+                }
                 // The m_OnOpen check stops the ranking dialog from being opened a second time.
                 if (_gameAward.popRank == 1 && !DlgNationalGameTotalGameReward._ins.m_OnOpen)
                 {

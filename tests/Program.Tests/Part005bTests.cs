@@ -336,4 +336,26 @@ public class Part005bTests
         Assert.Equal(new[] { new System.DateTime(2000, 1, 2) }, picked);
         Assert.DoesNotContain("DlgDatePicker", DlgBase.UINameStack);
     }
+
+    [Fact]
+    public void NationalGameGameReward_AResultWithNoAwardClosesItselfAndLeavesTheStack()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        var dlg = new DlgNationalGameGameReward();
+        dlg.Open(null, null, new NationalGameRewardData
+        {
+            GameAward = new Selrevio.Proto.GameAward { WinTeam = 1, AwardList = new List<Selrevio.Proto.AwardList>() },
+        });
+        Loaded<Transform>(dlg, (t, go) => dlg.m_Dlg.relatedGameObject = new[]
+        {
+            Child<UIText>(go, "title").gameObject, Child<UIText>(go, "game").gameObject, Child(go, "item"),
+            Child<UIText>(go, "blue").gameObject, Child<UIText>(go, "red").gameObject,
+        });
+        Assert.Equal("DlgNationalGameGameReward", DlgBase.TopUIName);
+
+        // Left alone, it closes after five seconds and takes its name off the dialog stack.
+        Assert.True(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgNationalGameGameReward", out _), 6 * 60));
+        Assert.DoesNotContain("DlgNationalGameGameReward", DlgBase.UINameStack);
+    }
 }
