@@ -70,7 +70,7 @@ public class DlgNationalGameTotalGameReward : DlgBase
 
         // The timer is created before the rows are built, so the 4 seconds count from when the
         // dialog is shown.
-        _gmTimer = TimerManager.Instance.CreateTimer(TimerType.Delta, false, 4, Close);
+        _gmTimer = TimerManager.Instance.CreateTimer(TimerType.Delta, false, 4, () => OnCloseButtonClick(0, null));
         int winTeam = _nationalGameTotalGameRewardData.FinalRankData.WinTeam;
         switch (winTeam)
         {
