@@ -52,7 +52,8 @@ public class DlgPetCall : DlgBase
 
     /// <summary>
     /// Latest crowd-pay total pushed through UI_RefreshCrowdPay. 0 means none has arrived yet, so
-    /// the server's crowdMoney is shown instead. It is reset in OnHide.
+    /// the server's crowdMoney is shown instead. It is reset in OnHide and when another pet is
+    /// selected.
     /// </summary>
     int _notifyCrowMoney;
     /// <summary>
@@ -178,6 +179,8 @@ public class DlgPetCall : DlgBase
     /// </summary>
     void RefreshView(PetList item)
     {
+        if (item.id != _currentPetId)
+            _notifyCrowMoney = 0;
         _currentPetId = item.id;
         _currentPetMoney = item.money;
         _currentDonateMoney = item.crowdMoney;
@@ -542,7 +545,7 @@ public class DlgPetCall : DlgBase
 
    /// <summary>
    /// Updates only the slider. The stored total also keeps RefreshView showing it until the dialog
-   /// hides.
+   /// hides or another pet is selected.
    /// </summary>
    void PetRefreshCrowdPay(object b)
     {
