@@ -70,6 +70,6 @@ public class DlgPetCoinChargeConfirm : DlgBase
         {
             IxsaRa.Singleton<TW_PetMod>.Inst.SetFeedingPayTipsShow();
         }
-        Close();
+        OnCloseBtnClick(a, b);
     }
 }
