@@ -75,6 +75,6 @@ public class DlgPetPayConfirm : DlgBase
     {
         // This is dispatched before Close, so listeners run while this dialog is still open.
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_PetConfirmPay");
-        Close();
+        OnCloseBtnClick(0, null);
     }
 }
