@@ -107,7 +107,7 @@ public class DlgPetRename : DlgBase
             //付费改名
             Singleton<TW_PetMod>.Inst.RenameByPaid(petName,nameEdited);
         }
-        Close();
+        OnCloseBtnClick(0, null);
     }
     
     private void AddInputNameClickEvent()
