@@ -102,6 +102,7 @@ public class DlgPkRoom : DlgFleetRoom, IApplicationPause
         // position 1.
         if (teamStage == 1 && string.IsNullOrEmpty(saibao_childId) && IxsaRa.Singleton<TW_PlayerMod>.Inst.m_TeamPos == 1)
         {
+            CloseMatchCDTimer();
             ShowMatchBtn();
         }
         else
@@ -111,7 +112,7 @@ public class DlgPkRoom : DlgFleetRoom, IApplicationPause
     }
 
     /// <summary>
-    /// Starts a new repeating timer on each call. RefreshView stops any earlier timer before
+    /// Starts a new repeating timer on each call. Both callers stop any earlier timer before
     /// calling this. A zero or negative cooldown shows the button with no countdown.
     /// </summary>
     private void ShowMatchBtn()
