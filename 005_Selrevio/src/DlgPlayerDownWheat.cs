@@ -30,6 +30,10 @@ public class DlgPlayerDownWheat
             {
                 downWheatAct = (Action)p[2];
             }
+            else
+            {
+                downWheatAct = null;
+            }
         }
         LoadPrefab("DlgPlayerDownWheat", closeF, trs, "");
         UINameStack.Push(mz_Name);
@@ -78,6 +82,14 @@ public class DlgPlayerDownWheat
             .AppendCallback(() =>
             {
                 Close();
+                if (UINameStack.Count > 0 && UINameStack.Peek() == mz_Name)
+                {
+                    UINameStack.Pop();
+                    if (UINameStack.Count > 0)
+                    {
+                        TopUIName = UINameStack.Peek();
+                    }
+                }
             }).Play();
             downWheatAct?.Invoke();
         }
