@@ -118,7 +118,10 @@ public class DlgPlayerInfo : DlgBase
                 if (m_OnOpen)
                 {
                     this.m_UserCard = userCard;
-                    SetUserInfoUI();
+                    if (m_UserInfo != null)
+                    {
+                        SetUserInfoUI();
+                    }
                 }
             });
         }
