@@ -206,7 +206,7 @@ public class DlgPrivateMsgExpression : DlgBase
 
         if (_curExpressionDataListDict.TryGetValue(m_TableId, out List<GeneralExpressionData> exps))
         {
-            if (exps != null)
+            if (exps != null && exps.Count > 0)
             {
                 _curWrapContent.SetDataNum(exps.Count, exps[0].id);
             }
@@ -241,7 +241,7 @@ public class DlgPrivateMsgExpression : DlgBase
 
         if (_curExpressionDataListDict.TryGetValue(m_TableId, out List<GeneralExpressionData> exps))
         {
-            if (exps != null)
+            if (exps != null && exps.Count > 0)
             {
                 _curWrapContent.SetDataNum(exps.Count, exps[0].id);
             }
@@ -728,6 +728,11 @@ public class DlgPrivateMsgExpression : DlgBase
         }
 
         m_TableId = id;
+        if (_menuInfoData == null)
+        {
+            return;
+        }
+
         SetTabInfo();
     }
 
