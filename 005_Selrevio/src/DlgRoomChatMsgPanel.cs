@@ -259,7 +259,7 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
          // Reset here because stopping the coroutine skips its last line, which would otherwise
          // leave sizing locked.
          _isInnerAddChateItemData = false;
-        itemDatas?.Clear();
+        itemDatas?.Keys.Where(k => !IsTemplateItem(k)).ToList().ForEach(k => itemDatas.Remove(k));
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_CHAT_ENTER", AddChatEnterMsg);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_CHAT_TEXT", AddChatTextMsg);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_CHAT_IMAGE", AddChatImageMsg);
@@ -318,8 +318,8 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
         GameObject roleName = infoUIItem.relatedGameObject[2];
         GameObject Pendant = infoUIItem.relatedGameObject[3];
 
-        // The medal slot is updated only while it is already active.
-        if (medal.activeSelf == true)
+        // The medal slot is shown when the user has a medal and hidden otherwise.
+        if (medal != null)
         {
             if (!string.IsNullOrEmpty(infoData.medal))
             {
@@ -951,6 +951,13 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
         if(chatMsgData is T)
             return chatMsgData as T;
         return null;
+    }
+
+    private bool IsTemplateItem(RectTransform trf)
+    {
+        return trf == _textMsgTemplate || trf == _giftMsgTemplate || trf == _imageMsgTemplate
+            || trf == _orderSongTemplate || trf == _petExchangeGiftTextMsgTemplate
+            || trf == _enterMsgTemplate || trf == _confessionMsgTemplate || trf == _wheatMsgTemplate;
     }
     
     /// <summary>
@@ -1918,9 +1925,9 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
     private void UpdateTextMsgItem(UITextMeshPro textMeshPro, string textStr, int fontSize = 30, int limitWidth = 500)
     {
         // The width is narrowed after the caller passes it in: the welcome template's 630 becomes
-        // 450 in room type 40.
+        // 400 in room type 40.
         if (IxsaRa.Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid == 40)
-            limitWidth -= 180;
+            limitWidth -= 230;
         textMeshPro.fontSize = fontSize;
         textMeshPro.controlWidth = limitWidth;
         textMeshPro.SetText(EmojiHelper.ReplaceEmojiToTMPText(textStr));
@@ -2168,8 +2175,8 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
         }
         SetNameEffect(msgItem.nameText, data.userinfo.color, data.userinfo.name, false);
         msgItem.actText.SetText(isBoxGet ? "赠送" : "打赏");
-        // The template counts as finished when the recipient lookup calls back, even if the
-        // recipient slot is hidden.
+        msgItem.toUser.SetActive(true);
+        // The template counts as finished when the recipient lookup calls back.
         IxsaRa.Singleton<TW_PlayerMod>.Inst.GetUserInfoByUidByCatche(
             touserinfo.userid, (userData) =>
             {
