@@ -197,25 +197,26 @@ public class DlgRoomRank_New : DlgBase
     private void _GetCharmRankList()
     {
         // 7 is passed for the weekly ranking, otherwise 30. Responses that arrive after the dialog
-        // closed are dropped. The page is looked up when the reply arrives, so it fills whichever
-        // tab is current at that time.
+        // closed are dropped. A reply is used only if the tab it was requested for is still current.
+        var tabIndex = _CurrentTabIndex;
         TW_RoomMod.Inst.GetRoomRank(_CID, 50, _IsWeekRank ? 7 : 30, "charm", (itemList, owner) =>
                   {
-                      if (!m_OnOpen)
+                      if (!m_OnOpen || tabIndex != _CurrentTabIndex)
                           return;
 
-                      _Index2PageView[_CurrentTabIndex].SetData(itemList, owner);
+                      _Index2PageView[tabIndex].SetData(itemList, owner);
                   });
     }
 
     private void _GetGiftRankList()
     {
+        var tabIndex = _CurrentTabIndex;
         TW_RoomMod.Inst.GetRoomRank(_CID, 50, _IsWeekRank ? 7 : 30, "devote", (itemList, owner) =>
                   {
-                      if (!m_OnOpen)
+                      if (!m_OnOpen || tabIndex != _CurrentTabIndex)
                           return;
 
-                      _Index2PageView[_CurrentTabIndex].SetData(itemList, owner);
+                      _Index2PageView[tabIndex].SetData(itemList, owner);
                   });
     }
 
@@ -223,15 +224,16 @@ public class DlgRoomRank_New : DlgBase
     {
         // Two chained requests: first the online uids and count, then their user info. Each step
         // is dropped if the dialog has closed.
+        var tabIndex = _CurrentTabIndex;
         TW_RoomMod.Inst.GetOnlineRankUid(_CID, (uidlIST, num) =>
               {
                 if (!m_OnOpen)
                       return;
                 TW_RoomMod.Inst.GetOnlineUserInfoByUids(uidlIST, (users) =>
                  {
-                     if (!m_OnOpen)
+                     if (!m_OnOpen || tabIndex != _CurrentTabIndex)
                          return;
-                     _Index2PageView[_CurrentTabIndex].SetData(users,num);
+                     _Index2PageView[tabIndex].SetData(users,num);
                  });
 
             
