@@ -286,7 +286,9 @@ public class DlgShopGive : DlgBase
         {
             if (i != 0)
             {
-                UnityEngine.Object.Destroy(_scrollViewContent.transform.GetChild(i).gameObject);
+                GameObject oldRow = _scrollViewContent.transform.GetChild(i).gameObject;
+                oldRow.transform.SetParent(null, false);
+                UnityEngine.Object.Destroy(oldRow);
             }
         }
 
@@ -461,14 +463,17 @@ public class DlgShopGive : DlgBase
                     measureToggleGroupUiitem.relatedGameObject[i].transform.Find("LabelUnCheck").GetComponent<UIText>().SetText(_currentShopIndexByTypeV2.moneyList[i].num + _currentShopIndexByTypeV2.moneyList[i].unit);
                 }
             }
-            else if (_itemList.payType == 3)
+            else if (_itemList.payType == 3 && _currentShopIndexByTypeV2.moneyList.Count > 0)
             {
                 _exchangeText.gameObject.SetActive(true);
                 _exchangeText.GetComponent<UIText>().SetText(_currentShopIndexByTypeV2.payTypeTitle + _currentShopIndexByTypeV2.typeTitle + _currentShopIndexByTypeV2.moneyList[0].num + _currentShopIndexByTypeV2.moneyList[0].unit);
             }
         }
         // The default summary uses entry 0, the same entry that was chosen above.
-        _contentText.GetComponent<UIText>().SetText("您将赠送TA " + _currentShopIndexByTypeV2.title + _currentShopIndexByTypeV2.typeTitle + " ×" + _currentShopIndexByTypeV2.moneyList[0].num + _currentShopIndexByTypeV2.moneyList[0].unit);
+        if (_currentShopIndexByTypeV2.moneyList.Count > 0)
+        {
+            _contentText.GetComponent<UIText>().SetText("您将赠送TA " + _currentShopIndexByTypeV2.title + _currentShopIndexByTypeV2.typeTitle + " ×" + _currentShopIndexByTypeV2.moneyList[0].num + _currentShopIndexByTypeV2.moneyList[0].unit);
+        }
     }
 
     /// <summary>
