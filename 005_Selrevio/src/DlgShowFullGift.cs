@@ -196,6 +196,10 @@ public class DlgShowFullGift : DlgBase
         {
             return;
         }
+        if (response.touserinfo.Count == 0)
+        {
+            return;
+        }
         var uid = response.touserinfo[0].userid.ToString();
         var showName = Utils.GetPureName(response.touserinfo[0].username);
         Debugger.Log("RequestBrandInfo:" + response.touserinfo[0].username);
