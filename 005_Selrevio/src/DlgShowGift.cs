@@ -151,10 +151,11 @@ public class DlgShowGift : DlgBase
                         .Join(obj.transform.DOScale(0.3f, 1f).SetEase(ease))
                         .Join(obj.transform.DOMove(toPos, 1f).SetEase(ease)).AppendInterval(0.5f).AppendCallback(() =>
                         {
-                            UnityEngine.Object.Destroy(obj);
-                            // Each flying image checks the queue when it finishes; the first to
-                            // finish on an empty queue closes the dialog.
-                            if (m_GiftList.Count == 0) Close();
+                            UnityEngine.Object.DestroyImmediate(obj);
+                            // Each flying image checks the queue when it finishes; the dialog closes
+                            // once the queue is empty and no animation or image is still playing.
+                            if (m_GiftList.Count == 0 && t_svga.childCount == 0 &&
+                                (m_Cmp["ShowImage"] as GameObject).transform.childCount == 0) Close();
                         }).Play();
                 }
             }
