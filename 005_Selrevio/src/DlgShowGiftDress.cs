@@ -86,8 +86,8 @@ public class DlgShowGiftDress : DlgBase
                 Close();
                 return;
             }
-            // _clothName is a single field. ShowImage reads it after the pulse, so it holds the
-            // name from the most recent ShowMainImage.
+            // _clothName is a single field. ShowImage reads it after the pulse, so the pulse's end
+            // first puts back this gift's name, which a later ShowMainImage may have replaced.
             _clothName = ConfMakeup1.icon;
         }
         else
@@ -100,10 +100,12 @@ public class DlgShowGiftDress : DlgBase
             return;
         }
         MainImageProcess.GetComponent<UIImage>().SetSprite(_clothName);
+        string clothName = _clothName;
         // Two Yoyo loops of 1 s scale the image to 1.5 and back, 2 s in total. Destroying it
         // afterwards frees one of the five slots.
         MainImageProcess.transform.rectTransform().DOScale(new Vector3(1.5f, 1.5f, 1), 1).SetEase(Ease.InOutSine).SetLoops(2,LoopType.Yoyo).OnComplete(() =>
         {
+            _clothName = clothName;
             ShowImage(response);
             UnityEngine.Object.DestroyImmediate(MainImageProcess);
         });
