@@ -49,6 +49,7 @@ public abstract class IShowGift
         }
         m_GiftList.Enqueue(paramArr[0] as Proto.ShowGiftResponse);
         wheatPosDic = paramArr[1] as Dictionary<int, Transform>;
+        OnShow(null, paramArr);
         // The old timer is removed before a new one is made, so only one tick loop runs.
         if (m_Timer != null) { TimerManager.Instance.RemoveTimer(m_Timer); m_Timer = null; }
         m_Timer = TimerManager.Instance.CreateTimer(TimerType.Loop, true, 0.15f, UpdateTime);
@@ -293,6 +294,7 @@ public class NativeShowGift : IShowGift
         _giftIdToInfoDic.Clear();
         _enqueueNum = 0;
         _showNum = 0;
+        _brandOrConfessGiftInfo = null;
     }
 
     protected override void OnDispose()
@@ -319,6 +321,7 @@ public class NativeShowGift : IShowGift
         // A gift with no svga path is dropped without counting, so it never reaches OnPlayFinish.
         if (string.IsNullOrEmpty(response.pathsvga))
         {
+            TryCloseGift();
             return;
         }
         List<string> list = new List<string>();
@@ -387,6 +390,7 @@ public class NativeShowGift : IShowGift
                         if (curPlayNum == 0 && _brandOrConfessGiftInfo != null)
                         {
                             RequestBrandInfo(_brandOrConfessGiftInfo);
+                            _brandOrConfessGiftInfo = null;
                         }
                         ShowImage(sdkBackData.icon, sdkBackData.pos);
                     }
@@ -554,13 +558,23 @@ public class EditorShowGift : IShowGift
         }
         foreach (var item in svgas)
         {
-            // Effects are paused, not destroyed.
+            // Effects are paused, then destroyed.
             item.Pause();
+            UnityEngine.Object.Destroy(item.gameObject);
         }
         svgas.Clear();
         Utils.ClearChild(imgParent);
 
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("OnMemClear", null);
+    }
+
+    protected override void TryCloseGift()
+    {
+        // The editor player also waits until no effect is still playing.
+        if (m_GiftList.Count == 0 && svgas.Count == 0)
+        {
+            Close();
+        }
     }
 
     protected override void OnDispose()
