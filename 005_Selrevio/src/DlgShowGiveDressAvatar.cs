@@ -25,6 +25,7 @@ public class DlgShowGiveDressAvatar : DlgBase
     private int _uid;
     private float _changeActT;
     private UIImage _bgImage;
+    private int _closeCount;
     private Queue<int> _uidQueue = new Queue<int>();
     private int _gender = 1;
 
@@ -113,7 +114,7 @@ public class DlgShowGiveDressAvatar : DlgBase
                 // meanwhile.
                 if (m_OnOpen)
                 {
-                    _commonAvatarUI.SetData(_uid, str, _uiRawImage,
+                    _commonAvatarUI.SetData(uid, str, _uiRawImage,
                         () =>
                         {
                             _uiRawImage.gameObject.SetActive(true);
@@ -155,7 +156,9 @@ public class DlgShowGiveDressAvatar : DlgBase
     /// </summary>
     private IEnumerator CheckBgFadeOut(float actTime)
     {
+        int closeCount = _closeCount;
         yield return new WaitForSeconds(actTime);
+        if (!m_OnOpen || closeCount != _closeCount) yield break;
         _uiRawImage.gameObject.SetActive(false);
         if (_uidQueue.Count > 0)
         {
@@ -179,6 +182,9 @@ public class DlgShowGiveDressAvatar : DlgBase
 
     private void OnCloseButtonClick(int a, object b)
     {
+        _closeCount++;
+        _uidQueue.Clear();
+        _bgImage.DOKill();
         _uiRawImage.gameObject.SetActive(false);
         Close();
     }
