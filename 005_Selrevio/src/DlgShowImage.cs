@@ -175,21 +175,21 @@ public class DlgShowImage : DlgBase
             string fileExtension = "";
             if (String.IsNullOrEmpty(_showImageData.FileExtension))
             {
-                // The query is dropped and the text after the last dot is used, for example
-                // "a/b.png?x=1" gives "png".
+                // The query is dropped and the text after the last dot of the last path segment is
+                // used, for example "a/b.png?x=1" gives "png"; a segment without a dot gives "".
                 string[] parts = _imgUrl.Split('?');
                 if (parts.Length == 0)
                 {
                     yield break;
                 }
 
-                string[] typeParts = parts[0].Split('.');
+                string[] typeParts = parts[0].Substring(parts[0].LastIndexOf('/') + 1).Split('.');
                 if (typeParts.Length == 0)
                 {
                     yield break;
                 }
 
-                fileExtension = typeParts[typeParts.Length - 1];
+                fileExtension = typeParts.Length > 1 ? typeParts[typeParts.Length - 1] : "";
             }
             else
             {
