@@ -17,6 +17,7 @@ public class DlgShowLocalImage : DlgBase
     private Vector2 rootV2;
 
     private ShowImageData _showImageData;
+    private Sprite _thumbnailSprite;
 
     public override void Open(Action closeF, Transform trs, object param)
     {
@@ -79,6 +80,7 @@ public class DlgShowLocalImage : DlgBase
         if (!originalTexture.LoadImage(imageData))
         {
             Debugger.LogError("无法加载图片 " + filePath + "。");
+            UnityEngine.Object.Destroy(originalTexture);
             return null;
         }
 
@@ -103,6 +105,7 @@ public class DlgShowLocalImage : DlgBase
         thumbnailTexture.name = $"{nameof(DlgShowLocalImage)}_thumbnail";
         // Graphics.ConvertTexture resamples on the GPU to the thumbnail size.
         Graphics.ConvertTexture(originalTexture, thumbnailTexture);
+        UnityEngine.Object.Destroy(originalTexture);
         return thumbnailTexture;
     }
 
@@ -119,7 +122,13 @@ public class DlgShowLocalImage : DlgBase
             // 创建一个新的Sprite并将缩略图应用到UI Image中
             Sprite thumbnailSprite = Sprite.Create(thumbnailTexture,
                 new Rect(0, 0, thumbnailTexture.width, thumbnailTexture.height), Vector2.one * 0.5f);
+            if (_thumbnailSprite != null)
+            {
+                UnityEngine.Object.Destroy(_thumbnailSprite.texture);
+                UnityEngine.Object.Destroy(_thumbnailSprite);
+            }
             targetImage.sprite = thumbnailSprite;
+            _thumbnailSprite = thumbnailSprite;
         }
     }
 
