@@ -155,7 +155,7 @@ public class DlgSingerAndSong : DlgBase
 
         if(curFilterIndex == 0 )
         {
-            if (index < _songAndSingerInRoom.song_list.Count)
+            if (_songAndSingerInRoom.song_list != null && index < _songAndSingerInRoom.song_list.Count)
             {
                 song = _songAndSingerInRoom.song_list[index];
             }
@@ -164,7 +164,7 @@ public class DlgSingerAndSong : DlgBase
         {
             var singerId = _songAndSingerInRoom.singer[curFilterIndex-1].uid;
 
-            if (index < _songForSingerMap[singerId].Count)
+            if (_songForSingerMap != null && _songForSingerMap.ContainsKey(singerId) && index < _songForSingerMap[singerId].Count)
             {
                 song = _songForSingerMap[singerId][index];
             }
