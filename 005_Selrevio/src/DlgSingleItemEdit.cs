@@ -198,7 +198,7 @@ public class DlgSingleItemEdit : DlgBase
         }
         // The callback is only ever invoked with true. GoBack closes without calling it.
         curEditInfo?.callback?.Invoke(true,curEditInfo.operateId,inputField.text);
-        Close();
+        GoBack(0, null);
     }
     
     /// <summary>
