@@ -774,7 +774,7 @@ public class DlgSongRoom : DlgSimpleRoom
                 TW_RoomMod.Inst.AgreeWheat(Store.userData.uid, 2);
                 return;
             }
-            TW_RoomMod.Inst.AgreeWheat(Store.userData.uid, a);
+            TW_RoomMod.Inst.AgreeWheat(Store.userData.uid, wheatPos);
         }
     }
 
