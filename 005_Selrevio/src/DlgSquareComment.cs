@@ -141,6 +141,8 @@ public class DlgSquareComment : DlgBase
     void OnMoreButtonClick(int arg1, object arg2)
     {
         // Needs a loaded post, because curPostInfo stays null until the detail request succeeds.
+        if (this.curPostInfo == null)
+            return;
         DlgMorePanel.Ins.Open(null, null, new object[] { 0, this.curPostInfo.UserInfo.UserId, this.curPostInfo.UserInfo.NickName });
     }
 
@@ -160,6 +162,8 @@ public class DlgSquareComment : DlgBase
             case 0:
                 // Mode 0 comments on the post and appends the returned comment locally instead of
                 // refetching. If no list has been loaded yet, it falls back to a full reload.
+                if (this.curPostInfo == null)
+                    break;
                 IxsaRa.Singleton<TW_SquareMod>.Inst.SquareCommentSavePost(this.curPostInfo.PostCommentId, _inputField.text, 2, (bool a, PostCommentInfo b) =>
                 {
                     if (a)
@@ -367,6 +371,11 @@ public class DlgSquareComment : DlgBase
                 }
                 else
                 {
+                    if (a == false || b == null || b.List == null)
+                    {
+                        load = false;
+                        return;
+                    }
                     this.commentList.List.AddRange(b.List);
                     this.commentList.PageCursor = b.PageCursor;
                     this.commentList.More = b.More;
@@ -456,9 +465,18 @@ public class DlgSquareComment : DlgBase
             {
                 commentSubs.gameObject.SetActive(false);
             }
+            int subCount = this.commentList.List[i].Comments?.Count ?? 0;
+            for (var j = subCount; j < this.subCommentItemList[i].Count; j++)
+            {
+                this.subCommentItemList[i][j].SetActive(false);
+            }
             // The divider shows under every row except the last.
             item.relatedGameObject[10].SetActive(i < this.commentList.List.Count - 1);
             UnityEngine.UI.LayoutRebuilder.ForceRebuildLayoutImmediate(commentItemObj.transform.rectTransform());
+        }
+        for (var k = this.commentList.List.Count; k < this.commentItemList.Count; k++)
+        {
+            this.commentItemList[k].SetActive(false);
         }
         UnityEngine.UI.LayoutRebuilder.ForceRebuildLayoutImmediate(commentPage.transform.rectTransform());
         UnityEngine.UI.LayoutRebuilder.ForceRebuildLayoutImmediate(commentPage.transform.parent.rectTransform());
@@ -593,6 +611,7 @@ public class DlgSquareComment : DlgBase
                 this.placeHolder.text = "回复 " + postCommentInfo.UserInfo.NickName;
                 break;
             case 2:
+                this.curReplyInfo = postCommentInfo;
                 this.curSubReplyInfo = subCommentInfo;
                 this.replyTip.text = "回复 " + subCommentInfo.UserInfo.NickName + "：" + subCommentInfo.Content;
                 this.placeHolder.text = "回复 " + postCommentInfo.UserInfo.NickName;
