@@ -294,7 +294,9 @@ public class DlgSquareLabelPage : DlgBase
     //没有数据刷新按钮
     private void OnReloadButtonClick(int a,object b)
     {
-        GetPageData();
+        _pageView.Clear();
+        _dataMap.Clear();
+        RequestData();
     }
     
     //列表上拉加载的失败按钮
@@ -510,7 +512,7 @@ public class DlgSquareLabelPage : DlgBase
         ShowPageloading(false);
         if (a)
         {
-            if (loadMode > 0)
+            if (loadMode > 0 && m_hotList != null)
             {
                 // Assumes an earlier mode-0 load stored this tab's key. The page counter advances
                 // even when the reply brings no posts.
@@ -535,7 +537,7 @@ public class DlgSquareLabelPage : DlgBase
                 _dataMap[navId] = m_hotList;
                 // Activity banners are built only on the tab with nav id 1. Entries with an empty
                 // Url are skipped, and the banner area is hidden if none remain.
-                if (m_hotList != null && m_hotList.LabelDetail != null && navId == 1)
+                if (m_hotList != null && m_hotList.LabelDetail != null && navId == 1 && page != null)
                 {
                     GameObject activityBanner = page.GetComponent<UIItem>().relatedGameObject[8];
                     GameObject content = activityBanner.GetComponent<UIItem>().relatedGameObject[0];
