@@ -22,10 +22,11 @@ public class DlgSquarePage : DlgBase
     List<GameObject> pageTypeList = new List<GameObject>();
     List<GameObject> pageList = new List<GameObject>();
     /// <summary>
-    /// Keyed by page index only, not by category. It holds the number of posts each loaded page
-    /// added.
+    /// Keyed by page index for the currently selected category. It holds the number of posts each
+    /// loaded page added.
     /// </summary>
     Dictionary<int, int> pageCountDict = new Dictionary<int, int>();
+    Dictionary<int, Dictionary<int, int>> _pageCountMap = new Dictionary<int, Dictionary<int, int>>();
     public GmTimer m_ApplayTimer;
     private PageMgr _pageView;
 
@@ -124,6 +125,7 @@ public class DlgSquarePage : DlgBase
 
         _dataMap.Clear();
         pageCountDict.Clear();
+        _pageCountMap.Clear();
         _idListData = null;
         pageTypeList.Clear();
         _pageIndexMap.Clear();
@@ -207,7 +209,7 @@ public class DlgSquarePage : DlgBase
         int sign = (int)arr[0];
         // Only the sign of the first argument is kept. A positive value (e.g. 5 becomes 1) loads
         // more, a negative one refreshes, and zero reloads with the loading indicator.
-        sign = (int)Mathf.Sign(sign);
+        sign = Math.Sign(sign);
         UIListViewPage m_ViewList = (arr[1] as Transform).GetComponent<UIListViewPage>();
 
         UpdatePageData(m_ViewList, sign);
@@ -235,6 +237,17 @@ public class DlgSquarePage : DlgBase
         }
 
         return itemIndex;
+    }
+
+    private Dictionary<int, int> GetPageCountDict(int navId)
+    {
+        if (!_pageCountMap.TryGetValue(navId, out var dict))
+        {
+            dict = new Dictionary<int, int>();
+            _pageCountMap[navId] = dict;
+        }
+
+        return dict;
     }
 
     private void OnPageItemInit(int a, object b)
@@ -388,7 +401,7 @@ public class DlgSquarePage : DlgBase
                     _dataMap[navId] = m_hotList;
                     m_hotList.IsMore = b.IsMore;
                     m_hotList.PageCursor = b.PageCursor;
-                    pageCountDict[_pageIndexMap[navId]] = b.PostInfoBeans.Count;
+                    GetPageCountDict(navId)[_pageIndexMap[navId]] = b.PostInfoBeans.Count;
                     // AddPage(0, -1) in the else branch is the same call used when there is
                     // nothing more to load.
                     m_ViewList.AddPage(b.PostInfoBeans.Count, _pageIndexMap[navId]);
@@ -420,8 +433,8 @@ public class DlgSquarePage : DlgBase
                     labelList.Add(relatedGameObjects[7].GetComponent<UIItem>());
                     for (int i = 0; i < labelList.Count; i++)
                     {
-                        labelList[i].gameObject.SetActive(i < m_hotList.LabelDetail.Count);
-                        if (i < m_hotList.LabelDetail.Count)
+                        labelList[i].gameObject.SetActive(i < (m_hotList?.LabelDetail?.Count ?? 0));
+                        if (i < (m_hotList?.LabelDetail?.Count ?? 0))
                         {
                             HttpLoad.inst.LoadGif(m_hotList.LabelDetail[i].LabelPic,
                                 labelList[i].relatedGameObject[0].GetComponent<UIImage>());
@@ -449,7 +462,7 @@ public class DlgSquarePage : DlgBase
                 }
 
                 // The first page's count is recorded under page index 0 for GetItemIndex.
-                pageCountDict[_pageIndexMap[navId]] = m_hotList.PostInfoBeans.Count;
+                GetPageCountDict(navId)[_pageIndexMap[navId]] = m_hotList.PostInfoBeans.Count;
                 m_ViewList.ReSize(m_hotList.PostInfoBeans.Count);
             }
         }
@@ -504,6 +517,7 @@ public class DlgSquarePage : DlgBase
         // current toggle index.
         _currentToggleIndex = index;
         int navId = _idListData.List[_currentToggleIndex].ParentId;
+        pageCountDict = GetPageCountDict(navId);
         currentPage = page;
         SquarePostList m_hotList = null;
         if (_dataMap.ContainsKey(navId))
@@ -513,7 +527,7 @@ public class DlgSquarePage : DlgBase
 
         // Data is fetched only for a category that has nothing cached. Swiping back to a loaded
         // category keeps its posts.
-        if (m_hotList == null || m_hotList.PostInfoBeans.Count == 0)
+        if (m_hotList == null || m_hotList.PostInfoBeans == null || m_hotList.PostInfoBeans.Count == 0)
         {
             UIListViewPage m_hotViewList = page.GetComponent<UIItem>().relatedGameObject[0].GetComponent<UIListViewPage>();
             currentList = m_hotViewList;
@@ -567,7 +581,11 @@ public class DlgSquarePage : DlgBase
                 return;
             }
             // The reload button is shown only when the request failed.
-            reloadObj.SetActive(!a);
+            reloadObj.SetActive(!a || b == null);
+            if (!a || b == null)
+            {
+                return;
+            }
             _idListData = b;
             InitTypeList();
         });        
