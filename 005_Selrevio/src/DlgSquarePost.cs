@@ -186,6 +186,7 @@ public class DlgSquarePost : DlgBase
         _canChooseBoth = true;
         _isImageChoose = true;
         _inputText = "";
+        inputViewLen = 0;
         _mediaDataList?.Clear();
         _videoDuration = 0;
     }
@@ -738,6 +739,10 @@ public class DlgSquarePost : DlgBase
                 {
                     labelStr += string.Format(",{0};", a[0]);
                 }
+                else
+                {
+                    labelStr += ",-1;";
+                }
             }
             else
             {
@@ -1124,7 +1129,7 @@ public class DlgSquarePost : DlgBase
                     {
                         // Attachments are matched by path against every batch received while the
                         // dialog was open.
-                        MediaData mediaData = _mediaDataList.Find(data => data.path == childUrl);
+                        MediaData mediaData = _mediaDataList.Find(data => data.path == childUrl || (data.path.StartsWith("file://") && data.path.Substring(6) == childUrl));
                         if (mediaData.mediaType == 1)
                         {
                             // The video length comes from OnVideoPrepared; it stays 0 if the
@@ -1181,6 +1186,7 @@ public class DlgSquarePost : DlgBase
         if (!sourceTexture.LoadImage(rawImageData))
         {
             Debugger.LogError("无法加载图片 " + filePath + "。");
+            Object.Destroy(sourceTexture);
             return null;
         }
 
@@ -1207,6 +1213,7 @@ public class DlgSquarePost : DlgBase
 
         // 进行缩放操作
         Graphics.ConvertTexture(sourceTexture, thumbnail);
+        Object.Destroy(sourceTexture);
         
         return thumbnail;
     }
