@@ -439,6 +439,8 @@ public class DlgTeamList : DlgBase
             levelerTxt.gameObject.SetActive(true);
             levelerTxt.SetText($"{teamData.num}/{teamData.total.ToString()}");
             matchBg.gameObject.SetActive(false);
+            time_desc.gameObject.SetActive(false);
+            match_time.gameObject.SetActive(false);
             if (!string.IsNullOrEmpty(teamData.roomListBgUrl))
             {
                 levelBg.gameObject.SetActive(true);
@@ -505,6 +507,7 @@ public class DlgTeamList : DlgBase
         else
         {
             matchBg.gameObject.SetActive(false);
+            needCoinsBg.SetActive(false);
             roomlevel_info.SetActive(false);
             areaNum.gameObject.SetActive(true);
             levelerBg.gameObject.SetActive(true);
