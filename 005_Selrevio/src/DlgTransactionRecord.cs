@@ -113,6 +113,15 @@ public class DlgTransactionRecord : DlgBase
         if (_gmTimer != null)TimerManager.Instance.RemoveTimer(_gmTimer);
         // m_PageList, pageIndex, pageTotal and the page view are rebuilt in step, all indexed by
         // menu position.
+        foreach (Transform child in TransactionRecordTypeContent.transform)
+        {
+            Object.Destroy(child.gameObject);
+        }
+        tg_list.Clear();
+        foreach (GameObject page in m_PageList)
+        {
+            if (page != null) Object.Destroy(page);
+        }
         m_PageList.Clear();
         _pageView.pageLst.Clear();
         pageIndex.Clear();

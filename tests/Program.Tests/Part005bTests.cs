@@ -358,4 +358,54 @@ public class Part005bTests
         Assert.True(engine.RunUntil(() => !UIManager.instance.TryGetDlgSystem("DlgNationalGameGameReward", out _), 6 * 60));
         Assert.DoesNotContain("DlgNationalGameGameReward", DlgBase.UINameStack);
     }
+
+    [Fact]
+    public void TransactionRecord_ShownAgainBuildsItsTabsAndPagesOnce()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        // The record kinds the first open has cached: the dialog builds a tab and a page of each.
+        var menus = TW_MyMod.Inst.mTransactionRecordMenus;
+        TW_MyMod.Inst.mTransactionRecordMenus = new List<TransactionRecordMenu>
+        {
+            new TransactionRecordMenu { type = 1, name = "in" }, new TransactionRecordMenu { type = 2, name = "out" },
+        };
+        // Dialogs are found by name, the first one loaded under it: this test's is.
+        DlgBase.m_DlgDic.Remove("DlgTransactionRecord");
+        try
+        {
+            var dlg = new DlgTransactionRecord();
+            dlg.Open(null, null, null);
+            GameObject types = null, content = null;
+            Loaded<Transform>(dlg, (t, go) =>
+            {
+                var tab = Child(go, "type");
+                tab.AddComponent<UIItem>().relatedGameObject = new[]
+                {
+                    Child<UIToggle>(tab, "toggle").gameObject, Child<UIText>(tab, "name").gameObject, Child<UIText>(tab, "chosen").gameObject,
+                };
+                types = Child(go, "types");
+                var view = new GameObject("view", typeof(RectTransform));
+                view.transform.SetParent(go.transform);
+                content = Child(view, "content");
+                dlg.m_Dlg.relatedGameObject = new[]
+                {
+                    tab, types, Child<PageMgr>(go, "pages").gameObject, new GameObject("list", typeof(RectTransform)),
+                    Child(go, "failed"), Child<UIScrollView>(go, "scroll").gameObject, content, Child(go, "loading"),
+                };
+            });
+
+            // Hidden and shown again, as when the user comes back to it: the tabs and pages stand once.
+            DlgBase.OnDlgHide("DlgTransactionRecord", 0);
+            DlgBase.OnDlgShow("DlgTransactionRecord");
+            EngineLoop.Tick(StartScene.FrameSeconds);
+            Assert.Equal(2, types.transform.childCount);
+            Assert.Equal(2, content.transform.childCount);
+        }
+        finally
+        {
+            TW_MyMod.Inst.mTransactionRecordMenus = menus;
+            DlgBase.m_DlgDic.Remove("DlgTransactionRecord");
+        }
+    }
 }
