@@ -90,6 +90,12 @@ public class DlgWolfLoad : DlgBase
         {
             return;
         }
+        // A prefab without the animation's slot has nowhere to put the loaded copy, so it goes.
+        if (spine_wolf == null)
+        {
+            Object.Destroy(ins);
+            return;
+        }
         // The loaded animation goes under spine_wolf. The static background is hidden only once
         // the animation has actually loaded.
         ins.transform.parent = spine_wolf.transform;
@@ -137,8 +143,11 @@ public class DlgWolfLoad : DlgBase
 
         CameraAdjust.Instance.SetWolfKillSize();
         UIRoot.instance.ShowBg(false);
-        obj1.SetActive(true);
-        obj2.SetActive(false);
+        if (obj1 != null && obj2 != null)
+        {
+            obj1.SetActive(true);
+            obj2.SetActive(false);
+        }
         
         mDtTime = 0f;
         startGame = false;
