@@ -177,8 +177,13 @@ public class DlgConfessionWall : DlgBase
     private void LoadPage()
     {
         _scrollingList.UpdateLoadingState(true);
+        var requestPage = pageIndex;
         TW_RoomMod.Inst.GetConfessionList(pageIndex, (res, dt) =>
         {
+            if (requestPage != pageIndex)
+            {
+                return;
+            }
             if (res)
             {
                 // pageIndex is read when the response arrives. Page 1 replaces the list, and any
