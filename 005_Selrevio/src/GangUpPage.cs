@@ -135,6 +135,7 @@ public class GangUpPage : MonoBehaviour
 
     public void Reload()
     {
+        noMore = false;
         totalCount = 0;
         currentPageIndex = -1;
         Request(0);
@@ -162,6 +163,14 @@ public class GangUpPage : MonoBehaviour
         loopList.ScrollRect.StopMovement();
         Singleton<TW_MidPageMod>.Inst.GetGangUpList(nav.id, index, limit, (list) =>
         {
+            // A page other than 0 arriving after a reload is stale; load page 0 instead.
+            if (currentPageIndex == -1 && index != 0)
+            {
+                this.isRequesting = false;
+                Request(0);
+                return;
+            }
+
             currentEffect.SafeActive(false);
             this.isRequesting = false;
             // Old rows are cleared only when the first page arrives, so the list stays filled
@@ -191,12 +200,12 @@ public class GangUpPage : MonoBehaviour
             {
                 Singleton<TW_MidPageMod>.Inst.GetGangUpGameTypeList(nav.id, typeList =>
                 {
-                    quickDatas = typeList;
+                    quickDatas = typeList ?? new List<GangUpGameTypeData>();
                     totalCount += quickDatas == null || quickDatas.Count <= 0 ? 0 : 1;
                     Singleton<TW_MidPageMod>.Inst.GetGangUpPageBannerList(nav.id, activityList =>
                     {
                         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("MidPageShowLoading", 0);
-                        banners = activityList;
+                        banners = activityList ?? new List<BannerResponse>();
                         totalCount += banners == null || banners.Count <= 0 ? 0 : 1;
                         // The count is reset only after both nested calls return, so all rows
                         // appear at once.
@@ -220,6 +229,7 @@ public class GangUpPage : MonoBehaviour
     {
         this.noMore = false;
         this.currentPageIndex = -1;
+        this.totalCount = 0;
         this.isRequesting = false;
         loopList.ResetItemCount(0, true);
         quickDatas.Clear();

@@ -408,4 +408,54 @@ public class Part005bTests
             DlgBase.m_DlgDic.Remove("DlgTransactionRecord");
         }
     }
+
+    [Fact]
+    public void GangUpList_AReloadAfterTheLastPageLetsTheNextPagesLoadAgain()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        // The lobby's list server: ten rooms on page 0, three (the last page) on page 1.
+        var pages = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        using var web = TestEngine.Serve(call =>
+        {
+            string page = call.Request.QueryString["page"];
+            pages.Enqueue(page);
+            string rows = string.Join(",", System.Linq.Enumerable.Repeat("{}", page == "0" ? 10 : 3));
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"error\":0,\"data\":{\"list\":[" + rows + "]}}");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out string host);
+        string apiHost = AppConst.apiHost;
+        AppConst.apiHost = host;
+        try
+        {
+            // The page as its prefab links it: the list (on a scroll view) and the reload button.
+            var go = new GameObject("GangUpPage");
+            go.SetActive(false);
+            var page = go.AddComponent<GangUpPage>();
+            var list = Child<UnityEngine.UI.ScrollRect>(go, "list").gameObject.AddComponent<LoopListView3>();
+            var reload = Child(go, "reload");
+            Child<UnityEngine.UI.Button>(reload, "ReloadBtn");
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(GangUpPage).GetField("loopList", flags).SetValue(page, list);
+            typeof(GangUpPage).GetField("reloadObj", flags).SetValue(page, reload);
+            go.SetActive(true);
+            page.Init(new GangUpTypeData { id = 1, quickType = 1 });
+
+            page.Open();
+            Assert.True(engine.RunUntil(() => list.ItemTotalCount == 10, 100000), string.Join("\n", engine.Log));
+            page.RequestNext();
+            Assert.True(engine.RunUntil(() => list.ItemTotalCount == 13, 100000), string.Join("\n", engine.Log));
+
+            // Pulled down to reload: page 0 is full again, so page 1 can be asked for again.
+            page.Reload();
+            Assert.True(engine.RunUntil(() => pages.Count == 3 && list.ItemTotalCount == 10, 100000), string.Join("\n", engine.Log));
+            page.RequestNext();
+            Assert.True(engine.RunUntil(() => list.ItemTotalCount == 13, 100000), string.Join("\n", engine.Log));
+            Assert.Equal(new[] { "0", "1", "0", "1" }, pages.ToArray());
+        }
+        finally
+        {
+            AppConst.apiHost = apiHost;
+        }
+    }
 }
