@@ -329,6 +329,10 @@ public class GangUpPagePlayerItem : MonoBehaviour
 				GameCode.Scripts.Manager.HttpLoad.inst.LoadImage(temp.icon, _rightTopIcon);
 				_rightTopText.SetText(temp.name);
 			}
+			else
+			{
+				_rightTopTag.SetActive(false);
+			}
 			// One tag goes in the area label. A second tag turns on the extra flag item.
 			if (item.game_tag != null)
 			{
