@@ -182,7 +182,7 @@ public class GenderPicker : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
                 {
                     movePos = edge;
                     CalculateAlign();
-                    aligning = false;
+                    aligning = targetValue != -1;
                 }
             }
             else
