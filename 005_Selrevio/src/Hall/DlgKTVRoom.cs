@@ -284,6 +284,7 @@ namespace Hall
             Debugger.LogError($"OnReceiveSongState Store.userData.uid={Store.userData.uid} 播放状态 {JsonConvert.SerializeObject(msg)}");
             // When this client is the singer, the push only records that fact, and the lyric start
             // and stop below are for listeners. LeaveRoom uses the flag to stop the song.
+            _IsSelfSinger = false;
             if (uid == Store.userData.uid)
             {
                 _IsSelfSinger = true;
