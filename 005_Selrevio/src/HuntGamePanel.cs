@@ -98,8 +98,8 @@ public class HuntGamePanel : MonoBehaviour
                             pointers.Remove(touch.fingerId);
                             pointerPosList.Remove(touch.position);
                             // How a release is handled depends on the gesture. A drag that ends
-                            // with no fingers left may start a fling. A pinch that drops below two
-                            // fingers just stops pinching. Any other release counts as a tap.
+                            // with no fingers left may start a fling. A pinch ends once no fingers
+                            // are left. Any other release counts as a tap.
                             if (draging)
                             {
                                 if (pointers.Count == 0)
@@ -120,7 +120,7 @@ public class HuntGamePanel : MonoBehaviour
                             }
                             else if (pitching)
                             {
-                                if (pointers.Count < 2)
+                                if (pointers.Count == 0)
                                 {
                                     pitching = false;
                                 }
@@ -139,9 +139,9 @@ public class HuntGamePanel : MonoBehaviour
                                     }
                                 }
 
-                                // Returning after a tap skips the remaining touches and the pan
-                                // and zoom step for this frame.
-                                return;
+                                // Continuing after a tap handles the remaining touches; the
+                                // re-baseline below skips the pan and zoom step for this frame.
+                                continue;
                             }
                         }
 
@@ -238,8 +238,11 @@ public class HuntGamePanel : MonoBehaviour
         if (addPoint || removePoint || lastPointerCount != pointerPosList.Count)
         {
             lastPointerCount = pointerPosList.Count;
-            draging = false;
-            pitching = false;
+            if (!removePoint)
+            {
+                draging = false;
+                pitching = false;
+            }
             lastPointerState = pointerCenterAndSize;
             pitchCenterPos = new Vector2(lastPointerState.x, lastPointerState.y);
             pressSize = rectTransform.sizeDelta;
