@@ -120,7 +120,7 @@ public class ImageViewer : MonoBehaviour
                             else if (pitching)
                             {
                                 //非拖拽状态下的缩放
-                                if (pointers.Count < 2) //小于2指即可解除缩放状态
+                                if (pointers.Count == 0) //全部指针抬起才解除缩放状态
                                 {
                                     pitching = false;
                                 }
@@ -205,7 +205,7 @@ public class ImageViewer : MonoBehaviour
             //判断按下的时机
             lastPointerCount = pointerPosList.Count;
             draging = false; //鼠标按下时两种状态都初始化
-            pitching = false;
+            pitching = pitching && pointerUp && !pointerDown; //仅抬起部分指针时保留捏合状态
 
             lastPointerState = center;
             pitchCenterPos = new Vector2(lastPointerState.x, lastPointerState.y); //捏合状态下的中心位置作为按下中心
