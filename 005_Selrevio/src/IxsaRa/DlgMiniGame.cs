@@ -53,7 +53,7 @@ namespace IxsaRa
                 if (!success)
                 {
                     UIHallUtils.ShowToast("网络错误");
-                    Close();
+                    OnCancelBtnClick(0, null);
                     return;
                 }
                 ShowItems(jsonNode);
@@ -67,7 +67,7 @@ namespace IxsaRa
             if (jsonNode["error"] != 0)
             {
                 UIHallUtils.ShowToast((string)jsonNode["error_msg"]);
-                Close();
+                OnCancelBtnClick(0, null);
                 return;
             }
 
@@ -237,7 +237,7 @@ namespace IxsaRa
                     return;
                 }
                 //成功时，直接关闭弹窗
-                Close();
+                OnCancelBtnClick(0, null);
             });
         }
 
