@@ -113,6 +113,7 @@ namespace IxsaRa
 
         private bool BgmPlaying;
         private int songIndex;
+        private bool bgmAdvanced;
 
         /// <summary>
         /// 插队播放的逻辑字段
@@ -202,8 +203,9 @@ namespace IxsaRa
             {
                 // The playlist advances automatically only on completion or failure. Pausing
                 // clears BgmPlaying, so a paused song never advances.
-                if (curMediaPlayerState == MEDIA_PLAYER_STATE.PLAYER_STATE_PLAYBACK_COMPLETED || curMediaPlayerState == MEDIA_PLAYER_STATE.PLAYER_STATE_FAILED) // 暂停只能手动控制
+                if (!bgmAdvanced && (curMediaPlayerState == MEDIA_PLAYER_STATE.PLAYER_STATE_PLAYBACK_COMPLETED || curMediaPlayerState == MEDIA_PLAYER_STATE.PLAYER_STATE_FAILED)) // 暂停只能手动控制
                 {
+                    bgmAdvanced = true;
                     Debugger.Log($"继续播放下一首歌曲 {songIndex}");
    
                     // Wraps to the start. For example, with 5 songs, index 4 becomes 0.
@@ -211,6 +213,10 @@ namespace IxsaRa
                     songIndex ++;
                     songIndex %= curPlayList.Count;
                     AsyncPlay(curPlayList[songIndex]);
+                }
+                else if (curMediaPlayerState != MEDIA_PLAYER_STATE.PLAYER_STATE_PLAYBACK_COMPLETED && curMediaPlayerState != MEDIA_PLAYER_STATE.PLAYER_STATE_FAILED)
+                {
+                    bgmAdvanced = false;
                 }
             }
         }
@@ -956,8 +962,6 @@ namespace IxsaRa
                     var ret = JsonConvert.DeserializeObject<SongListData>(json);
                     if (ret.error == 0)
                     {
-                        pageIndex = ret.page;
-                        pageTotal = ret.totalPage;
                         workBgm = JsonConvert.DeserializeObject<YinsudaSongData>(ret.data.ToString());
                     }
                     else
