@@ -59,10 +59,12 @@ public class MidFlickSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             {
                 
                 jumpToIndex = _currentIndex + 1;
+                _currentIndex = jumpToIndex;
             }
             else if (dragDelta.x > 0)
             { 
                 jumpToIndex = _currentIndex - 1;
+                _currentIndex = jumpToIndex;
             }
             
             JumpToIndex(jumpToIndex);
