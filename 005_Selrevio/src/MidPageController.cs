@@ -57,6 +57,7 @@ public class MidPageController : MonoBehaviour, IEnhancedScrollerDelegate
 
     public void LoadData()
     {
+         TimerManager.Instance.RemoveTimer(m_ApplayTimer);
          m_ApplayTimer = TimerManager.Instance.CreateTimer(TimerType.OneSecond, true, 6, OnApplayTimer);
         // Cells take banners in pairs, so an odd list is doubled to make it even. For example, 3
         // banners become 6, giving 3 cells.
