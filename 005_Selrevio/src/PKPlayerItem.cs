@@ -79,9 +79,9 @@ public class PKPlayerItem : PlayerItem
             SetUserHead();
         }
 
-        // Only a change of size class acts here. Becoming big moves the bubble to the center and
-        // pushes overlapped bubbles away.
-        if (isBig != oldIsBig)
+        // Only a change of size class or of user acts here. Becoming big moves the bubble to the
+        // center and pushes overlapped bubbles away.
+        if (isBig != oldIsBig || oldUid != uid)
         {
             if (isBig)
             {
@@ -89,7 +89,10 @@ public class PKPlayerItem : PlayerItem
                 Utils.SafeActive(u_HeadIcon, !string.IsNullOrEmpty(wheat));
                 u_HeadIcon.Width = bigSize.x * HeadRatio;
                 u_HeadIcon.PlaySvga(wheat);
-                ForceSetAnp(Vector2.zero);
+                if (!oldIsBig)
+                {
+                    ForceSetAnp(Vector2.zero);
+                }
             }
             else
             {
