@@ -41,7 +41,7 @@ public class RandomRoll : MonoBehaviour
         for (int i = 0; i < list.Count; i++)
         {
             // Reverses direction once the current z angle exceeds this item's amplitude.
-            if (Math.Abs(list[i].localEulerAngles.z) > aR[i])
+            if (Math.Abs(angle[i]) > aR[i] && angle[i] * speed[i] > 0)
             {
                 speed[i] = -speed[i];
             }
