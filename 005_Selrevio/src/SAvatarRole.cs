@@ -62,6 +62,8 @@ public class SAvatarRole : SceneObj
         if (m_BodyName != bodyName)
         {
             m_BodyName = bodyName;
+            if (m_RootBody != null)
+                m_RootBody.UnLoad();
             m_RootBody = new BodyPart();
             m_RootBody.Load("RootBody", bodyName, OnBodyInit);
         }
@@ -420,6 +422,8 @@ public class SAvatarRole : SceneObj
         m_BodyActiveDic.Clear();
         m_BodyName = "";
         t_BodyName = "";
+        if (m_RootBody != null)
+            m_RootBody.UnLoad();
         m_RootBody = null;
         changeBody = false;
         isDirty = false;
