@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 
 namespace Selrevio
@@ -132,8 +133,7 @@ namespace Selrevio
 
         /// <summary>
         /// Ratio arrives as a string: "1.5" gives 1.5, while null, empty or non-numeric text gives
-        /// 1. float.TryParse follows the current culture, so a comma-decimal locale reads "1.5"
-        /// differently.
+        /// 1. The ratio is read with the invariant culture, so the device locale does not change it.
         /// </summary>
         public static implicit operator GeneralExpressionData(ChatFavoritesExpressionResponseV2 v)
         {
@@ -146,7 +146,7 @@ namespace Selrevio
             data.black_select_img = "";
             data.charge = 0;
             var tmpRatio = 1f;
-            if (!float.TryParse(v.ratio, out tmpRatio))
+            if (!float.TryParse(v.ratio, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tmpRatio))
             {
                 tmpRatio = 1f;
             }
