@@ -33,6 +33,9 @@ namespace Selrevio
 		[JsonProperty("nickanme")]
 		public string NickName;//点歌者昵称
 		
+		[JsonProperty("nickname")]
+		private string NickNameKey { set { if (value != null) NickName = value; } }
+		
 		[JsonProperty("avatar")]
 		public string Avatar;//点歌者头像
 		
