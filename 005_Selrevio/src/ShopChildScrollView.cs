@@ -218,8 +218,9 @@ public class ShopChildScrollView : MonoBehaviour, IBeginDragHandler, IDragHandle
             0;
 
 
-        // _currentSlideType is not reset, so this switch overrides the re-enable above. The last
-        // drag's enabled flags stay until a later drag changes them.
+        // _currentSlideType is reset to NoState, so this switch keeps both rects enabled for the
+        // next drag's begin event.
+        _currentSlideType = ShopSlideType.NoState;
         switch (_currentSlideType)
         {
             case ShopSlideType.NoState:
