@@ -54,6 +54,8 @@ public class SquarePage : MonoBehaviour
     private GameObject labelItemPrefab;
     private bool isLoading;
 
+    private int loadVersion;
+
     private int waitUpdateCount;
 
     private void Awake()
@@ -89,6 +91,7 @@ public class SquarePage : MonoBehaviour
     {
         // Clearing the data also clears the cursor, so the request fetches the first page again.
         pageData = null;
+        isLoading = false;
         LoadMore();
     }
 
@@ -101,15 +104,16 @@ public class SquarePage : MonoBehaviour
         }
 
         isLoading = true;
+        int version = ++loadVersion;
         switch (navId)
         {
             // Both of these negative ids load the same recommended list.
             case -2:
             case -1:
-                Singleton<TW_SquareMod>.Inst.SquarePostListRecom(1, pageCursor, OnLoadCompleted);
+                Singleton<TW_SquareMod>.Inst.SquarePostListRecom(1, pageCursor, (s, d) => { if (version == loadVersion) OnLoadCompleted(s, d); });
                 break;
             default:
-                Singleton<TW_SquareMod>.Inst.SquarePostList(navId, pageCursor, OnLoadCompleted);
+                Singleton<TW_SquareMod>.Inst.SquarePostList(navId, pageCursor, (s, d) => { if (version == loadVersion) OnLoadCompleted(s, d); });
                 break;
         }
     }
