@@ -200,7 +200,8 @@ public class SquarePostItem : MonoBehaviour
         a1_name.GetComponent<UIButton>().RemoveListener();
         a1_name.GetComponent<UIButton>().AddListener(delegate
         {
-            DlgMy._ins.Open(null, null);
+            int _type = belongDlg == SourceDlgType.BroadcastDlg ? 0 : 1;
+            DlgUserMainPage._ins.Open(null, null, new object[] { item.UserInfo.UserId, _type });
         });
         a1_name.text = item.UserInfo.NickName;
         // Any Sex other than 1 gets the female background colour. The icons are stricter, so a
