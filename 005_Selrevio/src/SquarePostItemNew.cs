@@ -376,7 +376,7 @@ public class SquarePostItemNew : MonoBehaviour
 
     protected virtual void OnA1NameBtnClick()
     {
-        DlgMy._ins.Open();
+        DlgUserMainPage._ins.Open(null, null, new object[] { dataInfo.UserInfo.UserId, belongDlg == SourceDlgType.SquarePage ? 0 : 1 });
     }
 
     protected virtual void OnPicBtnClick(int picId)
