@@ -655,15 +655,12 @@ internal class StageController : IStageController
     /// <param name="avatarUid"></param>
     public void ChangeRole(int avatarUid)
     {
-        // Until the stage scene loads, only the latest uid is kept. _OnSceneLoaded applies it once
-        // the avatar loads, and it is 0 if never set.
+        // The latest uid is always kept. _OnSceneLoaded applies it once the avatar loads, and it
+        // is 0 if never set.
+        _TargetAvatarUid = avatarUid;
         if (_IsSceneLoaded)
         {
             _ChangeRoleImmediate(avatarUid);
-        }
-        else
-        {
-            _TargetAvatarUid = avatarUid;
         }
     }
 
