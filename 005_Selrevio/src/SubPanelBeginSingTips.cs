@@ -46,7 +46,8 @@ public class SubPanelBeginSingTips
         if (_SongInfo == null) return;
         if (lyricData.percent >= 100)
         {
-            _IsLoaded = true;
+            bool isCurrentSong = AgoraManager.inst.GetSongCode(_SongInfo.song_code, true) == lyricData.songCode;
+            if (isCurrentSong) _IsLoaded = true;
             // 检测是否是自己演唱
             if (_SongInfo.uid.Equals(Const.Store.userData.uid.ToString()))
             {
@@ -73,7 +74,7 @@ public class SubPanelBeginSingTips
                     _BtnBeginSingTxt.color = Color.gray;
                 }
             }
-            else
+            else if (isCurrentSong)
             {
                 // For another user's song, the panel acts only on the state set by AutoPlay or
                 // LoadAnd2Close. With None, _IsLoaded is recorded so that a later call can act at
@@ -150,6 +151,7 @@ public class SubPanelBeginSingTips
         var songCode = AgoraManager.inst.GetSongCode(songInfo.song_code, true);
         // A result of 0 counts as already loaded. Any other value waits for the progress event.
         int preload = AgoraManager.inst.IsPreloaded(songCode);
+        _IsLoaded = preload == 0;
         if (mySong)
         {
             if (preload == 0)
