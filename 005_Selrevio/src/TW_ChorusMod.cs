@@ -84,6 +84,12 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
 
     private int _Tag;
 
+    /// <summary>
+    /// The category whose songs the type 1 entry of _Tag2SongData holds. The history and ordered
+    /// requests reset _Tag but not this.
+    /// </summary>
+    private int _LibTag;
+
     private int _PageTagSearchIndex = 1;
 
     private int _PageTagSearchTotal = 1;
@@ -438,8 +444,7 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
         if (File.Exists(path))
         {
             string json = "";
-            // A file that cannot be read or parsed is logged, and the exception is rethrown to the
-            // caller.
+            // A file that cannot be read or parsed is logged, and the defaults below are used.
             try
             {
                 json = File.ReadAllText(path);
@@ -448,12 +453,12 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
             catch (Exception e)
             {
                 Debugger.LogError(e.ToString());
-                throw;
+                _LocalRecordData = null;
             }
         }
-        else
+        if (!File.Exists(path) || _LocalRecordData == null)
         {
-            // With no saved file, the defaults are the music player's current volume and the
+            // With no usable saved file, the defaults are the music player's current volume and the
             // original vocal.
             _LocalRecordData = new ChorusLocalRecordData();
             _LocalRecordData.BGMVolume = Singleton<TW_MusicPlayerMod>.Inst.GetVolume();
@@ -1016,7 +1021,7 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
         // A negative result from the room means no wheat seat. The chorus user list is searched
         // next, and its position is returned if found.
         int pos = Singleton<TW_RoomMod>.Inst.GetWheatPos(uid);
-        if (pos < 0)
+        if (pos < 0 && _ChorusUserList != null)
         {
             foreach (var user in _ChorusUserList)
             {
@@ -1044,7 +1049,7 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
             return (int)Singleton<TW_RoomMod>.Inst.m_WheatList[pos].uid;
         }
 
-        foreach (var user in _ChorusUserList)
+        foreach (var user in _ChorusUserList ?? new List<ChorusUserInfo>())
         {
             if (user.position == pos)
             {
@@ -1431,7 +1436,7 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
     {
         MediaLyricData media_Lyric = list as MediaLyricData;
         // Progress events for any song other than the current one are ignored.
-        if (_DownLoadSongData.songCode == _CurSongInfo.song_code)
+        if (_CurSongInfo != null && _DownLoadSongData.songCode == _CurSongInfo.song_code)
         {
             _DownLoadSongData.Progress = media_Lyric.percent;
             // The percent runs 0 to 100 and the UI takes 0 to 1. For example, a percent of 45
@@ -1827,10 +1832,10 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
     /// <param name="callback"></param>
     public void GetOrderLibSongListByTag(int tag, Action<bool, int, bool> callback)
     {
-        List<ChorusSearchSongInfo> songData = GetSongDataByTag(tag);
-        // A cached list is reused only for the same tag and only when it is non-empty. Otherwise
-        // paging restarts from page 1.
-        if (tag.Equals(_Tag) && songData != null && songData.Count > 0)
+        List<ChorusSearchSongInfo> songData = GetSongDataByTag(1);
+        // The category list cached under type 1 is reused only when it holds this tag's songs and
+        // is non-empty. Otherwise paging restarts from page 1.
+        if (tag.Equals(_LibTag) && songData != null && songData.Count > 0)
         {
             callback?.Invoke(true, songData.Count, _PageTagSearchIndex <= _PageTagSearchTotal);
         }
@@ -1841,14 +1846,13 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
             // _Tag must be set before the request, because _GetSongListByTag reads it into
             // sub_type while building the URL.
             _Tag = tag;
+            _LibTag = tag;
             // Type 1 is a category search, 2 is history and 3 is the ordered list. All share the
             // same page counters and _Tag.
             _GetSongListByTag(_Cid, 1, _PageTagSearchIndex, 50, (success, data) =>
             {
                 if (success)
                 {
-                    if (data != null)
-                        _Tag2SongData[_Tag] = data;
                     callback?.Invoke(true, data.Count, _PageTagSearchIndex <= _PageTagSearchTotal);
                 }
                 else
@@ -1980,8 +1984,9 @@ public class TW_ChorusMod : ModuleBase<TW_ChorusMod>
                 {
                     ChorusSongListData data =
                         Newtonsoft.Json.JsonConvert.DeserializeObject<ChorusSongListData>(response.data.ToString());
-                    // Each response replaces the cache entry for this type. A failure stores null
-                    // under that type, and callers may write again under their own key.
+                    // Each response replaces the cache entry for this type, which the library
+                    // reads: 1 the category, 2 the history and 3 the ordered list. A failure
+                    // stores null under that type.
                     _Tag2SongData[type] = data.SongDatas;
                     callback?.Invoke(true, data.SongDatas);
                 }

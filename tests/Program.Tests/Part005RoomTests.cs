@@ -237,4 +237,32 @@ public class Part005RoomTests
             modules.Dispose();
         }
     }
+
+    [Fact]
+    public void ChorusRoom_AnEmptyRecordFileGivesTheDefaults()
+    {
+        using var engine = new TestEngine();
+        Part005aTests.UIScene();
+        new GameObject("Boot").AddComponent<AgoraManager>();
+        EngineLoop.Tick(StartScene.FrameSeconds);
+        var chorus = IxsaRa.Singleton<TW_ChorusMod>.Inst;
+        // The room dialog's original-vocal switch, which the record is applied to (OnInit makes
+        // it from the prefab).
+        var origin = typeof(DlgChorusRoom).GetField("_OriginViewCtr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        var view = new GameObject("Origin");
+        new GameObject("Open").transform.SetParent(view.transform);
+        new GameObject("Close").transform.SetParent(view.transform);
+        origin.SetValue(DlgChorusRoom._ins, new ChorusOriginViewCtr(view));
+        try
+        {
+            // A write cut short leaves the record file empty.
+            System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "ChorusLocalData.txt"), "");
+            chorus.LoadLocalData();
+            Assert.Equal(2, chorus.LocalRecordData.Origin);
+        }
+        finally
+        {
+            origin.SetValue(DlgChorusRoom._ins, null);
+        }
+    }
 }
