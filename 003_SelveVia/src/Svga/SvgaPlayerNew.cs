@@ -152,13 +152,18 @@ namespace Svga
                 {
                     ShaderPropertyController sp = null;
                     // Reuses hidden children by position and creates new ones only when there are
-                    // more matched sprites than children.
+                    // more matched sprites than children. A reused child is rescaled for this
+                    // movie.
                     if (count < transform.childCount)
                     {
                         var rt = transform.GetChild(count) as RectTransform;
                         rt.anchoredPosition = m_Offset;
                         sp = rt.GetComponent<ShaderPropertyController>();
                         rt.name = Sprites[i].ImageKey;
+                        var size = m_arrAtlasInfo[Sprites[i].ImageKey].m_ImageSize;
+                        var scale = MovieParams.ViewBoxHeight > MovieParams.ViewBoxWidth ? MovieParams.ViewBoxWidth / (float)size.x : MovieParams.ViewBoxHeight / (float)size.y;
+                        rt.localScale = Vector3.one * scale;
+                        scaleList.Add(1f / scale);
                     }
                     else
                     {
@@ -314,10 +319,8 @@ namespace Svga
 
         void PackageTextureToAtlas(int atlasMaxSize)
         {
-            if (m_arrAtlasInfo == null)
-                m_arrAtlasInfo = new Dictionary<string, TextInfo>();
-            else
-                m_arrAtlasInfo.Clear();
+            // A new dictionary each time, as the previous one can be held by a cache entry.
+            m_arrAtlasInfo = new Dictionary<string, TextInfo>();
             if (MovieEntity == null) { return; }
             var images = MovieEntity?.Images;
             if (images == null) { return; }
@@ -358,6 +361,9 @@ namespace Svga
                 var info = new TextInfo(rects[idx], atlasSize, new Vector2Int(textures[idx].Value.width, textures[idx].Value.height));
                 m_arrAtlasInfo.Add(textures[idx].Key, info);
             }
+            // The packed atlas holds the pixels now, so the decoded and replacement textures go.
+            foreach (var item in textures)
+                Destroy(item.Value);
         }
 
         void CreateVAT()
@@ -604,14 +610,21 @@ namespace Svga
                     {
                         SetImage(bytes, attrData.skey);
                     }
-                    // The text goes under the same key as the picture, so an attachment with both
-                    // a picture and a title makes the second Add throw.
-                    if (!string.IsNullOrEmpty(attrData.data.title))
+                    // The text goes under the same key as the picture, so it is used only when
+                    // the attachment has no picture.
+                    else if (!string.IsNullOrEmpty(attrData.data.title))
                     {
                         SetText(attrData.skey, attrData.data.title, attrData.data.color, attrData.data.size);
                     }
                 }, () =>
                 {
+                    // A failed main download leaves nothing to build; the URL is freed as on stop.
+                    if (InflatedBytes == null)
+                    {
+                        if (loadingDict.ContainsKey(url))
+                            loadingDict.Remove(url);
+                        return;
+                    }
                     GetMovieEntity();
                     PackageTextureToAtlas(atlasMaxSize);
                     UpdateReplaceImages();
@@ -663,6 +676,7 @@ namespace Svga
         #endregion
         public void Clear()
         {
+            var usesCache = cache != null;
             scaleList.Clear();
             webReader?.Stop();
             // Leaving the cache's user set lets the entry age out once it is idle.
@@ -673,12 +687,12 @@ namespace Svga
             InflatedBytes = null;
             _subSpritesList.Clear();
             ReplaceImages?.Clear();
-            // The older path destroys its children and empties its MovieEntity. The new path only
-            // hides children so they can be reused, and it keeps MovieEntity because that instance
-            // is held by the shared cache.
+            // The older path destroys its children and empties its MovieEntity unless a cache
+            // holds it. The new path only hides children so they can be reused, and it keeps
+            // MovieEntity because that instance is held by the shared cache.
             if (!isNewLoadMode)
             {
-                if (MovieEntity != null)
+                if (MovieEntity != null && !usesCache)
                 {
                     MovieEntity.Images.Clear();
                     MovieEntity.Sprites.Clear();
