@@ -684,7 +684,8 @@ namespace Svga
                         {
                             SetImage(bytes, attrData.skey);
                         }
-                        if (!string.IsNullOrEmpty(attrData.data.title))
+                        // Both go under the same key, so the title is used only without a picture.
+                        else if (!string.IsNullOrEmpty(attrData.data.title))
                         {
                             SetText(attrData.skey, attrData.data.title, attrData.data.color, attrData.data.size);
                         }
