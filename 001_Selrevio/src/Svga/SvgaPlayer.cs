@@ -1025,15 +1025,9 @@ namespace Svga
         private void PackageTextureToAtlas(int atlasMaxSize)
         {
             // Only images that are packed get an entry here. Sprites whose key is missing are
-            // skipped everywhere else.
-            if (m_arrAtlasInfo == null)
-            {
-                m_arrAtlasInfo = new Dictionary<string, TextInfo>();
-            }
-            else
-            {
-                m_arrAtlasInfo.Clear();
-            }
+            // skipped everywhere else. A new dictionary each time, as the previous one can be held
+            // by a cache entry.
+            m_arrAtlasInfo = new Dictionary<string, TextInfo>();
 
             if (MovieEntity == null) return;
             MapField<string, ByteString> imageDic = MovieEntity?.Images;
