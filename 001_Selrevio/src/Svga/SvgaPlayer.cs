@@ -1297,6 +1297,7 @@ namespace Svga
         /// </summary>
         public void Clear()
         {
+            var usesCache = cache != null;
             scaleList.Clear();
             webReader?.Stop();
             cache?.RemoveUser(this);
@@ -1306,11 +1307,11 @@ namespace Svga
             InflatedBytes = null;
             _subSpritesList.Clear();
             ReplaceImages?.Clear();
-            // In the new mode the MovieEntity belongs to the shared cache, so it is left
-            // untouched, and children are only hidden so InitialViewNew can reuse them.
+            // A MovieEntity that a cache holds is left untouched, and in the new mode children are
+            // only hidden so InitialViewNew can reuse them.
             if (!isNewLoadMode)
             {
-                if (MovieEntity != null)
+                if (MovieEntity != null && !usesCache)
                 {
                     MovieEntity.Images.Clear();
                     MovieEntity.Sprites.Clear();
