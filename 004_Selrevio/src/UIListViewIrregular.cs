@@ -183,6 +183,14 @@ public class UIListViewIrregular : MonoBehaviour
             for (int i = 0; i < mCurMonoList.Count; i++)
             {
                 Mono = mCurMonoList[i];
+                if (Mono == null)
+                {
+                    // A pending entry swapped out while scrolling is dropped here and queued to be
+                    // built again so its size gets measured.
+                    ResetOneItem(Mono.Index);
+                    waitRemoveIndexs.Add(i);
+                    continue;
+                }
                 if (Mono != null && Mono.IsOK())
                 {
                     //排版
@@ -213,6 +221,7 @@ public class UIListViewIrregular : MonoBehaviour
                         RectTransform Trs = (RectTransform)mInfoLst[Mono.Index].Trs;
 
                         Empty.parent = Trs.parent;
+                        Empty.SetSiblingIndex(Trs.GetSiblingIndex());
                         Trs.parent = null;
 
                         Empty.anchoredPosition3D = new Vector3(Trs.anchoredPosition3D.x, Trs.anchoredPosition3D.y, 0);
