@@ -24,8 +24,8 @@ public class AliYunOssSquareFileUploader
     static AliyunConfig clientConfig;
     
     /// <summary>
-    /// Clears init, then polls every 20 ms. A token response with StatusCode "200", or one that
-    /// fails to parse, sets init and ends the wait.
+    /// Clears init, then polls every 20 ms. Any token response, whatever its StatusCode, or one
+    /// that fails to parse, sets init and ends the wait.
     /// </summary>
     public static async Task Init()
     {
@@ -53,11 +53,11 @@ public class AliYunOssSquareFileUploader
         {
             AliyunConfig token = JsonConvert.DeserializeObject<AliyunConfig>(json);
             // StatusCode is compared as the string "200". Any other value keeps the previous
-            // config and leaves init false.
+            // config but still ends the wait.
             if (token.StatusCode != "200")
             {
                 Debugger.LogWarning("Init error = " + json);
-                init = false;
+                init = true;
             }
             else
             {
@@ -99,6 +99,7 @@ public class AliYunOssSquareFileUploader
         if (config == null)
         {
             Debugger.LogWarning("UploadFile no credentials");
+            resultAction?.Invoke(null);
             return;
         }
         // Rebuilt whenever a later Init has replaced config, otherwise reused.
@@ -131,6 +132,7 @@ public class AliYunOssSquareFileUploader
         catch (Exception e)
         {
             Debugger.LogError(e.Message);
+            resultAction?.Invoke(null);
         }
     }
 
@@ -195,18 +197,20 @@ public class AliYunOssSquareFileUploader
 
 
                 Debugger.Log("带有进度本地文件上传成功 " + putObjectResult);
-                // Runs only on success and passes the object key, not a URL. Failures are only
-                // logged, and resultAction is not called.
+                // Passes the object key, not a URL, on success. Failures are logged and
+                // resultAction receives null.
                 resultAction?.Invoke(putObjectRequest.Key);
             }
         }
         catch (OssException ex)
         {
             Debugger.LogException(ex);
+            resultAction?.Invoke(null);
         }
         catch (Exception ex)
         {
             Debugger.LogException(ex);
+            resultAction?.Invoke(null);
         }
         finally
         {

@@ -195,6 +195,16 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
                 }
             }, (uploadedPath) =>
             {
+                // A failed upload reports null: the batch stops and is not published.
+                if (uploadedPath == null)
+                {
+                    lock (LockObject)
+                    {
+                        isUpload = false;
+                        UploadProgress = 0;
+                    }
+                    return;
+                }
                 receiveCount++;
                 Debugger.Log("UploadMediaAttachment success postCount:" + postCount + " receiveCount:" + receiveCount);
                 // Only the last completion of the batch touches the flags. With an empty mediaList

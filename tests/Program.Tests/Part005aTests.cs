@@ -55,4 +55,33 @@ public class Part005aTests
             LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_ShopBuySuccess", onBought);
         }
     }
+
+    [Fact]
+    public void SquareUpload_AnUploadWhoseTokenIsRefusedReportsItsFailure()
+    {
+        using var engine = new TestEngine();
+        using var web = TestEngine.Serve(call =>
+        {
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"StatusCode\":\"403\"}");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out string host);
+        string tokenHost = AliYunOssSquareFileUploader.Config.GetSecurityToken;
+        AliYunOssSquareFileUploader.Config.GetSecurityToken = host + "/upload/getOssToken?format=json";
+        try
+        {
+            new GameObject("Timers").AddComponent<TimerManager>();
+            string file = System.IO.Path.Combine(engine.Dir, "Persistent", "post.png");
+            System.IO.File.WriteAllText(file, "png");
+            bool reported = false;
+            string key = "";
+            AliYunOssSquareFileUploader.UploadFile(file, "attachment/image", null, k => { key = k; reported = true; },
+                new AliYunOssSquareFileUploader.AttachmentMediaData());
+            Assert.True(engine.RunUntil(() => reported, 100000), string.Join("\n", engine.Log));
+            Assert.Null(key);
+        }
+        finally
+        {
+            AliYunOssSquareFileUploader.Config.GetSecurityToken = tokenHost;
+        }
+    }
 }
