@@ -72,6 +72,10 @@ public abstract class BaseRankTopThreeItem : MonoBehaviour
 
         HotUtils.LoadTexture2D(url, (tex) =>
         {
+            if (this == null || _Material == null)
+            {
+                return;
+            }
             _Material.SetTexture("_CharacterCaptureTex", tex);
             _RawImgHalfIcon.gameObject.SetActive(true);
         });
