@@ -102,6 +102,10 @@ public abstract class RankSelf : MonoBehaviour
         // previous state.
         HotUtils.LoadTexture2D(url, (tex) =>
         {
+            if (this == null || _Material == null)
+            {
+                return;
+            }
             _Material.SetTexture("_CharacterCaptureTex", tex);
             _RawHalfIcon.gameObject.SetActive(true);
         });
