@@ -337,9 +337,15 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
 
         if (!string.IsNullOrEmpty(infoData.vipicon))
         {
+            Level.GetComponent<UIImage>().enabled = true;
             HttpLoad.inst.LoadGif(
                 infoData.vipicon,
                 Level.GetComponent<UIImage>(), null);
+        }
+        else
+        {
+            Level.GetComponent<UIImage>().sprite = null;
+            Level.GetComponent<UIImage>().enabled = false;
         }
 
         SetNameEffect(roleName.GetComponent<UIText>(), infoData.color
