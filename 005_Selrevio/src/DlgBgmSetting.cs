@@ -129,13 +129,13 @@ public class DlgBgmSetting : DlgBase
     private void OnNextBtnClick(int arg1, object arg2)
     {
         Debugger.Log("OnNextBtnClick");
-        TW_MusicPlayerMod.Inst.ClickResume();
+        TW_MusicPlayerMod.Inst.PlayByOffset(1);
     }
 
     private void OnLastBtnClick(int arg1, object arg2)
     {
         Debugger.Log("OnLastBtnClick");
-        TW_MusicPlayerMod.Inst.ClickResume();
+        TW_MusicPlayerMod.Inst.PlayByOffset(-1);
     }
 
 
