@@ -479,7 +479,20 @@ public class DlgPrivateMsg : DlgBase
                     ? cmsg.CustomContent.ToString().Replace("\\r\\n", "")
                     : cmsg.Extention;
                 Debugger.Log($"kNIMMessageTypeCustom={extStr}");
-                NimMsgResponse rsp = JsonConvert.DeserializeObject<NimMsgResponse>(extStr);
+                NimMsgResponse rsp = null;
+                try
+                {
+                    rsp = JsonConvert.DeserializeObject<NimMsgResponse>(extStr);
+                }
+                catch (Exception e)
+                {
+                    Debugger.LogError("kNIMMessageTypeCustom parse failed: " + e.Message);
+                }
+                // A payload that does not parse is skipped.
+                if (rsp == null)
+                {
+                    continue;
+                }
                 if (rsp.type != 11
                     && rsp.type != 13
                     && rsp.type != 14
