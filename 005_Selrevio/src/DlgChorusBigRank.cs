@@ -263,15 +263,15 @@ public class DlgChorusBigRank : DlgBase
         _ScrollViewMove.MoveToItem(tran, 5);
     }
     /// <summary>
-    /// Rows always go to the current song page, so _CurrentTabIndex must be a song index when they
-    /// arrive.
+    /// Rows are routed to the song page that holds them, so a reply for one page fills only its
+    /// own rows.
     /// </summary>
     private void _OnItemUpdate(int a, object b)
     {
         var objs = b as object[];
         var index = (int)objs[0];
         var tran = (Transform)objs[1];
-        _PageViews[_CurrentTabIndex].SetItem(tran, index);
+        tran.GetComponentInParent<ChorusRankPageView>().SetItem(tran, index);
     }
     private void _OnTotalRankItemUpdate(int a, object b)
     {
