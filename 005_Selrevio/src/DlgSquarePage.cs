@@ -390,7 +390,7 @@ public class DlgSquarePage : DlgBase
         Showloading(false);
         if (a)
         {
-            if (loadMode > 0)
+            if (loadMode > 0 && m_hotList != null)
             {
                 // Requires an earlier successful refresh for this navId, which sets the key to 0.
                 // The page index advances even when the response brings no posts.
