@@ -204,8 +204,8 @@ public class ImageViewer : MonoBehaviour
         {
             //判断按下的时机
             lastPointerCount = pointerPosList.Count;
-            draging = false; //鼠标按下时两种状态都初始化
-            pitching = pitching && pointerUp && !pointerDown; //仅抬起部分指针时保留捏合状态
+            draging = draging && pointerUp && !pointerDown; //仅抬起部分指针时保留拖拽和捏合状态
+            pitching = pitching && pointerUp && !pointerDown;
 
             lastPointerState = center;
             pitchCenterPos = new Vector2(lastPointerState.x, lastPointerState.y); //捏合状态下的中心位置作为按下中心
