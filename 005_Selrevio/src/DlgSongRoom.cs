@@ -341,6 +341,7 @@ public class DlgSongRoom : DlgSimpleRoom
         var msg = (Selrevio.Msg80)list; 
         Debugger.Log("OnReceiveSongState 播放状态 " + JsonConvert.SerializeObject(msg));
         hadGetSongLrc = true;
+        _IsSelfSinger = false;
         if (msg.singer_uid == Store.userData.uid.ToString())
         {
             _IsSelfSinger = true;
