@@ -35,6 +35,7 @@ public class PrivateMsgCellView : MonoBehaviour
     private bool boxGiftLoaded = false;
     private bool imageMsgImgLoaded = false;
     private bool giftMsgImgLoaded = false;
+    private RectOffset panelPadding;
     /// <summary>
     /// Holds the last cellType passed to SetData. Zero makes OnEnable skip all deferred loads.
     /// </summary>
@@ -116,6 +117,12 @@ public class PrivateMsgCellView : MonoBehaviour
             Transform bottomTr = relatedGameObject[9].transform;
             GameObject gameInvite = relatedGameObject[10].gameObject;
             GameObject extendMsgJumpToRoom = relatedGameObject[11].gameObject;
+            gameInvite.SetActive(false);
+            if (extendMsgJumpToRoom != null) extendMsgJumpToRoom.SetActive(false);
+            var panelLayout = panelRectTrsf.GetComponent<HorizontalLayoutGroup>();
+            if (panelPadding == null) panelPadding = new RectOffset(panelLayout.padding.left, panelLayout.padding.right, panelLayout.padding.top, panelLayout.padding.bottom);
+            panelLayout.padding.left = panelPadding.left;
+            panelLayout.padding.right = panelPadding.right;
 
             // Index 8 serves two roles. On a sent message it is the refused marker; on a received
             // audio clip it is the unplayed dot.
@@ -165,13 +172,13 @@ public class PrivateMsgCellView : MonoBehaviour
                 bottomTr.gameObject.SetActive(false);
             }
 
+            panelRectTrsf.GetComponent<Button>().onClick.RemoveAllListeners();
             if (cellData.nimMsg.MessageType == NIMMessageType.kNIMMessageTypeText)
             {
                 var content = (cellData.nimMsg as NIMTextMessage)?.TextContent;
                 content = EmojiHelper.ReplaceEmojiToTMPText(content);
                 msgTextTMP.fontSize = 34f;
                 msgTextTMP.SetText(content);
-                panelRectTrsf.GetComponent<Button>().onClick.RemoveAllListeners();
             }
             else if (cellData.nimMsg.MessageType == NIMMessageType.kNIMMessageTypeAudio)
             {
@@ -426,11 +433,14 @@ public class PrivateMsgCellView : MonoBehaviour
                 var beanAnim = JsonConvert.DeserializeObject<NimMsgExtitonOpenSendResponse>(msgJson);
                 if(beanAnim!=null && ( beanAnim.type==13 || beanAnim.type==14)) 
                 {
-                    // Destroy takes effect at the end of the frame.
+                    // Destroy takes effect at the end of the frame, so each old row is hidden first
+                    // and the layout rebuild below does not measure it.
                     for (var i = bottomTr.transform.childCount - 1; i >= 0; i--)
                     {
                         // 销毁当前索引下的子对象
-                        Destroy(bottomTr.transform.GetChild(i).gameObject);
+                        var child = bottomTr.transform.GetChild(i).gameObject;
+                        child.SetActive(false);
+                        Destroy(child);
                     }
                     foreach (var item in beanAnim.data)
                         {
@@ -562,6 +572,8 @@ public class PrivateMsgCellView : MonoBehaviour
             // midTime is empty. Tips, 2000 extended image cards and custom notices also use this
             // row.
             UIText chatTime = relatedGameObject[0].GetComponent<UIText>();
+            chatTime.gameObject.SetActive(true);
+            relatedGameObject[1].SetActive(false);
             if (cellData.nimMsg == null)
             {
                 // 时间分割
