@@ -206,12 +206,12 @@ public class WKPrivateMsgCellView : MonoBehaviour
                 giftMsg.gameObject.SetActive(false);
                 LogDelete.gameObject.SetActive(false);                
             }
+            panelRectTrsf.GetComponent<Button>().onClick.RemoveAllListeners();
             if (nimMsgType == WKNIMMessageType.kNIMMessageTypeText)
             {
                 var finalStr = EmojiHelper.ReplaceEmojiToTMPText((cellData.nimMsg as WKNIMTextMessage)?.TextContent);
                 msgText.fontSize = 40;
                 msgText.SetText(finalStr);                                            
-                panelRectTrsf.GetComponent<Button>().onClick.RemoveAllListeners();
             }
             else if (nimMsgType == WKNIMMessageType.kNIMMessageTypeAudio)
             {
