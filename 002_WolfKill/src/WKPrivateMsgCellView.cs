@@ -423,6 +423,9 @@ public class WKPrivateMsgCellView : MonoBehaviour
                         //清理之前的item
                         for (int i = LogDelete.transform.childCount - 1; i >= 0; i--)
                         {
+                            // Hidden first, as Destroy waits for the frame end and the rebuild
+                            // below would still measure the row.
+                            LogDelete.transform.GetChild(i).gameObject.SetActive(false);
                             UnityEngine.Object.Destroy(LogDelete.transform.GetChild(i).gameObject);
                         }
                         //item
