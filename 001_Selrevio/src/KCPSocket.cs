@@ -213,7 +213,14 @@ public class KCPSocket
             catch (Exception ex)
             {
                 Debugger.LogError("Thread_Recv() " + ex.Message + "\n" + ex.StackTrace);
-                Thread.Sleep(10);
+                try
+                {
+                    Thread.Sleep(10);
+                }
+                catch (ThreadInterruptedException)
+                {
+                    // Dispose wakes the thread here; the loop then sees m_IsRunning false and ends.
+                }
             }
         }
         Debugger.Log("Thread_Recv() End!");
