@@ -217,20 +217,7 @@ public class UIListViewIrregular : MonoBehaviour
                     {
                         // The placeholder takes over the position and size so the layout keeps the
                         // gap. The real object is then destroyed.
-                        RectTransform Empty = PopTrs();
-                        RectTransform Trs = (RectTransform)mInfoLst[Mono.Index].Trs;
-
-                        Empty.parent = Trs.parent;
-                        Empty.SetSiblingIndex(Trs.GetSiblingIndex());
-                        Trs.parent = null;
-
-                        Empty.anchoredPosition3D = new Vector3(Trs.anchoredPosition3D.x, Trs.anchoredPosition3D.y, 0);
-                        Empty.localScale = new Vector3(1, 1, 1);
-                        Empty.sizeDelta = new Vector2(mInfoLst[Mono.Index].Size.x, mInfoLst[Mono.Index].Size.y);
-
-                        mInfoLst[Mono.Index].Trs = Empty.transform;
-
-                        GameObject.Destroy(Trs.gameObject);
+                        GameObject.Destroy(ShowPlaceholder(mInfoLst[Mono.Index]).gameObject);
 
                         Debug.Log("不可见=" + Mono.Index.ToString());
                     }
