@@ -180,7 +180,7 @@ public class TW_GameMod : IxsaRa.ModuleBase<TW_GameMod>
                 UIHallUtils.ShowMessageBox("段位晋升", "段位不足，是否参与答题晋升？", () => { RALBETOR.OpenWebView(info.h5_url); }, "");
             }
         }
-        else if (responce.canJoin == 0)
+        else if (info.canJoin == 0)
         {
             if (!string.IsNullOrEmpty(responce.error_msg))
             {
@@ -191,7 +191,7 @@ public class TW_GameMod : IxsaRa.ModuleBase<TW_GameMod>
                 UIHallUtils.ShowToast("该游戏桌暂无法加入");
             }
         }
-        else if (responce.canJoin == 2)
+        else if (info.canJoin == 2)
         {
             UIHallUtils.ShowMessageBox("提示", info.title, () =>
             {
@@ -203,7 +203,7 @@ public class TW_GameMod : IxsaRa.ModuleBase<TW_GameMod>
         {
             UIHallUtils.ShowToast("段位不足，请参与答题晋升");
         }
-        else if (responce.canJoin == 4)
+        else if (info.canJoin == 4)
         {
             // An empty JSON array means no dialog is shown at all.
             if (info.button.ToString() != "[]")
