@@ -781,6 +781,7 @@ public class TW_GameUpdateMod : IxsaRa.ModuleBase<TW_GameUpdateMod>
                 GetRanCdnUrl();
                 downloadURL = AppConst.downloadURL + AppConst.ms_resVer.ToString() + "/";
                 Debugger.LogError("更换地址==" + downloadURL);
+                w3.mzCurDownLoadFileName = Df.name;
                 w3.w3.DownLoadFileCompleted = OnLoad;
                 w3.w3.DownLoadFileAsync(downloadURL, Df.name, AppConst.resourcesPath + "/Download", mLimitSpeed);
                 Debugger.Log("<Download> 下载文件损坏：" + Df.name);
@@ -824,7 +825,7 @@ public class TW_GameUpdateMod : IxsaRa.ModuleBase<TW_GameUpdateMod>
                 w3.w3.DownLoadFileCompleted = OnLoad;
                 w3.w3.DownLoadFileAsync(downloadURL, Df.name, AppConst.resourcesPath + "/Download", mLimitSpeed);
             }
-            else
+            else if (downloadList.Count == 0 && w3_lst.TrueForAll(x => x.mzCurDownLoadFileName == ""))
             {
                 // All files are verified: the remote version becomes local, the timer stops and
                 // the final record is saved.
@@ -927,6 +928,7 @@ public class TW_GameUpdateMod : IxsaRa.ModuleBase<TW_GameUpdateMod>
         downloadURL = "";
         netCheckDTime = 0;
         curDloadSize = 0;
+        mIsUpdateIng = false;
 
     }
     int mLimitSpeed = 0;

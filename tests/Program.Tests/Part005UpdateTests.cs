@@ -95,4 +95,46 @@ public class Part005UpdateTests
             Assert.DoesNotContain(engine.Log, l => l.Contains("ResUpdateFinish"));
         }
     }
+
+    [Fact]
+    public void TheGameUpdateFinishesOnlyWhenEveryParallelDownloadIsInPlace()
+    {
+        using (var engine = new TestEngine())
+        {
+            string dir = Path.Combine(engine.Dir, "UpdateServer");
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            Directory.CreateDirectory(dir);
+            // Two of the game's files the package lacks: the hall's two downloaders fetch them
+            // at once, and the queue is empty when the first is done.
+            File.WriteAllBytes(Path.Combine(dir, "res_wolfkill_a"), Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray());
+            File.WriteAllBytes(Path.Combine(dir, "res_wolfkill_b"), Enumerable.Range(0, 900000).Select(i => (byte)(i * 7)).ToArray());
+            Part005bTests.UIScene();
+            // The file list the start's update took from the server.
+            Directory.CreateDirectory(AppConst.resourcesPath);
+            File.WriteAllText(AppConst.resourcesPath + "filelist", FileList.Of(dir, "*"));
+            int port = TestEngine.FreePort();
+            using (new HallServer(port) { UpdateDir = dir })
+            {
+                AppConst.webVersionHost = "http://127.0.0.1:" + port + "/version/";
+                AppConst.downloadURL = "http://127.0.0.1:" + port + "/update/android-test/";
+                // Bundles read, as a release build reads them (no index of the bundles asked for).
+                AppConst.resourceMode = 1;
+                AppConst.devModel = 0;
+                try
+                {
+                    var update = new TW_GameUpdateMod();
+                    update.Init();
+                    update.StartUpdate("wolfkill", "wkhavedownloadres");
+                    // The record is written as the downloads start; the update runs until it finishes.
+                    Assert.True(engine.RunUntil(() => { System.Threading.Thread.Sleep(2); return File.Exists(AppConst.resourcesPath + "wkhavedownloadres.txt") && !update.mIsUpdateIng; }, 100000));
+                }
+                finally
+                {
+                    AppConst.Init();
+                }
+            }
+            Assert.Equal(File.ReadAllBytes(Path.Combine(dir, "res_wolfkill_a")), File.ReadAllBytes(AppConst.resourcesPath + "res_wolfkill_a"));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(dir, "res_wolfkill_b")), File.ReadAllBytes(AppConst.resourcesPath + "res_wolfkill_b"));
+        }
+    }
 }
