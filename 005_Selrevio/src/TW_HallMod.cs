@@ -403,7 +403,9 @@ public class TW_HallMod : ModuleBase<TW_HallMod>
                                 HttpRequestUtil.AsyncGet(string.Format(Const.LE_API_Hall.GetWKCanJointData, Singleton<TW_RoomMod>.Inst.Cid, cid), string.Empty, (ret) =>
                                 {
                                     NetResponse response = JsonConvert.DeserializeObject<NetResponse>(ret);
+                                    if (response.error != 0) return;
                                     List<WKCanJoinData> dataList = JsonConvert.DeserializeObject<List<WKCanJoinData>>(response.data.ToString());
+                                    if (dataList.Count == 0) return;
                                     WKCanJoinData data = dataList[0];
                                     Singleton<TW_GameMod>.Inst.IntoGame(data);
                                 });
