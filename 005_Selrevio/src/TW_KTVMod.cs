@@ -134,7 +134,7 @@ public class TW_KTVMod: IxsaRa.ModuleBase<TW_KTVMod>, IApplicationPause
         // Must run before GetConsoleData, because its callback reads _KTVConsoleLocalData.
         LoadKTVConsoleLocalData();
         Module<TW_KTVMod>.Inst.GetConsoleData((KTVSettingData data) => {
-            _KTVSettingData = data;
+            _KTVSettingData = data ?? new KTVSettingData();
 
             Module<TW_MusicPlayerMod>.Inst.AdjustVolume(_KTVConsoleLocalData.BGMVolume);
             // PersonVolume is stored as mic value divided by 400 and scaled back here. Example:
