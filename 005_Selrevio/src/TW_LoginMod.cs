@@ -213,13 +213,13 @@ public class TW_LoginMod : ModuleBase<TW_LoginMod>
     {
         HttpRequestUtil.AsyncGet(Selrevio.Const.LE_API_Hall.GET_CARD_CHECK, "", (json) =>
         {
-            var rm = JsonConvert.DeserializeObject<RootMessageResponse>(json);
+            var rm = string.IsNullOrEmpty(json) ? null : JsonConvert.DeserializeObject<RootMessageResponse>(json);
             // Any nonzero error, not only 1, leaves the card unchecked.
-            if(rm.error == 0)
+            if(rm != null && rm.error == 0)
             {
                 playerCardChecked = true;
             }
-            else if (rm.error == 1)
+            else if (rm != null && rm.error == 1)
             {
                 playerCardChecked = false;
             }
@@ -268,7 +268,9 @@ public class TW_LoginMod : ModuleBase<TW_LoginMod>
         // Blocking POST; returns true only when the server answers code 0 and the cookie container
         // then holds an Selrevio_Passport cookie. env is 1 for dev builds and 0 otherwise.
         var json = HttpRequestUtil.POST(Const.LE_API_Hall.OAUTH, string.Format("openid={0}&unionid={1}&token={2}&name={3}&iconurl={4}&appname={5}&type={6}&env={7}",
-             openId, unionId, token, userName, userIcon, appName, "applogin", AppConst.IS_DEV ? 1 : 0));
+             Uri.EscapeDataString(openId ?? ""), Uri.EscapeDataString(unionId ?? ""), Uri.EscapeDataString(token ?? ""),
+             Uri.EscapeDataString(userName ?? ""), Uri.EscapeDataString(userIcon ?? ""), Uri.EscapeDataString(appName ?? ""),
+             "applogin", AppConst.IS_DEV ? 1 : 0));
         var ret = JsonConvert.DeserializeObject<LoginResponse>(json);
         if (ret.code == 0)
         {

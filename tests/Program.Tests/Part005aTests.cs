@@ -84,4 +84,18 @@ public class Part005aTests
             AliYunOssSquareFileUploader.Config.GetSecurityToken = tokenHost;
         }
     }
+
+    [Fact]
+    public void CardCheck_AFailedCheckStillHandsOnToTheCallersStep()
+    {
+        using var engine = new TestEngine();
+        new GameObject("Timers").AddComponent<TimerManager>();
+        using var web = TestEngine.Serve(call => call.Response.StatusCode = 500, out AppConst.apiHost);
+        bool answered = false;
+
+        IxsaRa.Singleton<TW_LoginMod>.Inst.GetCardCheck(() => answered = true);
+
+        Assert.True(engine.RunUntil(() => answered, 100000), string.Join("\n", engine.Log));
+        Assert.False(IxsaRa.Singleton<TW_LoginMod>.Inst.playerCardChecked);
+    }
 }
