@@ -739,6 +739,7 @@ public class TW_MainUpdateMod : IxsaRa.ModuleBase<TW_MainUpdateMod>
                         }
                         WriteDloadFile();
                         mIsUpdateIng = false;
+                        mzCurDownLoadFileName = "";
 
                         LE_Single<LE_Event_Mgr>.Get().DispatchEvent(EVENT_ResUpdateFinish, true);
                         return;
@@ -822,6 +823,7 @@ public class TW_MainUpdateMod : IxsaRa.ModuleBase<TW_MainUpdateMod>
         netCheckDTime = 0;
         curDloadSize = 0;
         mzCurDownLoadFileName = "";
+        mIsUpdateIng = false;
     }
 
     public override void Init()
