@@ -193,7 +193,7 @@ public class TW_MidPageMod : ModuleBase<TW_MidPageMod>
 
     public void MidPageQuickStart(int navId, int typeId, Action<MidPageQuickStartData> callback)
     {
-        HttpRequestUtil.AsyncGet(Const.LE_API_Hall.ChatroomMidPageQuick, string.Format("&typeid={0}&typeid={1}", navId, typeId), (json) =>
+        HttpRequestUtil.AsyncGet(Const.LE_API_Hall.ChatroomMidPageQuick, string.Format("&navid={0}&typeid={1}", navId, typeId), (json) =>
         {
             // There is no empty-response check here. A non-zero error runs no callback, since this
             // method takes no failCallBack.
