@@ -98,14 +98,11 @@ public class TW_MyMod : ModuleBase<TW_MyMod>
             Debugger.Log("MyUserInfo===" + json);
             RootResponse root = JsonConvert.DeserializeObject<RootResponse>(json);
 
-            if (root != null)
+            // An empty reply or a non-zero error returns without dispatching UI_GetMyUserInfo, which
+            // leaves the previous MyUserInfoResponse in place.
+            if (root == null || root.error != 0)
             {
-                // A non-zero error returns without dispatching UI_GetMyUserInfo, which leaves the
-                // previous MyUserInfoResponse in place.
-                if (root.error != 0)
-                {
-                    return;
-                }
+                return;
             }
 
             this.MyUserInfoResponse = JsonConvert.DeserializeObject<MyUserInfoResponse>(root.data.ToString());
@@ -382,7 +379,7 @@ public class TW_MyMod : ModuleBase<TW_MyMod>
 
                 RootResponse root = JsonConvert.DeserializeObject<RootResponse>(json);
 
-                if (root.error == 0)
+                if (root != null && root.error == 0)
                 {
                     var result = JsonConvert.DeserializeObject<List<FootListResponse>>(root.data.ToString());
 
@@ -714,8 +711,8 @@ public class TW_MyMod : ModuleBase<TW_MyMod>
     public async void UpdateUserInfo(string type, string value, Action<bool, string> callback)
     {
         string url = Const.LE_API_Hall.UpdateInfo;
-        // type and value are concatenated without encoding, so they must not contain '&' or '='.
-        string param = "format=json" + "&type=" + type + "&value=" + value + "&";
+        // type is concatenated without encoding, so it must not contain '&' or '='; value is percent-encoded.
+        string param = "format=json" + "&type=" + type + "&value=" + UrlEncoder.Create().Encode(value) + "&";
 
         var request = await HttpRequestUtil.POSTAsync(url,param);
 

@@ -98,4 +98,40 @@ public class Part005aTests
         Assert.True(engine.RunUntil(() => answered, 100000), string.Join("\n", engine.Log));
         Assert.False(IxsaRa.Singleton<TW_LoginMod>.Inst.playerCardChecked);
     }
+
+    [Fact]
+    public void Footprints_AFailedPageEndsThePagingAndHandsOnWhatCame()
+    {
+        using var engine = new TestEngine();
+        new GameObject("Timers").AddComponent<TimerManager>();
+        int pages = 0;
+        using var web = TestEngine.Serve(call => { pages++; call.Response.StatusCode = 500; }, out AppConst.apiHost);
+        System.Collections.Generic.List<FootListResponse> list = null;
+
+        TW_MyMod.Inst.GetFullFootList(30, l => list = l);
+
+        Assert.True(engine.RunUntil(() => list != null, 100000), string.Join("\n", engine.Log));
+        Assert.Empty(list);
+        Assert.Equal(1, pages);
+    }
+
+    [Fact]
+    public void ProfileEdit_TheTextTypedReachesTheServerWhole()
+    {
+        using var engine = new TestEngine();
+        string value = null;
+        using var web = TestEngine.Serve(call =>
+        {
+            using var reader = new System.IO.StreamReader(call.Request.InputStream);
+            value = System.Web.HttpUtility.ParseQueryString(reader.ReadToEnd())["value"];
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"error\":0,\"error_msg\":\"\"}");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out AppConst.apiHost);
+        bool? saved = null;
+
+        TW_MyMod.Inst.UpdateUserInfo("desc", "Tea & cake = 2 + 1, 100% #1", (ok, _) => saved = ok);
+
+        Assert.True(engine.RunUntil(() => saved != null, 100000), string.Join("\n", engine.Log));
+        Assert.Equal("Tea & cake = 2 + 1, 100% #1", value);
+    }
 }
