@@ -43,6 +43,7 @@ public class TW_NimMod : ModuleBase<TW_NimMod>
     public int AnnounceUnread;
     public int SystemMsgUnread;
     public int FilterUnReadCount;
+    private Dictionary<string, int> mFilterUnreadDict = new Dictionary<string, int>();
     public int NimUnreadCount;
     public int RealUnReadCount {
         get {
@@ -144,6 +145,7 @@ public class TW_NimMod : ModuleBase<TW_NimMod>
 
         AnnounceUnread = 0;
         FilterUnReadCount = 0;
+        mFilterUnreadDict.Clear();
         IsLogin = false;
         base.Clear();
         Debugger.Log("TW_NimMod Clear");
@@ -639,9 +641,12 @@ public class TW_NimMod : ModuleBase<TW_NimMod>
     void UpdateContactInfo(string sessionId, int unreadCount, string msgId, NIM.NIMMessageType msgType, long msgTimestamp, string content, bool needGetCard = false, NIM.Session.SessionInfo sessionInfo = null) {
         if (IsFilterContact(sessionInfo)) {
             // Hidden sessions add their unread count so RealUnReadCount can subtract it.
-            // FilterUnReadCount is reset only in Clear, and every update for a hidden session adds
-            // its count again.
-            FilterUnReadCount += unreadCount;
+            // Each hidden session contributes only its latest count, and FilterUnReadCount is
+            // reset in Clear.
+            string filterKey = sessionId ?? string.Empty;
+            mFilterUnreadDict.TryGetValue(filterKey, out var oldFilterCount);
+            mFilterUnreadDict[filterKey] = unreadCount;
+            FilterUnReadCount += unreadCount - oldFilterCount;
             return;
         }
 
@@ -742,13 +747,17 @@ public class TW_NimMod : ModuleBase<TW_NimMod>
     /// </summary>
     /// <param name="card"></param>
     void UpdateContactsCards(NIM.User.UserNameCard card) {
-        var uid = card.AccountId;
-        mContacts[uid].card = card;
+        NIM.Dispatcher.QueueOnMainThread(() => {
+            var uid = card.AccountId;
+            if (mContacts.TryGetValue(uid, out var ctx)) {
+                ctx.card = card;
+            }
 
-        //收缓存起来
-        mUserCardDict[uid] = card;
+            //收缓存起来
+            mUserCardDict[uid] = card;
 
-        if (!kTurnOffWKEvent) LE_Single<LE_Event_Mgr>.Get().DispatchEvent("REFRESH_USER_NICKNAME_DICT", new object[] { uid, card.NickName });
+            if (!kTurnOffWKEvent) LE_Single<LE_Event_Mgr>.Get().DispatchEvent("REFRESH_USER_NICKNAME_DICT", new object[] { uid, card.NickName });
+        });
     }
 
     /// <summary>
@@ -1008,8 +1017,8 @@ public class TW_NimMod : ModuleBase<TW_NimMod>
     }
 
     void SendTxtMsgWITHFilteredTextMsg(NIMTextMessage msg, bool isWk) {
-        // The text is appended to the query string as typed.
-        HttpRequestUtil.AsyncGet(Const.LE_API_Hall.MsgFilterUrl + "&uid=" + msg.ReceiverID + "&text=" + msg.TextContent + "&type=text", (json) => {
+        // The text is escaped and appended to the query string.
+        HttpRequestUtil.AsyncGet(Const.LE_API_Hall.MsgFilterUrl + "&uid=" + msg.ReceiverID + "&text=" + Uri.EscapeDataString(msg.TextContent ?? string.Empty) + "&type=text", (json) => {
             Debugger.Log("[alex] FilteredTextMsg：" + json);
             MsgFilterResponse response = JsonConvert.DeserializeObject<MsgFilterResponse>(json);
             if (response.error == 0) {
@@ -1232,8 +1241,9 @@ public class TW_NimMod : ModuleBase<TW_NimMod>
         else {
             IxsaRa.Singleton<TW_NimMod>.Inst.QueryUserCard(id.ToString(), card => {
                 NIM.Dispatcher.QueueOnMainThread(() => {
-                    if (card != null) {
+                    if (card != null && !string.IsNullOrEmpty(card.NickName)) {
                         _title = card.NickName;
+                        LE_Single<LE_Event_Mgr>.Get().DispatchEvent("SET_PRIVATE_CHAT_SENDER_NAME", _title);
                     }
                 });
             });

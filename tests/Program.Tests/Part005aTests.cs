@@ -134,4 +134,23 @@ public class Part005aTests
         Assert.True(engine.RunUntil(() => saved != null, 100000), string.Join("\n", engine.Log));
         Assert.Equal("Tea & cake = 2 + 1, 100% #1", value);
     }
+
+    [Fact]
+    public void PrivateChat_TheTextTypedReachesTheFilterWhole()
+    {
+        using var engine = new TestEngine();
+        new GameObject("Timers").AddComponent<TimerManager>();
+        string text = null;
+        using var web = TestEngine.Serve(call =>
+        {
+            text = System.Web.HttpUtility.ParseQueryString(call.Request.Url.Query)["text"];
+            byte[] body = System.Text.Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(new { error = 0, data = new { text } }));
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out AppConst.apiHost);
+
+        IxsaRa.Singleton<TW_NimMod>.Inst.SendTextMsg("Tea & cake = 2 + 1, 100% #1", "10001");
+
+        Assert.True(engine.RunUntil(() => text != null, 100000), string.Join("\n", engine.Log));
+        Assert.Equal("Tea & cake = 2 + 1, 100% #1", text);
+    }
 }
