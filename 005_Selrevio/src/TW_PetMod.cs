@@ -125,7 +125,7 @@ public class TW_PetMod : ModuleBase<TW_PetMod>
 	// 用付费的方式修改宠物昵称
 	public async void RenameByPaid(string name, int nameEdited)
 	{
-		string baseUrl = string.Format(LE_API_Hall.PetRenameByPaid, Singleton<TW_RoomMod>.Inst.Cid, name, nameEdited);
+		string baseUrl = string.Format(LE_API_Hall.PetRenameByPaid, Singleton<TW_RoomMod>.Inst.Cid, Uri.EscapeDataString(name), nameEdited);
 		Debugger.Log("RenameByPaid request:" + baseUrl);
 		string responseText = await HttpUtil.AsyncGet2(baseUrl);
 		Debugger.Log("RenameByPaid response:" + responseText);
@@ -151,7 +151,7 @@ public class TW_PetMod : ModuleBase<TW_PetMod>
 	// 用免费的方式修改宠物昵称
 	public async void PetFreeRename(string name, int nameEdited)
 	{
-		string baseUrl = string.Format(LE_API_Hall.PetRename, Singleton<TW_RoomMod>.Inst.Cid, name, nameEdited);
+		string baseUrl = string.Format(LE_API_Hall.PetRename, Singleton<TW_RoomMod>.Inst.Cid, Uri.EscapeDataString(name), nameEdited);
 		Debugger.Log("PetFreeRename request:" + baseUrl);
 		string responseText = await HttpUtil.AsyncGet2(baseUrl);
 		Debugger.Log("PetFreeRename response:" + responseText);
