@@ -91,8 +91,8 @@ public class TW_PlayerMod : ModuleBase<TW_PlayerMod>
         base.Init();
 
         AMessageProcess.AddMessageListenerNet(-1001, OnVolumeRecv);
-        AMessageProcess.DelMessageListenerNet(-2000, OnRecvBPM);
-        AMessageProcess.DelMessageListenerNet(-2001, OnRecvWPM);
+        AMessageProcess.AddMessageListenerNet(-2000, OnRecvBPM);
+        AMessageProcess.AddMessageListenerNet(-2001, OnRecvWPM);
         AMessageProcess.AddMessageListenerNet(-4001, OnReveiveLocalMuteState);
         AMessageProcess.AddMessageListenerNet(-4000, OnReveiveRemoteMuteState);
     }
@@ -169,7 +169,7 @@ public class TW_PlayerMod : ModuleBase<TW_PlayerMod>
                         bool isSinger = false;
                         for (int i = 0; i < dataList[0].services.Count; i++)
                         {
-                            if (dataList[0].services[i].title.Equals("在线歌手"))
+                            if (dataList[0].services[i].title.Equals("线上歌手"))
                             {
                                 isSinger = true;
                                 break;
