@@ -67,7 +67,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
         var resp = JsonConvert.DeserializeObject<RootMessageResponse>(Regex
             .Unescape(result.TrimStart('(').TrimEnd(')')).Trim('\"'));
 
-        if (resp.error == 0)
+        if (resp != null && resp.error == 0)
         {
            return JsonConvert.DeserializeObject<List<ChatExpressionResponse>>(resp.data.ToString());
         }
@@ -627,6 +627,11 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
         Debugger.Log("[dev] run Fleet request=" + url);
         Debugger.Log("[dev] run Fleet response=" + json);
         var response = JsonConvert.DeserializeObject<RootMessageResponse>(json);
+        if (response == null)
+        {
+            UIHallUtils.ShowToast("网络错误");
+            return;
+        }
 
         if (response.error == 0)
         {
@@ -653,7 +658,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
         var json = HttpRequestUtil.GET(LE_API_Hall.GetChannelInfo, url);
         Debugger.Log(json);
         var response = JsonConvert.DeserializeObject<RootMessageResponse>(json);
-        if (response.error == 0)
+        if (response != null && response.error == 0)
         {
             // If the player is already in this welcome fleet room, an event is raised instead of
             // entering the room again.
