@@ -935,7 +935,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
                         // shifts index 4 down to 3, which a backward walk has already checked.
                         for (int index = teamDataList.Count - 1; index >= 0; index--)
                         {
-                            if (teamDataList[index].area == "KTV" || Convert.ToInt32(teamDataList[index].live) == 13)
+                            if (teamDataList[index].area == "KTV" || (!string.IsNullOrEmpty(teamDataList[index].live) && Convert.ToInt32(teamDataList[index].live) == 13))
                             {
                                 Debugger.Log("暂时屏蔽 KTV 歌房");
                                 teamDataList.RemoveAt(index);

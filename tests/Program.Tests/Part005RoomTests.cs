@@ -239,6 +239,41 @@ public class Part005RoomTests
     }
 
     [Fact]
+    public void TeamList_AnEntryWithNoLiveTypeIsListedAndTheKTVRoomLeftOut()
+    {
+        using var engine = new TestEngine();
+        Part005aTests.UIScene();
+        // The room's team list: a team whose live type is empty, and a KTV room (live 13), which a
+        // build before KTV (the stand-in's version 1.0.0) leaves out.
+        using var web = TestEngine.Serve(call =>
+        {
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"error\":0,\"data\":[{\"fid\":1,\"live\":\"\"},{\"fid\":2,\"live\":\"13\"}]}");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out string host);
+        string apiHost = AppConst.apiHost;
+        bool arraign = AppConst.IsArraign;
+        AppConst.apiHost = host;
+        // A hall out of the arraignment mode (app.txt's isArraign), which asks for the list.
+        AppConst.IsArraign = false;
+        var room = IxsaRa.Singleton<TW_RoomMod>.Inst;
+        var roomInfo = room.RoomInfo;
+        room.RoomInfo = new Selrevio.Proto.LoginRoomInfoData();
+        try
+        {
+            bool listed = false;
+            room.GetTeamDataByHttpRequesetAsync(() => listed = true);
+            Assert.True(engine.RunUntil(() => listed, 100000), string.Join("\n", engine.Log));
+            Assert.Equal(new object[] { 1L }, room.m_TeamInfoList.Select(t => t.fid).ToArray());
+        }
+        finally
+        {
+            room.RoomInfo = roomInfo;
+            AppConst.IsArraign = arraign;
+            AppConst.apiHost = apiHost;
+        }
+    }
+
+    [Fact]
     public void ChorusRoom_AnEmptyRecordFileGivesTheDefaults()
     {
         using var engine = new TestEngine();
