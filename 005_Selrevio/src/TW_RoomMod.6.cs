@@ -125,6 +125,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
         {
             Debugger.LogError("MeteRoomByTeam " + request + "------------------------------" + json);
             SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+            if (response == null) return;
             if (response.error != 0)
             {
                 UIHallUtils.ShowToast(response.error_msg);
@@ -566,6 +567,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
                 // message as a toast, and success has no local effect. The game state is expected
                 // to arrive by other messages.
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -580,6 +582,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthCancelPrepare = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -594,6 +597,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthSelectGame = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -608,6 +612,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthStartGame = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -621,6 +626,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthGameEnd = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -635,6 +641,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthGameEnd = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error == 0)
                 {
                     // On success the data field is parsed a second time into the red packet
@@ -656,6 +663,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthCountdown = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -670,6 +678,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthSetFailUser = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -684,6 +693,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthSetPunishStatus = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -698,6 +708,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("TruthShowNumber = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -713,6 +724,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("GiveGiftToPunishment = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -750,6 +762,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("NationalButton = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error == 0)
                 {
                     // Only a successful king button press opens the tug-of-war view. A failure
@@ -772,6 +785,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("NationalJoin = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
@@ -788,6 +802,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             {
                 Debugger.Log("NationalCancelJoin = " + json);
                 SimpleResponse response = JsonConvert.DeserializeObject<SimpleResponse>(json);
+                if (response == null) return;
                 if (response.error != 0)
                 {
                     UIHallUtils.ShowToast(response.error_msg);
