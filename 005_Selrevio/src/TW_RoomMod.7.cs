@@ -220,8 +220,8 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod>
         DateTime t = DateTime.Now;
         string url = $"{LE_API_Hall.SetMoreConfessionV1}&teacherids={teacherIDS}"+
                      $"&time={t.Year}-{t.Month}-{t.Day}"+
-                     $"&content={content}"+ 
-                     $"&tname={tname}";
+                     $"&content={UrlEncoder.Default.Encode(content ?? string.Empty)}"+ 
+                     $"&tname={UrlEncoder.Default.Encode(tname ?? string.Empty)}";
 
         HttpRequestUtil.AsyncGet(url, string.Empty, (json) => {
             Debugger.Log("SetMoreConfessionV1 = " + url + " <> " + json);
