@@ -130,6 +130,8 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
         var bizId = squarePostData.Bizid;
         int postCount = mediaList.Count;
         int receiveCount = 0;
+        // One counter for the whole batch, shared by every file's progress callback.
+        int progressCount = 0;
         // Set before any upload starts. The completion handler reads it to decide whether to keep
         // or reset the result.
         isUpload = true;
@@ -173,8 +175,6 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
 
             var ossPath = item.mediaType == 1 ? "attachment/video" : "attachment/image";
             
-            // Each file has its own counter, read only by that file's progress callback.
-            int progressCount = 0;
             AliYunOssSquareFileUploader.UploadFile(path, ossPath, (progress) =>
             {
                 lock (LockObject)
@@ -382,7 +382,7 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
     {
         // Each comment request sends a fresh 32-character bizId.
         var hex32 = GenerateRandomHexString(32);
-        var url = $"{Selrevio.Const.LE_API_Hall.SquareCommentSavePost}&labelStr=&parentPostId={parentPostId}&postContent={postContent}&releaseType={releaseType}&bizId={hex32}";
+        var url = $"{Selrevio.Const.LE_API_Hall.SquareCommentSavePost}&labelStr=&parentPostId={parentPostId}&postContent={Uri.EscapeDataString(postContent ?? string.Empty)}&releaseType={releaseType}&bizId={hex32}";
         Debugger.Log("SquareCommentSavePost request:" + url);
         var rsp = await Selrevio.HttpRequestUtil.POSTAsync(url, string.Empty);
         Debugger.Log("SquareCommentSavePost response:" + rsp);
@@ -403,7 +403,7 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
         Action<bool,PostCommentInfo> callback)
     {
         var hex32 = GenerateRandomHexString(32);
-        var url = $"{Selrevio.Const.LE_API_Hall.SquareCommentSaveComment}&bizId={hex32}&commentContent={commentContent}&postCommentId={postCommentId}&postId={postId}";
+        var url = $"{Selrevio.Const.LE_API_Hall.SquareCommentSaveComment}&bizId={hex32}&commentContent={Uri.EscapeDataString(commentContent ?? string.Empty)}&postCommentId={postCommentId}&postId={postId}";
         Debugger.Log("SquareCommentSaveComment request:" + url);
         var rsp = await Selrevio.HttpRequestUtil.POSTAsync(url, string.Empty);
         Debugger.Log("SquareCommentSaveComment response:" + rsp);
@@ -424,7 +424,7 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
     {
         var hex32 = GenerateRandomHexString(32);
         // Same endpoint as SquareCommentSaveComment, with parentCommentId added.
-        var url = $"{Selrevio.Const.LE_API_Hall.SquareCommentSaveComment}&bizId={hex32}&commentContent={commentContent}&parentCommentId={parentCommentId}&postCommentId={postCommentId}&postId={postId}";
+        var url = $"{Selrevio.Const.LE_API_Hall.SquareCommentSaveComment}&bizId={hex32}&commentContent={Uri.EscapeDataString(commentContent ?? string.Empty)}&parentCommentId={parentCommentId}&postCommentId={postCommentId}&postId={postId}";
         Debugger.Log("SquareCommentSaveCommentThree request:" + url);
         var rsp = await Selrevio.HttpRequestUtil.POSTAsync(url, string.Empty);
         Debugger.Log("SquareCommentSaveCommentThree response:" + rsp);
