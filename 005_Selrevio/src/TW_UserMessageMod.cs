@@ -363,7 +363,7 @@ public class PlayerBody
         {
             string part = m_BasePartsLst[i];
 
-            if (m_BodyDic.ContainsKey(part) && !m_BodyDic[part].isFirstLoad)
+            if (!m_BodyDic.ContainsKey(part) || m_BodyDic[part].m_Cur == null)
             {
                 return false;
             }
@@ -392,8 +392,8 @@ public class PlayerBody
         if (isBase)
         {
             // Remove before Add keeps each entry in the list once and moves it to the end.
-            m_BasePartsLst.Remove(src);
-            m_BasePartsLst.Add(src);
+            m_BasePartsLst.Remove(part);
+            m_BasePartsLst.Add(part);
         }
     }
 
