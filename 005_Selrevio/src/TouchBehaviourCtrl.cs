@@ -62,9 +62,9 @@ public class TouchBehaviourCtrl : MonoBehaviour, IBeginDragHandler, IEventSystem
             this.UpdateScale();
             return;
         }
-        // Only Zooming is ended here. A pinch that lasted a single frame stays in Begin and sends
-        // no OnEndScale.
-        if (this.zoomState == TouchBehaviourCtrl.ZoomState.Zooming)
+        // Begin and Zooming are both ended here, so a pinch that lasted a single frame also sends
+        // OnEndScale.
+        if (this.zoomState == TouchBehaviourCtrl.ZoomState.Begin || this.zoomState == TouchBehaviourCtrl.ZoomState.Zooming)
         {
             this.OnEndZoom();
         }
