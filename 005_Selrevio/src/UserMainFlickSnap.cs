@@ -68,7 +68,10 @@ public class UserMainFlickSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandl
                 jumpToIndex = _currentIndex - 1;
             }
 
-            JumpToIndex(jumpToIndex, true);
+            if (diff.x != 0)
+            {
+                JumpToIndex(jumpToIndex, true);
+            }
 
 
         }
