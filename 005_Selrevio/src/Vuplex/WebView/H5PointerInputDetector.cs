@@ -81,6 +81,10 @@ namespace Vuplex.WebView
                 curTime = stopWatch.ElapsedMilliseconds;
                 offsetY = curY - lastY;
                 offsetTime = curTime - lastTime;
+                if (offsetTime <= 0)
+                {
+                    return;
+                }
                 dragSpeed = offsetY / offsetTime * 1000 * speedG;
                 lastTime = curTime;
                 lastY = curY;
