@@ -88,9 +88,9 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
         // A roomPListType of 2 never counts as a game team, whatever game_type is.
         bool isGameTeam = teamInfoData.game_type == 0 && !(roomPListType == 2);        //是否是组队房车队
         bool isScoreFleet = teamInfoData.state == 1; //处于发车中
-        bool isSongRoom = Convert.ToInt32(teamInfoData.live) == 6 || Convert.ToInt32(teamInfoData.live) == 13;
+        bool isSongRoom = !string.IsNullOrEmpty(teamInfoData.live) && (Convert.ToInt32(teamInfoData.live) == 6 || Convert.ToInt32(teamInfoData.live) == 13);
         // When IsPublishKTV is false, live type 13 is refused before any other check.
-        if (!VersionHelper.IsPublishKTV() && Convert.ToInt32(teamInfoData.live) == 13)
+        if (!VersionHelper.IsPublishKTV() && !string.IsNullOrEmpty(teamInfoData.live) && Convert.ToInt32(teamInfoData.live) == 13)
         {
             UIHallUtils.ShowToast("敬请期待");
             return;
