@@ -213,7 +213,7 @@ public class TW_LoginMod : ModuleBase<TW_LoginMod>
     {
         HttpRequestUtil.AsyncGet(Selrevio.Const.LE_API_Hall.GET_CARD_CHECK, "", (json) =>
         {
-            var rm = string.IsNullOrEmpty(json) ? null : JsonConvert.DeserializeObject<RootMessageResponse>(json);
+            var rm = JsonConvert.DeserializeObject<RootMessageResponse>(json);
             // Any nonzero error, not only 1, leaves the card unchecked.
             if(rm != null && rm.error == 0)
             {
