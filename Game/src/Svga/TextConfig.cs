@@ -1,5 +1,5 @@
 // The SVGA players' text for an image slot (Assets.SvgaPlayer.TextConfig), written from its callers:
-// SvgaPlayer, SvgaComponent (001) and SvgaPlayerNew (003).
+// SvgaPlayer, SvgaComponent (Game) and SvgaPlayerNew (Engine).
 using UnityEngine;
 
 namespace Assets.SvgaPlayer

@@ -65,7 +65,7 @@ namespace Selrevio.Const
         
         public const string SetLiveRec = "setLiveRec";
 
-        // 005's copy adds these.
+        // Hall's copy adds these.
         public const string FleetScoreList = "fleetScoreList";
         /// <summary>
         /// The member name is camelCase but the value is all lowercase. Only the value matters.

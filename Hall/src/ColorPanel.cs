@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// The colour picker's square (beside 001's ColorCircle, its handle): SetColorPanel paints it in
+/// The colour picker's square (beside Game's ColorCircle, its handle): SetColorPanel paints it in
 /// the colour the hue slider gives, and a press on it calls onPointerDown.
 /// </summary>
 public class ColorPanel : MonoBehaviour, IPointerDownHandler
