@@ -7,10 +7,10 @@ using SqliteDriver;
 using Xunit;
 
 /// <summary>
-/// Part 001 (Game): the settings files, the timers, the TCP link, the SQLite config driver and
+/// Game: the settings files, the timers, the TCP link, the SQLite config driver and
 /// the threaded file system.
 /// </summary>
-public class Part001Tests
+public class GameTests
 {
     [Fact]
     public void AppConstInitReadsAppTxtAndPointsTestBuildsAtTheTestHosts()

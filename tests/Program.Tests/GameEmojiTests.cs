@@ -5,11 +5,11 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Part 001 (Game): UIEmojiText shows its text with the emoji and link tags replaced, draws each
+/// Game: UIEmojiText shows its text with the emoji and link tags replaced, draws each
 /// emoji's sprite over its placeholder, underlines its links and calls a link's listener when
 /// clicked.
 /// </summary>
-public class Part001EmojiTests
+public class GameEmojiTests
 {
     sealed class EmojiLabel
     {

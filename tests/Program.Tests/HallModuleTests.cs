@@ -6,10 +6,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Part 005 (Hall), joined to the program: the hall's modules as ILCodeMain adds them, their web
+/// Hall, joined to the program: the hall's modules as ILCodeMain adds them, their web
 /// calls going to the game server's stand-in on this machine through app.txt's ApiHost setting.
 /// </summary>
-public class Part005aTests
+public class HallModuleTests
 {
     /// <summary>The stand-in server, the hall's calls pointed at it, and a session signed in as one
     /// of DlgDebug's test accounts.</summary>

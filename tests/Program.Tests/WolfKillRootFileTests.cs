@@ -5,9 +5,9 @@ using WolfKill;
 using Xunit;
 
 /// <summary>
-/// Part 002 (WolfKill), the root-level files: the jobs they bring in beyond Part002Tests.
+/// WolfKill, the root-level files: the jobs they bring in beyond WolfKillTests.
 /// </summary>
-public class Part002bTests
+public class WolfKillRootFileTests
 {
     // A private voice message as the IM log holds it is read the way the private-chat dialog reads
     // it: first as a plain message for its kind, then as that kind with its attachment.
@@ -168,7 +168,7 @@ public class Part002bTests
     {
         using (var engine = new TestEngine())
         {
-            Part005bTests.UIScene(); // with the device's SDK, which plays the gift
+            HallDialogTests.UIScene(); // with the device's SDK, which plays the gift
             var dlg = DlgWKShowNativeFullGift._ins;
             var gift = new WKTotalRoomGiftData { teacherid = 5, giftid = 3, svga_app = "https://cdn.example/rose_app.svga" };
             dlg.Open(null, null, new object[] { gift, new Dictionary<int, Transform>() });

@@ -3,12 +3,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Part 005 (Hall), the hall's dialogs: each opens through DlgBase on the engine stand-in's
+/// Hall, the hall's dialogs: each opens through DlgBase on the engine stand-in's
 /// UIManager; the prefab the engine would load from its bundle is the object tree the dialog reads,
 /// handed to it as the loader does (OnInit, then OnDlgShow), and the widgets' events come in by the
 /// dialog's name as Hall routes them (DlgBase.OnDlgEvent).
 /// </summary>
-public class Part005bTests
+public class HallDialogTests
 {
     /// <summary>The start scene's UI root and UIManager, the managers Boot adds and the device's
     /// SDK, after their first frame.</summary>

@@ -4,19 +4,19 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Part 005 (Hall), the login as a user makes it: DlgLogin's buttons, the phone login's handshake
+/// Hall, the login as a user makes it: DlgLogin's buttons, the phone login's handshake
 /// with the game server's stand-in (its key, the code it sends, the passport cookie it sets) and
 /// the first page the server holds for the user.
 /// </summary>
-public class Part005LoginTests
+public class HallLoginTests
 {
     const string Phone = "13800138000";
 
-    /// <summary>The start scene (Part005bTests.UIScene), the stand-in server with the hall's calls
+    /// <summary>The start scene (HallDialogTests.UIScene), the stand-in server with the hall's calls
     /// pointed at it, a signed-out session with no saved cookie, and the login dialog loaded.</summary>
     static HallServer Hall()
     {
-        Part005bTests.UIScene();
+        HallDialogTests.UIScene();
         // The dialogs by name as this process's hall registers them (a start's hall, loaded from
         // bytes, registers its own DlgLogin first otherwise).
         DlgBase.m_DlgDic.Clear();

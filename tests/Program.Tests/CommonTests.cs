@@ -12,9 +12,9 @@ using SqliteDriver;
 using Xunit;
 
 /// <summary>
-/// Part 004 (Common): one test a job, then the rules and error paths those rest on.
+/// Common: one test a job, then the rules and error paths those rest on.
 /// </summary>
-public class Part004Tests
+public class CommonTests
 {
     // ---- SimpleJSON: parse and write back ----
 

@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>The update with hot update on and the quick start: the start's UpdateManager and the
 /// hall's DlgMainUpdate (TW_MainUpdateMod) against the update server's stand-in on a folder.</summary>
-public class Part005UpdateTests
+public class HallUpdateTests
 {
     /// <summary>A server folder holding the package's files (as the build put them in
     /// StreamingAssets).</summary>
@@ -108,7 +108,7 @@ public class Part005UpdateTests
             // at once, and the queue is empty when the first is done.
             File.WriteAllBytes(Path.Combine(dir, "res_wolfkill_a"), Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray());
             File.WriteAllBytes(Path.Combine(dir, "res_wolfkill_b"), Enumerable.Range(0, 900000).Select(i => (byte)(i * 7)).ToArray());
-            Part005bTests.UIScene();
+            HallDialogTests.UIScene();
             // The file list the start's update took from the server.
             Directory.CreateDirectory(AppConst.resourcesPath);
             File.WriteAllText(AppConst.resourcesPath + "filelist", FileList.Of(dir, "*"));

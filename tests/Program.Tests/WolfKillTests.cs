@@ -8,9 +8,9 @@ using WolfKill.Config;
 using Xunit;
 
 /// <summary>
-/// Part 002 (WolfKill): the game's jobs through its own code, then the rules they rest on.
+/// WolfKill: the game's jobs through its own code, then the rules they rest on.
 /// </summary>
-public class Part002Tests
+public class WolfKillTests
 {
     // A snapshot as the game server sends it (id 3) is parsed by the game's message pool with
     // every part the table shows: the table, the stage, the speaker and the vote.

@@ -7,7 +7,7 @@ using System.Threading;
 using Xunit;
 
 /// <summary>KCPSocket's link against a peer on 127.0.0.1 that speaks its segments.</summary>
-public class Part001KcpTests
+public class GameKcpTests
 {
     static byte[] Segment(uint conv, byte cmd, uint sn, uint una, byte[] data)
     {

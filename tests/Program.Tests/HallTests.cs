@@ -3,10 +3,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Part 005 (Hall): one test a job of the hall that builds, through its own code against the
+/// Hall: one test a job of the hall that builds, through its own code against the
 /// game server's stand-in on this machine.
 /// </summary>
-public class Part005Tests
+public class HallTests
 {
     [Fact]
     public void UserMessages_FetchTheLatestAnnouncementFromTheServer()

@@ -13,12 +13,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Part 005 (Hall), a chat room on the hall server's stand-in and its socket server. The program's
+/// Hall, a chat room on the hall server's stand-in and its socket server. The program's
 /// modules are one process's singletons, so the program is one client; the second is a connection
 /// the test drives in the client's own wire form (the room info call, then frames of
 /// {"type", "data"} over wss, as NetManager sends them).
 /// </summary>
-public class Part005RoomTests
+public class HallRoomTests
 {
     const int Room = 1001;
 
@@ -32,7 +32,7 @@ public class Part005RoomTests
         AppConst.apiHost = server.Url;
         Store.CookieValue = HallServer.PassportCookie + "=PASSPORT_TOKEN_PLACEHOLDER_01";
         Store.SELREVIO_COOKIES = new CookieContainer();
-        Part005aTests.UIScene();
+        HallModuleTests.UIScene();
         var boot = new GameObject("Boot");
         boot.AddComponent<ILCodeHelper>();
         boot.AddComponent<AgoraManager>();
@@ -242,7 +242,7 @@ public class Part005RoomTests
     public void TeamList_AnEntryWithNoLiveTypeIsListedAndTheKTVRoomLeftOut()
     {
         using var engine = new TestEngine();
-        Part005aTests.UIScene();
+        HallModuleTests.UIScene();
         // The room's team list: a team whose live type is empty, and a KTV room (live 13), which a
         // build before KTV (the stand-in's version 1.0.0) leaves out.
         using var web = TestEngine.Serve(call =>
@@ -277,7 +277,7 @@ public class Part005RoomTests
     public void ChorusRoom_AnEmptyRecordFileGivesTheDefaults()
     {
         using var engine = new TestEngine();
-        Part005aTests.UIScene();
+        HallModuleTests.UIScene();
         new GameObject("Boot").AddComponent<AgoraManager>();
         EngineLoop.Tick(StartScene.FrameSeconds);
         var chorus = IxsaRa.Singleton<TW_ChorusMod>.Inst;

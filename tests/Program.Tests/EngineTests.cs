@@ -8,10 +8,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Part 003 (Engine): the SelveVia root, scene, entities, acts, avatar and the day/night switch,
+/// Engine: the SelveVia root, scene, entities, acts, avatar and the day/night switch,
 /// run on the engine stand-in's frame loop.
 /// </summary>
-public class Part003Tests
+public class EngineTests
 {
     private static void Frames(int count)
     {
