@@ -142,17 +142,17 @@ public class CommonTests
         b = o =>
         {
             calls.Add("b" + o);
-            LE_Event_Mgr.Get().DelEvent("test004", b);
+            LE_Event_Mgr.Get().DelEvent("testEvent", b);
         };
         LE_Event_Mgr events = LE_Event_Mgr.Get();
 
-        events.AddEvent("test004", a);
-        events.AddEvent("test004", b);
-        events.AddEvent("test004", a);
-        events.DispatchEvent("test004", 1);
-        events.DispatchEvent("test004", 2);
-        events.DelEvent("test004", a);
-        events.DispatchEvent("test004", 3);
+        events.AddEvent("testEvent", a);
+        events.AddEvent("testEvent", b);
+        events.AddEvent("testEvent", a);
+        events.DispatchEvent("testEvent", 1);
+        events.DispatchEvent("testEvent", 2);
+        events.DelEvent("testEvent", a);
+        events.DispatchEvent("testEvent", 3);
 
         Assert.Equal(new[] { "b1", "a1", "a2" }, calls);
     }
@@ -381,7 +381,7 @@ public class CommonTests
 
     // ---- dialogs through DlgBase ----
 
-    class DlgTest004 : DlgBase
+    class DlgTest : DlgBase
     {
         public int Shows;
         public int Hides;
@@ -392,33 +392,33 @@ public class CommonTests
     [Fact]
     public void DlgBase_ShowsHidesAndRoutesEventsByName()
     {
-        var dlg = new DlgTest004 { mz_Name = "DlgTest004" };
+        var dlg = new DlgTest { mz_Name = "DlgTest" };
         DlgBase.AddDlg(dlg.mz_Name, dlg);
-        DlgBase.AddDlg(dlg.mz_Name, new DlgTest004());
+        DlgBase.AddDlg(dlg.mz_Name, new DlgTest());
         (int, object) got = default;
         dlg.SetEvent(1, 7, (control, value) => got = (control, value));
 
-        DlgBase.OnDlgShow("DlgTest004");
-        DlgBase.OnDlgShow("DlgTest004");
+        DlgBase.OnDlgShow("DlgTest");
+        DlgBase.OnDlgShow("DlgTest");
         Assert.True(dlg.m_OnOpen);
         Assert.Equal(1, dlg.Shows);
-        Assert.Same(dlg, DlgBase.GetDlgByName("DlgTest004"));
+        Assert.Same(dlg, DlgBase.GetDlgByName("DlgTest"));
 
-        DlgBase.OnDlgEvent("DlgTest004", 1, 7, "tap");
-        DlgBase.OnDlgEvent("DlgTest004", 1, 8, "ignored");
+        DlgBase.OnDlgEvent("DlgTest", 1, 7, "tap");
+        DlgBase.OnDlgEvent("DlgTest", 1, 8, "ignored");
         Assert.Equal((7, (object)"tap"), got);
 
         dlg.mz_CurShowPanelName = "gifts";
-        DlgBase.OnDlgHide("DlgTest004", 2);
+        DlgBase.OnDlgHide("DlgTest", 2);
         Assert.False(dlg.m_OnOpen);
         Assert.Equal("gifts", dlg.mz_CurShowPanelName);
-        DlgBase.OnDlgShow("DlgTest004");
-        DlgBase.OnDlgHide("DlgTest004", 1);
+        DlgBase.OnDlgShow("DlgTest");
+        DlgBase.OnDlgHide("DlgTest", 1);
         Assert.Equal("", dlg.mz_CurShowPanelName);
         Assert.Equal((2, 2), (dlg.Shows, dlg.Hides));
 
-        DlgBase.OnDlgDestroy("DlgTest004");
-        Assert.Null(DlgBase.GetDlgByName("DlgTest004"));
+        DlgBase.OnDlgDestroy("DlgTest");
+        Assert.Null(DlgBase.GetDlgByName("DlgTest"));
         Assert.Empty(dlg.m_EventDic);
     }
 
@@ -426,7 +426,7 @@ public class CommonTests
     public void DlgBase_CloseWithoutANameDoesNothing()
     {
         int closed = 0;
-        var unnamed = new DlgTest004();
+        var unnamed = new DlgTest();
         unnamed.m_CloseFunc = () => closed++;
         unnamed.Close();
         Assert.Equal(0, closed);
