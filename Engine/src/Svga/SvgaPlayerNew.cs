@@ -161,7 +161,7 @@ namespace Svga
                         sp = rt.GetComponent<ShaderPropertyController>();
                         rt.name = Sprites[i].ImageKey;
                         var size = m_arrAtlasInfo[Sprites[i].ImageKey].m_ImageSize;
-                        var scale = MovieParams.ViewBoxHeight > MovieParams.ViewBoxWidth ? MovieParams.ViewBoxWidth / (float)size.x : MovieParams.ViewBoxHeight / (float)size.y;
+                        var scale = MovieParams.ViewBoxHeight > MovieParams.ViewBoxWidth ? MovieParams.ViewBoxWidth / size.x : MovieParams.ViewBoxHeight / size.y;
                         rt.localScale = Vector3.one * scale;
                         scaleList.Add(1f / scale);
                     }
