@@ -131,7 +131,7 @@ namespace SelveVia
             {
                 // BlendTime reports 0 for a Cut blend style, so this can differ from the value
                 // written by SetCameraBrainBlendTime.
-                return (float)mCinemachineBrain.m_DefaultBlend.BlendTime;
+                return mCinemachineBrain.m_DefaultBlend.BlendTime;
             }
 
             return 0;
