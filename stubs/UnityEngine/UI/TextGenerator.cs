@@ -199,7 +199,6 @@ namespace UnityEngine
             int shownLines = lineStarts.Count;
             if (settings.verticalOverflow == VerticalWrapMode.Truncate && extents.y > 0)
                 shownLines = Mathf.Min(shownLines, Mathf.FloorToInt(extents.y / lineHeight + 0.001f));
-            int shownChars = shownLines < lineStarts.Count ? lineStarts[shownLines] : str.Length;
 
             m_PreferredWidth = 0;
             foreach (float w in lineWidths)
