@@ -18,8 +18,6 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup => (float)s_Clock.Elapsed.TotalSeconds;
 
-        static float s_LevelLoadTime;
-
         internal static void Advance(float dt)
         {
             frameCount++;
@@ -29,14 +27,11 @@ namespace UnityEngine
             time += deltaTime;
         }
 
-        internal static void OnLevelLoaded() => s_LevelLoadTime = time;
-
         internal static void Reset()
         {
             time = unscaledTime = deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;
-            s_LevelLoadTime = 0f;
         }
     }
 }

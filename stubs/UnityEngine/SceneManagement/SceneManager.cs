@@ -53,7 +53,6 @@ namespace UnityEngine.SceneManagement
                     sceneUnloaded?.Invoke(old);
                     s_Active = new Scene(sceneName, old.buildIndex + 1);
                     activeSceneChanged?.Invoke(old, s_Active);
-                    Time.OnLevelLoaded();
                 }
                 sceneLoaded?.Invoke(mode == LoadSceneMode.Single ? s_Active : new Scene(sceneName, 0), mode);
                 op.Finish();
