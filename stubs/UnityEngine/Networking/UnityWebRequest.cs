@@ -76,7 +76,6 @@ namespace UnityEngine.Networking
         public const string kHttpVerbDELETE = "DELETE";
 
         readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
-        Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
         UnityWebRequestAsyncOperation m_Operation;
 
         public UnityWebRequest() { }
@@ -113,7 +112,6 @@ namespace UnityEngine.Networking
         void Finish(WebResult r)
         {
             if (isDone) return;
-            m_ResponseHeaders = r.headers;
             error = r.error;
             if (r.error == null) result = Result.Success;
             else result = r.responseCode >= 400 ? Result.ProtocolError : Result.ConnectionError;

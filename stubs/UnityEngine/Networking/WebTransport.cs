@@ -15,7 +15,6 @@ namespace UnityEngine.Networking
         public byte[] data;
         public string error;
         public long responseCode;
-        public Dictionary<string, string> headers = new Dictionary<string, string>();
     }
 
     internal static class WebTransport
@@ -91,8 +90,6 @@ namespace UnityEngine.Networking
                     {
                         r.responseCode = (long)response.StatusCode;
                         r.data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                        foreach (var h in response.Headers) r.headers[h.Key] = string.Join(",", h.Value);
-                        foreach (var h in response.Content.Headers) r.headers[h.Key] = string.Join(",", h.Value);
                         if (!response.IsSuccessStatusCode) r.error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                     }
                 }
