@@ -448,7 +448,7 @@ public class MWebClientModify
         get
         {
             long ms = DateTime.Now.Ticks / 10000;
-            int sed = (int)(Math.Abs(ms - m_BeginTime) / (long)1000);
+            int sed = (int)(Math.Abs(ms - m_BeginTime) / 1000);
             if (sed > 0)
             {
                 return _LoadSize / sed;

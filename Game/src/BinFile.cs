@@ -64,7 +64,7 @@ public class BinFile
                         m_File = File.Open(OutFileName, FileMode.Open);
                         if (m_File != null)
                         {
-                            N = (int)m_File.Seek((long)0, SeekOrigin.End);
+                            N = (int)m_File.Seek(0, SeekOrigin.End);
                         }
                     }
                 }

@@ -224,7 +224,7 @@ public class HttpMgr
             Debugger.Log("url 为空");
             ResourceManager.instance.CreateLoader(AssetType.Sprite, "Total_Head", "Total_Head", (UnityEngine.Object sp) =>
             {
-                callback.Invoke((int)index, sp as Sprite);
+                callback.Invoke(index, sp as Sprite);
             });
             return;
         }
@@ -234,7 +234,7 @@ public class HttpMgr
 
             ResourceManager.instance.CreateLoader(AssetType.Sprite, url, url, (UnityEngine.Object sp) =>
             {
-                callback.Invoke((int)index, sp as Sprite);
+                callback.Invoke(index, sp as Sprite);
             });
 
             return;

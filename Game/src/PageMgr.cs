@@ -99,7 +99,7 @@ public class PageMgr : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
     {
         // Speed is in normalized units per second, so one page step takes
         // count/(speedMax*(count-1)) seconds: 5 pages at speedMax 5 take 0.25 s.
-        speed = (float)speedMax / pageLst.Count;
+        speed = speedMax / pageLst.Count;
     }
 
 

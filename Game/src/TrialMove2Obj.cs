@@ -41,13 +41,13 @@ public class TrialMove2Obj : MonoBehaviour
                 // With Dir.x 0.6 and deltaTime 0.02 the step is 0.012, and a gap of 0.01 snaps.
                 if (Mathf.Abs(transform.position.x - Obj.position.x) <= Mathf.Abs(Dir.x) * Time.deltaTime)
                 {
-                    DirX =(float)  Obj.position.x;
+                    DirX = Obj.position.x;
                     width++;
                 }
                 float DirY = transform.position.y + Dir.y * Time.deltaTime;
-                if (Mathf.Abs(transform.position.y - (float)Obj.position.y) <= Mathf.Abs(Dir.y) * Time.deltaTime)
+                if (Mathf.Abs(transform.position.y - Obj.position.y) <= Mathf.Abs(Dir.y) * Time.deltaTime)
                 {
-                    DirY = (float)Obj.position.y;
+                    DirY = Obj.position.y;
                    width++;
                 }
                 transform.position = new Vector3(DirX, DirY, transform.position.z);

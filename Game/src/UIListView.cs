@@ -246,7 +246,7 @@ public class UIListView : MonoBehaviour
 
     private void OnScroll(Vector2 delta)
     {
-        Vector2 aPos = (Vector2)(transform as RectTransform).anchoredPosition;
+        Vector2 aPos = (transform as RectTransform).anchoredPosition;
         if (_scrollRect.vertical)
         {
             // 向下滑动
