@@ -112,7 +112,7 @@ public class UIListViewPage : MonoBehaviour
     /// <summary>
     /// Names new rows. It is shared by every instance and reset by ReSize.
     /// </summary>
-    static int iiii = 0;
+    static int rowNameIndex = 0;
 
     void Awake()
     {
@@ -257,7 +257,7 @@ public class UIListViewPage : MonoBehaviour
         {
             trs = Instantiate(Item).transform;
             trs.gameObject.SetActive(false);
-            trs.name = (iiii++).ToString();
+            trs.name = (rowNameIndex++).ToString();
         }
         m_ShowList.Add(trs);
         trs.parent = null;
@@ -278,7 +278,7 @@ public class UIListViewPage : MonoBehaviour
             await Task.Delay(100);
         }
         itemNoMore.gameObject.SetActive(false);
-        iiii = 0;
+        rowNameIndex = 0;
         // 循环池子
         if (m_ShowList.Count > 0)
         {
