@@ -348,9 +348,9 @@ public class AudioManager : MonoBehaviour
         else if (clip.mz_ModName == "speakMusic")
         {
             Play(3, clip.m_Clip, false, false);
-            dTime = 0;
-            dTime2 = 0;
-            dTime3 = 0;
+            bgmVolumeRise = 0;
+            uiVolumeRise = 0;
+            fightVolumeRise = 0;
             DownBGM();
             DownUI();
             DownFight();
@@ -453,9 +453,9 @@ public class AudioManager : MonoBehaviour
         if (clip != null)
         {
             Play(3, clip, true);
-            dTime = 0;
-            dTime2 = 0;
-            dTime3 = 0;
+            bgmVolumeRise = 0;
+            uiVolumeRise = 0;
+            fightVolumeRise = 0;
             DownBGM();
             DownUI();
             DownFight();
@@ -712,31 +712,31 @@ public class AudioManager : MonoBehaviour
         _audioSources = GetComponents<AudioSource>();
         DontDestroyOnLoad(gameObject);
     }
-    float dTime = 0;
-    float dTime2 = 0;
-    float dTime3 = 0;
+    float bgmVolumeRise = 0;
+    float uiVolumeRise = 0;
+    float fightVolumeRise = 0;
     List<int> deadEffect = new List<int>();
     private void Update()
     {
         if (!_audioSources[3].isPlaying)
         {
-            dTime += Time.deltaTime * (backValue - minVolume) * 0.3f;
-            dTime2 += Time.deltaTime * (uiValue - minVolume) * 0.3f;
-            dTime3 += Time.deltaTime * (fightValue - minVolume) * 0.3f;
+            bgmVolumeRise += Time.deltaTime * (backValue - minVolume) * 0.3f;
+            uiVolumeRise += Time.deltaTime * (uiValue - minVolume) * 0.3f;
+            fightVolumeRise += Time.deltaTime * (fightValue - minVolume) * 0.3f;
             if (isDownBgmV)
             {
-                audioMixer.SetFloat("BGMusicVolume", Mathf.Min(minVolume + dTime, backValue));
-                if (minVolume + dTime >= backValue) isDownBgmV = false;
+                audioMixer.SetFloat("BGMusicVolume", Mathf.Min(minVolume + bgmVolumeRise, backValue));
+                if (minVolume + bgmVolumeRise >= backValue) isDownBgmV = false;
             }
             if (isDownUiV)
             {
-                uiEffectMixer.SetFloat("MasterVolume", Mathf.Min(minVolume + dTime2, uiValue));
-                if (minVolume + dTime2 >= uiValue) isDownUiV = false;
+                uiEffectMixer.SetFloat("MasterVolume", Mathf.Min(minVolume + uiVolumeRise, uiValue));
+                if (minVolume + uiVolumeRise >= uiValue) isDownUiV = false;
             }
             if (isDownFightV)
             {
-                fightEffectMixer.SetFloat("MasterVolume", Mathf.Min(minVolume + dTime3, fightValue));
-                if (minVolume + dTime3 >= fightValue) isDownFightV = false;
+                fightEffectMixer.SetFloat("MasterVolume", Mathf.Min(minVolume + fightVolumeRise, fightValue));
+                if (minVolume + fightVolumeRise >= fightValue) isDownFightV = false;
             }
         }
         //检测特效片段是否已经结束 剔除 
