@@ -1,7 +1,7 @@
 /// <summary>
 /// Event numbers the pages send through UIMod.OnEvent: the hall's (search, bet drop-down, page
 /// message) and the menu scroll that UIEllipseMove sends with the index it settled on. Game holds it,
-/// as the lowest part that sends one.
+/// as the lowest assembly that sends one.
 /// </summary>
 public static class EventID
 {
