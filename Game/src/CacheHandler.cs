@@ -107,9 +107,9 @@ public class CacheHandler
 	{
 		this._list.Add(value);
 		StringBuilder stringBuilder = new StringBuilder();
-		foreach (string value2 in this._list)
+		foreach (string line in this._list)
 		{
-			stringBuilder.Append(value2);
+			stringBuilder.Append(line);
 			stringBuilder.Append("\r\n");
 		}
 		FileUtil.WriteFile(this._fileName, stringBuilder.ToString());
@@ -138,9 +138,9 @@ public class CacheHandler
 		}
 		this._list[index] = value;
 		StringBuilder stringBuilder = new StringBuilder();
-		foreach (string value2 in this._list)
+		foreach (string line in this._list)
 		{
-			stringBuilder.Append(value2);
+			stringBuilder.Append(line);
 			stringBuilder.Append("\r\n");
 		}
 		FileUtil.WriteFile(this._fileName, stringBuilder.ToString());
