@@ -119,7 +119,7 @@ public class DlgBase
     {
         var systemFlag = new UISystemFlag();
         // Levels not listed keep the uiType of a new UISystemFlag.
-        switch ((AutoManageLevel)m_Dlg.autoManageLevel)
+        switch (m_Dlg.autoManageLevel)
         {
             case AutoManageLevel.Hide:
                 systemFlag.uiType = UIType.Normal;
@@ -144,7 +144,7 @@ public class DlgBase
 
     private void FixUISystemFlag(ref UISystemFlag uiSystemFlag)
     {
-        switch ((AutoManageLevel)m_Dlg.autoManageLevel)
+        switch (m_Dlg.autoManageLevel)
         {
             // Hide allows only Normal or Wide, and PopKeep allows only None. Other levels are left
             // as given.
@@ -182,7 +182,7 @@ public class DlgBase
         UINameStack.Pop();
         if (UINameStack == null || UINameStack.Count == 0)
         {
-            UINameStack.Push(((UIMod)UIManager.instance.GetCurrentBase()).uiName);
+            UINameStack.Push(UIManager.instance.GetCurrentBase().uiName);
             TopUIName = UINameStack.Peek();
             return;
         }

@@ -44,7 +44,7 @@ public class DlgMessage : DlgBase
     public override void OnInit(GameObject Go)
     {
         // Slot 0 must hold the UIText and slot 1 the UIImage background.
-        GameObject[] related = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] related = m_Dlg.relatedGameObject;
 
         u_Message = related[0].GetComponent<UIText>();
         u_Bg = related[1].GetComponent<UIImage>();

@@ -95,7 +95,7 @@ namespace SimpleJSON
 
         internal abstract void WriteTo(StringBuilder sb);
 
-        public static implicit operator JSONNode(string s) { return s == null ? (JSONNode)new JSONNull() : new JSONString(s); }
+        public static implicit operator JSONNode(string s) { return s == null ? new JSONNull() : new JSONString(s); }
         public static implicit operator string(JSONNode d) { return d == null || d.IsNull ? null : d.Value; }
         public static implicit operator JSONNode(double n) { return new JSONNumber(n); }
         public static implicit operator double(JSONNode d) { return d == null ? 0 : d.AsDouble; }
