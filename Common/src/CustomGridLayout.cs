@@ -25,7 +25,7 @@ public class CustomGridLayout : MonoBehaviour
         float x = 0;
         float y = 0;
         float lineMaxY = 0;
-        float y1 = 0;
+        float contentHeight = 0;
 
         List<RectTransform> all = new List<RectTransform>();
         foreach (Transform child in transform)
@@ -62,7 +62,7 @@ public class CustomGridLayout : MonoBehaviour
                 singleLine.Clear();
                 // Sums row heights plus spacing between rows. Rows of 40 and 60 with spacing 10
                 // give 110, with no trailing spacing after the last row.
-                y1 += lineMaxY + spacingY;
+                contentHeight += lineMaxY + spacingY;
                 lineMaxY = 0;
             }
 
@@ -80,12 +80,12 @@ public class CustomGridLayout : MonoBehaviour
                 singleLine[j].anchoredPosition -= new Vector2(0, lineMaxY * 0.5f);
             }
             singleLine.Clear();
-            y1 += lineMaxY;
+            contentHeight += lineMaxY;
         }
 
 
         //同步数据
-        containerTransform.sizeDelta = new Vector2(containerTransform.sizeDelta.x, y1); // 设置容器的高度
+        containerTransform.sizeDelta = new Vector2(containerTransform.sizeDelta.x, contentHeight); // 设置容器的高度
         return containerTransform.rect.size;
     }
 }
