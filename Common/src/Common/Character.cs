@@ -510,19 +510,19 @@ namespace Common
                 {
                     if (conf.color_show > 0)
                     {
-                        var ls = GetEAvatarPartType(conf.sn);
-                        var lscolor = ConfChangeColor.Get(olditem.colorID);
+                        var makeupEffects = GetEAvatarPartType(conf.sn);
+                        var changeColor = ConfChangeColor.Get(olditem.colorID);
 
-                        if (ls != null && lscolor != null)
+                        if (makeupEffects != null && changeColor != null)
                         {
-                            var color = HexToColor(lscolor.color);
+                            var color = HexToColor(changeColor.color);
 
-                            foreach (var v in ls)
+                            foreach (var v in makeupEffects)
                             {
                                 if (v.Item1 == EAvatarPartType.Eye)
                                 {
                                     // Only the eye effect uses the configured intensity.
-                                    _actorEntity.StartEffect(v.Item1, ERenderEffect.MakeUp, v.Item2, color, lscolor.intensity);
+                                    _actorEntity.StartEffect(v.Item1, ERenderEffect.MakeUp, v.Item2, color, changeColor.intensity);
                                 }
                                 else
                                 {
