@@ -319,11 +319,11 @@ public class DlgBase
             DlgBase.m_DlgDic[uiName].OnHide(code);
     }
 
-    public static void OnDlgEvent(string uiName, int n1, int n2, object n3)
+    public static void OnDlgEvent(string uiName, int uiEventID, int controlID, object value)
     {
         if (DlgBase.m_DlgDic.ContainsKey(uiName))
 
-            DlgBase.m_DlgDic[uiName].OnEvent(n1, n2, n3);
+            DlgBase.m_DlgDic[uiName].OnEvent(uiEventID, controlID, value);
     }
 
     public static void OnDlgDestroy(string uiName)
