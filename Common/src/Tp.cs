@@ -12,7 +12,6 @@ public static class Tp<T> where T : class
         if (obj is T t) return t;
         if (obj is Component component && typeof(T) == typeof(GameObject)) return component.gameObject as T;
         if (obj is GameObject go) return go.GetComponent<T>();
-        if (obj is Component owner && typeof(T) == typeof(GameObject)) return owner.gameObject as T;
         if (obj is Component c) return c.GetComponent<T>();
         return null;
     }
