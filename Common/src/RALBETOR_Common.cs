@@ -24,14 +24,14 @@ public static class RALBETOR_Common
         Application.Quit();
     }
     /// <summary>
-    /// PRIVATE_CHAT requests are told apart by data.type: 3 here, and 4 to 11 in the methods below.
+    /// PRIVATE_CHAT requests are told apart by data.type, a PrivateChatSubType: 3 here, and 4 to 11 in the methods below.
     /// These numbers must match the native handler.
     /// </summary>
     public static void GetImList(string tag = "")
     {
         var jmessage = new
         {
-            type = 3,
+            type = (int)PrivateChatSubType.GETIMLIST,
             tag = tag
         };
         CallNative(new
@@ -73,7 +73,7 @@ public static class RALBETOR_Common
     {
         var jmessage = new
         {
-            type = 4,
+            type = (int)PrivateChatSubType.ADDCHAT,
         };
         CallNative(new
         {
@@ -86,7 +86,7 @@ public static class RALBETOR_Common
     {
         var jmessage = new
         {
-            type = 5,
+            type = (int)PrivateChatSubType.ENTERCHAT,
             uid = uid,
             tag = tag,
         };
@@ -104,7 +104,7 @@ public static class RALBETOR_Common
     {
         var jmessage = new
         {
-            type = 6,
+            type = (int)PrivateChatSubType.EXITCHAT,
             tag = tag
         };
         CallNative(new
@@ -118,7 +118,7 @@ public static class RALBETOR_Common
     {
         var jmessage = new
         {
-            type = 7,
+            type = (int)PrivateChatSubType.GETMESSAGEBYUID,
             uid = uid,
             tag = tag
         };
@@ -132,7 +132,7 @@ public static class RALBETOR_Common
     {
         var jmessage = new
         {
-            type = 8
+            type = (int)PrivateChatSubType.ADDMESSAGE
         };
         CallNative(new
         {
@@ -157,7 +157,7 @@ public static class RALBETOR_Common
     {
         var jmessage = new
         {
-            type = 9,
+            type = (int)PrivateChatSubType.GETUSERINFOBYUID,
             uid = uid,
             tag = tag
         };
@@ -178,7 +178,7 @@ public static class RALBETOR_Common
 
         var jmessage = new
         {
-            type = 11,
+            type = (int)PrivateChatSubType.SENDIMGMESSAGE,
             uid = uid,
             msg = msg,
             tag = tag
@@ -195,7 +195,7 @@ public static class RALBETOR_Common
     {
         var jmessage = new
         {
-            type = 10,
+            type = (int)PrivateChatSubType.SENDTXTMESSAGE,
             uid = uid,
             msg = msg,
             tag = tag
