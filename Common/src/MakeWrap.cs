@@ -11,12 +11,12 @@ public class MakeWrapContent
     }
 
     /// <summary>
-    /// O must be a List&lt;object&gt; whose elements are all dictionaries like those from
+    /// list must be a List&lt;object&gt; whose elements are all dictionaries like those from
     /// MakeUIItem.Make. Returns the first one whose "trs" is tr, else null.
     /// </summary>
-    public static Dictionary<string, System.Object> FindItemTrs(System.Object O, Transform tr)
+    public static Dictionary<string, System.Object> FindItemTrs(System.Object list, Transform tr)
     {
-        List<System.Object> js = O as List<System.Object>;
+        List<System.Object> js = list as List<System.Object>;
         for (int i = 0; i < js.Count; i++)
         {
             Dictionary<string, System.Object> it = js[i] as Dictionary<string, System.Object>;
@@ -26,9 +26,9 @@ public class MakeWrapContent
         return null;
     }
 
-    public static void AddNewItem(System.Object O, System.Object J)
+    public static void AddNewItem(System.Object list, System.Object item)
     {
-        (O as List<System.Object>).Add(J);
+        (list as List<System.Object>).Add(item);
     }
 }
 
