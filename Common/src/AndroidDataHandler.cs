@@ -108,17 +108,17 @@ public class AndroidDataHandler : MonoBehaviour
         // imei, mac and subChannel count as received even when empty. The others are requested
         // again while empty, which matches RefreshIsLoaded.
         if (imei == null)
-            RALBETOR_Common.GetAndroidData(1);
+            RALBETOR_Common.GetAndroidData((int)AndroidUniqueInfoType.IMEI);
         if (string.IsNullOrEmpty(android_id))
-            RALBETOR_Common.GetAndroidData(2);
+            RALBETOR_Common.GetAndroidData((int)AndroidUniqueInfoType.AndroidId);
         if (mac == null)
-            RALBETOR_Common.GetAndroidData(3);
+            RALBETOR_Common.GetAndroidData((int)AndroidUniqueInfoType.Mac);
         if (string.IsNullOrEmpty(oaid))
-            RALBETOR_Common.GetAndroidData(4);
+            RALBETOR_Common.GetAndroidData((int)AndroidUniqueInfoType.Oaid);
         if (subChannel == null)
-            RALBETOR_Common.GetAndroidData(6);
+            RALBETOR_Common.GetAndroidData((int)AndroidUniqueInfoType.SubChannel);
         if (string.IsNullOrEmpty(ipv6))
-            RALBETOR_Common.GetAndroidData(7);
+            RALBETOR_Common.GetAndroidData((int)AndroidUniqueInfoType.Ipv6);
         updateCount++;
     }
 
