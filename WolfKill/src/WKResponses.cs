@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-// The web API's replies that WolfKill reads and that no file held, in the form of the reply
+// The web API's replies that WolfKill reads, in the form of the reply
 // classes beside them (KWServerDataDefine.cs): the members the game reads, under their JSON names.
 
 /// <summary>The player's diamonds and magic balance (LE_API_WolfKill.GET_MONEY), each with its display text.</summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-// Web API replies that the game's root files read and that no file held, in the form of the reply
+// Web API replies that the game's root files read, in the form of the reply
 // classes beside them (WKStarRiseData.cs, KWServerDataDefine.cs): the members their users read,
 // under their JSON names.
 

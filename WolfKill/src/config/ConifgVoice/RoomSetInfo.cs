@@ -1,5 +1,5 @@
     // The room settings reply's own data (GetRoomSetInfoResponse.data) and the option kinds its
-    // rights list, which no file held; in the form of the classes beside them (ConfigVoice.cs).
+    // rights list, in the form of the classes beside them (ConfigVoice.cs).
 
     /// <summary>
     /// A room's settings as the owner's settings page reads them. limitRating, homePageMatch,
