@@ -235,8 +235,7 @@ namespace WolfKill
                     int tempSeatID = skillInfo.SeatIDs[0];
                     OnClickPlayer(100, tempSeatID);
                     var param = new PhaseParamInfo() { AimSeatID = tempSeatID };
-                    string tips1 = skillConf.actionTip.GetStrDictionary(param);
-                    mGameActionRoot.SetTips(tips1);
+                    mGameActionRoot.SetTips(skillConf.actionTip.GetStrDictionary(param));
                 }
                 else
                 {
@@ -246,8 +245,7 @@ namespace WolfKill
             }
             else
             {
-                var tips2 = skillConf.actionTip.GetStrDictionary(null);
-                mGameActionRoot.SetTips(tips2);
+                mGameActionRoot.SetTips(skillConf.actionTip.GetStrDictionary(null));
                 mGameActionRoot.SetActionText(skillConf.buttonStr);
             }
         }

@@ -474,9 +474,8 @@ namespace WolfKill
 		public void UpdateSkillChooseSeats(int SkId, List<int> seats)
 		{
 			ClearAllSkillChooseFrame();
-			int id = SkId;
 			List<int> validSeats = seats;
-			string prefabName = ConfTableRoleSkill.Get(id).skillCanChooseFrame; // 选择框资源name;
+			string prefabName = ConfTableRoleSkill.Get(SkId).skillCanChooseFrame; // 选择框资源name;
 			Debugger.LogError("skillCanChooseFrame===" + prefabName);
 			for (int i = 0; i < validSeats.Count; i++)
 			{
@@ -495,9 +494,8 @@ namespace WolfKill
 		/// </summary>
 		public void UpdateSkillChooseSeatsSoft(int SkId, List<int> seats)
 		{
-			int id = SkId;
 			List<int> validSeats = seats;
-			string prefabName = ConfTableRoleSkill.Get(id).skillCanChooseFrame; // 选择框资源name;
+			string prefabName = ConfTableRoleSkill.Get(SkId).skillCanChooseFrame; // 选择框资源name;
 			
 			// 先找出需要销毁的选择框（当前存在但不在新列表中的）
 			List<int> seatsToRemove = new List<int>();
@@ -695,8 +693,7 @@ namespace WolfKill
 			{
 				int seatID = m.Value.SeatID;
 				ui = GetPlayerDataBySeatId(seatID);
-				Predicate<int> func = IxsaRa.Singleton<TablePlayerMod>.Inst.CheckSeatIDIsLeft;
-				var isLeft = func(seatID);
+				var isLeft = IxsaRa.Singleton<TablePlayerMod>.Inst.CheckSeatIDIsLeft(seatID);
 				SetSpecialBuffIcon(ui, m.Value, isLeft, isReconect);
 				SetSpecialIdentityIcon(ui, m.Value,isLeft);
 			}

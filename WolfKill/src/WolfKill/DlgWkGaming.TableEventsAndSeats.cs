@@ -272,8 +272,7 @@ namespace WolfKill
                         gameTime.SetTipsContentVisible(true);
                     }
 
-                    string showText = WkStrHelper.GetStrDictionary(strSN, paramInfo);
-                    m_newPhaseShowText = showText;
+                    m_newPhaseShowText = WkStrHelper.GetStrDictionary(strSN, paramInfo);
                     // While a hint is on screen, the new text is only stored in m_newPhaseShowText
                     // and DisplayPhase is not called.
                     if (!m_isHintDisplaying)
@@ -342,8 +341,7 @@ namespace WolfKill
 
         private void ChangePhaseParamInfo(int strSN, PhaseParamInfo paramInfo)
         {
-            string showText = WkStrHelper.GetStrDictionary(strSN, paramInfo);
-            m_newPhaseShowText = showText;
+            m_newPhaseShowText = WkStrHelper.GetStrDictionary(strSN, paramInfo);
             // Unlike OnPhaseParamInfo, this hides the countdown and shows the text at once, even
             // if a hint is displaying.
             m_isCutdownTimeVisible = false;
