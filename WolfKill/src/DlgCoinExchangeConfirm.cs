@@ -60,7 +60,7 @@ public class DlgCoinExchangeConfirm : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        GameObject[] relatedGameObject = ((UIMod)this.m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = this.m_Dlg.relatedGameObject;
         UIText uiText = relatedGameObject[0].GetComponent<UIText>();
         ((Dictionary<string, object>)this.m_Cmp)["BuyTips"] = uiText;
         _toggle = relatedGameObject[1].GetComponent<UIToggle>();

@@ -73,7 +73,7 @@ public class DlgMember : DlgBase
 		InitUIEvent();
 		// The indices follow the order of the prefab's relatedGameObject array, and each field
 		// below depends on that order.
-		GameObject[] relatedGameObject = ((UIMod)m_Dlg).relatedGameObject;
+		GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
 		_pageView = relatedGameObject[0].GetComponent<PageMgr>();
 		_toggleContent = relatedGameObject[1];
 		_memberListPage = relatedGameObject[2];

@@ -48,7 +48,7 @@ public class DlgRewardCongratulations : DlgBase
     {
         // The order of relatedGameObject in the prefab must match: pop window, the three layout
         // containers, then the item template.
-        var gameObjects = ((UIMod)m_Dlg).relatedGameObject;
+        var gameObjects = m_Dlg.relatedGameObject;
         var i = 0;
         _popWindow = gameObjects[i++];
         _oneOrTwoItem = gameObjects[i++];

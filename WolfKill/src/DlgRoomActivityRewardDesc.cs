@@ -40,7 +40,7 @@ public class DlgRoomActivityRewardDesc : DlgBase
     {
         // The prefab order is fixed: the activity panel, the four reward panels (down, left-down,
         // up, left-up), then the reference object whose rect is used for positioning.
-        GameObject[] relatedGameObject = ((UIMod)this.m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = this.m_Dlg.relatedGameObject;
         this._activityDetail = relatedGameObject[0];
         this._rewardDetailDown = relatedGameObject[1];
         this._rewardDetailLeftDown = relatedGameObject[2];

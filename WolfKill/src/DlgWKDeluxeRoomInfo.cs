@@ -74,7 +74,7 @@ public class DlgWKDeluxeRoomInfo : DlgBase
 
     private void InitUIObjs()
     {
-        GameObject[] obj = ((UIMod)this.m_Dlg).relatedGameObject;
+        GameObject[] obj = this.m_Dlg.relatedGameObject;
         imageHead = obj[0].GetComponent<UIImage>();
         textRoomName = obj[1].GetComponent<UIText>();
         textOwner = obj[2].GetComponent<UIText>();

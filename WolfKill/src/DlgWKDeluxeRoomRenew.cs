@@ -32,7 +32,7 @@ public class DlgWKDeluxeRoomRenew : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        GameObject[] obj = ((UIMod)this.m_Dlg).relatedGameObject;
+        GameObject[] obj = this.m_Dlg.relatedGameObject;
         _roomNumDesc = obj[0].GetComponent<UIText>();
         _roomNameDesc = obj[1].GetComponent<UIText>();
         _timeValidityDesc = obj[2].GetComponent<UIText>();

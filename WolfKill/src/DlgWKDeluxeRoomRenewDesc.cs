@@ -27,7 +27,7 @@ public class DlgWKDeluxeRoomRenewDesc : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        GameObject[] obj = ((UIMod)this.m_Dlg).relatedGameObject;
+        GameObject[] obj = this.m_Dlg.relatedGameObject;
         this._desc = obj[0].GetComponent<UIText>();
         this._popWindow = obj[1];
         this._blackBg = obj[2].GetComponent<UIImage>();

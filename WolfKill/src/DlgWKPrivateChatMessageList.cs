@@ -46,7 +46,7 @@ public class DlgWKPrivateChatMessageList : DlgBase
 
         // The prefab fixes this order: 0 is the row parent, 1 the row template, 2 the sliding root
         // and 3 the empty-state panel.
-        var ca = (m_Dlg as UIMod).relatedGameObject;
+        var ca = m_Dlg.relatedGameObject;
         contentTrans = ca[0].transform;
         _msgItemPrefab = ca[1];
         rootTrans = ca[2].transform;

@@ -69,7 +69,7 @@ public class DlgWKPrivateMsgExpression_DD : DlgBase
 
     public override void OnInit (GameObject Go)
     {
-        GameObject[] relatedGameObject = (m_Dlg as UIMod).relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         // The prefab's first related object must carry the UIInputField.
         m_Cmp["EmojiInputFiled"] = relatedGameObject[0].GetComponent<UIInputField> ();
         SetEvent (10, 301, OnInputBtnClick);

@@ -44,7 +44,7 @@ public partial class DlgWkMidPage : DlgBase
     {
         InitUIEvent();
         
-        var related = ((UIMod)m_Dlg).relatedGameObject;
+        var related = m_Dlg.relatedGameObject;
         // The related slots are fixed by position in the prefab. A failure is reported as an event
         // and setup continues, so volume and IM init below still run.
         try

@@ -36,7 +36,7 @@ public class DlgWkQuestionFeedback : DlgBase
 		SetEvent(10, -1, OnCloseButtonClick);
 		SetEvent(10, 100, OnSummitButtonClick);
 		SetEvent(22, 4000, OnToggleSelectUserId);
-		GameObject[] gameobjects = (m_Dlg as UIMod).relatedGameObject;
+		GameObject[] gameobjects = m_Dlg.relatedGameObject;
 		_selectLayout = gameobjects[2];
 		// The toggle template is kept under "Prefab_UserId" and copied once per category.
 		m_Cmp["Prefab_UserId"] = gameobjects[3];

@@ -148,7 +148,7 @@ public class DlgWKIosRecharge_DD : DlgBase
     {
         // The slot order in relatedGameObject must match the prefab: item template, diamond text,
         // list content, then protection-plan text.
-        GameObject[] gos = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] gos = m_Dlg.relatedGameObject;
         m_Cmp["Prefab_Item"] = gos[0];
         m_Cmp["Text_Diamond"] = gos[1].GetComponent<UIText>();
         Content_Recharge = gos[2].transform;
