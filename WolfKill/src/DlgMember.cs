@@ -222,7 +222,7 @@ public class DlgMember : DlgBase
 		// match both the PageType order and the order of the toggle children.
 		int num = (int)(b as object[])[0];
 		PageType pageType = (PageType)num;
-		((Toggle)_toggleContent.transform.GetChild(num).Find("UIToggle").GetComponent<UIToggle>()).isOn = true;
+		_toggleContent.transform.GetChild(num).Find("UIToggle").GetComponent<UIToggle>().isOn = true;
 		_currentPageIndex = num;
 		switch (pageType)
 		{
@@ -380,13 +380,13 @@ public class DlgMember : DlgBase
 		}
 		else
 		{
-			((Component)transform).gameObject.SetActive(false);
+			transform.gameObject.SetActive(false);
 		}
 	}
 
 	private void RefreshMemberList(object b = null)
 	{
-		((MonoBehaviour)UIManager.instance).StartCoroutine(FillMember());
+		UIManager.instance.StartCoroutine(FillMember());
 	}
 
 	private System.Collections.IEnumerator FillMember()
@@ -414,7 +414,7 @@ public class DlgMember : DlgBase
 		{
 			relatedGameObject[1].SetActive(true);
 			string text = string.Format(WkStrHelper.GetSafeStr(10190411), permanentMembersGetData.currentRoomMembersSize, permanentMembersGetData.maxRoomMembers);
-			((Component)relatedGameObject[1].transform.Find("NumberOfMembers")).GetComponent<UIText>().SetText(text);
+			relatedGameObject[1].transform.Find("NumberOfMembers").GetComponent<UIText>().SetText(text);
 		}
 		_inputField = relatedGameObject[3].GetComponent<UIInputField>();
 		AddInputNameClickEvent();
@@ -424,7 +424,7 @@ public class DlgMember : DlgBase
 		// This sort reorders the module's cached member list in place, not a copy, so every later
 		// read of PermanentMembersGetData.members sees the sorted order.
 		_currentMembers.Sort(comparer);
-		Debug.Log((object)("FillMemberListPage:" + permanentMembersGetData.members.Count));
+		Debug.Log("FillMemberListPage:" + permanentMembersGetData.members.Count);
 		component.ResetContentInViewList(reloadData: true, permanentMembersGetData.members.Count, isGrid: false, hasHeadEvent: false, isNeedJumpContentIndex1: true);
 	}
 
@@ -519,15 +519,15 @@ public class DlgMember : DlgBase
 		{
 			relatedGameObject[1].SetActive(true);
 			string text = string.Format(WkStrHelper.GetSafeStr(10190411), permanentMembersGetApplyListData.currentRoomMembersSize, permanentMembersGetApplyListData.maxRoomMembers);
-			((Component)relatedGameObject[1].transform.Find("NumberOfMembers")).GetComponent<UIText>().SetText(text);
+			relatedGameObject[1].transform.Find("NumberOfMembers").GetComponent<UIText>().SetText(text);
 		}
 		if (permanentMembersGetApplyListData.hasManageRight)
 		{
-			((Component)relatedGameObject[2].transform.Find("UIText")).GetComponent<UIText>().SetText(WkStrHelper.GetSafeStr(10190412));
+			relatedGameObject[2].transform.Find("UIText").GetComponent<UIText>().SetText(WkStrHelper.GetSafeStr(10190412));
 		}
 		else
 		{
-			((Component)relatedGameObject[2].transform.Find("UIText")).GetComponent<UIText>().SetText(WkStrHelper.GetSafeStr(10190413));
+			relatedGameObject[2].transform.Find("UIText").GetComponent<UIText>().SetText(WkStrHelper.GetSafeStr(10190413));
 		}
 		_inputField = relatedGameObject[3].GetComponent<UIInputField>();
 		AddInputNameClickEvent();
@@ -589,7 +589,7 @@ public class DlgMember : DlgBase
 		}
 		else
 		{
-			((Component)transform).gameObject.SetActive(false);
+			transform.gameObject.SetActive(false);
 		}
 	}
 
@@ -666,7 +666,7 @@ public class DlgMember : DlgBase
 
 	private void RefreshRoomManagerList(object b = null)
 	{
-		((MonoBehaviour)UIManager.instance).StartCoroutine(FillRoomManager());
+		UIManager.instance.StartCoroutine(FillRoomManager());
 	}
 
 	private void OnRoomManagerListInputFieldEndEdit(int a, object b)
@@ -818,7 +818,7 @@ public class DlgMember : DlgBase
 		AddInputNameClickEvent();
 		((Component)component).rectTransform().offsetMax = _originalRoomMangerScrollingOffsetMax;
 		((Component)component).rectTransform().offsetMax = new Vector2(((Component)component).rectTransform().offsetMax.x, ((Component)component).rectTransform().offsetMax.y - 107f);
-		((MonoBehaviour)UIManager.instance).StartCoroutine(ResetContentView(component));
+		UIManager.instance.StartCoroutine(ResetContentView(component));
 	}
 
 	private void FillSecondSearchRoomManagerListPage(List<RoomManagerItemData> roomManagerPageList)
@@ -872,7 +872,7 @@ public class DlgMember : DlgBase
 		}
 		else
 		{
-			((Component)transform).gameObject.SetActive(false);
+			transform.gameObject.SetActive(false);
 		}
 	}
 
@@ -896,7 +896,7 @@ public class DlgMember : DlgBase
 		// FillRoomManagerListPage runs a frame later and replaces _currentRoomManagerList with the
 		// seat list, so cancelling always ends on the seat view.
 		_currentRoomManagerList = _chooseRoomManagerList;
-		((MonoBehaviour)UIManager.instance).StartCoroutine(ResetRoomManagerListContentView(component));
+		UIManager.instance.StartCoroutine(ResetRoomManagerListContentView(component));
 	}
 
 	private System.Collections.IEnumerator ResetRoomManagerListContentView(UIUpdateableScrollingList viewList)
@@ -967,7 +967,7 @@ public class DlgMember : DlgBase
 	{
 		int nextPageIndex = _currentBlackListPageIndex + 1;
 		UIUpdateableScrollingList component = _blackListPage.GetComponent<UIItem>().relatedGameObject[0].GetComponent<UIUpdateableScrollingList>();
-		Debug.Log((object)("OnBlackPageLoadMore:" + nextPageIndex));
+		Debug.Log("OnBlackPageLoadMore:" + nextPageIndex);
 	}
 
 	private void OnBlackListInputFieldEndEdit(int a, object b)
@@ -1034,11 +1034,11 @@ public class DlgMember : DlgBase
 		else
 		{
 			relatedGameObject[1].SetActive(true);
-			((Component)relatedGameObject[1].transform.Find("NumberOfMembers")).GetComponent<UIText>().SetText(string.Format(WkStrHelper.GetSafeStr(10190414), blackListData.members.Count));
+			relatedGameObject[1].transform.Find("NumberOfMembers").GetComponent<UIText>().SetText(string.Format(WkStrHelper.GetSafeStr(10190414), blackListData.members.Count));
 		}
 		bool hasManageRight = blackListData.hasManageRight;
 		int id = (hasManageRight ? 10190412 : 10190413);
-		((Component)relatedGameObject[2].transform.Find("UIText")).GetComponent<UIText>().SetText(WkStrHelper.GetSafeStr(id));
+		relatedGameObject[2].transform.Find("UIText").GetComponent<UIText>().SetText(WkStrHelper.GetSafeStr(id));
 		// The add-to-black-list control is shown only to managers.
 		relatedGameObject[5].SetActive(hasManageRight);
 		_inputField = relatedGameObject[3].GetComponent<UIInputField>();
@@ -1062,10 +1062,10 @@ public class DlgMember : DlgBase
 		else
 		{
 			relatedGameObject[1].SetActive(true);
-			((Component)relatedGameObject[1].transform.Find("NumberOfMembers")).GetComponent<UIText>().SetText(string.Format(WkStrHelper.GetSafeStr(10190414), blackListData.maxRoomMembers));
+			relatedGameObject[1].transform.Find("NumberOfMembers").GetComponent<UIText>().SetText(string.Format(WkStrHelper.GetSafeStr(10190414), blackListData.maxRoomMembers));
 		}
 		int id = (blackListData.hasManageRight ? 10190412 : 10190413);
-		((Component)relatedGameObject[2].transform.Find("UIText")).GetComponent<UIText>().SetText(WkStrHelper.GetSafeStr(id));
+		relatedGameObject[2].transform.Find("UIText").GetComponent<UIText>().SetText(WkStrHelper.GetSafeStr(id));
 		_inputField = relatedGameObject[3].GetComponent<UIInputField>();
 		AddInputNameClickEvent();
 		relatedGameObject[4].SetActive(false);
@@ -1136,7 +1136,7 @@ public class DlgMember : DlgBase
 		}
 		else
 		{
-			((Component)transform).gameObject.SetActive(false);
+			transform.gameObject.SetActive(false);
 		}
 	}
 }
