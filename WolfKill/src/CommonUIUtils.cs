@@ -215,7 +215,7 @@ public static class CommonUIUtils
     /// The dialog receives an object[] of { t, text }. The overload below sends only { t }.
     /// </summary>
     public static void ShowLoading(float t, int strId) {
-        DlgWkWait._ins.Open((Action)null, (Transform)null, (object)new object[]
+        DlgWkWait._ins.Open(null, null, new object[]
         {
             t, 
             WkStrHelper.GetSafeStr(strId)
@@ -228,15 +228,15 @@ public static class CommonUIUtils
     /// </summary>
     public static void ShowMessageBoxByDay(string title, string content, Action ok = null, string _ok = "", Action cancle = null, string _cancle = "", string target = "messageTip")
     {
-        DlgWKMessageDayTip._ins.Open((Action)null, (Transform)null, new object[7]
+        DlgWKMessageDayTip._ins.Open(null, null, new object[7]
         {
-            (object)title,
-            (object)content,
-            (object)ok,
-            (object)_ok,
-            (object)cancle,
-            (object)_cancle,
-            (object)target
+            title,
+            content,
+            ok,
+            _ok,
+            cancle,
+            _cancle,
+            target
         });
     }
 	
@@ -245,7 +245,7 @@ public static class CommonUIUtils
     }
     
     public static void ShowLoading(float t) {
-        DlgWkWait._ins.Open((Action)null, (Transform)null, (object)new object[]
+        DlgWkWait._ins.Open(null, null, new object[]
         {
             t
         });

@@ -62,7 +62,7 @@ public class DlgCoinExchangeConfirm : DlgBase
     {
         GameObject[] relatedGameObject = this.m_Dlg.relatedGameObject;
         UIText uiText = relatedGameObject[0].GetComponent<UIText>();
-        ((Dictionary<string, object>)this.m_Cmp)["BuyTips"] = uiText;
+        this.m_Cmp["BuyTips"] = uiText;
         _toggle = relatedGameObject[1].GetComponent<UIToggle>();
         this._popWindow = relatedGameObject[2];
 
@@ -85,7 +85,7 @@ public class DlgCoinExchangeConfirm : DlgBase
 
     private void ShowTip()
     {
-        Tp<UIText>.Get(((Dictionary<string, object>)this.m_Cmp)["BuyTips"]).SetText(this._showTip);
+        Tp<UIText>.Get(this.m_Cmp["BuyTips"]).SetText(this._showTip);
     }
 
     private void ToggleClick(int a, object b)

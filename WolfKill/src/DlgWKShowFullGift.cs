@@ -54,10 +54,10 @@ public class DlgWKShowFullGift : DlgBase
     public override void OnInit(GameObject Go)
 		{
 			GameObject[] objArray = this.m_Dlg.relatedGameObject;
-			this.m_Cmp["PrefabSvga"] = (object) objArray[0];
-			this.m_Cmp["ShowSvga"] = (object) objArray[1];
-			this.m_Cmp["PrefabImage"] = (object) objArray[2];
-			this.m_Cmp["ShowImage"] = (object) objArray[3];
+			this.m_Cmp["PrefabSvga"] = objArray[0];
+			this.m_Cmp["ShowSvga"] = objArray[1];
+			this.m_Cmp["PrefabImage"] = objArray[2];
+			this.m_Cmp["ShowImage"] = objArray[3];
 			// Keeps a repeated OnInit from starting a second polling timer.
 			if (this.m_Timer != null)
 				return;

@@ -56,11 +56,11 @@ public class DlgWKShowGift : DlgBase
     public override void OnInit(GameObject Go)
 		{
 			GameObject[] objArray = this.m_Dlg.relatedGameObject;
-			this.m_Cmp["PrefabSvga"] = (object) objArray[0];
-			this.m_Cmp["ShowSvga"] = (object) objArray[1];
+			this.m_Cmp["PrefabSvga"] = objArray[0];
+			this.m_Cmp["ShowSvga"] = objArray[1];
 			t_svga = objArray[1].transform;
-			this.m_Cmp["PrefabImage"] = (object) objArray[2];
-			this.m_Cmp["ShowImage"] = (object) objArray[3];
+			this.m_Cmp["PrefabImage"] = objArray[2];
+			this.m_Cmp["ShowImage"] = objArray[3];
 			if (this.m_Timer != null)
 				return;
             m_Timer = TimerManager.Instance.CreateTimer(TimerType.Normal, true, 0.15f, UpdateTime);

@@ -49,8 +49,8 @@ public class DlgWKShowNativeFullGift : DlgBase
     public override void OnInit(GameObject Go)
 		{
 			GameObject[] objArray = this.m_Dlg.relatedGameObject;
-			this.m_Cmp["PrefabImage"] = (object) objArray[0];
-			this.m_Cmp["ShowImage"] = (object) objArray[1];
+			this.m_Cmp["PrefabImage"] = objArray[0];
+			this.m_Cmp["ShowImage"] = objArray[1];
 			if (this.m_Timer != null)
 				return;
             m_Timer = TimerManager.Instance.CreateTimer(TimerType.Normal, true, 0.25f, UpdateTime);

@@ -210,7 +210,7 @@ public partial class DlgWkMidPage : DlgBase
         {
             // Shared flag: 0 on the reconnect path, 1 when the lobby is shown.
             data["backToMidPage"] = 0;
-            DlgWkWait._ins.Open((Action)null, (Transform)null, new object[2]
+            DlgWkWait._ins.Open(null, null, new object[2]
             {
                 15f,
                 WkStrHelper.GetSafeStr(10180006)
