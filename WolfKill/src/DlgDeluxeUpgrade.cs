@@ -317,7 +317,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
             }
             else if (_curLevelMaxScoreDiamond > 0)
             {
-                int reVal = (int) curSelectDiamondNum - _curLevelMaxScoreDiamond;
+                int reVal = curSelectDiamondNum - _curLevelMaxScoreDiamond;
                 addValue = _curLevelMaxScoreDiamond / 5 + reVal / 10;
             }
         }
@@ -741,7 +741,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
                 else
                 {
                     int addVal = (int) (_remainderDiamond * 0.08);
-                    _addValueDiamond += (int) (addVal / 10);
+                    _addValueDiamond += addVal / 10;
                     if (_timesAddDiaMond >= 20)
                     {
                         long re = _maxDiamondCount - _addValueDiamond * 10;
@@ -837,7 +837,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
                     // From call 11 each call adds 8% of the remainder recorded at call 10. From
                     // call 20 the selection is topped up to the full cap.
                     int addVal = (int) (_remainderCoin * 0.08);
-                    _addValue += (int) (addVal / 1000);
+                    _addValue += addVal / 1000;
                     if (_timesAdd >= 20)
                     {
                         long re = _maxCoinCount - _addValue * 1000;
@@ -963,7 +963,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
                 else
                 {
                     int addVal = (int) (_addValueDiamond * 1000 * 0.02);
-                    _addValueDiamond -= (int) (addVal / 1000);
+                    _addValueDiamond -= addVal / 1000;
                     if (_timesAddDiaMond >= 20 || addVal / 1000 == 0)
                     {
                         _addValueDiamond = 5;
@@ -1046,7 +1046,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
                     // Calls 11–20 each drop 2%. The value snaps to 5 at call 20, or when 2% rounds
                     // to zero, i.e. under 50 points.
                     int addVal = (int) (_addValue * 1000 * 0.02);
-                    _addValue -= (int) (addVal / 1000);
+                    _addValue -= addVal / 1000;
                     if (_timesAdd >= 20 || addVal / 1000 == 0)
                     {
                         _addValue = 5;
@@ -1157,7 +1157,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
         else
         {
             // Coins are sent as whole points × 1000, so a 5500 preset sends 5000.
-            long reVal = (long) _addValue * 1000;
+            long reVal = _addValue * 1000;
 
             IxsaRa.Singleton<RoomMod>.Inst.ContributionToDeluxeRoom(_roomId, reVal, 0);
         }

@@ -61,7 +61,7 @@ public class DlgWKMessageDayTip : DlgBase
         m_Cmp["Desc"] = relatedGameObject[1].GetComponent<UIText>();
         m_Cmp["T_Sure"] = relatedGameObject[2].GetComponent<UIText>();
         m_Cmp["T_Cancle"] = relatedGameObject[3].GetComponent<UIText>();
-        toggle = (UIToggle)relatedGameObject[4].GetComponent<UIToggle>();
+        toggle = relatedGameObject[4].GetComponent<UIToggle>();
 
         SetEvent(10, -1, OnCloseButtonClick);
         SetEvent(10, 1, OnSureButtonClick);

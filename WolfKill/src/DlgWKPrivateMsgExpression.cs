@@ -536,7 +536,7 @@ public class DlgWKPrivateMsgExpression : DlgBase
                     // A loop count of -1 repeats forever: each second the scale runs to 1.1 and
                     // restarts.
                     _audioCaptureBtnTweener =
-                        btnGo.GetComponent<RectTransform>().DOScale((Vector2) new Vector2(1.1f, 1.1f), 1.0f)
+                        btnGo.GetComponent<RectTransform>().DOScale(new Vector2(1.1f, 1.1f), 1.0f)
                             .SetLoops(-1, LoopType.Restart);
                     //提示 
                     UIText text = ((GameObject)m_Cmp["AudioCaptureTip"]).GetComponent<UIItem>()
@@ -582,7 +582,7 @@ public class DlgWKPrivateMsgExpression : DlgBase
 
       
             //仿微信小动画效果
-            _audioCaptureBtnTweener = btnGo.GetComponent<RectTransform>().DOScale((Vector2) new Vector2(1.1f, 1.1f), 1.0f)
+            _audioCaptureBtnTweener = btnGo.GetComponent<RectTransform>().DOScale(new Vector2(1.1f, 1.1f), 1.0f)
                 .SetLoops(-1, LoopType.Restart);
 
             //开启模拟发送音频

@@ -531,7 +531,7 @@ public class DlgWKShowEmojiNew : DlgBase
         float res = string.IsNullOrEmpty(animName) ? 0 : 2;
         if (sk != null)
         {
-            var animation = sk.skeletonDataAsset.GetSkeletonData(false).FindAnimation(animName) as Spine.Animation;
+            var animation = sk.skeletonDataAsset.GetSkeletonData(false).FindAnimation(animName);
             if (animation != null)
                 return animation.Duration;
         }

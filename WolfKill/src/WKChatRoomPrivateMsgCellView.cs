@@ -81,7 +81,7 @@ public class WKChatRoomPrivateMsgCellView : MonoBehaviour
 
                 // 15 width per second, clamped to 50..900. For example 3 s gives 45, raised to 50;
                 // 20 s gives 300; 70 s gives 1050, capped at 900.
-                msgTex.GetComponent<LayoutElement>().preferredWidth = (float) (duration * 15);
+                msgTex.GetComponent<LayoutElement>().preferredWidth = duration * 15;
                 if (msgTex.GetComponent<LayoutElement>().preferredWidth > 900)
                 {
                     msgTex.GetComponent<LayoutElement>().preferredWidth = 900;

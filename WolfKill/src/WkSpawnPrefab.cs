@@ -13,7 +13,7 @@ public class WkSpawnPrefab : MonoBehaviour {
     {
         if (widgetGo == null)
         {
-            widgetGo = GameObject.Instantiate(templatePrefab) as GameObject;
+            widgetGo = GameObject.Instantiate(templatePrefab);
             widgetGo.transform.parent = gameObject.transform;
             widgetGo.transform.localScale = Vector3.one;
             widgetGo.transform.localPosition = Vector3.zero;

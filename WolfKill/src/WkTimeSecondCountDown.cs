@@ -146,7 +146,7 @@ public class WkTimeSecondCountDown : MonoBehaviour
         if (_Img != null)
         {
             // e.g. 3 s left of 10 gives 0.3, or 0.7 when reversed.
-            var a = _duration / (float) _MaxDuration;
+            var a = _duration / _MaxDuration;
             _Img.fillAmount = reverseImgVal ? 1- a : a;
         }
 
