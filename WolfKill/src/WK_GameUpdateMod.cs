@@ -471,7 +471,7 @@ public class WK_GameUpdateMod : ModuleBase<WK_GameUpdateMod>
             MMW3 free = GetW3();
             if (free != null)
             {
-                DownloadFile item = (DownloadFile)m_NeedDloadFileDic[m_NeedDloadFile[0]];
+                DownloadFile item = m_NeedDloadFileDic[m_NeedDloadFile[0]];
                 free.w3.DownLoadFileCompleted = OnLoad;
                 
                 free.mzCurDownLoadFileName = item.name;
@@ -562,7 +562,7 @@ public class WK_GameUpdateMod : ModuleBase<WK_GameUpdateMod>
         if (downloadList.Count > 0)
         {
             //开始下载
-            DownloadFile item = (DownloadFile)downloadList[0];
+            DownloadFile item = downloadList[0];
             lock (lock0)
             {
                 downloadList.RemoveAt(0);
@@ -642,7 +642,7 @@ public class WK_GameUpdateMod : ModuleBase<WK_GameUpdateMod>
                     m_NeedDloadFile.Remove(item.name);
                     if (m_NeedDloadFile.Count > 0)
                     {
-                        item = (DownloadFile)m_NeedDloadFileDic[m_NeedDloadFile[0]];
+                        item = m_NeedDloadFileDic[m_NeedDloadFile[0]];
                         free.w3.Clear();
                         free.mzCurDownLoadFileName = item.name;
                         free.w3.DownLoadFileCompleted = OnLoad;
@@ -670,7 +670,7 @@ public class WK_GameUpdateMod : ModuleBase<WK_GameUpdateMod>
                                     m_NeedDloadFile.Add(m_NeedBackDloadFile[i]);
                                 }
                                 m_NeedBackDloadFile.Clear();
-                                item = (DownloadFile)m_NeedDloadFileDic[m_NeedDloadFile[0]];
+                                item = m_NeedDloadFileDic[m_NeedDloadFile[0]];
                                 free.w3.Clear();
                                 free.mzCurDownLoadFileName = item.name;
                                 free.w3.DownLoadFileCompleted = OnLoad;
