@@ -414,7 +414,7 @@ public partial class DlgDeluxeUpgrade : DlgBase
         Tp<UIPopMenu>.Get(m_Cmp["UIPopMenuDiamond"]).SetText((_addValueDiamond * 10) + "");
         // Keeps curSelectDiamondNum equal to the points shown. ShowDiamondTip and OnConfirm both
         // read it.
-        curSelectDiamondNum = curSelectDiamondNum = (int) (_addValueDiamond * 10);
+        curSelectDiamondNum = (int) (_addValueDiamond * 10);
         ShowDiamondTip();
         InitSliderValue();
         ShowSliderValue(_roomScore, _addValueDiamond);
