@@ -352,6 +352,7 @@ public class WolfKillRootFileTests
         using (new TestEngine())
         {
             UIScene();
+            new GameObject("Timers").AddComponent<TimerManager>();
             var dlg = DlgWkPrivilegeRewardDispatchHistory._ins;
             try
             {
