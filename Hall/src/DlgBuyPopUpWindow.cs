@@ -373,15 +373,15 @@ public class DlgBuyPopUpWindow : DlgBase
     /// </summary>
     private void OnConfirmBuy(int a,object b)
     {
-        var  icd = new DlgExchangePopUpWindowData();
-        icd.id = _itemList.id;
-        icd.title=_itemList.title;
-        icd.type=_itemList.type;
-        icd.payType=_itemList.payType;
-        icd.typeTitle=_itemList.typeTitle;
-        icd.payTypeTitle = _itemList.payTypeTitle;
-        icd.ChooseMoneyListByType=this.ChooseMoneyListByType;
-        DlgExchangePopUpWindow._ins.Open(null, null, icd);
+        var  exchangeData = new DlgExchangePopUpWindowData();
+        exchangeData.id = _itemList.id;
+        exchangeData.title=_itemList.title;
+        exchangeData.type=_itemList.type;
+        exchangeData.payType=_itemList.payType;
+        exchangeData.typeTitle=_itemList.typeTitle;
+        exchangeData.payTypeTitle = _itemList.payTypeTitle;
+        exchangeData.ChooseMoneyListByType=this.ChooseMoneyListByType;
+        DlgExchangePopUpWindow._ins.Open(null, null, exchangeData);
     }
 
     private  GameObject _confirmButton;

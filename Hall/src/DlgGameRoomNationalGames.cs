@@ -808,7 +808,7 @@ public class DlgGameRoomNationalGames : DlgSimpleRoom
                         };
                     }
 
-                    var nmn = new NationalGameRewardData()
+                    var rewardData = new NationalGameRewardData()
                     {
                         GameAward = curGameStage.GameAward[0],
                         BlueSquarePower = _bluePowerValue,
@@ -820,7 +820,7 @@ public class DlgGameRoomNationalGames : DlgSimpleRoom
                     // PopupAward set do not stack dialogs.
                     if (!DlgNationalGameGameReward._ins.m_OnOpen)
                     {
-                        DlgNationalGameGameReward._ins.Open(null, null, nmn);
+                        DlgNationalGameGameReward._ins.Open(null, null, rewardData);
                     }
                 }
 

@@ -82,14 +82,14 @@ public class DlgPersonalDressRenew : DlgBase
         if (_PersonalDressListData.renewMoneys != null && _PersonalDressListData.renewMoneys.Count > 0)
         {
             ((GameObject)m_Cmp["Btn_One"]).SetActive(true);
-            RenewMoney aa = _PersonalDressListData.renewMoneys[0];
-            ((UIText)m_Cmp["Price_One"]).SetText($"{aa.diamond}{aa.unit}/{aa.name}");
+            RenewMoney renewMoney = _PersonalDressListData.renewMoneys[0];
+            ((UIText)m_Cmp["Price_One"]).SetText($"{renewMoney.diamond}{renewMoney.unit}/{renewMoney.name}");
         }
         if (_PersonalDressListData.renewMoneys != null && _PersonalDressListData.renewMoneys.Count > 1)
         {
             ((GameObject)m_Cmp["Btn_Two"]).SetActive(true);
-            RenewMoney aa = _PersonalDressListData.renewMoneys[1];
-            ((UIText)m_Cmp["Price_Two"]).SetText($"{aa.diamond}{aa.unit}/{aa.name}");
+            RenewMoney renewMoney = _PersonalDressListData.renewMoneys[1];
+            ((UIText)m_Cmp["Price_Two"]).SetText($"{renewMoney.diamond}{renewMoney.unit}/{renewMoney.name}");
         }
         RectTransform rect = ((UIImage)m_Cmp["Icon"]).rectTransform;
         var w = 280f;

@@ -185,12 +185,12 @@ public class DlgShoppingMall : DlgBase
         var index = id / 10;
         var index2 = id % 10;
         var data = IxsaRa.Singleton<TW_ShopMode>.Inst.ShopIndexV2Response.pack.data[index].rewardList[index2];
-        var zz = new DlgShopPackDescriptionData
+        var descriptionData = new DlgShopPackDescriptionData
         {
             icon = data.icon,
             content = data.name + " ×" + data.num + data.unit
         };
-        DlgShopPackDescription._ins.Open(null, null, zz);
+        DlgShopPackDescription._ins.Open(null, null, descriptionData);
     }
 
     private void OnPageChange(int a, object b)

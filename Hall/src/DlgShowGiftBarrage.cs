@@ -74,22 +74,22 @@ public class DlgShowGiftBarrage : DlgBase
         // anything else reads as a gift to giftUsername.
         if (response.boxnum>0)
         {
-            string aa = Utils.GetEelementColor($"{response.boxname}x{response.boxnum}", "#FF6691");
+            string boxText = Utils.GetEelementColor($"{response.boxname}x{response.boxnum}", "#FF6691");
             switch (response.self)
             {
                 case 1:
-                    content += "开启" + aa + "获得";
+                    content += "开启" + boxText + "获得";
                     break;
                 default: 
-                    string bb = Utils.GetEelementColor("送给", "#FF6691");
-                    content += bb + response.giftUsername + aa + "获得";
+                    string giveText = Utils.GetEelementColor("送给", "#FF6691");
+                    content += giveText + response.giftUsername + boxText + "获得";
                     break;
             }
         }
         else
         {
-            string dd = Utils.GetEelementColor("送给", "#FF6691");
-            content += dd + response.giftUsername;
+            string giveText = Utils.GetEelementColor("送给", "#FF6691");
+            content += giveText + response.giftUsername;
         }
 
         // Skips the UI while OnInit has not yet filled m_Cmp.

@@ -228,11 +228,11 @@ public class DlgShowNativeFullGift : DlgBase
 		// and ratio 0.5 give (1100*0.5)*0.5 = 275, so y = -500 + 275 = -225.
 		var firstY = -Root.offsetMax.y;
 		var topY = Root.rect.height;
-		var ddd = topY + firstY;
-		var yy = (svgaRatio * ddd) * 0.5f;
+		var fullHeight = topY + firstY;
+		var offset = (svgaRatio * fullHeight) * 0.5f;
 		
-		var yyy = -(topY * 0.5f) + yy;
-		return new Vector2(0, yyy);
+		var y = -(topY * 0.5f) + offset;
+		return new Vector2(0, y);
 	}
 
 	//关闭界面

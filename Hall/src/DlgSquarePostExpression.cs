@@ -223,14 +223,14 @@ public class DlgSquarePostExpression : DlgBase
     void SendInputFieldTxt()
     {
         UIInputField emojiInputFiled = Tp<UIInputField>.Get(m_Cmp["EmojiInputFiled"]);
-        string abc = emojiInputFiled.text;
-        if (string.IsNullOrEmpty(abc))
+        string text = emojiInputFiled.text;
+        if (string.IsNullOrEmpty(text))
             return;
 
-        if (string.IsNullOrEmpty(abc)) return;
+        if (string.IsNullOrEmpty(text)) return;
         if (!string.IsNullOrEmpty(_toUid))
         {
-            Singleton<TW_NimMod>.Inst.SendTextMsg(abc, _toUid);
+            Singleton<TW_NimMod>.Inst.SendTextMsg(text, _toUid);
         }
 
         emojiInputFiled.text = string.Empty;
