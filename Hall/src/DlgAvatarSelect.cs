@@ -2194,11 +2194,11 @@ public class DlgAvatarSelect : DlgBase
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            LE_Event_Mgr.Get().DispatchEvent("CheckNetState", (int)0);
+            LE_Event_Mgr.Get().DispatchEvent("CheckNetState", 0);
         }
         else
         {
-            LE_Event_Mgr.Get().DispatchEvent("CheckNetState", (int)1);
+            LE_Event_Mgr.Get().DispatchEvent("CheckNetState", 1);
         }
     }
     /// <summary>

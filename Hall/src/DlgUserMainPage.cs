@@ -432,7 +432,7 @@ public class DlgUserMainPage : DlgBase
              if (_JsonRoot.error == 0)
              {
                  UIHallUtils.ShowToast("关注成功");
-                 ((Image)Tp<UIImage>.Get(m_Cmp["LeftButton"])).color =(Color32)new Color32(69,121,255,120);
+                 ((Image)Tp<UIImage>.Get(m_Cmp["LeftButton"])).color =new Color32(69,121,255,120);
                  Tp<UIText>.Get(m_Cmp["LeftButtonText"]).SetText("已关注");
                  _attentState = AttentState.Attented;
              }
@@ -774,19 +774,19 @@ public class DlgUserMainPage : DlgBase
         if (atent == 1)
         {
             _attentState = AttentState.Attented;
-            ((Image)Tp<UIImage>.Get(m_Cmp["LeftButton"])).color =(Color32)new Color32(69,121,255,120);
+            ((Image)Tp<UIImage>.Get(m_Cmp["LeftButton"])).color =new Color32(69,121,255,120);
             Tp<UIText>.Get(m_Cmp["LeftButtonText"]).SetText("已关注");
         }
         else if (atent == 2)
         {
             _attentState = AttentState.AttentBack;
-            ((Image)Tp<UIImage>.Get(m_Cmp["LeftButton"])).color =(Color32)new Color32(69,121,255,255);
+            ((Image)Tp<UIImage>.Get(m_Cmp["LeftButton"])).color =new Color32(69,121,255,255);
             Tp<UIText>.Get(m_Cmp["LeftButtonText"]).SetText("回关");
         }
         else if (atent == 0)
         {
             _attentState = AttentState.Attent;
-            ((Image)Tp<UIImage>.Get(m_Cmp["LeftButton"])).color =(Color32)new Color32(69,121,255,255);
+            ((Image)Tp<UIImage>.Get(m_Cmp["LeftButton"])).color =new Color32(69,121,255,255);
             Tp<UIText>.Get(m_Cmp["LeftButtonText"]).SetText("关注");
         }
         
@@ -1288,7 +1288,7 @@ public class DlgUserMainPage : DlgBase
             var mineItem = item.GetComponent<UIItem>().relatedGameObject;
             mineItem[0].GetComponent<UIButton>().controlID = 3003;
             mineItem[1].GetComponent<UIText>().SetText("+添加标签");
-            mineItem[1].GetComponent<UIText>().color = (Color32)new Color32(79,128,255,255);
+            mineItem[1].GetComponent<UIText>().color = new Color32(79,128,255,255);
             item.transform.SetParent(parent.transform);
             item.transform.localScale = Vector3.one;
         }
@@ -1525,7 +1525,7 @@ public class DlgUserMainPage : DlgBase
         Tp<UIText>.Get(m_Cmp["Name"]).SetText(nUserHomePageData.nick_name.SubString(8));
         Tp<UIText>.Get(m_Cmp["Age"]).SetText(nUserHomePageData.age.ToString());
         ((Image)Tp<UIImage>.Get(m_Cmp["Male"])).color =
-            (Color32)(nUserHomePageData.sex == 1 ? new Color32(39, 181, 254, 255) : new Color32(255, 148, 171, 255));
+            (nUserHomePageData.sex == 1 ? new Color32(39, 181, 254, 255) : new Color32(255, 148, 171, 255));
         Tp<UIImage>.Get(m_Cmp["Gender"]).SetSprite(nUserHomePageData.sex == 1 ? "icon_meet_gender_1" : "icon_meet_gender_2");
         HttpLoad.inst.LoadGif(nUserHomePageData.vip_icon, Tp<UIImage>.Get(m_Cmp["Vip"]));
         Tp<UIText>.Get(m_Cmp["Id"]).SetText(nUserHomePageData.uid + "    " + nUserHomePageData.city);
