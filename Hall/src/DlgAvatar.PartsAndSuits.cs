@@ -847,7 +847,7 @@ public partial class DlgAvatar : DlgBase
     /// </summary>
     private void RefreshSubtypeMutex() {
         AvatarTabData item;
-        foreach (Dictionary<string, object> bagTr in ((Dictionary<string, object>)m_Cmp)["bagTrs"] as List<object>) {
+        foreach (Dictionary<string, object> bagTr in m_Cmp["bagTrs"] as List<object>) {
             int key = (int)(Tp<UIButton>.Get(bagTr["btn"]).value);
             bool subtypeMutex = false;
             // Buttons whose value is outside itemDataList are marked as not conflicting.

@@ -185,7 +185,7 @@ public class DlgAvatarSale : DlgBase
 	void SetSuit(bool isOn, ConfSuit conf)
 	{
 		// "bagTrs" is created by OnItemUpdate when the first row is bound.
-		var bagTrs = (((Dictionary<string, object>)m_Cmp)["bagTrs"] as List<object>);
+		var bagTrs = (m_Cmp["bagTrs"] as List<object>);
 		var array = new HashSet<int>(conf.avatarparts_list);
 
 		foreach (var item in bagTrs)
@@ -222,16 +222,16 @@ public class DlgAvatarSale : DlgBase
 		var index_int = (int)bb[0];
 		var tgoItem = (Transform)bb[1];
 
-		if (!((Dictionary<string, object>)m_Cmp).ContainsKey("bagTrs"))
+		if (!m_Cmp.ContainsKey("bagTrs"))
 		{
-			((Dictionary<string, object>)m_Cmp)["bagTrs"] = MakeWrapContent.CreateList();
+			m_Cmp["bagTrs"] = MakeWrapContent.CreateList();
 		}
 
-		var dicItem = MakeWrapContent.FindItemTrs(((Dictionary<string, object>)m_Cmp)["bagTrs"], tgoItem);
+		var dicItem = MakeWrapContent.FindItemTrs(m_Cmp["bagTrs"], tgoItem);
 		if (dicItem == null)
 		{
 			dicItem = AvatarSaleItem.Make(tgoItem);
-			MakeWrapContent.AddNewItem(((Dictionary<string, object>)m_Cmp)["bagTrs"], dicItem);
+			MakeWrapContent.AddNewItem(m_Cmp["bagTrs"], dicItem);
 		}
 
 		// Indexes past orgList bind category 0.

@@ -43,18 +43,18 @@ public class DlgBuyPopUpWindow : DlgBase
         // list in the prefab silently rebinds every field below.
         var RelatedGo = ((UIMod)m_Dlg).relatedGameObject;
 
-        ((Dictionary<string, object>)m_Cmp)["Head"] = RelatedGo[0].GetComponent<UIImage>();
-        ((Dictionary<string, object>)m_Cmp)["Svga"] = RelatedGo[1].GetComponent<SvgaComponent>();
-        ((Dictionary<string, object>)m_Cmp)["BlessingText"] = RelatedGo[2].GetComponent<UIText>();
-        ((Dictionary<string, object>)m_Cmp)["Title"] = RelatedGo[3].GetComponent<UIText>();
-        ((Dictionary<string, object>)m_Cmp)["Currency"] = RelatedGo[4].GetComponent<UIItem>();
-        ((Dictionary<string, object>)m_Cmp)["ToggleGroup"] = RelatedGo[5].GetComponent<UIItem>();
-        ((Dictionary<string, object>)m_Cmp)["ChooseText"] = RelatedGo[6].GetComponent<UIText>();
-        ((Dictionary<string, object>)m_Cmp)["RemainTime"] = RelatedGo[7].GetComponent<UIText>();
-        ((Dictionary<string, object>)m_Cmp)["Amount"] = RelatedGo[8].GetComponent<UIText>();
-        ((Dictionary<string, object>)m_Cmp)["ButtonText"] = RelatedGo[9].GetComponent<UIText>();
-        ((Dictionary<string, object>)m_Cmp)["UseState"] = RelatedGo[10];
-        ((Dictionary<string, object>)m_Cmp)["ActivityGet"] = RelatedGo[11];
+        m_Cmp["Head"] = RelatedGo[0].GetComponent<UIImage>();
+        m_Cmp["Svga"] = RelatedGo[1].GetComponent<SvgaComponent>();
+        m_Cmp["BlessingText"] = RelatedGo[2].GetComponent<UIText>();
+        m_Cmp["Title"] = RelatedGo[3].GetComponent<UIText>();
+        m_Cmp["Currency"] = RelatedGo[4].GetComponent<UIItem>();
+        m_Cmp["ToggleGroup"] = RelatedGo[5].GetComponent<UIItem>();
+        m_Cmp["ChooseText"] = RelatedGo[6].GetComponent<UIText>();
+        m_Cmp["RemainTime"] = RelatedGo[7].GetComponent<UIText>();
+        m_Cmp["Amount"] = RelatedGo[8].GetComponent<UIText>();
+        m_Cmp["ButtonText"] = RelatedGo[9].GetComponent<UIText>();
+        m_Cmp["UseState"] = RelatedGo[10];
+        m_Cmp["ActivityGet"] = RelatedGo[11];
         _confirmButton = RelatedGo[12];
         _giveButton = RelatedGo[13];
         _headMask = RelatedGo[14];
@@ -119,7 +119,7 @@ public class DlgBuyPopUpWindow : DlgBase
         Debugger.Log("OnPaySelect:"+index);
         var tmp=_itemList.moneyList[index];
         ChooseMoneyListByType = tmp;
-        var currency = ((Dictionary<string, object>)m_Cmp)["Currency"] as UIItem;
+        var currency = m_Cmp["Currency"] as UIItem;
         HttpLoad.inst.LoadGif(tmp.icon, currency.relatedGameObject[0].GetComponent<UIImage>());
         currency.relatedGameObject[1].GetComponent<UIText>().SetText(tmp.money.ToString());
         var rectTransform = currency.rectTransform();
@@ -186,22 +186,22 @@ public class DlgBuyPopUpWindow : DlgBase
 
         if (_itemList != null)
         {
-            var tmpengroup = ((Dictionary<string, object>)m_Cmp)["ToggleGroup"] as UIItem;
+            var tmpengroup = m_Cmp["ToggleGroup"] as UIItem;
             if (_itemList.type=="wheat")
             {
-                Tp<SvgaComponent>.Get(((Dictionary<string, object>) m_Cmp)["Svga"]).gameObject.SetActive(true);
+                Tp<SvgaComponent>.Get(m_Cmp["Svga"]).gameObject.SetActive(true);
                 _headMask.SetActive(true);
                 _mountImage.SetActive(false);
-                Tp<SvgaComponent>.Get(((Dictionary<string, object>)m_Cmp)["Svga"]).PlaySvga(_itemList.icon, null);
+                Tp<SvgaComponent>.Get(m_Cmp["Svga"]).PlaySvga(_itemList.icon, null);
                 if (TW_PlayerMod.Inst.m_SelfUserInfo!=null && TW_PlayerMod.Inst.m_SelfUserInfo.avatar!=null)
                 {
-                    HttpLoad.inst.LoadGif(TW_PlayerMod.Inst.m_SelfUserInfo.avatar, Tp<UIImage>.Get(((Dictionary<string, object>) m_Cmp)["Head"]));
+                    HttpLoad.inst.LoadGif(TW_PlayerMod.Inst.m_SelfUserInfo.avatar, Tp<UIImage>.Get(m_Cmp["Head"]));
                 }
                 
             }
             else if (_itemList.type=="car")
             {
-                Tp<SvgaComponent>.Get(((Dictionary<string, object>) m_Cmp)["Svga"]).gameObject.SetActive(false);
+                Tp<SvgaComponent>.Get(m_Cmp["Svga"]).gameObject.SetActive(false);
                 _headMask.SetActive(false);
                 _mountImage.SetActive(true);
                 _mountImage.GetComponent<UIButton>().url = _itemList.svgaApp;
@@ -211,20 +211,20 @@ public class DlgBuyPopUpWindow : DlgBase
             if (_itemList.payType==1 || _itemList.payType==2 || _itemList.payType==0)
             {
                 // The balance comes from DlgShoppingMall's fields, not from the item data.
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["Amount"]).SetText(DlgShoppingMall._ins.m_coinNum.ToString());
+                Tp<UIText>.Get(m_Cmp["Amount"]).SetText(DlgShoppingMall._ins.m_coinNum.ToString());
                 _currencyBg.GetComponent<UIImage>().SetSprite("icon_coin");
                 _add.gameObject.SetActive(true);
                 tmpengroup.gameObject.SetActive(true);
             }else if (_itemList.payType == 3)
             {
                 Debugger.Log("_itemList.payType 2");
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["Amount"]).SetText(DlgShoppingMall._ins.m_fragment.ToString());
+                Tp<UIText>.Get(m_Cmp["Amount"]).SetText(DlgShoppingMall._ins.m_fragment.ToString());
                 _currencyBg.GetComponent<UIImage>().SetSprite("icon_mount_fragment");
                 _add.gameObject.SetActive(false);
                 tmpengroup.gameObject.SetActive(false);
             }
-            Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["Title"]).SetText(_itemList.title);
-            var currency = ((Dictionary<string, object>)m_Cmp)["Currency"] as UIItem;
+            Tp<UIText>.Get(m_Cmp["Title"]).SetText(_itemList.title);
+            var currency = m_Cmp["Currency"] as UIItem;
             // The first option is preselected. An empty list leaves ChooseMoneyListByType
             // unchanged.
             if (_itemList.moneyList.Count>0)
@@ -238,7 +238,7 @@ public class DlgBuyPopUpWindow : DlgBase
             
             if (_itemList.payType!=0)
             {
-                Tp<GameObject>.Get(((Dictionary<string, object>) m_Cmp)["ActivityGet"]).SetActive(false);
+                Tp<GameObject>.Get(m_Cmp["ActivityGet"]).SetActive(false);
                 if (_itemList.payType == 1 || _itemList.payType==2)
                 {
                     // The toggle group needs at least moneyList.Count children. Each toggle's
@@ -260,32 +260,32 @@ public class DlgBuyPopUpWindow : DlgBase
             {
                 tmpengroup.gameObject.SetActive(false);
                 _activityTextDisable.gameObject.SetActive(false);
-                Tp<GameObject>.Get(((Dictionary<string, object>) m_Cmp)["ActivityGet"]).SetActive(true);
-                Tp<GameObject>.Get(((Dictionary<string, object>) m_Cmp)["ActivityGet"]).transform.Find("ActivityText").GetComponent<UIText>().SetText(_itemList.money_empty_title);
-                Tp<GameObject>.Get(((Dictionary<string, object>) m_Cmp)["ActivityGet"]).GetComponent<UIButton>().url = _itemList.money_empty_url;
+                Tp<GameObject>.Get(m_Cmp["ActivityGet"]).SetActive(true);
+                Tp<GameObject>.Get(m_Cmp["ActivityGet"]).transform.Find("ActivityText").GetComponent<UIText>().SetText(_itemList.money_empty_title);
+                Tp<GameObject>.Get(m_Cmp["ActivityGet"]).GetComponent<UIButton>().url = _itemList.money_empty_url;
                 // Without a link the button is hidden, and the same title shows as plain text.
                 if (string.IsNullOrEmpty(_itemList.money_empty_url))
                 {
-                    Tp<GameObject>.Get(((Dictionary<string, object>) m_Cmp)["ActivityGet"]).SetActive(false);
+                    Tp<GameObject>.Get(m_Cmp["ActivityGet"]).SetActive(false);
                     _activityTextDisable.gameObject.SetActive(true);
                     _activityTextDisable.GetComponent<UIText>().SetText(_itemList.money_empty_title);
                 }
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["ButtonText"]).SetText("立即购买");
+                Tp<UIText>.Get(m_Cmp["ButtonText"]).SetText("立即购买");
             }
 
             if (_itemList.payType==1 || _itemList.payType==2)
             {
-                Tp<UIText>.Get(((Dictionary<string, object>)m_Cmp)["ChooseText"]).gameObject.SetActive(true);
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["ChooseText"]).SetText("选择"+_itemList.payTypeTitle + "时长");
+                Tp<UIText>.Get(m_Cmp["ChooseText"]).gameObject.SetActive(true);
+                Tp<UIText>.Get(m_Cmp["ChooseText"]).SetText("选择"+_itemList.payTypeTitle + "时长");
             }else if (_itemList.payType==3)
             {
-                Tp<UIText>.Get(((Dictionary<string, object>)m_Cmp)["ChooseText"]).gameObject.SetActive(false);
+                Tp<UIText>.Get(m_Cmp["ChooseText"]).gameObject.SetActive(false);
             }
 
             // payType 0 dims and locks both the buy and gift buttons.
             if (_itemList.payType==0)
             {
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["ChooseText"]).gameObject.SetActive(false);
+                Tp<UIText>.Get(m_Cmp["ChooseText"]).gameObject.SetActive(false);
                 Debugger.Log("int paytype 0");
                 _confirmButton.GetComponent<UIImage>().color = new Color(1, 1, 1, 0.8f);
                 _confirmButton.GetComponent<UIButton>().interactable = false;
@@ -300,22 +300,22 @@ public class DlgBuyPopUpWindow : DlgBase
                 _giveButton.GetComponent<UIButton>().interactable = true;
             }
             // vipTitle is the default, which states 0, 1 and 2 overwrite below.
-            Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["RemainTime"]).SetText(_itemList.vipTitle);
+            Tp<UIText>.Get(m_Cmp["RemainTime"]).SetText(_itemList.vipTitle);
             if (_itemList.payType!=0)
             {
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["ButtonText"]).SetText("立即"+_itemList.payTypeTitle);
+                Tp<UIText>.Get(m_Cmp["ButtonText"]).SetText("立即"+_itemList.payTypeTitle);
             }
 
             // State -1 hides both the use button and the UseState marker. State 0 shows the use
             // button, state 1 the marker, and state 2 the expired text.
             if (_itemList.state == -1)
             {
-                Tp<GameObject>.Get(((Dictionary<string, object>) m_Cmp)["UseState"]).SetActive(false);
+                Tp<GameObject>.Get(m_Cmp["UseState"]).SetActive(false);
                 _useButton.gameObject.SetActive(false);
             }
             else if (_itemList.state == 0)
             {
-                Tp<GameObject>.Get(((Dictionary<string, object>) m_Cmp)["UseState"]).SetActive(false);
+                Tp<GameObject>.Get(m_Cmp["UseState"]).SetActive(false);
                 _useButton.gameObject.SetActive(true);
                 // timelength is in seconds. With integer seconds, 90061 shows 1天1小时1分, and
                 // leftover seconds are dropped.
@@ -324,11 +324,11 @@ public class DlgBuyPopUpWindow : DlgBase
                 var hour = secondsOnly / 3600;
                 var minuteOnly = secondsOnly % 3600;
                 var minute = minuteOnly / 60;
-                Tp<UIText>.Get(((Dictionary<string, object>)m_Cmp)["RemainTime"]).SetText("剩余时间: " +day+"天"+hour+"小时"+minute+"分");
+                Tp<UIText>.Get(m_Cmp["RemainTime"]).SetText("剩余时间: " +day+"天"+hour+"小时"+minute+"分");
             }
             else if (_itemList.state == 1)
             {
-                Tp<GameObject>.Get(((Dictionary<string, object>)m_Cmp)["UseState"]).SetActive(true);
+                Tp<GameObject>.Get(m_Cmp["UseState"]).SetActive(true);
                 _useButton.gameObject.SetActive(false);
                 Debugger.Log("Remain Time:" + _itemList.timelength);
                 var day = _itemList.timelength / 86400; 
@@ -336,19 +336,19 @@ public class DlgBuyPopUpWindow : DlgBase
                 var hour = secondsOnly / 3600;
                 var minuteOnly = secondsOnly % 3600;
                 var minute = minuteOnly / 60;
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["RemainTime"]).SetText("剩余时间: " +day+"天"+hour+"小时"+minute+"分");
+                Tp<UIText>.Get(m_Cmp["RemainTime"]).SetText("剩余时间: " +day+"天"+hour+"小时"+minute+"分");
             }
             else if (_itemList.state == 2)
             {
-                Tp<GameObject>.Get(((Dictionary<string, object>)m_Cmp)["UseState"]).SetActive(false);
+                Tp<GameObject>.Get(m_Cmp["UseState"]).SetActive(false);
                 _useButton.gameObject.SetActive(false);
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["RemainTime"]).SetText("已失效");
+                Tp<UIText>.Get(m_Cmp["RemainTime"]).SetText("已失效");
             }
             
             // An empty intro keeps whatever BlessingText already shows.
             if (!string.IsNullOrEmpty(_itemList.intro))
             {
-                Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["BlessingText"]).SetText(_itemList.intro);
+                Tp<UIText>.Get(m_Cmp["BlessingText"]).SetText(_itemList.intro);
             }
         }
     }

@@ -47,12 +47,12 @@ public class DlgBuySuccess : DlgBase
          public override void OnInit(GameObject go)
          {
               var RelatedGo = ((UIMod)m_Dlg).relatedGameObject;
-              ((Dictionary<string, object>)m_Cmp)["Title"] = RelatedGo[0].GetComponent<UIText>();
-              ((Dictionary<string, object>)m_Cmp)["Content"] = RelatedGo[1].GetComponent<UIText>();
-              ((Dictionary<string, object>)m_Cmp)["Head"] = RelatedGo[2].GetComponent<UIImage>();
-              ((Dictionary<string, object>)m_Cmp)["Svga"] = RelatedGo[3].GetComponent<SvgaComponent>();
-              ((Dictionary<string, object>)m_Cmp)["Icon"] = RelatedGo[4].GetComponent<UIImage>();
-              ((Dictionary<string, object>)m_Cmp)["HeadMask"] = RelatedGo[5];
+              m_Cmp["Title"] = RelatedGo[0].GetComponent<UIText>();
+              m_Cmp["Content"] = RelatedGo[1].GetComponent<UIText>();
+              m_Cmp["Head"] = RelatedGo[2].GetComponent<UIImage>();
+              m_Cmp["Svga"] = RelatedGo[3].GetComponent<SvgaComponent>();
+              m_Cmp["Icon"] = RelatedGo[4].GetComponent<UIImage>();
+              m_Cmp["HeadMask"] = RelatedGo[5];
               // Both buttons just dismiss the dialog.
               SetEvent(10, 1, OnConfirm);
               SetEvent(10, 2, OnConfirm);
@@ -89,31 +89,31 @@ public class DlgBuySuccess : DlgBase
               
               if (_buySuccessParam.isShowAvatar)
               {
-                   Tp<GameObject>.Get(((Dictionary<string, object>)m_Cmp)["HeadMask"]).SetActive(true);
-                   Tp<UIImage>.Get(((Dictionary<string, object>) m_Cmp)["Icon"]).gameObject.SetActive(false);
-                   HttpLoad.inst.LoadGif(_buySuccessParam.avatar,Tp<UIImage>.Get(((Dictionary<string, object>)m_Cmp)["Head"]));
-                   Tp<SvgaComponent>.Get(((Dictionary<string, object>) m_Cmp)["Svga"]).PlaySvga(_buySuccessParam.iconUrl, null);
+                   Tp<GameObject>.Get(m_Cmp["HeadMask"]).SetActive(true);
+                   Tp<UIImage>.Get(m_Cmp["Icon"]).gameObject.SetActive(false);
+                   HttpLoad.inst.LoadGif(_buySuccessParam.avatar,Tp<UIImage>.Get(m_Cmp["Head"]));
+                   Tp<SvgaComponent>.Get(m_Cmp["Svga"]).PlaySvga(_buySuccessParam.iconUrl, null);
               }
               else
               {
-                   Tp<GameObject>.Get(((Dictionary<string, object>)m_Cmp)["HeadMask"]).SetActive(false);
-                   Tp<UIImage>.Get(((Dictionary<string, object>) m_Cmp)["Icon"]).gameObject.SetActive(true);
-                   HttpLoad.inst.LoadGif(_buySuccessParam.iconUrl,Tp<UIImage>.Get(((Dictionary<string, object>)m_Cmp)["Icon"]));
+                   Tp<GameObject>.Get(m_Cmp["HeadMask"]).SetActive(false);
+                   Tp<UIImage>.Get(m_Cmp["Icon"]).gameObject.SetActive(true);
+                   HttpLoad.inst.LoadGif(_buySuccessParam.iconUrl,Tp<UIImage>.Get(m_Cmp["Icon"]));
               }
 
               // The title changes only for gifts or money packs, and otherwise keeps its current
               // text. When both flags are set, isBuyMoneyPack wins because it is applied last.
               if (_buySuccessParam.isGive)
               {
-                   Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["Title"]).SetText("赠送成功");
+                   Tp<UIText>.Get(m_Cmp["Title"]).SetText("赠送成功");
               }
 
               if (_buySuccessParam.isBuyMoneyPack)
               {
-                   Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["Title"]).SetText("购买成功");
+                   Tp<UIText>.Get(m_Cmp["Title"]).SetText("购买成功");
               }
               
-              Tp<UIText>.Get(((Dictionary<string, object>) m_Cmp)["Content"]).SetText(_buySuccessParam.content);
+              Tp<UIText>.Get(m_Cmp["Content"]).SetText(_buySuccessParam.content);
               
          }
 

@@ -97,7 +97,7 @@ public class DlgChatRoomPrivateChat : DlgBase
 
         var related_go = ((UIMod)m_Dlg).relatedGameObject;
         
-        ((Dictionary<string, object>)m_Cmp)["input_field"] = related_go[3].GetComponent<UIInputField>();
+        m_Cmp["input_field"] = related_go[3].GetComponent<UIInputField>();
 
         _viewList = related_go[0].GetComponent<UIListView>();
         _inputField = related_go[1].GetComponent<UIInputField>();

@@ -52,19 +52,19 @@ public class DlgCreateWKRoom : DlgBase
         // relatedGameObject indices 0 to 12 must follow the prefab's order. Handlers read these
         // components by their m_Cmp keys.
         var UIObjs = ((UIMod)m_Dlg).relatedGameObject;
-        ((Dictionary<string, object>)m_Cmp)["itemTemplate"] = UIObjs[0];
+        m_Cmp["itemTemplate"] = UIObjs[0];
         _bgLayout = UIObjs[1];
-        ((Dictionary<string, object>)m_Cmp)["txt-area"] = UIObjs[2].GetComponent<UIText>();
-        ((Dictionary<string, object>)m_Cmp)["txt-create-title"] = UIObjs[3].GetComponent<UIText>();
-        ((Dictionary<string, object>)m_Cmp)["UIPopMenu"] = UIObjs[4].GetComponent<UIPopMenu>();
-        ((Dictionary<string, object>)m_Cmp)["UIPopMenuLevel"] = UIObjs[5].GetComponent<UIPopMenu>();
-        ((Dictionary<string, object>)m_Cmp)["UIPopMenuTag"] = UIObjs[6].GetComponent<UIPopMenu>();
-        ((Dictionary<string, object>)m_Cmp)["CreateTeamBgItem"] = UIObjs[7];
-        ((Dictionary<string, object>)m_Cmp)["DescInputField"] = UIObjs[8].GetComponent<UIInputField>();
-        ((Dictionary<string, object>)m_Cmp)["ConfirmBtn"] = UIObjs[9].GetComponent<UIButton>();
+        m_Cmp["txt-area"] = UIObjs[2].GetComponent<UIText>();
+        m_Cmp["txt-create-title"] = UIObjs[3].GetComponent<UIText>();
+        m_Cmp["UIPopMenu"] = UIObjs[4].GetComponent<UIPopMenu>();
+        m_Cmp["UIPopMenuLevel"] = UIObjs[5].GetComponent<UIPopMenu>();
+        m_Cmp["UIPopMenuTag"] = UIObjs[6].GetComponent<UIPopMenu>();
+        m_Cmp["CreateTeamBgItem"] = UIObjs[7];
+        m_Cmp["DescInputField"] = UIObjs[8].GetComponent<UIInputField>();
+        m_Cmp["ConfirmBtn"] = UIObjs[9].GetComponent<UIButton>();
         _currency = UIObjs[10];
-        ((Dictionary<string, object>)m_Cmp)["Question"] = UIObjs[11];
-        ((Dictionary<string, object>)m_Cmp)["Content"] = UIObjs[12];
+        m_Cmp["Question"] = UIObjs[11];
+        m_Cmp["Content"] = UIObjs[12];
 
         _typeToggleList = new List<UIToggle>();
         _roomBgToggleList = new List<UIToggle>();
@@ -104,16 +104,16 @@ public class DlgCreateWKRoom : DlgBase
 
     void OnClickCloseQuestion(int a, object b)
     {
-        (((Dictionary<string, object>)m_Cmp)["Question"] as GameObject).SetActive(false);
-        (((Dictionary<string, object>)m_Cmp)["Content"] as GameObject).SetActive(true);
-        Tp<UIText>.Get(((Dictionary<string, object>)m_Cmp)["txt-create-title"]).SetText("创建房间");
+        (m_Cmp["Question"] as GameObject).SetActive(false);
+        (m_Cmp["Content"] as GameObject).SetActive(true);
+        Tp<UIText>.Get(m_Cmp["txt-create-title"]).SetText("创建房间");
     }
 
     void OnClickQuestion(int a, object b)
     {
-        (((Dictionary<string, object>)m_Cmp)["Question"] as GameObject).SetActive(true);
-        (((Dictionary<string, object>)m_Cmp)["Content"] as GameObject).SetActive(false);
-        Tp<UIText>.Get(((Dictionary<string, object>)m_Cmp)["txt-create-title"]).SetText("豪华房说明");
+        (m_Cmp["Question"] as GameObject).SetActive(true);
+        (m_Cmp["Content"] as GameObject).SetActive(false);
+        Tp<UIText>.Get(m_Cmp["txt-create-title"]).SetText("豪华房说明");
     }
 
     void OnClickAreaDropDown(int a, object b)
@@ -128,14 +128,14 @@ public class DlgCreateWKRoom : DlgBase
             // Find returns null when val is not in the list, and .title then throws. The value
             // must come from _gameTypeDropDown.
             areaName = _gameTypeDropDown.Find(l => l.value == _gameId).title;
-            uiPopMenu = Tp<UIPopMenu>.Get(((Dictionary<string, object>)m_Cmp)["UIPopMenuLevel"]);
+            uiPopMenu = Tp<UIPopMenu>.Get(m_Cmp["UIPopMenuLevel"]);
         }
 
         // "bagTrs1" only exists after OnPopPlayerItemUpdate has drawn rows. Before that, no
         // highlight is updated.
-        if (((Dictionary<string, object>)m_Cmp).ContainsKey("bagTrs" + areaType))
+        if (m_Cmp.ContainsKey("bagTrs" + areaType))
         {
-            foreach (Dictionary<string, object> li in ((Dictionary<string, object>)m_Cmp)["bagTrs" + areaType] as List<object>)
+            foreach (Dictionary<string, object> li in m_Cmp["bagTrs" + areaType] as List<object>)
             {
                 bool isCurrent = Tp<UIButton>.Get(li["btn"]).value == val;
                 (li["Select"] as GameObject).SetActive(isCurrent);
@@ -175,16 +175,16 @@ public class DlgCreateWKRoom : DlgBase
         int sindex = (int)args[1];
         var trs = (Transform)args[2];
         Debugger.Log("OnPopPlayerItemUpdate aindex:" + aindex + "  indexdef:" + sindex);
-        if (!((Dictionary<string, object>)m_Cmp).ContainsKey("bagTrs" + pindex))
+        if (!m_Cmp.ContainsKey("bagTrs" + pindex))
         {
-            ((Dictionary<string, object>)m_Cmp)["bagTrs" + pindex] = MakeWrapContent.CreateList();
+            m_Cmp["bagTrs" + pindex] = MakeWrapContent.CreateList();
         }
 
-        var titem = MakeWrapContent.FindItemTrs(((Dictionary<string, object>)m_Cmp)["bagTrs" + pindex], trs);
+        var titem = MakeWrapContent.FindItemTrs(m_Cmp["bagTrs" + pindex], trs);
         if (titem == null)
         {
             titem = WKDropDownTeamTypeItem.Make(trs);
-            MakeWrapContent.AddNewItem(((Dictionary<string, object>)m_Cmp)["bagTrs" + pindex], titem);
+            MakeWrapContent.AddNewItem(m_Cmp["bagTrs" + pindex], titem);
         }
 
         DropdpwnData dt = null;
@@ -234,10 +234,10 @@ public class DlgCreateWKRoom : DlgBase
     {
         if (_wkRoomInfo.roomInfo != null && !String.IsNullOrEmpty(_wkRoomInfo.roomInfo.roomName))
         {
-            Tp<UIInputField>.Get(((Dictionary<string, object>)m_Cmp)["DescInputField"]).text = _wkRoomInfo.roomInfo.roomName;
+            Tp<UIInputField>.Get(m_Cmp["DescInputField"]).text = _wkRoomInfo.roomInfo.roomName;
         }
 
-        GameObject go = ((Dictionary<string, object>)m_Cmp)["itemTemplate"] as GameObject;
+        GameObject go = m_Cmp["itemTemplate"] as GameObject;
         foreach (UIToggle old in _typeToggleList)
         {
             if (old != null && old.gameObject != go)
@@ -365,7 +365,7 @@ public class DlgCreateWKRoom : DlgBase
     void RefreshUI(int typeid)
     {
         // Needs a non-empty _gameTypeDropDown, because element 0 sets the menu text.
-        Tp<UIPopMenu>.Get(((Dictionary<string, object>)m_Cmp)["UIPopMenuLevel"]).SetText(_gameTypeDropDown[0].title);
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenuLevel"]).SetText(_gameTypeDropDown[0].title);
         Utils.ClearChild(_bgLayout.transform);
         _roomBgToggleList.Clear();
         // Background toggles are rebuilt from scratch and share the layout's ToggleGroup, so only
@@ -374,7 +374,7 @@ public class DlgCreateWKRoom : DlgBase
         for (int i = 0; i < _buildTypeInfo.imageAttachments.Count; i++)
         {
             ImageAttachment imgAt = _buildTypeInfo.imageAttachments[i];
-            GameObject go = GameObject.Instantiate(((Dictionary<string, object>)m_Cmp)["CreateTeamBgItem"] as GameObject);
+            GameObject go = GameObject.Instantiate(m_Cmp["CreateTeamBgItem"] as GameObject);
             UIToggle t = go.transform.GetChild(0).GetComponent<UIToggle>();
             t.value = imgAt.id;
             t.group = tg;
@@ -428,7 +428,7 @@ public class DlgCreateWKRoom : DlgBase
     {
         var val = Convert.ToInt32(b);
         // Old options are cleared before InitRoomData fills the list for the new type.
-        Tp<UIPopMenu>.Get(((Dictionary<string, object>)m_Cmp)["UIPopMenuLevel"]).ClearOptions();
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenuLevel"]).ClearOptions();
         InitRoomData(val);
     }
 
@@ -440,7 +440,7 @@ public class DlgCreateWKRoom : DlgBase
 
     void OnTeamDescInputClick(int a, object b)
     {
-        Tp<UIInputField>.Get(((Dictionary<string, object>)m_Cmp)["DescInputField"]).GetComponent<UIInputField>().ActivateInputField();
+        Tp<UIInputField>.Get(m_Cmp["DescInputField"]).GetComponent<UIInputField>().ActivateInputField();
     }
 
     /// <summary>
@@ -451,7 +451,7 @@ public class DlgCreateWKRoom : DlgBase
     {
         var buildId = _typeId;
         int cid = TW_RoomMod.Inst.Cid;
-        string roomName = Tp<UIInputField>.Get(((Dictionary<string, object>)m_Cmp)["DescInputField"]).text;
+        string roomName = Tp<UIInputField>.Get(m_Cmp["DescInputField"]).text;
         int roomTypeId = _gameId;
         int roomBg = _bgId;
         int money = _buildTypeInfo.costInfo[0].costNum;

@@ -97,7 +97,7 @@ public class DlgExpression : DlgBase
     /// </summary>
     private void AddInputNameClickEvent()
     {
-        UIInputField inputField = ((Dictionary<string, object>)m_Cmp)["EmojiInputFiled"] as UIInputField;
+        UIInputField inputField = m_Cmp["EmojiInputFiled"] as UIInputField;
         GameObject inputFieldGameObj = inputField.gameObject;
         EventTrigger eventTrigger = inputFieldGameObj.GetOrAddComponent<EventTrigger>();
         UnityEngine.Events.UnityAction<BaseEventData> eventAction = new UnityEngine.Events.UnityAction<BaseEventData>(this.OnInputFieldClicked);
@@ -115,25 +115,25 @@ public class DlgExpression : DlgBase
     {
         GameObject[] relatedGameObjects = ((UIMod)m_Dlg).relatedGameObject;
 
-        (m_Cmp as Dictionary<string, object>)["List_Content"] = relatedGameObjects[(int)Compent_Index.Index_List_Content].GetComponent<UIWrapContent>();
-        (m_Cmp as Dictionary<string, object>)["List_Content_Emoji"] = relatedGameObjects[(int)Compent_Index.Index_List_Content_Emoji].GetComponent<UIWrapContent>();
-        (m_Cmp as Dictionary<string, object>)["List_ToggleGroup"]  = relatedGameObjects[(int)Compent_Index.Index_List_Content].GetComponent<ToggleGroup>();
+        m_Cmp["List_Content"] = relatedGameObjects[(int)Compent_Index.Index_List_Content].GetComponent<UIWrapContent>();
+        m_Cmp["List_Content_Emoji"] = relatedGameObjects[(int)Compent_Index.Index_List_Content_Emoji].GetComponent<UIWrapContent>();
+        m_Cmp["List_ToggleGroup"]  = relatedGameObjects[(int)Compent_Index.Index_List_Content].GetComponent<ToggleGroup>();
         Center = relatedGameObjects[(int)Compent_Index.Index_Center].transform;
-        (m_Cmp as Dictionary<string, object>)["UIPanel_Chat"] = relatedGameObjects[(int)Compent_Index.Index_UIPanel_Chat];
+        m_Cmp["UIPanel_Chat"] = relatedGameObjects[(int)Compent_Index.Index_UIPanel_Chat];
 
-        (m_Cmp as Dictionary<string, object>)["EmojiInputFiled"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputFiled].GetComponent<UIInputField>();
-        (m_Cmp as Dictionary<string, object>)["EmojiInputUIText"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputUIText].GetComponent<UIText>();
-        (m_Cmp as Dictionary<string, object>)["EmojiInputPlaceholderUIText"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputPlaceholderUIText].GetComponent<UIText>();
-        (m_Cmp as Dictionary<string, object>)["EmojiInputBtn"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputBtn].GetComponent<UIButton>();
-        (m_Cmp as Dictionary<string, object>)["EmojiInputMsgSendBtn"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputMsgSendBtn].GetComponent<UIButton>();
+        m_Cmp["EmojiInputFiled"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputFiled].GetComponent<UIInputField>();
+        m_Cmp["EmojiInputUIText"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputUIText].GetComponent<UIText>();
+        m_Cmp["EmojiInputPlaceholderUIText"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputPlaceholderUIText].GetComponent<UIText>();
+        m_Cmp["EmojiInputBtn"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputBtn].GetComponent<UIButton>();
+        m_Cmp["EmojiInputMsgSendBtn"] = relatedGameObjects[(int)Compent_Index.Index_EmojiInputMsgSendBtn].GetComponent<UIButton>();
 
-        (m_Cmp as Dictionary<string, object>)["EmojiContent"] = relatedGameObjects[(int)Compent_Index.Index_EmojiContent];
+        m_Cmp["EmojiContent"] = relatedGameObjects[(int)Compent_Index.Index_EmojiContent];
         notifyIcon = relatedGameObjects[(int)Compent_Index.Index_NotifyIcon];
 
         // 7 buttons are expected at consecutive indexes starting at Index_Btn_Exp0.
         for(int i=0;i < 7;i++)
         {
-            (m_Cmp as Dictionary<string, object>)[string.Format("Btn_Exp{0}", i)] = relatedGameObjects[(int)Compent_Index.Index_Btn_Exp0 + i].GetComponent<UIImage>();
+            m_Cmp[string.Format("Btn_Exp{0}", i)] = relatedGameObjects[(int)Compent_Index.Index_Btn_Exp0 + i].GetComponent<UIImage>();
         }
 
         base.SetEvent((int)SK_UIEventType.UI_EVENT_CLICK, (int)Event_Index.Index_Close, OnCloseButtonClick);
@@ -167,7 +167,7 @@ public class DlgExpression : DlgBase
             this.Center.DOLocalMoveY(this.m_StartY, 0.25f).SetEase(Ease.InBack);
         }
 
-        UIInputField inputField = ((Dictionary<string, object>)m_Cmp)["EmojiInputFiled"] as UIInputField;
+        UIInputField inputField = m_Cmp["EmojiInputFiled"] as UIInputField;
         inputField.onlyDispatchEvent = true;
         AddInputNameClickEvent();
     }
@@ -199,7 +199,7 @@ public class DlgExpression : DlgBase
 
         if (this._isTextInputMode)//若为文本输入模式
         {
-            UIInputField inputField = ((Dictionary<string, object>)m_Cmp)["EmojiInputFiled"] as UIInputField;
+            UIInputField inputField = m_Cmp["EmojiInputFiled"] as UIInputField;
             inputField.ActivateInputFieldNative();
         }
     }
@@ -215,15 +215,15 @@ public class DlgExpression : DlgBase
         int showflag = (int)paramst[2];
         // One wrapper per pooled transform is kept under "bagTrs", so a recycled cell reuses its
         // ExpressionListItem instead of building a new one.
-        if (!(m_Cmp as Dictionary<string, object>).ContainsKey("bagTrs"))
+        if (!m_Cmp.ContainsKey("bagTrs"))
         {
-            (m_Cmp as Dictionary<string, object>)["bagTrs"] = MakeWrapContent.CreateList();
+            m_Cmp["bagTrs"] = MakeWrapContent.CreateList();
         }
-        Dictionary<string, object> Trsobjsdit = MakeWrapContent.FindItemTrs((m_Cmp as Dictionary<string, object>)["bagTrs"], childTrans);
+        Dictionary<string, object> Trsobjsdit = MakeWrapContent.FindItemTrs(m_Cmp["bagTrs"], childTrans);
         if (null == Trsobjsdit)
         {
             Trsobjsdit = ExpressionListItem.Make(childTrans);
-            MakeWrapContent.AddNewItem((m_Cmp as Dictionary<string, object>)["bagTrs"], Trsobjsdit);
+            MakeWrapContent.AddNewItem(m_Cmp["bagTrs"], Trsobjsdit);
         }
 
         GeneralExpressionData expressionData = null;
@@ -273,7 +273,7 @@ public class DlgExpression : DlgBase
             // the image. Emoji id 3 reads its text from index 6, matching desc in
             // GetEmojiExpressionDataList.
             string emojiStr = EmojiHelper.EMOJI_STRS[selectExpressionID * 2];
-            UIInputField inputField = ((Dictionary<string, object>)m_Cmp)["EmojiInputFiled"] as UIInputField;
+            UIInputField inputField = m_Cmp["EmojiInputFiled"] as UIInputField;
 
             inputField.text = inputField.text + emojiStr;
             inputField.caretPosition = inputField.text.Length;
@@ -321,7 +321,7 @@ public class DlgExpression : DlgBase
     /// </summary>
     private void OnInputFieldEndEdit(int tableID, object param)
     {
-        UIInputField inputField = (m_Cmp as Dictionary<string, object>)["EmojiInputFiled"] as UIInputField;
+        UIInputField inputField = m_Cmp["EmojiInputFiled"] as UIInputField;
         inputField.text = string.Empty;
         this._cacheSendMsgTxt = string.Empty;
         this.CloseDlg();
@@ -329,7 +329,7 @@ public class DlgExpression : DlgBase
 
     private void SendInputFieldTxt()
     {
-        UIInputField inputField = ((Dictionary<string, object>)m_Cmp)["EmojiInputFiled"] as UIInputField;
+        UIInputField inputField = m_Cmp["EmojiInputFiled"] as UIInputField;
         string msgTxt = inputField.text;
         // Empty text keeps the dialog open and sends nothing.
         if (string.IsNullOrEmpty(msgTxt))
@@ -344,7 +344,7 @@ public class DlgExpression : DlgBase
 
     private void OnInputBtnClick(int tableID, object param)
     {
-        GameObject emojiContentGameObj = (m_Cmp as Dictionary<string, object>)["EmojiContent"] as GameObject; 
+        GameObject emojiContentGameObj = m_Cmp["EmojiContent"] as GameObject; 
         if(emojiContentGameObj.activeSelf)
         {
             emojiContentGameObj.SetActive(false);
@@ -368,7 +368,7 @@ public class DlgExpression : DlgBase
     /// <param name="param"></param>
     private void OnEmojiMsgSend(int tableID, object param)
     {
-        UIInputField inputField = (m_Cmp as Dictionary<string, object>)["EmojiInputFiled"] as UIInputField;
+        UIInputField inputField = m_Cmp["EmojiInputFiled"] as UIInputField;
         string msgTxt = inputField.text;
         if(string.IsNullOrEmpty(msgTxt))
         {
@@ -595,7 +595,7 @@ public class DlgExpression : DlgBase
 
     private void SetCurWrapContent()
     {
-        UIWrapContent originWrapContent = (m_Cmp as Dictionary<string, object>)["List_Content"] as UIWrapContent;
+        UIWrapContent originWrapContent = m_Cmp["List_Content"] as UIWrapContent;
         GridLayoutGroup originGridLayoutGroup = ((Component)originWrapContent.transform).GetComponent<GridLayoutGroup>();
         // Both grids come out 744 wide. Here 5 cells of 108, 4 gaps of 38 and 52 of padding give
         // 540 + 152 + 52. The emoji grid gets 7 cells of 60, 6 gaps of 44 and 60 of padding, which
@@ -607,7 +607,7 @@ public class DlgExpression : DlgBase
         originGridLayoutGroup.constraintCount = 5;
         GameObject originParnetGameObj = originWrapContent.transform.parent.parent.gameObject;
 
-        UIWrapContent emojiWrapContent = (m_Cmp as Dictionary<string, object>)["List_Content_Emoji"] as UIWrapContent;
+        UIWrapContent emojiWrapContent = m_Cmp["List_Content_Emoji"] as UIWrapContent;
         GridLayoutGroup emojiGridLayoutGroup = ((Component)emojiWrapContent.transform).GetComponent<GridLayoutGroup>();
         emojiGridLayoutGroup.constraintCount = 7;
         emojiGridLayoutGroup.padding = new RectOffset(30, 30, 12, 12);
@@ -649,7 +649,7 @@ public class DlgExpression : DlgBase
             {
                 if (i >= this._menuInfoData.Count)
                 {
-                    (((Dictionary<string, object>)m_Cmp)[string.Format("Btn_Exp{0}", i)] as UIImage).gameObject.SetActive(false);
+                    (m_Cmp[string.Format("Btn_Exp{0}", i)] as UIImage).gameObject.SetActive(false);
                 }
                 else
                 {
@@ -659,11 +659,11 @@ public class DlgExpression : DlgBase
                     // to be reloaded whenever the selection changes.
                     if (this.m_TableId == i)//选中的表情菜单
                     {
-                        httpLoad.LoadImage(menuData.select_img, ((Dictionary<string, object>)m_Cmp)[string.Format("Btn_Exp{0}", i)] as UIImage);
+                        httpLoad.LoadImage(menuData.select_img, m_Cmp[string.Format("Btn_Exp{0}", i)] as UIImage);
                     }
                     else//未选中的表情菜单
                     {
-                        httpLoad.LoadImage(menuData.img, ((Dictionary<string, object>)m_Cmp)[string.Format("Btn_Exp{0}", i)] as UIImage);
+                        httpLoad.LoadImage(menuData.img, m_Cmp[string.Format("Btn_Exp{0}", i)] as UIImage);
                     }
                 }
             } 

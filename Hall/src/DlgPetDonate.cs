@@ -36,7 +36,7 @@ public class DlgPetDonate : DlgBase
         GameObject[] relatedGameObject = ((UIMod) m_Dlg).relatedGameObject;
         UIPopMenu popMenu = relatedGameObject[0].GetComponent<UIPopMenu>();
         
-        ((Dictionary<string, object>)m_Cmp)["UIPopMenu"] = (object) popMenu;
+        m_Cmp["UIPopMenu"] = (object) popMenu;
         
         
         _uiToggle = relatedGameObject[3].GetComponent<UIToggle>();
@@ -59,7 +59,7 @@ public class DlgPetDonate : DlgBase
         base.OnShow();
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_RefreshPetView", null);
         
-        object popCmp1 = ((Dictionary<string, object>)m_Cmp)["UIPopMenu"];
+        object popCmp1 = m_Cmp["UIPopMenu"];
         // Every show resets the amount to the first option.
         Tp<UIPopMenu>.Get(popCmp1).SetText(m_CoinDropDown[0].CoinCount.ToString());
         m_CurrentSelectCoinCount = m_CoinDropDown[0].CoinCount;
@@ -93,16 +93,16 @@ public class DlgPetDonate : DlgBase
 
         // The cell cache is created on the first cell update. Recycled cells are bound once and
         // only refilled afterwards.
-        if (!((Dictionary<string, object>)m_Cmp).ContainsKey("bagTrs"))
+        if (!m_Cmp.ContainsKey("bagTrs"))
         {
-            ((Dictionary<string, object>)m_Cmp)["bagTrs"] = (object)MakeWrapContent.CreateList();
+            m_Cmp["bagTrs"] = (object)MakeWrapContent.CreateList();
         }
 
-        var value = MakeWrapContent.FindItemTrs(((Dictionary<string, object>)m_Cmp)["bagTrs"], trs);
+        var value = MakeWrapContent.FindItemTrs(m_Cmp["bagTrs"], trs);
         if (value == null)
         {
             value = PetDonateDropDownItem.Make(trs);
-            MakeWrapContent.AddNewItem(((Dictionary<string, object>)m_Cmp)["bagTrs"], value);
+            MakeWrapContent.AddNewItem(m_Cmp["bagTrs"], value);
         }
 
         PetDonateDropdpwnData data = null;
@@ -126,10 +126,10 @@ public class DlgPetDonate : DlgBase
     {
         // b is the button value set from data.Value.
         var currentSelectMoneyIndex  = Convert.ToInt32(b);
-        Tp<UIPopMenu>.Get(((Dictionary<string, object>) m_Cmp)["UIPopMenu"]).SetText(m_CoinDropDown[currentSelectMoneyIndex].CoinCount.ToString());
-        Tp<UIPopMenu>.Get(((Dictionary<string, object>) m_Cmp)["UIPopMenu"]).OnCloseClick();
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenu"]).SetText(m_CoinDropDown[currentSelectMoneyIndex].CoinCount.ToString());
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenu"]).OnCloseClick();
         m_CurrentSelectCoinCount = Convert.ToInt32(m_CoinDropDown[currentSelectMoneyIndex].CoinCount);
-        Tp<UIPopMenu>.Get(((Dictionary<string, object>) m_Cmp)["UIPopMenu"]).ClearOptions();
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenu"]).ClearOptions();
     }
 
 
@@ -159,7 +159,7 @@ public class DlgPetDonate : DlgBase
     {
         // Steps are 50 with no upper bound.
         m_CurrentSelectCoinCount += 50;
-        Tp<UIPopMenu>.Get(((Dictionary<string, object>)m_Cmp)["UIPopMenu"]).SetText(m_CurrentSelectCoinCount.ToString());
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenu"]).SetText(m_CurrentSelectCoinCount.ToString());
     }
 
     private void OnMinusBtnClick(int a, object b)
@@ -171,7 +171,7 @@ public class DlgPetDonate : DlgBase
         {
             m_CurrentSelectCoinCount = 1;
         }
-        Tp<UIPopMenu>.Get(((Dictionary<string, object>)m_Cmp)["UIPopMenu"]).SetText(m_CurrentSelectCoinCount.ToString());
+        Tp<UIPopMenu>.Get(m_Cmp["UIPopMenu"]).SetText(m_CurrentSelectCoinCount.ToString());
     }
 
     private void OnDonateBtnClick(int a, object b)
