@@ -23,7 +23,7 @@ public class DlgBuyPackSuccess : DlgBase {
     }
 
     public override void OnInit(GameObject go) {
-        GameObject[] objArr = ((UIMod) m_Dlg).relatedGameObject;
+        GameObject[] objArr = m_Dlg.relatedGameObject;
         _scrollViewContent = objArr[0];
         _rewardItemPrefab = objArr[1];
         // Both controls simply close the dialog.

@@ -41,7 +41,7 @@ public class DlgBuyPopUpWindow : DlgBase
 
         // Widgets are bound by position in the prefab's relatedGameObject list, so reordering that
         // list in the prefab silently rebinds every field below.
-        var RelatedGo = ((UIMod)m_Dlg).relatedGameObject;
+        var RelatedGo = m_Dlg.relatedGameObject;
 
         m_Cmp["Head"] = RelatedGo[0].GetComponent<UIImage>();
         m_Cmp["Svga"] = RelatedGo[1].GetComponent<SvgaComponent>();

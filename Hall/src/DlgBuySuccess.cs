@@ -46,7 +46,7 @@ public class DlgBuySuccess : DlgBase
 
          public override void OnInit(GameObject go)
          {
-              var RelatedGo = ((UIMod)m_Dlg).relatedGameObject;
+              var RelatedGo = m_Dlg.relatedGameObject;
               m_Cmp["Title"] = RelatedGo[0].GetComponent<UIText>();
               m_Cmp["Content"] = RelatedGo[1].GetComponent<UIText>();
               m_Cmp["Head"] = RelatedGo[2].GetComponent<UIImage>();

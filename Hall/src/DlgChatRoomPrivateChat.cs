@@ -95,7 +95,7 @@ public class DlgChatRoomPrivateChat : DlgBase
         rect.offsetMin = new Vector2(0, 0);
         rect.offsetMax = new Vector2(0, 0);
 
-        var related_go = ((UIMod)m_Dlg).relatedGameObject;
+        var related_go = m_Dlg.relatedGameObject;
         
         m_Cmp["input_field"] = related_go[3].GetComponent<UIInputField>();
 

@@ -53,7 +53,7 @@ public class DlgChatRoomPrivateChatMessageList : DlgBase
         rect.offsetMin = new Vector2(0, 0);
         rect.offsetMax = new Vector2(0, 0);
 
-        var related_go = ((UIMod)m_Dlg).relatedGameObject;
+        var related_go = m_Dlg.relatedGameObject;
 
         _scrollViewContentRectTransform = related_go[0].transform.rectTransform();
         _msgItemPrefab = related_go[1];

@@ -35,7 +35,7 @@ public class DlgChatSetting : DlgBase
         // The indices must match the prefab's relatedGameObject order. Each option is a pair: the
         // "Two" toggle's value holds the state, and the "One" toggle is switched on when the
         // option is turned off.
-        GameObject[] gos = (m_Dlg as UIMod).relatedGameObject;
+        GameObject[] gos = m_Dlg.relatedGameObject;
         m_Cmp["PlayerInfo"] = gos[0].GetComponent<UIItem>();
         m_Cmp["OnTopUIToggleCheckTwo"] = gos[1].GetComponent<UIToggle>();
         m_Cmp["OnTopUIToggleCheckOne"] = gos[2].GetComponent<UIToggle>();

@@ -27,7 +27,7 @@ public class DlgChorusPlayerView : DlgSimpleRoom
     {
         base.OnInit(Go);
 
-        GameObject[] relatedGameObject = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         _TeamItemTemplate = relatedGameObject[3];
         _ScrollingList = relatedGameObject[12].GetComponent<UIUpdateableScrollingList>();
         SetEvent(10, -1, OnClickCloseBtnEvt);

@@ -91,7 +91,7 @@ public class DlgChorusRoom : DlgSimpleRoom
     /// </summary>
     public override void OnInit(GameObject Go)
     {
-        GameObject[] relatedGameObject2 = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject2 = m_Dlg.relatedGameObject;
         micTimeLabel = relatedGameObject2[2].GetComponent<UIText>();
         openMicBtn = relatedGameObject2[3];
         manageMicBtn = relatedGameObject2[4];

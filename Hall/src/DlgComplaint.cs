@@ -52,7 +52,7 @@ public class DlgComplaint : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        GameObject[] related = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] related = m_Dlg.relatedGameObject;
         m_Cmp["ComplaintUser"] = related[0].GetComponent<UIInputField>();
         m_Cmp["SheZhengButton"] = related[1].GetComponent<UIButton>();
         m_Cmp["SheHuangButton"] = related[2].GetComponent<UIButton>();

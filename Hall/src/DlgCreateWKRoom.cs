@@ -51,7 +51,7 @@ public class DlgCreateWKRoom : DlgBase
     {
         // relatedGameObject indices 0 to 12 must follow the prefab's order. Handlers read these
         // components by their m_Cmp keys.
-        var UIObjs = ((UIMod)m_Dlg).relatedGameObject;
+        var UIObjs = m_Dlg.relatedGameObject;
         m_Cmp["itemTemplate"] = UIObjs[0];
         _bgLayout = UIObjs[1];
         m_Cmp["txt-area"] = UIObjs[2].GetComponent<UIText>();

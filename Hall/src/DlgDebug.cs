@@ -76,7 +76,7 @@ public class DlgDebug : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        GameObject[] objs = (m_Dlg as UIMod).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
         m_Cmp["Prefab_UserId"] = objs[0];
         // objs[0] is the row template. objs[1] must carry a ToggleGroup so that only one account
         // can be selected at a time.

@@ -113,7 +113,7 @@ public class DlgExpression : DlgBase
 
     public override void OnInit(GameObject Go) // 组件初始化，只执行一次
     {
-        GameObject[] relatedGameObjects = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObjects = m_Dlg.relatedGameObject;
 
         m_Cmp["List_Content"] = relatedGameObjects[(int)Compent_Index.Index_List_Content].GetComponent<UIWrapContent>();
         m_Cmp["List_Content_Emoji"] = relatedGameObjects[(int)Compent_Index.Index_List_Content_Emoji].GetComponent<UIWrapContent>();

@@ -76,13 +76,13 @@ public class DlgFullH5 : DlgBase
     public override void OnInit(GameObject Go)
     {
         base.OnInit(Go);
-        h5View = ((UIMod)m_Dlg).relatedGameObject[0].transform as RectTransform;
-        webPrefab = ((UIMod)m_Dlg).relatedGameObject[1].GetComponent<CanvasWebViewPrefab>();
+        h5View = m_Dlg.relatedGameObject[0].transform as RectTransform;
+        webPrefab = m_Dlg.relatedGameObject[1].GetComponent<CanvasWebViewPrefab>();
         webRawImg = webPrefab.transform.Find("CanvasWebViewPrefabView").GetComponent<RawImage>();
-        loadingObj = ((UIMod)m_Dlg).relatedGameObject[2];
-        title = ((UIMod)m_Dlg).relatedGameObject[3];
-        titleText = ((UIMod)m_Dlg).relatedGameObject[4].GetComponent<UIText>();
-        safeArea = ((UIMod)m_Dlg).relatedGameObject[5].GetComponent<SafeArea>();
+        loadingObj = m_Dlg.relatedGameObject[2];
+        title = m_Dlg.relatedGameObject[3];
+        titleText = m_Dlg.relatedGameObject[4].GetComponent<UIText>();
+        safeArea = m_Dlg.relatedGameObject[5].GetComponent<SafeArea>();
         h5Window = new Common.H5Window().Init(webPrefab);
         h5Window.OnLoadStateChanged(OnLoadStateChanged);
         h5Window.OnClose(Close);

@@ -81,7 +81,7 @@ public class DlgGameRoomLoveTree : DlgSimpleRoom
     {
         _isfirst = true;
         m_WheatMap.Clear();
-        GameObject[] objs = (m_Dlg as UIMod).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
 
         // Seat keys: 2 is the host seat, 3 and up are the regular seats from objsA, and 0 and 1
         // are the two seats on the punishment stage. For example, 8 regular seats get keys 3..10.

@@ -82,7 +82,7 @@ public class DlgGameRoomTruthOrDare : DlgSimpleRoom
     {
         _isfirst = true;
         m_WheatMap.Clear();
-        GameObject[] wheatmapGo = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] wheatmapGo = m_Dlg.relatedGameObject;
         // Seat keys: 2 is the host seat, 3 upwards are the player seats from obj_group, and 0 and
         // 1 are the two seats on the punishment stage. With 8 player slots the keys run from 3 to
         // 10. Add throws on a duplicate key, so the map must be empty here.

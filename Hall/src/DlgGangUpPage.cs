@@ -48,7 +48,7 @@ public class DlgGangUpPage : DlgBase
     {
         // These indices follow the order of relatedGameObject in the prefab. Indices 4 and 7 are
         // not read here.
-        var list = ((UIMod) m_Dlg).relatedGameObject;
+        var list = m_Dlg.relatedGameObject;
         
 
         m_Cmp["MidPageTypeItem"] = list[0];

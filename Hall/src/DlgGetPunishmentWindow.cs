@@ -40,7 +40,7 @@ public class DlgGetPunishmentWindow : DlgBase
 
     public override void OnInit( GameObject Go )
     {
-        GameObject[] aGameObjs = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] aGameObjs = m_Dlg.relatedGameObject;
         _headImage = aGameObjs[0].GetComponent<UIImage>();
         _headIcon = aGameObjs[1].GetComponent<SvgaComponent>();
         _name = aGameObjs[2].GetComponent<UIText>();

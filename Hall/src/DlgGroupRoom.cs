@@ -90,7 +90,7 @@ public class DlgGroupRoom : DlgSimpleRoom
         m_WheatMap.Clear();
         // Indexes must match the prefab's relatedGameObject order; index 2 and up are fixed UI
         // parts, and 0 and 1 are the two seats.
-        GameObject[] objs = (m_Dlg as UIMod).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
         m_WheatMap[2] = objs[0];
         wheatPosDic[2] = objs[0].transform;
         m_WheatMap[2].AddComponent<PlayerItem>().InitRoom();

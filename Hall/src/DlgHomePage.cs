@@ -70,7 +70,7 @@ public class DlgHomePage : DlgBase
     }
     public override void OnInit(GameObject Go)
     {
-        var handles = ((UIMod)m_Dlg).relatedGameObject;
+        var handles = m_Dlg.relatedGameObject;
         m_Cmp["UserHead"] = handles[0].GetComponent<UIImage>();
         m_Cmp["UserName"] = handles[2].GetComponent<UIText>();
         m_Cmp["UserRankTitle"] = handles[3].GetComponent<UIImage>();

@@ -60,7 +60,7 @@ public class DlgHomeRank_New : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        var gameObjects = ((UIMod)this.m_Dlg).relatedGameObject;
+        var gameObjects = this.m_Dlg.relatedGameObject;
         
         _CharmWrapper = new RankTabBtnWrapper(gameObjects[0], true);
         _ContributeWrapper = new RankTabBtnWrapper(gameObjects[1], false);

@@ -103,7 +103,7 @@ public class DlgKTVConsole : DlgBase
         // original-vocal toggle, 4 room-effect sprites, 5 voice-effect sprites, 6 voice item root,
         // 7 room item root, 8 item template, 9 in-ear toggle, 10 score toggle. Note that 4 and 5
         // are in the opposite order from 6 and 7.
-        var goCol = ((UIMod)m_Dlg).relatedGameObject;
+        var goCol = m_Dlg.relatedGameObject;
         _MicVolumeSlider = goCol[0].GetComponent<UISlider>();
         _MusicVolumeSlider = goCol[1].GetComponent<UISlider>();
         _EarBackSlider = goCol[2].GetComponent<UISlider>();

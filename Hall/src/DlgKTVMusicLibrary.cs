@@ -61,7 +61,7 @@ public class DlgKTVMusicLibrary : DlgBase
         // relatedGameObject slots are positional: 0 is the sliding panel, 1 the toggle row, 2 the
         // pager, 3 the page container, 4-7 the player widgets and 8 the search label parent.
         // Reordering them in the prefab breaks every lookup here.
-        var relatedGameObject = ((UIMod)m_Dlg).relatedGameObject;
+        var relatedGameObject = m_Dlg.relatedGameObject;
         _bottomAnchor = relatedGameObject[0].GetComponent<RectTransform>();
 
         var toggleContainer = relatedGameObject[1].GetComponent<Transform>();

@@ -28,7 +28,7 @@ public class DlgKTVRank : DlgBase
 
     override public void OnInit(GameObject Go)
     {
-        var relatedGameObject = ((UIMod)m_Dlg).relatedGameObject;
+        var relatedGameObject = m_Dlg.relatedGameObject;
 
         //设置事件
         SetEvent((int)UIEventType.UI_Click, -1, OnCloseButtonClick);

@@ -30,7 +30,7 @@ public class DlgLabelItemEdit : DlgBase
     
     public override void OnInit(GameObject Go)
     {
-        GameObject[] relatedGameObject = ((UIMod) m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         
         countText = relatedGameObject[0].GetComponent<UIText>();
         container = relatedGameObject[1].GetComponent<RectTransform>();

@@ -56,7 +56,7 @@ public class DlgLogin : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        GameObject[] objs = (m_Dlg as UIMod).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
         Center = objs[0].transform;
         SetEvent((int)UIEvent.BUTTON_CLICK, 100, OnGuestButtonClick);
         SetEvent((int)UIEvent.BUTTON_CLICK, 400, OnMobileButtonClick);

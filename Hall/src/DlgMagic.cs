@@ -68,7 +68,7 @@ public class DlgMagic : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        GameObject[] objs = (m_Dlg as UIMod).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
         Center = objs[0].transform;
         m_Cmp["Text_Diamond"] = objs[1].GetComponent<UIText>();
         m_Cmp["Text_Magic"] = objs[2].GetComponent<UIText>();

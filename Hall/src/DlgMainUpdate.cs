@@ -124,7 +124,7 @@ public class DlgMainUpdate : DlgBase
     public override void OnInit(GameObject Go)
     {
         base.OnInit(Go);
-        GameObject[] objs = (m_Dlg as UIMod).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
         // With fewer than four related objects, the fields stay null and UpdateDisplayStr skips
         // them.
         if (objs.Length >= 4)

@@ -46,7 +46,7 @@ public class DlgMessageComplaint : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        miniGameBtn = (m_Dlg as UIMod).relatedGameObject[0];
+        miniGameBtn = m_Dlg.relatedGameObject[0];
 
         SetEvent(10, -1, OnCancelBtnClick);
 

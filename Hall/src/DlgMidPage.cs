@@ -90,7 +90,7 @@ public class DlgMidPage : DlgBase
 
 	public override void OnInit(GameObject Go)
 	{
-		GameObject[] relatedGameObject = ((UIMod)this.m_Dlg).relatedGameObject;
+		GameObject[] relatedGameObject = this.m_Dlg.relatedGameObject;
 		this.m_Cmp["Title"] = relatedGameObject[1].GetComponent<UIText>();
 		this.m_Cmp["MidPageTypeItem"] = relatedGameObject[3];
 		this.m_Cmp["Page_HallList0"] = relatedGameObject[4];

@@ -48,7 +48,7 @@ public class DlgMsgImageLongPressHandler : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        var gameObject = ((UIMod)m_Dlg).relatedGameObject;
+        var gameObject = m_Dlg.relatedGameObject;
         _msgToSomeBody = gameObject[0];
         _nameToMsgUIText = gameObject[1].GetComponent<UIText>();
 

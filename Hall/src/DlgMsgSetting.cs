@@ -15,7 +15,7 @@ public class DlgMsgSetting : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        GameObject[] relatedGameObject = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         _toggle = relatedGameObject[0].GetComponent<UIToggle>();
         SetEvent(10, 1, GoBack);
         SetEvent(10, 2, GoMsgSettingDesc);

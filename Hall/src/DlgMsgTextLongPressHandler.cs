@@ -41,7 +41,7 @@ public class DlgMsgTextLongPressHandler : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        var gameObject = ((UIMod)m_Dlg).relatedGameObject;
+        var gameObject = m_Dlg.relatedGameObject;
         _nameUIText = gameObject[0].GetComponent<UIText>();
         _nameToMsgUIText = gameObject[1].GetComponent<UIText>();
         _msgToSomeBody = gameObject[2];

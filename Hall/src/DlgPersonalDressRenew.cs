@@ -25,7 +25,7 @@ public class DlgPersonalDressRenew : DlgBase
 
         // The indices follow the prefab's relatedGameObject order, so 0–6 must stay in step with
         // the prefab.
-        var cs = ((UIMod)m_Dlg).relatedGameObject;
+        var cs = m_Dlg.relatedGameObject;
         m_Cmp["Title"] = cs[0].GetComponent<UIText>();
         m_Cmp["Icon"] = cs[1].GetComponent<UIImage>();
         m_Cmp["Time"] = cs[2].GetComponent<UIText>();

@@ -40,7 +40,7 @@ public class DlgPetCongratulationRewardMore : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        GameObject[] relatedGameObject = ((UIMod) m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         _gridViewTransform = relatedGameObject[0].transform;
         _petRewardItemPrefab = relatedGameObject[1];
         _content = relatedGameObject[2].GetComponent<RectTransform>();

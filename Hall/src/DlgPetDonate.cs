@@ -33,7 +33,7 @@ public class DlgPetDonate : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        GameObject[] relatedGameObject = ((UIMod) m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         UIPopMenu popMenu = relatedGameObject[0].GetComponent<UIPopMenu>();
         
         m_Cmp["UIPopMenu"] = (object) popMenu;

@@ -43,7 +43,7 @@ public class DlgPetExchangeGift : DlgBase
             _panelTrf.offsetMin = new Vector2(0, 0);
             _panelTrf.offsetMax = new Vector2(0, 0);
             
-            GameObject[] relatedGameObject = ((UIMod) m_Dlg).relatedGameObject;
+            GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         
             _foodContent = relatedGameObject[0].transform;
             _foodItem = relatedGameObject[1];

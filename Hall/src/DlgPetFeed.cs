@@ -45,7 +45,7 @@ public class DlgPetFeed : DlgBase
         _panelTrf = go.transform.rectTransform();
         _panelTrf.offsetMin = new Vector2(0, 0);
         _panelTrf.offsetMax = new Vector2(0, 0);
-        var list = ((UIMod)m_Dlg).relatedGameObject;
+        var list = m_Dlg.relatedGameObject;
         _foodContent = list[0].transform;
         _foodItem = list[1];
         _title = list[2].GetComponent<UIImage>();

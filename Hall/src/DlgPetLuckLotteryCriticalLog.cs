@@ -30,7 +30,7 @@ public class DlgPetLuckLotteryCriticalLog : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        var list = ((UIMod)m_Dlg).relatedGameObject;
+        var list = m_Dlg.relatedGameObject;
         _recordContent = list[0].transform;
         _recordItemPrefab = list[1];
         _noDataTip = list[2];

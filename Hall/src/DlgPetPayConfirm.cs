@@ -28,7 +28,7 @@ public class DlgPetPayConfirm : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        var list = ((UIMod)m_Dlg).relatedGameObject;
+        var list = m_Dlg.relatedGameObject;
         _uiText = list[0].GetComponent<UIText>();
         SetEvent((int)UguiMaker.EventType.UIButton, 100, OnCloseBtnClick);
         SetEvent((int)UguiMaker.EventType.UIButton, 200, OnConfirmPayBtnClick);

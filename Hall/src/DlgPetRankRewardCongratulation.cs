@@ -32,7 +32,7 @@ public class DlgPetRankRewardCongratulation : DlgBase
 
     public override void OnInit(GameObject go)
     {
-        var list = ((UIMod)m_Dlg).relatedGameObject;
+        var list = m_Dlg.relatedGameObject;
         _gridViewTransform = list[0].transform;
         _petRewardItemPrefab = list[1];
         SetEvent((int)UguiMaker.EventType.UIButton, 100, OnCloseBtnClick);

@@ -32,7 +32,7 @@ public class DlgPetRename : DlgBase
         var panelTrf = go.transform.rectTransform();
         panelTrf.offsetMin = new Vector2(0, 0);
         panelTrf.offsetMax = new Vector2(0, 0);
-        var list = ((UIMod)m_Dlg).relatedGameObject;
+        var list = m_Dlg.relatedGameObject;
         _renameDesc = list[0].GetComponent<UIText>();
         _inputField = list[1].GetComponent<UIInputField>();
         SetEvent((int)UguiMaker.EventType.UIButton, 100, OnCloseBtnClick);

@@ -38,7 +38,7 @@ public class DlgPetRule : DlgBase
 		
 		public override void OnInit(GameObject go)
 		{
-			GameObject[] relatedGos = ((UIMod)m_Dlg).relatedGameObject;
+			GameObject[] relatedGos = m_Dlg.relatedGameObject;
 			_ruleUIText = relatedGos[0].GetComponent<UIText>();
 			_ruleContent = relatedGos[1];
 			

@@ -71,7 +71,7 @@ public class DlgPetTaskReward : DlgBase
 		{
 			// Indexes 0 to 12 follow the order of the prefab's related objects; reordering them
 			// there breaks every lookup below.
-			GameObject[] relatedGos = ((UIMod)m_Dlg).relatedGameObject;
+			GameObject[] relatedGos = m_Dlg.relatedGameObject;
 			
 			_petRewardItemPrefab = relatedGos[0];
 			_gridView = relatedGos[1].transform;

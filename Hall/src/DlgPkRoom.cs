@@ -44,7 +44,7 @@ public class DlgPkRoom : DlgFleetRoom, IApplicationPause
 
     public override void OnInit(GameObject Go)
     {
-        GameObject[] relatedGameObject = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
         teamArea = relatedGameObject[35].transform;
         headArea = relatedGameObject[36].transform;
         bindBtn = relatedGameObject[8].transform.Find("T_Btn_Bind").gameObject;

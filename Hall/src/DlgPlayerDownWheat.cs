@@ -48,7 +48,7 @@ public class DlgPlayerDownWheat
 
     public override void OnInit(GameObject Go)
     {
-        var objs = ((UIMod)m_Dlg).relatedGameObject;
+        var objs = m_Dlg.relatedGameObject;
         _content = objs[1].transform;
         _btnDownWheat = objs[1].GetComponent<UIButton>();
 

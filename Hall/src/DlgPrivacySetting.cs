@@ -25,7 +25,7 @@ public class DlgPrivacySetting : DlgBase {
 
     public override void OnInit(GameObject Go)
     {
-        var cs = ((UIMod) m_Dlg).relatedGameObject;
+        var cs = m_Dlg.relatedGameObject;
         m_Cmp["Notice"] = cs[0].GetComponent<UIText>();
         m_Cmp["Storage"] = cs[1].GetComponent<UIText>();
         m_Cmp["Mic"] = cs[2].GetComponent<UIText>();

@@ -164,7 +164,7 @@ public class DlgPrivateMsg : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        var go = ((UIMod)m_Dlg).relatedGameObject;
+        var go = m_Dlg.relatedGameObject;
         m_Cmp["title_name"] = go[1].GetComponent<UIText>();
         m_Cmp["btn_activated"] = go[2].GetComponent<UIButton>();
         m_Cmp["input_field"] = go[3].GetComponent<UIInputField>();

@@ -28,7 +28,7 @@ public class DlgPrivateMsgFloat : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        GameObject[] relateObjs = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] relateObjs = m_Dlg.relatedGameObject;
         m_Cmp["CancelBtnUp"] =  relateObjs[0].GetComponent<RectTransform>();
         m_Cmp["CancelBtnDown"] = relateObjs[1].GetComponent<RectTransform>();
         SetEvent((int)UIWidgets.Button, 0, OnClickBack);

@@ -67,7 +67,7 @@ public class DlgRoomRank_New : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        UIMod uIMod = m_Dlg as UIMod;
+        UIMod uIMod = m_Dlg;
         _CharmWrapper = new RankTabBtnWrapper(uIMod.relatedGameObject[0], true);
         _ContributeWrapper = new RankTabBtnWrapper(uIMod.relatedGameObject[1]);
 

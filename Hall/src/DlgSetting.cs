@@ -31,7 +31,7 @@ public class DlgSetting : DlgBase {
     
     public override void OnInit(GameObject Go)
     {
-        var cs = ((UIMod)m_Dlg).relatedGameObject;
+        var cs = m_Dlg.relatedGameObject;
         m_Cmp["Cache"] = cs[0].GetComponent<UIText>();
         SetEvent((int) CtrlActionType.OnClick, 0, LoginOut);
         SetEvent((int) CtrlActionType.OnClick, 1, CenterClick);

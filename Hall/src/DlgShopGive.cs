@@ -17,7 +17,7 @@ using Hall;
 public class DlgShopGive : DlgBase
 {
     public static DlgShopGive _ins = new DlgShopGive();
-    private UIMod Mod => m_Dlg as UIMod;
+    private UIMod Mod => m_Dlg;
     /// <summary>
     /// Maps a uid to its row's child index under _scrollViewContent. Child 0 is never destroyed, so
     /// rows start at 1 and _userInfos[index - 1] is the matching user.

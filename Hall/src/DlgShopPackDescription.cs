@@ -16,7 +16,7 @@ public class DlgShopPackDescriptionData
 public class DlgShopPackDescription : DlgBase
 {
     public static DlgShopPackDescription _ins = new DlgShopPackDescription();
-    private UIMod Mod => m_Dlg as UIMod;
+    private UIMod Mod => m_Dlg;
     private System.Collections.Generic.Dictionary<string, object> Cmp => m_Cmp;
     private DlgShopPackDescriptionData _dlgShopPackDescriptionData;
 

@@ -26,7 +26,7 @@ public class DlgSingerAndSong : DlgBase
     }
     public override void OnInit(GameObject Go)
     {
-        var go = ((UIMod)m_Dlg).relatedGameObject;
+        var go = m_Dlg.relatedGameObject;
         this._bottomAnchor = go[0].GetComponent<RectTransform>();
         this.labelText = go[1].GetComponent<UIText>();
         this._popMenu = go[2].GetComponent<UIPopMenu>();

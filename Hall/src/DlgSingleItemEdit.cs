@@ -93,7 +93,7 @@ public class DlgSingleItemEdit : DlgBase
     
     public override void OnInit(GameObject Go)
     {
-        var cs = ((UIMod)m_Dlg).relatedGameObject;
+        var cs = m_Dlg.relatedGameObject;
         titleText = cs[0].GetComponent<UIText>();
         inputField = cs[1].GetComponent<UIInputField>();
         placeHolderText = cs[2].GetComponent<UIText>();

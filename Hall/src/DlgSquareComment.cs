@@ -73,7 +73,7 @@ public class DlgSquareComment : DlgBase
     {
         // These indexes follow the prefab's relatedGameObject order, so reordering the prefab
         // shifts every lookup.
-        GameObject[] init_related_objects = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] init_related_objects = m_Dlg.relatedGameObject;
 
         loadingObj = init_related_objects[0];
         reloadObj = init_related_objects[1];

@@ -76,7 +76,7 @@ public class DlgSquareLabelPage : DlgBase
     public override void OnInit(GameObject Go)
     {
         // Indices follow the prefab's relatedGameObject order and must be kept in step with it.
-        GameObject[] gos = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] gos = m_Dlg.relatedGameObject;
         loadingObj = gos[0];
         reloadObj = gos[1];
         _typeScrollView = gos[2];

@@ -58,7 +58,7 @@ public class DlgSysMessage : DlgBase
     }
     public override void OnInit(GameObject Go)
     {
-        GameObject[] relateObjs = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] relateObjs = m_Dlg.relatedGameObject;
         m_ListView = relateObjs[1].GetComponent<UIListView>();
 
         SetEvent((int)UIWidgets.Button, -1, OnClickBack);

@@ -58,7 +58,7 @@ public class DlgTeamList : DlgBase
         RectTransform goRectTransform = Go.transform.rectTransform();
         goRectTransform.offsetMin = new Vector2(0, 0); goRectTransform.offsetMax = new Vector2(0, 0);
 
-        GameObject[] relatedGameObject = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] relatedGameObject = m_Dlg.relatedGameObject;
 
         // WK rooms use item template 11 and SetWKTeamItem. The same isWKRoom check chooses the
         // setter in OnItemUpdate and OnUpdateTeamListOne, so template and setter must stay paired.

@@ -47,7 +47,7 @@ public class DlgTitleTileWindow : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        GameObject[] objs = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
 
         titleText = objs[0].GetComponent<UIText>();
         descText = objs[1].GetComponent<UIText>();

@@ -50,7 +50,7 @@ public class DlgUserMainPhotoPage : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        GameObject[] gameObject = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] gameObject = m_Dlg.relatedGameObject;
         _midPageController = gameObject[0].GetComponent<UserMainPageController>();
         m_Cmp["Name"] = gameObject[1].GetComponent<UIText>();
 

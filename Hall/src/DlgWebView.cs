@@ -56,7 +56,7 @@ public class DlgWebView : DlgBase
 
     public override void OnInit(GameObject Go)
     {
-        var Gos = (m_Dlg as UIMod).relatedGameObject;
+        var Gos = m_Dlg.relatedGameObject;
         SetEvent(10, -1, OnCloseButtonClick);
 
         _title = Gos[0].GetComponent<UIText>();

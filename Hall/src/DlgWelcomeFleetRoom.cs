@@ -63,7 +63,7 @@ public class DlgWelcomeFleetRoom : DlgSimpleRoom
 
     public override void OnInit(GameObject Go)
     {
-        GameObject[] objs = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
 
         vipBtn = objs[8].transform.Find("T_Btn_Vip").gameObject;
         micTimeLabel = objs[2].GetComponent<UIText>();
@@ -115,15 +115,15 @@ public class DlgWelcomeFleetRoom : DlgSimpleRoom
         UnityEngine.UI.GridLayoutGroup _gridLayout = null;
         if (len == 2)
         {
-            trans = ((UIMod)m_Dlg).relatedGameObject[34].transform.Find("Player");
-            Utils.SafeActive(((UIMod)m_Dlg).relatedGameObject[1], false);
-            Utils.SafeActive(((UIMod)m_Dlg).relatedGameObject[34], true);
+            trans = m_Dlg.relatedGameObject[34].transform.Find("Player");
+            Utils.SafeActive(m_Dlg.relatedGameObject[1], false);
+            Utils.SafeActive(m_Dlg.relatedGameObject[34], true);
         }else{
 
-            _gridLayout = ((UIMod)m_Dlg).relatedGameObject[1].GetComponent<UnityEngine.UI.GridLayoutGroup>();
-            trans = ((UIMod)m_Dlg).relatedGameObject[1].transform.Find("Player");
-            Utils.SafeActive(((UIMod)m_Dlg).relatedGameObject[1], true);
-            Utils.SafeActive(((UIMod)m_Dlg).relatedGameObject[34], false);
+            _gridLayout = m_Dlg.relatedGameObject[1].GetComponent<UnityEngine.UI.GridLayoutGroup>();
+            trans = m_Dlg.relatedGameObject[1].transform.Find("Player");
+            Utils.SafeActive(m_Dlg.relatedGameObject[1], true);
+            Utils.SafeActive(m_Dlg.relatedGameObject[34], false);
         }
 
 

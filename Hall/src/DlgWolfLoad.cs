@@ -54,7 +54,7 @@ public class DlgWolfLoad : DlgBase
     {
         // Slots in relatedGameObject by index: 0 progress image, 1 info text, 2 version text, 3
         // static background, 4 network error text. Slots 5 to 7 are optional.
-        GameObject[] objs = ((UIMod)m_Dlg).relatedGameObject;
+        GameObject[] objs = m_Dlg.relatedGameObject;
         mSlider = objs[0].GetComponent<UIImage>();
         infoTxt = objs[1].GetComponent<UIText>();
         versionTxt = objs[2].GetComponent<UIText>();

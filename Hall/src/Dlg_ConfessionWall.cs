@@ -27,7 +27,7 @@ public class DlgConfessionWall : DlgBase
     private UIUpdateableScrollingList _scrollingList;
     public override void OnInit(GameObject Go)
     {
-        var arr = ((UIMod)m_Dlg).relatedGameObject;
+        var arr = m_Dlg.relatedGameObject;
         bgImage = arr[0].GetComponent<UIImage>();
         _scrollingList = arr[1].GetComponent<UIUpdateableScrollingList>();
 
