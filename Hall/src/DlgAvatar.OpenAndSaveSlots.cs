@@ -484,7 +484,7 @@ public partial class DlgAvatar : DlgBase
 	{
 		// Waits for the end of the frame so the rebuild covers this frame's UI changes.
 		yield return new WaitForEndOfFrame();
-		LayoutRebuilder.MarkLayoutForRebuild((RectTransform) UI.diamondRoot);
+		LayoutRebuilder.MarkLayoutForRebuild(UI.diamondRoot);
 	}
 
 	List<string> GetLoadPartsList(bool useShop = true)

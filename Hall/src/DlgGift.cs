@@ -1050,7 +1050,7 @@ public class DlgGift : DlgBase
             itemList[i].SetActive(false);
             Transform child = (itemList[i]).transform;
             if (!m_Cmp.ContainsKey("bagTrs"))
-                m_Cmp["bagTrs"] = MakeWrapContent.CreateList() as List<object>;
+                m_Cmp["bagTrs"] = MakeWrapContent.CreateList();
             Dictionary<string, object> item = MakeWrapContent.FindItemTrs(m_Cmp["bagTrs"], child);
             if (item == null)
             {
@@ -1589,7 +1589,7 @@ public class DlgGift : DlgBase
         int realIndex = (int)arg[1];
         Transform trs = (Transform)arg[2];
         if (!m_Cmp.ContainsKey("bagTrs"))
-            m_Cmp["bagTrs"] = MakeWrapContent.CreateList() as List<object>;
+            m_Cmp["bagTrs"] = MakeWrapContent.CreateList();
         Dictionary<string, object> item = MakeWrapContent.FindItemTrs(m_Cmp["bagTrs"], trs);
         if (item == null)
         {
@@ -1689,7 +1689,7 @@ public class DlgGift : DlgBase
         int index = (int)objs[0];
         Transform trs = objs[1] as Transform;
         if (!m_Cmp.ContainsKey("bagTrs"))
-            m_Cmp["bagTrs"] = MakeWrapContent.CreateList() as List<object>;
+            m_Cmp["bagTrs"] = MakeWrapContent.CreateList();
         Dictionary<string, object> item = MakeWrapContent.FindItemTrs(m_Cmp["bagTrs"], trs);
         if (item == null)
         {

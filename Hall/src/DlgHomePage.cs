@@ -938,7 +938,7 @@ public class DlgHomePage : DlgBase
             channel_name = item.channel,
             cover_img = item.avatar
         };
-        GangUpPagePlayerItem playerItem = (GangUpPagePlayerItem)go.GetOrAddComponent<GangUpPagePlayerItem>();
+        GangUpPagePlayerItem playerItem = go.GetOrAddComponent<GangUpPagePlayerItem>();
         playerItem.init();
         playerItem.SetItem(0, huahua, EnterRoomType.Home_FindPeople);
     }

@@ -81,7 +81,7 @@ public class DlgPet : DlgBase
         _petLevelIcon = gos[2].GetComponent<UIImage>();
         _petName = gos[3].GetComponent<UIText>();
         _nameEdit = gos[4];
-        _petExperience = gos[5].transform as Transform;
+        _petExperience = gos[5].transform;
         _dailyActivityValue = gos[6].GetComponent<UIText>();
         _dailyActivityLevel = gos[7].transform;
         _svgaComponentPrefab = gos[8];

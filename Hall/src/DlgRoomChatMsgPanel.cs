@@ -618,7 +618,7 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
         {
             if (_colorFulMat == null)
             {
-                _colorFulMat = Object.Instantiate((Material)ResourceManager.instance.LoadMaterial("UIDefaultExtra", "UIDefaultExtra", false));
+                _colorFulMat = Object.Instantiate(ResourceManager.instance.LoadMaterial("UIDefaultExtra", "UIDefaultExtra", false));
                 if (_colorFulMat != null)
                 {
                     _colorFulMat.SetInteger("_UseColorMap", 1);
