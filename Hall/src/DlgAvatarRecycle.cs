@@ -57,25 +57,25 @@ public class AvatarRecycleUI : MonoBehaviour
 
         var nameData = Common.Config.ConfLocalize.Get(itemData.nameID);
         clothName.text = nameData?.str ?? "";
-        int cc = DlgAvatarRecycle._ins.count;
-        editorCount.text = string.Format("{0}", cc);
+        int recycleNum = DlgAvatarRecycle._ins.count;
+        editorCount.text = string.Format("{0}", recycleNum);
         RefreshState(curMax);
     }
     public void RefreshCount(int max)
     {
-        int cc = DlgAvatarRecycle._ins.count;
-        editorCount.text = string.Format("{0}", cc);
+        int recycleNum = DlgAvatarRecycle._ins.count;
+        editorCount.text = string.Format("{0}", recycleNum);
         RefreshState(max);
     }
     public void RefreshState(int max)
     {
-        int cc = DlgAvatarRecycle._ins.count;
+        int recycleNum = DlgAvatarRecycle._ins.count;
         // Turns on the "on" variant of the minus label at 1 or below, and of the plus label at or
         // above max.
-        bool isMin = cc <= 1;
+        bool isMin = recycleNum <= 1;
         minTextNormal.SetActive(!isMin);
         minTextOn.SetActive(isMin);
-        bool isMax = cc >= max;
+        bool isMax = recycleNum >= max;
         maxTextNormal.SetActive(!isMax);
         maxTextOn.SetActive(isMax);
         RefreshCost();
@@ -96,13 +96,13 @@ public class AvatarRecycleUI : MonoBehaviour
         xiuQuanNum.gameObject.SetActive(xiuQuanNum == getObj);
         coinNum.gameObject.SetActive(coinNum == getObj);
         diamondNum.gameObject.SetActive(diamondNum == getObj);
-        int cc = DlgAvatarRecycle._ins.count;
+        int recycleNum = DlgAvatarRecycle._ins.count;
         // Total = per-unit recyclePrice from the server × quantity, e.g. 12 × 3 shows "+36". Until
         // SetPrice runs, price and currency_type keep their earlier values (0 on a new component).
-        int recycleCount = price*cc;
+        int recycleTotal = price*recycleNum;
         if (null != getObj)
         {
-            getObj.text = string.Format("+{0}", recycleCount);
+            getObj.text = string.Format("+{0}", recycleTotal);
         }
     }
     public void SetPrice(PartRecyclePriceSC.Data data)
