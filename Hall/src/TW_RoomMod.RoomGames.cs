@@ -204,9 +204,9 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
         // The whole data URL "data:<type>;base64,<payload>" is percent-encoded, so characters such
         // as '+', '/' and '=' in the payload reach the form field intact.
         var encoder = UrlEncoder.Create();
-        string noaddrU = encoder.Encode("data:" + FileUploadUtil.GetContentTypeFromExtension(Path.GetExtension(path)) + ";base64," + base64Str);
-        string pp = "&img=" + noaddrU;
-        string data = await HttpRequestUtil.POSTAsync(LE_API_Hall.UploadImage, pp);
+        string encodedImage = encoder.Encode("data:" + FileUploadUtil.GetContentTypeFromExtension(Path.GetExtension(path)) + ";base64," + base64Str);
+        string uploadForm = "&img=" + encodedImage;
+        string data = await HttpRequestUtil.POSTAsync(LE_API_Hall.UploadImage, uploadForm);
         Debugger.Log("UploadImage " + data + " 结果");
         if (string.IsNullOrEmpty(data))
         {
@@ -240,9 +240,9 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             return;
         }
         var encoder = UrlEncoder.Create();
-        string noaddrU = encoder.Encode("data:" + FileUploadUtil.GetContentTypeFromExtension(Path.GetExtension(path)) + ";base64," + base64Str);
-        string pp = "&img=" + noaddrU;
-        string data = await HttpRequestUtil.POSTAsync(LE_API_Hall.UploadImage, pp);
+        string encodedImage = encoder.Encode("data:" + FileUploadUtil.GetContentTypeFromExtension(Path.GetExtension(path)) + ";base64," + base64Str);
+        string uploadForm = "&img=" + encodedImage;
+        string data = await HttpRequestUtil.POSTAsync(LE_API_Hall.UploadImage, uploadForm);
         Debugger.Log("UploadImage " + data + " 结果");
         if (string.IsNullOrEmpty(data))
         {
