@@ -529,7 +529,7 @@ public class DlgAvatarSelect : DlgBase
             }
         });
         //埋点
-        DaDianMap.DaDian(new bc<int, string>(entrance_type, defaultDressData.characterPartId.ToString()));
+        DaDianMap.DaDian(new AvatarEntranceEvent<int, string>(entrance_type, defaultDressData.characterPartId.ToString()));
     }
 
     /// <summary>
@@ -1108,7 +1108,7 @@ public class DlgAvatarSelect : DlgBase
         {
             LE_Event_Mgr.Get().DispatchEvent("AvatarEnableCharacter", new object[] { str, suitPartId });
         }, null, true);
-        DaDianMap.DaDian(new bd<string, string>("use", suitPartId.ToString()));
+        DaDianMap.DaDian(new ActionEvent<string, string>("use", suitPartId.ToString()));
     }
 
 
@@ -1118,7 +1118,7 @@ public class DlgAvatarSelect : DlgBase
     /// </summary>
     public void OnBtnCustomerClick_select(int a, object b)
     {
-        DaDianMap.DaDian(new bd<string, int>("dress_up", defaultDressData.characterPartId));
+        DaDianMap.DaDian(new ActionEvent<string, int>("dress_up", defaultDressData.characterPartId));
         Close();
         DlgAvatar._ins.Open(() => { _ins.Open(null, null, avatarOpenFrom); }, null, avatarOpenFrom);
     }
@@ -1151,7 +1151,7 @@ public class DlgAvatarSelect : DlgBase
         var clothConf = ConfAvatarParts.Get(partID);
         if(confirm == 1)
         {
-            DaDianMap.DaDian(new be<string, string, int, int>("buy", partID.ToString(), clothConf != null ? clothConf.currency_type : 0, clothConf!=null ? clothConf.cost : 0));
+            DaDianMap.DaDian(new PurchaseEvent<string, string, int, int>("buy", partID.ToString(), clothConf != null ? clothConf.currency_type : 0, clothConf!=null ? clothConf.cost : 0));
         }
     }
 
@@ -1762,7 +1762,7 @@ public class DlgAvatarSelect : DlgBase
         {
             string str = "switch";
             int id2 = conf.sn;
-            DaDianMap.DaDian(new bd<string, string>(str, id2.ToString()));
+            DaDianMap.DaDian(new ActionEvent<string, string>(str, id2.ToString()));
         }
     }
 

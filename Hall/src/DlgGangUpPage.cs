@@ -858,11 +858,11 @@ public class DlgGangUpPage : DlgBase
         // is entered with the tab property.
         if (DaDianMap.currentName == daDianName)
         {
-            DaDianMap.DaDian(new bj<string, string>(action, propName), "");
+            DaDianMap.DaDian(new PageActionEvent<string, string>(action, propName), "");
         }
         else
         {
-            DaDianMap.EnterPoint(daDianName, new bj<string, string>("", propName));
+            DaDianMap.EnterPoint(daDianName, new PageActionEvent<string, string>("", propName));
         }
     }
 

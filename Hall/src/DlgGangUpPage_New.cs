@@ -297,9 +297,9 @@ public class DlgGangUpPage_New : DlgBase
         // happens here.
         if (DaDianMap.currentName == daDianName)
         {
-            DaDianMap.DaDian(new bj<string,string>(action,pageType));
+            DaDianMap.DaDian(new PageActionEvent<string,string>(action,pageType));
         }else
-            DaDianMap.EnterPoint(daDianName,new bj<string,string>("",pageType));
+            DaDianMap.EnterPoint(daDianName,new PageActionEvent<string,string>("",pageType));
     }
     
 }

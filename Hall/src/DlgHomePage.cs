@@ -159,7 +159,7 @@ public class DlgHomePage : DlgBase
         int index = (int)(b as object[])[0];
         if (index == 0 || index == 1)
         {
-            DaDianMap.DaDian((new bk<string, string, string>("scan", "", GetTypeTitle())));
+            DaDianMap.DaDian((new TitledActionEvent<string, string, string>("scan", "", GetTypeTitle())));
         }
         Debugger.Log("onPageChanged:" + index.ToString());
 
@@ -401,7 +401,7 @@ public class DlgHomePage : DlgBase
 
     void OnWolfKillClick(int a, object b)
     {
-        DaDianMap.DaDian((new bk<string, string, string>("lrs", "", GetTypeTitle())));
+        DaDianMap.DaDian((new TitledActionEvent<string, string, string>("lrs", "", GetTypeTitle())));
         // For this channel code, a player whose card check has not passed gets the youth dialog
         // instead of the game.
         if (AppConst.umengcode == "2202" && !Singleton<TW_LoginMod>.Inst.playerCardChecked)

@@ -299,11 +299,11 @@ public class DlgRoomRank_New : DlgBase
         // with the same tab and mode values.
         if (DaDianMap.currentName == daDianName)
         {
-            DaDianMap.DaDian(new bl<string, string, string>("switch", typeStr, rankStr), "");
+            DaDianMap.DaDian(new RankSwitchEvent<string, string, string>("switch", typeStr, rankStr), "");
         }
         else
         {
-            DaDianMap.EnterPoint(daDianName, new bl<string, string, string>("", typeStr, rankStr));
+            DaDianMap.EnterPoint(daDianName, new RankSwitchEvent<string, string, string>("", typeStr, rankStr));
         }
     }
 

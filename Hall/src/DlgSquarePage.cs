@@ -678,7 +678,7 @@ public class DlgSquarePage : DlgBase
                 break;
         }
 
-        DaDianMap.DaDian(new br<string, string,int,int>(action, b,media_user_id,media_id));
+        DaDianMap.DaDian(new SquareMediaEvent<string, string,int,int>(action, b,media_user_id,media_id));
     }
 
 }

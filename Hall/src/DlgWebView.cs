@@ -124,7 +124,7 @@ public class DlgWebView : DlgBase
 
     void CallCocos()
     {
-        var data = new bi<int>(1);
+        var data = new WebPageCode<int>(1);
         string json = JsonConvert.SerializeObject(data);
 
         // Calls the page's javaCallJs with the serialized object as a single-quoted string

@@ -368,7 +368,7 @@ public class DlgWelcomeFleetRoom : DlgSimpleRoom
         if (!hadGetSongLrc)
         {
             hadGetSongLrc = true;
-            NetManager.Inst.Emit("getSongLrc", new bp<int, int, string>(Selrevio.Const.Store.userData.uid, IxsaRa.Singleton<TW_RoomMod>.Inst.Cid, AppConst.platform.ToString()));
+            NetManager.Inst.Emit("getSongLrc", new SongLyricRequest<int, int, string>(Selrevio.Const.Store.userData.uid, IxsaRa.Singleton<TW_RoomMod>.Inst.Cid, AppConst.platform.ToString()));
         }
 
         bool isCreater = IxsaRa.Singleton<TW_RoomMod>.Inst.IsSmallRoomCreater();
@@ -689,7 +689,7 @@ public class DlgWelcomeFleetRoom : DlgSimpleRoom
             // confirmation, then repeats the request with welcome_sure=1 added.
             if (dataObj.error == 0)
             {
-                NetManager.Inst.Emit("message", new bq<string, string, int, int, int, UserInfoResponsedData>("1", "", IxsaRa.Singleton<TW_RoomMod>.Inst.Cid, Selrevio.Const.Store.userData.uid, 14, IxsaRa.Singleton<TW_PlayerMod>.Inst.m_SelfUserInfo));
+                NetManager.Inst.Emit("message", new RoomUserMessage<string, string, int, int, int, UserInfoResponsedData>("1", "", IxsaRa.Singleton<TW_RoomMod>.Inst.Cid, Selrevio.Const.Store.userData.uid, 14, IxsaRa.Singleton<TW_PlayerMod>.Inst.m_SelfUserInfo));
             }
             else if (dataObj.error == 1)
             {

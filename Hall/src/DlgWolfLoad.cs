@@ -227,7 +227,7 @@ public class DlgWolfLoad : DlgBase
 
         // The updater is stopped before the close event goes out. The payload is an empty value
         // serialized to JSON.
-        bs<string, string, int> data = new bs<string, string, int>("", "", 0);
+        GameCloseMessage<string, string, int> data = new GameCloseMessage<string, string, int>("", "", 0);
         IxsaRa.Singleton<TW_GameUpdateMod>.Inst.Stop();
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_GAME_CLOSE", Newtonsoft.Json.JsonConvert.SerializeObject(data));
     }

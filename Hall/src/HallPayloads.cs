@@ -2,18 +2,18 @@
 // plain object of named values, built in the order the callers pass them.
 
 /// <summary>The socket's chat message: the message itself, as JSON.</summary>
-public class af<T>
+public class SocketMessage<T>
 {
     public T msg;
 
-    public af(T msg)
+    public SocketMessage(T msg)
     {
         this.msg = msg;
     }
 }
 
 /// <summary>A seat or queue order to the room socket: 0 to take, -1 to leave.</summary>
-public class am<T1, T2, T3, T4, T5, T6>
+public class QueueOrder<T1, T2, T3, T4, T5, T6>
 {
     public T1 ws;
     public T2 cookie;
@@ -22,7 +22,7 @@ public class am<T1, T2, T3, T4, T5, T6>
     public T5 cid;
     public T6 channel;
 
-    public am(T1 ws, T2 cookie, T3 typeid, T4 id, T5 cid, T6 channel)
+    public QueueOrder(T1 ws, T2 cookie, T3 typeid, T4 id, T5 cid, T6 channel)
     {
         this.ws = ws;
         this.cookie = cookie;
@@ -34,14 +34,14 @@ public class am<T1, T2, T3, T4, T5, T6>
 }
 
 /// <summary>A chat message carrying a user: who, the message type, its version, to whom.</summary>
-public class an<T1, T2, T3, T4>
+public class UserChatMessage<T1, T2, T3, T4>
 {
     public T1 userinfo;
     public T2 type;
     public T3 version;
     public T4 touid;
 
-    public an(T1 userinfo, T2 type, T3 version, T4 touid)
+    public UserChatMessage(T1 userinfo, T2 type, T3 version, T4 touid)
     {
         this.userinfo = userinfo;
         this.type = type;
@@ -51,7 +51,7 @@ public class an<T1, T2, T3, T4>
 }
 
 /// <summary>A seat kind set by the room's host: 1 auction, 0 guest.</summary>
-public class ba<T1, T2, T3, T4, T5, T6>
+public class WheatKindOrder<T1, T2, T3, T4, T5, T6>
 {
     public T1 ws;
     public T2 auction;
@@ -60,7 +60,7 @@ public class ba<T1, T2, T3, T4, T5, T6>
     public T5 cid;
     public T6 channel;
 
-    public ba(T1 ws, T2 auction, T3 typeid, T4 wheatid, T5 cid, T6 channel)
+    public WheatKindOrder(T1 ws, T2 auction, T3 typeid, T4 wheatid, T5 cid, T6 channel)
     {
         this.ws = ws;
         this.auction = auction;
@@ -72,7 +72,7 @@ public class ba<T1, T2, T3, T4, T5, T6>
 }
 
 /// <summary>A room stage's start.</summary>
-public class bb<T1, T2, T3, T4, T5, T6>
+public class StageStart<T1, T2, T3, T4, T5, T6>
 {
     public T1 cid;
     public T2 gameID;
@@ -81,7 +81,7 @@ public class bb<T1, T2, T3, T4, T5, T6>
     public T5 roomType;
     public T6 uid;
 
-    public bb(T1 cid, T2 gameID, T3 toJson, T4 osType, T5 roomType, T6 uid)
+    public StageStart(T1 cid, T2 gameID, T3 toJson, T4 osType, T5 roomType, T6 uid)
     {
         this.cid = cid;
         this.gameID = gameID;
@@ -93,12 +93,12 @@ public class bb<T1, T2, T3, T4, T5, T6>
 }
 
 /// <summary>An analytics event: where the avatar was entered from and the part.</summary>
-public class bc<T1, T2>
+public class AvatarEntranceEvent<T1, T2>
 {
     public T1 entrance_type;
     public T2 part_id;
 
-    public bc(T1 entrance_type, T2 part_id)
+    public AvatarEntranceEvent(T1 entrance_type, T2 part_id)
     {
         this.entrance_type = entrance_type;
         this.part_id = part_id;
@@ -106,12 +106,12 @@ public class bc<T1, T2>
 }
 
 /// <summary>An analytics event: an action and what it was done to.</summary>
-public class bd<T1, T2>
+public class ActionEvent<T1, T2>
 {
     public T1 action;
     public T2 id;
 
-    public bd(T1 action, T2 id)
+    public ActionEvent(T1 action, T2 id)
     {
         this.action = action;
         this.id = id;
@@ -119,14 +119,14 @@ public class bd<T1, T2>
 }
 
 /// <summary>An analytics event: a purchase, what, in which currency, for how much.</summary>
-public class be<T1, T2, T3, T4>
+public class PurchaseEvent<T1, T2, T3, T4>
 {
     public T1 action;
     public T2 id;
     public T3 currency_type;
     public T4 cost;
 
-    public be(T1 action, T2 id, T3 currency_type, T4 cost)
+    public PurchaseEvent(T1 action, T2 id, T3 currency_type, T4 cost)
     {
         this.action = action;
         this.id = id;
@@ -136,23 +136,23 @@ public class be<T1, T2, T3, T4>
 }
 
 /// <summary>A web page's answer: its code.</summary>
-public class bi<T>
+public class WebPageCode<T>
 {
     public T code;
 
-    public bi(T code)
+    public WebPageCode(T code)
     {
         this.code = code;
     }
 }
 
 /// <summary>An analytics event: an action on a page.</summary>
-public class bj<T1, T2>
+public class PageActionEvent<T1, T2>
 {
     public T1 action;
     public T2 pageType;
 
-    public bj(T1 action, T2 pageType)
+    public PageActionEvent(T1 action, T2 pageType)
     {
         this.action = action;
         this.pageType = pageType;
@@ -160,13 +160,13 @@ public class bj<T1, T2>
 }
 
 /// <summary>An analytics event: an action, its kind and the page's title.</summary>
-public class bk<T1, T2, T3>
+public class TitledActionEvent<T1, T2, T3>
 {
     public T1 action;
     public T2 type;
     public T3 title;
 
-    public bk(T1 action, T2 type, T3 title)
+    public TitledActionEvent(T1 action, T2 type, T3 title)
     {
         this.action = action;
         this.type = type;
@@ -175,13 +175,13 @@ public class bk<T1, T2, T3>
 }
 
 /// <summary>An analytics event: an action on a ranking, its ad position and weight.</summary>
-public class bl<T1, T2, T3>
+public class RankSwitchEvent<T1, T2, T3>
 {
     public T1 action;
     public T2 ads_pos_actcode;
     public T3 important;
 
-    public bl(T1 action = default, T2 ads_pos_actcode = default, T3 important = default)
+    public RankSwitchEvent(T1 action = default, T2 ads_pos_actcode = default, T3 important = default)
     {
         this.action = action;
         this.ads_pos_actcode = ads_pos_actcode;
@@ -190,13 +190,13 @@ public class bl<T1, T2, T3>
 }
 
 /// <summary>An analytics event: a search, its text and where.</summary>
-public class bo<T1, T2, T3>
+public class SearchEvent<T1, T2, T3>
 {
     public T1 action;
     public T2 searchContext;
     public T3 position;
 
-    public bo(T1 action, T2 searchContext, T3 position)
+    public SearchEvent(T1 action, T2 searchContext, T3 position)
     {
         this.action = action;
         this.searchContext = searchContext;
@@ -205,13 +205,13 @@ public class bo<T1, T2, T3>
 }
 
 /// <summary>A request for a song's lyrics.</summary>
-public class bp<T1, T2, T3>
+public class SongLyricRequest<T1, T2, T3>
 {
     public T1 uid;
     public T2 cid;
     public T3 platform;
 
-    public bp(T1 uid, T2 cid, T3 platform)
+    public SongLyricRequest(T1 uid, T2 cid, T3 platform)
     {
         this.uid = uid;
         this.cid = cid;
@@ -220,7 +220,7 @@ public class bp<T1, T2, T3>
 }
 
 /// <summary>A chat message from a user: its version, to whom, the room, from whom, its type, the user.</summary>
-public class bq<T1, T2, T3, T4, T5, T6>
+public class RoomUserMessage<T1, T2, T3, T4, T5, T6>
 {
     public T1 version;
     public T2 touid;
@@ -229,7 +229,7 @@ public class bq<T1, T2, T3, T4, T5, T6>
     public T5 type;
     public T6 userinfo;
 
-    public bq(T1 version, T2 touid, T3 cid, T4 uid, T5 type, T6 userinfo)
+    public RoomUserMessage(T1 version, T2 touid, T3 cid, T4 uid, T5 type, T6 userinfo)
     {
         this.version = version;
         this.touid = touid;
@@ -241,14 +241,14 @@ public class bq<T1, T2, T3, T4, T5, T6>
 }
 
 /// <summary>An analytics event: an action on a square post and its media.</summary>
-public class br<T1, T2, T3, T4>
+public class SquareMediaEvent<T1, T2, T3, T4>
 {
     public T1 action;
     public T2 type;
     public T3 media_user_id;
     public T4 media_id;
 
-    public br(T1 action, T2 type, T3 media_user_id, T4 media_id)
+    public SquareMediaEvent(T1 action, T2 type, T3 media_user_id, T4 media_id)
     {
         this.action = action;
         this.type = type;
@@ -258,13 +258,13 @@ public class br<T1, T2, T3, T4>
 }
 
 /// <summary>A game's close message: its url, its name and its code.</summary>
-public class bs<T1, T2, T3>
+public class GameCloseMessage<T1, T2, T3>
 {
     public T1 url;
     public T2 name;
     public T3 code;
 
-    public bs(T1 url, T2 name, T3 code)
+    public GameCloseMessage(T1 url, T2 name, T3 code)
     {
         this.url = url;
         this.name = name;
@@ -273,23 +273,23 @@ public class bs<T1, T2, T3>
 }
 
 /// <summary>An analytics event: the login kind.</summary>
-public class ah<T>
+public class LoginTypeEvent<T>
 {
     public T login_type;
 
-    public ah(T login_type)
+    public LoginTypeEvent(T login_type)
     {
         this.login_type = login_type;
     }
 }
 
 /// <summary>The game bar's show or hide: which bars and whether shown.</summary>
-public class j<T1, T2>
+public class GameBarShowMessage<T1, T2>
 {
     public T1 names;
     public T2 show;
 
-    public j(T1 names, T2 show)
+    public GameBarShowMessage(T1 names, T2 show)
     {
         this.names = names;
         this.show = show;
@@ -297,12 +297,12 @@ public class j<T1, T2>
 }
 
 /// <summary>A room's queue list request.</summary>
-public class p<T1, T2>
+public class QueueListRequest<T1, T2>
 {
     public T1 typeid;
     public T2 cid;
 
-    public p(T1 typeid, T2 cid)
+    public QueueListRequest(T1 typeid, T2 cid)
     {
         this.typeid = typeid;
         this.cid = cid;
@@ -319,8 +319,8 @@ public class da_param<T> : DaDianEvent<T>
 
 namespace Selrevio
 {
-    /// <summary>The lyric request (bp: uid, cid, platform) as the song room names it.</summary>
-    public class BP_int_int_string : bp<int, int, string>
+    /// <summary>The lyric request (SongLyricRequest: uid, cid, platform) as the song room names it.</summary>
+    public class BP_int_int_string : SongLyricRequest<int, int, string>
     {
         public BP_int_int_string(int uid, int cid, string platform) : base(uid, cid, platform)
         {

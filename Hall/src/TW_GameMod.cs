@@ -91,7 +91,7 @@ public class TW_GameMod : IxsaRa.ModuleBase<TW_GameMod>
         UIRoot.instance.ShowBg(true);
         // Hides the Wolf bar while the avatar dialog is up. OnAvatarClose sends the matching true
         // message when it returns to the game.
-        object info = new j<List<string>, bool>(new List<string> { "Wolf" }, false);
+        object info = new GameBarShowMessage<List<string>, bool>(new List<string> { "Wolf" }, false);
         AMessageEvent.DoMessageStr((int)AgoraEventCode.WOLF_BAR_SHOW_OR_HIDE, JsonConvert.SerializeObject(info));
         System.Action action = () =>
            {
@@ -135,7 +135,7 @@ public class TW_GameMod : IxsaRa.ModuleBase<TW_GameMod>
                 // Wolf bar.
                 UIRoot.instance.ShowBg(false);
                 IxsaRa.SingletonMono<CameraAdjust>.Instance.SetWolfKillSize();
-                object info = new j<List<string>, bool>(new List<string> { "Wolf" }, true);
+                object info = new GameBarShowMessage<List<string>, bool>(new List<string> { "Wolf" }, true);
                 AMessageEvent.DoMessageStr((int)AgoraEventCode.WOLF_BAR_SHOW_OR_HIDE, JsonConvert.SerializeObject(info));
                 break;
             case ConstDefine.AvatarOpenFrom.MyPrivateLetter:

@@ -457,7 +457,7 @@ public class TW_PlayerMod : ModuleBase<TW_PlayerMod>
 
                 if (!string.IsNullOrEmpty(Singleton<TW_HallMod>.Inst.LoginType_DaDian))
                 {
-                    DaDianMap.DaDian(new ah<string>(Singleton<TW_HallMod>.Inst.LoginType_DaDian), "");
+                    DaDianMap.DaDian(new LoginTypeEvent<string>(Singleton<TW_HallMod>.Inst.LoginType_DaDian), "");
                     // Cleared after sending so the login type is reported only once, even if the
                     // index info is loaded again.
                     Singleton<TW_HallMod>.Inst.LoginType_DaDian = null;

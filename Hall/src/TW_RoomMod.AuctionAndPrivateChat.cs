@@ -405,7 +405,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
         var cookieValue = Const.Store.CookieValue.Replace("Selrevio_Passport=", "");
         // setorder with 0 takes seat id. RemoveWaitSeat sends the same payload with -1 to leave
         // it. The cookie prefix is stripped so only its value is sent.
-        NetManager.Inst.Emit("setorder", new am<int, string, int, int, int, string>(0, cookieValue, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, id, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
+        NetManager.Inst.Emit("setorder", new QueueOrder<int, string, int, int, int, string>(0, cookieValue, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, id, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
     }
 
     /// <summary>
@@ -417,7 +417,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
         //1.先下麦(UI层需先检测是在候麦还是麦)
         RemoveWaitSeat(id);
         //2.设置成竞拍
-        NetManager.Inst.Emit("setwheat", new ba<int, int, int, int, int, string>(0, 1, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, id, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
+        NetManager.Inst.Emit("setwheat", new WheatKindOrder<int, int, int, int, int, string>(0, 1, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, id, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
     }
 
     /// <summary>
@@ -429,7 +429,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
         //1.先下麦(UI层需先检测是在候麦还是麦)
         RemoveWaitSeat(id);
         //2.设置成嘉宾
-        NetManager.Inst.Emit("setwheat", new ba<int, int, int, int, int, string>(0, 0, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, id, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
+        NetManager.Inst.Emit("setwheat", new WheatKindOrder<int, int, int, int, int, string>(0, 0, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, id, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
     }
 
     /// <summary>
@@ -438,7 +438,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
     public void RemoveWaitSeat(int id)
     {
         var cookieValue = Const.Store.CookieValue.Replace("Selrevio_Passport=", "");
-        NetManager.Inst.Emit("setorder", new am<int, string, int, int, int, string>(-1, cookieValue, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, id, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
+        NetManager.Inst.Emit("setorder", new QueueOrder<int, string, int, int, int, string>(-1, cookieValue, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, id, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
     }
 
     /// <summary>
@@ -518,13 +518,13 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
         var cookieValue = Const.Store.CookieValue.Replace("Selrevio_Passport=", "");
         // Queues the current user with action 0. UnAgreeWheatInAuctionRoom uses -1 for a given
         // uid.
-        NetManager.Inst.Emit("setqueue", new am<int, string, int, int, int, string>(0, cookieValue, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, Const.Store.userData.uid, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
+        NetManager.Inst.Emit("setqueue", new QueueOrder<int, string, int, int, int, string>(0, cookieValue, Singleton<TW_RoomMod>.Inst.RoomInfo.Typeid, Const.Store.userData.uid, Singleton<TW_RoomMod>.Inst.Cid, Singleton<TW_RoomMod>.Inst.RoomInfo.Channel));
         //判断麦上有主持人
         if (JudgeHasHoster())
         {
             // The message goes to the host on seat 2 and carries the applicant's own user info.
             var toUid = m_WheatList[2].uid;
-            NetManager.Inst.Emit("message", new af<string>(JsonConvert.SerializeObject(new an<UserInfoResponsedData, int, string, int>(Singleton<TW_PlayerMod>.Inst.m_SelfUserInfo, 28, "1", toUid))));
+            NetManager.Inst.Emit("message", new SocketMessage<string>(JsonConvert.SerializeObject(new UserChatMessage<UserInfoResponsedData, int, string, int>(Singleton<TW_PlayerMod>.Inst.m_SelfUserInfo, 28, "1", toUid))));
         }
     }
 
@@ -535,7 +535,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
     {
         var cookieValue = Const.Store.CookieValue.Replace("Selrevio_Passport=", "");
         // -1 removes toUid from the auction queue, mirroring the 0 used when applying.
-        NetManager.Inst.Emit("setqueue", new am<int, string, int, int, int, string>(-1, cookieValue, RoomInfo.Typeid, toUid, Cid, RoomInfo.Channel));
+        NetManager.Inst.Emit("setqueue", new QueueOrder<int, string, int, int, int, string>(-1, cookieValue, RoomInfo.Typeid, toUid, Cid, RoomInfo.Channel));
     }
 
     public int GetWheatPos(int uid)
@@ -575,7 +575,7 @@ public partial class TW_RoomMod : ModuleBase<TW_RoomMod>
     /// </summary>
     public void GetOrderListAuction()
     {
-        NetManager.Inst.Emit("queuelist", new p<int, int>(RoomInfo.Typeid, RoomInfo.Cid));
+        NetManager.Inst.Emit("queuelist", new QueueListRequest<int, int>(RoomInfo.Typeid, RoomInfo.Cid));
         Debugger.LogError(RoomInfo.Typeid + " <> " + RoomInfo.Cid);
     }
 

@@ -547,7 +547,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
             // The tuple order is cid, gameID, toJson, osType, roomType, uid. gameID and toJson are
             // always 0 here, and the osType slot carries ROOM_COMMIT. Reordering would shift every
             // value.
-            NetManager.Inst.Emit("initGameTruth", new bb<int, int, int, int, int, int>(
+            NetManager.Inst.Emit("initGameTruth", new StageStart<int, int, int, int, int, int>(
                 TW_RoomMod.Inst.Cid,      // cid,
                 0,      // gameID,
                 0,      // toJson,
@@ -740,7 +740,7 @@ public partial class TW_RoomMod : IxsaRa.ModuleBase<TW_RoomMod> {
         {
             Debugger.Log("SendInitChatroomStage:" + this.RoomInfo.Typeid);
             // Same payload layout as initGameTruth, sent under the initChatroomStage event.
-            NetManager.Inst.Emit("initChatroomStage", new bb<int, int, int, int, int, int>(
+            NetManager.Inst.Emit("initChatroomStage", new StageStart<int, int, int, int, int, int>(
                 this.Cid,      // cid,
                 0,      // gameID,
                 0,      // toJson,

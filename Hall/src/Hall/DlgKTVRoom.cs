@@ -348,7 +348,7 @@ namespace Hall
             if (!_HadGetSongLrc)
             {
                 _HadGetSongLrc = true;
-                NetManager.Inst.Emit("getSongLrc", new bp<int, int, string>(Store.userData.uid, TW_RoomMod.Inst.Cid, AppConst.platform.ToString()));
+                NetManager.Inst.Emit("getSongLrc", new SongLyricRequest<int, int, string>(Store.userData.uid, TW_RoomMod.Inst.Cid, AppConst.platform.ToString()));
             }
             
             TW_KTVMod.Inst.OnUpdatePlayerState();
