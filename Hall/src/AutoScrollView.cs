@@ -77,7 +77,7 @@ public class AutoScrollView : UIScrollView
         // curIndex changes and onPageChangeBefore fires before the scroll starts. oldIndex is
         // taken first so the end event gets the old and new pair.
         OnIndexChangeBefore(tempIndex);
-        speed = (float)speedMax / itemCount;
+        speed = speedMax / itemCount;
         if (scrollRoutine != null) StopCoroutine(scrollRoutine);
         scrollRoutine = StartCoroutine(On2Pos(tempIndex * step, oldIndex));
     }
@@ -100,7 +100,7 @@ public class AutoScrollView : UIScrollView
         OnIndexChangeBefore(index);
         // Speed is normalized units per second. With 5 items it is 1.0, so one 0.25 step takes
         // 0.25 s.
-        speed = (float)speedMax / itemCount;
+        speed = speedMax / itemCount;
         if (scrollRoutine != null) StopCoroutine(scrollRoutine);
         scrollRoutine = StartCoroutine(On2Pos(index * step, oldIndex));
     }
@@ -162,7 +162,7 @@ public class AutoScrollView : UIScrollView
                 if (horizontalNormalizedPosition < pos)
                 {
                     horizontalNormalizedPosition = pos;
-                    speed = (float)speedMax / itemCount;
+                    speed = speedMax / itemCount;
                     break;
                 }
             }
@@ -172,7 +172,7 @@ public class AutoScrollView : UIScrollView
                 if (horizontalNormalizedPosition > pos)
                 {
                     horizontalNormalizedPosition = pos;
-                    speed = (float)speedMax / itemCount;
+                    speed = speedMax / itemCount;
                     break;
                 }
             }

@@ -174,7 +174,7 @@ public class CrazyParrotMsg : DefaultMsgHandler
                 AgoraManager.inst.MuteRemoteAudioByUid(item.Value, false);
             }
         }
-        if ((JSONNode)this.lastUidList != null)
+        if (this.lastUidList != null)
         {
             foreach (KeyValuePair<string, JSONNode> item2 in this.lastUidList)
             {
@@ -197,7 +197,7 @@ public class CrazyParrotMsg : DefaultMsgHandler
 
     private bool Contains(JSONArray array, int value)
     {
-        if ((JSONNode)array == (JSONNode)null || array.Count == 0)
+        if (array == null || array.Count == 0)
         {
             return false;
         }
@@ -223,7 +223,7 @@ public class CrazyParrotMsg : DefaultMsgHandler
     {
         try
         {
-            VolumeData volumeData = Newtonsoft.Json.JsonConvert.DeserializeObject<VolumeData>(((object)obj.data).ToString());
+            VolumeData volumeData = Newtonsoft.Json.JsonConvert.DeserializeObject<VolumeData>(obj.data.ToString());
             if (volumeData == null)
             {
                 return;

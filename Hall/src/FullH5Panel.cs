@@ -23,7 +23,7 @@ public class FullH5Panel : DlgRoot.IPanel
 
     protected override void OnInit()
     {
-        h5View = (RectTransform)GetComponent<RectTransform>("H5View");
+        h5View = GetComponent<RectTransform>("H5View");
         webPrefab = GetComponent<CanvasWebViewPrefab>("H5View/CanvasWebViewPrefab");
         loadingObj = GetGameObject("loading");
         title = GetGameObject("Title");

@@ -49,7 +49,7 @@ public class ILCodeMain : LE_Single<ILCodeMain>
     {
         try
         {
-            switch ((string)ILParams.msz_FuncName)
+            switch (ILParams.msz_FuncName)
             {
                 case "DoInit":
                     DoInit();

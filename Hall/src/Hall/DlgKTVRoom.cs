@@ -120,7 +120,7 @@ namespace Hall
             _SingerPlayerItem.InitSongRoom();
             //逻辑只管显示6个位置
 
-            ((HorizontalLayoutGroup)objs[1].GetComponent<HorizontalLayoutGroup>()).spacing = 42;
+            objs[1].GetComponent<HorizontalLayoutGroup>().spacing = 42;
 
             for (var i = 0; i < wheatsObjs.Length; ++i)
             {

@@ -1516,7 +1516,7 @@ namespace IxsaRa
             // example, a position of 12000 ms is sent as 13000? No: 12000 becomes 12300.
             // setLrcTime, the KTV progress report and the sync packet all carry this same shifted
             // value.
-            var time = (long)(curPlayPosition + 300);
+            var time = curPlayPosition + 300;
             // Nothing is shared until lyrics are parsed and a song code is set. That covers the
             // whole time between open and the end of lyric loading.
             if (curLyricData != null && curSongCode != 0)
@@ -1545,9 +1545,9 @@ namespace IxsaRa
                         // receivers can relate the time to when it was measured.
                         _LyricSteamData.ntp = timestampMs;
                         _LyricSteamData.duration = curLyricData.Total;
-                        _LyricSteamData.time = (long)time;
+                        _LyricSteamData.time = time;
                         //声网那边歌词和音乐是两个线程，因此有不同步问题，这个值是由是否同步的~，先取值一样
-                        _LyricSteamData.realTime = (long)time;
+                        _LyricSteamData.realTime = time;
                         _LyricSteamData.playerState = (int)curMediaPlayerState;
                         _LyricSteamData.songIdentifier = curYinsudaSongData.song_code;
                         _LyricSteamData.forward = true;
@@ -1563,9 +1563,9 @@ namespace IxsaRa
                         _LyricSteamData.cmd = "setLrcTime";
                         _LyricSteamData.ntp = timestampMs;
                         _LyricSteamData.duration = curLyricData.Total;
-                        _LyricSteamData.time = (long)time;
+                        _LyricSteamData.time = time;
                         //声网那边歌词和音乐是两个线程，因此有不同步问题，这个值是由是否同步的~，先取值一样
-                        _LyricSteamData.realTime = (long)time;
+                        _LyricSteamData.realTime = time;
                         _LyricSteamData.playerState = (int)curMediaPlayerState;
                         _LyricSteamData.songIdentifier = curYinsudaSongData.song_code;
                         _LyricSteamData.forward = true;
