@@ -89,11 +89,11 @@ public class CommonSocketMgr
     {
         // Removing before adding leaves one handler per message id even when Connect runs more
         // than once.
-        AMessageProcess.DelMessageListenerNetOfCommon(-1, OnConnected);
-        AMessageProcess.AddMessageListenerNetOfCommon(-1, OnConnected);
+        AMessageProcess.DelMessageListenerNetOfCommon((int)CommonMsgType.CONNECT, OnConnected);
+        AMessageProcess.AddMessageListenerNetOfCommon((int)CommonMsgType.CONNECT, OnConnected);
        
-        AMessageProcess.DelMessageListenerNetOfCommon(2000, OnInvite);
-        AMessageProcess.AddMessageListenerNetOfCommon(2000, OnInvite);
+        AMessageProcess.DelMessageListenerNetOfCommon((int)CommonMsgType.Invite, OnInvite);
+        AMessageProcess.AddMessageListenerNetOfCommon((int)CommonMsgType.Invite, OnInvite);
     }
 
     protected void OnConnected(NetResponse response)

@@ -306,14 +306,14 @@ public class PlayerItem : MonoBehaviour
         // The hide timer is only removed in OnDestroy, so a pending one can still fire while the
         // seat is disabled.
         LE_Single<LE_Event_Mgr>.Get().AddEvent("UI_SET_CHARM", SetCharmListener);
-        AMessageProcess.AddMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         u_HeadIcon?.Enable();
     }
 
     void OnDisable()
     {
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_SET_CHARM", SetCharmListener);
-        AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         u_HeadIcon?.Disable();
     }
 

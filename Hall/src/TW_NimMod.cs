@@ -231,7 +231,7 @@ public class TW_NimMod : ModuleBase<TW_NimMod>
     public void ChoosePictureFromNative() {
         // The listener is added on every pick. OnPhotoFinish removes it first thing, so each pick
         // delivers one result.
-        AMessageProcess.AddMessageListenerStr(6, OnPhotoFinish);
+        AMessageProcess.AddMessageListenerStr((int)SDKType.PHOTO, OnPhotoFinish);
         RALBETOR.Photo(1, true, false, false, "发送视频、图片和文件消息", true, 1, 0);
     }
 
@@ -239,12 +239,12 @@ public class TW_NimMod : ModuleBase<TW_NimMod>
     /// 拍照
     /// </summary>
     public void TakePhotoFromNative() {
-        AMessageProcess.AddMessageListenerStr(6, OnPhotoFinish);
+        AMessageProcess.AddMessageListenerStr((int)SDKType.PHOTO, OnPhotoFinish);
         RALBETOR.Photo(2, true, false, false, "拍照，并发送视频、图片和文件消息", true, 1, 0);
     }
 
     void OnPhotoFinish(string param) {
-        AMessageProcess.DelMessageListenerStr(6, OnPhotoFinish);
+        AMessageProcess.DelMessageListenerStr((int)SDKType.PHOTO, OnPhotoFinish);
         SDKBackData data = JsonConvert.DeserializeObject<SDKBackData>(param);
         if (data == null || data.mediaList.Count <= 0) {
             return;

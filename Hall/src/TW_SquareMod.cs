@@ -103,7 +103,7 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
     {
         // Register before calling the SDK so the result message cannot arrive before a listener
         // exists.
-        AMessageProcess.AddMessageListenerStr(6, OnPhotoFinish);
+        AMessageProcess.AddMessageListenerStr((int)SDKType.PHOTO, OnPhotoFinish);
         RALBETOR.Photo(1, true, isAllowVideo, false, "", isAllowImage, imageCount, 0);
     }
     
@@ -111,7 +111,7 @@ public class TW_SquareMod : IxsaRa.ModuleBase<TW_SquareMod>
     {
         // Unregister first so each pick delivers one result and repeated picks do not stack
         // handlers.
-        AMessageProcess.DelMessageListenerStr(6,OnPhotoFinish);
+        AMessageProcess.DelMessageListenerStr((int)SDKType.PHOTO,OnPhotoFinish);
 
         var model = Newtonsoft.Json.JsonConvert.DeserializeObject<SDKBackData>(param);
         Debugger.Log("OnPhotoFinish== " + param);
