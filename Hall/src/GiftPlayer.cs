@@ -27,7 +27,7 @@ public class GiftPlayer:GiftPlayerBase
     {
         // data.attr must be an array; its SimpleJSON text is parsed again by Newtonsoft into
         // AttrResponse objects.
-        var jsonStr = arz["data"]["attr"].AsArray.ToString();
+        var jsonStr = giftNode["data"]["attr"].AsArray.ToString();
         Debugger.Log("AttrJSON:"+jsonStr);
         var attrList = JsonConvert.DeserializeObject<List<AttrResponse>>(jsonStr);
 

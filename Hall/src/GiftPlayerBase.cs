@@ -8,7 +8,7 @@ public abstract class GiftPlayerBase:IGiftPlayer
     /// <summary>
     /// The whole node is kept for subclasses, e.g. GiftPlayer reads data.attr from it.
     /// </summary>
-    protected JSONNode arz;
+    protected JSONNode giftNode;
     protected Transform svgaParent;
     protected GameObject svgaPrefab;
     protected VideoComponent videoComponent;
@@ -18,7 +18,7 @@ public abstract class GiftPlayerBase:IGiftPlayer
     protected Action onCompleted;
     public virtual void Init(JSONNode jsonNode, GameObject[] relatedGameObject)
     {
-        arz = jsonNode;
+        giftNode = jsonNode;
         svgaPrefab = relatedGameObject[0];
         svgaParent = relatedGameObject[1].transform;
         videoComponent= relatedGameObject[2].GetComponent<VideoComponent>();
