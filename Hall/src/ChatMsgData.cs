@@ -234,8 +234,8 @@ public class PetExchangeMsgItem : ChatMsgData
     public UIButton msgBoxBtn { get; private set; }
     public UIItem userInfoUIItem { get; private set; }
     public UIText msgUITmp { get; private set; }
-    public RectTransform[] grs1 { get; private set; }
-    public CustomHorizontalLayoutGroup2 cc1 { get; private set; }
+    public RectTransform[] layoutRects { get; private set; }
+    public CustomHorizontalLayoutGroup2 lineLayout { get; private set; }
 
     protected override void OnInit()
     {
@@ -244,8 +244,8 @@ public class PetExchangeMsgItem : ChatMsgData
         msgUITmp = uiItem.relatedGameObject[1].GetComponent<UIText>();
         
         // Collects every RectTransform under the row, including the row's own.
-        grs1 = transform.GetComponentsInChildren<RectTransform>();
-        cc1 = transform.GetComponentInChildren<CustomHorizontalLayoutGroup2>();
+        layoutRects = transform.GetComponentsInChildren<RectTransform>();
+        lineLayout = transform.GetComponentInChildren<CustomHorizontalLayoutGroup2>();
     }
 }
 

@@ -452,8 +452,8 @@ public class ChatPetExchangeMsgItem : ChatWindow.MsgItem
     public UIButton msgBoxBtn { private set; get; }
     public UIItem userInfoUIItem { private set; get; }
     public UIText msgUITmp { private set; get; }
-    public RectTransform[] grs1 { private set; get; }
-    public CustomHorizontalLayoutGroup2 cc1 { private set; get; }
+    public RectTransform[] layoutRects { private set; get; }
+    public CustomHorizontalLayoutGroup2 lineLayout { private set; get; }
     protected float defaultLimitWidth = 500f;
     protected int fontSize = 30;
     protected override void OnInit()
@@ -462,8 +462,8 @@ public class ChatPetExchangeMsgItem : ChatWindow.MsgItem
         msgBoxBtn = tempRelatedObj[tempRelatedObj.Length-1].GetComponent<UIButton>();
         userInfoUIItem = uiItem.relatedGameObject[0].GetComponent<UIItem>();
         msgUITmp = uiItem.relatedGameObject[1].GetComponent<UIText>();
-        grs1 = transform.GetComponentsInChildren<RectTransform>();
-        cc1 = transform.GetComponentInChildren<CustomHorizontalLayoutGroup2>();
+        layoutRects = transform.GetComponentsInChildren<RectTransform>();
+        lineLayout = transform.GetComponentInChildren<CustomHorizontalLayoutGroup2>();
     }
     protected override void OnSetData()
     {
@@ -490,9 +490,9 @@ public class ChatPetExchangeMsgItem : ChatWindow.MsgItem
         }
         msgUITmp.SetText(string.Format(format, item.taskName, item.gift, item.giftNum));
 
-        if (cc1 != null)
+        if (lineLayout != null)
         {
-            cc1.enabled = true;
+            lineLayout.enabled = true;
         }
     }
 }

@@ -1507,10 +1507,10 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
                     yield return Yielders.EndOfFrame;
                 }
                 yield return Yielders.EndOfFrame;
-                // The root and each group listed in the wrapper's grs1 are rebuilt before the size
+                // The root and each group listed in the wrapper's layoutRects are rebuilt before the size
                 // is read, one frame later.
                 LayoutRebuilder.ForceRebuildLayoutImmediate(_petExchangeGiftTextMsgTemplate);
-                var tmpPetExchangeLayoutGroup1 = GetChatMsgData<PetExchangeMsgItem>(_petExchangeGiftTextMsgTemplate)?.grs1;
+                var tmpPetExchangeLayoutGroup1 = GetChatMsgData<PetExchangeMsgItem>(_petExchangeGiftTextMsgTemplate)?.layoutRects;
                 if (tmpPetExchangeLayoutGroup1 != null && tmpPetExchangeLayoutGroup1.Length>0)
                 {
                     for (int j = 0; j < tmpPetExchangeLayoutGroup1.Length; j++)
@@ -1905,17 +1905,17 @@ public class DlgRoomChatMsgPanel : MonoBehaviour, IBeginDragHandler, IEndDragHan
         }
         item.msgUITmp.SetText(content);
         ForceRebuildLayoutImmediate(rtrf);
-        if (item.grs1 != null && item.grs1.Length > 0)
+        if (item.layoutRects != null && item.layoutRects.Length > 0)
         {
-            for (int i = 0; i < item.grs1.Length; i++)
+            for (int i = 0; i < item.layoutRects.Length; i++)
             {
-                LayoutRebuilder.ForceRebuildLayoutImmediate(item.grs1[i]);
+                LayoutRebuilder.ForceRebuildLayoutImmediate(item.layoutRects[i]);
             }
         }
 
-        if (item.cc1 != null)
+        if (item.lineLayout != null)
         {
-            item.cc1.enabled = true;
+            item.lineLayout.enabled = true;
         }
         
         _petExchangeGifttxtTemplateFinish = true;
