@@ -246,7 +246,7 @@ public class DlgAuctionRoom : DlgSimpleRoom
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnOpenBrandWindow", OnOpenBrandWindow);
         AMessageProcess.DelMessageListenerNet(33, Handle33Response);
         AMessageProcess.DelMessageListenerNet(34, SetApplyListInfoNew);
-        AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
 
         TimerManager.Instance.RemoveTimer(m_ApplayTimer);
         DlgFloatActivity._ins.Close();
@@ -281,7 +281,7 @@ public class DlgAuctionRoom : DlgSimpleRoom
         }
         AMessageProcess.AddMessageListenerNet(33, Handle33Response);
         AMessageProcess.AddMessageListenerNet(34, SetApplyListInfoNew);
-        AMessageProcess.AddMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         TW_RoomMod.Inst.GetOrderList();
         ShowRoomInfo();
         // Only the first show after OnInit passes a non-null flag to SetPlayerInfo, which forwards

@@ -313,7 +313,7 @@ public partial class DlgChatRoom : DlgSimpleRoom
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_CHAT_UPDATE_TEAMLIST", OnTeamListChanged);
         // The id must match the one registered with AddMessageListenerNet in OnShow, or the
         // handler stays attached.
-        AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         if (answerTimer != null)
         {
             TimerManager.Instance.RemoveTimer(answerTimer);
@@ -489,7 +489,7 @@ public partial class DlgChatRoom : DlgSimpleRoom
         }
         #endregion
 
-        AMessageProcess.AddMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         TW_RoomMod.Inst.GetOrderList();
         
         #region 房间信息需要实时获取的先刷新

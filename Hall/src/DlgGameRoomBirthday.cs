@@ -205,7 +205,7 @@ public class DlgGameRoomBirthday : DlgSimpleRoom
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomLogin", OnRoomLogin);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnGetPunishmentPower", OnGetPunishmentPower);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnGetTruthGameRedPackage", OnGetTruthGameRedPackage);
-        AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         TimerManager.Instance.RemoveTimer(m_ApplayTimer);
         DlgFloatActivity._ins.Close();
         DlgShowGift._ins.Close();
@@ -269,7 +269,7 @@ public class DlgGameRoomBirthday : DlgSimpleRoom
                 }
             }
         }
-        AMessageProcess.AddMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         TW_RoomMod.Inst.GetOrderList();
         this.ShowRoomInfo();
         // Only the first show after OnInit passes a value, which SetPlayerInfo turns into true for

@@ -403,7 +403,7 @@ public class DlgGameRoomNationalGames : DlgSimpleRoom
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnGetTruthGameRedPackage", OnGetTruthGameRedPackage);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomGameNationalStageUpdate", OnStageUpdate);
         AMessageProcess.DelMessageListenerNet(-1001, OnMySelfVolumeRecv);
-        AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         TimerManager.Instance.RemoveTimer(m_ApplayTimer);
         DlgFloatActivity._ins.Close();
         DlgShowGift._ins.Close();
@@ -467,7 +467,7 @@ public class DlgGameRoomNationalGames : DlgSimpleRoom
                 }
             }
         }
-        AMessageProcess.AddMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         TW_RoomMod.Inst.GetOrderList();
         ShowRoomInfo();
         // On the first show a non-null argument is passed, which each seat item receives as true.

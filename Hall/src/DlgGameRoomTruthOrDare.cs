@@ -206,7 +206,7 @@ public class DlgGameRoomTruthOrDare : DlgSimpleRoom
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnRoomLogin", OnRoomLogin);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnGetPunishmentPower", OnGetPunishmentPower);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_OnGetTruthGameRedPackage", OnGetTruthGameRedPackage);
-        AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         TimerManager.Instance.RemoveTimer(m_ApplayTimer);
         DlgFloatActivity._ins.Close();
         DlgShowGift._ins.Close();
@@ -261,7 +261,7 @@ public class DlgGameRoomTruthOrDare : DlgSimpleRoom
                 }
             }
         }
-        AMessageProcess.AddMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         Singleton<TW_RoomMod>.Inst.GetOrderList();
         ShowRoomInfo();
         

@@ -167,7 +167,7 @@ public class DlgGroupRoom : DlgSimpleRoom
 
         DoOnHide();
 
-        AMessageProcess.DelMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.DelMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         LE_Single<LE_Event_Mgr>.Get().DelEvent("RefrenshPlayerInfo", this.SetPlayerInfo);
 
         TimerManager.Instance.RemoveTimer(m_ApplayTimer);
@@ -221,9 +221,9 @@ public class DlgGroupRoom : DlgSimpleRoom
         }
 
         IxsaRa.Singleton<TW_RoomMod>.Inst.GetReconnectState();
-        // Listener id -1000 is removed in OnHide; add and remove must stay paired or volume
+        // The volume listener is removed in OnHide; add and remove must stay paired or volume
         // callbacks run more than once.
-        AMessageProcess.AddMessageListenerNet(-1000, OnRecvAgoraVolume);
+        AMessageProcess.AddMessageListenerNet((int)Selrevio.Enum.MsgType.AGORA_VOLUME, OnRecvAgoraVolume);
         IxsaRa.Singleton<TW_RoomMod>.Inst.GetOrderList();
         ShowRoomInfo();
         // The first show after OnInit passes 1, so SetItem gets true; later shows pass null and
