@@ -65,7 +65,7 @@ namespace WolfKill
             Debugger.LogError("111111111  客户端 获取 举报原因  ："+_GET_URI);
             HttpRequestUtil.AsyncGet(_GET_URI, "", (string data) =>
             {
-                CreditScoreReportResponse response = (CreditScoreReportResponse)(JsonConvert.DeserializeObject<CreditScoreReportResponse>(data));
+                CreditScoreReportResponse response = JsonConvert.DeserializeObject<CreditScoreReportResponse>(data);
                 // An unreadable response or a non-zero code dispatches nothing, so the reason list
                 // is left as it was without notice.
                 if (response == null || response.code != 0)
@@ -100,7 +100,7 @@ namespace WolfKill
 
             HttpRequestUtil.AsyncGet(_GET_URI, "", (string data) =>
             {
-                CreditScoreReportResponse response = (CreditScoreReportResponse)(JsonConvert.DeserializeObject<CreditScoreReportResponse>(data));
+                CreditScoreReportResponse response = JsonConvert.DeserializeObject<CreditScoreReportResponse>(data);
                 if (response.code == 0)
                 {
                     Debugger.Log(response.message);
@@ -116,7 +116,7 @@ namespace WolfKill
 
             HttpRequestUtil.AsyncGet(_GET_URI, "", (string data) =>
             {
-                WKCommonResponse response = (WKCommonResponse)(JsonConvert.DeserializeObject<WKCommonResponse>(data));
+                WKCommonResponse response = JsonConvert.DeserializeObject<WKCommonResponse>(data);
                 if (response.code == 0)
                 {
                     Debugger.Log(response.message);
@@ -146,7 +146,7 @@ namespace WolfKill
 
             HttpRequestUtil.AsyncGet(_GET_URI, "", (string data) =>
             {
-                CreditScoreReportResponse response = (CreditScoreReportResponse)(JsonConvert.DeserializeObject<CreditScoreReportResponse>(data));
+                CreditScoreReportResponse response = JsonConvert.DeserializeObject<CreditScoreReportResponse>(data);
                 if (response.code == 0)
                 {
                     Debugger.Log("操作成功 ");
@@ -161,7 +161,7 @@ namespace WolfKill
 
             HttpRequestUtil.AsyncGet(_GET_URI, "", (string data) =>
             {
-                WKCommonResponse response = (WKCommonResponse)(JsonConvert.DeserializeObject<WKCommonResponse>(data));
+                WKCommonResponse response = JsonConvert.DeserializeObject<WKCommonResponse>(data);
                 if (response.code == 0)
                 {
                     Debugger.Log("操作成功 ");
@@ -193,7 +193,7 @@ namespace WolfKill
 
             HttpRequestUtil.AsyncGet(_GET_URI, "", (string data) =>
             {
-                CreditScoreReportResponse response = (CreditScoreReportResponse)(JsonConvert.DeserializeObject<CreditScoreReportResponse>(data));
+                CreditScoreReportResponse response = JsonConvert.DeserializeObject<CreditScoreReportResponse>(data);
                 if (response.code == 0)
                 {
                     DlgWkMessage._ins.Open(null, null, "购买成功 ");

@@ -466,7 +466,7 @@ namespace WolfKill
                 if (taskInfo == null) return;
 
                 trsTask.gameObject.SetActive(true);
-                RewardCellItem_JBS_New.SetRewardItem(curLv, maxLv, aItem, idx, (SeasonPassLvReward)taskInfo);
+                RewardCellItem_JBS_New.SetRewardItem(curLv, maxLv, aItem, idx, taskInfo);
             }
         }
 
@@ -580,15 +580,15 @@ namespace WolfKill
                 aItem[string.Format("iconSvgaObj_{0}", i)] = itemList[4];
                 aItem[string.Format("effectRoot_{0}", i)] = itemList[5];
             }
-            aItem["imgProgressT"] = list[2] as GameObject;
-            aItem["imgProgressGrayT"] = list[3] as GameObject;
-            aItem["imgProgressB"] = list[4] as GameObject;
-            aItem["imgProgressGrayB"] = list[5] as GameObject;
-            aItem["imgLevelGray"] = list[6] as GameObject;
+            aItem["imgProgressT"] = list[2];
+            aItem["imgProgressGrayT"] = list[3];
+            aItem["imgProgressB"] = list[4];
+            aItem["imgProgressGrayB"] = list[5];
+            aItem["imgLevelGray"] = list[6];
             aItem["textLvGray"] = list[7].GetComponent<UIText>();
-            aItem["imgLevelNormal"] = list[8] as GameObject;
+            aItem["imgLevelNormal"] = list[8];
             aItem["textLvNormal"] = list[9].GetComponent<UIText>();
-            aItem["imgLock"] = list[10] as GameObject;
+            aItem["imgLock"] = list[10];
 
             return aItem;
         }
@@ -738,11 +738,11 @@ namespace WolfKill
             aItem["textDesc"] = list[0].GetComponent<UIText>();
             aItem["textProgressObj"] = list[1];
             aItem["textProgress"] = list[1].GetComponent<UIText>();
-            aItem["groupReward"] = list[2] as GameObject;
-            aItem["btnGetObj"] = list[3] as GameObject;
-            aItem["btnTaskObj"] = list[4] as GameObject;
-            aItem["btnGotObj"] = list[5] as GameObject;
-            aItem["imgCycle"] = list[6] as GameObject;
+            aItem["groupReward"] = list[2];
+            aItem["btnGetObj"] = list[3];
+            aItem["btnTaskObj"] = list[4];
+            aItem["btnGotObj"] = list[5];
+            aItem["imgCycle"] = list[6];
 
             aItem["btnGet"] = list[3].GetComponent<UIButton>();
             aItem["rewardItem"] = list[7].GetComponent<WkCommonRewardItem>();

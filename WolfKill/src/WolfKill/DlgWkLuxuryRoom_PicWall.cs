@@ -300,7 +300,7 @@ public class DlgWkLuxuryRoom_PicWall : global::DlgBase
         for (int i = 0; i < noticeList.Count; i++) {
             DeluxeRoom_PicWallNoticeItem notice;
             if(noticeItemList.Count < (i + 1)) {
-                notice = new DeluxeRoom_PicWallNoticeItem(UnityEngine.Object.Instantiate(_noticeItemTrans, _noticeTrans).transform) as DeluxeRoom_PicWallNoticeItem;
+                notice = new DeluxeRoom_PicWallNoticeItem(UnityEngine.Object.Instantiate(_noticeItemTrans, _noticeTrans).transform);
                 noticeItemList.Add(notice);
             }
             else {

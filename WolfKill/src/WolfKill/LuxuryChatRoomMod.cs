@@ -123,7 +123,7 @@ namespace WolfKill
                 m_SeatDic.Add(datas[i].position, datas[i].uid);
                 // Other seated users are unmuted only when room tab 1 is selected; the local user
                 // is always skipped.
-                if (datas[i].uid != Selrevio.Const.Store.userData.uid && (int)DlgWkLuxuryRoom_Main._ins.curSelectRoomIdx == 1)
+                if (datas[i].uid != Selrevio.Const.Store.userData.uid && DlgWkLuxuryRoom_Main._ins.curSelectRoomIdx == 1)
                 {
                     AgoraManager.inst.MuteRemoteAudioByUid(datas[i].uid, false);
                 }
@@ -140,7 +140,7 @@ namespace WolfKill
         {
             foreach (KeyValuePair<int, WK_WheatResponse> item in m_WheatList)
             {
-                if (item.Value.uid != Selrevio.Const.Store.userData.uid && (int)DlgWkLuxuryRoom_Main._ins.curSelectRoomIdx == 1)
+                if (item.Value.uid != Selrevio.Const.Store.userData.uid && DlgWkLuxuryRoom_Main._ins.curSelectRoomIdx == 1)
                 {
                     AgoraManager.inst.MuteRemoteAudioByUid(item.Value.uid, false);
                 }

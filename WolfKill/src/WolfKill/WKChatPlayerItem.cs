@@ -137,7 +137,7 @@ namespace WolfKill
 			}
 			if(IxsaRa.Singleton<LuxuryChatRoomMod>.Inst.m_WheatList.ContainsKey(m_Pos))
 			{
-				int uid = (IxsaRa.Singleton<LuxuryChatRoomMod>.Inst.m_WheatList[m_Pos] as WK_WheatResponse).uid;
+				int uid = IxsaRa.Singleton<LuxuryChatRoomMod>.Inst.m_WheatList[m_Pos].uid;
 				// The local player's volume is queried with uid 0. Other players are queried by
 				// their own uid.
 				if (uid == Selrevio.Const.Store.userData.uid)

@@ -351,7 +351,7 @@ namespace WolfKill
             PassportItemController.UpTypesItem(
                 a,
                 b,
-                (Dictionary<string, object>)m_Cmp,
+                m_Cmp,
                 "rewardList",
                 LogicPassportItem.Make,
                 LogicPassportItem.SetItem,

@@ -148,7 +148,7 @@ namespace WolfKill
             PassportItemController.UpDuanweiItem(
                 a,
                 b,
-                (Dictionary<string, object>)m_Cmp,
+                m_Cmp,
                 "passportList",
                 PassportDuanweiItem.Make,
                 PassportDuanweiItem.SetItem,
