@@ -152,7 +152,7 @@ namespace WolfKill
                 // After building the cells, the first toggle is turned on and the first player
                 // selected in code, so a non-empty list always has a recipient ready.
                 playerList.CreateStatic(RefreshOneCell, count);
-                ((Toggle)playerList.GetCellByIndex(0).GetComponent<UIToggle>()).isOn = true;
+                playerList.GetCellByIndex(0).GetComponent<UIToggle>().isOn = true;
                 OnClickTogglePlayer((int)BtnId.ToggleTop, itemDatas[0].ID);
             }
         }

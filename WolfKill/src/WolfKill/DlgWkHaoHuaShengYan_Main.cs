@@ -155,7 +155,7 @@ namespace WolfKill
             base.OnShow();
             // Listeners are added on every show and removed in OnHide, so each AddEvent needs a
             // matching DelEvent.
-            LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_SHOWWOLF_SPLASH", (object)0);
+            LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_SHOWWOLF_SPLASH", 0);
             InitEventListener();
             hhsyRank.InitInfo();
 

@@ -60,8 +60,8 @@ public class DlgWkShowSkillBox : DlgBase
         // missed.
         InitEventListener();
         LoadSkillBox();
-        ((Component)_parent.GetChild(0).GetChild(1)).gameObject.SetActive(!AppConst.isLowMemMode);
-        ((Component)_parent.GetChild(0).GetChild(2)).gameObject.SetActive(!AppConst.isLowMemMode);
+        _parent.GetChild(0).GetChild(1).gameObject.SetActive(!AppConst.isLowMemMode);
+        _parent.GetChild(0).GetChild(2).gameObject.SetActive(!AppConst.isLowMemMode);
         long curPhaseEndTimeByConfigID = IxsaRa.Singleton<TableBoardMod>.Inst.CurTableBoard.GetCurPhaseEndTimeByConfigID(2020024);
         SetTipsTime(curPhaseEndTimeByConfigID, _countDownCmpt);
     }
@@ -149,7 +149,7 @@ public class DlgWkShowSkillBox : DlgBase
     /// </summary>
     private void OnSkillBoxOpen(object obj)
     {
-        ((Component)_countDownCmpt).gameObject.SetActive(value: false);
+        _countDownCmpt.gameObject.SetActive(value: false);
     }
 
     private void SetTipsTime(long endTime, WkTimeSecondCountDown countDown)
@@ -168,19 +168,19 @@ public class DlgWkShowSkillBox : DlgBase
             {
                 if (_tipsTimer != null)
                 {
-                    ((Component)countDown).gameObject.SetActive(value: true);
+                    countDown.gameObject.SetActive(value: true);
                     string safeStr = WkStrHelper.GetSafeStr(10160256);
                     countDown.SetTimer(_tipsTimer.GetLeaveTimee(), "", safeStr);
                 }
             }
             else
             {
-                ((Component)countDown).gameObject.SetActive(value: false);
+                countDown.gameObject.SetActive(value: false);
             }
         }
         else
         {
-            ((Component)countDown).gameObject.SetActive(value: false);
+            countDown.gameObject.SetActive(value: false);
         }
     }
 

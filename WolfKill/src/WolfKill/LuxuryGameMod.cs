@@ -565,7 +565,7 @@ namespace WolfKill
 			var scCouncilInfo = new SCCouncilInfo();
 			scCouncilInfo.Info.Add(msg.Info);
 			var datas = Singleton<WkRecordMod>.Inst.GetRecords(scCouncilInfo);
-			LE_Single<LE_Event_Mgr>.Get().DispatchEvent("RecordInfoUpdate", (object)datas);
+			LE_Single<LE_Event_Mgr>.Get().DispatchEvent("RecordInfoUpdate", datas);
 		}
 
 		private void OnSCTimeStageInfo(object obj)

@@ -35,8 +35,8 @@ namespace WolfKill
                     {
                         action?.Invoke(index);
                         ///增加 页签奖励领取刷新
-                        UIMod uiMod = ((Component) transform).GetComponentInParent<UIMod>();
-                        UIScrollView scrollView = ((Component) transform).GetComponentInParent<UIScrollView>();
+                        UIMod uiMod = transform.GetComponentInParent<UIMod>();
+                        UIScrollView scrollView = transform.GetComponentInParent<UIScrollView>();
                         if (uiMod != null && scrollView != null)
                         {
                             uiMod.OnEvent(160, scrollView.controlID, new object[] {index});

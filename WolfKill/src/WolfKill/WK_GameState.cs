@@ -57,7 +57,7 @@ namespace WolfKill
             DlgWkShowSkillBox._ins.Close();
             WolfKillGame.Instance.ClearFightMod();
             // Sends "OnMemClear" with payload 1 to listeners on the shared event manager.
-            LE_Single<LE_Event_Mgr>.Get().DispatchEvent("OnMemClear", (object)1);
+            LE_Single<LE_Event_Mgr>.Get().DispatchEvent("OnMemClear", 1);
         }
 
         public EWKStates State { get; } = EWKStates.GAME;

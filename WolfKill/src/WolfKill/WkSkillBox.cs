@@ -59,7 +59,7 @@ public class WkSkillBox : MonoBehaviour
         _skillId = skillId;
         // Clear old listeners first so a reused box does not call OnClickItem twice per click.
         ClickBtn.RemoveListener();
-        ((UnityEvent)((Button)ClickBtn).onClick).AddListener(OnClickItem);
+        ClickBtn.onClick.AddListener(OnClickItem);
         FillUI();
         UIAreaGo.SetActive(value: false);
         BoxGo.SetActive(value: false);
