@@ -23,7 +23,7 @@ public sealed class RoleScoreInfo : pb::IMessage<RoleScoreInfo> {
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public static pbr::MessageDescriptor Descriptor {
-    get { return global::GamePlayReflection.Descriptor.MessageTypes[TotalScoreFieldNumber]; }
+    get { return global::GamePlayReflection.Descriptor.MessageTypes[28]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
