@@ -79,7 +79,7 @@ namespace WolfKill
 
             InitEventListener();
 
-            DaDianSystem.DaDian(new j<string>("welf_achievement"), "welf_achievement", "welf_achievement");            
+            DaDianSystem.DaDian(new PageEvent<string>("welf_achievement"), "welf_achievement", "welf_achievement");            
             WkCommonMod.Inst.GetPictureTips(128);
         }
         

@@ -145,7 +145,7 @@ namespace WolfKill
                 return;
             }
 
-            DaDianSystem.DaDian(new j<string>("battle_pass"), "battle_pass", "battle_pass", "");
+            DaDianSystem.DaDian(new PageEvent<string>("battle_pass"), "battle_pass", "battle_pass", "");
 
             // A new showing always starts with the purchase guard cleared.
             isBuyPassport = false;

@@ -93,7 +93,7 @@ namespace WolfKill
 
             lwsRank.InitInfo();
 
-            DaDianSystem.DaDian(new j<string>("wolfking_match"), "wolfking_match", "wolfking_match", "");
+            DaDianSystem.DaDian(new PageEvent<string>("wolfking_match"), "wolfking_match", "wolfking_match", "");
 
             PlayBgMusic();
 

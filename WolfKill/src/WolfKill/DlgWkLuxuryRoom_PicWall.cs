@@ -239,7 +239,7 @@ public class DlgWkLuxuryRoom_PicWall : global::DlgBase
                 _showInfoGo.SetActive(true);
             });
             //埋点
-            DaDianSystem.DaDian(new aj<string, int, int>("click", RoomMod.Inst.RoomID, _userId), "photo_wall", "photo_wall");
+            DaDianSystem.DaDian(new RoomUserEvent<string, int, int>("click", RoomMod.Inst.RoomID, _userId), "photo_wall", "photo_wall");
         }
         else {
             rankItemList[index].SetActive(true);

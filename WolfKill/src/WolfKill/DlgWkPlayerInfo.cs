@@ -1119,7 +1119,7 @@ namespace WolfKill
                 userInfo.userId,
                 RoomMod.Inst.RoomID
             });
-            DaDianSystem.DaDian(new m<int>((int)eClickId.Avatar_PlayerInfoBtnClick), "selrevio_show", "selrevio_show", "");
+            DaDianSystem.DaDian(new ClickIdEvent<int>((int)eClickId.Avatar_PlayerInfoBtnClick), "selrevio_show", "selrevio_show", "");
         }
 
         /// <summary>

@@ -322,7 +322,7 @@ namespace WolfKill
 
         public void OpenJinbiaosaiMain()
         {
-            DaDianSystem.DaDian(new Agr<int>(kMatchId), "wolfkill_match", "wolfkill_match", "");//大地 打点
+            DaDianSystem.DaDian(new MatchEvent<int>(kMatchId), "wolfkill_match", "wolfkill_match", "");//大地 打点
 
             DlgWkJinBiaoSai_Main._ins.Open();
             GetJinBiaoSaiHomeData();
@@ -360,7 +360,7 @@ namespace WolfKill
                 if (!AppConst.msImportTotal && !File.Exists(filePath))
                 {
                     //大地上报
-                    DaDianSystem.DaDian(new Agr<string, string>("res_reswolfkill_timelinenew_jinbiaosai", "资源res_reswolfkill_timelinenew_jinbiaosai未下载"),
+                    DaDianSystem.DaDian(new KeyValueEvent<string, string>("res_reswolfkill_timelinenew_jinbiaosai", "资源res_reswolfkill_timelinenew_jinbiaosai未下载"),
                         "wolf_game", "wolf_game", "");
 
                     needShowWin = false;

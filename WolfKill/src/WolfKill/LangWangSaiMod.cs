@@ -44,7 +44,7 @@ namespace WolfKill
 
         public void OpenLangwangsaiMain()
         {
-            DaDianSystem.DaDian(new p<int>(kMatchId), "wolfkill_match", "wolfkill_match");
+            DaDianSystem.DaDian(new MatchEvent<int>(kMatchId), "wolfkill_match", "wolfkill_match");
 
             DlgWkLangWangSai_Main._ins.Open();
             GetLangWangSaiHomeData();

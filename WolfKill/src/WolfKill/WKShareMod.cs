@@ -178,7 +178,7 @@ namespace WolfKill
                 string channelStr = "";
                 ConfigClient.kShareChannelDic.TryGetValue(channel, out channelStr);
                 // 打点 (阶段: 分享 渠道: 分享渠道 出入口 位置)
-                DaDianSystem.DaDian(new aa<string, string, string, string>("share", channelStr, "out", shareTypeString), "wolfkill_played_share", "wolfkill_played_share", "");
+                DaDianSystem.DaDian(new ShareEvent<string, string, string, string>("share", channelStr, "out", shareTypeString), "wolfkill_played_share", "wolfkill_played_share", "");
             }
         }
 
