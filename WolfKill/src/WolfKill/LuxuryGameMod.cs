@@ -817,11 +817,11 @@ namespace WolfKill
 
 			// The room type follows the role count: 9 gives 2, 12 gives 4, anything else gives 1.
 			// A nonzero roomType argument overrides it, so roleNum 9 with roomType 3 sends 3.
-			if (rNm == 9)
+			if (rNm == (int)RoomTypeNum.NineType)
 			{
 				data.ToRoomInfo.RoomType = 2;
 			}
-			else if (rNm == 12)
+			else if (rNm == (int)RoomTypeNum.TwleveType)
 			{
 				data.ToRoomInfo.RoomType = 4;
 			}
