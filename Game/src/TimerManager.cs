@@ -54,7 +54,7 @@ public class GmTimer
                     if (e.ToString() != strExcepTion)
                     {
                         strExcepTion = e.ToString();
-                        DaDianSystem.DaDian(new k<string,string>("计时器异常",strExcepTion), "wolf_error", "wolf_error", "");
+                        DaDianSystem.DaDian(new KeyValueEntry<string,string>("计时器异常",strExcepTion), "wolf_error", "wolf_error", "");
                     }
                 }
             }

@@ -112,12 +112,12 @@ public enum TimerType
 /// <summary>
 /// A key and its value, sent as one object in a DaDian event or an event's argument.
 /// </summary>
-public class k<TKey, TValue>
+public class KeyValueEntry<TKey, TValue>
 {
     public TKey key;
     public TValue value;
 
-    public k(TKey key, TValue value)
+    public KeyValueEntry(TKey key, TValue value)
     {
         this.key = key;
         this.value = value;

@@ -77,7 +77,7 @@ public partial class DlgWkMidPage : DlgBase
         }
         catch (Exception e)
         {
-            LE_Single<LE_Event_Mgr>.Get().DispatchEvent("OnILCodeMainException", new k<string, string>("MidPage Init", e.ToString()));
+            LE_Single<LE_Event_Mgr>.Get().DispatchEvent("OnILCodeMainException", new KeyValueEntry<string, string>("MidPage Init", e.ToString()));
         }
         SetEffectAndMusicVolume();
         LE_Single<LE_Event_Mgr>.Get().DispatchEvent("TW_NimMod_InitIm");
@@ -215,7 +215,7 @@ public partial class DlgWkMidPage : DlgBase
                 15f,
                 WkStrHelper.GetSafeStr(10180006)
             });
-            DaDianSystem.DaDian(new k<string, string>("OnMidPage Show", "开始建立连接"), "wolf_game", "wolf_game", "");
+            DaDianSystem.DaDian(new KeyValueEntry<string, string>("OnMidPage Show", "开始建立连接"), "wolf_game", "wolf_game", "");
             NetMod.Inst.ConnectGame();
             
            

@@ -169,7 +169,7 @@ namespace WolfKill
                  string uidStr = string.Format("{0}", curPlayerUid);
                  // The tracking call runs only after the purchase request is sent, inside the
                  // confirmed branch.
-                 DaDianSystem.DaDian(new k<string, string>("wolf_game", uidStr), "wolf_game", "wolf_game", "");
+                 DaDianSystem.DaDian(new KeyValueEntry<string, string>("wolf_game", uidStr), "wolf_game", "wolf_game", "");
              });
         }
 

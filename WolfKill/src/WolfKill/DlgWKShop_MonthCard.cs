@@ -202,7 +202,7 @@ namespace WolfKill
             {
                 // Here tracking is sent before the request, the reverse of the pack dialog.
                 string uidStr = string.Format("{0}", curPlayerUid);
-                DaDianSystem.DaDian(new k<string, string>("wolf_game", uidStr), "wolf_game", "wolf_game", "");
+                DaDianSystem.DaDian(new KeyValueEntry<string, string>("wolf_game", uidStr), "wolf_game", "wolf_game", "");
 
                 ConfirmBuy(index);
             });

@@ -181,7 +181,7 @@ namespace WolfKill
                     catch (Exception e)
                     {
                         //上报伊利日志
-                        LE_Event_Mgr.Get().DispatchEvent("OnILCodeMainException", (new k<string, string>("DlgWkSkillFeedback.CheckAndLoad", e.ToString())));
+                        LE_Event_Mgr.Get().DispatchEvent("OnILCodeMainException", (new KeyValueEntry<string, string>("DlgWkSkillFeedback.CheckAndLoad", e.ToString())));
                         // Any failure is reported and the whole dialog closes, dropping the rest
                         // of the queue.
                         _isPlaying = false;
@@ -228,7 +228,7 @@ namespace WolfKill
             catch (Exception e)
             {
                 //上报伊利日志
-                LE_Event_Mgr.Get().DispatchEvent("OnILCodeMainException", (new k<string, string>("DlgWkSkillFeedback.GetNextShowSkill", e.ToString())));
+                LE_Event_Mgr.Get().DispatchEvent("OnILCodeMainException", (new KeyValueEntry<string, string>("DlgWkSkillFeedback.GetNextShowSkill", e.ToString())));
                 return null;
             }
         }
@@ -280,7 +280,7 @@ namespace WolfKill
             {
                 CloseFeedback();
                 //上报伊利日志
-                LE_Event_Mgr.Get().DispatchEvent("OnILCodeMainException", (new k<string, string>("DlgWkSkillFeedback.LoadSpineObject", e.ToString())));
+                LE_Event_Mgr.Get().DispatchEvent("OnILCodeMainException", (new KeyValueEntry<string, string>("DlgWkSkillFeedback.LoadSpineObject", e.ToString())));
             }
         }
 
