@@ -1,7 +1,7 @@
 // Rows of the client's string table (conf_StrDictionary, read by WkStrHelper.GetSafeStr) that the
-// pages name instead of a number. The first commit gives no row number for them and the data file
-// holds no rows, so these are this client's own numbers, outside the rows the code names by number
-// (1018xxxx, 1019xxxx); GetSafeStr answers a missing row with its "unknown text [id]".
+// pages name instead of a number. The data file holds no rows for them, so these are this client's
+// own numbers, outside the rows the code names by number (1018xxxx, 1019xxxx); GetSafeStr answers
+// a missing row with its "unknown text [id]".
 
 namespace WolfKill
 {

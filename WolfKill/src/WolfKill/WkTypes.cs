@@ -1,6 +1,6 @@
-// Kinds and states that WolfKill's pages switch on and that no file held. Where the number comes
-// from the server (a banner's kind, a tab's type, a task's state), the numbering is this client's
-// own: the stand-in server answers with these.
+// Kinds and states that WolfKill's pages switch on. Where the number comes from the server (a
+// banner's kind, a tab's type, a task's state), the numbering is this client's own: the stand-in
+// server answers with these.
 
 namespace WolfKill
 {

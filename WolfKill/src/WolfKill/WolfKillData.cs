@@ -2,7 +2,7 @@ using System;
 
 namespace WolfKill
 {
-    // Small data classes of WolfKill's pages that no file held; each is what its users set and read.
+    // Small data classes of WolfKill's pages; each is what its users set and read.
 
     /// <summary>A reward thing as a goods cell shows it (GoodsItem.SetData).</summary>
     public struct GoodsItemData
