@@ -81,7 +81,7 @@ public sealed class CSWWBossCreateDeskID : Google.Protobuf.IMessage<CSWWBossCrea
   {
     if (other == null)
       return false;
-    if ((object) other == (object) this)
+    if (other == this)
       return true;
     if (this.RoomId != other.RoomId)
       return false;
@@ -90,7 +90,7 @@ public sealed class CSWWBossCreateDeskID : Google.Protobuf.IMessage<CSWWBossCrea
     if (this.GameType != other.GameType)
       return false;
     // Unknown fields take part in equality, so identical known values alone are not enough.
-    return object.Equals((object) this._unknownFields, (object) other._unknownFields);
+    return object.Equals(this._unknownFields, other._unknownFields);
   }
 
   [DebuggerNonUserCode]
@@ -98,20 +98,20 @@ public sealed class CSWWBossCreateDeskID : Google.Protobuf.IMessage<CSWWBossCrea
   {
     // Start at 1 and XOR each non-zero field. An all-zero message with no unknown fields hashes to
     // 1.
-    int num1 = 1;
+    int hash = 1;
     if (this.RoomId != 0)
-      num1 ^= this.RoomId.GetHashCode();
+      hash ^= this.RoomId.GetHashCode();
     if (this.UserId != 0)
-      num1 ^= this.UserId.GetHashCode();
+      hash ^= this.UserId.GetHashCode();
     if (this.GameType != 0)
-      num1 ^= this.GameType.GetHashCode();
+      hash ^= this.GameType.GetHashCode();
     if (this._unknownFields != null)
-      num1 ^= ((object) this._unknownFields).GetHashCode();
-    return num1;
+      hash ^= this._unknownFields.GetHashCode();
+    return hash;
   }
 
   [DebuggerNonUserCode]
-  public override string ToString() => Google.Protobuf.JsonFormatter.ToDiagnosticString((Google.Protobuf.IMessage) this);
+  public override string ToString() => Google.Protobuf.JsonFormatter.ToDiagnosticString(this);
 
   [DebuggerNonUserCode]
   public void WriteTo(Google.Protobuf.CodedOutputStream output)
@@ -120,17 +120,17 @@ public sealed class CSWWBossCreateDeskID : Google.Protobuf.IMessage<CSWWBossCrea
     // Unknown fields follow last.
     if (this.RoomId != 0)
     {
-      output.WriteRawTag((byte) 8);
+      output.WriteRawTag(8);
       output.WriteInt32(this.RoomId);
     }
     if (this.UserId != 0)
     {
-      output.WriteRawTag((byte) 16);
+      output.WriteRawTag(16);
       output.WriteInt32(this.UserId);
     }
     if (this.GameType != 0)
     {
-      output.WriteRawTag((byte) 24);
+      output.WriteRawTag(24);
       output.WriteInt32(this.GameType);
     }
     if (this._unknownFields == null)
@@ -141,18 +141,18 @@ public sealed class CSWWBossCreateDeskID : Google.Protobuf.IMessage<CSWWBossCrea
   [DebuggerNonUserCode]
   public int CalculateSize()
   {
-    int num1 = 0;
+    int size = 0;
     // Each set field costs one tag byte plus its varint. For example, RoomId 1000 costs 1 + 2 = 3
     // bytes, and all three fields set to 1 total 6.
     if (this.RoomId != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.RoomId);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.RoomId);
     if (this.UserId != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.UserId);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.UserId);
     if (this.GameType != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.GameType);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.GameType);
     if (this._unknownFields != null)
-      num1 += this._unknownFields.CalculateSize();
-    return num1;
+      size += this._unknownFields.CalculateSize();
+    return size;
   }
 
   [DebuggerNonUserCode]
@@ -173,12 +173,12 @@ public sealed class CSWWBossCreateDeskID : Google.Protobuf.IMessage<CSWWBossCrea
   [DebuggerNonUserCode]
   public void MergeFrom(Google.Protobuf.CodedInputStream input)
   {
-    uint num;
-    while ((num = input.ReadTag()) != 0U)
+    uint tag;
+    while ((tag = input.ReadTag()) != 0U)
     {
       // The last value wins when a tag repeats. Unmatched tags are kept in _unknownFields so that
       // WriteTo can re-emit them.
-      switch (num)
+      switch (tag)
       {
         case 8:
           this.RoomId = input.ReadInt32();

@@ -92,7 +92,7 @@ public sealed class CSWWCSContiune : Google.Protobuf.IMessage<CSWWCSContiune>, G
   {
     if (other == null)
       return false;
-    if ((object) other == (object) this)
+    if (other == this)
       return true;
     if (this.RoomId != other.RoomId)
       return false;
@@ -104,7 +104,7 @@ public sealed class CSWWCSContiune : Google.Protobuf.IMessage<CSWWCSContiune>, G
       return false;
     // Unknown fields count too. Two messages with the same four values but different unknown data
     // are not equal.
-    return object.Equals((object) this._unknownFields, (object) other._unknownFields);
+    return object.Equals(this._unknownFields, other._unknownFields);
   }
 
   [DebuggerNonUserCode]
@@ -112,22 +112,22 @@ public sealed class CSWWCSContiune : Google.Protobuf.IMessage<CSWWCSContiune>, G
   {
     // This XORs the non-zero fields, so equal values cancel. For example, RoomId 5 with UserId 5
     // hashes the same as both zero. That only adds collisions, because Equals still decides.
-    int num1 = 1;
+    int hash = 1;
     if (this.RoomId != 0)
-      num1 ^= this.RoomId.GetHashCode();
+      hash ^= this.RoomId.GetHashCode();
     if (this.UserId != 0)
-      num1 ^= this.UserId.GetHashCode();
+      hash ^= this.UserId.GetHashCode();
     if (this.GameType != 0)
-      num1 ^= this.GameType.GetHashCode();
+      hash ^= this.GameType.GetHashCode();
     if (this.MatchType != 0)
-      num1 ^= this.MatchType.GetHashCode();
+      hash ^= this.MatchType.GetHashCode();
     if (this._unknownFields != null)
-      num1 ^= ((object) this._unknownFields).GetHashCode();
-    return num1;
+      hash ^= this._unknownFields.GetHashCode();
+    return hash;
   }
 
   [DebuggerNonUserCode]
-  public override string ToString() => Google.Protobuf.JsonFormatter.ToDiagnosticString((Google.Protobuf.IMessage) this);
+  public override string ToString() => Google.Protobuf.JsonFormatter.ToDiagnosticString(this);
 
   [DebuggerNonUserCode]
   public void WriteTo(Google.Protobuf.CodedOutputStream output)
@@ -136,22 +136,22 @@ public sealed class CSWWCSContiune : Google.Protobuf.IMessage<CSWWCSContiune>, G
     // field number shifted left 3, with varint type 0.
     if (this.RoomId != 0)
     {
-      output.WriteRawTag((byte) 8);
+      output.WriteRawTag(8);
       output.WriteInt32(this.RoomId);
     }
     if (this.UserId != 0)
     {
-      output.WriteRawTag((byte) 16);
+      output.WriteRawTag(16);
       output.WriteInt32(this.UserId);
     }
     if (this.GameType != 0)
     {
-      output.WriteRawTag((byte) 24);
+      output.WriteRawTag(24);
       output.WriteInt32(this.GameType);
     }
     if (this.MatchType != 0)
     {
-      output.WriteRawTag((byte) 32);
+      output.WriteRawTag(32);
       output.WriteInt32(this.MatchType);
     }
     if (this._unknownFields == null)
@@ -162,20 +162,20 @@ public sealed class CSWWCSContiune : Google.Protobuf.IMessage<CSWWCSContiune>, G
   [DebuggerNonUserCode]
   public int CalculateSize()
   {
-    int num1 = 0;
+    int size = 0;
     // Every field number is below 16, so each tag fits in one byte. The varint takes 1 to 5 bytes
     // for a non-negative value and 10 for a negative one.
     if (this.RoomId != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.RoomId);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.RoomId);
     if (this.UserId != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.UserId);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.UserId);
     if (this.GameType != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.GameType);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.GameType);
     if (this.MatchType != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.MatchType);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.MatchType);
     if (this._unknownFields != null)
-      num1 += this._unknownFields.CalculateSize();
-    return num1;
+      size += this._unknownFields.CalculateSize();
+    return size;
   }
 
   [DebuggerNonUserCode]
@@ -198,12 +198,12 @@ public sealed class CSWWCSContiune : Google.Protobuf.IMessage<CSWWCSContiune>, G
   [DebuggerNonUserCode]
   public void MergeFrom(Google.Protobuf.CodedInputStream input)
   {
-    uint num;
-    while ((num = input.ReadTag()) != 0U)
+    uint tag;
+    while ((tag = input.ReadTag()) != 0U)
     {
       // A field seen twice keeps the last value read. Any other tag goes to the unknown set,
       // including a known field number with an unexpected wire type (for example, 9 for field 1).
-      switch (num)
+      switch (tag)
       {
         case 8:
           this.RoomId = input.ReadInt32();

@@ -94,7 +94,7 @@ public sealed class CSWWReturnChatroom : Google.Protobuf.IMessage<CSWWReturnChat
   {
     if (other == null)
       return false;
-    if ((object) other == (object) this)
+    if (other == this)
       return true;
     if (this.RoomId != other.RoomId)
       return false;
@@ -104,55 +104,55 @@ public sealed class CSWWReturnChatroom : Google.Protobuf.IMessage<CSWWReturnChat
       return false;
     // The nested message is compared through its own Equals. Null on both sides counts as equal,
     // but null on only one side does not.
-    if (!object.Equals((object) this.RoomChatInfo, (object) other.RoomChatInfo))
+    if (!object.Equals(this.RoomChatInfo, other.RoomChatInfo))
       return false;
-    return object.Equals((object) this._unknownFields, (object) other._unknownFields);
+    return object.Equals(this._unknownFields, other._unknownFields);
   }
 
   [DebuggerNonUserCode]
   public override int GetHashCode()
   {
-    int num1 = 1;
+    int hash = 1;
     if (this.RoomId != 0)
-      num1 ^= this.RoomId.GetHashCode();
+      hash ^= this.RoomId.GetHashCode();
     if (this.UserId != 0)
-      num1 ^= this.UserId.GetHashCode();
+      hash ^= this.UserId.GetHashCode();
     if (this.GameType != 0)
-      num1 ^= this.GameType.GetHashCode();
+      hash ^= this.GameType.GetHashCode();
     if (this.roomChatInfo_ != null)
-      num1 ^= this.RoomChatInfo.GetHashCode();
+      hash ^= this.RoomChatInfo.GetHashCode();
     if (this._unknownFields != null)
-      num1 ^= ((object) this._unknownFields).GetHashCode();
-    return num1;
+      hash ^= this._unknownFields.GetHashCode();
+    return hash;
   }
 
   [DebuggerNonUserCode]
-  public override string ToString() => Google.Protobuf.JsonFormatter.ToDiagnosticString((Google.Protobuf.IMessage) this);
+  public override string ToString() => Google.Protobuf.JsonFormatter.ToDiagnosticString(this);
 
   [DebuggerNonUserCode]
   public void WriteTo(Google.Protobuf.CodedOutputStream output)
   {
     if (this.RoomId != 0)
     {
-      output.WriteRawTag((byte) 8);
+      output.WriteRawTag(8);
       output.WriteInt32(this.RoomId);
     }
     if (this.UserId != 0)
     {
-      output.WriteRawTag((byte) 16);
+      output.WriteRawTag(16);
       output.WriteInt32(this.UserId);
     }
     if (this.GameType != 0)
     {
-      output.WriteRawTag((byte) 24);
+      output.WriteRawTag(24);
       output.WriteInt32(this.GameType);
     }
     if (this.roomChatInfo_ != null)
     {
       // Tag 34 is field 4 with the length-delimited wire type: (4 << 3) | 2. An empty but non-null
       // RoomChatInfo is still written, as a zero-length message.
-      output.WriteRawTag((byte) 34);
-      output.WriteMessage((Google.Protobuf.IMessage) this.RoomChatInfo);
+      output.WriteRawTag(34);
+      output.WriteMessage(this.RoomChatInfo);
     }
     if (this._unknownFields == null)
       return;
@@ -162,18 +162,18 @@ public sealed class CSWWReturnChatroom : Google.Protobuf.IMessage<CSWWReturnChat
   [DebuggerNonUserCode]
   public int CalculateSize()
   {
-    int num1 = 0;
+    int size = 0;
     if (this.RoomId != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.RoomId);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.RoomId);
     if (this.UserId != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.UserId);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.UserId);
     if (this.GameType != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.GameType);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.GameType);
     if (this.roomChatInfo_ != null)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeMessageSize((Google.Protobuf.IMessage) this.RoomChatInfo);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeMessageSize(this.RoomChatInfo);
     if (this._unknownFields != null)
-      num1 += this._unknownFields.CalculateSize();
-    return num1;
+      size += this._unknownFields.CalculateSize();
+    return size;
   }
 
   [DebuggerNonUserCode]
@@ -201,10 +201,10 @@ public sealed class CSWWReturnChatroom : Google.Protobuf.IMessage<CSWWReturnChat
   [DebuggerNonUserCode]
   public void MergeFrom(Google.Protobuf.CodedInputStream input)
   {
-    uint num;
-    while ((num = input.ReadTag()) != 0U)
+    uint tag;
+    while ((tag = input.ReadTag()) != 0U)
     {
-      switch (num)
+      switch (tag)
       {
         case 8:
           this.RoomId = input.ReadInt32();
@@ -220,7 +220,7 @@ public sealed class CSWWReturnChatroom : Google.Protobuf.IMessage<CSWWReturnChat
           // fields, where the last value wins.
           if (this.roomChatInfo_ == null)
             this.RoomChatInfo = new RoomChatInfo();
-          input.ReadMessage((Google.Protobuf.IMessage) this.RoomChatInfo);
+          input.ReadMessage(this.RoomChatInfo);
           continue;
         default:
           this._unknownFields = Google.Protobuf.UnknownFieldSet.MergeFieldFrom(this._unknownFields, input);

@@ -53,26 +53,26 @@ public sealed class SCWWCancelMateRet : Google.Protobuf.IMessage<SCWWCancelMateR
   {
     if (other == null)
       return false;
-    if ((object) other == (object) this)
+    if (other == this)
       return true;
     if (this.MatchType != other.MatchType)
       return false;
-    return object.Equals((object) this._unknownFields, (object) other._unknownFields);
+    return object.Equals(this._unknownFields, other._unknownFields);
   }
 
   [DebuggerNonUserCode]
   public override int GetHashCode()
   {
-    int num1 = 1;
+    int hash = 1;
     if (this.MatchType != 0)
-      num1 ^= this.MatchType.GetHashCode();
+      hash ^= this.MatchType.GetHashCode();
     if (this._unknownFields != null)
-      num1 ^= ((object) this._unknownFields).GetHashCode();
-    return num1;
+      hash ^= this._unknownFields.GetHashCode();
+    return hash;
   }
 
   [DebuggerNonUserCode]
-  public override string ToString() => Google.Protobuf.JsonFormatter.ToDiagnosticString((Google.Protobuf.IMessage) this);
+  public override string ToString() => Google.Protobuf.JsonFormatter.ToDiagnosticString(this);
 
   [DebuggerNonUserCode]
   public void WriteTo(Google.Protobuf.CodedOutputStream output)
@@ -81,7 +81,7 @@ public sealed class SCWWCancelMateRet : Google.Protobuf.IMessage<SCWWCancelMateR
     if (this.MatchType != 0)
     {
       // Tag 8 is field 1 with the varint wire type: (1 << 3) | 0.
-      output.WriteRawTag((byte) 8);
+      output.WriteRawTag(8);
       output.WriteInt32(this.MatchType);
     }
     if (this._unknownFields == null)
@@ -92,12 +92,12 @@ public sealed class SCWWCancelMateRet : Google.Protobuf.IMessage<SCWWCancelMateR
   [DebuggerNonUserCode]
   public int CalculateSize()
   {
-    int num1 = 0;
+    int size = 0;
     if (this.MatchType != 0)
-      num1 += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.MatchType);
+      size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(this.MatchType);
     if (this._unknownFields != null)
-      num1 += this._unknownFields.CalculateSize();
-    return num1;
+      size += this._unknownFields.CalculateSize();
+    return size;
   }
 
   [DebuggerNonUserCode]
@@ -114,12 +114,12 @@ public sealed class SCWWCancelMateRet : Google.Protobuf.IMessage<SCWWCancelMateR
   [DebuggerNonUserCode]
   public void MergeFrom(Google.Protobuf.CodedInputStream input)
   {
-    uint num;
-    while ((num = input.ReadTag()) != 0U)
+    uint tag;
+    while ((tag = input.ReadTag()) != 0U)
     {
       // Any tag other than 8 goes to _unknownFields and WriteTo writes it back, so fields this
       // type does not know survive a round trip.
-      if (num != 8U)
+      if (tag != 8U)
         this._unknownFields = Google.Protobuf.UnknownFieldSet.MergeFieldFrom(this._unknownFields, input);
       else
         this.MatchType = input.ReadInt32();
