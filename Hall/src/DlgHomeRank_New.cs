@@ -262,10 +262,10 @@ public class DlgHomeRank_New : DlgBase
         {
             // 这个界面是SKScene，不会在排行榜界面点击后通过OnNewIntent()完成定点切换
             // 此处处理相同定点名称下的切换
-            DaDianMap.DaDian((object)new RankSwitchEvent<string, string, string>("switch", ads_pos_actcode, important));
+            DaDianMap.DaDian(new RankSwitchEvent<string, string, string>("switch", ads_pos_actcode, important));
             return;
         }
-        DaDianMap.EnterPoint(daDianName, (object)new RankSwitchEvent<string, string, string>(ads_pos_actcode: ads_pos_actcode, important: important));
+        DaDianMap.EnterPoint(daDianName, new RankSwitchEvent<string, string, string>(ads_pos_actcode: ads_pos_actcode, important: important));
     }
 
     #endregion

@@ -419,7 +419,7 @@ public class DlgSearch : DlgBase
                 break;
 
         }
-        DaDianMap.DaDian((object)new SearchEvent<string, string, string>("search",searchContext,position));
+        DaDianMap.DaDian(new SearchEvent<string, string, string>("search",searchContext,position));
     }
 
     /// <summary>
