@@ -251,8 +251,8 @@ public class ConfigHelper<T>
                 return res;
             }
 
-            // When there is no helper, res is null from the failed lookup, and it is returned
-            // without caching.
+            // When there is no helper or no reader, res is null from the failed lookup, and it is
+            // returned without caching.
             SQLiteHelper helper = SqliteManager.GetSqLiteHelper(dataTableType);
             if (helper != null)
             {
@@ -268,8 +268,8 @@ public class ConfigHelper<T>
 
                         res.Add(config);
                     }
+                    _cache[conf] = res;
                 }
-                _cache[conf] = res;
 
             }
 

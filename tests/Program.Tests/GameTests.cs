@@ -187,8 +187,11 @@ public class GameTests
         SqliteManager.Initialize(EDataTableType.TB_COMMON, BuildData(engine.Dir, "conf_before"), null, null);
         try
         {
+            // The old file lacks the table: its whole-table read gives nothing, and is asked again.
+            Assert.Null(ConfigHelper<ConfItem>.GetArrayList(EDataTableType.TB_COMMON, "conf_after", Create));
             SqliteManager.Initialize(EDataTableType.TB_COMMON, BuildData(engine.Dir, "conf_after"), null, null);
             Assert.Equal("seer", ConfigHelper<ConfItem>.Get(EDataTableType.TB_COMMON, "2", "conf_after", Create).name);
+            Assert.Equal(2, ConfigHelper<ConfItem>.GetArrayList(EDataTableType.TB_COMMON, "conf_after", Create).Count);
         }
         finally
         {
