@@ -86,7 +86,7 @@ public class VideoManager : MonoBehaviour
 
     bool m_isPlaying = false;
 
-    private UIImage m_MaskImg;
+    public UIImage m_MaskImg;
     private float m_MasDTime = 0f; //遮罩过渡效果时间
 
     List<string> m_PlayMovieNameList;
