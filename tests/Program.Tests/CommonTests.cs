@@ -534,6 +534,26 @@ public class CommonTests
     }
 
     [Fact]
+    public void CommonUtils_EmitSendsItsTypeAndDataOnTheRoomSocket()
+    {
+        var sent = new List<string>();
+        Action<string> emit = m => sent.Add("emit " + m);
+        Action<string> disconnect = m => sent.Add("disconnect");
+        AMessageEvent.AddMessageListenerStr(-700003, emit);
+        AMessageEvent.AddMessageListenerStr(-700002, disconnect);
+        try
+        {
+            Common.CommonUtils.Emit("initlist", new { cid = 1001 });
+            Assert.Equal(new[] { "emit {\"type\":\"initlist\",\"data\":{\"cid\":1001}}" }, sent);
+        }
+        finally
+        {
+            AMessageEvent.DelMessageListenerStr(-700003, emit);
+            AMessageEvent.DelMessageListenerStr(-700002, disconnect);
+        }
+    }
+
+    [Fact]
     public void AgoraManager_ResumeKeepsTheVoiceEngine()
     {
         using var engine = new TestEngine();

@@ -122,7 +122,7 @@ namespace Common
 
         public static void Emit(string type, object data)
         {
-            AMessageEvent.DoMessageStr(-700002, "");
+            NetManagerUtils.Emit(type, data);
         }
 
         /// <summary>
