@@ -27,11 +27,11 @@ public class LE_COMMON_API
         {
             if (AppConst.IS_DEV)
             {
-                return "https://u3d-online.selrevio.com/AvatarImage/";
+                return "https://u3d-online.selrevio.com/AvatarImageTest/";
             }
             else
             {
-                return "https://u3d-online.selrevio.com/AvatarImageTest/";
+                return "https://u3d-online.selrevio.com/AvatarImage/";
             }
         }
     }
