@@ -10,7 +10,7 @@ namespace Selrevio.Data
         public long startTimestamp { get; set; }
 
         [JsonProperty("endTimestamp")]
-        public int endTimestamp { get; set; }
+        public long endTimestamp { get; set; }
 
         /// <summary>
         /// Both states read zero when absent, so zero cannot be told apart from a missing key.
