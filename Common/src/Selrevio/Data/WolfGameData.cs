@@ -55,7 +55,7 @@ namespace Selrevio.Data
         public RoomStateInfo roomStateInfo { get; set; }
 
         [JsonProperty("startTimestamp")]
-        public int startTimestamp { get; set; }
+        public long startTimestamp { get; set; }
 
         [JsonProperty("endTimestamp")]
         public long endTimestamp { get; set; }
