@@ -43,13 +43,13 @@ public class AudienceJoinSubChannelAction : BaseAction
     }
 
     /// <summary>
-    /// Ends on any join callback; on a mismatch the handler stays attached until OnDispose.
+    /// Ends on the join callback of its own channel and uid; another one is only logged.
     /// </summary>
     private void _OnJoinChannel(string channelId, uint localUid)
     {
-        _IsFinish = true;
         if (_ChannelId.Equals(channelId) && _Uid == localUid)
         {
+            _IsFinish = true;
             // 只订阅唱歌人测声音
             AgoraManager.inst.MuteSubAllRemoteAudioStreams(_ChannelId,true,_Uid);
             // The allowlist makes _RobotUid the only remote audio heard in the sub channel.

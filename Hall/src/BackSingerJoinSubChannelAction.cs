@@ -49,12 +49,11 @@ public class BackSingerJoinSubChannelAction : BaseAction
     #region 每个子类只需要继承并实现该OnJoinChannel下的代码
     private void _OnJoinChannel(string channelId, uint localUid)
     {
-        // The action finishes on the first join callback from any channel. A mismatch is only
-        // logged, and the handler stays attached until OnDispose.
-        _IsFinish = true;
-        
+        // The action finishes on the join callback of its own channel and uid. A mismatch is only
+        // logged, and the handler stays attached.
         if (_ChannelId.Equals(channelId) && _Uid == localUid)
         {
+            _IsFinish = true;
             // [和唱 BackSinger] 加入SubChannel后立即Mute SubAllRemoteAudioStreams和设置SubscribeAudioAllowlistEx为空数组
             AgoraManager.inst.MuteSubAllRemoteAudioStreams(_ChannelId, true, _Uid);
             AgoraManager.inst.SetSubscribeAudioAllowlistEx(_ChannelId, _Uid, new uint[0]);

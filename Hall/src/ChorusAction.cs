@@ -56,14 +56,14 @@ public class ChorusAudienceJoinSubChannelAction : BaseAction
     }
 
     /// <summary>
-    /// Finishes on any join callback, even one for another channel or uid; on a mismatch the
-    /// handler stays attached until OnDispose removes it.
+    /// Finishes on the join callback of its own channel and uid; one for another channel or uid is
+    /// only logged, and the handler stays attached.
     /// </summary>
     private void _OnJoinChannel(string channelId, uint localUid)
     {
-        _IsFinish = true;
         if (_ChannelId.Equals(channelId) && _Uid == localUid)
         {
+            _IsFinish = true;
             // 只订阅唱歌人测声音
             AgoraManager.inst.MuteSubAllRemoteAudioStreams(_ChannelId,true,_Uid);
             // The allowlist names the only remote uid heard in the sub channel, so this audience
@@ -278,9 +278,9 @@ public class ChorusBackSingerJoinSubChannelAction : BaseAction
 
     private void _OnJoinChannel(string channelId, uint localUid)
     {
-        _IsFinish = true;
         if (_ChannelId.Equals(channelId) && _Uid == localUid)
         {
+            _IsFinish = true;
             // 只订阅唱歌人测声音
             AgoraManager.inst.MuteSubAllRemoteAudioStreams(_ChannelId,true,_Uid);
             // Empty allowlist plus mute-all: the backing singer subscribes to no one in the sub
@@ -741,13 +741,14 @@ public class JoinBGMChannelAction : BaseAction
     }
 
     /// <summary>
-    /// Finishes on any join callback; on a mismatch the handler is detached only by OnDispose.
+    /// Finishes on the join callback of its own channel and uid; on a mismatch the handler stays
+    /// attached.
     /// </summary>
     private void _OnJoinChannel(string channelId, uint localUid)
     {
-        _IsFinish = true;
         if (_ChannelId.Equals(channelId) && _Uid == localUid)
         {
+            _IsFinish = true;
             // 只订阅测声音
             AgoraManager.inst.MuteSubAllRemoteAudioStreams(_ChannelId,true,_Uid);
             // No remote audio is subscribed on the BGM channel.

@@ -300,4 +300,34 @@ public class HallRoomTests
             origin.SetValue(DlgChorusRoom._ins, null);
         }
     }
+
+    // ---- the chorus and KTV role actions on the voice stand-in ----
+
+    [Fact]
+    public void KTVAudience_TheSubChannelJoinEndsOnlyOnItsOwnCallback()
+    {
+        using var engine = new TestEngine();
+        var boot = new GameObject("Boot");
+        boot.AddComponent<ILCodeHelper>();
+        var agora = boot.AddComponent<AgoraManager>();
+        Assert.True(engine.RunUntil(() => AgoraManager.inst == agora));
+        // The device reports joins one after another: the first one's report is held, so that the
+        // main channel's comes after the action has subscribed, and before the sub channel's.
+        var held = new ManualResetEventSlim();
+        AudienceJoinSubChannelAction action = null;
+        bool finishedBeforeItsJoin = false;
+        agora.OnJoinChannel += (channel, uid) =>
+        {
+            if (channel == "held") held.Wait();
+            if (channel == "sub") finishedBeforeItsJoin = action.IsFinish;
+        };
+        agora.JoinOrUpdateMultiChannel("held", "key", 1, new Agora.Rtc.ChannelMediaOptions());
+        agora.JoinChannel("room" + Room, "key");
+        action = new AudienceJoinSubChannelAction("sub", "key", 2, 9);
+        action.Update();
+        held.Set();
+        Assert.True(SpinWait.SpinUntil(() => action.IsFinish, 10000));
+        Assert.False(finishedBeforeItsJoin);
+        action.Dispose();
+    }
 }
