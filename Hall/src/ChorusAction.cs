@@ -216,15 +216,14 @@ public class ChorusAudienceJoinChorusAction : BaseAction
 
         if (_TryJoin)
         {
-            // Cleared before the preload check, so preload status is polled only on the first
-            // update after OnInit; if the song is not ready by then, nothing here joins later.
-            _TryJoin = false;
+            // Preload status is polled on each update until the song is ready; it is joined once.
             var song_code = IxsaRa.Singleton<TW_ChorusMod>.Inst.CurSongInfo.song_code;
 
             // 预加载完毕-直接自动加入
             var code = AgoraManager.inst.GetSongCode(song_code, true);
             if (AgoraManager.inst.IsPreloaded(code) == 0)
             {
+                _TryJoin = false;
                 IxsaRa.Singleton<TW_ChorusMod>.Inst.JoinChorus(
                     _Cid, "", (ret) => { _IsFinish = true; }
                 );

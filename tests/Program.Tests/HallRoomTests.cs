@@ -330,4 +330,33 @@ public class HallRoomTests
         Assert.False(finishedBeforeItsJoin);
         action.Dispose();
     }
+
+    [Fact]
+    public void ChorusAudience_JoinsOnceTheSongHasLoadedAfterTheFirstUpdate()
+    {
+        using var engine = new TestEngine();
+        var agora = new GameObject("Boot").AddComponent<AgoraManager>();
+        Assert.True(engine.RunUntil(() => AgoraManager.inst == agora));
+        var chorus = IxsaRa.Singleton<TW_ChorusMod>.Inst;
+        var song = typeof(TW_ChorusMod).GetField("_CurSongInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        song.SetValue(chorus, new ChorusSongInfo { song_code = "40289" });
+        try
+        {
+            var action = new ChorusAudienceJoinChorusAction(Room);
+            // Asked to join while the song can't load yet (the music service has no token), and
+            // updated once.
+            action.Update();
+            action.Update();
+            // The service comes up and the song loads: the next update asks to join (no host is
+            // seated, so the answer, false, comes at once and ends the action).
+            agora.InitMusicPlayer("token", "1");
+            chorus.PreLoadSong("40289");
+            action.Update();
+            Assert.True(action.IsFinish);
+        }
+        finally
+        {
+            song.SetValue(chorus, null);
+        }
+    }
 }
