@@ -223,13 +223,13 @@ public class DlgAndroidRecharge : DlgBase
             if (!string.IsNullOrEmpty(inputMoney))
             {
                 payNum = Convert.ToInt32(inputMoney);
-                // The minimum applies only to custom amounts. Tier prices come from the server
-                // list.
-                if (payNum < 10)
-                {
-                    UIHallUtils.ShowToast("单次自定义充值金额最低¥10哦~");
-                    return;
-                }
+            }
+            // The minimum applies only to custom amounts, an empty field counting as 0. Tier
+            // prices come from the server list.
+            if (payNum < 10)
+            {
+                UIHallUtils.ShowToast("单次自定义充值金额最低¥10哦~");
+                return;
             }
         }
         // 2. 充值档位

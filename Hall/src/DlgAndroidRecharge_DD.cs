@@ -190,13 +190,13 @@ public class DlgAndroidRecharge_DD : DlgBase
             if (!string.IsNullOrEmpty(customMoney))
             {
                 money = Convert.ToInt32(customMoney);
-                // The 10-yuan minimum is checked only when paying, not while typing, so the field
-                // can hold smaller values until then.
-                if (money < 10)
-                {
-                    DlgTips._ins.Open(null, null, "单次自定义充值金额最低¥10哦");
-                    return;
-                }
+            }
+            // The 10-yuan minimum is checked only when paying, not while typing, so the field
+            // can hold smaller values until then; an empty field counts as 0.
+            if (money < 10)
+            {
+                DlgTips._ins.Open(null, null, "单次自定义充值金额最低¥10哦");
+                return;
             }
         }
         else

@@ -246,12 +246,13 @@ public class DlgWKAndroidRecharge : DlgBase
             if (!string.IsNullOrEmpty(money))
             {
                 payMoney = Convert.ToInt32(money);
-                // Custom amounts under 10 are refused with a toast before any order is created.
-                if (payMoney < 10)
-                {
-                    CommonUIUtils.ShowToast("单次自定义充值金额最低¥10哦~");
-                    return;
-                }
+            }
+            // Custom amounts under 10, an empty field among them, are refused with a toast before
+            // any order is created.
+            if (payMoney < 10)
+            {
+                CommonUIUtils.ShowToast("单次自定义充值金额最低¥10哦~");
+                return;
             }
         }
         else

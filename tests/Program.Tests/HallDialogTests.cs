@@ -458,4 +458,40 @@ public class HallDialogTests
             AppConst.apiHost = apiHost;
         }
     }
+
+    // ---- the Android recharge and the chorus rank ----
+
+    [Fact]
+    public void AndroidRechargeDD_AnEmptyCustomAmountIsRefusedAtTheMinimum()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        string apiHost = ApiHostHere();
+        try
+        {
+            var dlg = DlgAndroidRecharge_DD._ins;
+            dlg.Open(null, null, null);
+            Loaded<Transform>(dlg, (t, go) =>
+            {
+                var custom = Child<UIInputField>(go, "custom");
+                custom.gameObject.AddComponent<UIImage>();
+                dlg.m_Dlg.relatedGameObject = new[]
+                {
+                    Child(go, "item"), Child<UIText>(go, "diamond").gameObject, Child(go, "list"), custom.gameObject,
+                    Child<UIText>(go, "customNum").gameObject, Child<UIText>(go, "payNum").gameObject,
+                    Child<UIText>(go, "diandian").gameObject, Child<UIText>(go, "guanzhu").gameObject,
+                };
+            });
+
+            // The custom box clicked, left empty, then pay: the minimum's tip, not a payment of 0.
+            DlgBase.OnDlgEvent("DlgAndroidRecharge_DD", ComponentID.InputClick, 1002, null);
+            DlgBase.OnDlgEvent("DlgAndroidRecharge_DD", ComponentID.Button, 1003, null);
+            var tip = typeof(DlgTips).GetField("message", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.Equal("单次自定义充值金额最低¥10哦", (string)tip.GetValue(DlgTips._ins));
+        }
+        finally
+        {
+            AppConst.apiHost = apiHost;
+        }
+    }
 }
