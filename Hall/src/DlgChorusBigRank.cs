@@ -163,9 +163,10 @@ public class DlgChorusBigRank : DlgBase
         // 清掉生成的列表
         foreach (var pageView in _PageViews)
         {
-            GameObject.Destroy(pageView);
+            GameObject.Destroy(pageView.gameObject);
         }
         _PageViews.Clear();
+        _PageMgr.pageLst.Clear();
 
         foreach (var toggleView in _ToggleViews)
         {

@@ -158,12 +158,13 @@ public class DlgChorusMiniRank : DlgBase
 
         foreach (var view in _PageViews)
         {
-            GameObject.Destroy(view);
+            GameObject.Destroy(view.gameObject);
         }
         _PageViews.Clear();
+        _PageMgr.pageLst.Clear();
         foreach (var it in _ToggleViews)
         {
-            GameObject.Destroy(it);
+            GameObject.Destroy(it.gameObject);
         }
         _ToggleViews.Clear();
     }

@@ -494,4 +494,80 @@ public class HallDialogTests
             AppConst.apiHost = apiHost;
         }
     }
+
+    /// <summary>An object under parent whose UIItem links related (a prefab's row or view).</summary>
+    static GameObject Item(GameObject parent, string name, params GameObject[] related)
+    {
+        var go = Child(parent, name);
+        go.AddComponent<UIItem>().relatedGameObject = related;
+        return go;
+    }
+
+    /// <summary>A rank row as the rank views read it: rank, name and score at 4 to 6.</summary>
+    static GameObject RankRow(GameObject parent) => Item(parent, "self", null, null, null, Child(parent, "other"),
+        Child<UIText>(parent, "rank").gameObject, Child<UIText>(parent, "name").gameObject, Child<UIText>(parent, "score").gameObject, Child(parent, "top"));
+
+    [Fact]
+    public void ChorusBigRank_ShownAgainHoldsEachPageOnce()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        // The chorus server: two songs sung, and no rank yet for either.
+        int ranks = 0;
+        using var web = TestEngine.Serve(call =>
+        {
+            bool history = call.Request.QueryString["type"] == "2";
+            if (!history) System.Threading.Interlocked.Increment(ref ranks);
+            byte[] body = System.Text.Encoding.UTF8.GetBytes(history
+                ? "{\"error\":0,\"data\":{\"list\":[{\"song_code\":\"1\",\"name\":\"a\"},{\"song_code\":\"2\",\"name\":\"b\"}]}}"
+                : "{\"error\":0,\"data\":{\"list\":[]}}");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out string host);
+        string apiHost = AppConst.apiHost;
+        AppConst.apiHost = host;
+        try
+        {
+            var dlg = DlgChorusBigRank._ins;
+            dlg.Open(null, null, null);
+            PageMgr pages = null;
+            Loaded<Transform>(dlg, (t, go) =>
+            {
+                pages = Child<UIScrollView>(go, "pages").gameObject.AddComponent<PageMgr>();
+                var page = Item(go, "page", Child<UIWrapContent>(go, "rows").gameObject, RankRow(go));
+                page.AddComponent<PageChild>();
+                var song = Item(go, "song", Child<UIText>(go, "name").gameObject, Child<UIImage>(go, "chosen").gameObject);
+                song.AddComponent<UIButton>();
+                var tabs = new GameObject[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    tabs[i] = Child(go, "tab" + i);
+                    Child(tabs[i], "Select");
+                    Child(tabs[i], "UnSelect");
+                }
+                var players = new GameObject[3];
+                for (int i = 0; i < 3; i++)
+                    players[i] = Item(go, "player", Child<UIImage>(go, "head").gameObject, Child<UIText>(go, "name").gameObject, Child<UIText>(go, "score").gameObject);
+                var total = Item(go, "total", Child<UIWrapContent>(go, "rows").gameObject, RankRow(go), Item(go, "top3", players));
+                total.AddComponent<PageChild>();
+                dlg.m_Dlg.relatedGameObject = new[]
+                {
+                    Child<UIScrollView>(go, "songs").gameObject, new GameObject("songList", typeof(RectTransform)), pages.gameObject,
+                    Child(go, "pageList"), Child(go, "reload"), Child(go, "loading"), song, page, Child(go, "empty"),
+                    Item(go, "tabs", tabs), total,
+                };
+            });
+            Assert.True(engine.RunUntil(() => ranks == 1, 100000), string.Join("\n", engine.Log));
+            Assert.Equal(3, pages.pageLst.Count);
+
+            // Hidden and shown again: the two song pages and the total page, each once.
+            DlgBase.OnDlgHide("DlgChorusBigRank", 0);
+            DlgBase.OnDlgShow("DlgChorusBigRank");
+            Assert.True(engine.RunUntil(() => ranks == 2, 100000), string.Join("\n", engine.Log));
+            Assert.Equal(3, pages.pageLst.Count);
+        }
+        finally
+        {
+            AppConst.apiHost = apiHost;
+        }
+    }
 }
