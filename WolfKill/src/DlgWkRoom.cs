@@ -472,6 +472,7 @@ public class DlgWkRoom : DlgBase
         // UidForPlayer is rebuilt from scratch. If a uid appears in more than one seat, only its
         // first seat is kept.
         RoomMod.Inst.UidForPlayer.Clear();
+        if (_seatInfoList == null) { return; }
         foreach (var item in _seatInfoList)
         {
             if (!RoomMod.Inst.UidForPlayer.ContainsKey(item.UserID))
@@ -479,8 +480,6 @@ public class DlgWkRoom : DlgBase
                 RoomMod.Inst.UidForPlayer.Add(item.UserID, item);
             }
         }
-
-        if (_seatInfoList == null) { return; }
 
         int _count;
         Transform _root = GetAndSetListRoot(out _count);
