@@ -911,14 +911,14 @@ public class DlgMember : DlgBase
 		{
 			return;
 		}
-		int num = Convert.ToInt32(b);
+		long num = Convert.ToInt64(b);
 		if (num > 0)
 		{
 			// A positive payload packs the target uid and role together as uid * 10 + roleType, so
 			// the last decimal digit is the role. For example, 123455 gives uid 12345 and roleType
 			// 5. This only decodes correctly while every role value stays a single digit.
-			int num2 = num / 10;
-			int num3 = num % 10;
+			int num2 = (int)(num / 10);
+			int num3 = (int)(num % 10);
 			Debugger.LogError("================roleType================" + num3);
 			Singleton<DeluxeRoomMod>.Inst.AddRoomManager(num2, _roomId, num3);
 			return;
@@ -942,7 +942,7 @@ public class DlgMember : DlgBase
 				Sex = chooseItem.Sex,
 				State = chooseItem.State,
 				Uid = chooseItem.Uid,
-				selectType = num * -1
+				selectType = (int)num * -1
 			};
 			list.Add(item);
 		}

@@ -150,9 +150,8 @@ public class RoomManagerListItem
 				}
 				uibutton.gameObject.SetActive(true);
 				// The value is uid and selectType joined as digits; for example, uid 1234 and
-				// selectType 2 give 12342. Convert.ToInt32 throws OverflowException when the
-				// joined number exceeds int.MaxValue.
-				uibutton.value = Convert.ToInt32(data.Uid.ToString() + data.selectType.ToString());
+				// selectType 2 give 12342.
+				uibutton.value = Convert.ToInt64(data.Uid.ToString() + data.selectType.ToString());
 				return;
 			}
 			else if (flag2)
@@ -166,7 +165,7 @@ public class RoomManagerListItem
 			else
 			{
 				uibutton2.gameObject.SetActive(true);
-				uibutton2.value = Convert.ToInt32(data.Uid.ToString() + data.selectType.ToString());
+				uibutton2.value = Convert.ToInt64(data.Uid.ToString() + data.selectType.ToString());
 			}
 		}
 	}

@@ -226,6 +226,47 @@ public class WolfKillRootFileTests
         }
     }
 
+    // A member of a nine-digit uid on the family's manager rows: picked for a seat, the row hands
+    // the dialog the uid joined with the seat's role, which the dialog asks the server to appoint;
+    // a member row's recall button holds the joined number too.
+    [Fact]
+    public void ManagerRowHandsALargeUidToTheAppointCall()
+    {
+        using var engine = new TestEngine();
+        string asked = null;
+        using var web = TestEngine.Serve(call => asked = call.Request.Url.PathAndQuery, out AppConst.apiHost);
+        new GameObject("http").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
+        var head = new GameObject[3];
+        for (int i = 0; i < head.Length; i++) head[i] = new GameObject("head" + i);
+        head[0].AddComponent<UIImage>().gameObject.AddComponent<GifTextureContent>();
+        head[1].AddComponent<UIImage>();
+        head[2].AddComponent<UIText>();
+        var objs = new GameObject[11];
+        for (int i = 0; i < objs.Length; i++) objs[i] = new GameObject("obj" + i);
+        objs[0].AddComponent<UIItem>().relatedGameObject = head;
+        foreach (int i in new[] { 0, 5, 6 }) objs[i].AddComponent<UIButton>();
+        foreach (int i in new[] { 2, 9 }) objs[i].AddComponent<UIImage>();
+        foreach (int i in new[] { 1, 3, 4, 7, 8, 10 }) objs[i].AddComponent<UIText>();
+        var row = new GameObject("row");
+        row.AddComponent<UIItem>().relatedGameObject = objs;
+        var member = new RoomManagerItemData { Uid = 300000001, State = 2, Name = "wolf", LevelName = "Lv1", isChoosePage = true, selectType = 1 };
+
+        RoomManagerListItem.SetItem(RoomManagerListItem.Make(row.transform), member, 0, true);
+        long value = objs[5].GetComponent<UIButton>().value;
+        Assert.Equal(3000000011, value);
+        var dlg = DlgMember._ins;
+        dlg.m_Dlg = new GameObject("DlgMember").AddComponent<UISystem>();
+        dlg.m_Dlg.relatedGameObject = Array.ConvertAll(new int[7], i => new GameObject("page"));
+        dlg.OnInit(dlg.m_Dlg.gameObject);
+        dlg.OnEvent((int)UIEventName.UI_BTNCLICK, 1500, value);
+        Assert.True(engine.RunUntil(() => asked != null, 100000), string.Join("\n", engine.Log));
+        Assert.Equal("/permanent/addRoomManager?roomId=0&managerId=300000001&roleType=1", asked);
+
+        member.isChoosePage = false;
+        RoomManagerListItem.SetItem(RoomManagerListItem.Make(row.transform), member, 0, true);
+        Assert.Equal(3000000011, objs[6].GetComponent<UIButton>().value);
+    }
+
     /// <summary>A dialog's prefab as its UI objects in the dialog's order, each with the component
     /// given for it (null: none more), arranged as the prefab holds them, loaded and shown.</summary>
     static GameObject[] ShownWithParts(DlgBase dlg, Action<GameObject[]> arrange, params Type[] parts)
