@@ -127,17 +127,13 @@ public class WkTimeSecondCountDown : MonoBehaviour
                 _Img.gameObject.SetActive(false);
             }
 
-            if (_text != null)
+            if (_onFinish != null)
             {
-                // onFinish runs only when a text component is assigned.
-                if (_onFinish != null)
-                {
-                    _onFinish();
-                }
-                else
-                {
-                    Debugger.LogError("_onFinish");
-                }
+                _onFinish();
+            }
+            else
+            {
+                Debugger.LogError("_onFinish");
             }
         }
 

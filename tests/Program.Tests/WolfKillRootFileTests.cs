@@ -194,6 +194,21 @@ public class WolfKillRootFileTests
         Assert.Equal(3, left.Hours);
         Assert.Equal(TimeSpan.Zero, TimeUtil.FormatTimeFuture(TimeUtil.FromTimeTagByMilliSecond(now - 1000, true)));
     }
+    // A countdown shown as a draining ring alone, with no time text, still tells its caller when
+    // it runs out, and the ring goes.
+    [Fact]
+    public void RingCountdownWithoutTextTellsItsEnd()
+    {
+        using var engine = new TestEngine();
+        var countdown = new GameObject("countdown").AddComponent<WkTimeSecondCountDown>();
+        countdown._Img = new GameObject("ring").AddComponent<UIImage>();
+        countdown._Img.transform.SetParent(countdown.transform);
+        bool finished = false;
+        countdown.SetTimer(0.1f, "", null, () => finished = true);
+        Assert.True(engine.RunUntil(() => finished, 60));
+        Assert.False(countdown._Img.gameObject.activeSelf);
+    }
+
     // A gift dialog slot shows a magic card's price and hands the dialog its id with the tag flag
     // digit, which the dialog reads back as the card's kind; a selected slot shows its worth.
     [Fact]
