@@ -282,6 +282,36 @@ public class WolfKillRootFileTests
         Assert.Equal(3000000011, objs[6].GetComponent<UIButton>().value);
     }
 
+    // A luxury room's privilege row set again (a new season's data on the same row) loads its new
+    // image from the address its host placeholder stands for, as the first load did.
+    [Fact]
+    public void PrivilegeRowSetAgainLoadsItsImageFromTheHost()
+    {
+        using var engine = new TestEngine();
+        var asked = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        using var web = TestEngine.Serve(call => asked.Enqueue(call.Request.Url.AbsolutePath), out string host);
+        HttpMgr.UserAvatarUrls["#t#"] = host + "/";
+        try
+        {
+            new GameObject("http").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
+            var item = new GameObject("privilege").AddComponent<WKPrivilegeItem>();
+            item.ImgBg = new GameObject("bg").AddComponent<UIImage>();
+            item.TextExp = new GameObject("exp").AddComponent<UIText>();
+            item.TextTitle = new GameObject("title").AddComponent<UIText>();
+            item.BtnItem = new GameObject("btn").AddComponent<UIButton>();
+            item.ArrowGo = new GameObject("arrow");
+            var award = new LuxuryRoomSaijiLevelAwardData { uiTextName = "Lv1", rewardListBtnIcon = "#t#a.gif", awardList = new List<LuxuryRoomSaijiAwardData>() };
+            item.SetData(award, 1);
+            award.rewardListBtnIcon = "#t#b.gif";
+            item.SetData(award, 2);
+            Assert.True(engine.RunUntil(() => System.Linq.Enumerable.Contains(asked, "/b.gif"), 100000), string.Join("\n", engine.Log));
+        }
+        finally
+        {
+            HttpMgr.UserAvatarUrls.Remove("#t#");
+        }
+    }
+
     /// <summary>A dialog's prefab as its UI objects in the dialog's order, each with the component
     /// given for it (null: none more), arranged as the prefab holds them, loaded and shown.</summary>
     static GameObject[] ShownWithParts(DlgBase dlg, Action<GameObject[]> arrange, params Type[] parts)

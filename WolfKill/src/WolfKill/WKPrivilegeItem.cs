@@ -87,8 +87,7 @@ namespace WolfKill
                 return;
             }
 
-            // A GifTextureContent that already exists receives the URL as given. Only a newly
-            // added component receives the ReplacePath result.
+            url = HttpLoad.inst.ReplacePath(url);
             var gifc = image.gameObject.GetComponent<GifTextureContent>();
             if (gifc != null)
             {
@@ -104,7 +103,6 @@ namespace WolfKill
                 return;
             }
 
-            url = HttpLoad.inst.ReplacePath(url);
             gifc = image.gameObject.AddComponent<GifTextureContent>();
             gifc.LoadGif(url, null, true, () =>
             {

@@ -477,8 +477,7 @@ namespace WolfKill
                 return;
             }
 
-            // An existing GifTextureContent is reused with the url as given; only a newly added
-            // one gets the url passed through ReplacePath.
+            url = HttpLoad.inst.ReplacePath(url);
             GifTextureContent gtc = image.gameObject.GetComponent<GifTextureContent>();
             if (gtc != null)
             {
@@ -495,7 +494,6 @@ namespace WolfKill
             }
             else
             {
-                url = HttpLoad.inst.ReplacePath(url);
                 gtc = image.gameObject.AddComponent<GifTextureContent>();
                 gtc.LoadGif(url, null, true, () =>
                 {
