@@ -459,17 +459,20 @@ public class DlgPet : DlgBase
             int threeStarValue = Convert.ToInt32(_getPetInfoData.daily.levelMap[0].vitality);//3星活力对应的值
             int fourStarValue = Convert.ToInt32(_getPetInfoData.daily.levelMap[1].vitality);//4星活力对应的值
             int fiveStarValue = Convert.ToInt32(_getPetInfoData.daily.levelMap[2].vitality);//5星活力对应的值
-            // Reaching the first threshold lights one star, the second three, and the third all
+            // Reaching the first threshold lights three stars, the second four, and the third all
             // five. Stars are only ever set bright here.
             if (curDailyActivityValue >= threeStarValue && curDailyActivityValue < fourStarValue)
             {
                 _dailyActivityLevel.GetChild(0).GetComponent<UIImage>().SetSprite("start_bright");
+                _dailyActivityLevel.GetChild(1).GetComponent<UIImage>().SetSprite("start_bright");
+                _dailyActivityLevel.GetChild(2).GetComponent<UIImage>().SetSprite("start_bright");
             }
             else if (curDailyActivityValue >= fourStarValue && curDailyActivityValue < fiveStarValue)
             {
                 _dailyActivityLevel.GetChild(0).GetComponent<UIImage>().SetSprite("start_bright");
                 _dailyActivityLevel.GetChild(1).GetComponent<UIImage>().SetSprite("start_bright");
                 _dailyActivityLevel.GetChild(2).GetComponent<UIImage>().SetSprite("start_bright");
+                _dailyActivityLevel.GetChild(3).GetComponent<UIImage>().SetSprite("start_bright");
             }
             else if (curDailyActivityValue >= fiveStarValue)
             {

@@ -124,6 +124,56 @@ public class HallDialogTests
         Assert.DoesNotContain("DlgPetCallRule", DlgBase.UINameStack);
     }
 
+    // The pet's window and the room's scrolling parts.
+
+    [Fact]
+    public void Pet_TheDailyVitalityLightsAsManyStarsAsTheLevelItReached()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        new GameObject("Http").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
+        // The test's thread is the engine's main thread, where the pet's awaited requests go on.
+        EngineLoop.BindMainThread();
+        string apiHost = ApiHostHere();
+        // UIMod's asynchronous mode: an image queues the sprite it asks for with the resource manager.
+        UIMod.ms_isASync = true;
+        try
+        {
+            // 3, 4 and 5 stars at 100, 200 and 300 vitality a day; 150 reached today.
+            var levels = new List<LevelMap> { new LevelMap { vitality = "100" }, new LevelMap { vitality = "200" }, new LevelMap { vitality = "300" } };
+            var pet = new GetPetInfoResponse { daily = new Daily { vitality = 150, levelMap = levels }, month = new Month { levelMap = new List<LevelMap>() } };
+            var dlg = new DlgPet();
+            dlg.Open(null, null, pet);
+            var stars = new UIImage[5];
+            Loaded<RectTransform>(dlg, (t, go) =>
+            {
+                var gos = new GameObject[21];
+                for (int i = 0; i < gos.Length; i++) gos[i] = Child(go, "part" + i);
+                gos[0].AddComponent<RectTransform>();
+                gos[1].AddComponent<UIImage>(); gos[2].AddComponent<UIImage>(); gos[3].AddComponent<UIText>(); gos[6].AddComponent<UIText>();
+                gos[9].AddComponent<PageMgr>(); gos[13].AddComponent<PlayVapVideo>(); gos[14].AddComponent<SvgaComponent>();
+                gos[15].AddComponent<UIButton>(); gos[16].AddComponent<UIButton>(); gos[17].AddComponent<UIButton>();
+                for (int i = 0; i < 5; i++) stars[i] = Child<UIImage>(gos[7], "star" + i);
+                dlg.m_Dlg.relatedGameObject = gos;
+            });
+            Assert.Equal(new[] { true, true, true, false, false }, System.Array.ConvertAll(stars, Bright));
+
+            // Refreshed after more gifts: the pet has reached the four-star level.
+            pet.daily.vitality = 250;
+            LE_Single<LE_Event_Mgr>.Get().DispatchEvent("UI_RefreshPetInfo", pet);
+            Assert.Equal(new[] { true, true, true, true, false }, System.Array.ConvertAll(stars, Bright));
+        }
+        finally
+        {
+            UIMod.ms_isASync = false;
+            AppConst.apiHost = apiHost;
+        }
+    }
+
+    /// <summary>Whether the image has asked for the bright star's sprite (the art is not here).</summary>
+    static bool Bright(UIImage star) =>
+        (typeof(CustomUIImage).GetField("m_Loader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(star) as ResLoader)?.mz_AssetName == "start_bright";
+
     [Fact]
     public void MessageBox_ButtonRunsItsActionThenClosesOnlyWhenItSaysSo()
     {
