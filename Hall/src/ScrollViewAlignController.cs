@@ -91,12 +91,11 @@ public class ScrollViewAlignController : MonoBehaviour, IBeginDragHandler, IDrag
                         else
                         {
                             mScrollRect.vertical = true;
+                            // The remainder for the header is computed from the content position
+                            // read before OnDrag brings the content to 0.
+                            dy_new += mScrollRect.content.anchoredPosition.y;
                             reciveData.delta = new Vector2(0, -mScrollRect.content.anchoredPosition.y);
                             mScrollRect.OnDrag(reciveData);
-
-                            // The remainder for the header is computed from the content position
-                            // read after OnDrag has run.
-                            dy_new += mScrollRect.content.anchoredPosition.y;
 
                             //AlignController
                             if (alignRecttran.anchoredPosition.y < alignTopLeftPos.y)

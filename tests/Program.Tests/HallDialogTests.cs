@@ -175,6 +175,39 @@ public class HallDialogTests
         (typeof(CustomUIImage).GetField("m_Loader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(star) as ResLoader)?.mz_AssetName == "start_bright";
 
     [Fact]
+    public void AlignedList_AnUpwardDragPastTheListsTopGivesTheHeaderOnlyWhatIsLeft()
+    {
+        using var engine = new TestEngine();
+        // A 300x200 list whose content, as high as the list, is pulled 30 below its top; a header
+        // at -80 that may rise to -50.
+        var list = new GameObject("list", typeof(RectTransform));
+        ((RectTransform)list.transform).sizeDelta = new Vector2(300, 200);
+        var scroll = list.AddComponent<UnityEngine.UI.ScrollRect>();
+        var content = Child(list, "content").AddComponent<RectTransform>();
+        content.anchorMin = new Vector2(0, 1);
+        content.anchorMax = content.pivot = Vector2.one;
+        content.sizeDelta = new Vector2(0, 200);
+        content.anchoredPosition = new Vector2(0, -30);
+        scroll.content = content;
+        scroll.horizontal = false;
+        scroll.movementType = UnityEngine.UI.ScrollRect.MovementType.Clamped;
+        var align = list.AddComponent<ScrollViewAlignController>();
+        align.alignRecttran = Child(list, "header").AddComponent<RectTransform>();
+        align.alignRecttran.anchoredPosition = new Vector2(0, -80);
+        align.alignTopLeftPos = new Vector2(0, -50);
+        align.alignBottomRightPos = new Vector2(0, -200);
+
+        // Dragged up 50 at once: 30 bring the content back to its top, the other 20 lift the header.
+        var drag = new UnityEngine.EventSystems.PointerEventData(null);
+        scroll.OnBeginDrag(drag);
+        align.OnBeginDrag(drag);
+        drag.position = drag.delta = new Vector2(0, 50);
+        align.OnDrag(drag);
+        Assert.Equal(0, content.anchoredPosition.y);
+        Assert.Equal(-60, align.alignRecttran.anchoredPosition.y);
+    }
+
+    [Fact]
     public void MessageBox_ButtonRunsItsActionThenClosesOnlyWhenItSaysSo()
     {
         using var engine = new TestEngine();
