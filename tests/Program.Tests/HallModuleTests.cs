@@ -100,6 +100,32 @@ public class HallModuleTests
     }
 
     [Fact]
+    public void EnterTip_ATipWithoutJumpDataStillRefreshesTheRoomList()
+    {
+        using var engine = new TestEngine();
+        new GameObject("Timers").AddComponent<TimerManager>();
+        // An activity notice, whose data is an empty list, as the tips server sends it.
+        using var web = TestEngine.Serve(call =>
+        {
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"error\":0,\"error_msg\":\"\",\"data\":[{\"tips_type\":7,\"operate\":5,\"data\":[],\"stay_time\":0,\"tips_id\":0}],\"sleep_time\":0,\"jump\":0}");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out AppConst.apiHost);
+        bool refreshed = false;
+        EventFunction onRefresh = _ => refreshed = true;
+        LE_Single<LE_Event_Mgr>.Get().AddEvent("UI_RefreshChatRoomList", onRefresh);
+        try
+        {
+            IxsaRa.Singleton<TW_HallMod>.Inst.GetEnterTip();
+
+            Assert.True(engine.RunUntil(() => refreshed, 100000), string.Join("\n", engine.Log));
+        }
+        finally
+        {
+            LE_Single<LE_Event_Mgr>.Get().DelEvent("UI_RefreshChatRoomList", onRefresh);
+        }
+    }
+
+    [Fact]
     public void Footprints_AFailedPageEndsThePagingAndHandsOnWhatCame()
     {
         using var engine = new TestEngine();

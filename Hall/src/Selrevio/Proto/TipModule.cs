@@ -107,8 +107,8 @@ namespace Selrevio.Proto
     }
 
     /// <summary>
-    /// The attribute binds the key "data" to the property TipDetail. Renaming the property is
-    /// harmless, but changing the key string breaks the binding.
+    /// The key "data" is read through the private data setter into TipDetail: an object fills it,
+    /// and the empty list of a tip without jump data leaves it null.
     /// </summary>
     public class TipInfo
     {
@@ -120,6 +120,8 @@ namespace Selrevio.Proto
         public int operate { get; set; }
         // 跳转数据
         [Newtonsoft.Json.JsonProperty("data")]
+        private Newtonsoft.Json.Linq.JToken data { set { TipDetail = (value as Newtonsoft.Json.Linq.JObject)?.ToObject<TipDetail>(); } }
+
         public TipDetail TipDetail { get; set; }
 
         // 停留时间
