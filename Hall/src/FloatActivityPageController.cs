@@ -66,14 +66,13 @@ public class FloatActivityPageController : MonoBehaviour, IEnhancedScrollerDeleg
     /// </summary>
     public void LoadData()
     {
-        m_ApplayTimer = TimerManager.Instance.CreateTimer(TimerType.DelayalwaysLoop, true, 6f, OnApplayTimer);
-
         // Set before the reload so that wrapping in the flick snap uses the new count.
         flickSnap.MaxDataElements = _data.Count;
-        // The list callback can run after this object is destroyed. In that case the reload is
-        // skipped.
+        // The list callback can run after this object is destroyed. In that case the timer and
+        // the reload are skipped.
         if (!_IsDestory)
         {
+            m_ApplayTimer = TimerManager.Instance.CreateTimer(TimerType.DelayalwaysLoop, true, 6f, OnApplayTimer);
             scroller.ReloadData();
         }
     }

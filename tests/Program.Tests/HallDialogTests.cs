@@ -208,6 +208,36 @@ public class HallDialogTests
     }
 
     [Fact]
+    public void FloatActivities_AListThatComesAfterTheRoomClosedStartsNoCarousel()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        // The room's activity server: two activities, answered once the room has closed.
+        var closed = new System.Threading.ManualResetEventSlim();
+        using var web = TestEngine.Serve(call =>
+        {
+            closed.Wait(10000);
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"error\":0,\"data\":[{\"activityid\":1},{\"activityid\":2}]}");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out AppConst.apiHost);
+        var page = new GameObject("activities");
+        var activities = page.AddComponent<FloatActivityPageController>();
+        activities.scroller = Child<EnhancedUI.EnhancedScroller.EnhancedScroller>(page, "scroller");
+        activities.flickSnap = Child<FloatActivityFlickSnap>(page, "snap");
+        activities.flickSnap.scroller = activities.scroller;
+        EngineLoop.Tick(StartScene.FrameSeconds);
+
+        Object.Destroy(page);
+        EngineLoop.Tick(StartScene.FrameSeconds);
+        closed.Set();
+        Assert.True(engine.RunUntil(() => activities.flickSnap.MaxDataElements == 2, 100000), string.Join("\n", engine.Log));
+
+        // Seven seconds on, the closed room's carousel has not moved on by itself.
+        engine.RunUntil(() => false, 7 * 60);
+        Assert.Equal(0, activities.flickSnap._currentIndex);
+    }
+
+    [Fact]
     public void MessageBox_ButtonRunsItsActionThenClosesOnlyWhenItSaysSo()
     {
         using var engine = new TestEngine();
