@@ -181,7 +181,8 @@ public class PlayVapNew : MonoBehaviour
         Clear();
         string json = File.ReadAllText(localJsonPath);
 
-        ParseJson(json, out Vector4 UVrgb, out Vector4 UVa, out Vector4 imgInfo);
+        if (!ParseJson(json, out Vector4 UVrgb, out Vector4 UVa, out Vector4 imgInfo))
+            return;
 
         // The render target matches the full video frame (videoW x videoH) with a 32-bit depth
         // buffer. The on-screen size comes from w and h instead.
@@ -213,7 +214,8 @@ public class PlayVapNew : MonoBehaviour
     {
         Clear();
 
-        ParseJson(json, out Vector4 UVrgb, out Vector4 UVa, out Vector4 imgInfo);
+        if (!ParseJson(json, out Vector4 UVrgb, out Vector4 UVa, out Vector4 imgInfo))
+            return;
 
         mRt = RenderTexture.GetTemporary((int)imgInfo.x, (int)imgInfo.y, 32);
 

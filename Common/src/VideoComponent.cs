@@ -318,7 +318,7 @@ public class VideoComponent : MonoBehaviour
   public void SetVapJson(string json)
   {
     var mat = video.GetMaterial();
-    ParseVapJson(json, out Vector4 UVrgb, out Vector4 UVa, out Vector4 imgInfo);
+    if (!ParseVapJson(json, out Vector4 UVrgb, out Vector4 UVa, out Vector4 imgInfo)) return;
     // _MainTex_ST selects the colour region and _AlphaST the alpha region of the same frame.
     mat.SetVector("_MainTex_ST", UVrgb);
     mat.SetVector("_AlphaST", UVa);

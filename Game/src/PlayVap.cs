@@ -354,6 +354,8 @@ public class PlayVap : MonoBehaviour
         Vector4 vlpUvRectA;
         Vector4 vlpImgInfo;
         bool parseResult = ParseJson(m_strJson, out vlpUvRectRGB, out vlpUvRectA, out vlpImgInfo);
+        if (!parseResult)
+            return;
         // The target covers the whole frame; the material gets the colour and alpha regions as
         // _MainST and _AlphaST.
         mRt = RenderTexture.GetTemporary((int)vlpImgInfo.x, (int)vlpImgInfo.y, 32);

@@ -565,6 +565,65 @@ public class CommonTests
         Assert.Equal(0, agora.EnableAudioVolumeIndication(500, 3, false));
     }
 
+    // ---- the video component's VAP layout ----
+
+    [Fact]
+    public void VideoComponent_AnUnreadableVapLayoutKeepsTheLastOne()
+    {
+        using var engine = new TestEngine();
+        var video = new GameObject("Video").AddComponent<VideoComponent>();
+        video.material = new Material(Shader.Find("UI/VAP"));
+        video.url = "https://v.example.test/pet.mp4";
+        const string layout = "{\"info\":{\"v\":2,\"f\":1,\"w\":300,\"h\":400,\"fps\":25,\"videoW\":1000,\"videoH\":800,\"isVapx\":0,\"orien\":0,\"rgbFrame\":[0,0,500,400],\"aFrame\":[500,0,500,400]}}";
+        video.SetVapJson(layout);
+        var panel = (RectTransform)video.transform.GetChild(0);
+        Assert.Equal(new Vector2(300, 400), panel.sizeDelta);
+        Vector4 rgb = video.material.GetVector("_MainTex_ST");
+        Assert.Equal(0.5f, rgb.x);
+
+        // Malformed text, a failed download's empty text, a frame of three numbers.
+        foreach (string json in new[] { "{\"info\":", "", layout.Replace("[0,0,500,400]", "[0,0,500]") })
+        {
+            video.SetVapJson(json);
+            Assert.Equal(new Vector2(300, 400), panel.sizeDelta);
+            Assert.Equal(rgb, video.material.GetVector("_MainTex_ST"));
+        }
+    }
+
+    [Fact]
+    public void PlayVap_AnUnreadableCachedLayoutPlaysNothing()
+    {
+        using var engine = new TestEngine();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        string dir = AppConst.resourcesPath + "DowLoadVideo/";
+        Directory.CreateDirectory(dir);
+        string Md5(string s) => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(s))).ToLowerInvariant();
+        const string video = "https://v.example.test/bad.mp4", json = "https://v.example.test/bad.json";
+        File.WriteAllText(dir + "bad.mp4", "");
+        File.WriteAllText(dir + "bad.json", "{\"info\":");
+        File.WriteAllText(dir + Md5(video) + ".mp4", "");
+        File.WriteAllText(dir + Md5(json) + ".json", "");
+
+        var vapNew = new GameObject("VapNew").AddComponent<PlayVapNew>();
+        var vap = new GameObject("Vap").AddComponent<PlayVap>();
+        var players = new[] { new GameObject("P1").AddComponent<UnityEngine.Video.VideoPlayer>(), new GameObject("P2").AddComponent<UnityEngine.Video.VideoPlayer>() };
+        typeof(PlayVapNew).GetField("mVidoePlayer", flags).SetValue(vapNew, players[0]);
+        vap.mVidoePlayer = players[1];
+        vapNew.mRawImg = new GameObject("I1").AddComponent<UnityEngine.UI.RawImage>();
+        vap.mRawImg = new GameObject("I2").AddComponent<UnityEngine.UI.RawImage>();
+        vapNew.m_Mat = vap.m_Mat = new Material(Shader.Find("UI/VAP"));
+        players[1].gameObject.SetActive(false);
+
+        // PlayVapNew's cached layout is empty, PlayVap's malformed: neither plays at size zero.
+        vapNew.PlayByUrl(video, json);
+#pragma warning disable CS0618
+        vap.Play(video, json);
+#pragma warning restore CS0618
+        foreach (var player in players) Assert.False(player.gameObject.activeSelf);
+        Assert.Equal(new Vector2(100, 100), vapNew.mRawImg.rectTransform.sizeDelta);
+        Assert.Equal(new Vector2(100, 100), vap.mRawImg.rectTransform.sizeDelta);
+    }
+
     [Fact]
     public void H5Window_ASecondLoadBeforeTheFirstEndsReportsNoFailure()
     {
