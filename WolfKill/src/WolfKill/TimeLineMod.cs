@@ -247,9 +247,8 @@ namespace WolfKill
 
                         Debugger.Log("#TimeLine# bind first actor,track name = " + _trackerName);
                         timeLineController.SetBindingFace(_faceTrackName, _bindTargetActor);
-                        // playerDataSc and its data must be non-null whenever an actor is bound,
-                        // because data is read here without a check.
-                        timeLineController.SetBindingExclude(Singleton<TimeLineMod>.Inst.TAGET_EXCLUDE_NAME, playerDataSc.data.characterPartId);
+                        // Falls back to 0 when the player has no data, as for the second player.
+                        timeLineController.SetBindingExclude(Singleton<TimeLineMod>.Inst.TAGET_EXCLUDE_NAME, playerDataSc?.data?.characterPartId ?? 0);
                         Singleton<TablePlayerMod>.Inst.OnlySetAlaph(_bindTargetActor.GameObject, 1);
                         if (_secondActor != null)
                         {
@@ -406,8 +405,8 @@ namespace WolfKill
             /// <summary>
             /// Restores the actor after the timeline. It removes event parts the outfit does not
             /// own, re-adds the outfit parts the event covered, shows the parts the event hid,
-            /// re-adds defaults, then cancels the timer and releases the loader. playerDataSc.data
-            /// must be non-null.
+            /// re-adds defaults, then cancels the timer and releases the loader. Without player data
+            /// there is no outfit: bodyList stays empty and no defaults are re-added.
             /// </summary>
             public void Stop()
             {
@@ -415,7 +414,7 @@ namespace WolfKill
                 _bindTargetActor.OnLoadResource -= OnBindActorLoaded;
 
                 // Sex 1 selects the man tab list; any other value selects the woman list.
-                int sex = AvatarManager.GetSex(playerDataSc);
+                int sex = playerDataSc?.data == null ? 0 : AvatarManager.GetSex(playerDataSc);
                 //主题部件
                 List<AvatarTabData> bodyList = new List<AvatarTabData>();
                 //配色部件
@@ -423,7 +422,7 @@ namespace WolfKill
 
                 // A nonzero characterPartId takes the outfit from the character config. If the
                 // config is missing or has no outfit types, bodyList stays empty.
-                if (playerDataSc.data.characterPartId != 0)
+                if ((playerDataSc?.data?.characterPartId ?? 0) != 0)
                 {
                     //头部
                     ConfAvatarCharacter confAvatarCharacter = ConfAvatarCharacter.Get(playerDataSc.data.characterPartId);
@@ -445,7 +444,7 @@ namespace WolfKill
                         }
                     }
                 }
-                else
+                else if (playerDataSc?.data != null)
                 {
                     //遍历属性
                     bodyList = sex == 1 ? playerDataSc.data.manAvatarTabsList : playerDataSc.data.womanAvatarTabsList;
@@ -520,12 +519,13 @@ namespace WolfKill
             }
 
             /// <summary>
-            /// Runs only for characterPartId 0. It re-adds parts for the listed tab ids and, after
-            /// they load, hides the union of their dis_part lists. list must be non-null.
+            /// Runs only for characterPartId 0 with player data. It re-adds parts for the listed tab
+            /// ids and, after they load, hides the union of their dis_part lists. list must be
+            /// non-null.
             /// </summary>
             private void AddDefault(List<AvatarTabData> list)
             {
-                if (playerDataSc.data.characterPartId != 0)
+                if (playerDataSc?.data?.characterPartId != 0)
                 {
                     return;
                 }
