@@ -498,4 +498,65 @@ public class WolfKillRootFileTests
             }
         }
     }
+
+    /// <summary>A GameObject holding script, inactive, each public field of it filled with a
+    /// child of that name (holding the field's component), as a prefab holds its parts.</summary>
+    static GameObject WithParts(Type script, GameObject parent = null)
+    {
+        var go = new GameObject(script.Name, typeof(RectTransform));
+        go.SetActive(false);
+        if (parent != null) go.transform.SetParent(parent.transform);
+        Component item = go.AddComponent(script);
+        foreach (var field in script.GetFields())
+        {
+            var part = new GameObject(field.Name, typeof(RectTransform));
+            part.transform.SetParent(go.transform);
+            field.SetValue(item, field.FieldType == typeof(GameObject) ? part : part.AddComponent(field.FieldType));
+        }
+        return go;
+    }
+
+    // A room created on either create-room panel without tapping a background is made with the
+    // background shown checked, the first one.
+    [Fact]
+    public void RoomCreatedWithoutATapTakesTheCheckedBackground()
+    {
+        using var engine = new TestEngine();
+        var posted = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        using var web = TestEngine.Serve(call =>
+        {
+            if (call.Request.HttpMethod != "POST") return;
+            posted.Enqueue(new System.IO.StreamReader(call.Request.InputStream).ReadToEnd());
+            // Refused without a message, so no toast is shown.
+            byte[] refused = System.Text.Encoding.UTF8.GetBytes("{\"code\":1}");
+            call.Response.OutputStream.Write(refused, 0, refused.Length);
+        }, out string host);
+        string createRoom = LE_API_WolfKill.Create_Room;
+        LE_API_WolfKill.Create_Room = host + "/buildRoom/buildV2";
+        try
+        {
+            new GameObject("http").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
+            var msg = Newtonsoft.Json.JsonConvert.DeserializeObject<CreateRoomInfoResponse>("{\"data\":{\"roomInfo\":{\"roomName\":\"r\"},"
+                + "\"buildTypeInfos\":[{\"typeId\":1,\"costInfo\":[{\"costType\":2,\"costNum\":10}],\"roomTypes\":[{\"id\":3,\"name\":\"t\"}],"
+                + "\"imageAttachments\":[{\"id\":7,\"fileName\":\"" + host + "/7.png\"},{\"id\":8,\"fileName\":\"" + host + "/8.png\"}]}]}}");
+            foreach (var kind in new[] { (typeof(LuxuryRoomCreateRoomInfo), typeof(LuxuryRoomCreateRoomTab), typeof(LuxuryRoomCreateRoomBackgroundItem)),
+                (typeof(CreateRoomInfo), typeof(CreateRoomTab), typeof(CreateRoomBackgroundItem)) })
+            {
+                GameObject go = WithParts(kind.Item1);
+                dynamic panel = go.GetComponent(kind.Item1);
+                panel.objItemTab = WithParts(kind.Item2, panel.objParentTab);
+                panel.objItemBackground = WithParts(kind.Item3, panel.objParentBackground);
+                go.SetActive(true);
+                if (panel is CreateRoomInfo plain) plain.InitUI(msg);
+                else panel.InitUI(msg, null);
+                panel.OnClickCreateRoom(0, null);
+            }
+            Assert.True(engine.RunUntil(() => posted.Count == 2, 100000), string.Join("\n", engine.Log));
+            Assert.All(posted, body => Assert.Contains("\"roomBgImg\":7", body));
+        }
+        finally
+        {
+            LE_API_WolfKill.Create_Room = createRoom;
+        }
+    }
 }

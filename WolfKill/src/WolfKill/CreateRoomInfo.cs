@@ -79,8 +79,6 @@ namespace WolfKill
 
         private void OnCreateRoomBackgroundSelect(object arg)
         {
-            // Only a tap sets this. The first background, shown checked by SetRoomInfo, does not
-            // set it, so the value stays at its previous one, 0 at first.
             _backgroundId = (int)arg;
         }
 
@@ -129,6 +127,8 @@ namespace WolfKill
                 }
             }
 
+            // The first background is shown checked, so it is the one chosen until another is tapped.
+            _backgroundId = data.imageAttachments.Count > 0 ? data.imageAttachments[0].id : 0;
             for (int i = 0; i < data.imageAttachments.Count; i++)
             {
                 var tab = Instantiate(objItemBackground, objParentBackground.transform);

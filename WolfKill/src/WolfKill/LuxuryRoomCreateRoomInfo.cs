@@ -66,7 +66,6 @@ namespace WolfKill
             // Only the first costInfo entry sets the price and currency.
             int roomPrice = _createRoomInfoResponseBuildTypeInfo.costInfo[0].costNum;
             int roomMoneyType = _createRoomInfoResponseBuildTypeInfo.costInfo[0].costType;
-            // _backgroundId is set only by the background selection event.
             LuxuryRoomMod.CreateRoom(roomType,0,inputRoomName.text,gameType, _backgroundId, roomPrice, roomMoneyType, false, true);
 
         }
@@ -136,6 +135,8 @@ namespace WolfKill
                     Destroy(child.gameObject);
             }
 
+            // The first background is shown checked, so it is the one chosen until another is tapped.
+            _backgroundId = data.imageAttachments.Count > 0 ? data.imageAttachments[0].id : 0;
             for (var i = 0; i < data.imageAttachments.Count; i++)
             {
                 var goItem= Instantiate(objItemBackground,objParentBackground.transform);
