@@ -559,4 +559,35 @@ public class WolfKillRootFileTests
             LE_API_WolfKill.Create_Room = createRoom;
         }
     }
+
+    // A luxury privilege's animation stops spawning while its dialog is hidden, and plays again
+    // when the dialog is shown again.
+    [Fact]
+    public void PrivilegeAnimationStopsWhileHiddenAndPlaysWhenShownAgain()
+    {
+        using (var engine = new TestEngine())
+        {
+            UIScene();
+            new GameObject("Timers").AddComponent<TimerManager>();
+            var dlg = DlgWKPrivilegeSpShowItem._ins;
+            try
+            {
+                var award = new LuxuryRoomSaijiAwardData { typeNum = 1, spUrl = "a.svga" };
+                dlg.Open(null, null, new DlgWKPrivilegeSpShowItemParam { awardData = award });
+                // The animation's template, asleep as in the prefab, so its copies load nothing.
+                GameObject[] objs = ShownWithParts(dlg, o => { o[0].SetActive(false); o[0].AddComponent<SvgaComponent>(); },
+                    null, null, null, null, null, null, typeof(UIImage));
+                Transform shown = objs[1].transform;
+                Assert.True(engine.RunUntil(() => shown.childCount == 1, 60));
+                DlgBase.OnDlgHide(dlg.mz_Name, 1);
+                Assert.False(engine.RunUntil(() => shown.childCount > 0, 60));
+                DlgBase.OnDlgShow(dlg.mz_Name);
+                Assert.True(engine.RunUntil(() => shown.childCount == 1, 60));
+            }
+            finally
+            {
+                DlgBase.OnDlgHide(dlg.mz_Name, 1);
+            }
+        }
+    }
 }

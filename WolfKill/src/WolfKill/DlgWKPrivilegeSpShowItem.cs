@@ -89,6 +89,12 @@ namespace WolfKill
                 // on childCount to decide whether to spawn again.
                 GameObject.DestroyImmediate(_svgaGo);
             }
+            // The timer would spawn the animation again while hidden; OnShow starts a new one.
+            if (m_Timer != null)
+            {
+                TimerManager.Instance.RemoveTimer(m_Timer);
+                m_Timer = null;
+            }
             LE_Single<LE_Event_Mgr>.Get().DispatchEvent("OnMemClear", null);
             base.OnHide(Code);
             DelEventListener();
@@ -123,7 +129,7 @@ namespace WolfKill
 
         public void InitInfo()
         {
-            // The timer is created only once, guarded by m_Timer being null.
+            // One timer at a time, guarded by m_Timer being null; OnHide removes it.
             if (_param != null && _param.awardData != null && m_Timer == null)
             {
                 m_Timer = TimerManager.Instance.CreateTimer(TimerType.time, true, 0.15f, UpdateTime);
