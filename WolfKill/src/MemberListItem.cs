@@ -51,8 +51,10 @@ public class MemberListItem
 		Tp<UIButton>.Get(aItem["FollowTheRoomBtn"]).gameObject.SetActive(false);
 		Debug.Log("MemberListItem:" + data.status);
 		// Status 0 shows offline plus time since last login. Statuses 1 and 2 show createTime
-		// through text 10190415, and only status 1 also sets the state tag. Other values leave the
-		// state tag and time text as they were.
+		// through text 10190415; status 1 sets the idle tag, and status 2 (busy) shows no state tag,
+		// as on the room manager list. Other values leave the tag and time text as they were.
+		Tp<UIImage>.Get(aItem["GameStateTagImage"]).gameObject.SetActive(data.status != 2);
+		Tp<UIText>.Get(aItem["GameStateTagText"]).gameObject.SetActive(data.status != 2);
 		switch (data.status)
 		{
 		case 0:

@@ -590,4 +590,35 @@ public class WolfKillRootFileTests
             }
         }
     }
+
+    // A busy member drawn on a row of the heir list that last showed an offline member shows no
+    // state tag, as the room manager list shows a busy member; an offline member shows it again.
+    [Fact]
+    public void InheritRowOfABusyMemberDropsTheOfflineTag()
+    {
+        using var engine = new TestEngine();
+        new GameObject("http").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
+        var head = new GameObject[5];
+        for (int i = 0; i < head.Length; i++) head[i] = new GameObject("head" + i);
+        foreach (int i in new[] { 0, 1, 3 }) head[i].AddComponent<UIImage>();
+        foreach (int i in new[] { 2, 4 }) head[i].AddComponent<UIText>();
+        var objs = new GameObject[8];
+        for (int i = 0; i < objs.Length; i++) objs[i] = new GameObject("obj" + i);
+        objs[0].AddComponent<UIItem>().relatedGameObject = head;
+        foreach (int i in new[] { 0, 5 }) objs[i].AddComponent<UIButton>();
+        objs[2].AddComponent<UIImage>();
+        foreach (int i in new[] { 1, 3, 4, 6 }) objs[i].AddComponent<UIText>();
+        var row = new GameObject("row");
+        row.AddComponent<UIItem>().relatedGameObject = objs;
+        var member = new Member { uid = 5, name = "wolf", status = 0, userRatingInfo = new UserRatingInfo { ratingName = "Lv1" } };
+
+        InheritMemberListItem.SetItem(InheritMemberListItem.Make(row.transform), member, true, false);
+        member.status = 2;
+        InheritMemberListItem.SetItem(InheritMemberListItem.Make(row.transform), member, true, false);
+        Assert.False(head[3].activeSelf);
+        Assert.False(head[4].activeSelf);
+        member.status = 0;
+        InheritMemberListItem.SetItem(InheritMemberListItem.Make(row.transform), member, true, false);
+        Assert.True(head[3].activeSelf && head[4].activeSelf);
+    }
 }

@@ -96,6 +96,10 @@ namespace WolfKill
             }
 
             #region 游戏状态
+            // A busy member shows no state tag, as on the room manager list, so a reused row drops
+            // the offline or idle tag it showed.
+            Tp<UIImage>.Get(aItem["GameStateTagImage"]).gameObject.SetActive(data.status != 2);
+            Tp<UIText>.Get(aItem["GameStateTagText"]).gameObject.SetActive(data.status != 2);
             switch (data.status)
             {
                 //离线
