@@ -1272,7 +1272,7 @@ public class DlgUserMainPage : DlgBase
         
         // Old labels are removed first, so a refresh after editing does not duplicate them.
         Utils.ClearChild(parent.transform);
-        for (int i = 0; i < nUserMainData.label_list.Count; i++)
+        for (int i = 0; nUserMainData.label_list != null && i < nUserMainData.label_list.Count; i++)
         {
             GameObject item = GameObject.Instantiate(child);
             var mineItem = item.GetComponent<UIItem>().relatedGameObject;

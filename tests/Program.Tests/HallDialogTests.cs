@@ -683,4 +683,76 @@ public class HallDialogTests
             AppConst.apiHost = apiHost;
         }
     }
+
+    // ---- the user's home page ----
+
+    /// <summary>Objects under parent, one a letter of kinds: o plain, r a rect, i an image, t a
+    /// text, m a rich text, p a page manager, s a scroll view, w a raw image, d a dropdown.</summary>
+    static GameObject[] Slots(GameObject parent, string kinds)
+    {
+        var slots = new GameObject[kinds.Length];
+        for (int i = 0; i < kinds.Length; i++)
+        {
+            slots[i] = Child(parent, "slot" + i);
+            var kind = kinds[i] switch
+            {
+                'r' => typeof(RectTransform), 'i' => typeof(UIImage), 't' => typeof(UIText), 'm' => typeof(UITextMeshPro),
+                'p' => typeof(PageMgr), 's' => typeof(UIScrollView), 'w' => typeof(UIRawImage), 'd' => typeof(UnityEngine.UI.Dropdown),
+                _ => null,
+            };
+            if (kind != null) slots[i].AddComponent(kind);
+        }
+        return slots;
+    }
+
+    [Fact]
+    public void UserMainPage_OwnProfileWithoutLabelsStillOffersToAddOne()
+    {
+        using var engine = new TestEngine();
+        UIScene();
+        new GameObject("Http").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
+        // The profile server: the home page, then the details, which carry no label list.
+        using var web = TestEngine.Serve(call =>
+        {
+            string path = call.Request.Url.AbsolutePath;
+            string data = path == "/user/getHomePage" ? "{\"image_photo\":[\"\"],\"nick_name\":\"me\",\"desc\":\"hi\"}"
+                : path == "/user/getUserMaterial" ? "{\"vip_info\":{},\"award\":[],\"skill\":[],\"user_info\":{}}" : null;
+            if (data == null) { call.Response.StatusCode = 404; return; }
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"error\":0,\"data\":" + data + "}");
+            call.Response.OutputStream.Write(body, 0, body.Length);
+        }, out AppConst.apiHost);
+        Selrevio.Const.Store.userData.uid = 9;
+        DlgBase.m_DlgDic.Remove("DlgUserMainPage");
+        try
+        {
+            var dlg = new DlgUserMainPage();
+            dlg.Open(null, null, null);
+            GameObject content = null;
+            Loaded<Transform>(dlg, (t, go) =>
+            {
+                var slots = Slots(go, "oitiitittt" + "miittoooop" + "osoioowood" + "oo");
+                slots[15] = Item(go, "type", Slots(go, "ttt"));
+                slots[15].GetComponent<UIItem>().relatedGameObject[0].AddComponent<UIToggle>();
+                var details = Slots(go, "ritoooottt" + "ioiotttiti" + "ioooooiioo" + "ooo");
+                details[25] = Item(go, "label", Slots(go, "ot"));
+                details[25].GetComponent<UIItem>().relatedGameObject[0].AddComponent<UIButton>();
+                slots[17] = Item(go, "details", details);
+                slots[27].SetActive(false);
+                slots[27].AddComponent<GiftWall>();
+                content = slots[18];
+                dlg.m_Dlg.relatedGameObject = slots;
+            });
+            Assert.True(engine.RunUntil(() => content.transform.childCount == 4, 100000), string.Join("\n", engine.Log));
+
+            // The page manager's event for page 0, the details: its labels hold the add item alone.
+            var page = content.transform.GetChild(0);
+            DlgBase.OnDlgEvent("DlgUserMainPage", UIEvent.Page_Change, 101, new object[] { 0, page });
+            var labels = page.GetComponent<UIItem>().relatedGameObject[13].transform;
+            Assert.True(engine.RunUntil(() => labels.childCount == 1, 100000), string.Join("\n", engine.Log));
+        }
+        finally
+        {
+            DlgBase.m_DlgDic.Remove("DlgUserMainPage");
+        }
+    }
 }
