@@ -462,9 +462,9 @@ public class DlgUserMainPage : DlgBase
 
     private void OnPhotoButtonClick(int a, object b)
     {
-        // The guard keeps a second photo viewer from opening. Passing the current banner index
-        // starts the viewer on the same photo.
-        if (!DlgUserMainPhotoPage._ins.m_OnOpen)
+        // The guard keeps a second photo viewer from opening, or one before the photos have come.
+        // Passing the current banner index starts the viewer on the same photo.
+        if (!DlgUserMainPhotoPage._ins.m_OnOpen && nUserHomePageData != null)
         {
             DlgUserMainPhotoPage._ins.Open(null, null, new object[] { nUserHomePageData.image_photo, _midPageController.flickSnap._currentJumpIndex });
         }
@@ -662,7 +662,7 @@ public class DlgUserMainPage : DlgBase
     
     private void OnSignButtonClick(int a, object b)
     {
-        if(userId != userData.uid)
+        if(userId != userData.uid || nUserHomePageData == null)
         {
             return;
         }

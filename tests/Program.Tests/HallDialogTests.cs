@@ -706,15 +706,18 @@ public class HallDialogTests
     }
 
     [Fact]
-    public void UserMainPage_OwnProfileWithoutLabelsStillOffersToAddOne()
+    public void UserMainPage_OwnProfileTakesATapBeforeItsDataAndOffersToAddALabelWithoutAny()
     {
         using var engine = new TestEngine();
         UIScene();
         new GameObject("Http").AddComponent<GameCode.Scripts.Manager.HttpLoad>();
-        // The profile server: the home page, then the details, which carry no label list.
+        // The profile server: the home page (once the test lets it), then the details, which
+        // carry no label list.
+        var homePage = new System.Threading.ManualResetEventSlim();
         using var web = TestEngine.Serve(call =>
         {
             string path = call.Request.Url.AbsolutePath;
+            if (path == "/user/getHomePage") homePage.Wait(10000);
             string data = path == "/user/getHomePage" ? "{\"image_photo\":[\"\"],\"nick_name\":\"me\",\"desc\":\"hi\"}"
                 : path == "/user/getUserMaterial" ? "{\"vip_info\":{},\"award\":[],\"skill\":[],\"user_info\":{}}" : null;
             if (data == null) { call.Response.StatusCode = 404; return; }
@@ -728,6 +731,8 @@ public class HallDialogTests
             var dlg = new DlgUserMainPage();
             dlg.Open(null, null, null);
             GameObject content = null;
+            // The prefab's parts: the header's, the tab item (15), the details page (17: its labels
+            // at 13, the label item at 25), the pages' holder (18) and the gift wall page (27).
             Loaded<Transform>(dlg, (t, go) =>
             {
                 var slots = Slots(go, "oitiitittt" + "miittoooop" + "osoioowood" + "oo");
@@ -742,7 +747,15 @@ public class HallDialogTests
                 content = slots[18];
                 dlg.m_Dlg.relatedGameObject = slots;
             });
+            // The bio and the photo tapped before the home page has come: nothing opens.
+            DlgBase.OnDlgEvent("DlgUserMainPage", UIEvent.Click, 1001, null);
+            DlgBase.OnDlgEvent("DlgUserMainPage", UIEvent.Click, 1000, null);
+            Assert.Equal("DlgUserMainPage", DlgBase.TopUIName);
+            homePage.Set();
+            // Once it has come (a page a tab), the bio opens its editor.
             Assert.True(engine.RunUntil(() => content.transform.childCount == 4, 100000), string.Join("\n", engine.Log));
+            DlgBase.OnDlgEvent("DlgUserMainPage", UIEvent.Click, 1001, null);
+            Assert.Equal("DlgSingleItemEdit", DlgBase.TopUIName);
 
             // The page manager's event for page 0, the details: its labels hold the add item alone.
             var page = content.transform.GetChild(0);
