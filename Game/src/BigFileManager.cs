@@ -195,10 +195,13 @@ public class MWebClientModify
         {
             string _sURL = F.mz_DownLoadUrl;
             m_MaxCnt = GetFileLength(_sURL);
+            // A length the server does not give (-1) fails, so Run retries and reports code 1.
+            if (m_MaxCnt < 0)
+            {
+                throw new System.Net.WebException("No file length: " + _sURL);
+            }
 
-            // Nothing is requested when the local file is at least as long as the remote one. With
-            // no local file, a length of 0 (non-200 HEAD) or -1 also lands here and is reported as
-            // complete.
+            // Nothing is requested when the local file is at least as long as the remote one.
             if (m_LoadCnt >= m_MaxCnt)
             {
                 lock (lock0)
@@ -344,7 +347,7 @@ public class MWebClientModify
     }
 
     /// <summary>
-    /// HEAD request with a 5-second timeout. A non-200 status returns 0; ContentLength is -1 when
+    /// HEAD request with a 5-second timeout. A non-200 status returns -1, as ContentLength is when
     /// the server sends none.
     /// </summary>
     private int GetFileLength(string Url)
@@ -360,7 +363,7 @@ public class MWebClientModify
             F_ReadFromObj.Close();
             return _AllSize;
         }
-        return 0;
+        return -1;
     }
 
     /// <summary>
