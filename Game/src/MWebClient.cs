@@ -328,6 +328,11 @@ public class MWebClient
             // hash name.
             string url = F.mz_DownLoadUrl + F.mz_FileName;
             m_MaxCnt = GetFileLength(url);
+            // A length the server does not give (-1) fails, so Run retries and reports status 1.
+            if (m_MaxCnt < 0)
+            {
+                throw new WebException("No file length: " + url);
+            }
 
             // If the local size already reaches the server length, or the server reported 0,
             // success is reported without downloading.
@@ -526,7 +531,7 @@ public class MWebClient
     }
 
     /// <summary>
-    /// HEAD request for the size. A non-200 status gives 0, and an unknown length gives -1 through
+    /// HEAD request for the size. A non-200 status gives -1, as an unknown length does through
     /// ContentLength.
     /// </summary>
     int GetFileLength(string Url)
@@ -543,7 +548,7 @@ public class MWebClient
         }
         else
         {
-            return 0;
+            return -1;
         }
     }
 

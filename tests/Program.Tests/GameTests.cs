@@ -248,6 +248,22 @@ public class GameTests
     }
 
     [Fact]
+    public void ADownloaderClientReportsAFileWithoutALengthAsFailed()
+    {
+        using var engine = new TestEngine();
+        using var web = ServeWithoutLength(out string host);
+        var codes = new System.Collections.Concurrent.ConcurrentDictionary<string, int>();
+        var done = new System.Threading.CountdownEvent(2);
+        var loader = new MWebClient();
+        loader.DownLoadFileCompleted = (name, c, err) => { codes[name] = c; done.Signal(); };
+        loader.DownLoadFileAsync(host + "/", "chunked.bin", Path.Combine(engine.Dir, "Persistent"));
+        loader.DownLoadFileAsync(host + "/", "203.bin", Path.Combine(engine.Dir, "Persistent"));
+        Assert.True(done.Wait(20000));
+        Assert.Equal(1, codes["chunked.bin"]);
+        Assert.Equal(1, codes["203.bin"]);
+    }
+
+    [Fact]
     public void AFailedWholeFileDownloadIsReportedAsFailedWithItsFileName()
     {
         using var engine = new TestEngine();
