@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Counts down on unscaled fixed time, so setting Time.timeScale to 0 does not stop it.
+/// Counts down on unscaled frame time, so setting Time.timeScale to 0 does not stop it.
 /// </summary>
 public class UITimeCountDown : MonoBehaviour
 {
@@ -88,11 +88,11 @@ public class UITimeCountDown : MonoBehaviour
         }
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (!_start)
             return;
-        _duration -= Time.fixedUnscaledDeltaTime;
+        _duration -= Time.unscaledDeltaTime;
         if (_duration <= 0)
         {
             _duration = 0;

@@ -19,7 +19,7 @@ public class UITimeSecondCountDown : MonoBehaviour
     private string extra = "";
 
     /// <summary>
-    /// Unlike UITimeCountDown, the text is not written until the first FixedUpdate.
+    /// Unlike UITimeCountDown, the text is not written until the first Update.
     /// </summary>
     public void SetTimer(float duration, string extraName, Action onFinish, Action<float> everyCountAction = null)
     {
@@ -89,11 +89,11 @@ public class UITimeSecondCountDown : MonoBehaviour
         }
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (!_start)
             return;
-        _duration -= Time.fixedUnscaledDeltaTime;
+        _duration -= Time.unscaledDeltaTime;
         if (_duration <= 0)
         {
             _duration = 0;

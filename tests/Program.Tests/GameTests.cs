@@ -346,6 +346,17 @@ public class GameTests
     }
 
     [Fact]
+    public void TheUnscaledCountdownsRunOnWhileTheGameIsPaused()
+    {
+        using var engine = new TestEngine();
+        UnityEngine.Time.timeScale = 0;
+        int finished = 0;
+        new UnityEngine.GameObject("seconds").AddComponent<UITimeSecondCountDown>().SetTimer(0.1f, "", () => finished++);
+        new UnityEngine.GameObject("countdown").AddComponent<UITimeCountDown>().SetTimer(0.1f, () => finished++);
+        Assert.True(engine.RunUntil(() => finished == 2, 60));
+    }
+
+    [Fact]
     public void ClearingTheGameUIStackClosesEveryPanelOnIt()
     {
         using var engine = new TestEngine();
