@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Counts down in unscaled fixed steps, draining a fill image and writing the remaining time;
-/// disabling cancels it without calling onFinish.
+/// Counts down on unscaled frame time, so a pause (Time.timeScale 0) does not stop it, draining
+/// a fill image and writing the remaining time; disabling cancels it without calling onFinish.
 /// </summary>
 public class WkTimeSecondCountDown : MonoBehaviour
 {
@@ -108,7 +108,7 @@ public class WkTimeSecondCountDown : MonoBehaviour
             _text.gameObject.SetActive(false);
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (!_start)
         {
@@ -116,7 +116,7 @@ public class WkTimeSecondCountDown : MonoBehaviour
         }
 
         // Unscaled time keeps the countdown running at normal speed when timeScale is changed.
-        _duration -= Time.fixedUnscaledDeltaTime;
+        _duration -= Time.unscaledDeltaTime;
 
         if (_duration <= 0)
         {

@@ -209,6 +209,17 @@ public class WolfKillRootFileTests
         Assert.False(countdown._Img.gameObject.activeSelf);
     }
 
+    // The ring counts on while the game is paused.
+    [Fact]
+    public void RingCountdownRunsOnWhileTheGameIsPaused()
+    {
+        using var engine = new TestEngine();
+        Time.timeScale = 0;
+        bool finished = false;
+        new GameObject("countdown").AddComponent<WkTimeSecondCountDown>().SetTimer(0.1f, "", null, () => finished = true);
+        Assert.True(engine.RunUntil(() => finished, 60));
+    }
+
     // A gift dialog slot shows a magic card's price and hands the dialog its id with the tag flag
     // digit, which the dialog reads back as the card's kind; a selected slot shows its worth.
     [Fact]
