@@ -814,6 +814,13 @@ public class TW_GameUpdateMod : IxsaRa.ModuleBase<TW_GameUpdateMod>
             DownLoadMgr.Get().DeleteFileInfo(Df.name);
             DownLoadMgr.Get().ResetUpdateInfo(Df.name, Df.md5);
 
+            // OnLoad frees a downloader and queues its file under lockOO, so both are read under it:
+            // a file freed but not yet queued would otherwise end the update without it.
+            bool allLoaded;
+            lock (lockOO)
+            {
+                allLoaded = downloadList.Count == 0 && w3_lst.TrueForAll(x => x.mzCurDownLoadFileName == "");
+            }
             if (m_NeedDloadFile.Count > 0)
             {
                 Df = m_NeedDloadFileDic[m_NeedDloadFile[0]];
@@ -825,7 +832,7 @@ public class TW_GameUpdateMod : IxsaRa.ModuleBase<TW_GameUpdateMod>
                 w3.w3.DownLoadFileCompleted = OnLoad;
                 w3.w3.DownLoadFileAsync(downloadURL, Df.name, AppConst.resourcesPath + "/Download", mLimitSpeed);
             }
-            else if (downloadList.Count == 0 && w3_lst.TrueForAll(x => x.mzCurDownLoadFileName == ""))
+            else if (allLoaded)
             {
                 // All files are verified: the remote version becomes local, the timer stops and
                 // the final record is saved.
