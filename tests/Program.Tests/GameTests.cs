@@ -223,44 +223,31 @@ public class GameTests
         Assert.Equal(content, File.ReadAllBytes(Path.Combine(dir, "res.bin")));
     }
 
-    /// <summary>A server that gives no file length: 203.bin answers 203, any other file in chunks.</summary>
-    static System.Net.HttpListener ServeWithoutLength(out string host) => TestEngine.Serve(call =>
-    {
-        if (call.Request.Url.AbsolutePath.EndsWith("203.bin")) call.Response.StatusCode = 203;
-        else call.Response.SendChunked = true;
-        if (call.Request.HttpMethod != "HEAD") call.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
-    }, out host);
-
+    // A file whose length the server does not give (sent in chunks, or its HEAD answered 203) is
+    // reported failed by both downloaders, not as downloaded with nothing fetched.
     [Fact]
     public void ADownloadWhoseLengthTheServerDoesNotGiveIsReportedAsFailed()
     {
         using var engine = new TestEngine();
-        using var web = ServeWithoutLength(out string host);
+        using var web = TestEngine.Serve(call =>
+        {
+            if (call.Request.Url.AbsolutePath.EndsWith("203.bin")) call.Response.StatusCode = 203;
+            else call.Response.SendChunked = true;
+            if (call.Request.HttpMethod != "HEAD") call.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+        }, out string host);
         var codes = new System.Collections.Concurrent.ConcurrentDictionary<string, int>();
-        var loader = new MWebClientModify();
-        var done = new System.Threading.CountdownEvent(2);
-        loader.DownLoadFileCompleted = (name, c, err) => { codes[name] = c; done.Signal(); };
-        loader.DownLoadFileAsync(host + "/chunked.bin", "chunked.bin", Path.Combine(engine.Dir, "Persistent"));
-        loader.DownLoadFileAsync(host + "/203.bin", "203.bin", Path.Combine(engine.Dir, "Persistent"));
+        var done = new System.Threading.CountdownEvent(4);
+        string dir = Path.Combine(engine.Dir, "Persistent");
+        var modify = new MWebClientModify { DownLoadFileCompleted = (name, c, err) => { codes["modify " + name] = c; done.Signal(); } };
+        var client = new MWebClient { DownLoadFileCompleted = (name, c, err) => { codes["client " + name] = c; done.Signal(); } };
+        foreach (string name in new[] { "chunked.bin", "203.bin" })
+        {
+            modify.DownLoadFileAsync(host + "/" + name, name, dir);
+            client.DownLoadFileAsync(host + "/", name, dir);
+        }
         Assert.True(done.Wait(20000));
-        Assert.Equal(1, codes["chunked.bin"]);
-        Assert.Equal(1, codes["203.bin"]);
-    }
-
-    [Fact]
-    public void ADownloaderClientReportsAFileWithoutALengthAsFailed()
-    {
-        using var engine = new TestEngine();
-        using var web = ServeWithoutLength(out string host);
-        var codes = new System.Collections.Concurrent.ConcurrentDictionary<string, int>();
-        var done = new System.Threading.CountdownEvent(2);
-        var loader = new MWebClient();
-        loader.DownLoadFileCompleted = (name, c, err) => { codes[name] = c; done.Signal(); };
-        loader.DownLoadFileAsync(host + "/", "chunked.bin", Path.Combine(engine.Dir, "Persistent"));
-        loader.DownLoadFileAsync(host + "/", "203.bin", Path.Combine(engine.Dir, "Persistent"));
-        Assert.True(done.Wait(20000));
-        Assert.Equal(1, codes["chunked.bin"]);
-        Assert.Equal(1, codes["203.bin"]);
+        Assert.Equal(4, codes.Count);
+        Assert.All(codes.Values, c => Assert.Equal(1, c));
     }
 
     [Fact]
